@@ -1,0 +1,17 @@
+namespace MDA.Support {
+    using Welroren.MDA.Base;
+    using Welroren.MDA.ClientExpress;
+    using Welroren.MDA.PlugIn;
+    using Welroren.MDA.Report;
+    using Welroren.MDA.ReportExpress;
+    using Welroren.MDA.Utils;
+    
+    
+    public class F__276902 : BaseSocketFactory {
+        
+        /// <summary>Create the the right instance</summary>
+        public override object Create(ISocketDefine host) {
+            return new mymda_UserRole_Assign__EntityClient();
+        }
+    }
+}

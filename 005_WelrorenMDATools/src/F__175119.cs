@@ -1,0 +1,21 @@
+namespace Welroren.MDA.Tools
+{
+	using System.Runtime;
+	using Welroren.MDA;
+	using Welroren.MDA.Base;
+	using Welroren.MDA.PlugIn;
+	using Welroren.MDA.WinForm;
+	using Welroren.MDA.Utils;
+	
+	/// <summary>
+	/// 附属代码编辑
+	/// </summary>
+	public class F__175119 : Welroren.MDA.Base.BaseSocketFactory
+	{
+		
+		public override object Create(Welroren.MDA.Base.ISocketDefine host)
+		{
+			return new Welroren.MDA.Tools.mdPartialCode_Edit__EntityClient();
+		}
+	}
+}

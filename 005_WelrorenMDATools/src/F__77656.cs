@@ -1,0 +1,15 @@
+using Welroren.MDA.PlugIn;
+using Welroren.MDA.Base;
+using Welroren.MDA.Base.Client;
+using Welroren.MDA.Utils;
+
+namespace Welroren.MDA.Tools {
+public class F__77656 : BaseSocketFactory {
+	public override object Create(ISocketDefine host)
+	{
+		mdPlugin_Edit__Table res = 
+			new mdPlugin_Edit__Table();
+		return res;
+	}
+}
+}

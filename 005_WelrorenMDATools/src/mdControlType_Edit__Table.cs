@@ -1,0 +1,54 @@
+using System.Windows.Forms;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Menu;
+using DevExpress.XtraBars;
+using DevExpress.XtraBars.Docking;
+using DevExpress.XtraTreeList;
+using DevExpress.XtraGrid.Columns;
+using DevExpress.XtraGrid.Views.Grid;
+using DevExpress.XtraTreeList.Columns;
+using DevExpress.XtraTreeList.Nodes;
+using DevExpress.XtraEditors;
+using DevExpress.XtraEditors.Controls;
+using Welroren.MDA.Base;
+using Welroren.MDA.PlugIn;
+using Welroren.MDA.Utils;
+using Welroren.MDA.RecForms;
+
+namespace Welroren.MDA.Tools
+{
+    public class mdControlType_Edit__Table : PluginSocket_MDTable
+    {
+        public override string HostName
+        {
+            get
+            {
+                return "mdControlType_Edit";
+            }
+        }
+
+        //初始化插件
+        protected override void OnLoadPlugins(MDTable sender)
+        {
+            MDField mdField = null;
+            mdField = sender.GetFieldByInterface(HostName, "PlugIn", true);
+            if(mdField != null)
+            {
+                PluginFormLoader fieldPlugin1 = null;
+                fieldPlugin1 = new PluginFormLoader(mdField);
+                fieldPlugin1.Owner = mdField;
+                fieldPlugin1.ClassCode = MDClassCode.RecForm;
+                mdField.AddPlugin(1, fieldPlugin1, 
+                    PluginSocketReplaceCode.Add);
+            }
+        }
+
+    }
+    public class  F__171496: BaseSocketFactory 
+    { 
+        public override object Create(ISocketDefine host) 
+        { 
+            return new mdControlType_Edit__Table(); 
+        } 
+    } 
+}

@@ -1,0 +1,37 @@
+namespace Welroren.MDA.Tools
+{
+	using Welroren.MDA.Base;
+	using Welroren.MDA.PlugIn;
+	using Welroren.MDA.DataBase;
+
+	public class mdFunction_List__Table: Welroren.MDA.Base.PluginSocket_MDTable
+	{
+		public override string HostName
+		{
+			get	
+			{ 
+				return "mdFunction_List";
+			}
+		}
+		
+		protected override void OnLoadPlugins(Welroren.MDA.Base.MDTable sender)
+		{
+			MDField _HostField = null;
+			_HostField = sender.GetFieldByInterface(this.HostName, "Plugin", true);
+			if (_HostField != null)
+			{
+				PluginFormLoader _P1 = new PluginFormLoader(_HostField); 
+				_P1.Owner = _HostField;
+				_P1.ClassCode = Welroren.MDA.Base.MDClassCode.Plugin;
+				_HostField.AddPlugin(2, _P1, PluginSocketReplaceCode.BeforeReplaced);
+			}
+		}
+	} 
+	public class F__77617: Welroren.MDA.Base.BaseSocketFactory
+	{
+		public override object Create(Welroren.MDA.Base.ISocketDefine host)
+		{
+			return new mdFunction_List__Table();
+		}
+	}	
+}

@@ -1,0 +1,13 @@
+using Welroren.MDA.Base;
+using Welroren.MDA.PlugIn;
+using Welroren.MDA.Tools;
+namespace Welroren.MDA.Tools
+{
+	public class F__16276 : BaseSocketFactory
+	{
+		public override object Create(ISocketDefine host)
+		{
+			return new mymda_AppEnv__EntityClient();
+		}
+	} 
+}

@@ -1,0 +1,1 @@
+using System;using System.Collections.Generic;using System.Linq;using System.Text;using Welroren.MDA.Base;using Welroren.MDA.Utils;namespace Welroren.MDA.Base{public class  FunctionAdapterContext:FunctionContext{public FunctionAdapterContext() {Cancel=false;IsDone=false;}public void SetDefaultParams(MDFunctionAdapter func){ Owner=func;}}}

@@ -1,0 +1,6 @@
+namespace Welroren.MDA.Base.Generator
+{
+    public class Base__FormDefine
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using Welroren.MDA.Core.MetaData;
+using Welroren.MDA.Utils;
+
+
+namespace Welroren.MDA.Base.Generator
+{
+	public class Base__TableDefine
+	{
+	}
+}

@@ -1,0 +1,11 @@
+using System.Windows.Forms;
+using Welroren.MDA.Utils.Toolkit;
+
+namespace Welroren.MDA.Base
+{
+    //自定义RowSet类型
+    public interface ILoadByRecord
+    {
+        void Load(IRecContext reader);
+    }
+}

@@ -1,0 +1,7 @@
+namespace Welroren.MDA.Base
+{
+    public interface IModifyText
+    {
+        void ModifyControlText();
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Welroren.MDA.Base
+{
+    public interface ISupportMultilineText
+    {
+        Boolean SupportMultiline();
+    }
+}

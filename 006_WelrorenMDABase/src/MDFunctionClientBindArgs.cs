@@ -1,0 +1,1 @@
+namespace Welroren.MDA.Base{using System;using System.Collections.Generic;using System.Linq;using System.Text;using System.Diagnostics;using Welroren.MDA.Base;public class  MDFunctionClientBindArgs:EventArgs{private object  FValue;public object  Value{get{return FValue;}set{FValue=value;}}}}

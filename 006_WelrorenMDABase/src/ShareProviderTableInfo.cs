@@ -1,0 +1,15 @@
+using System;
+using System.ComponentModel.Design;
+using Welroren.MDA.Utils;
+using Welroren.MDA.Core;
+ 
+
+
+namespace Welroren.MDA.Base
+{
+    [Serializable]
+    public class ShareProviderTableInfo: RecordRefreshInfo
+    {
+
+    }
+}

@@ -1,0 +1,21 @@
+using System;
+using System.Windows.Forms;
+
+namespace Welroren.MDA.Base
+{
+
+    public class TNotifyMsg : Control
+    {
+        public event EventHandler<TNofityMsgArgs> Notify;
+        
+        protected override void WndProc(ref  Message m)
+        {
+            base.WndProc(ref m);
+
+            if (m.Msg >= (int)Msg.WM_USER && Notify != null)
+            {
+                Notify(this, new TNofityMsgArgs(m));
+            }
+        }
+    }
+}

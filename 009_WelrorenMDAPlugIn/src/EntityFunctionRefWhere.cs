@@ -1,0 +1,23 @@
+/*
+ * Filters on the context entity's ID, so entity 4 gives "<Entity_ID> = 4"; when the context has no
+ * entity, FalseRefWhere is returned.
+ */
+using Welroren.MDA.Base;
+
+namespace Welroren.MDA.PlugIn
+{
+    /// <summary>
+    /// 生成实体方法的条件查询条件,主要用于实体方法的条件查询
+    /// </summary>
+    public class EntityFunctionRefWhere : BasePluginParamRefWhere
+    {
+        public override string GetValue(object sender, PluginParamEditorContext e)
+        {
+            //根据插件编辑器得到当前实体定义如果不为空得到实体方法。
+            EntityDefine ed = e.GetEntity();
+            if (ed == null) return FalseRefWhere;
+
+            return string.Format("<Entity_ID> = {0}", ed.ID);
+        }
+    }
+}

@@ -1,0 +1,5 @@
+namespace Welroren.MDA.Utils {
+    public static class AppLangEnv {
+        public static AppLang Default = AppLang.Chs;
+    }
+}
