@@ -27,7 +27,7 @@ namespace Welroren.MDA.Utils
 
         public static string DateTimeToStdStr(DateTime time) => DateTimeToStdStr(time, true);
 
-        public static DateTime StdStrToDate(string dateStr)
+        public static DateTime StdStrToDate(this string dateStr)
         {
             int pos = 0;
             return StdStrToDate(dateStr, ref pos);

@@ -9,6 +9,8 @@ namespace Welroren.MDA.Utils
         /// Microsoft SQL Server 2000/2005
         /// </summary>
         SqlServer=0,
+        Default = SqlServer,
+        MsSql = SqlServer,
         /// <summary>
         /// SQLite DB
         /// </summary>

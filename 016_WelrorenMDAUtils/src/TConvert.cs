@@ -36,7 +36,7 @@ namespace Welroren.MDA.Utils
         private const string YesString = "TtYy1是Oo对對√☉■◆●";
         private const string NoString = "FfNn0否Cc错錯×○□◇○";
 
-        public static bool ToBoolean(object value)
+        public static bool ToBoolean(this object value)
         {
             if (value is bool)
                 return (bool)value;
@@ -134,7 +134,7 @@ namespace Welroren.MDA.Utils
             }
         }
 
-        public static int ToInt(object value)
+        public static int ToInt(this object value)
         {
             if (value is int)
                 return (int)value;
@@ -161,7 +161,7 @@ namespace Welroren.MDA.Utils
                 return (Int64)0;
             return Convert.ToInt64(value);
         }
-        public static bool IsAsNull(object value)
+        public static bool IsAsNull(this object value)
         {
             if (value == null)
                 return true;
@@ -184,7 +184,7 @@ namespace Welroren.MDA.Utils
                 return (UInt64)0;
             return Convert.ToUInt64(value);
         }
-        public static Int64 ToLong(object value)
+        public static Int64 ToLong(this object value)
         {
             if (value is long)
                 return (long)value;
@@ -220,7 +220,7 @@ namespace Welroren.MDA.Utils
             return Convert.ToDecimal(value);
         }
 
-        public static DateTime ToDateTime(object value)
+        public static DateTime ToDateTime(this object value)
         {
             return ToDateTime(value, false);
         }
@@ -273,7 +273,7 @@ namespace Welroren.MDA.Utils
             return Guid.Empty;
         }
 
-        public static Byte[] ToBinary(object value)
+        public static Byte[] ToBinary(this object value)
         {
             if (value is Byte[])
                 return (byte[])value;
@@ -543,7 +543,7 @@ namespace Welroren.MDA.Utils
             }
         }
  
-        public static string ValueToSqlStr(object value)
+        public static string ValueToSqlStr(this object value)
         {
             if (value == null || value == DBNull.Value)
                 return "null";
@@ -701,7 +701,7 @@ namespace Welroren.MDA.Utils
             }
         }
 
-        public static DbType ToDbType(Type type)
+        public static DbType ToDbType(this Type type)
         {
             switch (Type.GetTypeCode(type))
             {
@@ -850,7 +850,7 @@ namespace Welroren.MDA.Utils
             return bs;
         }
 
-        public static long ToTimestamp(object value)
+        public static long ToTimestamp(this object value)
         {
             if (IsNull(value))
                 return 0;

@@ -391,7 +391,7 @@ namespace Welroren.MDA.Utils
             return cEnd;
         }
 
-        public static string ToCommaText(System.Collections.ICollection list)
+        public static string ToCommaText(this System.Collections.ICollection list)
         {
             if (list.Count == 0) return string.Empty;
             if (list.Count == 1)

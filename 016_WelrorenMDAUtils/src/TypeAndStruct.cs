@@ -61,7 +61,9 @@ namespace Welroren.MDA.Utils
         /// <summary>
         /// 字符串
         /// </summary>
-        tkString = 4
+        tkString = 4,
+        Word = tkSymbol,
+        Other = tkSepa
     };
 
     public interface IInheritedChildItem<TKey> : ISupportName, ISupportID<TKey>
@@ -171,7 +173,22 @@ namespace Welroren.MDA.Utils
         Start,
         Like,
         GLike,
-        Include
+        Include,
+        woEqual = Equal,
+        wEqual = Equal,
+        Eq = Equal,
+        EQ = Equal,
+        eq = Equal,
+        Equ = Equal,
+        Equals = Equal,
+        Gt = Great,
+        MoreOrEqual = GreateEqual,
+        LessOrEqual = LessEqual,
+        ne = NoEqual,
+        Range = Between,
+        InList = In,
+        woIn = In,
+        En = In
 
     }
 
@@ -181,7 +198,10 @@ namespace Welroren.MDA.Utils
     public enum TWhereItemOperator
     {
         And,
-        Or
+        Or,
+        woAnd = And,
+        wioAnd = And,
+        OR = Or
     }
     /// <summary>
     /// 文件对比
@@ -248,7 +268,8 @@ namespace Welroren.MDA.Utils
         WSHttpBinding,
         NetTcpBinding,
         NetNamedPipeBinding,
-        BasicHttpBinding
+        BasicHttpBinding,
+        webHttp
     }
 
     /// <summary>
@@ -268,7 +289,13 @@ namespace Welroren.MDA.Utils
         /// <summary>
         /// 删除
         /// </summary>
-        Delete = 4
+        Delete = 4,
+        ukInsert = Insert,
+        ukModify = Update,
+        Modify = Update,
+        ukDelete = Delete,
+        yuDelete = Delete,
+        DeleteRecord = Delete
     }
 
     /// <summary>

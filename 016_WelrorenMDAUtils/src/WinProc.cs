@@ -96,6 +96,15 @@ namespace Welroren.MDA.Utils
     /// </summary>
     public static class WinProc
     {
+        public const int WM_KEYDOWN = WinConst.WM_KEYDOWN;
+        public const int WM_HOTKEY = WinConst.WM_HOTKEY;
+        public const int WM_TIMER = WinConst.WM_TIMER;
+        public const int WM_PAINT = WinConst.WM_PAINT;
+        public const int WM_NCRBUTTONDOWN = WinConst.WM_NCRBUTTONDOWN;
+        public const int PM_NOREMOVE = WinConst.PM_NOREMOVE;
+        public const int PM_REMOVE = WinConst.PM_REMOVE;
+        public const int VK_TAB = 0x09;
+
         [DllImport("User32.dll")]
         public static extern bool PeekMessage(ref TMsg msg, IntPtr hWnd, int wMsgFilterMin, int wMsgFilterMax, int wRemoveMsg);
 
