@@ -28,7 +28,7 @@ namespace Welroren.MDA.Utils
         public static bool IsWin32
         {
             get {
-                if (System.Environment.GetEnvironmentVariable("PROCESSOR_ARCHITECTURE").IndexOf("86") > 0)
+                if (System.Environment.GetEnvironmentVariable("PROCESSOR_ARCHITECTURE")?.IndexOf("86") > 0)
                     return true;
                 else
                     return false;
