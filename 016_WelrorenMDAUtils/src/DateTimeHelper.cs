@@ -105,7 +105,7 @@ namespace Welroren.MDA.Utils
         {
             if (time.TimeOfDay == TimeSpan.Zero)
                 return DateToFilterStr(time);
-            return $"#{time.Year:d4}/{time.Month:d2}/{time.Day:d2} {time.Hour:d2}:{time.Minute:d2}:{time.Second:d2}:{time.Millisecond:d3}#";
+            return $"#{time.Year:d4}/{time.Month:d2}/{time.Day:d2} {time.Hour:d2}:{time.Minute:d2}:{time.Second:d2}.{time.Millisecond:d3}#";
         }
 
         public static string DateTimeToStringRelative(DateTime aTime) => DateTimeToStringRelative(aTime, DateTime.Now);

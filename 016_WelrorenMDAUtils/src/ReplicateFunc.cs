@@ -21,7 +21,7 @@ namespace Welroren.MDA.Utils
         {
             // A null string comes back as null, and a count that TConvert.IsInt rejects returns
             // the original first argument instead of repeating it.
-            if (args[0] == null)
+            if (TConvert.IsNull(args[0]))
                 return args[0];
             if (!TConvert.IsInt(args[1]))
                 return args[0];

@@ -113,7 +113,7 @@ namespace Welroren.MDA.Utils
             switch (DBType)
             {
                 case DatabaseType.SqlServer:
-                    dataFactory = SqlClientFactory.Instance;
+                    dataFactory = DbProviderFactories.GetFactory("System.Data.SqlClient");
                     SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(_ConnectString);
                     return builder.InitialCatalog;
 
@@ -133,7 +133,7 @@ namespace Welroren.MDA.Utils
             switch (DBType)
             {
                 case DatabaseType.SqlServer:
-                    dataFactory = SqlClientFactory.Instance;
+                    dataFactory = DbProviderFactories.GetFactory("System.Data.SqlClient");
                     this._dbtype = DatabaseType.SqlServer;
                     SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(_ConnectString);
                     if (!String.IsNullOrEmpty(realDBName))

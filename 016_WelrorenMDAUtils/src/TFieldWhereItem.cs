@@ -499,7 +499,7 @@ namespace Welroren.MDA.Utils
                     case TWhereOperator.Start:
                         {
                             string strVal = TConvert.ToString(FieldValue) + '%';
-                            strBuilder.Append(String.Format("{0} {2}like {3}{1}", fieldName,
+                            strBuilder.Append(String.Format("{0} {1}like {2}", fieldName,
                                 !FIsNeg ? "" : "not ", TStringHelper.QuotedStr(strVal),
                                 recordSource.DatabaseType != DatabaseType.Filter ? "" : "\\"));
                         }
@@ -507,7 +507,7 @@ namespace Welroren.MDA.Utils
                     case TWhereOperator.Include:
                         {
                             string strVal = '%' + TConvert.ToString(FieldValue) + '%';
-                            strBuilder.Append(String.Format("{0} {2}like {3}{1}", fieldName,
+                            strBuilder.Append(String.Format("{0} {1}like {2}", fieldName,
                                 !FIsNeg ? "" : "not ", TStringHelper.QuotedStr(strVal),
                                 recordSource.DatabaseType != DatabaseType.Filter ? "" : "\\"));
                         }
@@ -515,7 +515,7 @@ namespace Welroren.MDA.Utils
                     case TWhereOperator.Like:
                         {
                             string strVal = TConvert.ToString(FieldValue);
-                            strBuilder.Append(String.Format("{0} {2}like {3}{1}", fieldName,
+                            strBuilder.Append(String.Format("{0} {1}like {2}", fieldName,
                                 !FIsNeg ? "" : "not ", TStringHelper.QuotedStr(strVal),
                                 recordSource.DatabaseType != DatabaseType.Filter ? "" : "\\"));
                         }

@@ -20,7 +20,7 @@ namespace Welroren.MDA.Utils
 
         protected override TBaseWhereItem NewItem()
         {
-            return new TTagWhereItem();
+            return new TRefreshWhereItem();
         }
 
         public override void AssignFrom(TBaseWhereItem item)
