@@ -18,7 +18,7 @@ namespace Welroren.MDA.Utils
         /// <summary>
         /// 将TFieldType转化为TDataType
         /// </summary>
-        public static TDataType DBType(FieldType ft)
+        public static TDataType DBType(this FieldType ft)
         {
             switch (ft)
             {

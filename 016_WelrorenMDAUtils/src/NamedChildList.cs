@@ -151,6 +151,31 @@ namespace Welroren.MDA.Utils
             return newID;
         }
 
+        /// <summary>
+        /// 合并继承的子项: the ancestor's items, cloned for this list's parent, then the own items. An own item
+        /// replaces the inherited one of its name (an inactive own item only removes it), and IDMaps maps the
+        /// inherited ID to the own one, so Translate points references at the overriding item.
+        /// </summary>
+        public void Merge(IEnumerable<TItem> selfItems, IEnumerable<TItem> ancestorItems)
+        {
+            Clear();
+            IDMaps = new Dictionary<TKey, TKey>(Comparer);
+            if (ancestorItems != null)
+                foreach (TItem item in ancestorItems)
+                    Add((TItem)item.Clone(Parent));
+            foreach (TItem item in selfItems)
+            {
+                TItem inherited = this[item.ObjectName, false];
+                if (inherited != null)
+                {
+                    IDMaps[inherited.ID] = item.ID;
+                    Remove(inherited);
+                }
+                if (item.IsActive)
+                    Add(item);
+            }
+        }
+
         public TItem this[TKey id, bool checkExists]
         {
             get

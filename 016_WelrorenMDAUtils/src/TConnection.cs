@@ -108,12 +108,24 @@ namespace Welroren.MDA.Utils
             TranPool = new TransactionPool(this);
         }
 
+        /// <summary>
+        /// SQL Server 的 ADO.NET 提供者：连接串 UserDB 的 providerName，未指定时为 System.Data.SqlClient
+        /// </summary>
+        static string SqlProviderName
+        {
+            get
+            {
+                var setting = System.Configuration.ConfigurationManager.ConnectionStrings[LoginConnectionName];
+                return setting == null || string.IsNullOrEmpty(setting.ProviderName) ? "System.Data.SqlClient" : setting.ProviderName;
+            }
+        }
+
         private string GetDBName()
         {
             switch (DBType)
             {
                 case DatabaseType.SqlServer:
-                    dataFactory = DbProviderFactories.GetFactory("System.Data.SqlClient");
+                    dataFactory = DbProviderFactories.GetFactory(SqlProviderName);
                     SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(_ConnectString);
                     return builder.InitialCatalog;
 
@@ -133,7 +145,7 @@ namespace Welroren.MDA.Utils
             switch (DBType)
             {
                 case DatabaseType.SqlServer:
-                    dataFactory = DbProviderFactories.GetFactory("System.Data.SqlClient");
+                    dataFactory = DbProviderFactories.GetFactory(SqlProviderName);
                     this._dbtype = DatabaseType.SqlServer;
                     SqlConnectionStringBuilder builder = new SqlConnectionStringBuilder(_ConnectString);
                     if (!String.IsNullOrEmpty(realDBName))
@@ -256,6 +268,10 @@ namespace Welroren.MDA.Utils
         /// 返回结果集第一行第一列运算结果
         /// </summary>
         /// <param name="commandText">SQL语句</param>
+        public object ExecuteScalar(string commandText, params object[] parameterValues) {
+            return ExecuteScalar(CreateCommand(Transaction, commandText, parameterValues));
+        }
+
         public object ExecuteScalar(string commandText) {
             return ExecuteScalar(CommandType.Text, commandText);
         }
@@ -472,6 +488,10 @@ namespace Welroren.MDA.Utils
         /// 返回数据结果集，来着数据库查询的结果，默认的表名称为Table1 
         /// </summary>
         /// <param name="commandText">Sql语句</param>
+        public DataSet ExecuteDataSet(string commandText, params object[] parameterValues) {
+            return ExecuteDataSet(CreateCommand(Transaction, commandText, parameterValues));
+        }
+
         public DataSet ExecuteDataSet(string commandText) {
             return ExecuteDataSet(CommandType.Text, commandText);
         }

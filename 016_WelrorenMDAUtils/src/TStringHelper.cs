@@ -120,7 +120,7 @@ namespace Welroren.MDA.Utils
             return sb.ToString();
         }
 
-        public static string Merge(IEnumerable<int> ints, char sepaChar)
+        public static string Merge(this IEnumerable<int> ints, char sepaChar)
         {
             if (ints == null)
                 return string.Empty;
@@ -251,7 +251,7 @@ namespace Welroren.MDA.Utils
         /// <summary>
         /// 合并
         /// </summary>
-        public static string Merge(IEnumerable<string> list, string seperate)
+        public static string Merge(this IEnumerable<string> list, string seperate)
         {
             if (list == null)
                 return string.Empty;

@@ -344,6 +344,11 @@ namespace Welroren.MDA.Utils
             }
         }
 
+        public static object CreateInstance(Type type)
+        {
+            return Activator.CreateInstance(type);
+        }
+
         public static object CreateInstance(string assemblyName, string typeName, object[] args)
         {
             return CreateInstance(true, assemblyName, typeName, args);

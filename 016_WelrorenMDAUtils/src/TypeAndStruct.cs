@@ -154,8 +154,26 @@ namespace Welroren.MDA.Utils
 
         Binary = 102,
 
-        Timestamp = 103
+        Timestamp = 103,
 
+        dtMemo = 104,
+        dtBLOB = 105,
+        dtSByte = System.TypeCode.SByte,
+        dtBoolean = Boolean,
+        dtString = String,
+        dtBytes = Byte,
+        dtInt16 = Int16,
+        dtInt32 = Int32,
+        dtInt = Int32,
+        dtInt64 = Int64,
+        dtLargeint = Int64,
+        dtSingle = Single,
+        dtDouble = Double,
+        dtExtended = Decimal,
+        Currency = Decimal,
+        dtDateTime = DateTime,
+        dtGuid = Guid,
+        dtbinary = Binary
     }
     /// <summary>
     /// 条件操作符
@@ -258,7 +276,43 @@ namespace Welroren.MDA.Utils
         /// <summary>
         /// 用户操作字段,没有实际意义
         /// </summary>
-        Action = 91
+        Action = 91,
+        ByteField = 9,
+        MoneyField_s = 21,
+        BigIntField = 43,
+        GroupField = 92,
+        RowGroupField = 93,
+        Multiselect = 94,
+        MultiRef = 95,
+        IntField = Integer,
+        Int = Integer,
+        ShortField = Int16,
+        LongField = Bigint,
+        Long = Bigint,
+        IdentityField = AutoID,
+        TimestampField = Timestamp,
+        StringField = NVarchar,
+        VarChar = NVarchar,
+        EntryCode = NVarchar,
+        fdtString = NVarchar,
+        fdtUString = NVarchar,
+        TextField = NText,
+        Cmt = NText,
+        BoolField = Bit,
+        Bool = Bit,
+        Enum = CodeType,
+        Select = CodeType,
+        DateTimeField = Datetime,
+        DateField = Date,
+        TimeField = Time,
+        SrcBinary = Binary,
+        MoneyField = Money,
+        DoubleField = Float,
+        DoubleField_s = Rate,
+        DecimalField = Decimal,
+        GuidField = Guid,
+        DsField = SubTable,
+        FunctionField = Action
     }
     /// <summary>
     ///协议类型

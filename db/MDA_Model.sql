@@ -1,0 +1,183 @@
+-- Model database (DB_ID 1, catalog MDA_Model): the metadata tables with the columns that the *Define Load methods
+-- read, and the rows that the server start and a login need. Batches are separated by GO.
+create table mdDB (DB_ID int primary key, DB_Name nvarchar(100), SectionType_Code int, Timestamp rowversion);
+create table mdApp (App_ID int primary key, App_Name nvarchar(100), App_Title nvarchar(200), ClientDll_ID int, ServerDll_ID int, CommDll_ID int,
+  WorkbenchForm_ID int, MainMenuForm_ID int, Vendor_UID uniqueidentifier, UUID uniqueidentifier, Timestamp rowversion);
+create table mdVendor (Vendor_ID int primary key, Vendor_Name nvarchar(100), Vendor_Title nvarchar(200), Timestamp rowversion);
+create table mdSoftware (Software_UID uniqueidentifier primary key, Software_Name nvarchar(100), Vendor_UID uniqueidentifier, Table_UID uniqueidentifier,
+  Field_UID uniqueidentifier, FromRevision int, ToRevision int, IsLocked bit, Create_UserID int, Create_Time datetime, Modified_UserID int,
+  Modified_Time datetime, Timestamp rowversion);
+create table mdProvider (Provider_ID int primary key, Type_Name nvarchar(200), Table_Name nvarchar(100), IDField_Name nvarchar(100), IDType_Code tinyint,
+  NameField_Name nvarchar(100), VerField_Name nvarchar(100), GroupField_Name nvarchar(100), LoadSize_Code tinyint, LoadSQL nvarchar(max), DB_ID int,
+  Assembly_ID int, ClientCaches tinyint, ServerCaches tinyint, Timestamp rowversion);
+create table mdTableCore (Table_ID int primary key, Table_Name nvarchar(100), KeyField_Name nvarchar(100), Timestamp rowversion);
+create table mdTableCache (Table_ID int primary key, Table_Name nvarchar(100), TableType_Code int, DB_ID int, App_ID int, CacheType_Code int, Timestamp rowversion);
+create table mdTable (Table_ID int primary key, Table_Name nvarchar(100), Table_Title nvarchar(200), SourceName nvarchar(200), TableType_Code int,
+  DB_ID int, App_ID int, Path_ID int, Ancestor_ID int, IsAbstract bit, IsActive bit, IsHighVolumn bit, IsQueriable bit, RefForm_ID int,
+  SelectForm_ID int, ClientPluginLoader_ID int, ServerPluginLoader_ID int, SqlWhere nvarchar(max), Timestamp rowversion);
+create table mdField (Field_ID int primary key, Table_ID int, Field_No int, Field_Name nvarchar(100), Field_Title nvarchar(200), Category nvarchar(100),
+  FieldSrc_Code int, Atom_ID int, StoreLen int, DecLen int, Enum_ID int, IsKeyFlag bit, IsVisible bit, IsNullable bit, IsUnique bit,
+  IsSearchField bit, IsTitleField bit, IsUpdatable bit, IsQueriable bit, IsNeedSave bit, IsNeedLoad bit, IsDisplayZero bit, IsReserveField bit,
+  IsExport bit, IsImport bit, IsActive bit, FieldFormatter_ID int, Replicate_Code int, MaxValue nvarchar(100), MinValue nvarchar(100),
+  RegExpr_ID int, FieldOrder_Code int, DefaultExpr_ID int, DefaultValue nvarchar(200), SelectFieldName nvarchar(100), SelectExpr_ID int,
+  SelectExpr nvarchar(max), RefTable_Code int, RefTable_ID int, RefField_ID int, ShowField_ID int, RefWhere nvarchar(max), Parent_ID int,
+  LookupField_ID int, LookupType_Code tinyint, LastSourceName nvarchar(200), FieldRight_ID int, HintText nvarchar(max), Timestamp rowversion);
+create table mdIndex (Index_ID int primary key, Table_ID int, Index_Name nvarchar(100), Field_Names nvarchar(400), IsUnique bit, Timestamp rowversion);
+create table mdIndexField (IndexField_ID int primary key, Index_ID int, Table_ID int, Field_ID int, Timestamp rowversion);
+create table mdTableInterface (TableInterface_ID int primary key, Table_ID int, FromTable_ID int, Timestamp rowversion);
+create table mdTableInterfaceField (TableInterfaceField_ID int primary key, TableInterface_ID int, Table_ID int, Field_ID int, FromField_ID int, Timestamp rowversion);
+create table mdFieldRef (AutoRec_ID int primary key, Table_ID int, Table_Name nvarchar(100), Field_ID int, Field_Name nvarchar(100), RefTable_ID int,
+  RefField_ID int, Delete_Code int, IsRefAsUsed bit, Timestamp rowversion);
+create table mdAtom (Atom_ID int primary key, Atom_Name nvarchar(100), Atom_Title nvarchar(200), HintText nvarchar(max), FieldType_Code smallint,
+  Enum_ID int, StoreLen int, DecLen int, DefaultExpr_ID int, DefaultValue nvarchar(200), MaxValue nvarchar(100), MinValue nvarchar(100),
+  RegExpr_ID int, FieldFormatter_ID int, Ancestor_ID int, IsActive bit, FieldRight_ID int, AtomGroup_ID int, App_ID int, ControlType_ID int,
+  SubControlType_ID int, ClientPluginLoader_ID int, ServerPluginLoader_ID int, Timestamp rowversion);
+create table mdAtomControl (AtomControl_ID int primary key, Atom_ID int, ControlType_ID int, SubControlType_ID int, Timestamp rowversion);
+create table mdEnum (Enum_ID int primary key, EnumGroup_ID int, Enum_No nvarchar(100), Enum_Title nvarchar(200), HintText nvarchar(max), EnumClass_ID int,
+  IsFlags bit, IsDynamic bit, IsAppend bit, Timestamp rowversion);
+create table mdEnumItem (EnumItem_ID int primary key, Enum_ID int, EnumItem_Code int, EnumItem_Name nvarchar(100), EnumItem_Title nvarchar(200),
+  PYShort nvarchar(50), HintText nvarchar(max), IsActive bit, Icon_ID int, Timestamp rowversion);
+create table mdPath (Path_ID int primary key, Parent_ID int, TopParent_ID int, App_ID int, Path_Name nvarchar(100), Path_Title nvarchar(200),
+  Short_Name nvarchar(100), Full_Name nvarchar(400), Tree_No nvarchar(100), TreeLevel int, Leaf_Flag bit, Timestamp rowversion);
+create table mdString (String_ID int primary key, Path_ID int, String_Name nvarchar(100), String_Value nvarchar(max), Timestamp rowversion);
+create table mdRegExpr (RegExpr_ID int primary key, RegExpr_Name nvarchar(100), RegExpr_Title nvarchar(200), RegExpr nvarchar(400), HintText nvarchar(max), Timestamp rowversion);
+create table mdFieldRight (FieldRight_ID int primary key, FieldRight_Name nvarchar(100), FieldRight_Title nvarchar(200), FABits0 bigint, FABits1 bigint, Timestamp rowversion);
+create table mdFieldFormatter (FieldFormatter_ID int primary key, FieldFormatter_Name nvarchar(100), FieldFormatter_Title nvarchar(200), Class_ID int,
+  DisplayFormat nvarchar(100), EditFormat nvarchar(100), Timestamp rowversion);
+create table mdEntity (Entity_ID int primary key, Entity_Name nvarchar(100), Entity_Title nvarchar(200), METable_ID int, Path_ID int, App_ID int,
+  Ancestor_ID int, IsAbstract bit, ClientClass_ID int, ServerClass_ID int, ClientPluginLoader_ID int, ServerPluginLoader_ID int, Timestamp rowversion);
+create table mdETable (ETable_ID int primary key, Entity_ID int, Table_ID int, ETable_Name nvarchar(100), ETable_Title nvarchar(200), MasterETable_ID int,
+  MasterFieldMap nvarchar(400), Seq_No int, IsMainTable bit, IsActive bit, IsChgAsChildChg bit, IsDeleteable bit, IsInsertable bit, IsUpdateable bit,
+  IsHighVolumn bit, IsQueriable bit, IsStrongRelation bit, Refresh_Code int, SqlWhere nvarchar(max), Timestamp rowversion);
+create table mdEField (EField_ID int primary key, Entity_ID int, ETable_ID int, Table_ID int, Field_ID int, Field_No int, FieldOrder_Code int,
+  DispLen int, IsUpdatable bit, IsVisible bit, Timestamp rowversion);
+create table mdEntityInterface (EntityInterface_ID int primary key, Entity_ID int, FromEntity_ID int, Timestamp rowversion);
+create table mdEntityInterfaceTable (EntityInterfaceTable_ID int primary key, EntityInterface_ID int, Entity_ID int, ETable_ID int, FromEntity_ID int,
+  FromETable_ID int, Timestamp rowversion);
+create table mdEntityInterfaceFunc (EntityInterfaceFunc_ID int primary key, EntityInterface_ID int, Entity_ID int, Function_ID int, FromEntity_ID int,
+  FromFunction_ID int, Timestamp rowversion);
+create table mdFunctionType (FuncType_ID int primary key, FuncType_Name nvarchar(100), FuncType_Title nvarchar(200), Category nvarchar(100),
+  HintText nvarchar(max), IsUpdateFunc bit, IsTransaction bit, IsClientSide bit, IsServerSide bit, IsSaveFirst bit, Refresh_Code int,
+  Context_Code int, Ancestor_ID int, App_ID int, ServerPluginLoader_ID int, ClientPluginLoader_ID int, Timestamp rowversion);
+create table mdFunction (Function_ID int primary key, Entity_ID int, Function_No int, Function_Name nvarchar(100), Function_Title nvarchar(200),
+  FuncType_ID int, ETable_ID int, HintText nvarchar(max), IsUpdateFunc bit, IsTransaction bit, IsClientSide bit, IsServerSide bit, IsSaveFirst bit,
+  Refresh_Code int, Context_Code int, ParamSelect_Code int, ParamTable_ID int, Permission_ID int, IsActive bit, Timestamp rowversion);
+create table mdForm (Form_ID int primary key, Form_Name nvarchar(100), Form_Title nvarchar(200), Entity_ID int, App_ID int, Path_ID int, Ancestor_ID int,
+  IsAbstract bit, Class_ID int, PluginLoader_ID int, ContextMenuForm_ID int, ContextMenu_ID int, Icon_ID int, OpenStyle_Code int, Timestamp rowversion);
+create table mdControl (Control_ID int primary key, Form_ID int, Parent_ID int, Control_No int, Control_Name nvarchar(100), Control_Title nvarchar(200),
+  Control_UID uniqueidentifier, ControlType_ID int, Category nvarchar(100), ETable_ID int, Field_ID int, Function_ID int, Command_ID int,
+  CommandForm_ID int, HintText nvarchar(max), IsActive bit, IsNative bit, Props nvarchar(max), Timestamp rowversion);
+create table mdCommand (Command_ID int primary key, Form_ID int, Parent_ID int, Command_No int, Command_Name nvarchar(100), Command_Title nvarchar(200),
+  CommandType_ID int, Function_ID int, LinkCommand_ID int, LinkForm_ID int, HintText nvarchar(max), Icon_ID int, IsActive bit, IsOnMenu bit,
+  IsSeperate bit, HasChecking bit, IsAltDown bit, IsCtrlDown bit, IsShiftDown bit, ShortCutChar nvarchar(10), Timestamp rowversion);
+create table mdControlType (ControlType_ID int primary key, ControlType_Name nvarchar(100), Ancestor_ID int, App_ID int, BuilderClass_ID int,
+  PluginLoader_ID int, Icon_ID int, IsContainer bit, CanShowField bit, CanShowFunction bit, CanShowTable bit, Command_ID int, CommandForm_ID int,
+  DefaultSubControlType_ID int, Timestamp rowversion);
+create table mdCommandType (CommandType_ID int primary key, CommandType_Name nvarchar(100), App_ID int, BuilderClass_ID int, PluginLoader_ID int,
+  Icon_ID int, IsContainer bit, HintText nvarchar(max), Timestamp rowversion);
+create table mdMenu (Menu_ID int primary key, Parent_ID int, App_ID int, Menu_No int, Menu_Name nvarchar(100), Menu_Title nvarchar(200), Form_ID int,
+  Command_ID int, Icon_ID int, IsActive bit, Timestamp rowversion);
+create table mdAssembly (Assembly_ID int primary key, Assembly_Name nvarchar(100), Assembly_Title nvarchar(200), App_ID int, DllType_Code int,
+  IsDynamic bit, Location_Code int, NameSpace nvarchar(200), UsingNameSpaces nvarchar(max), RefAssembly_ID int, DesignDoc nvarchar(max),
+  UUID uniqueidentifier, Timestamp rowversion);
+create table mdAssemblyVersion (Assembly_ID int primary key, DeployVersion nvarchar(50), Deploy_Time datetime, RecVersion bigint, Timestamp rowversion);
+create table mdClassType (ClassType_ID int primary key, ClassType_Name nvarchar(100), ClassType_Title nvarchar(200), InterfaceName nvarchar(200),
+  HandleClass_ID int, DynamicDll_ID int, Expr_Code int, RefFields nvarchar(400), Timestamp rowversion);
+create table mdClass (Class_ID int primary key, Assembly_ID int, ClassType_ID int, ClassName nvarchar(200), Timestamp rowversion);
+create table mdPartialCode (PartialCode_ID int primary key, Class_ID int, Assembly_ID int, FileName nvarchar(200), Code nvarchar(max), Timestamp rowversion);
+create table mdObject (Object_ID int primary key, MDClass_Code int, Obj_ID int, Obj_Name nvarchar(100), App_ID int, Timestamp rowversion);
+create table mdPluginType (PluginType_ID int primary key, PluginType_Name nvarchar(100), PluginType_Title nvarchar(200), MDClass_Code int, Interface_ID int,
+  ClientClass_ID int, ServerClass_ID int, EditorEntity_ID int, HintText nvarchar(max), Timestamp rowversion);
+create table mdPluginParamType (PluginParamType_ID int primary key, PluginParamType_Name nvarchar(100), Class_ID int, ContextType_ID int, ResultType_ID int,
+  Expr_Code int, RefTable_ID int, RefField_ID int, RefWhere_ID int, Timestamp rowversion);
+create table mdPluginTypeParam (PluginTypeParam_ID int primary key, PluginType_ID int, Param_No int, Param_Name nvarchar(100), PluginParamType_ID int,
+  Enum_ID int, Default_Value nvarchar(max), Default_ValueText nvarchar(max), IsArray bit, IsNullable bit, IsForClient bit, IsForServer bit,
+  RefTable_ID int, RefField_ID int, RefWhere nvarchar(max), RefWhere_ID int, HintText nvarchar(max), Timestamp rowversion);
+create table mdPluginHost (MDObj_ID int primary key, MDClass_Code int, Obj_ID int, Obj_Name nvarchar(100), App_ID int, ClientPluginLoader_ID int,
+  ServerPluginLoader_ID int, Timestamp rowversion);
+create table mdPlugin (Plugin_ID int primary key, MDObj_ID int, PluginType_ID int, Plugin_Name nvarchar(100), Seq_No int, IsActive bit,
+  ReplaceCode int, HintText nvarchar(max), Timestamp rowversion);
+create table mdPluginParam (PluginParam_ID int primary key, Plugin_ID int, PluginTypeParam_ID int, Param_Name nvarchar(100), Param_Value nvarchar(max), Timestamp rowversion);
+create table mdUser (User_ID int primary key, User_No nvarchar(50), User_Name nvarchar(100), Password nvarchar(100), IsActive bit, Timestamp rowversion);
+create table mymda_ID (Section_ID int primary key, NextID int not null);
+GO
+-- databases: model (1), user (10), business (11); apps: the system ones and MyApp (10, the default)
+insert into mdDB (DB_ID, DB_Name, SectionType_Code) values (1, 'MDA_Model', 9), (10, 'MDA_User', 1), (11, 'MDA_Data', 1);
+insert into mdApp (App_ID, App_Name, App_Title, ClientDll_ID, ServerDll_ID, CommDll_ID, WorkbenchForm_ID, MainMenuForm_ID) values
+  (1, 'MDAEngine', 'MDA Engine', 0, 0, 0, 0, 0), (2, 'MDABase', 'MDA Base', 0, 0, 0, 0, 0), (3, 'MDASupport', 'MDA Support', 0, 0, 0, 0, 0),
+  (9, 'MDAStudio', 'MDA Studio', 0, 0, 0, 0, 0), (10, 'MyApp', 'MyApp', 0, 0, 0, 0, 0);
+-- the providers of the model objects; LoadSQL runs on the SQLite cache of the model database
+insert into mdProvider (Provider_ID, Type_Name, Table_Name, IDField_Name, IDType_Code, NameField_Name, LoadSize_Code, LoadSQL, DB_ID, Assembly_ID, ClientCaches, ServerCaches) values
+  (1, 'Welroren.MDA.Base.ProviderDefine', 'mdProvider', 'Provider_ID', 3, 'Type_Name', 1, null, 1, 0, 1, 1),
+  (10, 'Welroren.MDA.Base.TableDefine', 'mdTable', 'Table_ID', 3, 'Table_Name', 3,
+   'select * from mdTable where Table_ID in (@ID); select * from mdField where Table_ID in (@ID) order by Table_ID, Field_No; select * from mdIndex where Table_ID in (@ID); select * from mdIndexField where Table_ID in (@ID); select * from mdTableInterface where Table_ID in (@ID); select * from mdTableInterfaceField where Table_ID in (@ID)', 1, 0, 1, 1),
+  (11, 'Welroren.MDA.Base.EntityDefine', 'mdEntity', 'Entity_ID', 3, 'Entity_Name', 3,
+   'select * from mdEntity where Entity_ID in (@ID); select * from mdETable where Entity_ID in (@ID) order by Entity_ID, Seq_No; select * from mdFunction where Entity_ID in (@ID) order by Entity_ID, Function_No; select * from mdEntityInterface where Entity_ID in (@ID); select * from mdEntityInterfaceTable where Entity_ID in (@ID); select * from mdEntityInterfaceFunc where Entity_ID in (@ID)', 1, 0, 1, 1),
+  (12, 'Welroren.MDA.Base.AtomDefine', 'mdAtom', 'Atom_ID', 3, 'Atom_Name', 1,
+   'select * from mdAtom where Atom_ID in (@ID); select * from mdAtomControl where Atom_ID in (@ID)', 1, 0, 1, 1),
+  (13, 'Welroren.MDA.Base.FuncTypeDefine', 'mdFunctionType', 'FuncType_ID', 3, 'FuncType_Name', 1, null, 1, 0, 1, 1),
+  (14, 'Welroren.MDA.Base.FormDefine', 'mdForm', 'Form_ID', 3, 'Form_Name', 3,
+   'select * from mdForm where Form_ID in (@ID); select * from mdControl where Form_ID in (@ID) order by Form_ID, Control_No; select * from mdCommand where Form_ID in (@ID) order by Form_ID, Command_No', 1, 0, 1, 1),
+  (15, 'Welroren.MDA.Base.AssemblyDefine', 'mdAssembly', 'Assembly_ID', 3, 'Assembly_Name', 1,
+   'select * from mdAssembly where Assembly_ID in (@ID); select * from mdClass where Assembly_ID in (@ID)', 1, 0, 1, 1),
+  (16, 'Welroren.MDA.Base.AssemblyVersionDefine', 'mdAssemblyVersion', 'Assembly_ID', 3, null, 1, null, 1, 0, 1, 1),
+  (17, 'Welroren.MDA.Base.ClassTypeDefine', 'mdClassType', 'ClassType_ID', 3, 'ClassType_Name', 1, null, 1, 0, 1, 1),
+  (18, 'Welroren.MDA.Base.ControlTypeDefine', 'mdControlType', 'ControlType_ID', 3, 'ControlType_Name', 1, null, 1, 0, 1, 1),
+  (19, 'Welroren.MDA.Base.CommandTypeDefine', 'mdCommandType', 'CommandType_ID', 3, 'CommandType_Name', 1, null, 1, 0, 1, 1),
+  (20, 'Welroren.MDA.Base.PluginTypeDefine', 'mdPluginType', 'PluginType_ID', 3, 'PluginType_Name', 1, null, 1, 0, 1, 1),
+  (21, 'Welroren.MDA.Base.EnumDefine', 'mdEnum', 'Enum_ID', 3, 'Enum_No', 1,
+   'select * from mdEnum where Enum_ID in (@ID); select * from mdEnumItem where Enum_ID in (@ID) order by Enum_ID, EnumItem_Code', 1, 0, 1, 1),
+  (22, 'Welroren.MDA.Base.PathDefine', 'mdPath', 'Path_ID', 3, 'Path_Name', 1, null, 1, 0, 1, 1),
+  (23, 'Welroren.MDA.Base.StringDefine', 'mdString', 'String_ID', 3, 'String_Name', 1, null, 1, 0, 1, 1),
+  (24, 'Welroren.MDA.Base.RegExprDefine', 'mdRegExpr', 'RegExpr_ID', 3, 'RegExpr_Name', 1, null, 1, 0, 1, 1),
+  (25, 'Welroren.MDA.Base.FieldRightDefine', 'mdFieldRight', 'FieldRight_ID', 3, 'FieldRight_Name', 1, null, 1, 0, 1, 1),
+  (26, 'Welroren.MDA.Base.FieldFormatterDefine', 'mdFieldFormatter', 'FieldFormatter_ID', 3, 'FieldFormatter_Name', 1, null, 1, 0, 1, 1);
+-- the model tables: first-level tables are copied whole into the SQLite caches (they stand in Templates/Cache.db3)
+insert into mdTableCore (Table_ID, Table_Name, KeyField_Name) values
+  (1, 'mdApp', 'App_ID'), (2, 'mdProvider', 'Provider_ID'), (3, 'mdTableCore', 'Table_ID'), (4, 'mdTableCache', 'Table_ID'), (5, 'mdTable', 'Table_ID'),
+  (6, 'mdField', 'Field_ID'), (7, 'mdAtom', 'Atom_ID'), (8, 'mdAtomControl', 'AtomControl_ID'), (9, 'mdIndex', 'Index_ID'), (10, 'mdIndexField', 'IndexField_ID'),
+  (11, 'mdTableInterface', 'TableInterface_ID'), (12, 'mdTableInterfaceField', 'TableInterfaceField_ID'), (13, 'mdEntity', 'Entity_ID'),
+  (14, 'mdETable', 'ETable_ID'), (15, 'mdFunction', 'Function_ID'), (16, 'mdEntityInterface', 'EntityInterface_ID'),
+  (17, 'mdEntityInterfaceTable', 'EntityInterfaceTable_ID'), (18, 'mdEntityInterfaceFunc', 'EntityInterfaceFunc_ID'), (19, 'mdFunctionType', 'FuncType_ID'),
+  (20, 'mdForm', 'Form_ID'), (21, 'mdControl', 'Control_ID'), (22, 'mdCommand', 'Command_ID'), (23, 'mdAssembly', 'Assembly_ID'), (24, 'mdClass', 'Class_ID'),
+  (25, 'mdAssemblyVersion', 'Assembly_ID'), (26, 'mdClassType', 'ClassType_ID'), (27, 'mdControlType', 'ControlType_ID'), (28, 'mdCommandType', 'CommandType_ID'),
+  (29, 'mdPluginType', 'PluginType_ID'), (30, 'mdEnum', 'Enum_ID'), (31, 'mdEnumItem', 'EnumItem_ID'), (32, 'mdPath', 'Path_ID'), (33, 'mdString', 'String_ID'),
+  (34, 'mdRegExpr', 'RegExpr_ID'), (35, 'mdFieldRight', 'FieldRight_ID'), (36, 'mdFieldFormatter', 'FieldFormatter_ID'), (37, 'mdPluginHost', 'MDObj_ID'),
+  (38, 'mdPlugin', 'Plugin_ID'), (39, 'mdPluginParam', 'PluginParam_ID'), (40, 'mdMenu', 'Menu_ID'), (41, 'mdFieldRef', 'AutoRec_ID'), (42, 'mdEField', 'EField_ID');
+insert into mdTableCache (Table_ID, Table_Name, TableType_Code, DB_ID, App_ID, CacheType_Code) select Table_ID, Table_Name, 0, 1, 2, 1 from mdTableCore;
+-- atoms: 17 the base id atom, 263 the timestamp atom
+insert into mdAtom (Atom_ID, Atom_Name, Atom_Title, FieldType_Code, StoreLen, DecLen, Ancestor_ID, IsActive, App_ID) values
+  (17, 'ID', 'ID', 1, 4, 0, 0, 1, 2), (18, 'Name', 'Name', 2, 100, 0, 0, 1, 2), (19, 'Title', 'Title', 2, 200, 0, 0, 1, 2),
+  (20, 'DateTime', 'DateTime', 11, 8, 0, 0, 1, 2), (21, 'Flag', 'Flag', 8, 1, 0, 0, 1, 2), (22, 'Guid', 'Guid', 41, 16, 0, 0, 1, 2),
+  (263, 'Timestamp', 'Timestamp', 42, 8, 0, 0, 1, 2);
+-- the system entities that the server builds: mymda_Session_Manager (Login, Logout) and mymda_AppEnv, with their tables in the user database
+insert into mdFunctionType (FuncType_ID, FuncType_Name, FuncType_Title, IsUpdateFunc, IsTransaction, IsClientSide, IsServerSide, IsSaveFirst, Refresh_Code, Context_Code, Ancestor_ID, App_ID) values
+  (1, 'ServerFunction', 'Server function', 0, 0, 0, 1, 0, 0, 0, 0, 2);
+insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable) values
+  (278851, 'mymda_Session', 'Sessions', 'mymda_Session', 0, 10, 3, 0, 0, 0, 1, 0, 1),
+  (16277, 'mymda_AppEnv', 'Application environment', 'mymda_AppEnv', 0, 10, 3, 0, 0, 0, 1, 0, 0);
+insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive) values
+  (278852, 278851, 1, 'Session_ID', 'Session', 0, 22, 16, 0, 1, 1, 0, 1, 1, 1, 1, 1),
+  (278853, 278851, 2, 'User_ID', 'User', 0, 17, 4, 0, 0, 1, 1, 1, 1, 1, 1, 1),
+  (278854, 278851, 3, 'Section_ID', 'Section', 0, 17, 4, 0, 0, 1, 1, 1, 1, 1, 1, 1),
+  (278855, 278851, 4, 'ComputerName', 'Computer', 0, 18, 100, 0, 0, 1, 1, 1, 1, 1, 1, 1),
+  (278856, 278851, 5, 'Login_Time', 'Login time', 0, 20, 8, 0, 0, 1, 1, 1, 1, 1, 1, 1),
+  (278857, 278851, 6, 'Logout_Time', 'Logout time', 0, 20, 8, 0, 0, 1, 1, 1, 1, 1, 1, 1),
+  (278858, 278851, 7, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 1, 1, 1),
+  (16278, 16277, 1, 'AppEnv_ID', 'ID', 0, 17, 4, 0, 1, 1, 0, 1, 1, 1, 1, 1),
+  (16279, 16277, 2, 'AppEnv_Name', 'Name', 0, 18, 100, 0, 0, 1, 1, 1, 1, 1, 1, 1),
+  (16280, 16277, 3, 'AppEnv_Value', 'Value', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1),
+  (16281, 16277, 4, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 1, 1, 1);
+insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID, Timestamp) values
+  (278850, 'mymda_Session_Manager', 'Session manager', 278859, 0, 3, 0, 0, 0, 0, 0, 0, 45858),
+  (16276, 'mymda_AppEnv', 'Application environment', 16282, 0, 3, 0, 0, 0, 0, 0, 0, 44301);
+insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, Refresh_Code) values
+  (278859, 278850, 278851, 'mymda_Session', 'Sessions', 0, 1, 1, 1, 1, 1, 1, 1, 0),
+  (16282, 16276, 16277, 'mymda_AppEnv', 'Application environment', 0, 1, 1, 1, 1, 1, 1, 1, 0);
+insert into mdFunction (Function_ID, Entity_ID, Function_No, Function_Name, Function_Title, FuncType_ID, ETable_ID, IsUpdateFunc, IsTransaction, IsClientSide, IsServerSide, IsSaveFirst, Refresh_Code, Context_Code, ParamSelect_Code, ParamTable_ID, Permission_ID, IsActive) values
+  (278860, 278850, 1, 'Login', 'Login', 1, 278859, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
+  (278861, 278850, 2, 'Logout', 'Logout', 1, 278859, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1);
+-- the developer account of the administrator
+insert into mdUser (User_ID, User_No, User_Name, Password, IsActive) values (1, 'admin', 'Administrator', 'admin', 1);
+-- new ids start above the ids that the seed and the socket registrations use
+insert into mymda_ID (Section_ID, NextID) values (1, 3000000), (2, 3000000), (3, 3000000), (9, 3000000), (10, 3000000);
