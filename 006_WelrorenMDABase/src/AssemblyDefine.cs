@@ -70,7 +70,7 @@ namespace Welroren.MDA.Base
         /// Shared catalogue of all libraries, built with DoLoadAll as its loader; the GetByID and
         /// GetByName helpers read from it by ID or by name.
         /// </summary>
-        public static ModelObjectCollection<AssemblyDefine> Provider = new ModelObjectCollection<AssemblyDefine>(DoLoadAll); 
+        public static ModelObjectCollection<AssemblyDefine> Provider = new ModelObjectCollection<AssemblyDefine>(DoLoadAll, null); 
 
         /// <summary>
         /// Creates the two caches that are left out of serialization; the class list stays null

@@ -1221,7 +1221,7 @@ namespace Welroren.MDA.Base
 			return Welroren.MDA.Base.TableDefine.Provider[Table_ID, checkExits];
         }
         
-        public static Welroren.MDA.Base.TableDefine GetByName(string TableName, bool checkExits) 
+        public static Welroren.MDA.Base.TableDefine GetByName(string TableName, bool checkExits = true) 
         {
             return Welroren.MDA.Base.TableDefine.Provider[TableName, checkExits];
         }

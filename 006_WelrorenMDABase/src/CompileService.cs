@@ -10,7 +10,6 @@ using System.Reflection;
 using System.IO;
 using System.IO.Compression;
 using Welroren.MDA.Utils;
-using Welroren.MDA.Utils.EmitAssembly;
 
 
 

@@ -396,16 +396,13 @@ namespace Welroren.MDA.Base
         #region ISupportName 成员
 
         /// <summary>
-        /// Exposes Name through the explicit interface, and values assigned through it are ignored.
+        /// Exposes Name through the explicit interface.
         /// </summary>
         string ISupportName.ObjectName
         {
             get
             {
                 return Name;
-            }
-            set
-            {
             }
         }
 

@@ -328,6 +328,11 @@ namespace Welroren.MDA.Base {
             return ci.Connection;
         }
 
+        //以枚举(CCacheType、CacheableCode、DatabaseType.SQLite)指定缓存库时，枚举值即DB_ID
+        public static TConnection GetConnnection(Enum DBID, string[] fromtables) {
+            return GetConnnection(Convert.ToInt32(DBID), fromtables);
+        }
+
         internal static TConnection GetConnnection(int DBID, string fromtable) {
             DBCacheImplement ci = GetInstance(DBID);
             ci.CheckTables(fromtable);

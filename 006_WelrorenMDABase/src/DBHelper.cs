@@ -59,7 +59,7 @@ namespace Welroren.MDA.Base {
             }
             return cmd;
         }
-        static internal RecordRefreshInfo GetRefreshInfo(TConnection conn, string TableName, string TimestampField)
+        static internal RecordRefreshInfo GetRefreshInfo(TConnection conn, string TableName, string TimestampField = "Timestamp")
         {
             object[] objs = ExecuteScalars(conn, string.Format("select count(*), max({1}) from {0}", TableName, TimestampField));
             if (objs!=null)
@@ -97,6 +97,8 @@ namespace Welroren.MDA.Base {
         private static void SynchronizeTable(TConnection FromDB, TConnection ToDB, string FromTable, string ToTable,string KeyField, string TimestampField,
             bool IsSecondTime)
         {
+            if (ToDB.DBType == DatabaseType.SQLite && !ToDB.TableExists(ToTable))
+                CreateSqliteTable(FromDB, ToDB, FromTable, ToTable, KeyField);
             RecordRefreshInfo info = DBHelper.GetRefreshInfo(ToDB, ToTable, TimestampField);
             RecordRefreshInfo newInfo = DBHelper.GetRefreshInfo(FromDB, FromTable, TimestampField);
             if (!info.Equals(newInfo))
@@ -163,6 +165,22 @@ namespace Welroren.MDA.Base {
                     SynchronizeTable(FromDB,ToDB,FromTable, ToTable, KeyField, TimestampField,true);
                 }
             }
+        }
+
+        // 按来源表的结构在缓存库中建表，KeyField 为主键
+        private static void CreateSqliteTable(TConnection FromDB, TConnection ToDB, string FromTable, string ToTable, string KeyField)
+        {
+            DataTable tb = ExecuteTable(FromDB, string.Format("select * from {0} where 1=0", FromTable));
+            StringBuilder sb = new StringBuilder();
+            foreach (DataColumn col in tb.Columns)
+            {
+                if (sb.Length > 0) sb.Append(",\n");
+                TDataType dt = string.Equals(col.ColumnName, "Timestamp", StringComparison.OrdinalIgnoreCase) ? TDataType.dtInt64 : TConvert.FromType(col.DataType);
+                sb.Append(col.ColumnName).Append(' ').Append(GetSQLDefineForSqlite(dt, 0, 6));
+                if (string.Equals(col.ColumnName, KeyField, StringComparison.OrdinalIgnoreCase))
+                    sb.Append(" PRIMARY KEY ");
+            }
+            ExecuteNonQuery(ToDB, string.Format("create table {0}(\n{1}\n)", ToTable, sb));
         }
 
         /// <summary>
@@ -332,7 +350,7 @@ namespace Welroren.MDA.Base {
             return sb.ToString();
         }
         // 绑定选项中的变参
-        public static string BindSqlString(string sql, DataRow Record)
+        public static string BindSqlString(this string sql, DataRow Record)
         {
             if (string.IsNullOrEmpty(sql))
                 return sql;

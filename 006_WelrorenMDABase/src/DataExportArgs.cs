@@ -17,6 +17,7 @@ namespace Welroren.MDA.Base
         /// </summary>
 
         ExportStructureAndData,
+        ExportData = ExportStructureAndData,
         /// <summary>
         /// 只导出数据
         /// </summary>

@@ -225,6 +225,11 @@ namespace Welroren.MDA.Base
             this.ParentRec = ParentRec;
         }
 
+        public DataRowContextWithParent(IRecContext ParentRec, TableDefine define, DataRow Row)
+            : this(ParentRec, define, Row, DataRowVersion.Default)
+        {
+        }
+
         /// <summary>
         /// 获取父对象
         /// </summary>

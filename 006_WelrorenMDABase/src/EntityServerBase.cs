@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using Welroren.MDA.Utils;
+using Welroren.MDA.Core;
 using System.Windows.Forms;
 using System.ComponentModel;
 

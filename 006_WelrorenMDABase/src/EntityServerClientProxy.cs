@@ -1,7 +1,6 @@
 using System;
 using Welroren.MDA.Utils;
 using System.Data;
-using Welroren.MDA.Base.EntityPortal;
 
 
 

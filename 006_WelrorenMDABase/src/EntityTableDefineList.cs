@@ -1,7 +1,6 @@
 using System;
 using Welroren.MDA.Utils;
 using Welroren.MDA.Core;
-using Welroren.MDA.Utils.Log;
 
 namespace Welroren.MDA.Base
 {

@@ -8,7 +8,6 @@
 using System;
 
 using Welroren.MDA.Utils ;
-using Welroren.MDA.Utils.Serialization;
 using Welroren.MDA.Core ;
 
 

@@ -265,7 +265,7 @@ namespace Welroren.MDA.Base
                 {
                     string msg = "内容错误 “{1}” 不是正确的选择项{0}.";
 
-                    throw new Welroren.MDA.Utils.MDAException(msg, new object[] { Define.Title, text });
+                    throw new MDAException(msg, new object[] { Define.Title, text });
                 }
             }
             return rows;

@@ -1,5 +1,4 @@
 using System;
-using Welroren.MDA.Utils.Toolkit;
 
 namespace Welroren.MDA.Base
 {
@@ -19,6 +18,7 @@ namespace Welroren.MDA.Base
 		, Expr = 1
 		, Template = 2
 		, CodeSnippet = 3
+		, Delegate = CodeSnippet
 	}
 
 	#endregion
@@ -132,11 +132,6 @@ namespace Welroren.MDA.Base
 		, FormOpenPluginContext = 110
 	}
 
-	public enum DataExportOption
-	{
-		ExportStructure = 0,
-		ExportData = 1
-	}
 	#endregion
 
 	#region 数据导出
@@ -148,18 +143,6 @@ namespace Welroren.MDA.Base
 		Linked = 2
 	}
 
-	public enum ExportRecordRange
-	{
-		CurrentRecord = 0,
-		CurrentAllRecords = 1
-	}
-
-	public enum ExportStyle
-	{
-		Excel = 0,
-		Txt = 1,
-		XML = 2
-	}
 	#endregion
 
 	#region 功能执行专用
@@ -189,6 +172,7 @@ namespace Welroren.MDA.Base
 
 		, CurrentID = 8			//当前主键值
 		, NoRecord = 9			//不需要任何记录
+		, Field = 7
 	}
 
 	/// <summary>功能调用选项
@@ -224,6 +208,12 @@ namespace Welroren.MDA.Base
 		, OpenScalars = 8
 		, OpenTable = 16
 		, OpenDataSet = 32
+		, NonQuery = OpenNonQuery
+		, IDataReader = OpenReader
+		, Scalar = OpenScalar
+		, Scalars = OpenScalars
+		, Table = OpenTable
+		, DataSet = OpenDataSet
 	}
 
 	public enum DBSectionTypeCode
@@ -260,6 +250,9 @@ namespace Welroren.MDA.Base
 	{
 		NoStorage = 0
 		, Storage = 2
+		, None = NoStorage
+		, Local = NoStorage
+		, AbsoluteExpiration = NoStorage
 	}
 
 	public enum ParamDirection
@@ -271,6 +264,13 @@ namespace Welroren.MDA.Base
 		, Temporal = 4
 		, SQLParam = 128
 		, All = 135
+		, In = Input
+		, Out = Output
+		, pdOut = Output
+		, Fetch = Output
+		, ClientToServer = Input
+		, InAndOutForSourceInput = InputOutput
+		, Internal = Temporal
 	}
 
 	#endregion
@@ -294,6 +294,7 @@ namespace Welroren.MDA.Base
 
 		//带默认值反查方式
 		, DefaultValueLookup = 4
+		, fFLDRELAT = LookupValue
 	}
 
 	
@@ -371,6 +372,11 @@ namespace Welroren.MDA.Base
 		, Modeless = 3
 		, Box = 4
 		, GridSeek = 5
+		, MDIChild = MDAChild
+		, NonMDIChild = MDAMain
+		, ModalLess = Modeless
+		, Modal = Box
+		, ModalDialog = GridSeek
 	}
 
 	#endregion
@@ -470,6 +476,8 @@ namespace Welroren.MDA.Base
 		, Duplicate	 = 1
 		, DuplicateWithCopy = 2
 		, AutoDuplicate = 3
+		, Default = 4
+		, 用户默认值 = Default
 	}
 	#endregion
 	#region 字段选择方式代码
@@ -496,6 +504,11 @@ namespace Welroren.MDA.Base
 		, ImportFields    = 512		//选择须要导入的的字段
 		, ExportFields    = 1024	//选择须要导出的的字段
 		, DupFields		  = 2048	//选择须要重复复制的的字段
+		, FieldName = CustomFields
+		, Key = IDField
+		, ft_IdentityField = IDField
+		, NotPK = 4096
+		, NonePK = NotPK
 	}
 	#endregion
 	#region 声明类型
@@ -544,6 +557,13 @@ namespace Welroren.MDA.Base
 		, CachePath = 101
 		, LocalDynamicPath = 102
 		, AppTempFile = 103
+		, Attach = MyDocuments
+		, mdAs = MyDocuments
+		, UserDesk = DesktopDirectory
+		, DataHome = LocalDynamicPath
+		, Uninstall = InstallPath
+		, WebRoot = InstallPath
+		, DevelRoot = InstallPath
 	}
 
 	#endregion

@@ -6,7 +6,8 @@ namespace Welroren.MDA.Base
 	{
 		False,
 		True,
-		Default
+		Default,
+		NONE = Default
 	}
 
 	/// <summary>
@@ -44,7 +45,15 @@ namespace Welroren.MDA.Base
 		/// <summary>
 		/// 是否安排子线程
 		/// </summary>
-		ArrangeTask = 4
+		ArrangeTask = 4,
+		None = No,
+		Sync = No,
+		NoAJAX = No,
+		CLIENT = No,
+		SyncAJAX = Delay,
+		WholeRecordForm = Delay,
+		Wait = Asychronize,
+		Response = Asychronize
 	}
 
 	[Obsolete("delete it,lisi")]
@@ -91,7 +100,11 @@ namespace Welroren.MDA.Base
 		Stopped,
 		Starting,
 		Running,
-		Stopping
+		Stopping,
+		None = Stopped,
+		Stop = Stopped,
+		Run = Running,
+		Start = Running
 	}
 
 	public enum Base_ActiveState

@@ -9,7 +9,6 @@ using System.Xml.Serialization;
 using Welroren.MDA.Base;
 using Welroren.MDA;
 using Welroren.MDA.Utils;
-using Welroren.MDA.BaseFrm;
 
 namespace Welroren.MDA.Base
 {

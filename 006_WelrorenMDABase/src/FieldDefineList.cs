@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Welroren.MDA.Utils;
 
 namespace Welroren.MDA.Base
 {

@@ -64,21 +64,21 @@ namespace Welroren.MDA.Base
         /// RefreshData output only, and the rest both ways. Getters look the value up by name and
         /// type.
         /// </summary>
-        public DataSet Delta { get { return InnerGetParams(PN_Delta, typeof(DataSet)) as DataSet; } set { Add(PN_Delta, ParamDirection.Input, value); } }
-        public DataSet RefreshData { get { return InnerGetParams(PN_RefreshData, typeof(DataSet)) as DataSet; } set { Add(PN_RefreshData, ParamDirection.Output, value); } }
+        public DataSet Delta { get { return InnerGetParams(PN_Delta, typeof(DataSet), false) as DataSet; } set { Add(PN_Delta, ParamDirection.Input, value); } }
+        public DataSet RefreshData { get { return InnerGetParams(PN_RefreshData, typeof(DataSet), false) as DataSet; } set { Add(PN_RefreshData, ParamDirection.Output, value); } }
         /// <summary>
         /// This getter unboxes directly, so the stored value must be a bool; the timestamp and
         /// UpdateDone getters convert through TConvert instead.
         /// </summary>
-        public bool NeedRefresh { get { return (bool)InnerGetParams(PN_NeedRefresh, typeof(bool)); } set { Add(PN_NeedRefresh, ParamDirection.InputOutput, value); } }
-        public Int64 OrgTimestamp { get { return TConvert.ToInt64(InnerGetParams(PN_OrgTimestamp, typeof(Int64))); } set { Add(PN_OrgTimestamp, ParamDirection.InputOutput, value); } }
-        public bool UpdateDone { get { return TConvert.ToBoolean(InnerGetParams(PN_UpdateDone, typeof(bool))); } set { Add(PN_UpdateDone, ParamDirection.InputOutput, value); } }
+        public bool NeedRefresh { get { return (bool)InnerGetParams(PN_NeedRefresh, typeof(bool), false); } set { Add(PN_NeedRefresh, ParamDirection.InputOutput, value); } }
+        public Int64 OrgTimestamp { get { return TConvert.ToInt64(InnerGetParams(PN_OrgTimestamp, typeof(Int64), false)); } set { Add(PN_OrgTimestamp, ParamDirection.InputOutput, value); } }
+        public bool UpdateDone { get { return TConvert.ToBoolean(InnerGetParams(PN_UpdateDone, typeof(bool), false)); } set { Add(PN_UpdateDone, ParamDirection.InputOutput, value); } }
         /// <summary>
         /// Setting new table data clears the cached list, so TableParams is rebuilt from the new
         /// data on next access.
         /// </summary>
-        public ParamContextListData TableParamDatas { get { return InnerGetParams(PN_TableParamDatas, typeof(ParamContextListData)) as ParamContextListData; } set { _TableParams = null; Add(PN_TableParamDatas, ParamDirection.Input, value); } }
-        public Int64 MaxTimestamp { get { return TConvert.ToInt64(InnerGetParams(PN_MaxTimestamp, typeof(Int64))); } set { Add(PN_MaxTimestamp, ParamDirection.InputOutput, value); } }
+        public ParamContextListData TableParamDatas { get { return InnerGetParams(PN_TableParamDatas, typeof(ParamContextListData), false) as ParamContextListData; } set { _TableParams = null; Add(PN_TableParamDatas, ParamDirection.Input, value); } }
+        public Int64 MaxTimestamp { get { return TConvert.ToInt64(InnerGetParams(PN_MaxTimestamp, typeof(Int64), false)); } set { Add(PN_MaxTimestamp, ParamDirection.InputOutput, value); } }
 
         public TableUpdateContextList TableParams
         {

@@ -1,6 +1,6 @@
 namespace Welroren.MDA.Base
 {
-using System;using System.Collections.Generic;using System.Text;using Welroren.MDA.Utils;using System.Reflection;using DB=Welroren.MDA.Utils.DBHelper;using System.Data;using System.Windows.Forms;using System.Runtime.Serialization;
+using System;using System.Collections.Generic;using System.Text;using Welroren.MDA.Utils;using System.Reflection;using DB=Welroren.MDA.Base.DBHelper;using System.Data;using System.Windows.Forms;using System.Runtime.Serialization;
 [Serializable]
 public  class FormDefine:BaseModalObject<int>,IDisposable,ISocketDefine
 {

@@ -1,6 +1,5 @@
 using System;
 using Welroren.MDA.Utils;
-using Welroren.MDA.Utils.Toolkit;
 
 namespace Welroren.MDA.Base
 {

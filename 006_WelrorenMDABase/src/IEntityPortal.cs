@@ -1,7 +1,6 @@
 using System;
 using System.ServiceModel;
 using Welroren.MDA.Utils;
-using Welroren.MDA.Base.DataHelper;
 using System.Data;
 
 namespace Welroren.MDA.Base

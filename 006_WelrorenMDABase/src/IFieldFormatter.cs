@@ -1,5 +1,4 @@
 using System;
-using Welroren.MDA.Utils.Toolkit;
 
 namespace Welroren.MDA.Base
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Welroren.MDA.Utils;
-using Welroren.MDA.Utils.Toolkit;
 
 namespace Welroren.MDA.Base
 {

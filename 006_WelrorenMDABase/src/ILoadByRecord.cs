@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using Welroren.MDA.Utils.Toolkit;
 
 namespace Welroren.MDA.Base
 {

@@ -1,5 +1,4 @@
 using System;
-using Welroren.MDA.Utils.Toolkit;
 using Welroren.MDA.Utils;
 
 namespace Welroren.MDA.Base

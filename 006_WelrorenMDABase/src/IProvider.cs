@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Welroren.MDA.Utils.Toolkit;
 using Welroren.MDA.Utils;
 
 namespace Welroren.MDA.Base

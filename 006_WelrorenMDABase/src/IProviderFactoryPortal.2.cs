@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ServiceModel;
+using Welroren.MDA.Utils;
 
 namespace Welroren.MDA.Base
 {

@@ -1,4 +1,3 @@
-using Welroren.MDA.Utils.Toolkit;
 
 namespace Welroren.MDA.Base
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Welroren.MDA.Utils.Toolkit;
 using Welroren.MDA.Utils;
 
 namespace Welroren.MDA.Base

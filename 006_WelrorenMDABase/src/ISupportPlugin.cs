@@ -36,9 +36,18 @@ namespace Welroren.MDA.Base
     [Flags]
     public enum PluginSocketReplaceCode
     {
-        Append = 1
+        None = 0
+        , Append = 1
         , BeOverride = 2
         , ToReplaceSameNo = 4
         , ToReplaceSameType = 8
+        // 各版本生成代码所用的名称
+        , NoTranscend = Append, Add = Append, Insert = Append, OnlyAppend = Append, LastestInsert = Append
+        , New = Append, NoReplace = Append, Default = Append, Auto = Append, Before = Append
+        , Replaceable = BeOverride, Base = BeOverride, Inherited = BeOverride, Old = BeOverride
+        , DevelopKeep = BeOverride, System = BeOverride, BeforeReplaced = BeOverride
+        , Replace = ToReplaceSameNo, NormalReplace = ToReplaceSameNo, ReplaceCode = ToReplaceSameNo, ReplaceOnly = ToReplaceSameNo
+        , New_Host_Replace = ToReplaceSameNo, Replace_InsteadIntherit = ToReplaceSameNo, Stop = ToReplaceSameNo
+        , ReplaceType = ToReplaceSameType, Implement = ToReplaceSameType, PlugAndSlot = ToReplaceSameType, Merge = ToReplaceSameType
     }
 }

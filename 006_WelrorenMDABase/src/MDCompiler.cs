@@ -16,7 +16,6 @@ using System.Reflection;
 using System.CodeDom.Compiler;
 using System.IO;
 
-using Welroren.MDA.BaseUIForm;
 using Welroren.MDA.Utils;
 using Welroren.MDA.Core;
 using System.Collections;

@@ -1191,6 +1191,8 @@ namespace Welroren.MDA.Base
             if (e.Action == CollectionChangeAction.Add)
             {
                 DataTable table = e.Element as DataTable;
+                if (table is MDTable && FTables != null && !FTables.Contains((MDTable)table))
+                    FTables.Add((MDTable)table);
                 if (table != null)
                 {
                     foreach (DataColumn col in table.Columns)
@@ -1310,6 +1312,11 @@ namespace Welroren.MDA.Base
         {
             if (this.HasChanges())
                 this.ApplyUpdate();
+        }
+
+        public RecEventContext CurrentRecord()
+        {
+            return CurrentRecord(null, true);
         }
 
         public RecEventContext CurrentRecord(bool NeedExists)

@@ -5,7 +5,6 @@ using System.Data;
 using System.Data.Common;
 using System.Data.SqlClient;
 using Welroren.MDA.Utils;
-using Welroren.MDA.Utils.Schema;
 
 namespace Welroren.MDA.Base
 {

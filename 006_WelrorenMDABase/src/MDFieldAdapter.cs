@@ -11,7 +11,6 @@ using System;
 using System.ComponentModel;
 using Welroren.MDA;
 using Welroren.MDA.Utils;
-using Welroren.MDA.BaseFrm;
 
 namespace Welroren.MDA.Base
 {

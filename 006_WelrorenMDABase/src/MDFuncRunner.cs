@@ -26,6 +26,21 @@ namespace Welroren.MDA.Base
 		/// </summary>
 		static IFuncProxyArrange _Accessor;
 
+		/// <summary>
+		/// 登记安排任务执行的访问器
+		/// </summary>
+		public static void RegisterTaskAccessor(IFuncProxyArrange accessor)
+		{
+			_Accessor = accessor;
+		}
+
+		static IFuncProxyArrange GetTaskAccessor()
+		{
+			if (_Accessor == null)
+				throw new MDAException("没有登记安排任务的访问器(IFuncProxyArrange)");
+			return _Accessor;
+		}
+
 		#endregion
 
 		#region 属性

@@ -12,6 +12,10 @@ namespace Welroren.MDA.Base
         , SetAsNull = 3
         , Check = 4		//是字符 则判断"NoData"
         , Unknown = 99	//还不知道
+          , None = No
+          , AutoDelete = Delete
+          , HandExecute = SetAsNull
+          , RefuseDelete = Check
     }
 
     /// <summary>字段顺序移动方向
@@ -67,6 +71,20 @@ namespace Welroren.MDA.Base
         , MsgTemplate = 70
         , GlobalRight = 80
         , Privilege = 90
+          , mdAtom = Atom
+          , mdField = Field
+          , mdTable = Table
+          , mdEntity = Entity
+          , mdForm = Form
+          , mdCommand = Command
+          , mdCommandType = CommandType
+          , mdFormEntity = 17
+          , mdTreeEntity = 18
+          , mdRowForm = 19
+          , mdTreeForm = 20
+          , LDBPlugin = Entity
+          , MDTablePlugin = EntityTable
+          , RecForm = Form
     }
 
     /// <summary>模型类的类型代码

@@ -98,7 +98,7 @@ namespace Welroren.MDA.Base
 
         #endregion
         #region RecField抽象成员
-        protected override Welroren.MDA.Utils.FieldDefine GetDefine()
+        protected override Welroren.MDA.Base.FieldDefine GetDefine()
         {
             return null;
         }

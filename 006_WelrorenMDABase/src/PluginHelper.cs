@@ -1,7 +1,5 @@
 using Welroren.MDA.Base;
 using Welroren.MDA.Core;
-using Welroren.MDA.Core.Plugin;
-using Welroren.MDA.Schema;
 using Welroren.MDA.Utils;
 using System;
 using System.Collections.Generic;

@@ -2,6 +2,19 @@ namespace Welroren.MDA.Base
 {
 using System;
 
+	public static class ProviderService
+	{
+		public static void Refresh()
+		{
+			ProviderService<int>.Refresh();
+		}
+		// 设计状态切换后动态程序集的目录不同，已打开的提供者重新建立
+		public static void SetDesigning()
+		{
+			if (ProviderService<int>.IsStarted) ProviderService<int>.Clear();
+		}
+	}
+
 	public static class ProviderService<TKey>
 	{
 		private static ProviderFactory<TKey> s_Factory = null;

@@ -5,7 +5,6 @@ using System.Data;
 using System.Collections.Generic;
 
 using Welroren.MDA.Utils;
-using Welroren.MDA.Base.Design;
 using System.ServiceModel;
 
 #endregion

@@ -3,9 +3,7 @@ using System.Data;
 using System.Data.Common;
 using System.Collections;
 using System.Collections.Generic;
-using Welroren.MDA.Base.Remote;
 using Welroren.MDA.Utils;
-using Welroren.MDA.Core.MetaData;
 
 namespace Welroren.MDA.Base
 {

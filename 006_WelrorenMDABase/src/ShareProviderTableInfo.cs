@@ -10,6 +10,10 @@ namespace Welroren.MDA.Base
     [Serializable]
     public class ShareProviderTableInfo: RecordRefreshInfo
     {
+        public ShareProviderTableInfo(int RecCount, long MaxTimestamp, DateTime Time)
+            : base(RecCount, MaxTimestamp, Time)
+        {
+        }
 
     }
 }

@@ -161,14 +161,14 @@ and a.Plugin_ID = @Plugin_ID;
 
             string SocketProviderFileName = IO.Path.Combine(Ass.GetSourcePath(), "SocketProvider.cs");
             string SocketProvider = null;
-            if (IO.File.Exists(SocketProviderFileName + ".cs"))
-                SocketProvider = IO.File.ReadAllText(SocketProviderFileName + ".cs");
+            if (IO.File.Exists(SocketProviderFileName))
+                SocketProvider = IO.File.ReadAllText(SocketProviderFileName);
 
             {
                 foreach (DataRow r in t.Rows)
                 {
                     SocketDefine define = new SocketDefine();
-                    define.Load(new DataRowContext(r));
+                    define.Load(new DataRowContext(r, DataRowVersion.Default));
                     all.Add(define);
                     dict[define.ID] = GetScript(define, Ass, SocketProvider, db);
                 }

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Welroren.MDA.Core.MetaData;
 
 namespace Welroren.MDA.Base
 {

@@ -25,6 +25,11 @@ namespace Welroren.MDA.Base
             return Field;
         }
 
+        public bool Contains(string fieldName)
+        {
+            return IndexOf(fieldName) >= 0;
+        }
+
         protected override void OnInsert(int index, Object value)
         {
             if (ClientTable != null)

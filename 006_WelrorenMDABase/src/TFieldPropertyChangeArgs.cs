@@ -1,5 +1,4 @@
 using System;
-using Welroren.MDA.Core.MetaData;
 
 namespace Welroren.MDA.Base
 {

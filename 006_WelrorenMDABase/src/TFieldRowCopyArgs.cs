@@ -1,5 +1,4 @@
 using System.Data;
-using Welroren.MDA.Core.MetaData;
 
 namespace Welroren.MDA.Base
 {

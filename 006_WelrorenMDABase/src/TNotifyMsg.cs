@@ -12,7 +12,7 @@ namespace Welroren.MDA.Base
         {
             base.WndProc(ref m);
 
-            if (m.Msg >= (int)Msg.WM_USER && Notify != null)
+            if (m.Msg >= (int)Utils.WinConst.WM_USER && Notify != null)
             {
                 Notify(this, new TNofityMsgArgs(m));
             }

@@ -14,7 +14,6 @@ namespace Welroren.MDA.Base
     using System.Data;
     
 	using System.Collections.Generic;
-using MdaClient;
 
     
 

@@ -481,7 +481,7 @@ namespace Welroren.MDA.Base
             }
         }
 
-        public static DataTable CopyDataTable(DataView dv, string selectFields, string selectFieldfilter)
+        public static DataTable CopyDataTable(this DataView dv, string selectFields, string selectFieldfilter)
         {
             DataTable toTable = CopyDataStru(dv.Table, selectFields);
             string oldFilter = dv.RowFilter;

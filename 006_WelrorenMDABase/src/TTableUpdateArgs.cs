@@ -3,7 +3,6 @@ using System;
 namespace Welroren.MDA.Base
 {
     using DataTable = System.Data.DataTable;
-    using TColorConfig = Welroren.MDA.Core.ConfigurationTools.ColorConfig;
     public class TTableUpdateArgs : EventArgs
     {
         private DataTable FDelta;

@@ -1,4 +1,3 @@
-using Welroren.MDA.Base.Expr;
 using Welroren.MDA.Utils;
 using System;
 using System.Collections.Generic;
@@ -66,7 +65,7 @@ namespace Welroren.MDA.Base
 				{
 					ParamContext extra = GetExParam(TableName);
 
-					TableDefine td = Owner.Tables[TableName];
+					MDTableAdapter td = Owner.Tables[TableName];
 					ctx = new TableUpdateContext(td, EntityContext, extra);
 					this.Params.Add(TableName, ctx);
 				}

@@ -98,6 +98,11 @@ namespace Welroren.MDA.Core
             Add(new ErrorInfo(msg, level));
         }
 
+        public void Add(TDataError errors)
+        {
+            AddRange(errors);
+        }
+
         /// <summary>
         /// 致命错误数
         /// </summary>

@@ -107,7 +107,7 @@ namespace Welroren.MDA.Utils
         /// <param name="strs">字符串列表</param>
         /// <param name="sepaChar">分隔符</param>
         /// <returns>使用分隔符连接后的字符串</returns>
-        public static string Merge(ICollection<string> strs, char sepaChar)
+        public static string Merge(this ICollection<string> strs, char sepaChar)
         {
             if (strs == null || strs.Count == 0)
                 return string.Empty;

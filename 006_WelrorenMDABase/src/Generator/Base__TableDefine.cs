@@ -1,4 +1,3 @@
-using Welroren.MDA.Core.MetaData;
 using Welroren.MDA.Utils;
 
 
