@@ -14,6 +14,14 @@ namespace Welroren.MDA.Base
         {
         }
 
+        /// <summary>
+        /// The service's configuration is not taken from the running program's own configuration: the caller loads
+        /// it with LoadConfigurationSection from the configuration it opened (MDA.Host reads MDA.Service's).
+        /// </summary>
+        protected override void ApplyConfiguration()
+        {
+        }
+
         public new void LoadConfigurationSection(ServiceElement serviceSection)
         {
             base.LoadConfigurationSection(serviceSection);
