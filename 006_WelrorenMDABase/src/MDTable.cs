@@ -761,7 +761,7 @@ namespace Welroren.MDA.Base
 
         private void FetchPage(TRecordPageInfo page, int count)
         {
-            page.Count = count;
+            page.Count = count > 0 ? count : -1;
             EntityFetchClientContext e = new EntityFetchClientContext(this, page, GetSortInfo(page), GetWhereInfo(), string.IsNullOrEmpty(SelectFields) ? "*" : SelectFields);
             e.FillType = count > 0 ? MDTableFetchDataType.Page : MDTableFetchDataType.All;
             if (FetchingData != null)

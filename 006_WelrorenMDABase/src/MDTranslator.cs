@@ -215,7 +215,7 @@ namespace Welroren.MDA.Base
         public string PreText { get; set; }
         private string TranslateMethodBody(bool IsBlock, string text, ref List<string> RefFields)
         {
-            using(TextWriter tw = new StringWriter())
+            using(TextWriter tw = new StringWriter() { NewLine = "\r\n" })
             {
                 using (IndentedTextWriter iw = new IndentedTextWriter(tw, TCodeTag.GetIndentStr(1)))
                 {
@@ -273,7 +273,7 @@ namespace Welroren.MDA.Base
                     break;
             }
             string methodBody = TranslateMethodBody(IsBlock,text, ref RefFields);
-            using (TextWriter sw = new StringWriter())
+            using (TextWriter sw = new StringWriter() { NewLine = "\r\n" })
             {
                 using (IndentedTextWriter iw = new IndentedTextWriter(sw, TCodeTag.GetIndentStr(1)))
                 {

@@ -24,7 +24,7 @@ namespace Welroren.MDA.Base {
 		/// </summary>
 		public MDUnTranslator(string unTranslatorStr) {
 			_untranslatorstr = unTranslatorStr;
-			TextWriter Temp = new StringWriter();
+			TextWriter Temp = new StringWriter() { NewLine = "\r\n" };
 			DoHandleTemmplate(Temp, unTranslatorStr);
 			UnTranslatorStr = Temp.ToString();
 		}

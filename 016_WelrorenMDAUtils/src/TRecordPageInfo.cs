@@ -14,7 +14,7 @@ namespace Welroren.MDA.Utils
     }
 
     /// <summary>
-    /// 分页取数信息: which page is fetched, how many records a page holds (0: all), and whether the
+    /// 分页取数信息: which page is fetched, how many records a page holds (-1: all), and whether the
     /// server also returns the page count and the maximum timestamp.
     /// </summary>
     [Serializable]
@@ -30,7 +30,7 @@ namespace Welroren.MDA.Utils
         }
 
         public TPageKind PageKind { get; set; }
-        public int Count { get; set; }
+        public int Count { get; set; } = -1;
         public bool ReqPageCount { get; set; }
         public bool ReqTimestamp { get; set; }
     }
