@@ -35,6 +35,7 @@ namespace MDA.Service
             CommandLineParams par = new CommandLineParams(args1);
 
             CloudAppEnv.WebInit(config, par);
+            IsOpened = true;
         }
 
         private void DoClose()
