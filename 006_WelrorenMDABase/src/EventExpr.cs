@@ -14,6 +14,11 @@ namespace Welroren.MDA.Base
 
         public List<string> RelFields { get; private set; }
 
+        public EventExpr(ExprEvent<T, C> onCalc)
+            : this(onCalc, null)
+        {
+        }
+
         public EventExpr(ExprEvent<T, C> onCalc, string dependFields)
         {
             OnCalc = onCalc;
