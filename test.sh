@@ -4,6 +4,8 @@
 set -uo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
+# the programs keep their local data (metadata caches) under $XDG_DATA_HOME: the tests get their own
+export XDG_DATA_HOME="$PWD/install/TestData"
 if ! dotnet build MDA.sln -nologo -clp:ErrorsOnly; then
   echo "build failed"; echo "0 passed, 1 failed"; exit 1
 fi

@@ -78,14 +78,18 @@ create table mdCommandType (CommandType_ID int primary key, CommandType_Name nva
 create table mdMenu (Menu_ID int primary key, Parent_ID int, App_ID int, Menu_No int, Menu_Name nvarchar(100), Menu_Title nvarchar(200), Form_ID int,
   Command_ID int, Icon_ID int, IsActive bit, Timestamp rowversion);
 create table mdAssembly (Assembly_ID int primary key, Assembly_Name nvarchar(100), Assembly_Title nvarchar(200), App_ID int, DllType_Code int,
-  IsDynamic bit, Location_Code int, NameSpace nvarchar(200), UsingNameSpaces nvarchar(max), RefAssembly_ID int, DesignDoc nvarchar(max),
+  IsDynamic bit, Location_Code int, NameSpace nvarchar(200), UsingNameSpaces nvarchar(max), DesignDoc nvarchar(max),
   UUID uniqueidentifier, Timestamp rowversion);
-create table mdAssemblyVersion (Assembly_ID int primary key, DeployVersion nvarchar(50), Deploy_Time datetime, RecVersion bigint, Timestamp rowversion);
+create table mdAssemblyVersion (Assembly_ID int primary key, DeployVersion int, Deploy_Time datetime, RecVersion int, Timestamp rowversion);
 create table mdClassType (ClassType_ID int primary key, ClassType_Name nvarchar(100), ClassType_Title nvarchar(200), InterfaceName nvarchar(200),
   HandleClass_ID int, DynamicDll_ID int, Expr_Code int, RefFields nvarchar(400), Timestamp rowversion);
-create table mdClass (Class_ID int primary key, Assembly_ID int, ClassType_ID int, ClassName nvarchar(200), Timestamp rowversion);
-create table mdPartialCode (PartialCode_ID int primary key, Class_ID int, Assembly_ID int, FileName nvarchar(200), Code nvarchar(max), Timestamp rowversion);
-create table mdObject (Object_ID int primary key, MDClass_Code int, Obj_ID int, Obj_Name nvarchar(100), App_ID int, Timestamp rowversion);
+create table mdAssemblyRef (AssemblyRef_ID int primary key, Assembly_ID int, RefAssembly_ID int, Timestamp rowversion);
+create table mdClass (Class_ID int primary key, Assembly_ID int, ClassType_ID int, ClassName nvarchar(200), ClassTitle nvarchar(200), ScriptText nvarchar(max),
+  Timestamp rowversion);
+create table mdPartialCode (PartialCode_ID int primary key, Owner_ID int, MDClass_Code int, IsForClient bit, CodeText nvarchar(max), IsActive bit,
+  Timestamp rowversion);
+create table mdObject (MDObj_ID int primary key, Container_ID int, Obj_Name nvarchar(100), Container_Name nvarchar(100), Obj_Seq int, App_ID int,
+  IsActive bit, Timestamp rowversion);
 create table mdPluginType (PluginType_ID int primary key, PluginType_Name nvarchar(100), PluginType_Title nvarchar(200), MDClass_Code int, Interface_ID int,
   ClientClass_ID int, ServerClass_ID int, EditorEntity_ID int, HintText nvarchar(max), Timestamp rowversion);
 create table mdPluginParamType (PluginParamType_ID int primary key, PluginParamType_Name nvarchar(100), Class_ID int, ContextType_ID int, ResultType_ID int,
@@ -93,18 +97,19 @@ create table mdPluginParamType (PluginParamType_ID int primary key, PluginParamT
 create table mdPluginTypeParam (PluginTypeParam_ID int primary key, PluginType_ID int, Param_No int, Param_Name nvarchar(100), PluginParamType_ID int,
   Enum_ID int, Default_Value nvarchar(max), Default_ValueText nvarchar(max), IsArray bit, IsNullable bit, IsForClient bit, IsForServer bit,
   RefTable_ID int, RefField_ID int, RefWhere nvarchar(max), RefWhere_ID int, HintText nvarchar(max), Timestamp rowversion);
-create table mdPluginHost (MDObj_ID int primary key, MDClass_Code int, Obj_ID int, Obj_Name nvarchar(100), App_ID int, ClientPluginLoader_ID int,
-  ServerPluginLoader_ID int, Timestamp rowversion);
-create table mdPlugin (Plugin_ID int primary key, MDObj_ID int, PluginType_ID int, Plugin_Name nvarchar(100), Seq_No int, IsActive bit,
-  ReplaceCode int, HintText nvarchar(max), Timestamp rowversion);
-create table mdPluginParam (PluginParam_ID int primary key, Plugin_ID int, PluginTypeParam_ID int, Param_Name nvarchar(100), Param_Value nvarchar(max), Timestamp rowversion);
+create table mdPluginHost (Obj_ID int primary key, MDClass_Code int, Obj_Name nvarchar(100), ClientPluginLoader_ID int, ServerPluginLoader_ID int,
+  App_ID int, Timestamp rowversion);
+create table mdPlugin (Plugin_ID int primary key, Owner_ID int, Plugin_Title nvarchar(200), MDClass_Code int, Seq_No int, PluginType_ID int,
+  IsDebug bit, IsDebugParam bit, IsStaticBuild bit, Replace_Code int, Debugger_ID int, IsActive bit, Timestamp rowversion);
+create table mdPluginParam (PluginParam_ID int primary key, Plugin_ID int, PluginTypeParam_ID int, ParamValue nvarchar(max), ArrayIndex int,
+  IsConstValue bit, TreeLevel int, Parent_ID int, ParamExpr_ID int, Timestamp rowversion);
 create table mdUser (User_ID int primary key, User_No nvarchar(50), User_Name nvarchar(100), Password nvarchar(100), IsActive bit, Timestamp rowversion);
 create table mymda_ID (Section_ID int primary key, NextID int not null);
 GO
 -- databases: model (1), user (10), business (11); apps: the system ones and MyApp (10, the default)
 insert into mdDB (DB_ID, DB_Name, SectionType_Code) values (1, 'MDA_Model', 9), (10, 'MDA_User', 1), (11, 'MDA_Data', 1);
 insert into mdApp (App_ID, App_Name, App_Title, ClientDll_ID, ServerDll_ID, CommDll_ID, WorkbenchForm_ID, MainMenuForm_ID) values
-  (1, 'MDAEngine', 'MDA Engine', 0, 0, 0, 0, 0), (2, 'MDABase', 'MDA Base', 0, 0, 0, 0, 0), (3, 'MDASupport', 'MDA Support', 0, 0, 0, 0, 0),
+  (1, 'MDAEngine', 'MDA Engine', 0, 0, 0, 0, 0), (2, 'MDABase', 'MDA Base', 0, 21, 0, 0, 0), (3, 'MDASupport', 'MDA Support', 0, 31, 0, 0, 0),
   (9, 'MDAStudio', 'MDA Studio', 0, 0, 0, 0, 0), (10, 'MyApp', 'MyApp', 0, 0, 0, 0, 0);
 -- the providers of the model objects; LoadSQL runs on the SQLite cache of the model database
 insert into mdProvider (Provider_ID, Type_Name, Table_Name, IDField_Name, IDType_Code, NameField_Name, LoadSize_Code, LoadSQL, DB_ID, Assembly_ID, ClientCaches, ServerCaches) values
@@ -119,7 +124,7 @@ insert into mdProvider (Provider_ID, Type_Name, Table_Name, IDField_Name, IDType
   (14, 'Welroren.MDA.Base.FormDefine', 'mdForm', 'Form_ID', 3, 'Form_Name', 3,
    'select * from mdForm where Form_ID in (@ID); select * from mdControl where Form_ID in (@ID) order by Form_ID, Control_No; select * from mdCommand where Form_ID in (@ID) order by Form_ID, Command_No', 1, 0, 1, 1),
   (15, 'Welroren.MDA.Base.AssemblyDefine', 'mdAssembly', 'Assembly_ID', 3, 'Assembly_Name', 1,
-   'select * from mdAssembly where Assembly_ID in (@ID); select * from mdClass where Assembly_ID in (@ID)', 1, 0, 1, 1),
+   'select * from mdAssembly where Assembly_ID in (@ID); select Assembly_ID, RefAssembly_ID from mdAssemblyRef where Assembly_ID in (@ID)', 1, 0, 1, 1),
   (16, 'Welroren.MDA.Base.AssemblyVersionDefine', 'mdAssemblyVersion', 'Assembly_ID', 3, null, 1, null, 1, 0, 1, 1),
   (17, 'Welroren.MDA.Base.ClassTypeDefine', 'mdClassType', 'ClassType_ID', 3, 'ClassType_Name', 1, null, 1, 0, 1, 1),
   (18, 'Welroren.MDA.Base.ControlTypeDefine', 'mdControlType', 'ControlType_ID', 3, 'ControlType_Name', 1, null, 1, 0, 1, 1),
@@ -131,7 +136,8 @@ insert into mdProvider (Provider_ID, Type_Name, Table_Name, IDField_Name, IDType
   (23, 'Welroren.MDA.Base.StringDefine', 'mdString', 'String_ID', 3, 'String_Name', 1, null, 1, 0, 1, 1),
   (24, 'Welroren.MDA.Base.RegExprDefine', 'mdRegExpr', 'RegExpr_ID', 3, 'RegExpr_Name', 1, null, 1, 0, 1, 1),
   (25, 'Welroren.MDA.Base.FieldRightDefine', 'mdFieldRight', 'FieldRight_ID', 3, 'FieldRight_Name', 1, null, 1, 0, 1, 1),
-  (26, 'Welroren.MDA.Base.FieldFormatterDefine', 'mdFieldFormatter', 'FieldFormatter_ID', 3, 'FieldFormatter_Name', 1, null, 1, 0, 1, 1);
+  (26, 'Welroren.MDA.Base.FieldFormatterDefine', 'mdFieldFormatter', 'FieldFormatter_ID', 3, 'FieldFormatter_Name', 1, null, 1, 0, 1, 1),
+  (27, 'Welroren.MDA.Base.PluginParamTypeDefine', 'mdPluginParamType', 'PluginParamType_ID', 3, 'PluginParamType_Name', 1, null, 1, 0, 1, 1);
 -- the model tables: first-level tables are copied whole into the SQLite caches (they stand in Templates/Cache.db3)
 insert into mdTableCore (Table_ID, Table_Name, KeyField_Name) values
   (1, 'mdApp', 'App_ID'), (2, 'mdProvider', 'Provider_ID'), (3, 'mdTableCore', 'Table_ID'), (4, 'mdTableCache', 'Table_ID'), (5, 'mdTable', 'Table_ID'),
@@ -142,14 +148,28 @@ insert into mdTableCore (Table_ID, Table_Name, KeyField_Name) values
   (20, 'mdForm', 'Form_ID'), (21, 'mdControl', 'Control_ID'), (22, 'mdCommand', 'Command_ID'), (23, 'mdAssembly', 'Assembly_ID'), (24, 'mdClass', 'Class_ID'),
   (25, 'mdAssemblyVersion', 'Assembly_ID'), (26, 'mdClassType', 'ClassType_ID'), (27, 'mdControlType', 'ControlType_ID'), (28, 'mdCommandType', 'CommandType_ID'),
   (29, 'mdPluginType', 'PluginType_ID'), (30, 'mdEnum', 'Enum_ID'), (31, 'mdEnumItem', 'EnumItem_ID'), (32, 'mdPath', 'Path_ID'), (33, 'mdString', 'String_ID'),
-  (34, 'mdRegExpr', 'RegExpr_ID'), (35, 'mdFieldRight', 'FieldRight_ID'), (36, 'mdFieldFormatter', 'FieldFormatter_ID'), (37, 'mdPluginHost', 'MDObj_ID'),
-  (38, 'mdPlugin', 'Plugin_ID'), (39, 'mdPluginParam', 'PluginParam_ID'), (40, 'mdMenu', 'Menu_ID'), (41, 'mdFieldRef', 'AutoRec_ID'), (42, 'mdEField', 'EField_ID');
+  (34, 'mdRegExpr', 'RegExpr_ID'), (35, 'mdFieldRight', 'FieldRight_ID'), (36, 'mdFieldFormatter', 'FieldFormatter_ID'), (37, 'mdPluginHost', 'Obj_ID'),
+  (38, 'mdPlugin', 'Plugin_ID'), (39, 'mdPluginParam', 'PluginParam_ID'), (40, 'mdMenu', 'Menu_ID'), (41, 'mdFieldRef', 'AutoRec_ID'), (42, 'mdEField', 'EField_ID'),
+  (43, 'mdAssemblyRef', 'AssemblyRef_ID'), (44, 'mdPluginParamType', 'PluginParamType_ID'),
+  (45, 'mdPartialCode', 'PartialCode_ID'), (46, 'mdObject', 'MDObj_ID'), (47, 'mdUser', 'User_ID');
 insert into mdTableCache (Table_ID, Table_Name, TableType_Code, DB_ID, App_ID, CacheType_Code) select Table_ID, Table_Name, 0, 1, 2, 1 from mdTableCore;
 -- atoms: 17 the base id atom, 263 the timestamp atom
 insert into mdAtom (Atom_ID, Atom_Name, Atom_Title, FieldType_Code, StoreLen, DecLen, Ancestor_ID, IsActive, App_ID) values
   (17, 'ID', 'ID', 1, 4, 0, 0, 1, 2), (18, 'Name', 'Name', 2, 100, 0, 0, 1, 2), (19, 'Title', 'Title', 2, 200, 0, 0, 1, 2),
   (20, 'DateTime', 'DateTime', 11, 8, 0, 0, 1, 2), (21, 'Flag', 'Flag', 8, 1, 0, 0, 1, 2), (22, 'Guid', 'Guid', 41, 16, 0, 0, 1, 2),
   (263, 'Timestamp', 'Timestamp', 42, 8, 0, 0, 1, 2);
+-- the engine's own libraries MDA.Utils and MDA.Base (AssemblyDefine.MDABaseAssemblyID 3), static, in the server folder, and the runtime
+-- classes of the entities
+insert into mdAssembly (Assembly_ID, Assembly_Name, Assembly_Title, App_ID, DllType_Code, IsDynamic, Location_Code, NameSpace) values
+  (1, 'MDA.Utils', 'MDA Utils', 1, 2, 0, 8, 'Welroren.MDA.Utils'), (3, 'MDA.Base', 'MDA Base', 2, 2, 0, 8, 'Welroren.MDA.Base');
+-- the server libraries of MDABase (app 2) and MDASupport (app 3): built on the server from the model (SocketProvider and socket classes)
+insert into mdAssembly (Assembly_ID, Assembly_Name, Assembly_Title, App_ID, DllType_Code, IsDynamic, Location_Code, NameSpace, UsingNameSpaces) values
+  (21, 'MDA.Base.Server', 'MDA Base server', 2, 3, 1, 16, 'MDA.Base.Server', 'System;Welroren.MDA.Utils;Welroren.MDA.Base'),
+  (31, 'MDA.Support.Server', 'MDA Support server', 3, 3, 1, 16, 'MDA.Support', 'System;Welroren.MDA.Utils;Welroren.MDA.Base');
+insert into mdAssemblyVersion (Assembly_ID, DeployVersion, RecVersion) values (21, 1, 1), (31, 1, 1);
+insert into mdAssemblyRef (AssemblyRef_ID, Assembly_ID, RefAssembly_ID) values (1, 21, 1), (2, 21, 3), (3, 31, 1), (4, 31, 3);
+insert into mdClass (Class_ID, Assembly_ID, ClassType_ID, ClassName, ClassTitle) values
+  (301, 3, 2, 'MDEntityServer', 'Entity server'), (302, 3, 3, 'MDEntityClient', 'Entity client');
 -- the system entities that the server builds: mymda_Session_Manager (Login, Logout) and mymda_AppEnv, with their tables in the user database
 insert into mdFunctionType (FuncType_ID, FuncType_Name, FuncType_Title, IsUpdateFunc, IsTransaction, IsClientSide, IsServerSide, IsSaveFirst, Refresh_Code, Context_Code, Ancestor_ID, App_ID) values
   (1, 'ServerFunction', 'Server function', 0, 0, 0, 1, 0, 0, 0, 0, 2);
@@ -169,8 +189,8 @@ insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, Fiel
   (16280, 16277, 3, 'AppEnv_Value', 'Value', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1),
   (16281, 16277, 4, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 1, 1, 1);
 insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID, Timestamp) values
-  (278850, 'mymda_Session_Manager', 'Session manager', 278859, 0, 3, 0, 0, 0, 0, 0, 0, 45858),
-  (16276, 'mymda_AppEnv', 'Application environment', 16282, 0, 3, 0, 0, 0, 0, 0, 0, 44301);
+  (278850, 'mymda_Session_Manager', 'Session manager', 278859, 0, 3, 0, 0, 302, 301, 0, 0, 45858),
+  (16276, 'mymda_AppEnv', 'Application environment', 16282, 0, 3, 0, 0, 302, 301, 0, 0, 44301);
 insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, Refresh_Code) values
   (278859, 278850, 278851, 'mymda_Session', 'Sessions', 0, 1, 1, 1, 1, 1, 1, 1, 0),
   (16282, 16276, 16277, 'mymda_AppEnv', 'Application environment', 0, 1, 1, 1, 1, 1, 1, 1, 0);

@@ -1,5 +1,5 @@
 // Stand-in for SQL Server: an ADO.NET provider (factory, connection, command, parameters, transaction, adapter)
-// registered under the invariant name System.Data.SqlClient. Each catalog is the SQLite file <catalog>.db3 in the
+// registered under the invariant name SqlServerStandIn (the UserDB connection string names it). Each catalog is the SQLite file <catalog>.db3 in the
 // install's Data folder; the T-SQL that the code sends is run by TSqlBatch (TSql.cs).
 using System;
 using System.Collections;
@@ -28,6 +28,8 @@ namespace SqlServerStandIn
         internal SQLiteConnection Inner;
         internal SqlServerTransaction Tran;
 
+        // __ts8 (@@dbts as binary) must be registered before the SQLite connection opens
+        static SqlServerConnection() { SQLiteFunction.RegisterFunction(typeof(Ts8Func)); }
         public SqlServerConnection() { }
         public SqlServerConnection(string connectionString) { ConnectionString = connectionString; }
 
@@ -61,7 +63,7 @@ namespace SqlServerStandIn
             string file = CatalogFile(_Database);
             if (string.IsNullOrEmpty(_Database) || !File.Exists(file))
                 throw new InvalidOperationException(string.Format("Cannot open database \"{0}\" requested by the login ({1} is missing).", _Database, file));
-            Inner = new SQLiteConnection(string.Format("Data Source={0};BinaryGUID=False;Pooling=False", file));
+            Inner = new SQLiteConnection(string.Format("Data Source={0};BinaryGUID=False;Pooling=False;Enlist=False;Default Timeout=30;BusyTimeout=30000", file));
             Inner.Open();
             using (var c = Inner.CreateCommand())
             {

@@ -34,8 +34,6 @@ namespace SqlServerStandIn
             "order", "group", "having", "union", "as", "with", "limit" };
         static readonly HashSet<string> TextTypes = new HashSet<string> { "nvarchar", "varchar", "nchar", "char", "ntext", "text", "sysname" };
 
-        static TSqlBatch() { SQLiteFunction.RegisterFunction(typeof(Ts8Func)); }
-
         readonly SqlServerConnection Conn;
         public List<DataTable> Results = new List<DataTable>();
         Dictionary<string, object> Vars;

@@ -62,11 +62,11 @@ namespace MDA.Tests.SqlServer
                 long row = TConvert.ToTimestamp(conn.ExecuteScalar("select Timestamp from mymda_Section where Section_ID = 1"));
                 long after = conn.GetMaxTimeStamp("MDA_User");
                 Assert.True(row > before);
-                Assert.Equal(row, after);
+                Assert.True(after >= row); // other test classes may write to MDA_User meanwhile
                 // "use" switches the catalog; TConnection takes its own catalog back before the next command
                 conn.ExecuteNonQuery("use MDA_Model");
                 Assert.Equal("MDA_User", conn.DBConnection.Database);
-                Assert.Equal(row, conn.GetMaxTimeStamp("MDA_User"));
+                Assert.True(conn.GetMaxTimeStamp("MDA_User") >= row);
             }
         }
 
