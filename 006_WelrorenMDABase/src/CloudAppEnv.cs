@@ -100,6 +100,7 @@ namespace Welroren.MDA.Base
                 SessionService.SystemLogin();
                 aEnv.EnvServer = MDEntityServer.Build(EntityDefine.GetByName("mymda_AppEnv", true));
                 AppEnv.SetState(AppEnvState.Running);
+                LoggingService.InfoFormatted("{0} Running at {1}", AppConst.ServerTitle, address);
             }
             catch(Exception)
             {
@@ -123,6 +124,7 @@ namespace Welroren.MDA.Base
             aEnv.Dispose();
             DBDefine.Clear();
             AppEnv.SetState(AppEnvState.Stopped);
+            LoggingService.InfoFormatted("{0} Stopped", AppConst.ServerTitle);
         }
 
         /// <summary>
