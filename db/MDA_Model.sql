@@ -175,7 +175,8 @@ insert into mdFunctionType (FuncType_ID, FuncType_Name, FuncType_Title, IsUpdate
   (1, 'ServerFunction', 'Server function', 0, 0, 0, 1, 0, 0, 0, 0, 2);
 insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable) values
   (278851, 'mymda_Session', 'Sessions', 'mymda_Session', 0, 10, 3, 0, 0, 0, 1, 0, 1),
-  (16277, 'mymda_AppEnv', 'Application environment', 'mymda_AppEnv', 0, 10, 3, 0, 0, 0, 1, 0, 0);
+  (16277, 'mymda_AppEnv', 'Application environment', 'mymda_AppEnv', 0, 10, 3, 0, 0, 0, 1, 0, 0),
+  (278870, 'mymda_Section', 'Sections', 'mymda_Section', 0, 10, 3, 0, 0, 0, 1, 0, 0);
 insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive) values
   (278852, 278851, 1, 'Session_ID', 'Session', 0, 22, 16, 0, 1, 1, 0, 1, 1, 1, 1, 1),
   (278853, 278851, 2, 'User_ID', 'User', 0, 17, 4, 0, 0, 1, 1, 1, 1, 1, 1, 1),
@@ -187,7 +188,12 @@ insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, Fiel
   (16278, 16277, 1, 'AppEnv_ID', 'ID', 0, 17, 4, 0, 1, 1, 0, 1, 1, 1, 1, 1),
   (16279, 16277, 2, 'AppEnv_Name', 'Name', 0, 18, 100, 0, 0, 1, 1, 1, 1, 1, 1, 1),
   (16280, 16277, 3, 'AppEnv_Value', 'Value', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1),
-  (16281, 16277, 4, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 1, 1, 1);
+  (16281, 16277, 4, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 1, 1, 1),
+  (278871, 278870, 1, 'Section_ID', 'ID', 0, 17, 4, 0, 1, 1, 0, 1, 1, 1, 1, 1),
+  (278872, 278870, 2, 'Section_Name', 'Name', 0, 18, 50, 0, 0, 1, 1, 1, 1, 1, 1, 1),
+  (278873, 278870, 3, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 1, 1, 1);
+-- the user-database tables that the caches keep (LoginServer.GetSections reads mymda_Section through DBCacheService)
+insert into mdTableCache (Table_ID, Table_Name, TableType_Code, DB_ID, App_ID, CacheType_Code) values (278870, 'mymda_Section', 0, 10, 3, 1);
 insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID, Timestamp) values
   (278850, 'mymda_Session_Manager', 'Session manager', 278859, 0, 3, 0, 0, 302, 301, 0, 0, 45858),
   (16276, 'mymda_AppEnv', 'Application environment', 16282, 0, 3, 0, 0, 302, 301, 0, 0, 44301);

@@ -44,6 +44,7 @@ namespace Welroren.MDA.Base
         public List<string> GetSections()
         {
             List<string> SectionList = new List<string>();
+            AppEnv.Current.SetSession(SessionService.SystemSession);
             DataTable section = DBCacheService.FetchTable("mymda_section", "Section_Name", (TWhereInfo)null);
             foreach (DataRow item in section.Rows)
             {

@@ -70,7 +70,8 @@ else
         public void KeepLive(System.Guid SessionID)
         {
             SessionInfo session = SessionService.CheckSession(SessionID);
-            AppEnv.Current.Session.ExpireTime.Add(new TimeSpan(0, 10, 0));
+            if (session.ExpireTime < DateTime.MaxValue)
+                session.ExpireTime = session.ExpireTime.Add(new TimeSpan(0, 10, 0));
         }
 
         public bool IsLive(System.Guid SessionID)

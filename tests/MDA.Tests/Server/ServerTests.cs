@@ -1,0 +1,102 @@
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Data;
+using System.IO;
+using Welroren.MDA.Base;
+using Welroren.MDA.Forms;
+using Welroren.MDA.Utils;
+using Xunit;
+
+namespace MDA.Tests.Server
+{
+    /// <summary>
+    /// A client reaches each service of a running server over WCF through the client-side classes.
+    /// </summary>
+    [Collection("Server")]
+    public class ServerTests : IDisposable
+    {
+        private readonly ServerFixture server;
+        private readonly AppEnvClient client;
+
+        public ServerTests(ServerFixture server)
+        {
+            this.server = server;
+            client = AppEnvClient.Login(ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None), Admin("admin"));
+        }
+
+        public void Dispose()
+        {
+            client.Dispose();
+        }
+
+        private LoginInfo Admin(string password)
+        {
+            return new LoginInfo
+            {
+                ServerURL = server.Url,
+                ProtocalType = MDProtocolType.BasicHttpBinding,
+                SectName = "Main",
+                User_No = "admin",
+                Password = password,
+                ComputerName = "localhost"
+            };
+        }
+
+        [Fact]
+        public void LoginGivesTheUsersSessionAndTheSections()
+        {
+            Assert.NotEqual(Guid.Empty, client.SessionID);
+            Assert.Equal("admin", client.UserNo);
+            using (ILoginServer login = new ProxyBuild<ILoginServer>("LoginServer").GetProxyService())
+                Assert.Contains("Main", login.GetSections());
+            client.KeepLive();
+            client.CheckConnect();
+        }
+
+        [Fact]
+        public void AnEntityFunctionRunsOnTheServer()
+        {
+            using (EntityServerClientProxy entity = new EntityServerClientProxy(EntityDefine.GetByName("mymda_Session_Manager", true)))
+            {
+                FunctionContext context = new FunctionClientContext();
+                context.Add("Note", ParamDirection.InputOutput, "kept");
+                entity.ExecuteFunc("Logout", context);
+                Assert.Equal(0, context.Errors.Count);
+                Assert.Equal("kept", context["Note"].Value);
+            }
+        }
+
+        [Fact]
+        public void TheClientFileManifestIsServed()
+        {
+            server.BuildClientFiles();
+            string clientApp = Path.Combine(server.InstallPath, "ClientApp");
+            IDownload download = new ProxyBuild<IDownload>("DownloadServices").GetProxyService();
+            Assert.Equal(File.ReadAllText(Path.Combine(clientApp, "manifest.v")), download.GetClientConfigFile());
+            Assert.Equal(File.ReadAllText(Path.Combine(clientApp, "manifest.version")), download.GetClientVersion());
+        }
+
+        [Fact]
+        public void AWrongPasswordIsRefused()
+        {
+            using (ILoginServer login = new ProxyBuild<ILoginServer>("LoginServer").GetProxyService())
+                Assert.Equal(Guid.Empty, login.Login(Admin("wrong")).SessionID);
+        }
+
+        [Fact]
+        public void TheMetadataCacheIsDownloaded()
+        {
+            EntityDefine entity = EntityDefine.GetByName("mymda_Session_Manager", true);
+            Assert.Contains(entity.Funcs, f => f.Name == "Login");
+        }
+
+        [Fact]
+        public void NewIdsFollowEachOther()
+        {
+            IDServer ids = new IDServer(10, client.Section.Section_ID, 1);
+            int first = ids.Next;
+            Assert.Equal(first + 1, ids.Next);
+        }
+    }
+}
