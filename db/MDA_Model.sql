@@ -107,7 +107,7 @@ create table mdUser (User_ID int primary key, User_No nvarchar(50), User_Name nv
 create table mymda_ID (Section_ID int primary key, NextID int not null);
 GO
 -- databases: model (1), user (10), business (11); apps: the system ones and MyApp (10, the default)
-insert into mdDB (DB_ID, DB_Name, SectionType_Code) values (1, 'MDA_Model', 9), (10, 'MDA_User', 1), (11, 'MDA_Data', 1);
+insert into mdDB (DB_ID, DB_Name, SectionType_Code) values (1, 'MDA_Model', 9), (10, 'MDA_User', 0), (11, 'MDA_Data', 1);
 insert into mdApp (App_ID, App_Name, App_Title, ClientDll_ID, ServerDll_ID, CommDll_ID, WorkbenchForm_ID, MainMenuForm_ID) values
   (1, 'MDAEngine', 'MDA Engine', 0, 0, 0, 0, 0), (2, 'MDABase', 'MDA Base', 0, 21, 0, 0, 0), (3, 'MDASupport', 'MDA Support', 0, 31, 0, 0, 0),
   (9, 'MDAStudio', 'MDA Studio', 0, 0, 0, 0, 0), (10, 'MyApp', 'MyApp', 0, 0, 0, 0, 0);
@@ -167,31 +167,47 @@ insert into mdAssembly (Assembly_ID, Assembly_Name, Assembly_Title, App_ID, DllT
   (21, 'MDA.Base.Server', 'MDA Base server', 2, 3, 1, 16, 'MDA.Base.Server', 'System;Welroren.MDA.Utils;Welroren.MDA.Base'),
   (31, 'MDA.Support.Server', 'MDA Support server', 3, 3, 1, 16, 'MDA.Support', 'System;Welroren.MDA.Utils;Welroren.MDA.Base');
 insert into mdAssemblyVersion (Assembly_ID, DeployVersion, RecVersion) values (21, 1, 1), (31, 1, 1);
-insert into mdAssemblyRef (AssemblyRef_ID, Assembly_ID, RefAssembly_ID) values (1, 21, 1), (2, 21, 3), (3, 31, 1), (4, 31, 3);
+-- System (2) from the GAC: the socket classes derive from types that implement its interfaces
+insert into mdAssembly (Assembly_ID, Assembly_Name, Assembly_Title, App_ID, DllType_Code, IsDynamic, Location_Code, NameSpace) values
+  (2, 'System', 'System', 1, 2, 0, 1, 'System');
+insert into mdAssemblyRef (AssemblyRef_ID, Assembly_ID, RefAssembly_ID) values (1, 21, 1), (2, 21, 3), (3, 31, 1), (4, 31, 3), (5, 21, 2), (6, 31, 2);
 insert into mdClass (Class_ID, Assembly_ID, ClassType_ID, ClassName, ClassTitle) values
-  (301, 3, 2, 'MDEntityServer', 'Entity server'), (302, 3, 3, 'MDEntityClient', 'Entity client');
+  (301, 3, 2, 'MDEntityServer', 'Entity server'), (302, 3, 3, 'MDEntityClient', 'Entity client'),
+  (303, 3, 11, 'DataFetcherFromDB', 'Fetches the rows of a table adapter from its database');
+-- the abstract base table (61 BaseAbstractTable, the host of the socket registered as 61/29439) that the system tables inherit:
+-- its plugin DataFetcherFromDB reads the rows of every table adapter on the server
+insert into mdPluginType (PluginType_ID, PluginType_Name, PluginType_Title, MDClass_Code, Interface_ID, ClientClass_ID, ServerClass_ID, EditorEntity_ID) values
+  (1, 'DataFetcherFromDB', 'Data fetcher from the database', 7, 0, 0, 303, 0);
+insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID, ServerPluginLoader_ID, App_ID, Timestamp) values
+  (61, 7, 'BaseAbstractTable', 0, 0, 2, 29439);
+insert into mdObject (MDObj_ID, Container_ID, Obj_Name, Container_Name, Obj_Seq, App_ID, IsActive) values
+  (61, 61, 'BaseAbstractTable', 'BaseAbstractTable', 0, 2, 1);
+insert into mdPlugin (Plugin_ID, Owner_ID, Plugin_Title, MDClass_Code, Seq_No, PluginType_ID, IsDebug, IsDebugParam, IsStaticBuild, Replace_Code, Debugger_ID, IsActive) values
+  (1, 61, 'Rows from the database', 7, 100, 1, 0, 0, 1, 1, 0, 1);
 -- the system entities that the server builds: mymda_Session_Manager (Login, Logout) and mymda_AppEnv, with their tables in the user database
 insert into mdFunctionType (FuncType_ID, FuncType_Name, FuncType_Title, IsUpdateFunc, IsTransaction, IsClientSide, IsServerSide, IsSaveFirst, Refresh_Code, Context_Code, Ancestor_ID, App_ID) values
   (1, 'ServerFunction', 'Server function', 0, 0, 0, 1, 0, 0, 0, 0, 2);
+insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable, Timestamp) values
+  (61, 'BaseAbstractTable', 'Base table', null, 0, 0, 2, 0, 0, 1, 1, 0, 0, 29439);
 insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable) values
-  (278851, 'mymda_Session', 'Sessions', 'mymda_Session', 0, 10, 3, 0, 0, 0, 1, 0, 1),
-  (16277, 'mymda_AppEnv', 'Application environment', 'mymda_AppEnv', 0, 10, 3, 0, 0, 0, 1, 0, 0),
-  (278870, 'mymda_Section', 'Sections', 'mymda_Section', 0, 10, 3, 0, 0, 0, 1, 0, 0);
-insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive) values
-  (278852, 278851, 1, 'Session_ID', 'Session', 0, 22, 16, 0, 1, 1, 0, 1, 1, 1, 1, 1),
-  (278853, 278851, 2, 'User_ID', 'User', 0, 17, 4, 0, 0, 1, 1, 1, 1, 1, 1, 1),
-  (278854, 278851, 3, 'Section_ID', 'Section', 0, 17, 4, 0, 0, 1, 1, 1, 1, 1, 1, 1),
-  (278855, 278851, 4, 'ComputerName', 'Computer', 0, 18, 100, 0, 0, 1, 1, 1, 1, 1, 1, 1),
-  (278856, 278851, 5, 'Login_Time', 'Login time', 0, 20, 8, 0, 0, 1, 1, 1, 1, 1, 1, 1),
-  (278857, 278851, 6, 'Logout_Time', 'Logout time', 0, 20, 8, 0, 0, 1, 1, 1, 1, 1, 1, 1),
-  (278858, 278851, 7, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 1, 1, 1),
-  (16278, 16277, 1, 'AppEnv_ID', 'ID', 0, 17, 4, 0, 1, 1, 0, 1, 1, 1, 1, 1),
-  (16279, 16277, 2, 'AppEnv_Name', 'Name', 0, 18, 100, 0, 0, 1, 1, 1, 1, 1, 1, 1),
-  (16280, 16277, 3, 'AppEnv_Value', 'Value', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1),
-  (16281, 16277, 4, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 1, 1, 1),
-  (278871, 278870, 1, 'Section_ID', 'ID', 0, 17, 4, 0, 1, 1, 0, 1, 1, 1, 1, 1),
-  (278872, 278870, 2, 'Section_Name', 'Name', 0, 18, 50, 0, 0, 1, 1, 1, 1, 1, 1, 1),
-  (278873, 278870, 3, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 1, 1, 1);
+  (278851, 'mymda_Session', 'Sessions', 'mymda_Session', 0, 10, 3, 0, 61, 0, 1, 0, 1),
+  (16277, 'mymda_AppEnv', 'Application environment', 'mymda_AppEnv', 0, 10, 3, 0, 61, 0, 1, 0, 0),
+  (278870, 'mymda_Section', 'Sections', 'mymda_Section', 0, 10, 3, 0, 61, 0, 1, 0, 0);
+insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName) values
+  (278852, 278851, 1, 'Session_ID', 'Session', 0, 22, 16, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Session_ID'),
+  (278853, 278851, 2, 'User_ID', 'User', 0, 17, 4, 0, 0, 1, 1, 1, 1, 1, 1, 1, 'User_ID'),
+  (278854, 278851, 3, 'Section_ID', 'Section', 0, 17, 4, 0, 0, 1, 1, 1, 1, 1, 1, 1, 'Section_ID'),
+  (278855, 278851, 4, 'ComputerName', 'Computer', 0, 18, 100, 0, 0, 1, 1, 1, 1, 1, 1, 1, 'ComputerName'),
+  (278856, 278851, 5, 'Login_Time', 'Login time', 0, 20, 8, 0, 0, 1, 1, 1, 1, 1, 1, 1, 'Login_Time'),
+  (278857, 278851, 6, 'Logout_Time', 'Logout time', 0, 20, 8, 0, 0, 1, 1, 1, 1, 1, 1, 1, 'Logout_Time'),
+  (278858, 278851, 7, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 1, 1, 1, 'Timestamp'),
+  (16278, 16277, 1, 'AppEnv_ID', 'ID', 0, 17, 4, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'AppEnv_ID'),
+  (16279, 16277, 2, 'AppEnv_Name', 'Name', 0, 18, 100, 0, 0, 1, 1, 1, 1, 1, 1, 1, 'AppEnv_Name'),
+  (16280, 16277, 3, 'AppEnv_Value', 'Value', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 'AppEnv_Value'),
+  (16281, 16277, 4, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 1, 1, 1, 'Timestamp'),
+  (278871, 278870, 1, 'Section_ID', 'ID', 0, 17, 4, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Section_ID'),
+  (278872, 278870, 2, 'Section_Name', 'Name', 0, 18, 50, 0, 0, 1, 1, 1, 1, 1, 1, 1, 'Section_Name'),
+  (278873, 278870, 3, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 1, 1, 1, 'Timestamp');
 -- the user-database tables that the caches keep (LoginServer.GetSections reads mymda_Section through DBCacheService)
 insert into mdTableCache (Table_ID, Table_Name, TableType_Code, DB_ID, App_ID, CacheType_Code) values (278870, 'mymda_Section', 0, 10, 3, 1);
 insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID, Timestamp) values

@@ -21,3 +21,5 @@ insert into mymda_UserLogin (User_ID, Section_ID, Password, DefaultRole_ID) valu
 insert into mymda_Role (Role_ID, Section_ID, Role_No, Role_Title, IsActive) values (1, 1, 'admin', 'Administrators', 1);
 insert into mymda_UserRole (User_ID, Role_ID, Section_ID) values (1, 1, 1), (2, 1, 1);
 insert into mymda_ID (Section_ID, NextID) values (1, 3000000);
+-- an application setting (entity mymda_AppEnv; the server fetches its rows through the plugin DataFetcherFromDB)
+insert into mymda_AppEnv (AppEnv_ID, AppEnv_Name, AppEnv_Value) values (1, 'Section', 'Main');

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
 using System.IO;
+using System.Linq;
 using Welroren.MDA.Base;
 using Welroren.MDA.Forms;
 using Welroren.MDA.Utils;
@@ -89,6 +90,16 @@ namespace MDA.Tests.Server
         {
             EntityDefine entity = EntityDefine.GetByName("mymda_Session_Manager", true);
             Assert.Contains(entity.Funcs, f => f.Name == "Login");
+        }
+
+        [Fact]
+        public void TheRowsOfAnEntityTableAreFetched()
+        {
+            using (EntityServerClientProxy entity = new EntityServerClientProxy(EntityDefine.GetByName("mymda_AppEnv", true)))
+            {
+                DataTable table = entity.FetchData("mymda_AppEnv", "*", null).Tables["mymda_AppEnv"];
+                Assert.Contains(table.Rows.Cast<DataRow>(), r => (string)r["AppEnv_Name"] == "Section");
+            }
         }
 
         [Fact]
