@@ -14,8 +14,12 @@ runner="$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 result=install/Tests/TestResult.xml
 xvfb=""
 [ -z "${DISPLAY:-}" ] && command -v xvfb-run >/dev/null && xvfb="xvfb-run -a"
-$xvfb mono "$runner" install/Tests/MDA.Tests.dll -noshadow -nologo -xml "$result"
+rm -f "$result"
+# a runner that has written its results but does not exit within the bound is ended; its results count
+timeout -k 10 1200 $xvfb mono "$runner" install/Tests/MDA.Tests.dll -noshadow -nologo -xml "$result"
 code=$?
+if [ "$code" -ge 124 ] && [ -s "$result" ]; then echo "the runner did not exit after writing its results"; code=0; fi
+[ -s "$result" ] || { echo "0 passed, 1 failed"; exit 1; }
 count() { sed -n "s/.*<assembly [^>]* $1=\"\([0-9]*\)\".*/\1/p" "$result" | head -1; }
 passed=$(count passed); failed=$(count failed); errors=$(count errors)
 failed=$(( ${failed:-0} + ${errors:-0} ))

@@ -51,8 +51,9 @@ namespace MDA.Tests.Server
 
         public void Dispose()
         {
+            // The domain is not unloaded: aborting the threads that Mono's WCF leaves in it can hang the process;
+            // it ends with the test run.
             runner.Stop();
-            AppDomain.Unload(domain);
         }
     }
 
