@@ -60,10 +60,13 @@ namespace Welroren.MDA.Base
             string ret;
             bool toExit = false;
 
+            //on Unix, Mono listens on one socket per pipe name and closes it with the last server instance, resetting
+            //a client that connects between two commands: an idle second instance keeps the socket listening (so two are allowed)
+            using (Environment.OSVersion.Platform == PlatformID.Unix ? new NamedPipeServerStream(VSProcessConst.GetPipeName(System.Diagnostics.Process.GetCurrentProcess().Id), PipeDirection.InOut, 2) : null)
             while (!toExit)
             {
                 using (NamedPipeServerStream pipeStream =
-                    new NamedPipeServerStream(VSProcessConst.GetPipeName(System.Diagnostics.Process.GetCurrentProcess().Id), PipeDirection.InOut, 1))
+                    new NamedPipeServerStream(VSProcessConst.GetPipeName(System.Diagnostics.Process.GetCurrentProcess().Id), PipeDirection.InOut, 2))
                 {
                     try
                     {
@@ -123,6 +126,9 @@ namespace Welroren.MDA.Base
                 #endregion
 
                 
+                case VSCommand.OpenSolution:
+                    Process.OpenSolution(args);
+                    return VSProcessConst.OK;
                 case VSCommand.BuildProject:
                     Process.BuildProject(args);
                     return VSProcessConst.OK;
@@ -148,7 +154,10 @@ namespace Welroren.MDA.Base
                         return VSProcessConst.OK;
                     }
                 case VSCommand.StopDebugger:
-                    Process.StopDebugger();break;
+                    Process.AttachProcessID = int.Parse(args);
+                    if (Process.StopDebugger())
+                        return VSProcessConst.OK;
+                    break;
                 case VSCommand.Exit:
                     return VSProcessConst.OK;
                 default:

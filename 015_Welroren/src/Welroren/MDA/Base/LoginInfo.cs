@@ -50,6 +50,11 @@ namespace Welroren.MDA.Base
             if (!string.IsNullOrEmpty(sessionId))
                 ProtocalType = (MDProtocolType)int.Parse(sessionId);
 
+            //-d: the Visual Studio process whose add-in is this client's code editor (debugging plug-in code)
+            sessionId = CommandLineArgs.GetParam("d");
+            if (!string.IsNullOrEmpty(sessionId))
+                CodeEditorService.Editor = new VSCodeEditor(int.Parse(sessionId)) { DebugEnable = true };
+
             System.Net.IPHostEntry IpEntry = System.Net.Dns.GetHostEntry(System.Net.Dns.GetHostName());
             this.ComputerName = IpEntry.HostName;
         }

@@ -1,0 +1,42 @@
+using System.IO;
+using System.Reflection;
+using VisualStudio;
+using Welroren.MDA.Base;
+using Welroren.MDA.Utils;
+using Xunit;
+
+namespace MDA.Tests.VSAddin
+{
+    /// <summary>006's VSCodeEditor, set by the client's -d switch, and 017's add-in hosted as the Visual Studio stand-in hosts it.</summary>
+    public class VSAddinTests
+    {
+        [Fact]
+        public void ClientCommandsReachTheAddinsPipeServerAndTheAnswersComeBack()
+        {
+            int vsProcessID = System.Diagnostics.Process.GetCurrentProcess().Id;
+            DTEStandIn dte = new DTEStandIn();
+            VisualStudio.Program.LoadAddin(dte);
+            ICodeEditor runTimeEditor = CodeEditorService.Editor;
+            try
+            {
+                new LoginInfo(new CommandLineParams(new[] { "-d=" + vsProcessID }));
+                VSCodeEditor client = (VSCodeEditor)CodeEditorService.Editor;
+                ((DebuggerStandIn)dte.Debugger).Attach(client.ThisProcessID);
+
+                Assert.Equal(VSProcessConst.YES, client.IsDebugProcess(client.ThisProcessID));
+                Assert.True(CodeEditorService.StopDebugger());
+                Assert.Equal(VSProcessConst.NO, client.IsDebugProcess(client.ThisProcessID));
+                Assert.False(CodeEditorService.StopDebugger());
+                client.OpenSolution(PathService.GetDynamicSolution());
+                Assert.Equal(Path.GetFullPath(PathService.GetDynamicSolution()), dte.Solution.FileName);
+            }
+            finally
+            {
+                CodeEditorService.Editor = runTimeEditor;
+                // the add-in's server thread ends on DisconnectSolution
+                typeof(VSCodeEditor).GetMethod("DoSendCommand", BindingFlags.NonPublic | BindingFlags.Static)
+                    .Invoke(null, new object[] { vsProcessID, VSCommand.DisconnectSolution, string.Empty });
+            }
+        }
+    }
+}
