@@ -223,3 +223,70 @@ insert into mdFunction (Function_ID, Entity_ID, Function_No, Function_Name, Func
 insert into mdUser (User_ID, User_No, User_Name, Password, IsActive) values (1, 'admin', 'Administrator', 'admin', 1);
 -- new ids start above the ids that the seed and the socket registrations use
 insert into mymda_ID (Section_ID, NextID) values (1, 3000000), (2, 3000000), (3, 3000000), (9, 3000000), (10, 3000000);
+-- MyApp (app 10, folders 019+020, issue 13): the model of the sample application. The tables and entities keep the host ids
+-- and timestamps that MyApp's SocketProvider registers; the other rows take ids 10900001-10900999.
+-- its server library, built on the server from the model (SocketProvider of the hosts of app 10)
+insert into mdAssembly (Assembly_ID, Assembly_Name, Assembly_Title, App_ID, DllType_Code, IsDynamic, Location_Code, NameSpace, UsingNameSpaces) values
+  (10900001, 'MyApp.Server', 'MyApp server', 10, 3, 1, 16, 'MyApp.Server', 'System;Welroren.MDA.Utils;Welroren.MDA.Base');
+insert into mdAssemblyVersion (Assembly_ID, DeployVersion, RecVersion) values (10900001, 1, 1);
+insert into mdAssemblyRef (AssemblyRef_ID, Assembly_ID, RefAssembly_ID) values (10900002, 10900001, 1), (10900003, 10900001, 3), (10900004, 10900001, 2);
+update mdApp set ServerDll_ID = 10900001 where App_ID = 10;
+-- the designer's new ids of app 10 start above MyApp's own ids
+update mymda_ID set NextID = 11000000 where Section_ID = 10;
+-- the rows of every table adapter reach the database through the plugin DataUpdatorEx_ToDB on the abstract base table
+insert into mdClass (Class_ID, Assembly_ID, ClassType_ID, ClassName, ClassTitle) values
+  (10900011, 3, 11, 'DataUpdatorEx_ToDB', 'Writes the rows of a table adapter to its database');
+insert into mdPluginType (PluginType_ID, PluginType_Name, PluginType_Title, MDClass_Code, Interface_ID, ClientClass_ID, ServerClass_ID, EditorEntity_ID) values
+  (10900012, 'DataUpdatorEx_ToDB', 'Data updater to the database', 7, 0, 0, 10900011, 0);
+insert into mdPlugin (Plugin_ID, Owner_ID, Plugin_Title, MDClass_Code, Seq_No, PluginType_ID, IsDebug, IsDebugParam, IsStaticBuild, Replace_Code, Debugger_ID, IsActive) values
+  (10900013, 61, 'Rows to the database', 7, 110, 10900012, 0, 0, 1, 1, 0, 1);
+-- atoms of the amounts and quantities
+insert into mdAtom (Atom_ID, Atom_Name, Atom_Title, FieldType_Code, StoreLen, DecLen, Ancestor_ID, IsActive, App_ID) values
+  (10900021, 'Money', 'Money', 20, 18, 2, 0, 1, 10), (10900022, 'Quantity', 'Quantity', 32, 18, 2, 0, 1, 10);
+-- the tables that the entities edit, over the business tables of MDA_Data (DB 11), inheriting the abstract base table
+insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable, Timestamp) values
+  (10000271, 'OrderBills_Edit', 'Order bills', 'OrderBills', 0, 11, 10, 0, 61, 0, 1, 0, 1, 46127),
+  (10000273, 'OrderDetails_Edit', 'Order details', 'OrderDetails', 0, 11, 10, 0, 61, 0, 1, 0, 1, 90017),
+  (10000144, 'ProductGroups_Edit', 'Product groups', 'ProductGroups', 0, 11, 10, 0, 61, 0, 1, 0, 1, 86002),
+  (10000062, 'Products_Edit', 'Products', 'Products', 0, 11, 10, 0, 61, 0, 1, 0, 1, 86012),
+  (3000022, 'Sample1', 'Sample 1', 'Sample1', 0, 11, 10, 0, 61, 0, 1, 0, 1, 46118);
+insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsTitleField, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName) values
+  (10900101, 10000271, 1, 'ID', 'ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'ID'),
+  (10900102, 10000271, 2, 'BillNo', 'Bill no', 0, 18, 50, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'BillNo'),
+  (10900103, 10000271, 3, 'Amount', 'Amount', 0, 10900021, 18, 2, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Amount'),
+  (10900104, 10000271, 4, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp'),
+  (10900111, 10000273, 1, 'ID', 'ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'ID'),
+  (10900112, 10000273, 2, 'OrderBillID', 'Order bill', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'OrderBillID'),
+  (10900113, 10000273, 3, 'ProductID', 'Product', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ProductID'),
+  (10900114, 10000273, 4, 'Price', 'Price', 0, 10900021, 18, 2, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Price'),
+  (10900115, 10000273, 5, 'Quatity', 'Quantity', 0, 10900022, 18, 2, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Quatity'),
+  (10900116, 10000273, 6, 'SubTotal', 'Subtotal', 0, 10900021, 18, 2, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'SubTotal'),
+  (10900117, 10000273, 7, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp'),
+  (10900121, 10000144, 1, 'ID', 'ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'ID'),
+  (10900122, 10000144, 2, 'Name', 'Name', 0, 18, 100, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Name'),
+  (10900123, 10000144, 3, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp'),
+  (10900131, 10000062, 1, 'ID', 'ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'ID'),
+  (10900132, 10000062, 2, 'ProductGroupID', 'Product group', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ProductGroupID'),
+  (10900133, 10000062, 3, 'Name', 'Name', 0, 18, 100, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Name'),
+  (10900134, 10000062, 4, 'Price', 'Price', 0, 10900021, 18, 2, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Price'),
+  (10900135, 10000062, 5, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp'),
+  (10900141, 3000022, 1, 'ID', 'ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'ID'),
+  (10900142, 3000022, 2, 'Name', 'Name', 0, 18, 100, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Name'),
+  (10900143, 3000022, 3, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp');
+-- the entities: an order bill with its details (detail under master by OrderBillID), product groups with their products (the
+-- socket's TableRelatedControlorPlugin keeps the products under the current group), and Sample1
+insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID, Timestamp) values
+  (10000274, 'OrderBills_Edit', 'Order bills', 10900201, 0, 10, 0, 0, 302, 301, 0, 0, 46044),
+  (10000064, 'Products_Edit', 'Products', 10900203, 0, 10, 0, 0, 302, 301, 0, 0, 46042),
+  (3000111, 'Sample1', 'Sample 1', 10900205, 0, 10, 0, 0, 302, 301, 0, 0, 46041);
+insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, MasterFieldMap, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code) values
+  (10900201, 10000274, 10000271, 'OrderBills_Edit', 'Order bills', 0, null, 1, 1, 1, 1, 1, 1, 1, 1, 0),
+  (10900202, 10000274, 10000273, 'OrderDetails_Edit', 'Order details', 10900201, 'ID=OrderBillID', 2, 0, 1, 1, 1, 1, 1, 1, 0),
+  (10900203, 10000064, 10000144, 'ProductGroups_Edit', 'Product groups', 0, null, 1, 1, 1, 1, 1, 1, 1, 1, 0),
+  (10900204, 10000064, 10000062, 'Products_Edit', 'Products', 0, null, 2, 0, 1, 1, 1, 1, 1, 1, 0),
+  (10900205, 3000111, 3000022, 'Sample1', 'Sample 1', 0, null, 1, 1, 1, 1, 1, 1, 1, 1, 0);
+-- the socket hosts of these tables and entities (MyApp.SocketProvider: Register(id, timestamp, factory))
+insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID, ServerPluginLoader_ID, App_ID, Timestamp) values
+  (10000271, 7, 'OrderBills_Edit', 0, 0, 10, 46127), (10000273, 7, 'OrderDetails_Edit', 0, 0, 10, 90017),
+  (10000144, 7, 'ProductGroups_Edit', 0, 0, 10, 86002), (10000062, 7, 'Products_Edit', 0, 0, 10, 86012), (3000022, 7, 'Sample1', 0, 0, 10, 46118),
+  (10000274, 12, 'OrderBills_Edit', 0, 0, 10, 46044), (10000064, 12, 'Products_Edit', 0, 0, 10, 46042), (3000111, 12, 'Sample1', 0, 0, 10, 46041);

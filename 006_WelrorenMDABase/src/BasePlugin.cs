@@ -140,6 +140,90 @@ namespace Welroren.MDA.Base
 
         void Owner_DoUpdateRecord(object sender, TableUpdateRecordContext e)
         {
+            DbCommand cmd;
+            if (e.UpdateKind == TUpdateKind.Delete)
+                cmd = GetDeleteCmd(e.Row);
+            else if (e.UpdateKind == TUpdateKind.Insert)
+                cmd = GetInsertCmd(e.Row, e.UpdateFields);
+            else
+                cmd = GetUpdateCmd(e.Row, e.UpdateFields);
+            if (cmd != null)
+                cmd.ExecuteNonQuery();
+            e.IsDone = true;
+        }
+
+        private static void AddParam(DbCommand cmd, string name, object val)
+        {
+            DbParameter pr = cmd.CreateParameter();
+            pr.ParameterName = name;
+            pr.Value = val;
+            pr.DbType = TConvert.ToDbType(val.GetType());
+            cmd.Parameters.Add(pr);
+        }
+
+        private void SetKeyWhere(DbCommand cmd, DataRow row)
+        {
+            StringBuilder sb = new StringBuilder();
+            foreach (string key in Owner.KeyFields)
+            {
+                string name = Owner.GetField(key).OrgFieldName;
+                sb.AppendFormat("{0}{1} = @old_{1}", sb.Length == 0 ? "" : " and ", name);
+                AddParam(cmd, "@old_" + name, row[key, DataRowVersion.Original]);
+            }
+            cmd.CommandText = string.Format("{0} where {1}", cmd.CommandText, sb.ToString());
+        }
+
+        private DbCommand GetDeleteCmd(DataRow row)
+        {
+            DbCommand result = Connection.CreateCommand();
+            result.CommandText = string.Format("delete from {0}", Owner.OrgTableName);
+            SetKeyWhere(result, row);
+            return result;
+        }
+
+        private DbCommand GetUpdateCmd(DataRow row, MDFielAdapterList fields)
+        {
+            DbCommand result = Connection.CreateCommand();
+            StringBuilder sb = new StringBuilder();
+            foreach (MDFieldAdapter field in fields)
+            {
+                object val = row[field.FieldName];
+                if (field.TDefine.IsTimestamp || TUtility.Equal(val, row[field.FieldName, DataRowVersion.Original]))
+                    continue;
+                if (val == null || val == DBNull.Value)
+                    sb.AppendFormat("{0}=null,", field.OrgFieldName);
+                else
+                {
+                    sb.AppendFormat("{0}=@{0},", field.OrgFieldName);
+                    AddParam(result, '@' + field.OrgFieldName, val);
+                }
+            }
+            if (sb.Length == 0)
+                return null;
+            sb.Remove(sb.Length - 1, 1);
+            result.CommandText = string.Format("update {0} set {1}", Owner.OrgTableName, sb.ToString());
+            SetKeyWhere(result, row);
+            return result;
+        }
+
+        private DbCommand GetInsertCmd(DataRow row, MDFielAdapterList fields)
+        {
+            DbCommand result = Connection.CreateCommand();
+            StringBuilder sb = new StringBuilder();
+            StringBuilder sb1 = new StringBuilder();
+            foreach (MDFieldAdapter field in fields)
+            {
+                object val = row[field.FieldName];
+                if (field.TDefine.IsTimestamp || val == null || val == DBNull.Value)
+                    continue;
+                sb.AppendFormat("{0},", field.OrgFieldName);
+                sb1.AppendFormat("@{0},", field.OrgFieldName);
+                AddParam(result, '@' + field.OrgFieldName, val);
+            }
+            sb.Remove(sb.Length - 1, 1);
+            sb1.Remove(sb1.Length - 1, 1);
+            result.CommandText = string.Format("insert into {0} ({1}) values ({2})", Owner.OrgTableName, sb.ToString(), sb1.ToString());
+            return result;
         }
 
         public TConnection Connection { get { return Owner.Connection; } }

@@ -14,6 +14,7 @@ namespace Welroren.MDA.Base
     /// 把列/行事件转成字段的 Changing/Changed 与表的 Posting/Deleting 等事件, 并承载表级插件。
     /// </summary>
     [ToolboxItem(false)]
+    [Serializable]
     public class MDTable : DataTable, ISupportPlugin<MDTable>, IExtendAsType, ISupportDynamicProperties
     {
         private static int s_AutoRecID;
@@ -74,6 +75,8 @@ namespace Welroren.MDA.Base
         public MDTable()
         {
             FFields = new TFieldList(this);
+            // DataTable calls OnTableNewRow only while TableNewRow has a handler
+            TableNewRow += delegate { };
         }
 
         public MDTable(EntityTableDefine define)
@@ -92,6 +95,13 @@ namespace Welroren.MDA.Base
             List<string> keys = GetHelper().GetKeyFields();
             if (keys.Count > 0 && keys.TrueForAll(k => Columns.Contains(k)))
                 TTableHelper.SetKeyFields(this, keys.ToArray());
+        }
+
+        /// <summary>实体的变化数据提交到服务端时反序列化</summary>
+        protected MDTable(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+            : base(info, context)
+        {
+            FFields = new TFieldList(this);
         }
 
         public MDTable(EntityDefine define)
@@ -790,18 +800,24 @@ namespace Welroren.MDA.Base
             return ds.Tables.Contains(TableName) ? ds.Tables[TableName] : ds.Tables[0];
         }
 
-        /// <summary>本表的查询条件; 明细表再加上主表条件(按主表的子查询)</summary>
+        /// <summary>本表的查询条件; 明细表再限于已取主记录的明细(关系字段在主记录的值中)</summary>
         public TWhereInfo GetWhereInfo()
         {
             TWhereInfo where = TWhereInfo.Merge(QryInfo, FixQryInfo);
-            MDTable parent = Parent;
-            TWhereInfo pw = parent == null ? null : parent.GetWhereInfo();
-            if (pw != null && !pw.IsEmpty())
+            DataRelation rela = Relation;
+            if (rela != null)
             {
                 TWhereInfo result = new TWhereInfo();
                 if (where != null)
                     result.AddQryInfo(where);
-                result.AddQryInfo(TWhereItemOperator.And, parent.TableName).AddQryInfo(pw);
+                for (int i = 0; i < rela.ChildColumns.Length; i++)
+                {
+                    List<object> values = new List<object>();
+                    foreach (DataRow row in rela.ParentTable.Rows)
+                        if (row.RowState != DataRowState.Deleted)
+                            values.Add(row[rela.ParentColumns[i]]);
+                    result.AndField(rela.ChildColumns[i].ColumnName, TWhereOperator.In, values);
+                }
                 where = result;
             }
             return where;

@@ -170,7 +170,7 @@ namespace Welroren.MDA.Utils
         dtSingle = Single,
         dtDouble = Double,
         dtExtended = Decimal,
-        Currency = Decimal,
+        Currency = Timestamp,
         dtDateTime = DateTime,
         dtGuid = Guid,
         dtbinary = Binary

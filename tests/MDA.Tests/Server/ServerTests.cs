@@ -103,6 +103,36 @@ namespace MDA.Tests.Server
         }
 
         [Fact]
+        public void AnOrderBillIsSavedWithItsDetailsAndReadBack()
+        {
+            string billNo = "T" + DateTime.Now.Ticks;
+            using (MDEntityClient entity = MDEntityClient.Build("OrderBills_Edit"))
+            {
+                DataRow bill = entity.MTable.NewRow(true);
+                bill["BillNo"] = billNo;
+                bill["Amount"] = 31m;
+                entity.MTable.Rows.Add(bill);
+                foreach (decimal[] d in new[] { new[] { 1m, 3.5m, 2m, 7m }, new[] { 3m, 12m, 2m, 24m } })
+                {
+                    DataRow detail = entity.DTable.NewRow(true, bill);
+                    detail["ProductID"] = (int)d[0];
+                    detail["Price"] = d[1];
+                    detail["Quatity"] = d[2];
+                    detail["SubTotal"] = d[3];
+                    entity.DTable.Rows.Add(detail);
+                }
+                Assert.True(entity.ApplyUpdate());
+            }
+            using (MDEntityClient entity = MDEntityClient.Build("OrderBills_Edit"))
+            {
+                entity.Open(new TWhereInfo("BillNo", TWhereOperator.Equal, billNo));
+                DataRow bill = Assert.Single(entity.MTable.Rows.Cast<DataRow>());
+                Assert.True((int)bill["ID"] > 0);
+                Assert.Equal(new[] { 7m, 24m }, bill.GetChildRows(entity.DTable.MasterRelation).Select(r => (decimal)r["SubTotal"]).OrderBy(v => v));
+            }
+        }
+
+        [Fact]
         public void NewIdsFollowEachOther()
         {
             IDServer ids = new IDServer(10, client.Section.Section_ID, 1);
