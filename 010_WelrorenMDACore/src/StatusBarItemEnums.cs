@@ -18,6 +18,13 @@ namespace Welroren.MDA.Core
 		SixthSection = 6,
 		SeventhSection = 7,
 		EighthSection = 8,
-		NinethSection = 9
+		NinethSection = 9,
+		InfoHint = ZeroSection,
+		LoginUser = FirstSection,
+		LoginSection = SecondSection,
+		SysVersion = ThirdSection,
+		DatabaseInfo = FourthSection,
+		StatusSysInfo = FifthSection,
+		Progress = SixthSection
 	}
 }

@@ -36,6 +36,7 @@ namespace Welroren.MDA.Forms
     {
       InitializeComponent();
       EditWrappers = new EditWrappers();
+      WorkbenchService.Workbench = this;
     }
 
     protected override void Dispose(bool disposing)

@@ -43,11 +43,11 @@ namespace Welroren.MDA.Forms
         /// </summary>
         private Boolean _NeedAnotherQuery=false;
 
-        internal Welroren.MDA.Base.MDBaseTextBox TextBox { get; private set; }
+        internal MDBaseTextBox TextBox { get; private set; }
 
-        private Welroren.MDA.Base.MDGridControl Grid { get; set; }
+        private MDGridControl Grid { get; set; }
 
-        private Welroren.MDA.Base.MDTreeList Tree { get; set; }
+        private MDTreeList Tree { get; set; }
 
         private Welroren.MDA.Base.TBindSource Source { get; set; }
 
@@ -63,7 +63,7 @@ namespace Welroren.MDA.Forms
         {
         }
 
-        public GridSeekHandler(Welroren.MDA.Base.IEditWrapper Owner, Welroren.MDA.Base.MDBaseTextBox TextBox, Welroren.MDA.Base.MDTreeList Tree)
+        public GridSeekHandler(Welroren.MDA.Base.IEditWrapper Owner, MDBaseTextBox TextBox, MDTreeList Tree)
             : base(Owner)
         {
             this.TextBox = TextBox;
@@ -83,9 +83,9 @@ namespace Welroren.MDA.Forms
             // Source is looked up, and Source before the bound grid and tree are found.
             if (TextBox == null)
             {
-                TextBox = base.Owner.EditItem as Welroren.MDA.Base.MDBaseTextBox;
+                TextBox = base.Owner.EditItem as MDBaseTextBox;
                 if (TextBox == null)
-                    TextBox = (base.Owner.EditItem as Welroren.MDA.Base.MDLayoutControlItem).Control as Welroren.MDA.Base.MDBaseTextBox;
+                    TextBox = (base.Owner.EditItem as MDLayoutControlItem).Control as MDBaseTextBox;
             }
             if (string.IsNullOrEmpty(TableName))
             {
@@ -102,12 +102,12 @@ namespace Welroren.MDA.Forms
             // grid控件 
             if (Grid == null)
             {
-                Grid = Source.Table.GetBindControl(typeof(Welroren.MDA.Base.MDGridControl)) as Welroren.MDA.Base.MDGridControl;
+                Grid = Source.Table.GetBindControl(typeof(MDGridControl)) as MDGridControl;
             }
 
             if (Tree == null)
             {
-                Tree = Source.Table.GetBindControl(typeof(Welroren.MDA.Base.MDTreeList)) as Welroren.MDA.Base.MDTreeList;
+                Tree = Source.Table.GetBindControl(typeof(MDTreeList)) as MDTreeList;
             }
 
             // The AcceptButton is captured after base.Activate, so it reflects the form as it
@@ -283,14 +283,14 @@ namespace Welroren.MDA.Forms
             else return null;
         }
 
-        private Welroren.MDA.Base.MDField GetTreeQryField(Welroren.MDA.Base.MDTreeList grid, Welroren.MDA.Base.MDTable table)
+        private Welroren.MDA.Base.MDField GetTreeQryField(MDTreeList grid, Welroren.MDA.Base.MDTable table)
         {
             if (grid.FocusedColumn != null)
                 return table.Fields[grid.FocusedColumn.ColumnEditName];
             return null;
         }
 
-        private static Welroren.MDA.Base.MDField GetGridQryField(Welroren.MDA.Base.MDGridControl grid, Welroren.MDA.Base.MDTable table)
+        private static Welroren.MDA.Base.MDField GetGridQryField(MDGridControl grid, Welroren.MDA.Base.MDTable table)
         {
             if (grid.FocusedColumn != null)
                 return table.Fields[grid.FocusedColumn.ColumnEditName];

@@ -154,6 +154,8 @@ namespace Welroren.MDA.Forms
                 this.Visible = value;
             }
         }
+
+        void ISupportPool.FreePool() { Dispose(); }
         #endregion
         #region 自定义事件
         private EventHandler initing;

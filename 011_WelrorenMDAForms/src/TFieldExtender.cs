@@ -32,6 +32,8 @@ namespace Welroren.MDA.Forms
         {
             return false;
         }
+        public bool QrySeek(object sender, MDField field, out object result) { result = null; return false; }
+
         #region "private Method"
 
         private void ShowQuickSeek(Form form, Control control)

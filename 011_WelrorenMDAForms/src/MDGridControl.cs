@@ -1,0 +1,390 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data;
+using System.IO;
+using System.Windows.Forms;
+using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Columns;
+using DevExpress.XtraGrid.Views.Base;
+using DevExpress.XtraGrid.Views.Grid;
+using Welroren.MDA.Base;
+using Welroren.MDA.Utils;
+
+namespace Welroren.MDA.Forms
+{
+    /// <summary>A grid control of the project (the views' helpers reach their grid through it).</summary>
+    public interface IGrid
+    {
+        bool IsAllowAppendWhenPressKeyDown { get; set; }
+        bool ShowRecMoveManager { get; set; }
+        string RecMoveDependField { get; set; }
+    }
+
+    /// <summary>A view of an MDGridControl.</summary>
+    public interface IGridView
+    {
+        MDGridControl MDGridControl { get; }
+        MDGridViewHelper GridViewHelper { get; }
+    }
+
+    /// <summary>A view that makes a column for an editor built for one of the grid's sub-controls.</summary>
+    public interface ICreateColumn
+    {
+        GridColumn CreateColumn(IUnit unit);
+    }
+
+    /// <summary>A view's column collection that the column menu reorders and refills.</summary>
+    public interface IGridColumnCollection
+    {
+        void SetColumnIndex(GridColumn Column, int value);
+        void ClearAll();
+        void AddColumn(GridColumn Column);
+    }
+
+    /// <summary>
+    /// 资料表格: shows the rows of the table its DataBind names. The editors built for its
+    /// sub-controls become columns of its main view (CreateEdit), each column keeping its
+    /// repository item; F3/double click seek, Ctrl+F3 relate on the focused field.
+    /// </summary>
+    [ToolboxItem(true)]
+    public class MDGridControl : GridControl, IUnit, IEditBuild, ISupportFormat, IGrid
+    {
+        /// <summary>Image index of the row indicator header while rows are being picked (-1: none).</summary>
+        public static int IndicatorUMultiSelected = -1;
+
+        private IEditWrapper editWrapper;
+        private MDDataBind dataBind;
+        private Action<IUnit> afterLoadFormat;
+        private bool isAllowAppendWhenPressKeyDown = true;
+        private readonly Dictionary<GridColumn, RepositoryItem> repositoryItems = new Dictionary<GridColumn, RepositoryItem>();
+
+        public MDGridControl()
+        {
+            dataBind = new MDDataBind(this);
+            dataBind.BindChanged += new EventHandler(DataBind_BindChanged);
+        }
+
+        public MDGridControl(IEditWrapper editWrapper)
+            : this()
+        {
+            this.editWrapper = editWrapper;
+        }
+
+        private void DataBind_BindChanged(object sender, EventArgs e)
+        {
+            DataSource = dataBind.BindSource;
+        }
+
+        [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public IEditWrapper EditWrapper
+        {
+            get { return editWrapper; }
+            set { editWrapper = value; }
+        }
+
+        /// <summary>资料连接</summary>
+        [DesignVisible(true), DesignerSerializationVisibility(DesignerSerializationVisibility.Content), Category("资料")]
+        public MDDataBind DataBind
+        {
+            get { return dataBind; }
+        }
+
+        [Browsable(false)]
+        public TBindSource BindSource
+        {
+            get { return dataBind == null ? null : dataBind.BindSource; }
+        }
+
+        [Browsable(false)]
+        public MDTable Table
+        {
+            get { return dataBind == null ? null : dataBind.Table; }
+        }
+
+        /// <summary>True while the grid raises an event on behalf of its view's editor.</summary>
+        [Browsable(false)]
+        public bool IsViewEvent { get; set; }
+
+        [DefaultValue(true)]
+        public bool IsAllowAppendWhenPressKeyDown
+        {
+            get { return isAllowAppendWhenPressKeyDown; }
+            set { isAllowAppendWhenPressKeyDown = value; }
+        }
+
+        [DefaultValue(false)]
+        public bool ShowRecMoveManager { get; set; }
+
+        [DefaultValue("")]
+        public string RecMoveDependField { get; set; }
+
+        /// <summary>The data row of the focused row, null when no data row is focused.</summary>
+        [Browsable(false)]
+        public DataRow FocusedRow
+        {
+            get { return MainView == null ? null : MainView.GetDataRow(MainView.FocusedRowHandle); }
+        }
+
+        /// <summary>The data rows of the selected rows (the focused row when none is selected).</summary>
+        [Browsable(false)]
+        public DataRow[] SelectedDataRows
+        {
+            get
+            {
+                List<DataRow> rows = new List<DataRow>();
+                if (MainView == null) return rows.ToArray();
+                foreach (int handle in MainView.GetSelectedRows())
+                {
+                    DataRow row = MainView.GetDataRow(handle);
+                    if (row != null) rows.Add(row);
+                }
+                if (rows.Count == 0 && FocusedRow != null) rows.Add(FocusedRow);
+                return rows.ToArray();
+            }
+        }
+
+        public RepositoryItem GetRepositoryItem(GridColumn column)
+        {
+            RepositoryItem item;
+            if (column != null && repositoryItems.TryGetValue(column, out item)) return item;
+            return null;
+        }
+
+        public void SetRepositoryItem(GridColumn column, RepositoryItem item)
+        {
+            if (item == null) repositoryItems.Remove(column);
+            else
+            {
+                repositoryItems[column] = item;
+                if (!RepositoryItems.Contains(item)) RepositoryItems.Add(item);
+            }
+        }
+
+        /// <summary>The field of the focused column, null unless it is updatable.</summary>
+        public MDField GetCurrentField()
+        {
+            return GetCurrentField(true);
+        }
+
+        /// <summary>The field of the focused column; with NeedUpdatable, null unless the field may be edited.</summary>
+        public MDField GetCurrentField(bool NeedUpdatable)
+        {
+            if (Table == null || MainView == null || MainView.FocusedColumn == null) return null;
+            MDField field = Table.Fields[MainView.FocusedColumn.FieldName];
+            if (field != null && NeedUpdatable && !field.Updatable) return null;
+            return field;
+        }
+
+        /// <summary>The value of the field in the current row.</summary>
+        public object GetCurRowFieldText(MDField field)
+        {
+            if (field == null || BindSource == null || BindSource.Row == null) return null;
+            return BindSource.Row[field];
+        }
+
+        public GridColumn ColumnByName(string FieldName)
+        {
+            return MainView == null ? null : MainView.Columns.ColumnByFieldName(FieldName);
+        }
+
+        public void SetColumnVisible(string FieldName, bool visible)
+        {
+            GridColumn column = ColumnByName(FieldName);
+            if (column != null) column.Visible = visible;
+        }
+
+        /// <summary>Aligns the column's cells as its field is aligned.</summary>
+        public void SyncFieldAlign(GridColumn column, MDField field)
+        {
+            if (column == null || field == null) return;
+            column.AppearanceCell.TextOptions.HAlignment = field.Align == TFieldAlign.Right ? DevExpress.Utils.HorzAlignment.Far : DevExpress.Utils.HorzAlignment.Near;
+            column.AppearanceCell.Options.UseTextOptions = true;
+        }
+
+        /// <summary>Focuses the row of the data source's index.</summary>
+        public void LocateByRowHandle(int index)
+        {
+            if (MainView != null && index >= 0)
+                MainView.FocusedRowHandle = MainView.GetRowHandle(index);
+        }
+
+        public bool DoSeek(MDField field)
+        {
+            if (field == null || !field.CanSeek || BindSource == null) return false;
+            field.Seek(this, BindSource);
+            return true;
+        }
+
+        public bool DoRelation(MDField field)
+        {
+            if (field == null || !field.CanRelation || BindSource == null) return false;
+            field.Relation(this, BindSource.Row);
+            return true;
+        }
+
+        public void DoDoubleClick(MouseEventArgs e)
+        {
+            OnDoubleClick(e);
+            OnMouseDoubleClick(e);
+        }
+
+        public void DoKeyDown(KeyEventArgs e)
+        {
+            OnKeyDown(e);
+        }
+
+        public void DoKeyUp(KeyEventArgs e)
+        {
+            OnKeyUp(e);
+        }
+
+        public void DoMouseWheel(MouseEventArgs e)
+        {
+            OnMouseWheel(e);
+        }
+
+        /// <summary>重置列: each column built for a control takes the control's title again and is shown.</summary>
+        public void ModifyColumn()
+        {
+            if (MainView == null) return;
+            MainView.BeginUpdate();
+            try
+            {
+                foreach (GridColumn column in MainView.Columns)
+                {
+                    IUnit unit = GetRepositoryItem(column) as IUnit;
+                    if (unit == null || unit.EditWrapper == null || unit.EditWrapper.Define == null) continue;
+                    column.Caption = unit.EditWrapper.Define.Control_Title;
+                    column.Visible = true;
+                }
+            }
+            finally { MainView.EndUpdate(); }
+        }
+
+        /// <summary>Runs a custom navigator button: Query opens the query of the grid's table.</summary>
+        public void DoActionEx(MDNavigatorCustomButton button)
+        {
+            if (button.ExButtonType == ENavigatorButtonTypeEx.Query && Table != null)
+                Table.OpQuery();
+        }
+
+        protected override DevExpress.XtraGrid.Registrator.InfoCollection CreateAvailableViews()
+        {
+            return new MDInfoCollection();
+        }
+
+        /// <summary>Registers the project's view kinds beside the standard ones; each registrator is made on first use.</summary>
+        protected override void RegisterAvailableViewsCore(DevExpress.XtraGrid.Registrator.InfoCollection collection)
+        {
+            base.RegisterAvailableViewsCore(collection);
+            collection.Add(new CreateMDBaseRegistrator(delegate { return new MDGridInfoRegistrator(); }, "MDGridView"));
+            collection.Add(new CreateMDBaseRegistrator(delegate { return new MDBandedGridInfoRegistrator(); }, "MDBandedGridView"));
+            collection.Add(new CreateMDBaseRegistrator(delegate { return new MDLayoutViewInfoRegistrator(); }, "MDLayoutView"));
+        }
+
+        protected override GridControlNavigator CreateEmbeddedNavigator()
+        {
+            return new MDGridNavigator(this);
+        }
+
+        #region IEditBuild
+        public object CreateEdit(IUnit unit)
+        {
+            ICreateColumn view = MainView as ICreateColumn;
+            return view == null ? null : view.CreateColumn(unit);
+        }
+        #endregion
+
+        #region ISupportFormat
+        [Browsable(false)]
+        public bool CanSaveFormat
+        {
+            get { return MainView != null; }
+        }
+
+        /// <summary>Saves each column's place, width, visibility and sorting, one line per column.</summary>
+        public void SaveFormatToStream(Stream stream)
+        {
+            StreamWriter writer = new StreamWriter(stream);
+            foreach (GridColumn column in MainView.Columns)
+                writer.WriteLine(string.Join("\t", new string[] { column.FieldName, column.Visible.ToString(), column.VisibleIndex.ToString(), column.Width.ToString(), ((int)column.SortOrder).ToString() }));
+            writer.Flush();
+        }
+
+        public void LoadFormatToStream(Stream stream)
+        {
+            if (stream != null && MainView != null)
+            {
+                StreamReader reader = new StreamReader(stream);
+                MainView.BeginUpdate();
+                try
+                {
+                    string line;
+                    while ((line = reader.ReadLine()) != null)
+                    {
+                        string[] parts = line.Split('\t');
+                        GridColumn column = parts.Length == 5 ? ColumnByName(parts[0]) : null;
+                        if (column == null) continue;
+                        column.Visible = bool.Parse(parts[1]);
+                        if (column.Visible) column.VisibleIndex = int.Parse(parts[2]);
+                        column.Width = int.Parse(parts[3]);
+                        column.SortOrder = (DevExpress.Data.ColumnSortOrder)int.Parse(parts[4]);
+                    }
+                }
+                finally { MainView.EndUpdate(); }
+            }
+            if (afterLoadFormat != null)
+                afterLoadFormat(this);
+        }
+
+        public event Action<IUnit> AfterLoadFormat
+        {
+            add { afterLoadFormat += value; }
+            remove { afterLoadFormat -= value; }
+        }
+        #endregion
+
+        protected override void Dispose(bool disposing)
+        {
+            if (dataBind != null)
+            {
+                dataBind.BindChanged -= new EventHandler(DataBind_BindChanged);
+                dataBind.Close();
+                dataBind = null;
+            }
+            editWrapper = null;
+            base.Dispose(disposing);
+        }
+    }
+
+    /// <summary>表格列</summary>
+    public class MDGridColumn : GridColumn
+    {
+    }
+
+    /// <summary>表格的可见列; the column menu moves, clears and adds through it</summary>
+    public class MDGridColumnReadOnlyCollection : GridColumnReadOnlyCollection, IGridColumnCollection
+    {
+        public MDGridColumnReadOnlyCollection(ColumnView view)
+            : base(view)
+        {
+        }
+
+        public void SetColumnIndex(GridColumn Column, int value)
+        {
+            base.MoveToVisibleIndex(Column, value);
+        }
+
+        public void ClearAll()
+        {
+            base.ClearCore();
+        }
+
+        public void AddColumn(GridColumn Column)
+        {
+            base.AddCore(Column);
+        }
+    }
+}
