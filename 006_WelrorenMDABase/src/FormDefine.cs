@@ -124,6 +124,7 @@ public static ModelObjectCollection<FormDefine> Provider=new ModelObjectCollecti
 public static FormDefine GetByID(int Form_ID){return Provider[Form_ID,true];}
   public static FormDefine GetByID(int Form_ID,bool checkExits){return Provider[Form_ID,checkExits];}
 public static FormDefine GetByName(string FormName,bool checkExits){return Provider[FormName,checkExits];}
+public static FormDefine GetByName(string FormName){return GetByName(FormName,true);}
     static private  void DoLoadAll(ModelObjectCollection<FormDefine> e){long ls_TimeStamp=0;foreach(var item in e.List.Values){if(ls_TimeStamp<item.Timestamp)ls_TimeStamp=item.Timestamp;}if(ls_TimeStamp==0)return;     var tmp=DBCacheService.GetConnnection(1,e.Define.RelatedTables);DataTable changed=DB.ExecuteTable(tmp,string.Format(@"select {0} from {1} where Timestamp>{{0}}",e.Define.IDField_Name,e.Define.Table_Name),new object[]{ls_TimeStamp});
     foreach(DataRow row in changed.Rows){ int ls_ID=TConvert.ToInt(row[0]); FormDefine dtm;if(e.List.TryGetValue(ls_ID,out dtm)){dtm.Clear();e.List.Remove(ls_ID);}  }
 }

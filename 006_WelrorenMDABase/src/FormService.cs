@@ -398,6 +398,11 @@ namespace Welroren.MDA.Base
         /// <param name="EmptyForm">是否为一个空界面</param>
         /// <param name="ToShowModel">是否为模态显示</param>
         /// <returns>界面实例 <see cref="IBaseMDForm"/></returns>
+        public static IBaseMDForm Build(string formName)
+        {
+            return Build(formName, true, (MDEntityClient)null);
+        }
+
         public static IBaseMDForm Build(string formName, Boolean EmptyForm, Boolean ToShowModel)
         {
             return Build(FormDefine.GetByName(formName, true), EmptyForm, ToShowModel, null);

@@ -1123,6 +1123,17 @@ namespace Welroren.MDA.Base
         #endregion
 
         #region 绑定
+        /// <summary>是否可以新增记录: the table allows new rows and no BindAdding handler cancels</summary>
+        public bool CheckAdding(bool raiseError)
+        {
+            TAddNewArgs e = new TAddNewArgs();
+            if (AllowNew)
+                RaiseBindAdding(e, true);
+            if (e.Cancel && raiseError && !string.IsNullOrEmpty(e.Error))
+                TUtility.TrigFalse(e.Error);
+            return AllowNew && !e.Cancel;
+        }
+
         internal void RaiseBindAdding(TAddNewArgs e, bool isUsr)
         {
             if (isUsr && BindUsrAdding != null)

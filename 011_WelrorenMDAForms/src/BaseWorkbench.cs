@@ -328,7 +328,7 @@ namespace Welroren.MDA.Forms
 
     public void AddPlugin(int Seq_no, IPlugin<IBaseMDForm> instance)
     {
-      FPlugins.AddNew(Seq_no, instance);
+      FPlugins.AddNew(Seq_no, instance, PluginSocketReplaceCode.ReplaceCode);
     }
 
     public void AddPlugin(int Seq_no, IPlugin<IBaseMDForm> instance, PluginSocketReplaceCode AppendCode)

@@ -32,5 +32,8 @@ namespace Welroren.MDA.Forms
         /// 椭圆
         /// </summary>
         Ellipse,
+        Inclined,
+        Diagonal,
+        Tile,
     }
 }

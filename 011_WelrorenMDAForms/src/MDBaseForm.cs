@@ -463,10 +463,10 @@ namespace Welroren.MDA.Forms
         /// <param name="linksInfo"></param>
         public void CreateBarItemPlugin(LinksInfo linksInfo)
         {
-            MDBarLargeButtonItem bar;
+            MDDropDownBarItem bar;
             foreach (LinkPersistInfo link in linksInfo)
             {
-                bar = link.Item as MDBarLargeButtonItem;
+                bar = link.Item as MDDropDownBarItem;
                 if (bar != null)
                 {
                     bar.BuildPlugins();
@@ -479,10 +479,10 @@ namespace Welroren.MDA.Forms
         /// <param name="linksInfo"></param>
         public void LoadBarItemPlugin(LinksInfo linksInfo)
         {
-            MDBarLargeButtonItem bar;
+            MDDropDownBarItem bar;
             foreach (LinkPersistInfo link in linksInfo)
             {
-                bar = link.Item as MDBarLargeButtonItem;
+                bar = link.Item as MDDropDownBarItem;
                 if (bar != null)
                 {
                     bar.ActivatePlugins();
@@ -491,10 +491,10 @@ namespace Welroren.MDA.Forms
         }
         public void UnLoadBarItemPlugin(LinksInfo linksInfo)
         {
-            MDBarLargeButtonItem bar;
+            MDDropDownBarItem bar;
             foreach (LinkPersistInfo link in linksInfo)
             {
-                bar = link.Item as MDBarLargeButtonItem;
+                bar = link.Item as MDDropDownBarItem;
                 if (bar != null)
                 {
                     bar.DeactivatePlugins();

@@ -85,7 +85,7 @@ namespace Welroren.MDA.Forms
             get
             {
                 if (DataBind != null && DataBind.Field != null)
-                    return base.CanShowPopup && DataBind.Field.CheckEditing(DataBind.BindSource);
+                    return base.CanShowPopup && DataBind.Field.CheckEditing(DataBind.BindSource, DataBind.Field.Row, false);
                 else
                     return base.CanShowPopup;
             }

@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
+using System.Drawing;
 using System.IO;
+using System.Text;
 using System.Windows.Forms;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid;
@@ -27,6 +29,7 @@ namespace Welroren.MDA.Forms
     {
         MDGridControl MDGridControl { get; }
         MDGridViewHelper GridViewHelper { get; }
+        bool GetColumnCanMerge(GridColumn Column);
     }
 
     /// <summary>A view that makes a column for an editor built for one of the grid's sub-controls.</summary>
@@ -119,6 +122,175 @@ namespace Welroren.MDA.Forms
 
         [DefaultValue("")]
         public string RecMoveDependField { get; set; }
+
+        /// <summary>表格可否编辑 (the main view's editable option)</summary>
+        [DefaultValue(true)]
+        public bool Editable
+        {
+            get { return MainView == null || MainView.OptionsBehavior.Editable; }
+            set { if (MainView != null) MainView.OptionsBehavior.Editable = value; }
+        }
+
+        /// <summary>表格的外边距</summary>
+        public Padding Margion
+        {
+            get { return Margin; }
+            set { Margin = value; }
+        }
+
+        /// <summary>表格的唯一标识</summary>
+        [DefaultValue("")]
+        public string UniqueFlag { get; set; }
+
+        #region 水印 (watermark settings)
+        public string WaterMark { get; set; }
+        public WaterMarkStyle WaterMarkStyle { get; set; }
+        public float Angle { get; set; }
+        public Color WatermarkColor { get; set; }
+        public Font WatermarkFont { get; set; }
+        public Color WatermarkBorderColor { get; set; }
+        public float WatermarkBorderWidth { get; set; }
+        #endregion
+
+        /// <summary>The focused column of the main view.</summary>
+        [Browsable(false)]
+        public GridColumn FocusedColumn
+        {
+            get { return MainView == null ? null : MainView.FocusedColumn; }
+        }
+
+        /// <summary>排序栏位: the main view's sorting, as "Field1,Field2 DESC".</summary>
+        [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public string SortFields
+        {
+            get { return ViewHelper == null ? "" : ViewHelper.GetViewSortFields(); }
+            set { if (ViewHelper != null) ViewHelper.SetSort(value ?? ""); }
+        }
+
+        private MDGridViewHelper ViewHelper
+        {
+            get { return MainView is IGridView ? (MainView as IGridView).GridViewHelper : null; }
+        }
+
+        /// <summary>Selects the rows of the data rows (and no others).</summary>
+        public void SelectRows(DataRow[] rows)
+        {
+            if (MainView == null || BindSource == null) return;
+            MainView.ClearSelection();
+            foreach (DataRow row in rows)
+            {
+                int index = BindSource.Locate(row);
+                if (index >= 0) MainView.SelectRow(MainView.GetRowHandle(index));
+            }
+        }
+
+        /// <summary>The image index (in IconService.Normal) of the icon of a field's enumeration item, -1 when none.</summary>
+        public int GetEnumIconIndex(MDField field, int value)
+        {
+            if (field == null || field.TDefine == null || field.TDefine.Enum == null) return -1;
+            Dictionary<int, int> icons = EnumHelper.Current.GetIconList(field.TDefine.Enum);
+            int iconID;
+            if (icons == null || !icons.TryGetValue(value, out iconID)) return -1;
+            return IconService.Normal.GetIndex(iconID);
+        }
+
+        /// <summary>Fills an image combo box with the items of the field's enumeration (value, title and icon).</summary>
+        public static void SetImageComboBoxItems(RepositoryItemImageComboBox properties, MDField field)
+        {
+            properties.Items.Clear();
+            EnumDefine define = field == null || field.TDefine == null ? null : field.TDefine.Enum;
+            if (define == null) return;
+            foreach (EnumItemDefine item in define.Items)
+            {
+                if (!item.IsActive) continue;
+                object value = Convert.ChangeType(item.EnumItem_Code, field.DataType);
+                properties.Items.Add(new DevExpress.XtraEditors.Controls.ImageComboBoxItem(item.Title, value, IconService.Normal.GetIndex(item.Icon_ID)));
+            }
+        }
+
+        #region 布局与导出 (layout kept per user, export of the rows)
+        private string LayoutFile
+        {
+            get
+            {
+                string form = editWrapper != null && editWrapper.Owner != null && editWrapper.Owner.Define != null ? editWrapper.Owner.Define.Form_Name : "";
+                string folder = Path.Combine(PathService.GetLocalDynamicPath(), "GridLayout");
+                Directory.CreateDirectory(folder);
+                return Path.Combine(folder, form + "." + Name + ".layout");
+            }
+        }
+
+        /// <summary>保存布局: keeps the columns' layout in this user's local data.</summary>
+        public void SaveViewLayout()
+        {
+            using (FileStream stream = File.Create(LayoutFile))
+                SaveFormatToStream(stream);
+        }
+
+        /// <summary>恢复布局: restores the layout kept by SaveViewLayout.</summary>
+        public void RestoreViewLayout()
+        {
+            if (!File.Exists(LayoutFile)) return;
+            using (FileStream stream = File.OpenRead(LayoutFile))
+                LoadFormatToStream(stream);
+        }
+
+        private string AskFileName(string filter)
+        {
+            using (SaveFileDialog dialog = new SaveFileDialog())
+            {
+                dialog.Filter = filter;
+                dialog.FileName = Table == null ? Name : Table.TableName;
+                return dialog.ShowDialog(FindForm()) == DialogResult.OK ? dialog.FileName : null;
+            }
+        }
+
+        /// <summary>导出到Excel: the rows of the grid's table through the entity's data export.</summary>
+        public void SaveViewLayoutToExcel()
+        {
+            if (Table == null || Table.Define == null || dataBind.Entity == null) return;
+            string file = AskFileName("Excel (*.xls)|*.xls");
+            if (file == null) return;
+            DataExportArgs args = new DataExportArgs();
+            args.Option = DataExportOption.ExportDataOnly;
+            args.RecordRange = ExportRecordRange.DataSource;
+            args.FilePath = file;
+            args.TableDefines = new List<ExportTableDefine> { new ExportTableDefine(Table.Define) };
+            new DataExportManager(args, ExportStyle.Excel, dataBind.Entity).Export();
+        }
+
+        /// <summary>导出到RTF: the visible columns and rows of the main view as an RTF table.</summary>
+        public void SaveViewLayoutToRtf()
+        {
+            if (MainView == null) return;
+            string file = AskFileName("RTF (*.rtf)|*.rtf");
+            if (file == null) return;
+            List<GridColumn> columns = new List<GridColumn>();
+            foreach (GridColumn column in MainView.VisibleColumns) columns.Add(column);
+            StringBuilder rtf = new StringBuilder(@"{\rtf1\ansi\deff0{\fonttbl{\f0 Arial;}}");
+            AppendRtfRow(rtf, columns.ConvertAll(c => c.Caption));
+            for (int handle = 0; handle < MainView.RowCount; handle++)
+                AppendRtfRow(rtf, columns.ConvertAll(c => MainView.GetRowCellDisplayText(handle, c)));
+            rtf.Append("}");
+            File.WriteAllText(file, rtf.ToString(), Encoding.ASCII);
+        }
+
+        private static void AppendRtfRow(StringBuilder rtf, List<string> cells)
+        {
+            rtf.Append(@"\trowd");
+            for (int i = 1; i <= cells.Count; i++) rtf.Append(@"\cellx").Append(i * 1800);
+            foreach (string cell in cells)
+            {
+                rtf.Append(@"\intbl ");
+                foreach (char c in cell ?? "")
+                    if (c == '\\' || c == '{' || c == '}') rtf.Append('\\').Append(c);
+                    else if (c > 127) rtf.Append(@"\u").Append((int)c).Append('?');
+                    else rtf.Append(c);
+                rtf.Append(@"\cell");
+            }
+            rtf.Append(@"\row");
+        }
+        #endregion
 
         /// <summary>The data row of the focused row, null when no data row is focused.</summary>
         [Browsable(false)]
@@ -362,6 +534,27 @@ namespace Welroren.MDA.Forms
     /// <summary>表格列</summary>
     public class MDGridColumn : GridColumn
     {
+        private bool canShowFooterMenu = true;
+
+        /// <summary>可否显示合计栏菜单</summary>
+        [DefaultValue(true)]
+        public bool CanShowFooterMenu
+        {
+            get { return canShowFooterMenu; }
+            set { canShowFooterMenu = value; }
+        }
+
+        /// <summary>编辑时是否显示金额合计</summary>
+        [DefaultValue(false)]
+        public bool IsShowCurrencyEditSum { get; set; }
+
+        /// <summary>只读 (the column's read-only option)</summary>
+        [DefaultValue(false)]
+        public bool LsReadOnly
+        {
+            get { return OptionsColumn.ReadOnly; }
+            set { OptionsColumn.ReadOnly = value; }
+        }
     }
 
     /// <summary>表格的可见列; the column menu moves, clears and adds through it</summary>

@@ -13,7 +13,7 @@ namespace Welroren.MDA.Forms
     public delegate BaseInfoRegistrator CreateMDInfoRegistrator();
 
     /// <summary>分带表格视图</summary>
-    public class MDBandedGridView : BandedGridView, IGridView
+    public class MDBandedGridView : BandedGridView, IGridView, IAddGridBand
     {
         private MDGridViewHelper viewHelper;
 
@@ -40,6 +40,26 @@ namespace Welroren.MDA.Forms
         }
 
         private MDBandedGridColumnReadOnlyCollection visibleColumns;
+
+        public bool GetColumnCanMerge(GridColumn Column)
+        {
+            return GetColumnAllowMerge(Column);
+        }
+
+        /// <summary>A band name not used by any band of the view.</summary>
+        public string GetBandName()
+        {
+            int n = 1;
+            while (BandNameUsed(Bands, "gridBand" + n)) n++;
+            return "gridBand" + n;
+        }
+
+        private static bool BandNameUsed(GridBandCollection bands, string name)
+        {
+            foreach (GridBand band in bands)
+                if (band.Name == name || BandNameUsed(band.Children, name)) return true;
+            return false;
+        }
 
         public override GridColumnReadOnlyCollection VisibleColumns
         {
@@ -92,6 +112,12 @@ namespace Welroren.MDA.Forms
         protected override string ViewName
         {
             get { return "MDLayoutView"; }
+        }
+
+        /// <summary>Cards merge no cells.</summary>
+        public bool GetColumnCanMerge(GridColumn Column)
+        {
+            return false;
         }
 
         protected override GridColumnCollection CreateColumnCollection()

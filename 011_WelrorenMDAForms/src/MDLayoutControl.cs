@@ -28,6 +28,14 @@ namespace Welroren.MDA.Forms
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public TabbedControlGroup TabbedControlGroup { get; set; }
 
+        /// <summary>自定义窗体中是否显示属性表</summary>
+        [DefaultValue(false)]
+        public bool ShowPropertyGrid
+        {
+            get { return OptionsCustomizationForm.ShowPropertyGrid; }
+            set { OptionsCustomizationForm.ShowPropertyGrid = value; }
+        }
+
         /// <summary>是否已有保存的布局格式</summary>
         [Browsable(false)]
         public bool IsFormatExist { get; set; }
@@ -66,9 +74,12 @@ namespace Welroren.MDA.Forms
 
     /// <summary>布局组, with a background image named in the image table</summary>
     [ToolboxItem(false)]
-    public class MDLayoutControlGroup : LayoutControlGroup
+    public class MDLayoutControlGroup : LayoutControlGroup, IUnit
     {
         private string backImageName = "";
+
+        [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public IEditWrapper EditWrapper { get; set; }
 
         /// <summary>背景图名称(mdImage.Image_Name)</summary>
         [DefaultValue("")]

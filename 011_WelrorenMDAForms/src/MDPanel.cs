@@ -41,5 +41,10 @@ namespace Welroren.MDA.Forms
     [ToolboxItem(false)]
     public class MDBaseMultilineTextBox : MemoEdit
     {
+        public bool ReadOnly
+        {
+            get { return Properties.ReadOnly; }
+            set { Properties.ReadOnly = value; }
+        }
     }
 }

@@ -48,6 +48,10 @@ namespace Welroren.MDA.Forms
             }
         }
 
+        /// <summary>图标列表 (the icons drawn when PaintIconStyle is not Text)</summary>
+        [DefaultValue(null)]
+        public System.Windows.Forms.ImageList IconList { get; set; }
+
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public IEditWrapper EditWrapper { get; set; }
 
@@ -55,7 +59,7 @@ namespace Welroren.MDA.Forms
         {
             base.Assign(item);
             MDRepositoryItemTextBox source = item as MDRepositoryItemTextBox;
-            if (source != null) paintIconStyle = source.paintIconStyle;
+            if (source != null) { paintIconStyle = source.paintIconStyle; IconList = source.IconList; }
         }
     }
 
@@ -206,13 +210,29 @@ namespace Welroren.MDA.Forms
     }
 
     #region view infos, painters and mask boxes of the editors
+    /// <summary>ImageIndex: the icon (in the item's IconList) shown with the value, -1 for none.</summary>
     public class MDTextBoxViewInfo : ButtonEditViewInfo
     {
-        public MDTextBoxViewInfo(RepositoryItem item) : base(item) { }
+        public MDTextBoxViewInfo(RepositoryItem item) : base(item) { ImageIndex = -1; }
+
+        public int ImageIndex { get; set; }
     }
 
+    /// <summary>Draws the icon of the view info (Icon: icon only, IconAndText: icon and text).</summary>
     public class MDTextBoxPainter : ButtonEditPainter
     {
+        protected override void DrawContent(ControlGraphicsInfoArgs info)
+        {
+            MDTextBoxViewInfo vi = info.ViewInfo as MDTextBoxViewInfo;
+            MDRepositoryItemTextBox item = vi == null ? null : vi.Item as MDRepositoryItemTextBox;
+            System.Drawing.Image image = item == null || item.PaintIconStyle == EPaintIconStyle.Text ? null
+                : DevExpress.Utils.ImageCollection.GetImageListImage(item.IconList, vi.ImageIndex);
+            if (image == null) { base.DrawContent(info); return; }
+            System.Drawing.Rectangle r = info.Bounds;
+            info.Graphics.DrawImage(image, r.X + 1, r.Y + (r.Height - image.Height) / 2, image.Width, image.Height);
+            if (item.PaintIconStyle == EPaintIconStyle.IconAndText)
+                DrawString(info, new System.Drawing.Rectangle(r.X + image.Width + 3, r.Y, r.Width - image.Width - 3, r.Height), vi.DisplayText, vi.PaintAppearance);
+        }
     }
 
     public class MDComboBoxViewInfo : ComboBoxViewInfo

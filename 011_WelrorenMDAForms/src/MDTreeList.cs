@@ -30,7 +30,7 @@ namespace Welroren.MDA.Forms {
             treeList.DataBind.BindString = editWrapper.Define.Table.Name.ToUpper();
             treeList.Name = editWrapper.Define.Control_Name;
             if (editWrapper.Define.Table != null) {
-                FieldDefine fieldDefine = editWrapper.Define.Table.Table.GetFieldByInterface("ISupportTree", "Parent_ID");
+                FieldDefine fieldDefine = editWrapper.Define.Table.Table.GetFieldByInterface("ISupportTree", "Parent_ID", false);
                 if (fieldDefine != null)
                     treeList.ParentFieldName = fieldDefine.Field_Name;
                 else {

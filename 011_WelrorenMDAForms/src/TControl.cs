@@ -2,6 +2,7 @@ using System;
 
 using System.Windows.Forms;
 using System.Drawing;
+using Welroren.MDA.Utils;
 
 
 namespace Welroren.MDA.Forms

@@ -17,13 +17,14 @@ namespace Welroren.MDA.Forms
 
     /// <summary>
     /// 图标列表: the icons of the icon table (mdIcon) at one size, loaded on first use into an
-    /// image list keyed by icon name; icons are found by id or by name.
+    /// image list keyed by icon id; icons are found by id or by name.
     /// </summary>
     public class TIconList
     {
         private readonly IconSizeCode sizeCode;
         private ImageList imageList;
         private readonly Dictionary<int, int> indexByID = new Dictionary<int, int>();
+        private readonly Dictionary<string, int> indexByName = new Dictionary<string, int>(System.StringComparer.OrdinalIgnoreCase);
         private readonly Dictionary<int, byte[]> iconBins = new Dictionary<int, byte[]>();
 
         public TIconList(IconSizeCode sizeCode)
@@ -62,7 +63,8 @@ namespace Welroren.MDA.Forms
                 if (image == null) continue;
                 iconBins[id] = bin;
                 indexByID[id] = list.Images.Count;
-                list.Images.Add(TConvert.ToString(row["Icon_Name"]), image);
+                indexByName[TConvert.ToString(row["Icon_Name"])] = list.Images.Count;
+                list.Images.Add(id.ToString(), image);
             }
             imageList = list;
         }
@@ -92,11 +94,11 @@ namespace Welroren.MDA.Forms
         /// <summary>按图标名称取索引 (the name may carry its file extension), -1 when there is no such icon</summary>
         public int GetIndex(string Icon_Name)
         {
-            if (string.IsNullOrEmpty(Icon_Name)) return -1;
-            int index = ImageList.Images.IndexOfKey(Icon_Name);
-            if (index < 0)
-                index = ImageList.Images.IndexOfKey(Path.GetFileNameWithoutExtension(Icon_Name));
-            return index;
+            int index;
+            if (string.IsNullOrEmpty(Icon_Name) || ImageList == null) return -1;
+            if (indexByName.TryGetValue(Icon_Name, out index) || indexByName.TryGetValue(Path.GetFileNameWithoutExtension(Icon_Name), out index))
+                return index;
+            return -1;
         }
 
         /// <summary>按图标ID取图标, null when there is no such icon</summary>

@@ -128,7 +128,8 @@ namespace Welroren.MDA.Utils
         /// <summary>
         /// 日期时间
         /// </summary>
-        Datetime = Date | Time
+        Datetime = Date | Time,
+        Minute = Datetime
     }
 }
 

@@ -14,7 +14,7 @@ namespace Welroren.MDA.Utils
         public const char cDQuote = '"';
         public const char cEnd = '\0';
 
-        public static bool Equal(string str1, string str2)
+        public static bool Equal(this string str1, string str2)
         {
             return string.Compare(str1, str2, true) == 0;
         }
