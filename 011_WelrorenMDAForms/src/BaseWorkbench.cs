@@ -37,6 +37,8 @@ namespace Welroren.MDA.Forms
       InitializeComponent();
       EditWrappers = new EditWrappers();
       WorkbenchService.Workbench = this;
+      FormServiceManager.FormService = FormServiceInstance.Current;
+      MDField.Extender = TFieldExtender.Current;
     }
 
     protected override void Dispose(bool disposing)

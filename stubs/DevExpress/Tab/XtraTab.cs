@@ -33,8 +33,10 @@ namespace DevExpress.XtraTab
 
 
     /// <summary>A tab control holding XtraTabPages.</summary>
-    public class XtraTabControl : TabControl
+    public class XtraTabControl : TabControl, System.ComponentModel.ISupportInitialize
     {
+        public void BeginInit() => SuspendLayout();
+        public void EndInit() => ResumeLayout();
         DefaultBoolean showTabHeader = DefaultBoolean.Default;
         public XtraTabControl() { TabPages = new XtraTabPageCollection(this); }
         public new XtraTabPageCollection TabPages { get; }
