@@ -52,7 +52,7 @@ namespace Welroren.MDA.Forms
     /// repository item; F3/double click seek, Ctrl+F3 relate on the focused field.
     /// </summary>
     [ToolboxItem(true)]
-    public class MDGridControl : GridControl, IUnit, IEditBuild, ISupportFormat, IGrid
+    public class MDGridControl : GridControl, IUnit, IEditBuild, ISupportFormat, IGrid, IBatchEdit, IRecordMove
     {
         /// <summary>Image index of the row indicator header while rows are being picked (-1: none).</summary>
         public static int IndicatorUMultiSelected = -1;
@@ -460,6 +460,33 @@ namespace Welroren.MDA.Forms
         {
             return new MDGridNavigator(this);
         }
+
+        #region IBatchEdit, IRecordMove
+        /// <summary>批量修改: the grid view's rows may be edited together when the table may be edited.</summary>
+        public bool CanBatch()
+        {
+            return MainView is GridView && Table != null && Table.AllowEdit && MainView.RowCount > 0;
+        }
+
+        public void DoBatch()
+        {
+            using (DataGridBatchEditForm form = new DataGridBatchEditForm((GridView)MainView))
+                form.ShowDialog(FindForm());
+        }
+
+        /// <summary>记录移动: shown when set up (ShowRecMoveManager with its sequence field) on a table with one key.</summary>
+        public bool CanRecMove()
+        {
+            return ShowRecMoveManager && !string.IsNullOrEmpty(RecMoveDependField) && MainView is GridView
+                && Table != null && Table.AllowEdit && Table.PrimaryKey.Length == 1;
+        }
+
+        public void ExecuteRecMove()
+        {
+            using (DataGridRecMoveForm form = new DataGridRecMoveForm(this, RecMoveDependField, Table.PrimaryKey[0].ColumnName))
+                form.ShowDialog(FindForm());
+        }
+        #endregion
 
         #region IEditBuild
         public object CreateEdit(IUnit unit)

@@ -15,7 +15,7 @@ namespace Welroren.MDA.Forms
     /// ParentFieldName; the editors built for its sub-controls become its columns (CreateEdit).
     /// </summary>
     [ToolboxItem(true)]
-    public class MDTreeList : TreeList, IUnit, IEditBuild, ISupportFormat
+    public class MDTreeList : TreeList, IUnit, IEditBuild, ISupportFormat, ITreeNodeEdit
     {
         private IEditWrapper editWrapper;
         private MDDataBind dataBind;
@@ -116,6 +116,54 @@ namespace Welroren.MDA.Forms
             }
             finally { EndUpdate(); }
         }
+
+        #region ITreeNodeEdit
+        [Browsable(false)]
+        public EntityTableDefine ETableDefine
+        {
+            get { return dataBind.Table == null ? null : dataBind.Table.Define; }
+        }
+
+        /// <summary>The focused node is not at the root already.</summary>
+        public bool CanSetAsRoot()
+        {
+            DataRow row = FocusedDataRow;
+            return row != null && !Equals(row[ParentFieldName], RootValue) && !(row[ParentFieldName] is DBNull);
+        }
+
+        /// <summary>设为根节点</summary>
+        public void SetAsRoot()
+        {
+            DataRow row = FocusedDataRow;
+            if (row != null) dataBind.Table.GetField(ParentFieldName).EditValue(TBindSource, row, RootValue);
+        }
+
+        /// <summary>增加同级节点: a new row under the focused node's parent.</summary>
+        public void AddBrother()
+        {
+            DataRow row = FocusedDataRow;
+            AddNode(row == null ? RootValue : row[ParentFieldName]);
+        }
+
+        /// <summary>增加子节点: a new row under the focused node.</summary>
+        public void AddChild()
+        {
+            DataRow row = FocusedDataRow;
+            AddNode(row == null ? RootValue : row[KeyFieldName]);
+        }
+
+        private void AddNode(object parent)
+        {
+            if (TBindSource == null || TBindSource.AddNew(true) == null) return;
+            dataBind.Table.GetField(ParentFieldName).EditValue(TBindSource, TBindSource.Row, parent);
+        }
+
+        public void Delete()
+        {
+            if (TBindSource != null && FocusedDataRow != null)
+                TBindSource.Delete(true);
+        }
+        #endregion
 
         #region IEditBuild
         /// <summary>Adds a column for the editor built for a sub-control.</summary>
