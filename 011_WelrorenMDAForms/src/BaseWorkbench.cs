@@ -36,6 +36,9 @@ namespace Welroren.MDA.Forms
     {
       InitializeComponent();
       EditWrappers = new EditWrappers();
+      WorkbenchService.Workbench = this;
+      FormServiceManager.FormService = FormServiceInstance.Current;
+      MDField.Extender = TFieldExtender.Current;
     }
 
     protected override void Dispose(bool disposing)
@@ -327,7 +330,7 @@ namespace Welroren.MDA.Forms
 
     public void AddPlugin(int Seq_no, IPlugin<IBaseMDForm> instance)
     {
-      FPlugins.AddNew(Seq_no, instance);
+      FPlugins.AddNew(Seq_no, instance, PluginSocketReplaceCode.ReplaceCode);
     }
 
     public void AddPlugin(int Seq_no, IPlugin<IBaseMDForm> instance, PluginSocketReplaceCode AppendCode)
