@@ -209,9 +209,11 @@ namespace Welroren.MDA.Base
 
         public bool IsCoping { get; private set; }
 
+        private bool? FQueriable;
         public bool Queriable
         {
-            get { return FDefine == null || FDefine.IsQueriable; }
+            get { return FQueriable ?? (FDefine == null || FDefine.IsQueriable); }
+            set { FQueriable = value; }
         }
 
         public bool AlwaysReadonly

@@ -16,6 +16,8 @@ namespace Welroren.MDA.Base
           , AutoDelete = Delete
           , HandExecute = SetAsNull
           , RefuseDelete = Check
+          , SetNull = SetAsNull
+          , CascadeDelete = Delete
     }
 
     /// <summary>字段顺序移动方向

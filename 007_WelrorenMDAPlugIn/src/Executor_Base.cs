@@ -14,7 +14,8 @@ namespace Welroren.MDA.PlugIn
 		Executed = 2,
 		CheckNeedConfirm = 4,
 		CheckJustHint = 8,
-		SuspendHotSpot = 16
+		SuspendHotSpot = 16,
+		UpdateCommitAfter = Executed
     }
 
 	public abstract class BaseEntityClientExecutor : BasePlugin_EntityClient

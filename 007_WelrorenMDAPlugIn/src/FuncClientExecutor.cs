@@ -46,7 +46,7 @@ namespace Welroren.MDA.PlugIn
 				ErrMsg = MsgExpr.GetValue(sender, e);
 				if (!string.IsNullOrEmpty(ErrMsg))
 				{
-					if ((this.Options & FuncClientExecutorOptions.CheckNeedConfirm) == FuncClientExecutorOptions.CheckNeedConfirm)
+					if (((FuncClientExecutorOptions)this.Options & FuncClientExecutorOptions.CheckNeedConfirm) == FuncClientExecutorOptions.CheckNeedConfirm)
 					{
 						e.Errors.Add(ErrMsg, Welroren.MDA.Core.ErrorLevel.Confirm);
 						e.Cancel = false;

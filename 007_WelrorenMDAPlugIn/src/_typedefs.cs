@@ -40,6 +40,8 @@ namespace Welroren.MDA.PlugIn
         /// 仅限添加
         /// </summary>
         LimitAdd = 4,
+        Modify = LimitEdit,
+        Delete = LimitDelete,
         /// <summary>
         /// 不检查的字段列表
         /// </summary>
@@ -54,31 +56,6 @@ namespace Welroren.MDA.PlugIn
         AddNew,
         Delete
     }
-    /// <summary>
-    /// 表格检查器专属属性
-    /// </summary>
-    public enum EntityClientExecutorOption
-    {
-        /// <summary>
-        /// 添加、编辑检查（默认）
-        /// </summary>
-        Check = 1,
-        /// <summary>
-        /// 执行时检查
-        /// </summary>
-        Executed = 4,
-        /// <summary>
-        /// 如果检查到未通过，除给出提示外，需要用户确认
-        /// </summary>
-        CheckNeedConfirm = 1 << 6,
-        /// <summary>
-        /// 检查未通过时，只提示不设置错误
-        /// </summary>
-        CheckJustHint = 1 << 7
-    }
-
-
-
     /// <summary>
     /// 应用控制类型
     /// </summary>

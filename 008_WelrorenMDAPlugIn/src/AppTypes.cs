@@ -49,13 +49,4 @@ namespace Welroren.MDA.PlugIn
         Executing = 4,
         AfterExecuted = 5
     }
-    enum AppControlorType
-    {
-        GeneralControl = 0,
-        EditControl = 1,
-        SelectControl = 2,
-        UseControl = 3,
-        NoControl = 4,
-        SelfControl = 5
-    }
 }

@@ -9,6 +9,7 @@ using Welroren.MDA.Core;
 using Welroren.MDA.Utils;
 using Welroren.MDA.Utils.Aop;
 using Welroren.MDA.PlugIn;
+using TableRefDelCode = Welroren.MDA.Base.FieldRefDelete_Code;
 
 
 namespace Welroren.MDA.PlugIn

@@ -47,6 +47,9 @@ namespace Welroren.MDA.PlugIn
         UpdatableChanged = 38,
         SourcePositionChanging = 41,
         SourcePositionChanged = 42,
+        BeforePost = Posting,
+        AfterPost = Posted,
+        MovePositioned = SourcePositionChanged,
 
         FetchingData = 101,
         FetchedData = 102,

@@ -165,7 +165,7 @@ namespace Welroren.MDA.PlugIn
 			FormDefine fd=td==null?null:td.RefForm;
 			if(fd!=null)
 			{
-				IBaseMDForm mdForm=FormService.Build(fd,true);
+				IBaseMDForm mdForm=FormService.Build(fd,true,null);
 				mdForm.Entity.Open(where);
 				mdForm.ShowForm();
 			}

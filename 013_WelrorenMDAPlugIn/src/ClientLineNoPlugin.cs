@@ -94,7 +94,7 @@ namespace Welroren.MDA.PlugIn {
             if (isPlugInChging || e.Action != DataRowAction.Delete || base.Owner.Table.DefaultSource.Count == 0) return;
             // For a detail table, a delete caused by deleting the master row is skipped, because
             // the whole set of detail rows is going away.
-            if (this.table != null && base.Owner.Table.IsMasterDeleting()) return;
+            if (this.table != null && base.Owner.Table.IsMasterDeleting(e.Row)) return;
             isPlugInChging = true;
             try {
                 // Uses a separate binding source sorted by the line-number column. This walks rows

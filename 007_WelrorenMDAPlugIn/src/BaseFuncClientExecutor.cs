@@ -1,0 +1,64 @@
+using System;
+
+using Welroren.MDA.Base;
+
+namespace Welroren.MDA.PlugIn
+{
+    /// <summary>
+    /// 客户端功能的执行者：按 Options 的执行阶段挂到功能的事件上
+    /// （Check、PreExecute: Executing；Execute 或未指定: DftExecute；PostExecute、AfterExecute: Executed）
+    /// </summary>
+    public abstract class BaseFuncClientExecutor : BasePlugin_FunctionClient
+    {
+        /// <summary>功能执行选项</summary>
+        public FuncExecutorOption Options { get; set; }
+
+        public BaseFuncClientExecutor(MDFunctionClient Func)
+            : base(Func)
+        {
+        }
+
+        public BaseFuncClientExecutor(MDFunctionClient Func, FuncExecutorOption Option)
+            : base(Func)
+        {
+            Options = Option;
+        }
+
+        protected override void Activate()
+        {
+            base.Activate();
+            DoConnect(true);
+        }
+
+        protected override void Deactivate()
+        {
+            DoConnect(false);
+            base.Deactivate();
+        }
+
+        private void DoConnect(bool active)
+        {
+            Owner.Executing -= new EventHandler<FunctionContext>(m_Func_Executing);
+            Owner.DftExecute -= new EventHandler<FunctionContext>(m_Func_Executing);
+            Owner.Executed -= new EventHandler<FunctionContext>(m_Func_Executing);
+            if (!active) return;
+
+            if ((Options & (FuncExecutorOption.Check | FuncExecutorOption.PreExecute)) != 0)
+                Owner.Executing += new EventHandler<FunctionContext>(m_Func_Executing);
+            else if ((Options & FuncExecutorOption.Execute) == FuncExecutorOption.Execute)
+                Owner.DftExecute += new EventHandler<FunctionContext>(m_Func_Executing);
+            else if ((Options & (FuncExecutorOption.PostExecute | FuncExecutorOption.AfterExecute)) != 0)
+                Owner.Executed += new EventHandler<FunctionContext>(m_Func_Executing);
+            else
+                Owner.DftExecute += new EventHandler<FunctionContext>(m_Func_Executing);
+        }
+
+        private void m_Func_Executing(object sender, FunctionContext e)
+        {
+            if (!e.Cancel)
+                DoExecute(sender, e);
+        }
+
+        protected abstract void DoExecute(object sender, FunctionContext e);
+    }
+}
