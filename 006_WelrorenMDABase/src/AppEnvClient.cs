@@ -33,14 +33,15 @@ namespace Welroren.MDA.Forms
         }
 
         /// <summary>
-        /// 登录: connects to the server that loginInfo names, logs in, takes the session and downloads the metadata
-        /// cache. A refused login throws with the server's message.
+        /// 登录: connects to the server that loginInfo names, logs in (or takes the session already opened that its
+        /// SessionID names), takes the session and downloads the metadata cache. A refused login throws with the server's message.
         /// </summary>
         public static AppEnvClient Login(Configuration config, LoginInfo loginInfo)
         {
             WCFServicesEnv.InitConnection(loginInfo.ServerURL, loginInfo.ProtocalType);
-            using (ILoginServer server = new ProxyBuild<ILoginServer>("LoginServer").GetProxyService())
-                loginInfo = server.Login(loginInfo);
+            if (loginInfo.SessionID == Guid.Empty)
+                using (ILoginServer server = new ProxyBuild<ILoginServer>("LoginServer").GetProxyService())
+                    loginInfo = server.Login(loginInfo);
             if (loginInfo.SessionID == Guid.Empty)
                 throw new MDAException(loginInfo.Message ?? "登录失败");
 

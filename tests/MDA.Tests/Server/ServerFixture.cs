@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.IO;
 using System.Net;
@@ -49,6 +50,18 @@ namespace MDA.Tests.Server
             runner.BuildClientFiles();
         }
 
+        /// <summary>Packs the client files and builds their manifest as the server manager does.</summary>
+        public void CompressClientFiles()
+        {
+            runner.CompressClientFiles();
+        }
+
+        /// <summary>The ids of the sessions that the server holds.</summary>
+        public Guid[] SessionIDs
+        {
+            get { return runner.SessionIDs; }
+        }
+
         public void Dispose()
         {
             // The domain is not unloaded: aborting the threads that Mono's WCF leaves in it can hang the process;
@@ -74,6 +87,16 @@ namespace MDA.Tests.Server
         public void BuildClientFiles()
         {
             new DownloadServices().BuildFiles(1);
+        }
+
+        public void CompressClientFiles()
+        {
+            new DownloadServices().CompressClientFiles();
+        }
+
+        public Guid[] SessionIDs
+        {
+            get { return new List<Guid>(SessionService.GetSessions().Keys).ToArray(); }
         }
 
         public void Stop()

@@ -29,7 +29,7 @@ namespace MDA.Startup
                 FileInfo[] fis = di.GetFiles( ClintApp.GetAppFileName("*"));
                 foreach (FileInfo fi in fis)
                 {
-                    ClintApp ca = Startup.TUtility.DeserializeXmlFile(typeof(ClintApp), fi.FullName) as ClintApp;
+                    ClintApp ca = Welroren.MDA.Utils.TUtility.DeserializeXmlFile(typeof(ClintApp), fi.FullName) as ClintApp;
                     AppList.Add(ca);
                 }
             }
@@ -71,7 +71,7 @@ namespace MDA.Startup
                 {
                     System.IO.File.Delete(System.IO.Path.Combine(this.AppFolderPath, ClintApp.GetAppFileName(this.dgvURL.CurrentRow.Cells["ServerName"].Value.ToString())));
                     this.dgvURL.EndEdit();
-                    this.dgvURL.Rows.Remove(this.dgvURL.CurrentRow);
+                    ((BindingSource)this.dgvURL.DataSource).RemoveAt(this.dgvURL.CurrentRow.Index);
                     HasUpdate = true;
                 }
                 catch (Exception ex)

@@ -1,0 +1,79 @@
+using System;
+using System.Configuration;
+using System.Windows.Forms;
+using Welroren.MDA.Base;
+using Welroren.MDA.Base.Download;
+using Welroren.MDA.Core;
+using Welroren.MDA.Forms;
+using Welroren.MDA.Utils;
+
+namespace MDA.Startup
+{
+    public static class Program
+    {
+        /// <summary>
+        /// 应用程序的主入口点: logs in at once with the switches of LoginInfo (-r server address, -t protocol, -s section,
+        /// -u user, -p password; -g a session already opened), else through the login window; then brings the client
+        /// files up to date from the server and opens the client. Leaving it logs out.
+        /// </summary>
+        [STAThread]
+        static void Main(string[] args)
+        {
+            // Mono's WCF client completes a call through the calling thread's synchronization context: with the one that
+            // WinForms installs on the UI thread, a call made there while no message is pumped would wait forever.
+            WindowsFormsSynchronizationContext.AutoInstall = false;
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            LoginInfo loginInfo = new LoginInfo(new CommandLineParams(args));
+            AppEnvClient env = null;
+            if (!string.IsNullOrEmpty(loginInfo.ServerURL) && !string.IsNullOrEmpty(loginInfo.User_No))
+            {
+                try
+                {
+                    env = Login(loginInfo);
+                }
+                catch (Exception e)
+                {
+                    MessageBox.Show(e.Message, "登录失败");
+                }
+            }
+            if (env == null)
+            {
+                using (LoginFrm frm = new LoginFrm(loginInfo))
+                {
+                    if (frm.ShowDialog() != DialogResult.OK)
+                        return;
+                    env = frm.Env;
+                }
+            }
+            using (env)
+            {
+                try
+                {
+                    LoggingService.InfoFormatted("{0} client files brought up to date", ClientUpdate.Update(PathService.InstallPath));
+                }
+                catch (Exception e)
+                {
+                    MessageBox.Show(e.Message, "客户端文件更新失败");
+                }
+                OpenWorkbench(env);
+            }
+        }
+
+        /// <summary>Logs in to the server that loginInfo names and holds the session; a refused login throws with the server's message.</summary>
+        public static AppEnvClient Login(LoginInfo loginInfo)
+        {
+            return AppEnvClient.Login(ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None), loginInfo);
+        }
+
+        /// <summary>
+        /// JOIN POINT to the workbench (MDA.Forms, 011, not yet in the build): opens the workbench of the current app
+        /// (AppDefine.WorkbenchForm_ID) and runs it until it is closed; the session ends when this returns.
+        /// </summary>
+        static void OpenWorkbench(AppEnvClient env)
+        {
+            AppDefine.AssignCurrent(env.App_ID);
+            LoggingService.InfoFormatted("{0} logged in to {1}, section {2} of {3}", env.UserNo, AppDefine.Current.Title, env.Section.Section_Name, WCFServicesEnv.ServiceURL);
+        }
+    }
+}

@@ -1,0 +1,81 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using MDA.Startup;
+using MDA.Tests.Server;
+using Welroren.MDA.Base;
+using Welroren.MDA.Base.Download;
+using Welroren.MDA.Forms;
+using Welroren.MDA.Utils;
+using Xunit;
+
+namespace MDA.Tests.Startup
+{
+    /// <summary>
+    /// The launcher (MDA.Startup) against a running server: login by its switches, the session it holds, the update of
+    /// the client files.
+    /// </summary>
+    [Collection("Server")]
+    public class StartupTests
+    {
+        private readonly ServerFixture server;
+
+        public StartupTests(ServerFixture server)
+        {
+            this.server = server;
+        }
+
+        private LoginInfo Switches(params string[] args)
+        {
+            return new LoginInfo(new CommandLineParams(new[] { "-r=" + server.Url, "-t=3", "-s=Main", "-u=admin" }.Concat(args).ToArray()));
+        }
+
+        [Fact]
+        public void LoginBySwitchesHoldsASessionUntilExit()
+        {
+            AppEnvClient env = Program.Login(Switches("-p=admin"));
+            Guid session = env.SessionID;
+            Assert.Equal("admin", env.UserNo);
+            Assert.Equal("Main", env.Section.Section_Name);
+            Assert.Contains(session, server.SessionIDs);
+
+            // -g: the session already opened is taken, and leaving logs it out
+            using (AppEnvClient opened = Program.Login(Switches("-g=" + session)))
+                Assert.Equal(session, opened.SessionID);
+            for (int i = 0; i < 50 && server.SessionIDs.Contains(session); i++)
+                Thread.Sleep(100);
+            Assert.DoesNotContain(session, server.SessionIDs);
+        }
+
+        [Fact]
+        public void AWrongPasswordIsRefusedWithTheServersMessageAndLeavesNoSession()
+        {
+            Guid[] before = server.SessionIDs;
+            MDAException refused = Assert.Throws<MDAException>(() => Program.Login(Switches("-p=wrong")));
+            Assert.Contains("admin", refused.Message);
+            Assert.Empty(server.SessionIDs.Except(before));
+        }
+
+        [Fact]
+        public void TheClientFilesAreBroughtUpToDate()
+        {
+            server.CompressClientFiles();
+            string client = PathService.GetTempDirectory();
+            try
+            {
+                using (Program.Login(Switches("-p=admin")))
+                {
+                    Assert.True(ClientUpdate.Update(client) > 0);
+                    foreach (string file in new[] { "MDA.Base.dll", "MDA.Service.exe.config" })
+                        Assert.Equal(File.ReadAllBytes(Path.Combine(server.InstallPath, "Bin", file)), File.ReadAllBytes(Path.Combine(client, "Bin", file)));
+                    Assert.Equal(0, ClientUpdate.Update(client));
+                }
+            }
+            finally
+            {
+                Directory.Delete(client, true);
+            }
+        }
+    }
+}
