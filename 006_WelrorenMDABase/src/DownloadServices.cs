@@ -147,7 +147,7 @@ namespace Welroren.MDA.Base
                 dirName = fi.FullName.Substring(fi.FullName.IndexOf("ServerApp") + 10);
              else
                 continue;
-             int lastIndex = dirName.LastIndexOf("\\");
+             int lastIndex = dirName.LastIndexOf(Path.DirectorySeparatorChar);
              if (lastIndex != -1)
                 dirName = dirName.Substring(0, lastIndex);
              else
@@ -311,7 +311,7 @@ namespace Welroren.MDA.Base
           }
 
           string dirname = file.FullName.Substring(PathService.InstallPath.Length + 1);  // 去掉路径前面的
-          int index = dirname.LastIndexOf("\\");
+          int index = dirname.LastIndexOf(Path.DirectorySeparatorChar);
           if (index != -1)
              dirname = dirname.Substring(0, index);
           else

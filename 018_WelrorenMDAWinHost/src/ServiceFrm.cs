@@ -39,7 +39,7 @@ namespace Welroren.MDA.WinHost
         }
         public string ImgPath
         {
-            get { return Path.Combine(PathService.InstallPath, "Bin\\images"); }
+            get { return PathService.PathCombine(PathService.InstallPath, "Bin\\images"); }
         }
         private IContainer components = null;
         /// <summary>
@@ -779,7 +779,7 @@ namespace Welroren.MDA.WinHost
             {
                 StopService();
                 Process progAppLoader = new Process();
-                progAppLoader.StartInfo = new ProcessStartInfo(Path.Combine(PathService.InstallPath, "Bin\\MDA.HostStartup.exe"));
+                progAppLoader.StartInfo = new ProcessStartInfo(PathService.PathCombine(PathService.InstallPath, "Bin\\MDA.HostStartup.exe"));
                 progAppLoader.Start();
                 StopService();
                 Application.Exit();
@@ -804,7 +804,7 @@ namespace Welroren.MDA.WinHost
         private void tsmi_help_Click(object sender, EventArgs e)
         {
             Process proc = new Process();
-            proc.StartInfo = new ProcessStartInfo(Path.Combine(PathService.InstallPath, "Help\\help.chm"));
+            proc.StartInfo = new ProcessStartInfo(PathService.PathCombine(PathService.InstallPath, "Help\\help.chm"));
             proc.Start();
         }
         private void tsmi_About_Click(object sender, EventArgs e)
@@ -1028,7 +1028,7 @@ namespace Welroren.MDA.WinHost
         {
             StopService();
             Process proc = new Process();
-            proc.StartInfo = new ProcessStartInfo(Path.Combine(PathService.InstallPath, "Bin\\MDA.WinHost.exe"), WinHostProgram.CommandLineArgs.GetArgString());
+            proc.StartInfo = new ProcessStartInfo(PathService.PathCombine(PathService.InstallPath, "Bin\\MDA.WinHost.exe"), WinHostProgram.CommandLineArgs.GetArgString());
             proc.Start();
         }
         private void GetSessions()

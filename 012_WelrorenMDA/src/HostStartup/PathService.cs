@@ -11,7 +11,7 @@ namespace Welroren.MDA.HostStartup
             get
             {
                 _InstallPath =Environment.CurrentDirectory;
-                if (_InstallPath.Substring(_InstallPath.LastIndexOf("\\") + 1).Equals("Bin", StringComparison.OrdinalIgnoreCase))
+                if (_InstallPath.Substring(_InstallPath.LastIndexOf(System.IO.Path.DirectorySeparatorChar) + 1).Equals("Bin", StringComparison.OrdinalIgnoreCase))
                     _InstallPath = _InstallPath.Substring(0,_InstallPath.LastIndexOf("Bin", StringComparison.OrdinalIgnoreCase));
                 return _InstallPath;
             }
