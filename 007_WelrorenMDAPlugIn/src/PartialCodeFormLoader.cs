@@ -38,6 +38,14 @@ namespace Welroren.MDA.PlugIn
 
         public PartialCodeFormLoader(MDField owner) : base (owner){}
 
+        /// <summary>
+        /// 打开的窗体
+        /// </summary>
+        protected virtual string FormName
+        {
+            get { return "mdPartialCode.Box"; }
+        }
+
         protected override void Activate()
         {
             base.Activate();
@@ -66,7 +74,7 @@ namespace Welroren.MDA.PlugIn
             if (!Owner.Table.Entity.CheckApplyUpdate())
                 return;
             //查询已存在的数据
-            IBaseMDForm form = FormService.Build("mdPartialCode.Box");
+            IBaseMDForm form = FormService.Build(FormName);
             TWhereInfo where = new TWhereInfo();
             where.AddField("Owner_ID", TWhereOperator.Equal, keyValue);
             form.Entity.Props.SetValue("Owner_ID", keyValue);

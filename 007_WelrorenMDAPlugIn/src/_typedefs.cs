@@ -132,6 +132,7 @@ namespace Welroren.MDA.PlugIn
     {
         //数据集完成初始化
         Initialized = 1,
+        Create = Initialized,
         //合并数据失败
         MergeFailed = 2,
         //提交后更新

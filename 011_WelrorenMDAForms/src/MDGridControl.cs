@@ -150,6 +150,47 @@ namespace Welroren.MDA.Forms
         public Font WatermarkFont { get; set; }
         public Color WatermarkBorderColor { get; set; }
         public float WatermarkBorderWidth { get; set; }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            if (!string.IsNullOrEmpty(WaterMark) && Width > 0 && Height > 0)
+                DrawWaterMark(e.Graphics, ClientRectangle);
+        }
+
+        /// <summary>Draws the watermark text faintly over the rows: centred (in a rectangle or ellipse border), inclined by
+        /// Angle, along the diagonal, or tiled; the border shows when it has a width and a colour.</summary>
+        private void DrawWaterMark(Graphics g, Rectangle bounds)
+        {
+            Font font = WatermarkFont ?? Font;
+            SizeF size = g.MeasureString(WaterMark, font);
+            RectangleF text = new RectangleF(-size.Width / 2, -size.Height / 2, size.Width, size.Height);
+            float angle = WaterMarkStyle == WaterMarkStyle.Diagonal ? (float)(-Math.Atan2(bounds.Height, bounds.Width) * 180 / Math.PI)
+                : WaterMarkStyle == WaterMarkStyle.Inclined || WaterMarkStyle == WaterMarkStyle.Tile ? Angle : 0;
+            bool tile = WaterMarkStyle == WaterMarkStyle.Tile;
+            float stepX = tile ? size.Width * 1.5f : bounds.Width, stepY = tile ? size.Height * 3 : bounds.Height;
+            using (Brush brush = new SolidBrush(Color.FromArgb(96, WatermarkColor.IsEmpty ? Color.LightGray : WatermarkColor)))
+            using (Pen pen = new Pen(Color.FromArgb(96, WatermarkBorderColor), Math.Max(WatermarkBorderWidth, 1)))
+            {
+                for (float y = bounds.Top + stepY / 2; y < bounds.Bottom + stepY / 2; y += stepY)
+                    for (float x = bounds.Left + stepX / 2; x < bounds.Right + stepX / 2; x += stepX)
+                    {
+                        System.Drawing.Drawing2D.GraphicsState state = g.Save();
+                        g.TranslateTransform(x, y);
+                        g.RotateTransform(angle);
+                        g.DrawString(WaterMark, font, brush, text.Location);
+                        if (WatermarkBorderWidth > 0 && !WatermarkBorderColor.IsEmpty)
+                        {
+                            RectangleF frame = RectangleF.Inflate(text, size.Height / 4, size.Height / 4);
+                            if (WaterMarkStyle == WaterMarkStyle.Ellipse)
+                                g.DrawEllipse(pen, RectangleF.Inflate(frame, frame.Width / 6, frame.Height / 3));
+                            else
+                                g.DrawRectangle(pen, frame.X, frame.Y, frame.Width, frame.Height);
+                        }
+                        g.Restore(state);
+                    }
+            }
+        }
         #endregion
 
         /// <summary>The focused column of the main view.</summary>

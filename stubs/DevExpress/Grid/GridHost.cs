@@ -137,6 +137,11 @@ namespace DevExpress.XtraGrid
             (View as GridView)?.ResetViewInfo();
             base.OnPaint(e);
             if (View is Views.BandedGrid.BandedGridView bv && ColumnHeadersVisible) using (var c = new GraphicsCache(e.Graphics)) bv.PaintBands(c, this);
+            // the suite's grid draws itself, so its Paint (and OnPaint) comes after the rows: here over this host, in grid coordinates
+            var state = e.Graphics.Save();
+            e.Graphics.TranslateTransform(-Left, -Top);
+            InvokePaint(grid, new PaintEventArgs(e.Graphics, grid.ClientRectangle));
+            e.Graphics.Restore(state);
         }
         protected override void OnRowPrePaint(DataGridViewRowPrePaintEventArgs e)
         {
