@@ -114,7 +114,7 @@ namespace Welroren.MDA.PlugIn
             EmbedCode(@"Scripts\Editor\MyRecContext", CodeMarker, GetRecContext());
             EmbedCode(@"Scripts\Editor\RowExprParam", CodeMarker, GetMethod());
 
-            if (Core.MessageService.ShowYesNoCancle("Please editor the scriptor in virtual studio and click yes to save") != System.Windows.Forms.DialogResult.OK)
+            if (Core.MessageService.ShowYesNoCancle("Please editor the scriptor in virtual studio and click yes to save") != 1)
                 return false;
 
             string strResult = ExtractCode(@"Scripts\Editor\RowExprParam", CodeMarker);

@@ -91,6 +91,13 @@ namespace Welroren.MDA.Forms
             EditWrapper = editWrapper;
         }
 
+        public override string EditorTypeName { get { return "MDBaseCheckBox"; } }
+
+        protected override EditorClassInfo EditorClassInfo
+        {
+            get { return new EditorClassInfo("MDBaseCheckBox", typeof(MDBaseCheckBox), typeof(MDRepositoryItemCheckEdit), typeof(CheckEditViewInfo), new CheckEditPainter(), true, EditImageIndexes.CheckEdit); }
+        }
+
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public IEditWrapper EditWrapper { get; set; }
     }
