@@ -8,7 +8,7 @@ namespace Welroren.MDA.PlugIn
 {
     /// <summary>
     /// 数据编辑检查器：记录满足 CheckExpr 时不能修改、删除（或在其上添加），提示 Msg。
-    /// Options 限定检查的操作，未限定时全部检查；LimitFields、ExceptFields 的修改不检查，LimitTables 中的表不检查
+    /// Options 指定检查的操作（修改、删除、添加）；LimitFields、ExceptFields 的修改不检查，LimitTables 中的表不检查
     /// </summary>
     public abstract class DataEditCheckerBase : BasePlugin_Object
     {
@@ -59,8 +59,7 @@ namespace Welroren.MDA.PlugIn
 
         private bool IsChecked(BeforeEditCheckerOption option)
         {
-            BeforeEditCheckerOption limits = Options & (BeforeEditCheckerOption.LimitEdit | BeforeEditCheckerOption.LimitDelete | BeforeEditCheckerOption.LimitAdd);
-            return limits == BeforeEditCheckerOption.Non || (limits & option) == option;
+            return (Options & option) == option;
         }
 
         private void Hook(bool active)
@@ -89,7 +88,7 @@ namespace Welroren.MDA.PlugIn
         /// <summary>检查不通过时返回提示</summary>
         private string DoCheck(object sender, DataRow row)
         {
-            if (row == null || row.RowState == DataRowState.Added || CheckExpr == null)
+            if (row == null || CheckExpr == null)
                 return null;
             IRecContext rec = new RecEventContext(row);
             if (!CheckExpr.GetValue(sender, rec))

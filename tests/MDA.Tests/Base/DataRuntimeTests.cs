@@ -59,38 +59,12 @@ namespace MDA.Tests.Base
 
         public DataRuntimeTests()
         {
-            order = AddTable("Order", null, "Order_ID", typeof(int), "No", typeof(string), "Qty", typeof(int), "Price", typeof(int), "Amount", typeof(int));
-            line = AddTable("Line", order, "Line_ID", typeof(int), "Order_ID", typeof(int), "Item", typeof(string));
+            order = InMemoryModel.Table(entity, "Order", null, "Order_ID", typeof(int), "No", typeof(string), "Qty", typeof(int), "Price", typeof(int), "Amount", typeof(int));
+            line = InMemoryModel.Table(entity, "Line", order, "Line_ID", typeof(int), "Order_ID", typeof(int), "Item", typeof(string));
             order.GetField("No").Nullable = false;
             order.GetField("No").Caption = "单号";
             order.OpenEmpty();
             line.OpenEmpty();
-        }
-
-        MDTable AddTable(string name, MDTable master, params object[] fields)
-        {
-            MDTable table = new MDTable { TableName = name, IsMemoryTable = true };
-            for (int i = 0; i < fields.Length; i += 2)
-                table.Fields.Add((string)fields[i], (Type)fields[i + 1]);
-            table.PrimaryKey = new DataColumn[] { table.Columns[0] };
-            entity.MDTables.Add(table);
-            entity.Tables.Add(table);
-            TBindSource source = new TBindSource();
-            table.DefaultSource = source;
-            // without a table definition InitNewRow gives no key: the form's new-row handler does
-            table.BindNewRow += (s, e) => table.Fields[0].AssignNoTrig(e.Row, MDTable.NextAutoRec_ID());
-            if (master == null)
-                source.DataSource = table;
-            else
-            {
-                string rela = string.Format("Rela_{0}_{1}", master.TableName, name);
-                entity.Relations.Add(rela, new[] { master.Columns[0] }, new[] { table.Columns[1] }, true);
-                table.MasterRelation = rela;
-                source.DataSource = master.DefaultSource;
-                source.DataMember = rela;
-                table.AutoMasterEdit = master.AllowEdit;
-            }
-            return table;
         }
 
         DataRow NewOrder(string no)

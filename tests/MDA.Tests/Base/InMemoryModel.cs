@@ -90,5 +90,33 @@ namespace MDA.Tests.Base
             typeof(MDField).GetField("FTDefine", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(field, define);
             return field;
         }
+
+        /// <summary>A memory table of the given fields (name, type pairs) added to the entity as MDEntityClient.AddTable wires its
+        /// tables (MDTable of MDFields, a TBindSource per table, a detail bound through the master's relation).</summary>
+        public static MDTable Table(MDEntityClient entity, string name, MDTable master, params object[] fields)
+        {
+            MDTable table = new MDTable { TableName = name, IsMemoryTable = true };
+            for (int i = 0; i < fields.Length; i += 2)
+                table.Fields.Add((string)fields[i], (Type)fields[i + 1]);
+            table.PrimaryKey = new DataColumn[] { table.Columns[0] };
+            entity.MDTables.Add(table);
+            entity.Tables.Add(table);
+            TBindSource source = new TBindSource();
+            table.DefaultSource = source;
+            // without a table definition InitNewRow gives no key: the form's new-row handler does
+            table.BindNewRow += (s, e) => table.Fields[0].AssignNoTrig(e.Row, MDTable.NextAutoRec_ID());
+            if (master == null)
+                source.DataSource = table;
+            else
+            {
+                string rela = string.Format("Rela_{0}_{1}", master.TableName, name);
+                entity.Relations.Add(rela, new[] { master.Columns[0] }, new[] { table.Columns[1] }, true);
+                table.MasterRelation = rela;
+                source.DataSource = master.DefaultSource;
+                source.DataMember = rela;
+                table.AutoMasterEdit = master.AllowEdit;
+            }
+            return table;
+        }
     }
 }

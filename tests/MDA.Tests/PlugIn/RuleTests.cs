@@ -1,0 +1,154 @@
+using System.Data;
+using MDA.Tests.Base;
+using Welroren.MDA.Base;
+using Welroren.MDA.PlugIn;
+using Xunit;
+
+namespace MDA.Tests.PlugIn
+{
+    /// <summary>The rules that the plugins of 007 and 013 carry, attached to an order entity's tables and fields
+    /// (AddPlugin, ActivatePlugins) as the generated sockets attach them.</summary>
+    public class RuleTests
+    {
+        readonly MDEntityClient entity = new MDEntityClient();
+        readonly MDTable order, line;
+
+        public RuleTests()
+        {
+            order = InMemoryModel.Table(entity, "Order", null, "Order_ID", typeof(int), "No", typeof(string), "Locked", typeof(bool), "Total", typeof(decimal));
+            line = InMemoryModel.Table(entity, "Line", order, "Line_ID", typeof(int), "Order_ID", typeof(int), "LineNo", typeof(int),
+                "Qty", typeof(decimal), "Price", typeof(decimal), "Amount", typeof(decimal));
+            order.OpenEmpty();
+            line.OpenEmpty();
+        }
+
+        DataRow NewRow(MDTable table, params object[] namesAndValues)
+        {
+            table.DefaultSource.AddNew(true);
+            for (int i = 0; i < namesAndValues.Length; i += 2)
+                table.GetField((string)namesAndValues[i]).Value = namesAndValues[i + 1];
+            table.DefaultSource.EndEdit(true);
+            return table.DefaultSource.Row;
+        }
+
+        [Fact]
+        public void EditCheckerRefusesToEditOrDeleteALockedRecord()
+        {
+            DataEditChecker_ForTable checker = new DataEditChecker_ForTable(order);
+            checker.CheckExpr = new EventExpr<bool, IRecContext>((s, e) => e["Locked"].AsBool, "Locked");
+            checker.Msg = new ConstExpr<string, IRecContext>("locked");
+            checker.ExceptFields = new[] { "Locked" };
+            checker.Options = BeforeEditCheckerOption.Modify | BeforeEditCheckerOption.Delete;
+            order.AddPlugin(1, checker);
+            order.ActivatePlugins();
+            DataRow open = NewRow(order, "No", "A1"), locked = NewRow(order, "No", "A2", "Locked", true);
+            order.AcceptChanges();
+
+            string error;
+            Assert.False(order.GetField("No").CheckEditing(order.DefaultSource, locked, false, out error));
+            Assert.Equal("locked", error);
+            Assert.True(order.GetField("Locked").CheckEditing(order.DefaultSource, locked, false));
+            Assert.True(order.GetField("No").CheckEditing(order.DefaultSource, open, false));
+            order.DefaultSource.Position = 1;
+            Assert.False(order.DefaultSource.Delete(false));
+            order.DefaultSource.Position = 0;
+            Assert.True(order.DefaultSource.Delete(false));
+            Assert.Equal(DataRowState.Unchanged, locked.RowState);
+        }
+
+        [Fact]
+        public void ValidatorRefusesANumberNotGreaterThanZeroOnChangeAndOnPost()
+        {
+            FieldsGreaterThanZero validator = new FieldsGreaterThanZero(line);
+            validator.TrigPoint = ClientTableHookerPoint.FieldChanged | ClientTableHookerPoint.TablePosting;
+            validator.TrigFields = new[] { "Qty", "Price" };
+            line.AddPlugin(1, validator);
+            line.ActivatePlugins();
+            NewRow(order, "No", "A1");
+            DataRow good = NewRow(line, "Qty", 2m, "Price", 3m);
+            Assert.False(good.HasErrors);
+
+            line.DefaultSource.AddNew(true);
+            line.GetField("Qty").Value = 0m;
+            Assert.Equal("Qty必须大于零", line.DefaultSource.Row.GetColumnError("Qty"));
+            Assert.Contains("Qty必须大于零", Assert.ThrowsAny<System.Exception>(() => line.DefaultSource.EndEdit(true)).Message);
+            line.GetField("Qty").Value = 1m;
+            line.GetField("Price").Value = 1m;
+            line.DefaultSource.EndEdit(true);
+
+            line.GetField("Price").AssignNoTrig(good, -1m);
+            line.DefaultSource.Position = 0;
+            line.DefaultSource.Edit();
+            Assert.Contains("Price必须大于零", Assert.ThrowsAny<System.Exception>(() => line.DefaultSource.EndEdit(true)).Message);
+        }
+
+        [Fact]
+        public void NewRowTakesTheValueOfTheRowBeforeIt()
+        {
+            MDField price = line.GetField("Price");
+            price.AddPlugin(1, new DefaultValuePlugin(price));
+            price.ActivatePlugins();
+            NewRow(order, "No", "A1");
+
+            DataRow first = NewRow(line, "Qty", 1m);
+            Assert.True(price.IsNull(first));
+            price.Value = 7m;
+            DataRow second = NewRow(line, "Qty", 2m);
+            Assert.Equal(7m, second["Price"]);
+        }
+
+        [Fact]
+        public void LineNumberFollowsTheLastAndClosesUpAfterADelete()
+        {
+            MDField lineNo = line.GetField("LineNo");
+            lineNo.AddPlugin(1, new ClientLineNoPlugin(lineNo));
+            lineNo.ActivatePlugins();
+            NewRow(order, "No", "A1");
+
+            DataRow a = NewRow(line), b = NewRow(line), c = NewRow(line);
+            Assert.Equal(new object[] { 1, 2, 3 }, new[] { a["LineNo"], b["LineNo"], c["LineNo"] });
+            Assert.False(lineNo.Updatable);
+            line.AcceptChanges();
+            line.DefaultSource.Position = 1;
+            line.DefaultSource.Delete(false);
+            Assert.Equal(new object[] { 1, 2 }, new[] { a["LineNo"], c["LineNo"] });
+            Assert.Equal(3, NewRow(line)["LineNo"]);
+        }
+
+        [Fact]
+        public void SumPluginKeepsTheMasterTotalOfItsDetails()
+        {
+            TableAmtSumPlugin sum = new TableAmtSumPlugin(line);
+            sum.childFieldName = "Amount";
+            sum.masterFieldName = "Total";
+            line.AddPlugin(1, sum);
+            line.ActivatePlugins();
+            DataRow bill = NewRow(order, "No", "A1");
+
+            NewRow(line, "Amount", 10m);
+            NewRow(line, "Amount", 15.5m);
+            Assert.Equal(25.5m, bill["Total"]);
+            line.DefaultSource.Position = 0;
+            line.DefaultSource.Delete(false);
+            Assert.Equal(15.5m, bill["Total"]);
+        }
+
+        [Fact]
+        public void AssignorComputesAFieldFromTheFieldsItNames()
+        {
+            MDField amount = line.GetField("Amount");
+            ClientAssignor2_ForField assignor = new ClientAssignor2_ForField(amount);
+            assignor.Expr = new EventExpr<object, IRecContext>((s, e) => e["Qty"].AsDecimal * e["Price"].AsDecimal, "Qty,Price");
+            assignor.TrigPoint = ClientTableHookerPoint.FieldChanged;
+            assignor.TriggerFields = new[] { "Qty", "Price" };
+            amount.AddPlugin(1, assignor, PluginSocketReplaceCode.Inherited);
+            amount.ActivatePlugins();
+            NewRow(order, "No", "A1");
+
+            DataRow row = NewRow(line, "Qty", 3m, "Price", 2.5m);
+            Assert.Equal(7.5m, row["Amount"]);
+            line.GetField("Qty").Value = 4m;
+            Assert.Equal(10m, row["Amount"]);
+        }
+    }
+}
