@@ -84,9 +84,15 @@ namespace MDA.Tests.Base
             return d;
         }
 
-        /// <summary>A memory table of the entity wired as MDEntityClient.AddTable wires its tables (MDTable of MDFields, a
-        /// TBindSource per table, a detail bound through its master's relation): fields are name/type pairs, the first
-        /// the key, a detail's second the master's key.</summary>
+        /// <summary>Gives an MDField its table field definition, as MDField(EntityFieldDefine) does through SetDefine.</summary>
+        public static MDField WithDefine(MDField field, FieldDefine define)
+        {
+            typeof(MDField).GetField("FTDefine", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(field, define);
+            return field;
+        }
+
+        /// <summary>A memory table of the given fields (name, type pairs) added to the entity as MDEntityClient.AddTable wires its
+        /// tables (MDTable of MDFields, a TBindSource per table, a detail bound through the master's relation).</summary>
         public static MDTable Table(MDEntityClient entity, string name, MDTable master, params object[] fields)
         {
             MDTable table = new MDTable { TableName = name, IsMemoryTable = true };
@@ -111,13 +117,6 @@ namespace MDA.Tests.Base
                 table.AutoMasterEdit = master.AllowEdit;
             }
             return table;
-        }
-
-        /// <summary>Gives an MDField its table field definition, as MDField(EntityFieldDefine) does through SetDefine.</summary>
-        public static MDField WithDefine(MDField field, FieldDefine define)
-        {
-            typeof(MDField).GetField("FTDefine", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(field, define);
-            return field;
         }
     }
 }
