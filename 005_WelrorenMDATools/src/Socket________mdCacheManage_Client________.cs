@@ -1,5 +1,6 @@
 using System.Data;
 using Welroren.MDA.Base;
+using Welroren.MDA.Utils;
 using Welroren.MDA.PlugIn;
 using Welroren.MDA.Tools;
 

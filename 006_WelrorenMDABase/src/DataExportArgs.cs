@@ -60,6 +60,15 @@ namespace Welroren.MDA.Base
 
 
         }
+
+        public DataExportArgs(DataExportOption option, ExportRecordRange recordRange, string filePath, IList<ExportTableDefine> tableDefines)
+            : this()
+        {
+            Option = option;
+            RecordRange = recordRange;
+            FilePath = filePath;
+            TableDefines = tableDefines;
+        }
         public Type EmptySettingProperty
         {
             get

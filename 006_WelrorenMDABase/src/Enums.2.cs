@@ -377,6 +377,7 @@ namespace Welroren.MDA.Base
 		, ModalLess = Modeless
 		, Modal = Box
 		, ModalDialog = GridSeek
+		, ShowModal = Modal
 	}
 
 	#endregion
@@ -509,6 +510,9 @@ namespace Welroren.MDA.Base
 		, ft_IdentityField = IDField
 		, NotPK = 4096
 		, NonePK = NotPK
+		, SpecialFields = CustomFields
+		, AllControled = AllFields
+		, Identifying = IDField
 	}
 	#endregion
 	#region 声明类型

@@ -18,6 +18,11 @@ namespace Welroren.MDA.Base
             get { return m_OnCalc; }
         }
 
+        public EventTemplate(TemplateEvent<C> onCalc)
+            : this(onCalc, "")
+        {
+        }
+
         public EventTemplate(TemplateEvent<C> onCalc, string dependFields)
         {
             m_OnCalc = onCalc;

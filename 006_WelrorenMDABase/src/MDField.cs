@@ -591,6 +591,11 @@ namespace Welroren.MDA.Base
             Plugins.AddNew(SeqNo, instance, AppendCode);
         }
 
+        public void AddPlugin<T>(int SeqNo, T instance, PluginSocketReplaceCode AppendCode) where T : IPlugin<MDField>
+        {
+            Plugins.AddNew(SeqNo, instance, AppendCode);
+        }
+
         public object AsType(Type aType, bool NeedExists)
         {
             return PluginSocket<MDField>.AsType(this, aType, NeedExists);

@@ -536,6 +536,11 @@ namespace Welroren.MDA.Base
             this.Plugins.AddNew(SeqNo, instance, AppendCode);
         }
 
+        public void AddPlugin<T>(int SeqNo, T instance, PluginSocketReplaceCode AppendCode) where T : IPlugin<MDFunctionClient>
+        {
+            this.Plugins.AddNew(SeqNo, instance, AppendCode);
+        }
+
         public object AsType(Type aType, bool NeedExists)
         {
             return PluginSocket<MDFunctionClient>.AsType(this, aType, NeedExists);

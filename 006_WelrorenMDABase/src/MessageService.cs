@@ -29,6 +29,11 @@ namespace Welroren.MDA.Core
             return Show(question, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes;
         }
 
+        public static bool AskQuestion(string question, string caption)
+        {
+            return MessageBox.Show(question, caption, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes;
+        }
+
         public static bool AskQuestionFormatted(string format, params object[] args)
         {
             return AskQuestion(string.Format(format, args));

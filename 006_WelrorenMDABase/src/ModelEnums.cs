@@ -78,6 +78,11 @@ namespace Welroren.MDA.Base
           , mdTable = Table
           , mdEntity = Entity
           , mdForm = Form
+          , FunctionType = FuncType
+          , DataStruct = 8
+          , View = 21
+          , Query = 22
+          , Process = 23
           , mdCommand = Command
           , mdCommandType = CommandType
           , mdFormEntity = 17

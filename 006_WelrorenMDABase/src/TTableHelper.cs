@@ -315,7 +315,7 @@ namespace Welroren.MDA.Base
         /// </summary>
         /// <param name="toRow">目标行对象</param>
         /// <param name="fromRow">待复制行对象</param>
-        public static void AssignSameFields(DataRow toRow, DataRow fromRow, bool isTrig)
+        public static void AssignSameFields(this DataRow toRow, DataRow fromRow, bool isTrig)
         {
             AssignSameFields(toRow, fromRow, isTrig, true); //复制空值
         }

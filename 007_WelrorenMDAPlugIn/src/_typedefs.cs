@@ -19,6 +19,13 @@ namespace Welroren.MDA.PlugIn
         RunAsFieldChanged = 0x80, 
         IgnoreAsNotBlockOnError = 0x100, 
         AsFieldIsReady = 0x200,
+        New = NewRow, ATV_NEWREC = NewRow, Show = NewRow, BeforeInsert = NewRow, BEFORE_INSERT_RECORD = NewRow,
+        MasterDS = NewRow, DetailDS = NewRow,
+        Editing = BindingChanging,
+        Edit = FieldChanged, Change = FieldChanged, ChangeAfter = FieldChanged, Local = FieldChanged,
+        FIELD_VALUE_CHANGED_IN_CLIENT = FieldChanged, OnEditValueChanged = FieldChanged,
+        AfterEditCommitted = FieldChanged, AfterSet = FieldChanged, TableField = FieldChanged, ATV_EDITREC = FieldChanged,
+        BeforePost = TablePosting, BEFORE_UPDATE_RECORD = TablePosting, PE = TablePosting,
 	};
 
     /// <summary>       
@@ -111,7 +118,9 @@ namespace Welroren.MDA.PlugIn
         /// <summary>
         /// 表格更新为参数记录
         /// </summary>
-        FilterRecordAsTable=3
+        FilterRecordAsTable=3,
+        FieldVariant = CurrentRecordAsParams, FieldValue = CurrentRecordAsParams, Out = CurrentRecordAsParams,
+        fpBuffer = CurrentRecordAsParams, SourceTabel = FilterRecordAsTable
     }
     #endregion
 

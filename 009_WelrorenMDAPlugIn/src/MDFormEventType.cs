@@ -105,6 +105,8 @@ namespace Welroren.MDA.PlugIn {
         //IDataSetForm
         Initing = 127,
         Inited = 128,
+        DesignerTreeEditorInitOk = Inited,
+        RecChgAfter = Inited,
         //IStatusEvents:
         MainMenuMerging = 130,
         ActiveControlChanged = 131

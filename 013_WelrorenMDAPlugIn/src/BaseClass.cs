@@ -50,6 +50,12 @@ namespace Welroren.MDA.PlugIn
         BeforePost = Posting,
         AfterPost = Posted,
         MovePositioned = SourcePositionChanged,
+        NewRow = BindNewRow,
+        tetUpdateCurrentRow = BindNewRow,
+        AfterUpdate = ApplyUpdated,
+        EntityUpdate = ApplyUpdating,
+        EntityFetched = DoFetchData,
+        Other = 43,
 
         FetchingData = 101,
         FetchedData = 102,
@@ -77,5 +83,8 @@ namespace Welroren.MDA.PlugIn
         SettingRowText = 19,
         UpdatableChanged = 21,
         GettingMask = 23,
+        Seek = Seeking,
+        DoubleClick = Seeking,
+        FieldChanged = Changed,
     }
 }

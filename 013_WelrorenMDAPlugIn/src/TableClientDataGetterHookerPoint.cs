@@ -14,6 +14,7 @@ namespace Welroren.MDA.PlugIn
         Opened = 0x0002,
         GettingData = 0x0004,
         MergingData = 0x0008,
-        MergedData = 0x0010
+        MergedData = 0x0010,
+        TableNew = Opened
     }
 }

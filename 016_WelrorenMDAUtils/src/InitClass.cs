@@ -105,7 +105,8 @@ namespace Welroren.MDA.Utils
         /// <summary>
         /// English(US)
         /// </summary>
-        Eng=2
+        Eng=2,
+        CHT = Cht
     }
     
     /// <summary>

@@ -23,7 +23,7 @@ namespace Welroren.MDA.Utils
         /// 字符串为空判断
         /// 如果str为Null或者str.Length是0则表示为空，返回true
         /// </summary>
-        public static bool IsEmpty(string str)
+        public static bool IsEmpty(this string str)
         {
             if (str != null)
             {
