@@ -56,6 +56,30 @@ namespace Welroren.MDA.PlugIn
         AddNew,
         Delete
     }
+#if COPY_LEFT_OUT // one copy is built: Executor_Base.cs
+    /// <summary>
+    /// 表格检查器专属属性
+    /// </summary>
+    public enum EntityClientExecutorOption
+    {
+        /// <summary>
+        /// 添加、编辑检查（默认）
+        /// </summary>
+        Check = 1,
+        /// <summary>
+        /// 执行时检查
+        /// </summary>
+        Executed = 4,
+        /// <summary>
+        /// 如果检查到未通过，除给出提示外，需要用户确认
+        /// </summary>
+        CheckNeedConfirm = 1 << 6,
+        /// <summary>
+        /// 检查未通过时，只提示不设置错误
+        /// </summary>
+        CheckJustHint = 1 << 7
+    }
+#endif
     /// <summary>
     /// 应用控制类型
     /// </summary>

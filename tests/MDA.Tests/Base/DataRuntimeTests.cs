@@ -59,17 +59,12 @@ namespace MDA.Tests.Base
 
         public DataRuntimeTests()
         {
-            order = AddTable("Order", null, "Order_ID", typeof(int), "No", typeof(string), "Qty", typeof(int), "Price", typeof(int), "Amount", typeof(int));
-            line = AddTable("Line", order, "Line_ID", typeof(int), "Order_ID", typeof(int), "Item", typeof(string));
+            order = InMemoryModel.Table(entity, "Order", null, "Order_ID", typeof(int), "No", typeof(string), "Qty", typeof(int), "Price", typeof(int), "Amount", typeof(int));
+            line = InMemoryModel.Table(entity, "Line", order, "Line_ID", typeof(int), "Order_ID", typeof(int), "Item", typeof(string));
             order.GetField("No").Nullable = false;
             order.GetField("No").Caption = "单号";
             order.OpenEmpty();
             line.OpenEmpty();
-        }
-
-        MDTable AddTable(string name, MDTable master, params object[] fields)
-        {
-            return InMemoryModel.Table(entity, name, master, fields);
         }
 
         DataRow NewOrder(string no)
