@@ -132,6 +132,13 @@ namespace Welroren.MDA.Base
 		, FormOpenPluginContext = 110
 	}
 
+#if COPY_LEFT_OUT // one copy is built: DataExportArgs.cs
+	public enum DataExportOption
+	{
+		ExportStructure = 0,
+		ExportData = 1
+	}
+#endif
 	#endregion
 
 	#region 数据导出
@@ -143,6 +150,20 @@ namespace Welroren.MDA.Base
 		Linked = 2
 	}
 
+#if COPY_LEFT_OUT // one copy is built: DataExportArgs.cs, ExportStyle.cs
+	public enum ExportRecordRange
+	{
+		CurrentRecord = 0,
+		CurrentAllRecords = 1
+	}
+
+	public enum ExportStyle
+	{
+		Excel = 0,
+		Txt = 1,
+		XML = 2
+	}
+#endif
 	#endregion
 
 	#region 功能执行专用

@@ -5,6 +5,21 @@ using Welroren.MDA.Utils;
 
 namespace Welroren.MDA.Base
 {
+#if COPY_LEFT_OUT // one copy is built: IProviderFactoryPortal.2.cs (the contract)
+    public interface IProviderFactoryPortal
+    {
+        IProviderFactoryAccessor GetProvider(Guid SessionID);
+        void RefreshCache(Guid SessionID, bool clear);
+        Dictionary<int, RecordRefreshInfo> GetRefreshInfo(Guid SessionID, int DB_ID);
+        void Reload(Guid SessionID, int Provider_ID);
+        BuffStockInitInfo FetchDetla(Guid SessionID, int TableID, string SelectFields, TWhereInfo where, bool ForceRefresh, BuffStockFetchInfo FetchInfo);
+        BuffStockInitInfo DownloadCache(Guid SessionID, long ClientCacheSize, int DB_ID, BuffStockFetchInfo FetchInfo);
+        BuffStockInitInfo FetchAllTable(Guid SessionID, Dictionary<int, RecordRefreshInfo> RefreshList, int DB_ID, BuffStockFetchInfo FetchInfo);
+        byte[] GetExtendBytes(Guid SessionID, BuffStockFetchInfo FetchInfo);
+        void RemoveExtendBytes(Guid SessionID, int Token);
+    }
+#endif
+
     public class ProviderFactoryPortal : IProviderFactoryPortal, IDisposable
     {
         #region IProviderFactoryPortal 成员
