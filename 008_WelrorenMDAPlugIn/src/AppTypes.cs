@@ -49,4 +49,15 @@ namespace Welroren.MDA.PlugIn
         Executing = 4,
         AfterExecuted = 5
     }
+#if COPY_LEFT_OUT // one copy is built: 007/src/_typedefs.cs
+    enum AppControlorType
+    {
+        GeneralControl = 0,
+        EditControl = 1,
+        SelectControl = 2,
+        UseControl = 3,
+        NoControl = 4,
+        SelfControl = 5
+    }
+#endif
 }
