@@ -105,6 +105,8 @@ create table mdPluginParam (PluginParam_ID int primary key, Plugin_ID int, Plugi
   IsConstValue bit, TreeLevel int, Parent_ID int, ParamExpr_ID int, Timestamp rowversion);
 create table mdUser (User_ID int primary key, User_No nvarchar(50), User_Name nvarchar(100), Password nvarchar(100), IsActive bit, Timestamp rowversion);
 create table mymda_ID (Section_ID int primary key, NextID int not null);
+create table mdReportFmt (ReportFmt_ID int primary key, Form_ID int, ReportFmt_Title nvarchar(200), ReportFmt varbinary(max), ReportKind_Code int,
+  PrintFilter nvarchar(max), RowPerPage int, PrintCurrentRow bit, Timestamp rowversion);
 GO
 -- databases: model (1), user (10), business (11); apps: the system ones and MyApp (10, the default)
 insert into mdDB (DB_ID, DB_Name, SectionType_Code) values (1, 'MDA_Model', 9), (10, 'MDA_User', 0), (11, 'MDA_Data', 1);
@@ -219,6 +221,32 @@ insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title,
 insert into mdFunction (Function_ID, Entity_ID, Function_No, Function_Name, Function_Title, FuncType_ID, ETable_ID, IsUpdateFunc, IsTransaction, IsClientSide, IsServerSide, IsSaveFirst, Refresh_Code, Context_Code, ParamSelect_Code, ParamTable_ID, Permission_ID, IsActive) values
   (278860, 278850, 1, 'Login', 'Login', 1, 278859, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
   (278861, 278850, 2, 'Logout', 'Logout', 1, 278859, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1);
+-- the report formats of the forms (mdReportFmt, model database) and each user's preferred format of a form
+-- (mymda_ReportFmtPrefer, user database), read and written by MDA.Report; a form over mymda_AppEnv to print
+insert into mdAtom (Atom_ID, Atom_Name, Atom_Title, FieldType_Code, StoreLen, DecLen, Ancestor_ID, IsActive, App_ID) values
+  (264, 'Binary', 'Binary', 40, 0, 0, 0, 1, 2), (265, 'Memo', 'Memo', 3, 0, 0, 0, 1, 2), (267, 'Integer', 'Integer', 5, 4, 0, 0, 1, 2);
+insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable) values
+  (293280, 'mdReportFmt', 'Report formats', 'mdReportFmt', 0, 1, 3, 0, 61, 0, 1, 0, 1),
+  (278880, 'mymda_ReportFmtPrefer', 'Preferred report formats', 'mymda_ReportFmtPrefer', 0, 10, 3, 0, 61, 0, 1, 0, 1);
+insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName) values
+  (293281, 293280, 1, 'ReportFmt_ID', 'ID', 0, 17, 4, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ReportFmt_ID'),
+  (293282, 293280, 2, 'Form_ID', 'Form', 0, 17, 4, 0, 0, 1, 1, 1, 1, 1, 1, 1, 'Form_ID'),
+  (293283, 293280, 3, 'ReportFmt_Title', 'Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 'ReportFmt_Title'),
+  (293284, 293280, 4, 'ReportFmt', 'Format', 0, 264, 0, 0, 0, 0, 1, 1, 0, 1, 1, 1, 'ReportFmt'),
+  (293285, 293280, 5, 'ReportKind_Code', 'Kind', 0, 267, 4, 0, 0, 1, 1, 1, 1, 1, 1, 1, 'ReportKind_Code'),
+  (293286, 293280, 6, 'PrintFilter', 'Print filter', 0, 265, 0, 0, 0, 1, 1, 1, 1, 1, 1, 1, 'PrintFilter'),
+  (293287, 293280, 7, 'RowPerPage', 'Rows a page', 0, 267, 4, 0, 0, 1, 1, 1, 1, 1, 1, 1, 'RowPerPage'),
+  (293288, 293280, 8, 'PrintCurrentRow', 'Current row only', 0, 21, 1, 0, 0, 1, 1, 1, 1, 1, 1, 1, 'PrintCurrentRow'),
+  (293289, 293280, 9, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 1, 1, 1, 'Timestamp'),
+  (278881, 278880, 1, 'User_ID', 'User', 0, 17, 4, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'User_ID'),
+  (278882, 278880, 2, 'Form_ID', 'Form', 0, 17, 4, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Form_ID'),
+  (278883, 278880, 3, 'ReportFmt_ID', 'Report format', 0, 17, 4, 0, 0, 1, 1, 1, 1, 1, 1, 1, 'ReportFmt_ID'),
+  (278884, 278880, 4, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 1, 1, 1, 'Timestamp');
+-- the base entity (EntityDefine.BASE_Entity_ID 115, socket 115/29743) of the entities built from a table
+insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID, Timestamp) values
+  (115, 'BaseAbstractEntity', 'Base entity', 0, 0, 2, 0, 1, 302, 301, 0, 0, 29743);
+insert into mdForm (Form_ID, Form_Name, Form_Title, Entity_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, Class_ID, PluginLoader_ID, ContextMenuForm_ID, ContextMenu_ID, Icon_ID, OpenStyle_Code) values
+  (16283, 'mymda_AppEnv', 'Application environment', 16276, 3, 0, 0, 0, 0, 0, 0, 0, 0, 0);
 -- the developer account of the administrator
 insert into mdUser (User_ID, User_No, User_Name, Password, IsActive) values (1, 'admin', 'Administrator', 'admin', 1);
 -- new ids start above the ids that the seed and the socket registrations use

@@ -11,6 +11,7 @@ create table mymda_Session (Session_ID uniqueidentifier primary key, User_ID int
   Logout_Time datetime, Timestamp rowversion);
 create table mymda_AppEnv (AppEnv_ID int primary key, AppEnv_Name nvarchar(100), AppEnv_Value nvarchar(200), Timestamp rowversion);
 create table mymda_ID (Section_ID int primary key, NextID int not null);
+create table mymda_ReportFmtPrefer (User_ID int, Form_ID int, ReportFmt_ID int, Timestamp rowversion, primary key (User_ID, Form_ID));
 GO
 insert into mymda_AppDB (DB_ID, RealDB_Name) values (1, 'MDA_Model'), (10, 'MDA_User'), (11, 'MDA_Data');
 insert into mymda_Section (Section_ID, Section_Name, Section_Title, HintText, DesignOn, DB_Name, UUID) values

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using Welroren.MDA.Utils;
 using Welroren.MDA.Base;
-using Welroren.MDA.Utils.Data;
 namespace Welroren.MDA.Report
 {
 	public class MReport:FastReport.Report
@@ -318,7 +317,7 @@ namespace Welroren.MDA.Report
         public void Add(ReportFmtItem item)
         {
             item.FormID = this.CurForm.Define.Form_ID;
-            int Result = RptAccess.Add(item);
+            item.ReportFmtID = RptAccess.Add(item);
             CurReportFmt = item;
         }
 

@@ -9,7 +9,6 @@ using FastReport.Design;
 using FastReport.Utils;
 using FastReport.Data;
 using DevComponents.DotNetBar;
-using Welroren.MDA.Utils.Data;
 
 namespace Welroren.MDA.Report
 {

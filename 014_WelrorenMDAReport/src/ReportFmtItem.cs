@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using Welroren.MDA.Utils;
 using Welroren.MDA.Base;
-using Welroren.MDA.Utils.Data;
 
 namespace Welroren.MDA.Report
 {

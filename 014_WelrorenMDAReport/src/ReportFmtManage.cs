@@ -89,9 +89,9 @@ namespace Welroren.MDA.Report
             row["ReportFmt"] = item.ReportFmt;
             row["RowPerPage"] = item.RowPerPage;
             row["PrintCurrentRow"] = item.PrintCurrentRow;
-            int reportFmtID = TConvert.ToInt(row["ReportFmt_ID"]);
             entity.MTable.Rows.Add(row);
-            entity.ApplyUpdate();
+            entity.ApplyUpdate(false, true);
+            int reportFmtID = TConvert.ToInt(row["ReportFmt_ID"]);
             SetPrefer(item.FormID, reportFmtID);
             return reportFmtID;
         }
