@@ -318,3 +318,26 @@ insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID,
   (10000271, 7, 'OrderBills_Edit', 0, 0, 10, 46127), (10000273, 7, 'OrderDetails_Edit', 0, 0, 10, 90017),
   (10000144, 7, 'ProductGroups_Edit', 0, 0, 10, 86002), (10000062, 7, 'Products_Edit', 0, 0, 10, 86012), (3000022, 7, 'Sample1', 0, 0, 10, 46118),
   (10000274, 12, 'OrderBills_Edit', 0, 0, 10, 46044), (10000064, 12, 'Products_Edit', 0, 0, 10, 46042), (3000111, 12, 'Sample1', 0, 0, 10, 46041);
+-- ==== the client libraries of the apps (issue 11, step 8: folders 003, 004, 019+020; 005 adds its own row) ====
+-- Each is a static library (DllType_Code 4 Client) in the client folder (Location_Code 4 ClientPath: PathService.ClientDllPath,
+-- the programs' Bin, which the client-file manifest packs), loaded by name; it holds the SocketProvider (in its NameSpace) of the
+-- app (mdApp.ClientDll_ID) whose host ids its sockets use. Their rows take ids 22 and 32 (apps 2 and 3, beside the server
+-- libraries 21 and 31), 10900005 (MyApp), and 2900001-2900999 for the other rows of app 3.
+insert into mdAssembly (Assembly_ID, Assembly_Name, Assembly_Title, App_ID, DllType_Code, IsDynamic, Location_Code, NameSpace) values
+  (22, 'Welroren.MDA.Codes', 'MDA Base client', 2, 4, 0, 4, 'Welroren.MDA.Codes'),
+  (32, 'MDA.Support', 'MDA Support client', 3, 4, 0, 4, 'MDA.Support'),
+  (10900005, 'MyApp', 'MyApp client', 10, 4, 0, 4, 'MyApp');
+update mdApp set ClientDll_ID = 22 where App_ID = 2;
+update mdApp set ClientDll_ID = 32 where App_ID = 3;
+update mdApp set ClientDll_ID = 10900005 where App_ID = 10;
+-- the client reads the databases of the model (mdDB: the section of each) from its model cache, as the server reads them at start
+insert into mdTableCore (Table_ID, Table_Name, KeyField_Name) values (48, 'mdDB', 'DB_ID');
+insert into mdTableCache (Table_ID, Table_Name, TableType_Code, DB_ID, App_ID, CacheType_Code) values (48, 'mdDB', 0, 1, 2, 1);
+-- the session manager's functions that MDA.Support's socket (278850/45858) attaches its plugins to, and the socket hosts of the
+-- session manager and of the base entity of table entities (115/29743, Welroren.MDA.Codes)
+insert into mdFunction (Function_ID, Entity_ID, Function_No, Function_Name, Function_Title, FuncType_ID, ETable_ID, IsUpdateFunc, IsTransaction, IsClientSide, IsServerSide, IsSaveFirst, Refresh_Code, Context_Code, ParamSelect_Code, ParamTable_ID, Permission_ID, IsActive) values
+  (2900001, 278850, 3, 'DeleteLog', 'Delete the log', 1, 278859, 1, 1, 0, 1, 0, 0, 9, 0, 0, 0, 1),
+  (2900002, 278850, 4, 'HistoryLog', 'Session history', 1, 278859, 0, 0, 1, 0, 0, 0, 9, 0, 0, 0, 1);
+insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID, ServerPluginLoader_ID, App_ID, Timestamp) values
+  (115, 12, 'BaseAbstractEntity', 0, 0, 2, 29743), (278850, 12, 'mymda_Session_Manager', 0, 0, 3, 45858);
+-- ==== end of the client libraries ====

@@ -47,6 +47,8 @@ namespace Welroren.MDA.Forms
 
             AppEnvClient env = new AppEnvClient(config);
             AppConst.IsClientSide = true;
+            // 运行期: entities build their plugins from the client libraries of the apps (AssemblyDefine, SocketProvider)
+            TUtility.IsRuntime = true;
             AppEnv.Current = env;
             ClientSessionInfo session;
             using (ISessionServer server = new ProxyBuild<ISessionServer>("SessionServer").GetProxyService())
@@ -54,6 +56,8 @@ namespace Welroren.MDA.Forms
             session.AdjustTime();
             env.Session = session;
             DBCacheService.Init();
+            // the databases of the model (their sections), as the server loads them at its start, from the model cache
+            DBDefine.Load(DBHelper.ExecuteTable(DBCacheService.GetConnnection(1, "mdDB"), "select * from mdDB"));
             AppEnv.SetState(AppEnvState.Running);
             int period = (int)(session.KeepLiveTime * 30000);
             if (period > 0)

@@ -8,7 +8,7 @@ namespace Welroren.MDA.Base
     /// <summary>
     /// 记录的上下文
     /// </summary>
-    public abstract class BaseRecContext: IRecContext
+    public abstract class BaseRecContext: IRecContext, IGetDataIntID
     {
         /// <summary>
         /// 缓存的子表

@@ -104,9 +104,9 @@ namespace Welroren.MDA.Base
         }
 
         /// <summary>
-        /// Passes NeedExist through unchanged, unlike the string indexer, which always passes true.
+        /// Passes NeedExist through unchanged (true when left out, as the string indexer always passes).
         /// </summary>
-        public RecField GetValue(FieldDefine field, bool NeedExist)
+        public RecField GetValue(FieldDefine field, bool NeedExist = true)
         {
             return FieldValueHelper.GetCurrent(SectionID).GetFieldValue(field, RoleID, UserID, NeedExist);
         }

@@ -19,6 +19,7 @@ namespace Welroren.MDA.PlugIn
         RunAsFieldChanged = 0x80, 
         IgnoreAsNotBlockOnError = 0x100, 
         AsFieldIsReady = 0x200,
+        BeforeEdit = FieldChanging, On_Server_Before_Load = NewRow,
 	};
 
     /// <summary>       

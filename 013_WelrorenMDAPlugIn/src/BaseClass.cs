@@ -50,6 +50,10 @@ namespace Welroren.MDA.PlugIn
         BeforePost = Posting,
         AfterPost = Posted,
         MovePositioned = SourcePositionChanged,
+        AfterOpen = Opened, OnDataLoaded = Opened, OnDataRowChanged = SourcePositionChanged,
+        FetchExecuted = FetchedData, OnRecordsetFetched = FetchedData, OnRecordsetMerging = MergingData, OnMergingData = MergingData,
+        UpdateExecuting = PreApplyUpdating, OnRecordsetUpdating = PreApplyUpdating, BeforeApplyUpdate = ApplyUpdating,
+        AfterApplyUpdate = ApplyUpdated, OnFieldValidate = Posting, OnRowCheckedChanged = Posted,
 
         FetchingData = 101,
         FetchedData = 102,
@@ -77,5 +81,6 @@ namespace Welroren.MDA.PlugIn
         SettingRowText = 19,
         UpdatableChanged = 21,
         GettingMask = 23,
+        OnValidateChange = Changing,
     }
 }
