@@ -26,6 +26,7 @@ namespace Welroren.MDA.PlugIn
         FIELD_VALUE_CHANGED_IN_CLIENT = FieldChanged, OnEditValueChanged = FieldChanged,
         AfterEditCommitted = FieldChanged, AfterSet = FieldChanged, TableField = FieldChanged, ATV_EDITREC = FieldChanged,
         BeforePost = TablePosting, BEFORE_UPDATE_RECORD = TablePosting, PE = TablePosting,
+        BeforeEdit = FieldChanging, On_Server_Before_Load = NewRow,
 	};
 
     /// <summary>       

@@ -56,6 +56,10 @@ namespace Welroren.MDA.PlugIn
         EntityUpdate = ApplyUpdating,
         EntityFetched = DoFetchData,
         Other = 43,
+        AfterOpen = Opened, OnDataLoaded = Opened, OnDataRowChanged = SourcePositionChanged,
+        FetchExecuted = FetchedData, OnRecordsetFetched = FetchedData, OnRecordsetMerging = MergingData, OnMergingData = MergingData,
+        UpdateExecuting = PreApplyUpdating, OnRecordsetUpdating = PreApplyUpdating, BeforeApplyUpdate = ApplyUpdating,
+        AfterApplyUpdate = ApplyUpdated, OnFieldValidate = Posting, OnRowCheckedChanged = Posted,
 
         FetchingData = 101,
         FetchedData = 102,
@@ -86,5 +90,6 @@ namespace Welroren.MDA.PlugIn
         Seek = Seeking,
         DoubleClick = Seeking,
         FieldChanged = Changed,
+        OnValidateChange = Changing,
     }
 }
