@@ -77,6 +77,8 @@ create table mdCommandType (CommandType_ID int primary key, CommandType_Name nva
   Icon_ID int, IsContainer bit, HintText nvarchar(max), Timestamp rowversion);
 create table mdMenu (Menu_ID int primary key, Parent_ID int, App_ID int, Menu_No int, Menu_Name nvarchar(100), Menu_Title nvarchar(200), Form_ID int,
   Command_ID int, Icon_ID int, IsActive bit, Timestamp rowversion);
+create table mdIcon (Icon_ID int primary key, Icon_Name nvarchar(100), ImageBin varbinary(max), Timestamp rowversion);
+create table mdFormView (FormView_ID int primary key, Form_ID int, Format varbinary(max), Timestamp rowversion);
 create table mdAssembly (Assembly_ID int primary key, Assembly_Name nvarchar(100), Assembly_Title nvarchar(200), App_ID int, DllType_Code int,
   IsDynamic bit, Location_Code int, NameSpace nvarchar(200), UsingNameSpaces nvarchar(max), DesignDoc nvarchar(max),
   UUID uniqueidentifier, Timestamp rowversion);
@@ -290,3 +292,74 @@ insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID,
   (10000271, 7, 'OrderBills_Edit', 0, 0, 10, 46127), (10000273, 7, 'OrderDetails_Edit', 0, 0, 10, 90017),
   (10000144, 7, 'ProductGroups_Edit', 0, 0, 10, 86002), (10000062, 7, 'Products_Edit', 0, 0, 10, 86012), (3000022, 7, 'Sample1', 0, 0, 10, 46118),
   (10000274, 12, 'OrderBills_Edit', 0, 0, 10, 46044), (10000064, 12, 'Products_Edit', 0, 0, 10, 46042), (3000111, 12, 'Sample1', 0, 0, 10, 46041);
+-- The workbench (issue 12): the client's main window and its main menu, rows 2900001-2900999 besides the forms that the code
+-- names (FormDefine: 55 WorkbenchBase, 82 the default workbench, 83 the main menu; their timestamps are the ones that the
+-- socket registrations of Welroren.MDA.Codes name) and the command types it names (CommandTypeDefine: 42 link, 43 link to
+-- the children of a command, 44 tool bar). The workbench's menu bar takes the children of the main menu form's root command.
+-- The forms are app 2's: their sockets come from its client library (mdApp.ClientDll_ID), which the workbench needs to open.
+insert into mdAssembly (Assembly_ID, Assembly_Name, Assembly_Title, App_ID, DllType_Code, IsDynamic, Location_Code, NameSpace) values
+  (2900001, 'MDA.Forms', 'MDA Forms', 2, 5, 0, 4, 'Welroren.MDA.Forms');
+insert into mdClass (Class_ID, Assembly_ID, ClassType_ID, ClassName, ClassTitle) values
+  (2900011, 2900001, 1, 'BaseWorkbench', 'Workbench'), (2900012, 2900001, 3, 'MenuBarBuilder', 'Menu bar'),
+  (2900013, 2900001, 3, 'ToolBarBuilder', 'Tool bar'), (2900014, 2900001, 3, 'SubItemBuilder', 'Menu item');
+insert into mdCommandType (CommandType_ID, CommandType_Name, App_ID, BuilderClass_ID, PluginLoader_ID, Icon_ID, IsContainer) values
+  (42, 'LinkItem', 2, 0, 0, 0, 0), (43, 'LinkBarItem', 2, 0, 0, 0, 0), (44, 'BaseToolBar', 2, 2900013, 0, 0, 1),
+  (2900021, 'MenuBar', 2, 2900012, 0, 0, 1), (2900022, 'SubItem', 2, 2900014, 0, 0, 1);
+-- the entity of the workbench forms: the apps (mdApp)
+insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable) values
+  (2900082, 'mdApp', 'Applications', 'mdApp', 0, 1, 2, 0, 61, 0, 1, 0, 1);
+insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsTitleField, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName) values
+  (2900083, 2900082, 1, 'App_ID', 'ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'App_ID'),
+  (2900084, 2900082, 2, 'App_Name', 'Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'App_Name'),
+  (2900085, 2900082, 3, 'App_Title', 'Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'App_Title'),
+  (2900086, 2900082, 4, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp');
+insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID) values
+  (2900081, 'Workbench', 'Workbench', 2900087, 0, 2, 0, 0, 302, 301, 0, 0);
+insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, Refresh_Code) values
+  (2900087, 2900081, 2900082, 'mdApp', 'Applications', 0, 1, 1, 1, 0, 0, 0, 1, 0);
+insert into mdForm (Form_ID, Form_Name, Form_Title, Entity_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, Class_ID, PluginLoader_ID, ContextMenuForm_ID, ContextMenu_ID, Icon_ID, OpenStyle_Code, Timestamp) values
+  (55, 'WorkbenchBase', 'Workbench', 2900081, 2, 0, 0, 1, 2900011, 0, 0, 0, 0, 2, 29431),
+  (82, 'DefaultWorkbench', 'Workbench', 2900081, 2, 0, 55, 0, 0, 0, 0, 0, 0, 2, 62006),
+  (83, 'MainMenu', 'Main menu', 2900081, 2, 0, 0, 1, 0, 0, 0, 0, 0, 2, 29435);
+insert into mdCommand (Command_ID, Form_ID, Parent_ID, Command_No, Command_Name, Command_Title, CommandType_ID, Function_ID, LinkCommand_ID, LinkForm_ID, Icon_ID, IsActive, IsOnMenu, IsSeperate, HasChecking, IsAltDown, IsCtrlDown, IsShiftDown, ShortCutChar) values
+  (2900101, 55, 0, 1, 'MainMenubar', 'Menu', 2900021, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2900102, 55, 2900101, 1, 'MainMenuItems', 'Main menu', 43, 0, 2900301, 83, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2900111, 55, 0, 2, 'ToolBar', 'Tool bar', 44, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2900112, 55, 2900111, 1, 'ToolSample1', 'Sample 1', 42, 0, 2900311, 83, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2900301, 83, 0, 1, 'MainMenu', 'Main menu', 2900021, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2900302, 83, 2900301, 1, 'SystemMenu', 'System', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2900303, 83, 2900302, 9, 'AppExit', 'Exit', 2900022, 0, 0, 0, 0, 1, 1, 1, 0, 0, 0, 0, 0),
+  (2900310, 83, 2900301, 2, 'MyAppMenu', 'MyApp', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2900311, 83, 2900310, 1, 'Sample1', 'Sample 1', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0);
+update mdApp set WorkbenchForm_ID = 82, MainMenuForm_ID = 83 where App_ID = 10;
+-- the icon table that the client's icon lists read (TIconList, through the entity that EntityDefine builds from a table over
+-- the base entity 115); it holds no icons yet
+insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID, Timestamp) values
+  (115, 'BaseAbstractEntity', 'Base entity', 0, 0, 2, 0, 1, 302, 301, 0, 0, 29743);
+insert into mdAtom (Atom_ID, Atom_Name, Atom_Title, FieldType_Code, StoreLen, DecLen, Ancestor_ID, IsActive, App_ID) values
+  (2900041, 'Image', 'Image', 40, 0, 0, 0, 1, 2);
+insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable) values
+  (2900031, 'mdIcon', 'Icons', 'mdIcon', 0, 1, 2, 0, 61, 0, 1, 0, 1);
+insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName) values
+  (2900032, 2900031, 1, 'Icon_ID', 'ID', 0, 17, 4, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Icon_ID'),
+  (2900033, 2900031, 2, 'Icon_Name', 'Name', 0, 18, 100, 0, 0, 1, 1, 1, 1, 1, 1, 1, 'Icon_Name'),
+  (2900034, 2900031, 3, 'ImageBin', 'Image', 0, 2900041, 0, 0, 0, 1, 1, 1, 1, 1, 1, 1, 'ImageBin'),
+  (2900035, 2900031, 4, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 1, 1, 1, 'Timestamp');
+-- the form views (FormviewManager): the format of a form that a user prefers or that his role is assigned, none yet
+insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable) values
+  (2900051, 'mdFormView', 'Form views', 'mdFormView', 0, 1, 2, 0, 61, 0, 1, 0, 1),
+  (2900061, 'mymda_FormViewPrefer', 'Preferred form views', 'mymda_FormViewPrefer', 0, 10, 2, 0, 61, 0, 1, 0, 1),
+  (2900071, 'mymda_FormViewAssign', 'Form views of the roles', 'mymda_FormViewAssign', 0, 10, 2, 0, 61, 0, 1, 0, 1);
+insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName) values
+  (2900052, 2900051, 1, 'FormView_ID', 'ID', 0, 17, 4, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'FormView_ID'),
+  (2900053, 2900051, 2, 'Form_ID', 'Form', 0, 17, 4, 0, 0, 1, 1, 1, 1, 1, 1, 1, 'Form_ID'),
+  (2900054, 2900051, 3, 'Format', 'Format', 0, 2900041, 0, 0, 0, 1, 1, 1, 1, 1, 1, 1, 'Format'),
+  (2900055, 2900051, 4, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 1, 1, 1, 'Timestamp'),
+  (2900062, 2900061, 1, 'Form_ID', 'Form', 0, 17, 4, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Form_ID'),
+  (2900063, 2900061, 2, 'User_ID', 'User', 0, 17, 4, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'User_ID'),
+  (2900064, 2900061, 3, 'FormView_ID', 'Form view', 0, 17, 4, 0, 0, 1, 1, 1, 1, 1, 1, 1, 'FormView_ID'),
+  (2900065, 2900061, 4, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 1, 1, 1, 'Timestamp'),
+  (2900072, 2900071, 1, 'Form_ID', 'Form', 0, 17, 4, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Form_ID'),
+  (2900073, 2900071, 2, 'Role_ID', 'Role', 0, 17, 4, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Role_ID'),
+  (2900074, 2900071, 3, 'FormView_ID', 'Form view', 0, 17, 4, 0, 0, 1, 1, 1, 1, 1, 1, 1, 'FormView_ID'),
+  (2900075, 2900071, 4, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 1, 1, 1, 'Timestamp');

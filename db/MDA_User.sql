@@ -10,6 +10,8 @@ create table mymda_UserRole (User_ID int, Role_ID int, Section_ID int, Timestamp
 create table mymda_Session (Session_ID uniqueidentifier primary key, User_ID int, Section_ID int, ComputerName nvarchar(100), Login_Time datetime default getdate(),
   Logout_Time datetime, Timestamp rowversion);
 create table mymda_AppEnv (AppEnv_ID int primary key, AppEnv_Name nvarchar(100), AppEnv_Value nvarchar(200), Timestamp rowversion);
+create table mymda_FormViewPrefer (Form_ID int, User_ID int, FormView_ID int, Timestamp rowversion, primary key (Form_ID, User_ID));
+create table mymda_FormViewAssign (Form_ID int, Role_ID int, FormView_ID int, Timestamp rowversion, primary key (Form_ID, Role_ID));
 create table mymda_ID (Section_ID int primary key, NextID int not null);
 GO
 insert into mymda_AppDB (DB_ID, RealDB_Name) values (1, 'MDA_Model'), (10, 'MDA_User'), (11, 'MDA_Data');

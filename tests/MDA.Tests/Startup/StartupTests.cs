@@ -2,6 +2,8 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Windows.Forms;
+using DevExpress.XtraBars;
 using MDA.Startup;
 using MDA.Tests.Server;
 using Welroren.MDA.Base;
@@ -55,6 +57,31 @@ namespace MDA.Tests.Startup
             MDAException refused = Assert.Throws<MDAException>(() => Program.Login(Switches("-p=wrong")));
             Assert.Contains("admin", refused.Message);
             Assert.Empty(server.SessionIDs.Except(before));
+        }
+
+        [Fact(Skip = "the workbench's forms take their sockets from the client library of app 2 (Welroren.MDA.Codes, 003), not yet in the build")]
+        public void AfterLoginTheWorkbenchShowsTheMenusOfTheModelAndTheSession()
+        {
+            TUtility.IsRuntime = true; // as the launcher's Main
+            try
+            {
+                using (AppEnvClient env = Program.Login(Switches("-p=admin")))
+                using (Form main = Program.CreateWorkbench(env).MainForm)
+                {
+                    main.Show();
+                    MDBarManager bars = (MDBarManager)WorkbenchService.Workbench.BarManager;
+                    Assert.Equal("MyApp", main.Text);
+                    Assert.Equal(new[] { "System", "MyApp" }, bars.MainMenu.ItemLinks.Cast<BarItemLink>().Select(l => l.Item.Caption));
+                    Assert.Equal("Exit", ((BarSubItem)bars.Items["SystemMenu"]).ItemLinks[0].Item.Caption);
+                    Assert.Equal("Administrator(Administrators)", MDStatusBar.LoginUser.Caption);
+                    Assert.Contains("Main section", MDStatusBar.LoginSection.Caption);
+                    Assert.Equal(server.Url, MDStatusBar.DatabaseInfo.Caption);
+                }
+            }
+            finally
+            {
+                TUtility.IsRuntime = false;
+            }
         }
 
         [Fact]

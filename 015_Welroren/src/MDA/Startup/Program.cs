@@ -22,6 +22,8 @@ namespace MDA.Startup
             // Mono's WCF client completes a call through the calling thread's synchronization context: with the one that
             // WinForms installs on the UI thread, a call made there while no message is pumped would wait forever.
             WindowsFormsSynchronizationContext.AutoInstall = false;
+            // the client runs the model as the server does (CloudAppEnv.SysInit): the libraries that the model names are loaded by name
+            TUtility.IsRuntime = true;
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             LoginInfo loginInfo = new LoginInfo(new CommandLineParams(args));
@@ -56,7 +58,14 @@ namespace MDA.Startup
                 {
                     MessageBox.Show(e.Message, "客户端文件更新失败");
                 }
-                OpenWorkbench(env);
+                try
+                {
+                    OpenWorkbench(env);
+                }
+                catch (Exception e)
+                {
+                    MessageBox.Show(e.Message, "工作台打开失败");
+                }
             }
         }
 
@@ -66,14 +75,26 @@ namespace MDA.Startup
             return AppEnvClient.Login(ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None), loginInfo);
         }
 
-        /// <summary>
-        /// JOIN POINT to the workbench (MDA.Forms, 011, not yet in the build): opens the workbench of the current app
-        /// (AppDefine.WorkbenchForm_ID) and runs it until it is closed; the session ends when this returns.
-        /// </summary>
+        /// <summary>Opens the workbench of the current app and runs it until it is closed; the session ends when this returns.</summary>
         static void OpenWorkbench(AppEnvClient env)
         {
+            Application.Run(CreateWorkbench(env).MainForm);
+        }
+
+        /// <summary>
+        /// The workbench of the app that the session logged in to (AppDefine.WorkbenchForm_ID), built by the form service
+        /// and initialized; its window is not yet shown.
+        /// </summary>
+        public static IWorkbench CreateWorkbench(AppEnvClient env)
+        {
             AppDefine.AssignCurrent(env.App_ID);
-            LoggingService.InfoFormatted("{0} logged in to {1}, section {2} of {3}", env.UserNo, AppDefine.Current.Title, env.Section.Section_Name, WCFServicesEnv.ServiceURL);
+            LoggingService.InfoFormatted("{0} logged in to {1}, section {2} of {3}, session {4}", env.UserNo, AppDefine.Current.Title, env.Section.Section_Name, WCFServicesEnv.ServiceURL, env.SessionID);
+            FormServiceManager.FormService = FormServiceInstance.Current;
+            IWorkbench workbench = (IWorkbench)FormService.Create(AppDefine.Current.WorkbenchForm_ID);
+            workbench.Initialize();
+            // the status bar stands before the workbench's Load fills in its sections
+            MDStatusBar.Init();
+            return workbench;
         }
     }
 }
