@@ -389,3 +389,26 @@ insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, Fiel
   (2900073, 2900071, 2, 'Role_ID', 'Role', 0, 17, 4, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Role_ID'),
   (2900074, 2900071, 3, 'FormView_ID', 'Form view', 0, 17, 4, 0, 0, 1, 1, 1, 1, 1, 1, 1, 'FormView_ID'),
   (2900075, 2900071, 4, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 1, 1, 1, 'Timestamp');
+-- ==== the client libraries of the apps (issue 11, step 8: folders 003, 004, 019+020; 005 adds its own row) ====
+-- Each is a static library (DllType_Code 4 Client) in the client folder (Location_Code 4 ClientPath: PathService.ClientDllPath,
+-- the programs' Bin, which the client-file manifest packs), loaded by name; it holds the SocketProvider (in its NameSpace) of the
+-- app (mdApp.ClientDll_ID) whose host ids its sockets use. Their rows take ids 22 and 32 (apps 2 and 3, beside the server
+-- libraries 21 and 31), 10900005 (MyApp), and 2901001-2901999 for the other rows of app 3.
+insert into mdAssembly (Assembly_ID, Assembly_Name, Assembly_Title, App_ID, DllType_Code, IsDynamic, Location_Code, NameSpace) values
+  (22, 'Welroren.MDA.Codes', 'MDA Base client', 2, 4, 0, 4, 'Welroren.MDA.Codes'),
+  (32, 'MDA.Support', 'MDA Support client', 3, 4, 0, 4, 'MDA.Support'),
+  (10900005, 'MyApp', 'MyApp client', 10, 4, 0, 4, 'MyApp');
+update mdApp set ClientDll_ID = 22 where App_ID = 2;
+update mdApp set ClientDll_ID = 32 where App_ID = 3;
+update mdApp set ClientDll_ID = 10900005 where App_ID = 10;
+-- the client reads the databases of the model (mdDB: the section of each) from its model cache, as the server reads them at start
+insert into mdTableCore (Table_ID, Table_Name, KeyField_Name) values (48, 'mdDB', 'DB_ID');
+insert into mdTableCache (Table_ID, Table_Name, TableType_Code, DB_ID, App_ID, CacheType_Code) values (48, 'mdDB', 0, 1, 2, 1);
+-- the session manager's functions that MDA.Support's socket (278850/45858) attaches its plugins to, and the socket hosts of the
+-- session manager and of the base entity of table entities (115/29743, Welroren.MDA.Codes)
+insert into mdFunction (Function_ID, Entity_ID, Function_No, Function_Name, Function_Title, FuncType_ID, ETable_ID, IsUpdateFunc, IsTransaction, IsClientSide, IsServerSide, IsSaveFirst, Refresh_Code, Context_Code, ParamSelect_Code, ParamTable_ID, Permission_ID, IsActive) values
+  (2901001, 278850, 3, 'DeleteLog', 'Delete the log', 1, 278859, 1, 1, 0, 1, 0, 0, 9, 0, 0, 0, 1),
+  (2901002, 278850, 4, 'HistoryLog', 'Session history', 1, 278859, 0, 0, 1, 0, 0, 0, 9, 0, 0, 0, 1);
+insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID, ServerPluginLoader_ID, App_ID, Timestamp) values
+  (115, 12, 'BaseAbstractEntity', 0, 0, 2, 29743), (278850, 12, 'mymda_Session_Manager', 0, 0, 3, 45858);
+-- ==== end of the client libraries ====
