@@ -84,6 +84,35 @@ namespace MDA.Tests.Base
             return d;
         }
 
+        /// <summary>A memory table of the entity wired as MDEntityClient.AddTable wires its tables (MDTable of MDFields, a
+        /// TBindSource per table, a detail bound through its master's relation): fields are name/type pairs, the first
+        /// the key, a detail's second the master's key.</summary>
+        public static MDTable Table(MDEntityClient entity, string name, MDTable master, params object[] fields)
+        {
+            MDTable table = new MDTable { TableName = name, IsMemoryTable = true };
+            for (int i = 0; i < fields.Length; i += 2)
+                table.Fields.Add((string)fields[i], (Type)fields[i + 1]);
+            table.PrimaryKey = new DataColumn[] { table.Columns[0] };
+            entity.MDTables.Add(table);
+            entity.Tables.Add(table);
+            TBindSource source = new TBindSource();
+            table.DefaultSource = source;
+            // without a table definition InitNewRow gives no key: the form's new-row handler does
+            table.BindNewRow += (s, e) => table.Fields[0].AssignNoTrig(e.Row, MDTable.NextAutoRec_ID());
+            if (master == null)
+                source.DataSource = table;
+            else
+            {
+                string rela = string.Format("Rela_{0}_{1}", master.TableName, name);
+                entity.Relations.Add(rela, new[] { master.Columns[0] }, new[] { table.Columns[1] }, true);
+                table.MasterRelation = rela;
+                source.DataSource = master.DefaultSource;
+                source.DataMember = rela;
+                table.AutoMasterEdit = master.AllowEdit;
+            }
+            return table;
+        }
+
         /// <summary>Gives an MDField its table field definition, as MDField(EntityFieldDefine) does through SetDefine.</summary>
         public static MDField WithDefine(MDField field, FieldDefine define)
         {
