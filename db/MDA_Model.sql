@@ -411,4 +411,30 @@ insert into mdFunction (Function_ID, Entity_ID, Function_No, Function_Name, Func
   (2901002, 278850, 4, 'HistoryLog', 'Session history', 1, 278859, 0, 0, 1, 0, 0, 0, 9, 0, 0, 0, 1);
 insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID, ServerPluginLoader_ID, App_ID, Timestamp) values
   (115, 12, 'BaseAbstractEntity', 0, 0, 2, 29743), (278850, 12, 'mymda_Session_Manager', 0, 0, 3, 45858);
+-- Welroren.MDA.Tools (005), the client library of the designer (app 9, MDAStudio), and one host of it: the cache manager entity
+-- mdCacheManage_Client (the socket registered as 281061/44390) over the memory table of the cache items that MemCacheService lists, with its client functions;
+-- the other rows of app 9 take ids 9900001-9900999
+insert into mdAssembly (Assembly_ID, Assembly_Name, Assembly_Title, App_ID, DllType_Code, IsDynamic, Location_Code, NameSpace) values
+  (92, 'Welroren.MDA.Tools', 'MDA Studio client', 9, 4, 0, 4, 'Welroren.MDA.Tools');
+update mdApp set ClientDll_ID = 92 where App_ID = 9;
+insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable) values
+  (9900001, 'mdCacheManage_Item', 'Cache items', null, 3, 1, 9, 0, 0, 0, 1, 0, 0);
+insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName) values
+  (9900002, 9900001, 1, 'CacheName', 'Cache', 0, 19, 200, 0, 1, 1, 0, 0, 0, 0, 1, 1, 'CacheName'),
+  (9900003, 9900001, 2, 'CacheType', 'Type', 0, 19, 200, 0, 0, 1, 1, 0, 0, 0, 1, 1, 'CacheType'),
+  (9900004, 9900001, 3, 'CacheSize', 'Size', 0, 267, 4, 0, 0, 1, 1, 0, 0, 0, 1, 1, 'CacheSize'),
+  (9900005, 9900001, 4, 'LastUpdateTime', 'Updated', 0, 20, 8, 0, 0, 1, 1, 0, 0, 0, 1, 1, 'LastUpdateTime'),
+  (9900006, 9900001, 5, 'LastAccessTime', 'Accessed', 0, 20, 8, 0, 0, 1, 1, 0, 0, 0, 1, 1, 'LastAccessTime'),
+  (9900007, 9900001, 6, 'KeepSeconds', 'Kept seconds', 0, 267, 4, 0, 0, 1, 1, 0, 0, 0, 1, 1, 'KeepSeconds'),
+  (9900008, 9900001, 7, 'StorageType', 'Storage', 0, 267, 4, 0, 0, 1, 1, 0, 0, 0, 1, 1, 'StorageType');
+insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID, Timestamp) values
+  (281061, 'mdCacheManage_Client', 'Cache manager', 9900009, 0, 9, 0, 0, 302, 301, 0, 0, 44390);
+insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, MasterFieldMap, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code) values
+  (9900009, 281061, 9900001, 'mdCacheManage_Item', 'Cache items', 0, null, 1, 1, 1, 1, 0, 1, 0, 1, 0);
+insert into mdFunction (Function_ID, Entity_ID, Function_No, Function_Name, Function_Title, FuncType_ID, ETable_ID, IsUpdateFunc, IsTransaction, IsClientSide, IsServerSide, IsSaveFirst, Refresh_Code, Context_Code, ParamSelect_Code, ParamTable_ID, Permission_ID, IsActive) values
+  (9900010, 281061, 1, 'GetCacheInfo', 'Client caches', 1, 9900009, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9900011, 281061, 2, 'RemoveAllCache', 'Clear the caches', 1, 9900009, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9900012, 281061, 3, 'RemoveSelected', 'Remove the cache', 1, 9900009, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1);
+insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID, ServerPluginLoader_ID, App_ID, Timestamp) values
+  (281061, 12, 'mdCacheManage_Client', 0, 0, 9, 44390);
 -- ==== end of the client libraries ====

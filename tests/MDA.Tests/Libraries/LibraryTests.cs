@@ -58,5 +58,12 @@ namespace MDA.Tests.Libraries
             using (MDEntityClient entity = MDEntityClient.Build("mymda_Session_Manager"))
                 Assert.NotNull(entity.Funcs["DeleteLog", true].AsType(typeof(FuncParamClient), false));
         }
+
+        [Fact]
+        public void ToolsSocketAttachesToTheCacheManager()
+        {
+            using (MDEntityClient entity = MDEntityClient.Build("mdCacheManage_Client"))
+                Assert.NotNull(entity.GetTable("mdCacheManage_Item").AsType(typeof(MDTableEventPlugin), false));
+        }
     }
 }
