@@ -329,10 +329,11 @@ insert into mdAssembly (Assembly_ID, Assembly_Name, Assembly_Title, App_ID, DllT
   (2900001, 'MDA.Forms', 'MDA Forms', 2, 5, 0, 4, 'Welroren.MDA.Forms');
 insert into mdClass (Class_ID, Assembly_ID, ClassType_ID, ClassName, ClassTitle) values
   (2900011, 2900001, 1, 'BaseWorkbench', 'Workbench'), (2900012, 2900001, 3, 'MenuBarBuilder', 'Menu bar'),
-  (2900013, 2900001, 3, 'ToolBarBuilder', 'Tool bar'), (2900014, 2900001, 3, 'SubItemBuilder', 'Menu item');
+  (2900013, 2900001, 3, 'ToolBarBuilder', 'Tool bar'), (2900014, 2900001, 3, 'SubItemBuilder', 'Menu item'),
+  (2900015, 2900001, 3, 'PopupBarBuilder', 'Pop-up bar'), (2900016, 2900001, 1, 'MDPopupForm', 'Pop-up form');
 insert into mdCommandType (CommandType_ID, CommandType_Name, App_ID, BuilderClass_ID, PluginLoader_ID, Icon_ID, IsContainer) values
   (42, 'LinkItem', 2, 0, 0, 0, 0), (43, 'LinkBarItem', 2, 0, 0, 0, 0), (44, 'BaseToolBar', 2, 2900013, 0, 0, 1),
-  (2900021, 'MenuBar', 2, 2900012, 0, 0, 1), (2900022, 'SubItem', 2, 2900014, 0, 0, 1);
+  (2900021, 'MenuBar', 2, 2900012, 0, 0, 1), (2900022, 'SubItem', 2, 2900014, 0, 0, 1), (2900023, 'PopupBar', 2, 2900015, 0, 0, 1);
 -- the entity of the workbench forms: the apps (mdApp)
 insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable) values
   (2900082, 'mdApp', 'Applications', 'mdApp', 0, 1, 2, 0, 61, 0, 1, 0, 1);
@@ -358,7 +359,41 @@ insert into mdCommand (Command_ID, Form_ID, Parent_ID, Command_No, Command_Name,
   (2900302, 83, 2900301, 1, 'SystemMenu', 'System', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
   (2900303, 83, 2900302, 9, 'AppExit', 'Exit', 2900022, 0, 0, 0, 0, 1, 1, 1, 0, 0, 0, 0, 0),
   (2900310, 83, 2900301, 2, 'MyAppMenu', 'MyApp', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
-  (2900311, 83, 2900310, 1, 'Sample1', 'Sample 1', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0);
+  (2900311, 83, 2900310, 1, 'Sample1', 'Sample 1', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2900113, 55, 2900111, 2, 'ToolAbout', 'About', 42, 0, 2900333, 83, 0, 1, 1, 1, 0, 0, 0, 0, 0),
+  (2900114, 55, 2900111, 3, 'ToolExit', 'Exit', 42, 0, 2900303, 83, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2900320, 83, 2900301, 3, 'WindowMenu', 'Window', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2900330, 83, 2900301, 9, 'HelpMenu', 'Help', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0);
+-- the bar items that the sockets of the workbench forms (Welroren.MDA.Codes: WorkbenchBase 55, DefaultWorkbench 82) attach their
+-- plugins to by name; the hint says what the socket makes each do. The menu entries stand in the main menu (83), the context
+-- menu items of the active form in the workbench's pop-up bar (55)
+insert into mdCommand (Command_ID, Form_ID, Parent_ID, Command_No, Command_Name, Command_Title, CommandType_ID, Function_ID, LinkCommand_ID, LinkForm_ID, Icon_ID, IsActive, IsOnMenu, IsSeperate, HasChecking, IsAltDown, IsCtrlDown, IsShiftDown, ShortCutChar, HintText) values
+  (2900304, 83, 2900302, 1, 'MyAccountInformation', 'My account', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0, 'Opens the form mymda_User_Self on the user logged in'),
+  (2900305, 83, 2900302, 2, 'TestLink', 'Test the connection', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0, 'Checks the connection to the server'),
+  (2900306, 83, 2900302, 3, 'SystemParameter ', 'Parameters', 2900022, 0, 0, 0, 0, 1, 1, 1, 0, 0, 0, 0, 0, 'Opens the form mdOption.Setting'),
+  (2900307, 83, 2900302, 4, 'SystemSensory ', 'Sensory', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0, 'Does nothing yet'),
+  (2900308, 83, 2900302, 5, 'Calculator', 'Calculator', 2900022, 0, 0, 0, 0, 1, 1, 1, 0, 0, 0, 0, 0, 'Starts Calc.exe of the system folder'),
+  (2900321, 83, 2900320, 1, 'AllMinimize', 'Minimize all', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0, 'Minimizes the open forms'),
+  (2900322, 83, 2900320, 2, 'ChildWindows', 'Child windows', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0, 'Runs the function of the active form that the command names'),
+  (2900331, 83, 2900330, 1, 'OpenHelpDoc', 'Help', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0, 'Opens help/Help.chm of the install folder'),
+  (2900332, 83, 2900330, 2, 'OpenHelpOnline', 'Online help', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0, 'Opens the help pages on the web'),
+  (2900333, 83, 2900330, 3, 'AboutSystem', 'About', 2900022, 0, 0, 0, 0, 1, 1, 1, 0, 0, 0, 0, 0, 'Shows the form mdApp_About'),
+  (2900121, 55, 0, 3, 'ContextMenu', 'Context menu', 2900023, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0, 'The context menu of the active form'),
+  (2900122, 55, 2900121, 1, 'ContextMenu_Default_Help', 'Look up', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0, 'Looks up the value of the current field'),
+  (2900123, 55, 2900121, 2, 'ContextMenu_Default_Relation', 'Related records', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0, 'Opens the records related to the current field'),
+  (2900124, 55, 2900121, 3, 'ContextMenu_CopyRecord', 'Copy the record', 2900022, 0, 0, 0, 0, 1, 1, 1, 0, 0, 0, 0, 0, 'Copies the current record'),
+  (2900125, 55, 2900121, 4, 'ContextMenu_PastRecord', 'Paste the record', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0, 'Pastes the copied record'),
+  (2900126, 55, 2900121, 5, 'ContextMenu_Grid_Update', 'Edit the rows', 2900022, 0, 0, 0, 0, 1, 1, 1, 0, 0, 0, 0, 0, 'Edits a field of the selected grid rows at once'),
+  (2900127, 55, 2900121, 6, 'ContextMenu_Grid_MoveRecord', 'Move the record', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0, 'Moves the current grid row'),
+  (2900128, 55, 2900121, 7, 'ContextMenu_Tree_AddSible', 'Add a sibling', 2900022, 0, 0, 0, 0, 1, 1, 1, 0, 0, 0, 0, 0, 'Adds a node beside the current tree node'),
+  (2900129, 55, 2900121, 8, 'ContextMenu_Tree_AddChild', 'Add a child', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0, 'Adds a node under the current tree node'),
+  (2900130, 55, 2900121, 9, 'ContextMenu_Tree_SetAsRoot', 'Set as root', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0, 'Shows the current tree node as the root'),
+  (2900131, 55, 2900121, 10, 'ContextMenu_Tree_Delete', 'Delete the node', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0, 'Deletes the current tree node'),
+  (2900132, 55, 2900121, 11, 'ContextMenu_Default_FieldDefine', 'Field definition', 2900022, 0, 0, 0, 0, 1, 1, 1, 0, 0, 0, 0, 0, 'Locates the current field in the designer'),
+  (2900133, 55, 2900121, 12, 'ContextMenu_Default_ControlDefine', 'Form definition', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0, 'Locates the active form in the designer');
+-- the about box that AboutSystem opens (modal): a pop-up form over the apps
+insert into mdForm (Form_ID, Form_Name, Form_Title, Entity_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, Class_ID, PluginLoader_ID, ContextMenuForm_ID, ContextMenu_ID, Icon_ID, OpenStyle_Code) values
+  (2900091, 'mdApp_About', 'About', 2900081, 2, 0, 0, 0, 2900016, 0, 0, 0, 0, 4);
 update mdApp set WorkbenchForm_ID = 82, MainMenuForm_ID = 83 where App_ID = 10;
 -- the icon table that the client's icon lists read (TIconList, through the entity that EntityDefine builds from a table over
 -- the base entity 115); it holds no icons yet

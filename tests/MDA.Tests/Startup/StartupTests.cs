@@ -59,7 +59,7 @@ namespace MDA.Tests.Startup
             Assert.Empty(server.SessionIDs.Except(before));
         }
 
-        [Fact(Skip = "the workbench's forms take their sockets from the client library of app 2 (Welroren.MDA.Codes, 003), not yet in the build")]
+        [Fact]
         public void AfterLoginTheWorkbenchShowsTheMenusOfTheModelAndTheSession()
         {
             TUtility.IsRuntime = true; // as the launcher's Main
@@ -71,11 +71,26 @@ namespace MDA.Tests.Startup
                     main.Show();
                     MDBarManager bars = (MDBarManager)WorkbenchService.Workbench.BarManager;
                     Assert.Equal("MyApp", main.Text);
-                    Assert.Equal(new[] { "System", "MyApp" }, bars.MainMenu.ItemLinks.Cast<BarItemLink>().Select(l => l.Item.Caption));
-                    Assert.Equal("Exit", ((BarSubItem)bars.Items["SystemMenu"]).ItemLinks[0].Item.Caption);
+                    Assert.Equal(new[] { "System", "MyApp", "Window", "Help" }, bars.MainMenu.ItemLinks.Cast<BarItemLink>().Select(l => l.Item.Caption));
+                    Assert.Equal("Exit", ((BarSubItem)bars.Items["SystemMenu"]).ItemLinks.Cast<BarItemLink>().Last().Item.Caption);
                     Assert.Equal("Administrator(Administrators)", MDStatusBar.LoginUser.Caption);
                     Assert.Contains("Main section", MDStatusBar.LoginSection.Caption);
                     Assert.Equal(server.Url, MDStatusBar.DatabaseInfo.Caption);
+
+                    // Help -> About opens (modal) the form that the workbench's socket names for it
+                    bool opened = false;
+                    var timer = new System.Windows.Forms.Timer { Interval = 200 };
+                    timer.Tick += delegate
+                    {
+                        IBaseMDForm form = Application.OpenForms.OfType<IBaseMDForm>().FirstOrDefault(f => f.Define != null && f.Define.Form_Name == "mdApp_About");
+                        if (form == null || !form.AsForm.Visible) return;
+                        timer.Stop();
+                        opened = true;
+                        form.AsForm.Close();
+                    };
+                    timer.Start();
+                    bars.Items["AboutSystem"].PerformClick();
+                    Assert.True(opened);
                 }
             }
             finally

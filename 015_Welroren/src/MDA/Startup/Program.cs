@@ -24,6 +24,8 @@ namespace MDA.Startup
             WindowsFormsSynchronizationContext.AutoInstall = false;
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            // a command that fails (a menu item's plugin) shows its error and the workbench stays open
+            Application.ThreadException += (sender, e) => MessageBox.Show(e.Exception.Message, "提示信息");
             LoginInfo loginInfo = new LoginInfo(new CommandLineParams(args));
             AppEnvClient env = null;
             if (!string.IsNullOrEmpty(loginInfo.ServerURL) && !string.IsNullOrEmpty(loginInfo.User_No))
