@@ -438,3 +438,19 @@ insert into mdFunction (Function_ID, Entity_ID, Function_No, Function_Name, Func
 insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID, ServerPluginLoader_ID, App_ID, Timestamp) values
   (281061, 12, 'mdCacheManage_Client', 0, 0, 9, 44390);
 -- ==== end of the client libraries ====
+-- ==== the designer (issue 15, app 9 MDAStudio, client library Welroren.MDA.Tools): its workbench and main menu, and the model of
+-- the md* tables that its forms edit; rows 9901001-9904999 besides the host ids and timestamps that 005's SocketProvider registers ====
+-- A session works in the app that its server runs (CloudAppEnv: -AppID, 10 by default): a server started with -AppID=9 opens the
+-- designer's workbench (9901001, over the default workbench 82) after login. Its menu bar shows the children of the designer's main
+-- menu form (9901002, over the main menu 83: the System menu and its items are inherited, MyApp's menu is hidden).
+insert into mdForm (Form_ID, Form_Name, Form_Title, Entity_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, Class_ID, PluginLoader_ID, ContextMenuForm_ID, ContextMenu_ID, Icon_ID, OpenStyle_Code) values
+  (9901001, 'StudioWorkbench', 'MDA Studio', 2900081, 9, 0, 82, 0, 0, 0, 0, 0, 0, 2),
+  (9901002, 'StudioMainMenu', 'MDA Studio menu', 2900081, 9, 0, 83, 1, 0, 0, 0, 0, 0, 2);
+insert into mdCommand (Command_ID, Form_ID, Parent_ID, Command_No, Command_Name, Command_Title, CommandType_ID, Function_ID, LinkCommand_ID, LinkForm_ID, Icon_ID, IsActive, IsOnMenu, IsSeperate, HasChecking, IsAltDown, IsCtrlDown, IsShiftDown, ShortCutChar) values
+  (9901011, 9901001, 2900101, 1, 'MainMenuItems', 'Main menu', 43, 0, 2900301, 9901002, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (9901012, 9901001, 2900111, 1, 'ToolSample1', 'Sample 1', 42, 0, 2900311, 83, 0, 0, 1, 0, 0, 0, 0, 0, 0),
+  (9901021, 9901002, 2900301, 2, 'MyAppMenu', 'MyApp', 2900022, 0, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0),
+  (9901022, 9901002, 2900301, 3, 'ModelMenu', 'Model', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0);
+update mdApp set WorkbenchForm_ID = 9901001, MainMenuForm_ID = 9901002 where App_ID = 9;
+-- the designer's new ids (section 9 of the model database) start above the ids of the seed
+update mymda_ID set NextID = 12000000 where Section_ID = 9;
