@@ -26,3 +26,9 @@ insert into mymda_UserRole (User_ID, Role_ID, Section_ID) values (1, 1, 1), (2, 
 insert into mymda_ID (Section_ID, NextID) values (1, 3000000);
 -- an application setting (entity mymda_AppEnv; the server fetches its rows through the plugin DataFetcherFromDB)
 insert into mymda_AppEnv (AppEnv_ID, AppEnv_Name, AppEnv_Value) values (1, 'Section', 'Main');
+-- ==== the designer, part 2 (issue 16): the queries that the users save (mymda_QBE) and the records they keep to fill new records from ====
+create table mymda_QBE (QBE_ID int primary key, Entity_ID int, Role_ID int, User_ID int, UserRank_Code int, QBE_Title nvarchar(200), QBEValue nvarchar(max),
+  Timestamp rowversion);
+create table mymda_RecSaving (RecSaving_ID int primary key, Table_ID int, User_ID int, RecType_Code int, SavingProj_Title nvarchar(200),
+  RecValue nvarchar(max), IsPrefer bit, Timestamp rowversion);
+-- ==== end of the designer, part 2 ====
