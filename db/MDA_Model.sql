@@ -438,3 +438,148 @@ insert into mdFunction (Function_ID, Entity_ID, Function_No, Function_Name, Func
 insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID, ServerPluginLoader_ID, App_ID, Timestamp) values
   (281061, 12, 'mdCacheManage_Client', 0, 0, 9, 44390);
 -- ==== end of the client libraries ====
+-- ==== MDA.Support (issue 14): the screens of the support app (004, app 3) ====
+-- The entities keep the host ids and timestamps that MDA.Support's SocketProvider registers (Welroren.MDA.Tools' for
+-- mymda_RolePermission_Edit 273189 and the option tables 107300/107549, which are therefore app 9's); the other rows take
+-- ids 2902001-2903999. FuncType 16 (BaseAbstractFunc, socket 16/26124 of Welroren.MDA.Codes) collects a function's record
+-- and saves the entity first when the function says so; 2902201 is the type of the client functions.
+insert into mdFunctionType (FuncType_ID, FuncType_Name, FuncType_Title, IsUpdateFunc, IsTransaction, IsClientSide, IsServerSide, IsSaveFirst, Refresh_Code, Context_Code, Ancestor_ID, App_ID, Timestamp) values
+  (16, 'BaseAbstractFunc', 'Function', 0, 0, 1, 0, 0, 0, 9, 0, 2, 26124);
+insert into mdFunctionType (FuncType_ID, FuncType_Name, FuncType_Title, IsUpdateFunc, IsTransaction, IsClientSide, IsServerSide, IsSaveFirst, Refresh_Code, Context_Code, Ancestor_ID, App_ID) values
+  (2902201, 'ClientFunction', 'Client function', 0, 0, 1, 0, 0, 0, 9, 16, 3);
+insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID, ServerPluginLoader_ID, App_ID, Timestamp) values
+  (16, 113, 'BaseAbstractFunc', 0, 0, 2, 26124);
+-- the user-database tables (DB 10); IsAssign/IsPrefer/ConfirmPassword/FromSection_ID are the client's own columns (FieldSrc 5)
+insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable) values
+  (2902010, 'mymda_User', 'Users', 'mymda_User', 0, 10, 3, 0, 61, 0, 1, 0, 1),
+  (2902020, 'mymda_UserPassWord', 'Password', 'mymda_UserLogin', 0, 10, 3, 0, 61, 0, 1, 0, 1),
+  (2902030, 'mymda_Role', 'Roles', 'mymda_Role', 0, 10, 3, 0, 61, 0, 1, 0, 1),
+  (2902040, 'mymda_UserRole', 'Roles of the users', 'mymda_UserRole', 0, 10, 3, 0, 61, 0, 1, 0, 1),
+  (2902050, 'mymda_Permission', 'Permissions', 'mymda_Permission', 0, 10, 3, 0, 61, 0, 1, 0, 1),
+  (2902060, 'mymda_RolePermission', 'Permissions of the roles', 'mymda_RolePermission', 0, 10, 3, 0, 61, 0, 1, 0, 1),
+  (2902070, 'mymda_UserLogin', 'Logins', 'mymda_UserLogin', 0, 10, 3, 0, 61, 0, 1, 0, 1),
+  (2902090, 'mymda_Section_Add', 'New section', 'mymda_Section', 0, 10, 3, 0, 61, 0, 1, 0, 1),
+  (2902100, 'mymda_ReportFmtAssign', 'Report formats of the roles', 'mymda_ReportFmtAssign', 0, 10, 3, 0, 61, 0, 1, 0, 1),
+  (2902110, 'mdReportFmt_List', 'Report formats', 'mdReportFmt', 0, 1, 3, 0, 61, 0, 1, 0, 1),
+  (2902120, 'mymda_PreferFieldValue', 'Option values', 'mymda_PreferFieldValue', 0, 10, 3, 0, 61, 0, 1, 0, 1),
+  (2902130, 'mdForm_List', 'Forms', 'mdForm', 0, 1, 3, 0, 61, 0, 1, 0, 1);
+insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsTitleField, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName) values
+  (2902011, 2902010, 1, 'User_ID', 'ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'User_ID'),
+  (2902012, 2902010, 2, 'Section_ID', 'Section', 0, 267, 4, 0, 0, 0, 1, 0, 1, 1, 1, 1, 1, 'Section_ID'),
+  (2902013, 2902010, 3, 'User_No', 'User no', 0, 18, 50, 0, 0, 1, 0, 0, 1, 1, 1, 1, 1, 'User_No'),
+  (2902014, 2902010, 4, 'User_Name', 'User name', 0, 19, 100, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'User_Name'),
+  (2902015, 2902010, 5, 'IsActive', 'Active', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsActive'),
+  (2902016, 2902010, 6, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp'),
+  (2902021, 2902020, 1, 'User_ID', 'User', 0, 17, 4, 0, 1, 0, 0, 0, 1, 1, 1, 1, 1, 'User_ID'),
+  (2902022, 2902020, 2, 'Section_ID', 'Section', 0, 17, 4, 0, 1, 0, 0, 0, 1, 1, 1, 1, 1, 'Section_ID'),
+  (2902023, 2902020, 3, 'NewPassword', 'New password', 0, 18, 100, 0, 0, 1, 1, 0, 1, 0, 1, 1, 1, 'Password'),
+  (2902024, 2902020, 4, 'ConfirmPassword', 'Confirm password', 5, 18, 100, 0, 0, 1, 1, 0, 1, 0, 0, 0, 1, null),
+  (2902025, 2902020, 5, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp'),
+  (2902031, 2902030, 1, 'Role_ID', 'ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Role_ID'),
+  (2902032, 2902030, 2, 'Section_ID', 'Section', 0, 267, 4, 0, 0, 0, 1, 0, 1, 1, 1, 1, 1, 'Section_ID'),
+  (2902033, 2902030, 3, 'Role_No', 'Role no', 0, 18, 50, 0, 0, 1, 0, 0, 1, 1, 1, 1, 1, 'Role_No'),
+  (2902034, 2902030, 4, 'Role_Title', 'Role', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Role_Title'),
+  (2902035, 2902030, 5, 'IsActive', 'Active', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsActive'),
+  (2902036, 2902030, 6, 'IsAssign', 'Assigned', 5, 21, 1, 0, 0, 1, 1, 0, 1, 0, 0, 0, 1, null),
+  (2902037, 2902030, 7, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp'),
+  (2902041, 2902040, 1, 'User_ID', 'User', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'User_ID'),
+  (2902042, 2902040, 2, 'Role_ID', 'Role', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Role_ID'),
+  (2902043, 2902040, 3, 'Section_ID', 'Section', 0, 267, 4, 0, 0, 0, 1, 0, 1, 1, 1, 1, 1, 'Section_ID'),
+  (2902044, 2902040, 4, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp'),
+  (2902051, 2902050, 1, 'Permission_ID', 'ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Permission_ID'),
+  (2902052, 2902050, 2, 'Parent_ID', 'Parent', 0, 17, 4, 0, 0, 0, 1, 0, 1, 1, 1, 1, 1, 'Parent_ID'),
+  (2902053, 2902050, 3, 'Permission_Name', 'Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Permission_Name'),
+  (2902054, 2902050, 4, 'Permission_Title', 'Permission', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Permission_Title'),
+  (2902055, 2902050, 5, 'IsAssign', 'Assigned', 5, 21, 1, 0, 0, 1, 1, 0, 1, 0, 0, 0, 1, null),
+  (2902056, 2902050, 6, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp'),
+  (2902061, 2902060, 1, 'Role_ID', 'Role', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Role_ID'),
+  (2902062, 2902060, 2, 'Permission_ID', 'Permission', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Permission_ID'),
+  (2902063, 2902060, 3, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp'),
+  (2902071, 2902070, 1, 'User_ID', 'User', 0, 17, 4, 0, 1, 0, 0, 0, 1, 1, 1, 1, 1, 'User_ID'),
+  (2902072, 2902070, 2, 'Section_ID', 'Section', 0, 17, 4, 0, 1, 0, 0, 0, 1, 1, 1, 1, 1, 'Section_ID'),
+  (2902073, 2902070, 3, 'DefaultRole_ID', 'Role', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'DefaultRole_ID'),
+  (2902074, 2902070, 4, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp'),
+  (2902075, 278870, 4, 'Section_Title', 'Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Section_Title'),
+  (2902076, 278870, 5, 'DB_Name', 'Database', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'DB_Name'),
+  (2902077, 278870, 6, 'DesignOn', 'Design', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'DesignOn'),
+  (2902078, 278870, 7, 'HintText', 'Hint', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'HintText'),
+  (2902091, 2902090, 1, 'Section_ID', 'ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Section_ID'),
+  (2902092, 2902090, 2, 'Section_Name', 'Name', 0, 18, 50, 0, 0, 1, 0, 0, 1, 1, 1, 1, 1, 'Section_Name'),
+  (2902093, 2902090, 3, 'Section_Title', 'Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Section_Title'),
+  (2902094, 2902090, 4, 'DB_Name', 'Database', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'DB_Name'),
+  (2902095, 2902090, 5, 'DesignOn', 'Design', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'DesignOn'),
+  (2902096, 2902090, 6, 'FromSection_ID', 'Copied from', 5, 17, 4, 0, 0, 1, 1, 0, 1, 0, 0, 0, 1, null),
+  (2902097, 2902090, 7, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp'),
+  (2902101, 2902100, 1, 'Role_ID', 'Role', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Role_ID'),
+  (2902102, 2902100, 2, 'ReportFmt_ID', 'Report format', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'ReportFmt_ID'),
+  (2902103, 2902100, 3, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp'),
+  (2902111, 2902110, 1, 'ReportFmt_ID', 'ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'ReportFmt_ID'),
+  (2902112, 2902110, 2, 'Form_ID', 'Form', 0, 17, 4, 0, 0, 0, 1, 0, 1, 1, 1, 1, 1, 'Form_ID'),
+  (2902113, 2902110, 3, 'ReportFmt_Title', 'Report format', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'ReportFmt_Title'),
+  (2902114, 2902110, 4, 'IsPrefer', 'Preferred', 5, 21, 1, 0, 0, 1, 1, 0, 1, 0, 0, 0, 1, null),
+  (2902115, 2902110, 5, 'IsAssign', 'Assigned', 5, 21, 1, 0, 0, 1, 1, 0, 1, 0, 0, 0, 1, null),
+  (2902116, 2902110, 6, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp'),
+  (2902121, 2902120, 1, 'PreferFieldValue_ID', 'ID', 0, 17, 4, 0, 1, 0, 0, 0, 1, 1, 1, 1, 1, 'PreferFieldValue_ID'),
+  (2902122, 2902120, 2, 'Table_ID', 'Table', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Table_ID'),
+  (2902123, 2902120, 3, 'Field_ID', 'Field', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Field_ID'),
+  (2902124, 2902120, 4, 'Role_ID', 'Role', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Role_ID'),
+  (2902125, 2902120, 5, 'User_ID', 'User', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'User_ID'),
+  (2902126, 2902120, 6, 'Section_ID', 'Section', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Section_ID'),
+  (2902127, 2902120, 7, 'RecSrc_Code', 'Source', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'RecSrc_Code'),
+  (2902128, 2902120, 8, 'ValueStr', 'Value', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ValueStr'),
+  (2902129, 2902120, 9, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp'),
+  (2902131, 2902130, 1, 'Form_ID', 'ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Form_ID'),
+  (2902132, 2902130, 2, 'Form_Name', 'Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Form_Name'),
+  (2902133, 2902130, 3, 'Form_Title', 'Form', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Form_Title'),
+  (2902134, 2902130, 4, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp');
+-- the entities and their tables
+insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID, Timestamp) values
+  (16131, 'mymda_User_Edit', 'Users', 2902301, 0, 3, 0, 0, 302, 301, 0, 0, 45848),
+  (2500143, 'mymda_User_Self', 'My account', 2902302, 0, 3, 0, 0, 302, 301, 0, 0, 45869),
+  (283646, 'mymda_UserPassWord', 'Password', 2902303, 0, 3, 0, 0, 302, 301, 0, 0, 45860),
+  (276902, 'mymda_UserRole_Assign', 'Roles of the users', 2902304, 0, 3, 0, 0, 302, 301, 0, 0, 45857),
+  (215393, 'mymda_UserRole_Change', 'Change role', 2902307, 0, 3, 0, 0, 302, 301, 0, 0, 45855),
+  (273189, 'mymda_RolePermission_Edit', 'Permissions of the roles', 2902308, 0, 9, 0, 0, 302, 301, 0, 0, 44389),
+  (336369, 'mymda_Section_Edit', 'Sections', 2902311, 0, 3, 0, 0, 302, 301, 0, 0, 45864),
+  (350405, 'mymda_Section_Add', 'New section', 2902312, 0, 3, 0, 0, 302, 301, 0, 0, 45865),
+  (158104, 'mdReportFmt_Prefer', 'Preferred report format', 2902313, 0, 3, 0, 0, 302, 301, 0, 0, 45853),
+  (293294, 'mdReportFmt_Edit', 'Report formats', 2902315, 0, 3, 0, 0, 302, 301, 0, 0, 45862),
+  (293751, 'mymdaRoleReportAssign', 'Roles of a report format', 2902317, 0, 3, 0, 0, 302, 301, 0, 0, 45863);
+insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, MasterFieldMap, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code) values
+  (2902301, 16131, 2902010, 'mymda_User', 'Users', 0, null, 1, 1, 1, 1, 1, 1, 1, 1, 0),
+  (2902302, 2500143, 2902010, 'mymda_User', 'My account', 0, null, 1, 1, 1, 0, 0, 1, 1, 1, 0),
+  (2902303, 283646, 2902020, 'mymda_UserPassWord', 'Password', 0, null, 1, 1, 1, 0, 0, 1, 1, 1, 0),
+  (2902304, 276902, 2902010, 'UserList', 'Users', 0, null, 1, 1, 1, 0, 0, 0, 1, 1, 0),
+  (2902305, 276902, 2902030, 'RoleListEx', 'Roles', 0, null, 2, 0, 1, 0, 0, 1, 1, 0, 0),
+  (2902306, 276902, 2902040, 'UserRole', 'Roles of the users', 0, null, 3, 0, 1, 1, 1, 1, 1, 0, 0),
+  (2902307, 215393, 2902070, 'mymda_UserLogin', 'Role', 0, null, 1, 1, 1, 0, 0, 1, 1, 1, 0),
+  (2902308, 273189, 2902030, 'RoleList', 'Roles', 0, null, 1, 1, 1, 0, 0, 0, 1, 1, 0),
+  (2902309, 273189, 2902050, 'PermissionList', 'Permissions', 0, null, 2, 0, 1, 0, 0, 1, 1, 0, 0),
+  (2902310, 273189, 2902060, 'RolePermission', 'Permissions of the roles', 0, null, 3, 0, 1, 1, 1, 1, 1, 0, 0),
+  (2902311, 336369, 278870, 'mymda_Section', 'Sections', 0, null, 1, 1, 1, 0, 0, 1, 1, 1, 0),
+  (2902312, 350405, 2902090, 'mymda_Section_Add', 'New section', 0, null, 1, 1, 1, 0, 1, 1, 1, 1, 0),
+  (2902313, 158104, 2902110, 'mdReportFmt_List', 'Report formats', 0, null, 1, 1, 1, 0, 0, 1, 1, 1, 0),
+  (2902314, 158104, 278880, 'mymda_ReportFmtPrefer', 'Preferred report formats', 0, null, 2, 0, 1, 1, 1, 1, 1, 0, 0),
+  (2902315, 293294, 2902130, 'mdForm_List', 'Forms', 0, null, 1, 1, 1, 0, 0, 0, 1, 1, 0),
+  (2902316, 293294, 293280, 'mdReportFmt_Edit', 'Report formats', 2902315, 'Form_ID=Form_ID', 2, 0, 1, 1, 1, 1, 1, 1, 0),
+  (2902317, 293751, 2902030, 'MTable', 'Roles', 0, null, 1, 1, 1, 0, 0, 1, 1, 1, 0),
+  (2902318, 293751, 2902100, 'DTable', 'Report formats of the roles', 0, null, 2, 0, 1, 1, 1, 1, 1, 0, 0);
+insert into mdFunction (Function_ID, Entity_ID, Function_No, Function_Name, Function_Title, FuncType_ID, ETable_ID, IsUpdateFunc, IsTransaction, IsClientSide, IsServerSide, IsSaveFirst, Refresh_Code, Context_Code, ParamSelect_Code, ParamTable_ID, Permission_ID, IsActive) values
+  (2902401, 16131, 1, 'Password', 'Set password', 2902201, 2902301, 0, 0, 1, 0, 0, 0, 1, 0, 0, 0, 1),
+  (2902402, 2500143, 1, 'SetPassWord', 'Change my password', 2902201, 2902302, 0, 0, 1, 0, 0, 0, 1, 0, 0, 0, 1),
+  (2902403, 283646, 1, 'Confirm', 'Confirm', 2902201, 2902303, 0, 0, 1, 0, 0, 0, 9, 0, 0, 0, 1),
+  (2902404, 336369, 1, 'Insert', 'Add a section', 2902201, 2902311, 0, 0, 1, 0, 0, 0, 1, 0, 0, 0, 1),
+  (2902405, 350405, 1, 'Confirm', 'Confirm', 2902201, 2902312, 0, 0, 1, 0, 1, 0, 1, 0, 0, 0, 1),
+  (2902406, 293294, 1, 'DesignNew', 'New format', 2902201, 2902316, 0, 0, 1, 0, 0, 0, 9, 0, 0, 0, 1),
+  (2902407, 293294, 2, 'Design', 'Design', 2902201, 2902316, 0, 0, 1, 0, 0, 0, 9, 0, 0, 0, 1),
+  (2902408, 293294, 3, 'Assign', 'Assign to roles', 2902201, 2902316, 0, 0, 1, 0, 0, 0, 9, 0, 0, 0, 1);
+insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID, ServerPluginLoader_ID, App_ID, Timestamp) values
+  (16131, 12, 'mymda_User_Edit', 0, 0, 3, 45848), (2500143, 12, 'mymda_User_Self', 0, 0, 3, 45869), (283646, 12, 'mymda_UserPassWord', 0, 0, 3, 45860),
+  (276902, 12, 'mymda_UserRole_Assign', 0, 0, 3, 45857), (215393, 12, 'mymda_UserRole_Change', 0, 0, 3, 45855),
+  (273189, 12, 'mymda_RolePermission_Edit', 0, 0, 9, 44389), (336369, 12, 'mymda_Section_Edit', 0, 0, 3, 45864),
+  (350405, 12, 'mymda_Section_Add', 0, 0, 3, 45865), (158104, 12, 'mdReportFmt_Prefer', 0, 0, 3, 45853),
+  (293294, 12, 'mdReportFmt_Edit', 0, 0, 3, 45862), (293751, 12, 'mymdaRoleReportAssign', 0, 0, 3, 45863);
+-- a new user, role or user-role row takes the section of the session (CurrentSectionIDExpr, MDA.Base, as the fields' default)
+insert into mdClass (Class_ID, Assembly_ID, ClassType_ID, ClassName, ClassTitle) values (2902501, 3, 0, 'CurrentSectionIDExpr', 'The section of the session');
+update mdField set DefaultExpr_ID = 2902501 where Field_ID in (2902012, 2902032, 2902043);
+-- ==== end of MDA.Support ====

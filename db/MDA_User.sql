@@ -26,3 +26,27 @@ insert into mymda_UserRole (User_ID, Role_ID, Section_ID) values (1, 1, 1), (2, 
 insert into mymda_ID (Section_ID, NextID) values (1, 3000000);
 -- an application setting (entity mymda_AppEnv; the server fetches its rows through the plugin DataFetcherFromDB)
 insert into mymda_AppEnv (AppEnv_ID, AppEnv_Name, AppEnv_Value) values (1, 'Section', 'Main');
+-- ==== MDA.Support (issue 14): the tables that the support screens read and write, and their rows (ids 2902001-2903999) ====
+-- permissions (a tree by Parent_ID) and the permissions of each role (PermissionManage reads Permission_ID by Role_ID); the
+-- report formats assigned to each role (mymda_ReportFmtAssign, read by ChildFormBase's ReportDesign); the option values of the
+-- option screens (FieldValueHelper: a value a field, for a section and optionally a role or a user)
+create table mymda_Permission (Permission_ID int primary key, Parent_ID int, Permission_Name nvarchar(100), Permission_Title nvarchar(200), Timestamp rowversion);
+create table mymda_RolePermission (Role_ID int, Permission_ID int, Timestamp rowversion, primary key (Role_ID, Permission_ID));
+create table mymda_ReportFmtAssign (Role_ID int, ReportFmt_ID int, Timestamp rowversion, primary key (Role_ID, ReportFmt_ID));
+create table mymda_PreferFieldValue (PreferFieldValue_ID int primary key, Table_ID int, Field_ID int, Role_ID int, User_ID int, Section_ID int,
+  RecSrc_Code int, ValueStr nvarchar(max), Timestamp rowversion);
+GO
+-- a second role, which the administrator has too, and a user who has it ("user1", password "user1")
+insert into mymda_Role (Role_ID, Section_ID, Role_No, Role_Title, IsActive) values (2902001, 1, 'user', 'Users', 1);
+insert into mymda_User (User_ID, Section_ID, User_No, User_Name, IsActive) values (2902002, 1, 'user1', 'User one', 1);
+insert into mymda_UserLogin (User_ID, Section_ID, Password, DefaultRole_ID) values (2902002, 1, 'user1', 2902001);
+insert into mymda_UserRole (User_ID, Role_ID, Section_ID) values (2902002, 2902001, 1), (2, 2902001, 1);
+insert into mymda_Permission (Permission_ID, Parent_ID, Permission_Name, Permission_Title) values
+  (2902011, 0, 'System', 'System'), (2902012, 2902011, 'Users', 'Users'), (2902013, 2902011, 'Sections', 'Sections'),
+  (2902014, 2902011, 'Sessions', 'Sessions'), (2902015, 0, 'Reports', 'Reports'), (2902016, 2902015, 'ReportDesign', 'Design reports');
+insert into mymda_RolePermission (Role_ID, Permission_ID) values (1, 2902011), (1, 2902012), (1, 2902013), (1, 2902014);
+-- the session log: two old sessions
+insert into mymda_Session (Session_ID, User_ID, Section_ID, ComputerName, Login_Time, Logout_Time) values
+  ('5c0a7d3e-1f2b-4c8d-9e6f-2902000000a1', 2, 1, 'localhost', '2020-01-06 09:00:00', '2020-01-06 17:00:00'),
+  ('5c0a7d3e-1f2b-4c8d-9e6f-2902000000a2', 2902002, 1, 'localhost', '2021-03-01 09:00:00', '2021-03-01 12:00:00');
+-- ==== end of MDA.Support ====

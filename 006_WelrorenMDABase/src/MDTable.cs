@@ -913,7 +913,8 @@ namespace Welroren.MDA.Base
 
         /// <summary>
         /// 按主键把 data 的记录合并到本表, 保留来源记录的状态(新增/修改/删除/未变);
-        /// preserveChanges 为真时不覆盖本表已修改的记录。合并期间不引发字段与记录事件。
+        /// preserveChanges 为真时不覆盖本表已修改的记录。合并期间不引发字段与记录事件,
+        /// 绑定的记录位置在合并完后才变 (合并中的新记录尚未接受修改)。
         /// </summary>
         public void MergeData(DataTable data, bool preserveChanges)
         {
@@ -924,6 +925,7 @@ namespace Welroren.MDA.Base
                 MergingData(this, e);
             bool old = FMerging;
             FMerging = true;
+            BeginLoadData();
             try
             {
                 foreach (DataRow src in data.Rows)
@@ -931,6 +933,7 @@ namespace Welroren.MDA.Base
             }
             finally
             {
+                EndLoadData();
                 FMerging = old;
             }
             if (MergedData != null)

@@ -19,6 +19,7 @@ namespace Welroren.MDA.Base
         private TWhereInfo FFilterInfo;
         private readonly Dictionary<string, string> FFilters = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         private bool FEof;
+        private DataRow FPositionRow;
 
         public event EventHandler<TPositionChangeArgs> PositionChanging;
 
@@ -173,9 +174,14 @@ namespace Welroren.MDA.Base
                 Position = Position + 1;
         }
 
+        /// <summary>只在当前记录变了时通知 (Mono 的 CurrencyManager 在列表每次重置时, 如 AcceptChanges, 都报一次位置)</summary>
         protected override void OnPositionChanged(EventArgs e)
         {
             FEof = false;
+            DataRow row = Row;
+            if (row != null && row == FPositionRow)
+                return;
+            FPositionRow = row;
             base.OnPositionChanged(e);
         }
 

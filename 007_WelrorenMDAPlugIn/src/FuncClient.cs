@@ -6,7 +6,7 @@ namespace Welroren.MDA.PlugIn
 {
     /// <summary>
     /// 功能执行前的检查与确认: CheckExpr 对当前记录为真时取消功能; MsgExpr 给出消息时先请用户确认;
-    /// 给了 KeyField 时以 TableName 表 (缺省主表) 当前记录的该字段值为单据ID
+    /// 给了 KeyField 时以 TableName 表 (缺省主表) 当前记录的该字段值为单据ID; 选项 StoreAfterRun: 执行后保存实体
     /// </summary>
     public class FuncClient : BasePlugin_FunctionClient
     {
@@ -23,11 +23,15 @@ namespace Welroren.MDA.PlugIn
             base.Activate();
             Owner.Executing -= Func_Executing;
             Owner.Executing += Func_Executing;
+            Owner.Executed -= Func_Executed;
+            if ((Options & FuncArgsHandleOption.StoreAfterRun) != 0)
+                Owner.Executed += Func_Executed;
         }
 
         protected override void Deactivate()
         {
             Owner.Executing -= Func_Executing;
+            Owner.Executed -= Func_Executed;
             base.Deactivate();
         }
 
@@ -49,6 +53,12 @@ namespace Welroren.MDA.PlugIn
             }
             if (!string.IsNullOrEmpty(KeyField) && rec != null)
                 e.BillID = rec[KeyField].AsInt;
+        }
+
+        private void Func_Executed(object sender, FunctionContext e)
+        {
+            if (!e.Cancel && Owner.Entity.HasChanges() && !Owner.Entity.ApplyUpdate())
+                e.Cancel = true;
         }
     }
 }
