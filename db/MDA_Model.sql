@@ -473,6 +473,151 @@ insert into mdFunction (Function_ID, Entity_ID, Function_No, Function_Name, Func
 insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID, ServerPluginLoader_ID, App_ID, Timestamp) values
   (281061, 12, 'mdCacheManage_Client', 0, 0, 9, 44390);
 -- ==== end of the client libraries ====
+-- ==== MDA.Support (issue 14): the screens of the support app (004, app 3) ====
+-- The entities keep the host ids and timestamps that MDA.Support's SocketProvider registers (Welroren.MDA.Tools' for
+-- mymda_RolePermission_Edit 273189 and the option tables 107300/107549, which are therefore app 9's); the other rows take
+-- ids 2902001-2903999. FuncType 16 (BaseAbstractFunc, socket 16/26124 of Welroren.MDA.Codes) collects a function's record
+-- and saves the entity first when the function says so; 2902201 is the type of the client functions.
+insert into mdFunctionType (FuncType_ID, FuncType_Name, FuncType_Title, IsUpdateFunc, IsTransaction, IsClientSide, IsServerSide, IsSaveFirst, Refresh_Code, Context_Code, Ancestor_ID, App_ID, Timestamp) values
+  (16, 'BaseAbstractFunc', 'Function', 0, 0, 1, 0, 0, 0, 9, 0, 2, 26124);
+insert into mdFunctionType (FuncType_ID, FuncType_Name, FuncType_Title, IsUpdateFunc, IsTransaction, IsClientSide, IsServerSide, IsSaveFirst, Refresh_Code, Context_Code, Ancestor_ID, App_ID) values
+  (2902201, 'ClientFunction', 'Client function', 0, 0, 1, 0, 0, 0, 9, 16, 3);
+insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID, ServerPluginLoader_ID, App_ID, Timestamp) values
+  (16, 113, 'BaseAbstractFunc', 0, 0, 2, 26124);
+-- the user-database tables (DB 10); IsAssign/IsPrefer/ConfirmPassword/FromSection_ID are the client's own columns (FieldSrc 5)
+insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable) values
+  (2902010, 'mymda_User', 'Users', 'mymda_User', 0, 10, 3, 0, 61, 0, 1, 0, 1),
+  (2902020, 'mymda_UserPassWord', 'Password', 'mymda_UserLogin', 0, 10, 3, 0, 61, 0, 1, 0, 1),
+  (2902030, 'mymda_Role', 'Roles', 'mymda_Role', 0, 10, 3, 0, 61, 0, 1, 0, 1),
+  (2902040, 'mymda_UserRole', 'Roles of the users', 'mymda_UserRole', 0, 10, 3, 0, 61, 0, 1, 0, 1),
+  (2902050, 'mymda_Permission', 'Permissions', 'mymda_Permission', 0, 10, 3, 0, 61, 0, 1, 0, 1),
+  (2902060, 'mymda_RolePermission', 'Permissions of the roles', 'mymda_RolePermission', 0, 10, 3, 0, 61, 0, 1, 0, 1),
+  (2902070, 'mymda_UserLogin', 'Logins', 'mymda_UserLogin', 0, 10, 3, 0, 61, 0, 1, 0, 1),
+  (2902090, 'mymda_Section_Add', 'New section', 'mymda_Section', 0, 10, 3, 0, 61, 0, 1, 0, 1),
+  (2902100, 'mymda_ReportFmtAssign', 'Report formats of the roles', 'mymda_ReportFmtAssign', 0, 10, 3, 0, 61, 0, 1, 0, 1),
+  (2902110, 'mdReportFmt_List', 'Report formats', 'mdReportFmt', 0, 1, 3, 0, 61, 0, 1, 0, 1),
+  (2902120, 'mymda_PreferFieldValue', 'Option values', 'mymda_PreferFieldValue', 0, 10, 3, 0, 61, 0, 1, 0, 1),
+  (2902130, 'mdForm_List', 'Forms', 'mdForm', 0, 1, 3, 0, 61, 0, 1, 0, 1);
+insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsTitleField, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName) values
+  (2902011, 2902010, 1, 'User_ID', 'ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'User_ID'),
+  (2902012, 2902010, 2, 'Section_ID', 'Section', 0, 267, 4, 0, 0, 0, 1, 0, 1, 1, 1, 1, 1, 'Section_ID'),
+  (2902013, 2902010, 3, 'User_No', 'User no', 0, 18, 50, 0, 0, 1, 0, 0, 1, 1, 1, 1, 1, 'User_No'),
+  (2902014, 2902010, 4, 'User_Name', 'User name', 0, 19, 100, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'User_Name'),
+  (2902015, 2902010, 5, 'IsActive', 'Active', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsActive'),
+  (2902016, 2902010, 6, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp'),
+  (2902021, 2902020, 1, 'User_ID', 'User', 0, 17, 4, 0, 1, 0, 0, 0, 1, 1, 1, 1, 1, 'User_ID'),
+  (2902022, 2902020, 2, 'Section_ID', 'Section', 0, 17, 4, 0, 1, 0, 0, 0, 1, 1, 1, 1, 1, 'Section_ID'),
+  (2902023, 2902020, 3, 'NewPassword', 'New password', 0, 18, 100, 0, 0, 1, 1, 0, 1, 0, 1, 1, 1, 'Password'),
+  (2902024, 2902020, 4, 'ConfirmPassword', 'Confirm password', 5, 18, 100, 0, 0, 1, 1, 0, 1, 0, 0, 0, 1, null),
+  (2902025, 2902020, 5, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp'),
+  (2902031, 2902030, 1, 'Role_ID', 'ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Role_ID'),
+  (2902032, 2902030, 2, 'Section_ID', 'Section', 0, 267, 4, 0, 0, 0, 1, 0, 1, 1, 1, 1, 1, 'Section_ID'),
+  (2902033, 2902030, 3, 'Role_No', 'Role no', 0, 18, 50, 0, 0, 1, 0, 0, 1, 1, 1, 1, 1, 'Role_No'),
+  (2902034, 2902030, 4, 'Role_Title', 'Role', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Role_Title'),
+  (2902035, 2902030, 5, 'IsActive', 'Active', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsActive'),
+  (2902036, 2902030, 6, 'IsAssign', 'Assigned', 5, 21, 1, 0, 0, 1, 1, 0, 1, 0, 0, 0, 1, null),
+  (2902037, 2902030, 7, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp'),
+  (2902041, 2902040, 1, 'User_ID', 'User', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'User_ID'),
+  (2902042, 2902040, 2, 'Role_ID', 'Role', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Role_ID'),
+  (2902043, 2902040, 3, 'Section_ID', 'Section', 0, 267, 4, 0, 0, 0, 1, 0, 1, 1, 1, 1, 1, 'Section_ID'),
+  (2902044, 2902040, 4, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp'),
+  (2902051, 2902050, 1, 'Permission_ID', 'ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Permission_ID'),
+  (2902052, 2902050, 2, 'Parent_ID', 'Parent', 0, 17, 4, 0, 0, 0, 1, 0, 1, 1, 1, 1, 1, 'Parent_ID'),
+  (2902053, 2902050, 3, 'Permission_Name', 'Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Permission_Name'),
+  (2902054, 2902050, 4, 'Permission_Title', 'Permission', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Permission_Title'),
+  (2902055, 2902050, 5, 'IsAssign', 'Assigned', 5, 21, 1, 0, 0, 1, 1, 0, 1, 0, 0, 0, 1, null),
+  (2902056, 2902050, 6, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp'),
+  (2902061, 2902060, 1, 'Role_ID', 'Role', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Role_ID'),
+  (2902062, 2902060, 2, 'Permission_ID', 'Permission', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Permission_ID'),
+  (2902063, 2902060, 3, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp'),
+  (2902071, 2902070, 1, 'User_ID', 'User', 0, 17, 4, 0, 1, 0, 0, 0, 1, 1, 1, 1, 1, 'User_ID'),
+  (2902072, 2902070, 2, 'Section_ID', 'Section', 0, 17, 4, 0, 1, 0, 0, 0, 1, 1, 1, 1, 1, 'Section_ID'),
+  (2902073, 2902070, 3, 'DefaultRole_ID', 'Role', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'DefaultRole_ID'),
+  (2902074, 2902070, 4, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp'),
+  (2902075, 278870, 4, 'Section_Title', 'Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Section_Title'),
+  (2902076, 278870, 5, 'DB_Name', 'Database', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'DB_Name'),
+  (2902077, 278870, 6, 'DesignOn', 'Design', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'DesignOn'),
+  (2902078, 278870, 7, 'HintText', 'Hint', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'HintText'),
+  (2902091, 2902090, 1, 'Section_ID', 'ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Section_ID'),
+  (2902092, 2902090, 2, 'Section_Name', 'Name', 0, 18, 50, 0, 0, 1, 0, 0, 1, 1, 1, 1, 1, 'Section_Name'),
+  (2902093, 2902090, 3, 'Section_Title', 'Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Section_Title'),
+  (2902094, 2902090, 4, 'DB_Name', 'Database', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'DB_Name'),
+  (2902095, 2902090, 5, 'DesignOn', 'Design', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'DesignOn'),
+  (2902096, 2902090, 6, 'FromSection_ID', 'Copied from', 5, 17, 4, 0, 0, 1, 1, 0, 1, 0, 0, 0, 1, null),
+  (2902097, 2902090, 7, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp'),
+  (2902101, 2902100, 1, 'Role_ID', 'Role', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Role_ID'),
+  (2902102, 2902100, 2, 'ReportFmt_ID', 'Report format', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'ReportFmt_ID'),
+  (2902103, 2902100, 3, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp'),
+  (2902111, 2902110, 1, 'ReportFmt_ID', 'ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'ReportFmt_ID'),
+  (2902112, 2902110, 2, 'Form_ID', 'Form', 0, 17, 4, 0, 0, 0, 1, 0, 1, 1, 1, 1, 1, 'Form_ID'),
+  (2902113, 2902110, 3, 'ReportFmt_Title', 'Report format', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'ReportFmt_Title'),
+  (2902114, 2902110, 4, 'IsPrefer', 'Preferred', 5, 21, 1, 0, 0, 1, 1, 0, 1, 0, 0, 0, 1, null),
+  (2902115, 2902110, 5, 'IsAssign', 'Assigned', 5, 21, 1, 0, 0, 1, 1, 0, 1, 0, 0, 0, 1, null),
+  (2902116, 2902110, 6, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp'),
+  (2902121, 2902120, 1, 'PreferFieldValue_ID', 'ID', 0, 17, 4, 0, 1, 0, 0, 0, 1, 1, 1, 1, 1, 'PreferFieldValue_ID'),
+  (2902122, 2902120, 2, 'Table_ID', 'Table', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Table_ID'),
+  (2902123, 2902120, 3, 'Field_ID', 'Field', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Field_ID'),
+  (2902124, 2902120, 4, 'Role_ID', 'Role', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Role_ID'),
+  (2902125, 2902120, 5, 'User_ID', 'User', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'User_ID'),
+  (2902126, 2902120, 6, 'Section_ID', 'Section', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Section_ID'),
+  (2902127, 2902120, 7, 'RecSrc_Code', 'Source', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'RecSrc_Code'),
+  (2902128, 2902120, 8, 'ValueStr', 'Value', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ValueStr'),
+  (2902129, 2902120, 9, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp'),
+  (2902131, 2902130, 1, 'Form_ID', 'ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Form_ID'),
+  (2902132, 2902130, 2, 'Form_Name', 'Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Form_Name'),
+  (2902133, 2902130, 3, 'Form_Title', 'Form', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Form_Title'),
+  (2902134, 2902130, 4, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp');
+-- the entities and their tables
+insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID, Timestamp) values
+  (16131, 'mymda_User_Edit', 'Users', 2902301, 0, 3, 0, 0, 302, 301, 0, 0, 45848),
+  (2500143, 'mymda_User_Self', 'My account', 2902302, 0, 3, 0, 0, 302, 301, 0, 0, 45869),
+  (283646, 'mymda_UserPassWord', 'Password', 2902303, 0, 3, 0, 0, 302, 301, 0, 0, 45860),
+  (276902, 'mymda_UserRole_Assign', 'Roles of the users', 2902304, 0, 3, 0, 0, 302, 301, 0, 0, 45857),
+  (215393, 'mymda_UserRole_Change', 'Change role', 2902307, 0, 3, 0, 0, 302, 301, 0, 0, 45855),
+  (273189, 'mymda_RolePermission_Edit', 'Permissions of the roles', 2902308, 0, 9, 0, 0, 302, 301, 0, 0, 44389),
+  (336369, 'mymda_Section_Edit', 'Sections', 2902311, 0, 3, 0, 0, 302, 301, 0, 0, 45864),
+  (350405, 'mymda_Section_Add', 'New section', 2902312, 0, 3, 0, 0, 302, 301, 0, 0, 45865),
+  (158104, 'mdReportFmt_Prefer', 'Preferred report format', 2902313, 0, 3, 0, 0, 302, 301, 0, 0, 45853),
+  (293294, 'mdReportFmt_Edit', 'Report formats', 2902315, 0, 3, 0, 0, 302, 301, 0, 0, 45862),
+  (293751, 'mymdaRoleReportAssign', 'Roles of a report format', 2902317, 0, 3, 0, 0, 302, 301, 0, 0, 45863);
+insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, MasterFieldMap, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code) values
+  (2902301, 16131, 2902010, 'mymda_User', 'Users', 0, null, 1, 1, 1, 1, 1, 1, 1, 1, 0),
+  (2902302, 2500143, 2902010, 'mymda_User', 'My account', 0, null, 1, 1, 1, 0, 0, 1, 1, 1, 0),
+  (2902303, 283646, 2902020, 'mymda_UserPassWord', 'Password', 0, null, 1, 1, 1, 0, 0, 1, 1, 1, 0),
+  (2902304, 276902, 2902010, 'UserList', 'Users', 0, null, 1, 1, 1, 0, 0, 0, 1, 1, 0),
+  (2902305, 276902, 2902030, 'RoleListEx', 'Roles', 0, null, 2, 0, 1, 0, 0, 1, 1, 0, 0),
+  (2902306, 276902, 2902040, 'UserRole', 'Roles of the users', 0, null, 3, 0, 1, 1, 1, 1, 1, 0, 0),
+  (2902307, 215393, 2902070, 'mymda_UserLogin', 'Role', 0, null, 1, 1, 1, 0, 0, 1, 1, 1, 0),
+  (2902308, 273189, 2902030, 'RoleList', 'Roles', 0, null, 1, 1, 1, 0, 0, 0, 1, 1, 0),
+  (2902309, 273189, 2902050, 'PermissionList', 'Permissions', 0, null, 2, 0, 1, 0, 0, 1, 1, 0, 0),
+  (2902310, 273189, 2902060, 'RolePermission', 'Permissions of the roles', 0, null, 3, 0, 1, 1, 1, 1, 1, 0, 0),
+  (2902311, 336369, 278870, 'mymda_Section', 'Sections', 0, null, 1, 1, 1, 0, 0, 1, 1, 1, 0),
+  (2902312, 350405, 2902090, 'mymda_Section_Add', 'New section', 0, null, 1, 1, 1, 0, 1, 1, 1, 1, 0),
+  (2902313, 158104, 2902110, 'mdReportFmt_List', 'Report formats', 0, null, 1, 1, 1, 0, 0, 1, 1, 1, 0),
+  (2902314, 158104, 278880, 'mymda_ReportFmtPrefer', 'Preferred report formats', 0, null, 2, 0, 1, 1, 1, 1, 1, 0, 0),
+  (2902315, 293294, 2902130, 'mdForm_List', 'Forms', 0, null, 1, 1, 1, 0, 0, 0, 1, 1, 0),
+  (2902316, 293294, 293280, 'mdReportFmt_Edit', 'Report formats', 2902315, 'Form_ID=Form_ID', 2, 0, 1, 1, 1, 1, 1, 1, 0),
+  (2902317, 293751, 2902030, 'MTable', 'Roles', 0, null, 1, 1, 1, 0, 0, 1, 1, 1, 0),
+  (2902318, 293751, 2902100, 'DTable', 'Report formats of the roles', 0, null, 2, 0, 1, 1, 1, 1, 1, 0, 0);
+insert into mdFunction (Function_ID, Entity_ID, Function_No, Function_Name, Function_Title, FuncType_ID, ETable_ID, IsUpdateFunc, IsTransaction, IsClientSide, IsServerSide, IsSaveFirst, Refresh_Code, Context_Code, ParamSelect_Code, ParamTable_ID, Permission_ID, IsActive) values
+  (2902401, 16131, 1, 'Password', 'Set password', 2902201, 2902301, 0, 0, 1, 0, 0, 0, 1, 0, 0, 0, 1),
+  (2902402, 2500143, 1, 'SetPassWord', 'Change my password', 2902201, 2902302, 0, 0, 1, 0, 0, 0, 1, 0, 0, 0, 1),
+  (2902403, 283646, 1, 'Confirm', 'Confirm', 2902201, 2902303, 0, 0, 1, 0, 0, 0, 9, 0, 0, 0, 1),
+  (2902404, 336369, 1, 'Insert', 'Add a section', 2902201, 2902311, 0, 0, 1, 0, 0, 0, 1, 0, 0, 0, 1),
+  (2902405, 350405, 1, 'Confirm', 'Confirm', 2902201, 2902312, 0, 0, 1, 0, 1, 0, 1, 0, 0, 0, 1),
+  (2902406, 293294, 1, 'DesignNew', 'New format', 2902201, 2902316, 0, 0, 1, 0, 0, 0, 9, 0, 0, 0, 1),
+  (2902407, 293294, 2, 'Design', 'Design', 2902201, 2902316, 0, 0, 1, 0, 0, 0, 9, 0, 0, 0, 1),
+  (2902408, 293294, 3, 'Assign', 'Assign to roles', 2902201, 2902316, 0, 0, 1, 0, 0, 0, 9, 0, 0, 0, 1);
+insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID, ServerPluginLoader_ID, App_ID, Timestamp) values
+  (16131, 12, 'mymda_User_Edit', 0, 0, 3, 45848), (2500143, 12, 'mymda_User_Self', 0, 0, 3, 45869), (283646, 12, 'mymda_UserPassWord', 0, 0, 3, 45860),
+  (276902, 12, 'mymda_UserRole_Assign', 0, 0, 3, 45857), (215393, 12, 'mymda_UserRole_Change', 0, 0, 3, 45855),
+  (273189, 12, 'mymda_RolePermission_Edit', 0, 0, 9, 44389), (336369, 12, 'mymda_Section_Edit', 0, 0, 3, 45864),
+  (350405, 12, 'mymda_Section_Add', 0, 0, 3, 45865), (158104, 12, 'mdReportFmt_Prefer', 0, 0, 3, 45853),
+  (293294, 12, 'mdReportFmt_Edit', 0, 0, 3, 45862), (293751, 12, 'mymdaRoleReportAssign', 0, 0, 3, 45863);
+-- a new user, role or user-role row takes the section of the session (CurrentSectionIDExpr, MDA.Base, as the fields' default)
+insert into mdClass (Class_ID, Assembly_ID, ClassType_ID, ClassName, ClassTitle) values (2902501, 3, 0, 'CurrentSectionIDExpr', 'The section of the session');
+update mdField set DefaultExpr_ID = 2902501 where Field_ID in (2902012, 2902032, 2902043);
+-- ==== end of MDA.Support ====
 -- ==== the designer (issue 15, app 9 MDAStudio, client library Welroren.MDA.Tools): its workbench and main menu, and the model of
 -- the md* tables that its forms edit; rows 9901001-9904999 besides the host ids and timestamps that 005's SocketProvider registers ====
 -- A session works in the app that its server runs (CloudAppEnv: -AppID, 10 by default): a server started with -AppID=9 opens the
@@ -496,7 +641,7 @@ insert into mdAtom (Atom_ID, Atom_Name, Atom_Title, FieldType_Code, StoreLen, De
   (9905001, 'Action', 'Action', 91, 0, 0, 0, 1, 9);
 -- the designer's server library, built on the server from the model (SocketProvider of the hosts of app 9), as MyApp's
 insert into mdAssembly (Assembly_ID, Assembly_Name, Assembly_Title, App_ID, DllType_Code, IsDynamic, Location_Code, NameSpace, UsingNameSpaces) values
-  (9905002, 'MDA.Studio.Server', 'MDA Studio server', 9, 3, 1, 16, 'MDA.Studio.Server', 'System;Welroren.MDA.Utils;Welroren.MDA.Base');
+  (9905002, 'MDA.Studio.Server', 'MDA Studio server', 9, 3, 1, 16, 'MDA.Studio.Server', 'System;Welroren.MDA.Utils;Welroren.MDA.Base;Welroren.MDA.PlugIn');
 insert into mdAssemblyVersion (Assembly_ID, DeployVersion, RecVersion) values (9905002, 1, 1);
 insert into mdAssemblyRef (AssemblyRef_ID, Assembly_ID, RefAssembly_ID) values (9905003, 9905002, 1), (9905004, 9905002, 3), (9905005, 9905002, 2);
 update mdApp set ServerDll_ID = 9905002 where App_ID = 9;
@@ -827,9 +972,82 @@ insert into mdAssemblyVersion (Assembly_ID, DeployVersion, RecVersion) values (9
 insert into mdAssemblyRef (AssemblyRef_ID, Assembly_ID, RefAssembly_ID) values (9905009, 9905008, 1), (9905010, 9905008, 3), (9905011, 9905008, 2);
 insert into mdClass (Class_ID, Assembly_ID, ClassType_ID, ClassName, ClassTitle, ScriptText) values
   (12693, 9905008, 30, 'ModelDBName', 'The model database', 'DBDefine.GetDBRealName(1)');
+-- the plugin types read their parameters with them (provider 20), which the caches of the model keep
+update mdProvider set LoadSize_Code = 3, LoadSQL = 'select * from mdPluginType where PluginType_ID in (@ID); select * from mdPluginTypeParam where PluginType_ID in (@ID) order by PluginType_ID, Param_No'
+  where Provider_ID = 20;
+insert into mdTableCore (Table_ID, Table_Name, KeyField_Name) values (9905012, 'mdPluginTypeParam', 'PluginTypeParam_ID');
+insert into mdTableCache (Table_ID, Table_Name, TableType_Code, DB_ID, App_ID, CacheType_Code) values (9905012, 'mdPluginTypeParam', 0, 1, 9, 1);
+-- the server plugin of a function that runs an expression of the model on one of its events (MDA.PlugIn's MDFunctionAdapterEventPlugin):
+-- its plugin type with the parameters Event (an expression over the function's context) and EventType; the designer's server library
+-- refers to MDA.PlugIn (and System.Data) and uses its namespace
+insert into mdAssembly (Assembly_ID, Assembly_Name, Assembly_Title, App_ID, DllType_Code, IsDynamic, Location_Code, NameSpace) values
+  (9905013, 'MDA.PlugIn', 'MDA PlugIn', 2, 2, 0, 8, 'Welroren.MDA.PlugIn'),
+  (9905035, 'System.Data', 'System.Data', 1, 2, 0, 1, 'System.Data');
+insert into mdAssemblyRef (AssemblyRef_ID, Assembly_ID, RefAssembly_ID) values (9905014, 9905002, 9905013), (9905036, 9905002, 9905035);
+insert into mdClass (Class_ID, Assembly_ID, ClassType_ID, ClassName, ClassTitle) values
+  (9905015, 9905013, 11, 'MDFunctionAdapterEventPlugin', 'Expression on an event of a server function'),
+  (9905016, 2, 0, 'bool', 'bool'), (9905017, 3, 0, 'FunctionContext', 'Context of a function'),
+  (9905018, 9905013, 0, 'MDFunctionAdapterEventType', 'Event of a server function');
+insert into mdPluginParamType (PluginParamType_ID, PluginParamType_Name, Class_ID, ContextType_ID, ResultType_ID, Expr_Code, RefTable_ID, RefField_ID, RefWhere_ID) values
+  (9905019, 'FuncCondition', 0, 9905017, 9905016, 1, 0, 0, 0), (9905020, 'FuncEventType', 0, 9905017, 9905018, 0, 0, 0, 0);
+insert into mdPluginType (PluginType_ID, PluginType_Name, PluginType_Title, MDClass_Code, Interface_ID, ClientClass_ID, ServerClass_ID, EditorEntity_ID) values
+  (9905021, 'FuncEventServer', 'Server function expression', 13, 0, 0, 9905015, 0);
+insert into mdPluginTypeParam (PluginTypeParam_ID, PluginType_ID, Param_No, Param_Name, PluginParamType_ID, IsArray, IsNullable, IsForClient, IsForServer) values
+  (9905022, 9905021, 1, 'Event', 9905019, 0, 0, 0, 1), (9905023, 9905021, 2, 'EventType', 9905020, 0, 0, 0, 1);
+-- the server plugin of a table that runs an expression of the model on one of its events (MDTableAdapterEventPlugin), and the plugin
+-- on the designer's plugin table that gives a new plugin the parameters of its type
+insert into mdClass (Class_ID, Assembly_ID, ClassType_ID, ClassName, ClassTitle) values
+  (9905024, 9905013, 11, 'MDTableAdapterEventPlugin', 'Expression on an event of a server table'), (9905025, 2, 0, 'object', 'object'),
+  (9905026, 9905013, 0, 'MDAdapterEventType', 'Event of a server table');
+insert into mdPluginParamType (PluginParamType_ID, PluginParamType_Name, Class_ID, ContextType_ID, ResultType_ID, Expr_Code, RefTable_ID, RefField_ID, RefWhere_ID) values
+  (9905027, 'EventCondition', 0, 9905025, 9905016, 1, 0, 0, 0), (9905028, 'TableEventType', 0, 9905025, 9905026, 0, 0, 0, 0);
+insert into mdPluginType (PluginType_ID, PluginType_Name, PluginType_Title, MDClass_Code, Interface_ID, ClientClass_ID, ServerClass_ID, EditorEntity_ID) values
+  (9905029, 'TableEventServer', 'Server table expression', 7, 0, 0, 9905024, 0);
+insert into mdPluginTypeParam (PluginTypeParam_ID, PluginType_ID, Param_No, Param_Name, PluginParamType_ID, IsArray, IsNullable, IsForClient, IsForServer) values
+  (9905030, 9905029, 1, 'Event', 9905027, 0, 0, 0, 1), (9905031, 9905029, 2, 'EventType', 9905028, 0, 0, 0, 1);
+insert into mdPlugin (Plugin_ID, Owner_ID, Plugin_Title, MDClass_Code, Seq_No, PluginType_ID, IsDebug, IsDebugParam, IsStaticBuild, Replace_Code, Debugger_ID, IsActive) values
+  (9905032, 77656, 'The parameters of a new plugin', 7, 1, 9905029, 0, 0, 0, 1, 0, 1);
+insert into mdPluginParam (PluginParam_ID, Plugin_ID, PluginTypeParam_ID, ParamValue, ArrayIndex, IsConstValue, TreeLevel, Parent_ID, ParamExpr_ID) values
+  (9905033, 9905032, 9905030, '{
+    TableUpdateRecordContext c = e as TableUpdateRecordContext;
+    if (c.UpdateKind != TUpdateKind.Insert)
+        return false;
+    TConnection db = c.Owner.Connection;
+    foreach (PluginTypeParamDefine p in PluginTypeDefine.GetByID(TConvert.ToInt(c.Row["PluginType_ID"]), true).Params)
+    {
+        System.Data.Common.DbCommand cmd = db.GetSqlStringCommand(
+            "insert into mdPluginParam (PluginParam_ID, Plugin_ID, PluginTypeParam_ID, ParamValue, ArrayIndex, IsConstValue, TreeLevel, Parent_ID, ParamExpr_ID) values (@ID, @Plugin_ID, @Param_ID, @Value, 0, @IsConst, 0, 0, 0)",
+            new string[] { "@ID", "@Plugin_ID", "@Param_ID", "@Value", "@IsConst" },
+            new System.Data.DbType[] { System.Data.DbType.Int32, System.Data.DbType.Int32, System.Data.DbType.Int32, System.Data.DbType.String, System.Data.DbType.Boolean });
+        cmd.Parameters[0].Value = IDServer.GetNextID(1);
+        cmd.Parameters[1].Value = c.Row["Plugin_ID"];
+        cmd.Parameters[2].Value = p.ID;
+        cmd.Parameters[3].Value = p.Default_Value ?? string.Empty;
+        cmd.Parameters[4].Value = p.Type.Expr_Code == ExprCode.Value;
+        db.ExecuteNonQuery(cmd);
+    }
+    return false;
+}', 0, 0, 0, 0, 0),
+  (9905034, 9905032, 9905031, 'MDAdapterEventType.UpdatedRecord', 0, 1, 0, 0, 0);
+-- the server's caches of the plugins and partial code are made stale when the designer saves them, so that the server builds the
+-- sockets of their hosts from them
+insert into mdPlugin (Plugin_ID, Owner_ID, Plugin_Title, MDClass_Code, Seq_No, PluginType_ID, IsDebug, IsDebugParam, IsStaticBuild, Replace_Code, Debugger_ID, IsActive) values
+  (9905037, 77656, 'The server caches of the plugins', 7, 2, 9905029, 0, 0, 0, 1, 0, 1),
+  (9905040, 174186, 'The server cache of the partial code', 7, 1, 9905029, 0, 0, 0, 1, 0, 1);
+insert into mdPluginParam (PluginParam_ID, Plugin_ID, PluginTypeParam_ID, ParamValue, ArrayIndex, IsConstValue, TreeLevel, Parent_ID, ParamExpr_ID) values
+  (9905038, 9905037, 9905030, '{
+    DBCacheService.SetStale(new string[] { "mdPlugin", "mdPluginParam" });
+    return false;
+}', 0, 0, 0, 0, 0),
+  (9905039, 9905037, 9905031, 'MDAdapterEventType.PostUpdated', 0, 1, 0, 0, 0),
+  (9905041, 9905040, 9905030, '{
+    DBCacheService.SetStale(new string[] { "mdPartialCode" });
+    return false;
+}', 0, 0, 0, 0, 0),
+  (9905042, 9905040, 9905031, 'MDAdapterEventType.PostUpdated', 0, 1, 0, 0, 0);
 insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable) values
   (9905306, 'mdAssembly_Ref', 'Assemblies', 'mdAssembly', 0, 1, 9, 0, 61, 0, 1, 0, 1),
-  (9905309, 'mdObject_Ref', 'Model objects', 'mdObject', 0, 1, 9, 0, 61, 0, 1, 0, 1),
+  (9905309, 'mdObject', 'Model objects', 'mdObject', 0, 1, 9, 0, 61, 0, 1, 0, 1),
   (9905314, 'mdPluginTypeGroup', 'Plugin type groups', 'mdPluginTypeGroup', 0, 1, 9, 0, 61, 0, 1, 0, 1),
   (9905319, 'mdPluginType_Edit', 'Plugin types', 'mdPluginType', 0, 1, 9, 0, 61, 0, 1, 0, 1),
   (9905401, 'mdPluginHost_Edit', 'Plugin hosts', 'mdPluginHost', 0, 1, 9, 0, 61, 0, 1, 0, 1);
@@ -856,7 +1074,7 @@ insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, Fiel
   (9905308, 9905306, 2, 'Assembly_Name', 'Assembly Name', 0, 18, 100, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Assembly_Name', null, null, null, null, null, null, null),
   (9905310, 9905309, 1, 'MDObj_ID', 'MDObj ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'MDObj_ID', null, null, null, null, null, null, null),
   (9905311, 9905309, 2, 'Container_ID', 'Container ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Container_ID', null, null, null, null, null, null, null),
-  (9905312, 9905309, 3, 'Obj_Name', 'Obj Name', 0, 18, 100, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Obj_Name', null, null, null, null, null, null, null),
+  (9905312, 9905309, 3, 'Obj_No', 'Obj No', 0, 18, 100, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Obj_Name', null, null, null, null, null, null, null),
   (9905313, 9905309, 4, 'App_ID', 'App ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'App_ID', null, null, null, null, null, null, null),
   (9905315, 9905314, 1, 'PluginTypeGroup_ID', 'PluginTypeGroup ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'PluginTypeGroup_ID', null, null, null, null, null, null, null),
   (9905316, 9905314, 2, 'PluginTypeGroup_Name', 'PluginTypeGroup Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'PluginTypeGroup_Name', null, null, null, null, null, null, null),
@@ -1391,6 +1609,9 @@ insert into mdFunction (Function_ID, Entity_ID, Function_No, Function_Name, Func
   (9907162, 16301, 3, 'cmDBversion', 'Database version', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
   (9907163, 16301, 4, 'cmLogClock', 'Log clock', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
   (9907164, 16301, 5, 'Db_Tidy', 'Tidy the database', 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1);
+-- the socket host of the inner tools keeps a timestamp of its own: the server builds its socket from the model's plugins when it
+-- first builds the entity
+insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID, ServerPluginLoader_ID, App_ID) values (16301, 12, 'mdInnerTool', 0, 0, 9);
 -- the application environment (mymda_AppEnv) takes the socket that Welroren.MDA.Tools registers (16276/44301), whose function Searching opens
 -- the query, and so is app 9's
 insert into mdFunction (Function_ID, Entity_ID, Function_No, Function_Name, Function_Title, FuncType_ID, ETable_ID, IsUpdateFunc, IsTransaction, IsClientSide, IsServerSide, IsSaveFirst, Refresh_Code, Context_Code, ParamSelect_Code, ParamTable_ID, Permission_ID, IsActive) values
@@ -1398,6 +1619,9 @@ insert into mdFunction (Function_ID, Entity_ID, Function_No, Function_Name, Func
 delete from mdEntity where Entity_ID = 16276;
 insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID, Timestamp) values
   (16276, 'mymda_AppEnv', 'Application environment', 16282, 0, 9, 0, 0, 302, 301, 0, 0, 44301);
+-- the base atom takes the socket of Welroren.MDA.Codes (17/27962: the reference lookups of the fields that the designer's tables
+-- look up), unless the seed gave it that timestamp already
+update mdAtom set Timestamp = 27962 where Atom_ID = 17 and isnull(Timestamp, 0) <> 27962;
 insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID, ServerPluginLoader_ID, App_ID, Timestamp) values
   (77608, 7, 'mdForm_Edit', 0, 0, 9, 43035),
   (128919, 7, 'mdForm_Add', 0, 0, 9, 43081),
@@ -1466,6 +1690,11 @@ insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID,
   (16287, 12, 'mdCultureTranslate', 0, 0, 9, 44304),
   (183117, 12, 'mdCultureField_LoadValue', 0, 0, 9, 44359),
   (183241, 12, 'mdCultureField_SaveValue', 0, 0, 9, 44360),
-  (16301, 12, 'mdInnerTool', 0, 0, 9, 44309),
   (16276, 12, 'mymda_AppEnv', 0, 0, 9, 44301);
+-- the designer's entities, their functions and its tables as the owners of plugins (mdObject: an object and the socket host it belongs to)
+insert into mdObject (MDObj_ID, Container_ID, Obj_Name, Container_Name, Obj_Seq, App_ID, IsActive)
+  select Entity_ID, Entity_ID, Entity_Name, Entity_Name, 0, App_ID, 1 from mdEntity where Entity_ID in (select Obj_ID from mdPluginHost where App_ID = 9)
+  union all select f.Function_ID, e.Entity_ID, f.Function_Name, e.Entity_Name, f.Function_No, e.App_ID, 1 from mdFunction f join mdEntity e on e.Entity_ID = f.Entity_ID
+  where e.Entity_ID in (select Obj_ID from mdPluginHost where App_ID = 9)
+  union all select Table_ID, Table_ID, Table_Name, Table_Name, 0, App_ID, 1 from mdTable where Table_ID in (select Obj_ID from mdPluginHost where App_ID = 9 and MDClass_Code = 7);
 -- ==== end of the designer, part 2 ====
