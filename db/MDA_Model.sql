@@ -810,24 +810,24 @@ insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title,
   (9907011, 16290, 77564, 'Control', 'Control', 9907010, 'Form_ID=Form_ID', 2, 0, 1, 1, 1, 1, 1, 1, 0),
   (9907012, 16290, 116939, 'Command', 'Command', 9907010, 'Form_ID=Form_ID', 3, 0, 1, 1, 1, 1, 1, 1, 0);
 insert into mdFunction (Function_ID, Entity_ID, Function_No, Function_Name, Function_Title, FuncType_ID, ETable_ID, IsUpdateFunc, IsTransaction, IsClientSide, IsServerSide, IsSaveFirst, Refresh_Code, Context_Code, ParamSelect_Code, ParamTable_ID, Permission_ID, IsActive) values
-  (9907001, 196164, 1, 'Insert', 'New form', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907002, 196164, 2, 'Duplicate', 'Duplicate', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907003, 196164, 3, 'Form_Open', 'Open the form', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907004, 196164, 4, 'SychTitle', 'Titles from the fields', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907005, 196164, 5, 'Form_Menu', 'Menus of the form', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907006, 196164, 6, 'Form_Edit', 'Edit the form', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907007, 196164, 7, 'Form_ViewQuery', 'Views of the form', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907013, 16290, 1, 'Form_OpenAll', 'Form OpenAll', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907014, 16290, 2, 'Control_AddFields', 'Control AddFields', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907015, 16290, 3, 'Control_Compare', 'Control Compare', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907016, 16290, 4, 'Command_Inheriting', 'Command Inheriting', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907017, 16290, 5, 'Command_Ancestor', 'Command Ancestor', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907018, 16290, 6, 'Control_ItemSet', 'Control ItemSet', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907019, 16290, 7, 'Command_Inheriting_Set', 'Command Inheriting Set', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907020, 16290, 8, 'Control_Inheriting_Set', 'Control Inheriting Set', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907021, 16290, 9, 'Command_ItemSet', 'Command ItemSet', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907023, 129077, 1, 'Confirm', 'OK', 1, 0, 0, 0, 1, 0, 1, 0, 0, 0, 0, 0, 1),
-  (9907025, 352422, 1, 'Confirm', 'OK', 1, 0, 1, 1, 0, 1, 0, 0, 1, 0, 0, 0, 1);
+  (9907001, 196164, 1, 'Insert', 'New form', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907002, 196164, 2, 'Duplicate', 'Duplicate', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907003, 196164, 3, 'Form_Open', 'Open the form', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907004, 196164, 4, 'SychTitle', 'Titles from the fields', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907005, 196164, 5, 'Form_Menu', 'Menus of the form', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907006, 196164, 6, 'Form_Edit', 'Edit the form', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907007, 196164, 7, 'Form_ViewQuery', 'Views of the form', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907013, 16290, 1, 'Form_OpenAll', 'Form OpenAll', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907014, 16290, 2, 'Control_AddFields', 'Control AddFields', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907015, 16290, 3, 'Control_Compare', 'Control Compare', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907016, 16290, 4, 'Command_Inheriting', 'Command Inheriting', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907017, 16290, 5, 'Command_Ancestor', 'Command Ancestor', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907018, 16290, 6, 'Control_ItemSet', 'Control ItemSet', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907019, 16290, 7, 'Command_Inheriting_Set', 'Command Inheriting Set', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907020, 16290, 8, 'Control_Inheriting_Set', 'Control Inheriting Set', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907021, 16290, 9, 'Command_ItemSet', 'Command ItemSet', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907023, 129077, 1, 'Confirm', 'OK', 16, 0, 0, 0, 1, 0, 1, 0, 0, 0, 0, 0, 1),
+  (9907025, 352422, 1, 'Confirm', 'OK', 16, 0, 1, 1, 0, 1, 0, 0, 1, 0, 0, 0, 1);
 -- control types with the atoms they show and the controls they contain, command types, the menus of the forms and the designer's main menu
 create table mdControlContainRule (ControlContainRule_ID int primary key, ControlType_ID int, SubControlType_ID int, Timestamp rowversion);
 insert into mdTable (Table_ID, Table_Name, Table_Title, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable) values
@@ -917,8 +917,8 @@ insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title,
   (9907031, 171478, 77566, 'ContainRule', 'ContainRule', 9907030, 'ControlType_ID=ControlType_ID', 2, 0, 1, 1, 1, 1, 1, 1, 0),
   (9907032, 171478, 77565, 'AtomRule', 'AtomRule', 9907030, 'ControlType_ID=ControlType_ID', 3, 0, 1, 1, 1, 1, 1, 1, 0);
 insert into mdFunction (Function_ID, Entity_ID, Function_No, Function_Name, Function_Title, FuncType_ID, ETable_ID, IsUpdateFunc, IsTransaction, IsClientSide, IsServerSide, IsSaveFirst, Refresh_Code, Context_Code, ParamSelect_Code, ParamTable_ID, Permission_ID, IsActive) values
-  (9907036, 171075, 1, 'FormOpen', 'Open the form', 1, 9907035, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907039, 185752, 1, 'OpenForm', 'Open the form', 1, 9907038, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1);
+  (9907036, 171075, 1, 'FormOpen', 'Open the form', 16, 9907035, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907039, 185752, 1, 'OpenForm', 'Open the form', 16, 9907038, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1);
 -- icons (in groups; the icon table of the workbench, 2900031) and images, loaded from files and kept in the model
 create table mdIconGroup (IconGroup_ID int primary key, IconGroup_Name nvarchar(100), IconGroup_Title nvarchar(200), Timestamp rowversion);
 alter table mdIcon add IconGroup_ID int;
@@ -955,9 +955,9 @@ insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title,
   (9907041, 16299, 2900031, 'mdIcon', 'mdIcon', 9907040, 'IconGroup_ID=IconGroup_ID', 2, 0, 1, 1, 1, 1, 1, 1, 0),
   (9907045, 176552, 176546, 'mdImage', 'mdImage', 9907044, 'ImageGroup_ID=ImageGroup_ID', 2, 0, 1, 1, 1, 1, 1, 1, 0);
 insert into mdFunction (Function_ID, Entity_ID, Function_No, Function_Name, Function_Title, FuncType_ID, ETable_ID, IsUpdateFunc, IsTransaction, IsClientSide, IsServerSide, IsSaveFirst, Refresh_Code, Context_Code, ParamSelect_Code, ParamTable_ID, Permission_ID, IsActive) values
-  (9907042, 16299, 1, 'ImportIcon', 'Load icons', 1, 9907041, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907043, 16299, 2, 'Useage', 'Forms of the icon', 1, 9907041, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907046, 176552, 1, 'ImportImage', 'Load images', 1, 9907045, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1);
+  (9907042, 16299, 1, 'ImportIcon', 'Load icons', 16, 9907041, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907043, 16299, 2, 'Useage', 'Forms of the icon', 16, 9907041, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907046, 176552, 1, 'ImportImage', 'Load images', 16, 9907045, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1);
 -- plug-ins: plugin types (in groups) with their parameters and parameter types, the plugins and partial code of a host, the hosts
 -- and their socket code, classes and class types
 create table mdPluginTypeGroup (PluginTypeGroup_ID int primary key, PluginTypeGroup_Name nvarchar(100), PluginTypeGroup_Title nvarchar(200), Timestamp rowversion);
@@ -1220,25 +1220,25 @@ insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title,
   (9907049, 16325, 77664, 'Param', 'Param', 9907047, 'PluginType_ID=PluginType_ID', 3, 0, 1, 1, 1, 1, 1, 1, 0),
   (9907055, 16319, 77659, 'mdPluginParam', 'mdPluginParam', 9907054, 'Plugin_ID=Plugin_ID', 2, 0, 1, 1, 1, 1, 1, 1, 0);
 insert into mdFunction (Function_ID, Entity_ID, Function_No, Function_Name, Function_Title, FuncType_ID, ETable_ID, IsUpdateFunc, IsTransaction, IsClientSide, IsServerSide, IsSaveFirst, Refresh_Code, Context_Code, ParamSelect_Code, ParamTable_ID, Permission_ID, IsActive) values
-  (9907050, 16325, 1, 'ResetParams', 'Reset the parameters of the plugins', 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
-  (9907051, 16325, 2, 'GeneraterPatch', 'Patch', 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
-  (9907056, 16319, 1, 'GenerateClass', 'Generate the class', 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
-  (9907057, 16319, 2, 'QueryByContainer', 'Plugins of the host', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907058, 16319, 3, 'CopyByID', 'Copy a plugin', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907059, 16319, 4, 'ProjectClient', 'Client project', 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
-  (9907060, 16319, 5, 'ProjectServer', 'Server project', 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
-  (9907061, 16319, 6, 'GeneratAll', 'Generate all', 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
-  (9907062, 16319, 7, 'CodeEdit', 'Edit the code', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907063, 16319, 8, 'Class', 'Classes', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907064, 16319, 9, 'ArrayItemAdd', 'Add an item', 1, 9907055, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907065, 16319, 10, 'CopyByOwnerID', 'Copy to another owner', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907066, 16319, 11, 'PartialCodeManage', 'Partial code', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907068, 175119, 1, 'CodeEdit', 'Edit the code', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907070, 333226, 1, 'CodeEdit', 'Edit the code', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907071, 333226, 2, 'Compile', 'Compile', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907072, 333226, 3, 'Check', 'Check', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907074, 223734, 1, 'FromPlugin', 'Plugins of the class', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907078, 2014555, 1, 'Recompile', 'Socket code', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1);
+  (9907050, 16325, 1, 'ResetParams', 'Reset the parameters of the plugins', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
+  (9907051, 16325, 2, 'GeneraterPatch', 'Patch', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
+  (9907056, 16319, 1, 'GenerateClass', 'Generate the class', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
+  (9907057, 16319, 2, 'QueryByContainer', 'Plugins of the host', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907058, 16319, 3, 'CopyByID', 'Copy a plugin', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907059, 16319, 4, 'ProjectClient', 'Client project', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
+  (9907060, 16319, 5, 'ProjectServer', 'Server project', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
+  (9907061, 16319, 6, 'GeneratAll', 'Generate all', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
+  (9907062, 16319, 7, 'CodeEdit', 'Edit the code', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907063, 16319, 8, 'Class', 'Classes', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907064, 16319, 9, 'ArrayItemAdd', 'Add an item', 16, 9907055, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907065, 16319, 10, 'CopyByOwnerID', 'Copy to another owner', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907066, 16319, 11, 'PartialCodeManage', 'Partial code', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907068, 175119, 1, 'CodeEdit', 'Edit the code', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907070, 333226, 1, 'CodeEdit', 'Edit the code', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907071, 333226, 2, 'Compile', 'Compile', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907072, 333226, 3, 'Check', 'Check', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907074, 223734, 1, 'FromPlugin', 'Plugins of the class', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907078, 2014555, 1, 'Recompile', 'Socket code', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1);
 -- apps, their assemblies (with the classes and compiled images of each), the deploy of the dynamic assemblies, documents of a model object
 create table mdDocument (Document_ID int primary key, Owner_ID int, MDClass_Code int, FileName nvarchar(400), FileContent varbinary(max), Timestamp rowversion);
 insert into mdTable (Table_ID, Table_Name, Table_Title, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable) values
@@ -1323,18 +1323,18 @@ insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title,
   (9907082, 333224, 77542, 'mdAssembly', 'mdAssembly', 9907081, 'App_ID=App_ID', 2, 0, 1, 1, 1, 1, 1, 1, 0),
   (9907090, 16242, 333202, 'mdClass', 'mdClass', 9907089, 'Assembly_ID=Assembly_ID', 2, 0, 1, 1, 1, 1, 1, 1, 0);
 insert into mdFunction (Function_ID, Entity_ID, Function_No, Function_Name, Function_Title, FuncType_ID, ETable_ID, IsUpdateFunc, IsTransaction, IsClientSide, IsServerSide, IsSaveFirst, Refresh_Code, Context_Code, ParamSelect_Code, ParamTable_ID, Permission_ID, IsActive) values
-  (9907080, 16310, 1, 'Insert', 'New app', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907083, 333224, 1, 'Insert', 'New app', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907084, 333224, 2, 'ExportModel', 'Export the model', 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
-  (9907085, 333224, 3, 'ImportModel', 'Import a model', 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
-  (9907088, 9907086, 1, 'Confirm', 'OK', 1, 0, 0, 0, 1, 0, 1, 0, 0, 0, 0, 0, 1),
-  (9907091, 16242, 1, 'Project', 'Project', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907092, 16242, 2, 'View', 'View', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907093, 16242, 3, 'DeployAll', 'Deploy all', 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
-  (9907094, 16242, 4, 'DeployOne', 'Deploy', 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
-  (9907095, 16242, 5, 'CompileImage', 'Compiled images', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907099, 16266, 1, 'Deploy', 'Deploy', 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
-  (9907100, 16266, 2, 'Download', 'Download', 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1);
+  (9907080, 16310, 1, 'Insert', 'New app', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907083, 333224, 1, 'Insert', 'New app', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907084, 333224, 2, 'ExportModel', 'Export the model', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
+  (9907085, 333224, 3, 'ImportModel', 'Import a model', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
+  (9907088, 9907086, 1, 'Confirm', 'OK', 16, 0, 0, 0, 1, 0, 1, 0, 0, 0, 0, 0, 1),
+  (9907091, 16242, 1, 'Project', 'Project', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907092, 16242, 2, 'View', 'View', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907093, 16242, 3, 'DeployAll', 'Deploy all', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
+  (9907094, 16242, 4, 'DeployOne', 'Deploy', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
+  (9907095, 16242, 5, 'CompileImage', 'Compiled images', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907099, 16266, 1, 'Deploy', 'Deploy', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
+  (9907100, 16266, 2, 'Download', 'Download', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1);
 -- tickets (a request to a developer, with its passing on from one developer to another), the developers, the permissions that
 -- the functions need, the responsibilities (classes of class type 8) of the developers
 create table mdTicket (Ticket_ID int primary key, Parent_ID int, Ticket_Title nvarchar(200), Content nvarchar(max), User_ID int, CreateUser_ID int,
@@ -1412,10 +1412,10 @@ insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title,
   (9907106, 16349, 77692, 'Process', 'Process', 9907105, 'Ticket_ID=Ticket_ID', 2, 0, 1, 0, 0, 0, 1, 1, 0),
   (9907113, 190040, 77677, 'mdResp', 'mdResp', 9907112, 'User_ID=User_ID', 2, 0, 1, 1, 1, 1, 1, 1, 0);
 insert into mdFunction (Function_ID, Entity_ID, Function_No, Function_Name, Function_Title, FuncType_ID, ETable_ID, IsUpdateFunc, IsTransaction, IsClientSide, IsServerSide, IsSaveFirst, Refresh_Code, Context_Code, ParamSelect_Code, ParamTable_ID, Permission_ID, IsActive) values
-  (9907108, 16349, 1, 'PassTicket', 'Pass on', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907109, 16349, 2, 'Query', 'Query', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907111, 16350, 1, 'Confirm', 'OK', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907114, 190040, 1, 'InjectUser', 'Make a user', 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1);
+  (9907108, 16349, 1, 'PassTicket', 'Pass on', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907109, 16349, 2, 'Query', 'Query', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907111, 16350, 1, 'Confirm', 'OK', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907114, 190040, 1, 'InjectUser', 'Make a user', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1);
 -- tools: the export of a form's data (with its conditions), the caches of the server, the query of a form's data (QBE), translated values
 -- of the fields (culture), inner tools (the next ids of the sections), report templates
 create table mdCulture (Culture_ID int primary key, Culture_Name nvarchar(100), Culture_Title nvarchar(200), Timestamp rowversion);
@@ -1575,40 +1575,40 @@ insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title,
   (9907124, 16330, 77672, 'mdQueryTableField', 'mdQueryTableField', 9907123, 'ETable_ID=ETable_ID', 2, 0, 1, 1, 1, 1, 0, 1, 0),
   (9907151, 16287, 9905632, 'mdCultureValue', 'mdCultureValue', 9907150, 'CultureField_ID=CultureField_ID', 2, 0, 1, 1, 1, 1, 1, 1, 0);
 insert into mdFunction (Function_ID, Entity_ID, Function_No, Function_Name, Function_Title, FuncType_ID, ETable_ID, IsUpdateFunc, IsTransaction, IsClientSide, IsServerSide, IsSaveFirst, Refresh_Code, Context_Code, ParamSelect_Code, ParamTable_ID, Permission_ID, IsActive) values
-  (9907118, 296384, 1, 'LoadEntity', 'Load', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907119, 296384, 2, 'Confirm', 'Export', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907121, 281257, 1, 'GetCacheInfo', 'Server caches', 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
-  (9907122, 281257, 2, 'RemoveAllCache', 'Clear the caches', 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
-  (9907128, 16330, 1, 'Open', 'Open', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907129, 16330, 2, 'Add', 'Add', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907130, 16330, 3, 'Remove', 'Remove', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907131, 16330, 4, 'QueryUp', 'Ascending', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907132, 16330, 5, 'QueryDown', 'Descending', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907133, 16330, 6, 'up', 'Up', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907134, 16330, 7, 'Down', 'Down', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907135, 16330, 8, 'Clear', 'Clear', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907136, 16330, 9, 'Save', 'Save the query', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907137, 16330, 10, 'OK', 'OK', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907138, 16330, 11, 'Load', 'Load a query', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907140, 124467, 1, 'Open', 'Open', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907141, 124467, 2, 'Save', 'Save', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907142, 124467, 3, 'RemoveAll', 'Remove all', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907143, 124467, 4, 'RemoveCurrent', 'Remove', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907144, 124467, 5, 'Load', 'Load', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907145, 124467, 6, 'AddNew', 'Add', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907147, 329331, 1, 'Use', 'Use', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907148, 329331, 2, 'Insert', 'Save the record', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907149, 329331, 3, 'InitTable', 'Initialise', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907152, 16287, 1, 'ImportField', 'Import the fields', 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
-  (9907153, 16287, 2, 'mdCultureField_SaveValue', 'Save the values', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907154, 16287, 3, 'mdCultureField_LoadValue', 'Load the values', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907156, 183117, 1, 'Confirm', 'OK', 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
-  (9907158, 183241, 1, 'Confirm', 'OK', 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
-  (9907160, 16301, 1, 'cmPreferField', 'Preferred values', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907161, 16301, 2, 'IDServer', 'Next ids', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907162, 16301, 3, 'cmDBversion', 'Database version', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907163, 16301, 4, 'cmLogClock', 'Log clock', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
-  (9907164, 16301, 5, 'Db_Tidy', 'Tidy the database', 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1);
+  (9907118, 296384, 1, 'LoadEntity', 'Load', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907119, 296384, 2, 'Confirm', 'Export', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907121, 281257, 1, 'GetCacheInfo', 'Server caches', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
+  (9907122, 281257, 2, 'RemoveAllCache', 'Clear the caches', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
+  (9907128, 16330, 1, 'Open', 'Open', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907129, 16330, 2, 'Add', 'Add', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907130, 16330, 3, 'Remove', 'Remove', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907131, 16330, 4, 'QueryUp', 'Ascending', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907132, 16330, 5, 'QueryDown', 'Descending', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907133, 16330, 6, 'up', 'Up', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907134, 16330, 7, 'Down', 'Down', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907135, 16330, 8, 'Clear', 'Clear', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907136, 16330, 9, 'Save', 'Save the query', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907137, 16330, 10, 'OK', 'OK', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907138, 16330, 11, 'Load', 'Load a query', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907140, 124467, 1, 'Open', 'Open', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907141, 124467, 2, 'Save', 'Save', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907142, 124467, 3, 'RemoveAll', 'Remove all', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907143, 124467, 4, 'RemoveCurrent', 'Remove', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907144, 124467, 5, 'Load', 'Load', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907145, 124467, 6, 'AddNew', 'Add', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907147, 329331, 1, 'Use', 'Use', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907148, 329331, 2, 'Insert', 'Save the record', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907149, 329331, 3, 'InitTable', 'Initialise', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907152, 16287, 1, 'ImportField', 'Import the fields', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
+  (9907153, 16287, 2, 'mdCultureField_SaveValue', 'Save the values', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907154, 16287, 3, 'mdCultureField_LoadValue', 'Load the values', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907156, 183117, 1, 'Confirm', 'OK', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
+  (9907158, 183241, 1, 'Confirm', 'OK', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
+  (9907160, 16301, 1, 'cmPreferField', 'Preferred values', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907161, 16301, 2, 'IDServer', 'Next ids', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907162, 16301, 3, 'cmDBversion', 'Database version', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907163, 16301, 4, 'cmLogClock', 'Log clock', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907164, 16301, 5, 'Db_Tidy', 'Tidy the database', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1);
 -- the socket host of the inner tools keeps a timestamp of its own: the server builds its socket from the model's plugins when it
 -- first builds the entity
 insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID, ServerPluginLoader_ID, App_ID) values (16301, 12, 'mdInnerTool', 0, 0, 9);

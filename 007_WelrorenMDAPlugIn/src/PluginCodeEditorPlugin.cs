@@ -72,7 +72,7 @@ namespace Welroren.MDA.PlugIn
             IsPartialCode = Owner.Entity.MTable.TDefine.SourceName == "mdPartialCode";
             IsClass = Owner.Entity.MTable.TDefine.SourceName == "mdClass";
             //插件保存时自动服务端编译
-            if (!IsPlugin && !IsPartialCode)
+            if (IsPlugin || IsPartialCode)
                 Owner.Entity.MTable.ApplyUpdating += new EventHandler<EntityUpdateContext>(MTable_PreApplyUpdating);
             
             base.Activate();

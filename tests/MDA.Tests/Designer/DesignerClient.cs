@@ -1,3 +1,5 @@
+using System;
+using System.Windows.Forms;
 using MDA.Startup;
 using MDA.Tests.Server;
 using Welroren.MDA.Base;
@@ -10,7 +12,7 @@ namespace MDA.Tests.Designer
     /// A client logged in to the test server by the launcher's switches (section Main, user admin), over which the designer's
     /// entities are built as its forms build them.
     /// </summary>
-    public abstract class DesignerClient : System.IDisposable
+    public abstract class DesignerClient : IDisposable
     {
         protected readonly ServerFixture Server;
         protected readonly AppEnvClient Client;
@@ -19,6 +21,26 @@ namespace MDA.Tests.Designer
         {
             Server = server;
             Client = Program.Login(new LoginInfo(new CommandLineParams(new[] { "-r=" + server.Url, "-t=3", "-s=Main", "-u=admin", "-p=admin" })));
+        }
+
+        /// <summary>Runs a job during which each modal window that it shows (a question) is answered No.</summary>
+        protected static void AnsweringNo(Action answered, Action job)
+        {
+            using (Timer timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form form in Application.OpenForms)
+                        if (form.Modal)
+                        {
+                            form.DialogResult = DialogResult.No;
+                            answered();
+                            return;
+                        }
+                };
+                timer.Start();
+                job();
+            }
         }
 
         public void Dispose()

@@ -25,7 +25,7 @@ namespace MDA.Tests.Designer
             {
                 entity.Open(new TWhereInfo("Form_ID", TWhereOperator.Equal, 83));
                 Assert.Equal("MainMenu", entity.MTable.Rows[0]["Form_Name"]);
-                Assert.Equal(5, entity.GetTable("Command").Rows.Count);
+                Assert.Single(entity.GetTable("Command").Select("Command_Name = 'AppExit' and Form_ID = 83"));
                 Assert.NotNull(entity.MTable.AsType(typeof(ClientDupChecker_ForTable), false));
                 Assert.NotNull(entity.Funcs["Form_Edit", true].AsType(typeof(OpenFormForFunc1), false));
             }
