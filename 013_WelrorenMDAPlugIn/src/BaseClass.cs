@@ -50,6 +50,12 @@ namespace Welroren.MDA.PlugIn
         BeforePost = Posting,
         AfterPost = Posted,
         MovePositioned = SourcePositionChanged,
+        NewRow = BindNewRow,
+        tetUpdateCurrentRow = BindNewRow,
+        AfterUpdate = ApplyUpdated,
+        EntityUpdate = ApplyUpdating,
+        EntityFetched = DoFetchData,
+        Other = 43,
         AfterOpen = Opened, OnDataLoaded = Opened, OnDataRowChanged = SourcePositionChanged,
         FetchExecuted = FetchedData, OnRecordsetFetched = FetchedData, OnRecordsetMerging = MergingData, OnMergingData = MergingData,
         UpdateExecuting = PreApplyUpdating, OnRecordsetUpdating = PreApplyUpdating, BeforeApplyUpdate = ApplyUpdating,
@@ -81,6 +87,9 @@ namespace Welroren.MDA.PlugIn
         SettingRowText = 19,
         UpdatableChanged = 21,
         GettingMask = 23,
+        Seek = Seeking,
+        DoubleClick = Seeking,
+        FieldChanged = Changed,
         OnValidateChange = Changing,
     }
 }

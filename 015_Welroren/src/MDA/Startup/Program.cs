@@ -22,8 +22,6 @@ namespace MDA.Startup
             // Mono's WCF client completes a call through the calling thread's synchronization context: with the one that
             // WinForms installs on the UI thread, a call made there while no message is pumped would wait forever.
             WindowsFormsSynchronizationContext.AutoInstall = false;
-            // the client runs the model as the server does (CloudAppEnv.SysInit): the libraries that the model names are loaded by name
-            TUtility.IsRuntime = true;
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             LoginInfo loginInfo = new LoginInfo(new CommandLineParams(args));
