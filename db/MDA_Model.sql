@@ -438,3 +438,174 @@ insert into mdFunction (Function_ID, Entity_ID, Function_No, Function_Name, Func
 insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID, ServerPluginLoader_ID, App_ID, Timestamp) values
   (281061, 12, 'mdCacheManage_Client', 0, 0, 9, 44390);
 -- ==== end of the client libraries ====
+-- ==== metadata forms (issue 13): the base forms of app 2 and MyApp's forms, rows 2910001-2910999 (app 2) besides the ids that the
+-- code and the socket registrations name, and 10900301-10900499 (app 10) ====
+-- form classes and control builders of MDA.Forms; the control types (Grid 14701/29865 and Tree 14702/29866 as Welroren.MDA.Codes
+-- registers them); a form's top control is the layout on its designer (IsNative, by name), the others sit under it
+insert into mdClass (Class_ID, Assembly_ID, ClassType_ID, ClassName, ClassTitle) values
+  (2910001, 2900001, 1, 'MDCommForm', 'Form'), (2910002, 2900001, 1, 'MDGridSeekForm', 'Grid seek form'),
+  (2910003, 2900001, 1, 'MDTreeSeekForm', 'Tree seek form'), (2910004, 2900001, 1, 'MDEnumSeekForm', 'Enumeration seek form'),
+  (2910011, 2900001, 3, 'MDLayoutControlBuilder', 'Layout'), (2910012, 2900001, 3, 'MDTextBoxBuilder', 'Text box'),
+  (2910013, 2900001, 3, 'MDGridViewBuilder', 'Grid'), (2910014, 2900001, 3, 'MDTreeListBuilder', 'Tree');
+insert into mdControlType (ControlType_ID, ControlType_Name, Ancestor_ID, App_ID, BuilderClass_ID, PluginLoader_ID, Icon_ID, IsContainer, CanShowField, CanShowFunction, CanShowTable, Command_ID, CommandForm_ID, DefaultSubControlType_ID, Timestamp) values
+  (2910021, 'Layout', 0, 2, 2910011, 0, 0, 1, 0, 0, 0, 0, 0, 0, null), (2910022, 'TextBox', 0, 2, 2910012, 0, 0, 0, 1, 0, 0, 0, 0, 0, null),
+  (14701, 'Grid', 0, 2, 2910013, 0, 0, 1, 0, 0, 1, 0, 0, 2910022, 29865), (14702, 'Tree', 0, 2, 2910014, 0, 0, 1, 0, 0, 1, 0, 0, 2910022, 29866);
+-- the base forms whose sockets Welroren.MDA.Codes registers: 49 AbstractFormBase (form commands), 51 ChildFormBase (record
+-- commands, tool bar) and 52 HelpFormBase (grid seek forms: the quick search box); every bar item their sockets name
+insert into mdForm (Form_ID, Form_Name, Form_Title, Entity_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, Class_ID, PluginLoader_ID, ContextMenuForm_ID, ContextMenu_ID, Icon_ID, OpenStyle_Code, Timestamp) values
+  (49, 'AbstractFormBase', 'Form', 0, 2, 0, 0, 1, 2910001, 0, 0, 0, 0, 1, 29425),
+  (51, 'ChildFormBase', 'Child form', 0, 2, 0, 49, 1, 0, 0, 0, 0, 0, 1, 29427),
+  (52, 'HelpFormBase', 'Seek form', 0, 2, 0, 0, 1, 2910002, 0, 0, 0, 0, 4, 29428);
+insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name, Control_Title, ControlType_ID, ETable_ID, Field_ID, Function_ID, Command_ID, CommandForm_ID, IsActive, IsNative) values
+  (2910101, 49, 0, 1, 'MainLayout', 'Layout', 2910021, 0, 0, 0, 0, 0, 1, 1),
+  (2910102, 52, 0, 1, 'MainLayout', 'Layout', 2910021, 0, 0, 0, 0, 0, 1, 1),
+  (2910103, 52, 2910102, 1, 'txtQryBox', 'Search', 2910022, 0, 0, 0, 0, 0, 1, 1);
+insert into mdCommand (Command_ID, Form_ID, Parent_ID, Command_No, Command_Name, Command_Title, CommandType_ID, Function_ID, LinkCommand_ID, LinkForm_ID, Icon_ID, IsActive, IsOnMenu, IsSeperate, HasChecking, IsAltDown, IsCtrlDown, IsShiftDown, ShortCutChar) values
+  (2910401, 49, 0, 1, 'MainMenubar', 'Menu', 2900021, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2910402, 49, 2910401, 9, 'FormMenu', 'Form', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2910411, 49, 2910402, 1, 'Reopen', 'Reopen', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2910412, 49, 2910402, 2, 'ShowData', 'Show data', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2910413, 49, 2910402, 3, 'SaveFormView', 'Save the view', 2900022, 0, 0, 0, 0, 1, 1, 1, 0, 0, 0, 0, 0),
+  (2910414, 49, 2910402, 4, 'SaveFormViewAs', 'Save the view as', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2910415, 49, 2910402, 5, 'FormViewManager', 'Views', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2910416, 49, 2910402, 6, 'FormDefine', 'Form definition', 2900022, 0, 0, 0, 0, 1, 1, 1, 0, 0, 0, 0, 0),
+  (2910417, 49, 2910402, 7, 'FormPlugin', 'Form plugins', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2910418, 49, 2910402, 8, 'EntityDefine', 'Entity definition', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2910419, 49, 2910402, 9, 'EntityPlugin', 'Entity plugins', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2910420, 49, 2910402, 10, 'TableDefine', 'Table definition', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2910421, 49, 2910402, 11, 'TablePlugin', 'Table plugins', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2910422, 49, 2910402, 12, 'RefreshModel', 'Refresh the model', 2900022, 0, 0, 0, 0, 1, 1, 1, 0, 0, 0, 0, 0),
+  (2910431, 51, 2910401, 1, 'RecordMenu', 'Record', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2910432, 51, 2910431, 1, 'RecordInsert', 'Add', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2910433, 51, 2910431, 2, 'RecordCopy', 'Copy', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2910434, 51, 2910431, 3, 'RecordDelete', 'Delete', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2910435, 51, 2910431, 4, 'RecordSave', 'Save', 2900022, 0, 0, 0, 0, 1, 1, 1, 0, 0, 0, 0, 0),
+  (2910436, 51, 2910431, 5, 'CancelRecord', 'Cancel the record', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2910437, 51, 2910431, 6, 'Cancels', 'Cancel', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2910438, 51, 2910431, 7, 'CancelAll', 'Cancel all', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2910439, 51, 2910431, 8, 'RecordFirst', 'First', 2900022, 0, 0, 0, 0, 1, 1, 1, 0, 0, 0, 0, 0),
+  (2910440, 51, 2910431, 9, 'RecordPrevious', 'Previous', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2910441, 51, 2910431, 10, 'RecordNext', 'Next', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2910442, 51, 2910431, 11, 'RecordLast', 'Last', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2910443, 51, 2910431, 12, 'RecordPageDown', 'Page down', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2910444, 51, 2910431, 13, 'RecordNextPage', 'Next page', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2910445, 51, 2910431, 14, 'RecordFetchAll', 'Fetch all', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2910451, 51, 2910401, 2, 'DataMenu', 'Data', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2910452, 51, 2910451, 1, 'Queries', 'Query', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2910453, 51, 2910451, 2, 'RequeryData', 'Query again', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2910454, 51, 2910451, 3, 'Refreshes', 'Refresh', 2900022, 0, 0, 0, 0, 1, 1, 1, 0, 0, 0, 0, 0),
+  (2910455, 51, 2910451, 4, 'Refresh', 'Reload', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2910456, 51, 2910451, 5, 'RefreshCurrentRecord', 'Refresh the record', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2910457, 51, 2910451, 6, 'Export', 'Export', 2900022, 0, 0, 0, 0, 1, 1, 1, 0, 0, 0, 0, 0),
+  (2910458, 51, 2910451, 7, 'ReportPreview', 'Preview', 2900022, 0, 0, 0, 0, 1, 1, 1, 0, 0, 0, 0, 0),
+  (2910459, 51, 2910451, 8, 'ReportPrint', 'Print', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2910460, 51, 2910451, 9, 'ReportDesign', 'Report formats', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2910461, 51, 2910451, 10, 'ReportManager', 'Report manager', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2910462, 51, 2910451, 11, 'FormClose', 'Close', 2900022, 0, 0, 0, 0, 1, 1, 1, 0, 0, 0, 0, 0),
+  (2910471, 51, 0, 2, 'ToolBar', 'Tool bar', 44, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2910472, 51, 2910471, 1, 'ToolInsert', 'Add', 42, 0, 2910432, 51, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2910473, 51, 2910471, 2, 'ToolDelete', 'Delete', 42, 0, 2910434, 51, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2910474, 51, 2910471, 3, 'ToolSave', 'Save', 42, 0, 2910435, 51, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2910475, 51, 2910471, 4, 'ToolCancel', 'Cancel', 42, 0, 2910437, 51, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2910476, 51, 2910471, 5, 'ToolQuery', 'Query', 42, 0, 2910452, 51, 0, 1, 1, 1, 0, 0, 0, 0, 0),
+  (2910477, 51, 2910471, 6, 'ToolRefresh', 'Refresh', 42, 0, 2910454, 51, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2910478, 51, 2910471, 7, 'ToolFirst', 'First', 42, 0, 2910439, 51, 0, 1, 1, 1, 0, 0, 0, 0, 0),
+  (2910479, 51, 2910471, 8, 'ToolPrevious', 'Previous', 42, 0, 2910440, 51, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2910480, 51, 2910471, 9, 'ToolNext', 'Next', 42, 0, 2910441, 51, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2910481, 51, 2910471, 10, 'ToolLast', 'Last', 42, 0, 2910442, 51, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2910482, 51, 2910471, 11, 'ToolPreview', 'Preview', 42, 0, 2910458, 51, 0, 1, 1, 1, 0, 0, 0, 0, 0),
+  (2910483, 51, 2910471, 12, 'ToolClose', 'Close', 42, 0, 2910462, 51, 0, 1, 1, 1, 0, 0, 0, 0, 0);
+-- the field plugins of the base atom (17, the socket 17/27962 of Welroren.MDA.Codes): reference and enumeration lookups, checks
+update mdAtom set Timestamp = 27962 where Atom_ID = 17;
+-- the enumeration seek form that the code opens by name (MDEnumSeekForm: mdEnumItem.Help) over the table whose socket the
+-- designer's library registers (127869/43080, app 9)
+insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable, Timestamp) values
+  (127869, 'mdEnumItem_Help', 'Enumeration items', 'mdEnumItem', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43080);
+insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsTitleField, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName) values
+  (2910312, 127869, 1, 'EnumItem_ID', 'ID', 0, 17, 4, 0, 1, 0, 0, 0, 0, 1, 1, 1, 1, 'EnumItem_ID'),
+  (2910313, 127869, 2, 'Enum_ID', 'Enumeration', 0, 17, 4, 0, 0, 0, 1, 0, 0, 1, 1, 1, 1, 'Enum_ID'),
+  (2910314, 127869, 3, 'EnumItem_Code', 'Code', 0, 267, 4, 0, 0, 1, 1, 0, 0, 1, 1, 1, 1, 'EnumItem_Code'),
+  (2910315, 127869, 4, 'EnumItem_Name', 'Name', 0, 18, 100, 0, 0, 1, 1, 0, 0, 1, 1, 1, 1, 'EnumItem_Name'),
+  (2910316, 127869, 5, 'EnumItem_Title', 'Title', 0, 19, 200, 0, 0, 1, 1, 1, 0, 1, 1, 1, 1, 'EnumItem_Title'),
+  (2910317, 127869, 6, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp');
+insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID) values
+  (2910301, 'mdEnumItem_Help', 'Enumeration items', 2910302, 0, 2, 0, 0, 302, 301, 0, 0);
+insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, Refresh_Code) values
+  (2910302, 2910301, 127869, 'mdEnumItem_Help', 'Enumeration items', 0, 1, 1, 1, 0, 0, 0, 1, 0);
+insert into mdForm (Form_ID, Form_Name, Form_Title, Entity_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, Class_ID, PluginLoader_ID, ContextMenuForm_ID, ContextMenu_ID, Icon_ID, OpenStyle_Code) values
+  (2910201, 'mdEnumItem.Help', 'Enumeration items', 2910301, 2, 0, 52, 0, 2910004, 0, 0, 0, 0, 4);
+insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name, Control_Title, ControlType_ID, ETable_ID, Field_ID, Function_ID, Command_ID, CommandForm_ID, IsActive, IsNative) values
+  (2910211, 2910201, 2910102, 2, 'MainGridControl', 'Items', 14701, 2910302, 0, 0, 0, 0, 1, 1),
+  (2910212, 2910201, 2910211, 1, null, null, 2910022, 2910302, 2910314, 0, 0, 0, 1, 0),
+  (2910213, 2910201, 2910211, 2, null, null, 2910022, 2910302, 2910316, 0, 0, 0, 1, 0);
+-- MyApp: a group tree above the products, a unit (enumeration) of each product, groups and products looked up from the forms
+-- through their seek forms; the order bill's number is required
+insert into mdAtom (Atom_ID, Atom_Name, Atom_Title, FieldType_Code, StoreLen, DecLen, Ancestor_ID, IsActive, App_ID) values
+  (10900023, 'Unit', 'Unit', 5, 4, 0, 17, 1, 10);
+insert into mdEnum (Enum_ID, EnumGroup_ID, Enum_No, Enum_Title, EnumClass_ID, IsFlags, IsDynamic, IsAppend) values (10900031, 0, 'Unit', 'Unit', 0, 0, 0, 0);
+insert into mdEnumItem (EnumItem_ID, Enum_ID, EnumItem_Code, EnumItem_Name, EnumItem_Title, IsActive, Icon_ID) values
+  (10900032, 10900031, 1, 'Piece', 'Piece', 1, 0), (10900033, 10900031, 2, 'Kilogram', 'Kilogram', 1, 0), (10900034, 10900031, 3, 'Bottle', 'Bottle', 1, 0);
+insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsTitleField, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName, Enum_ID) values
+  (10900124, 10000144, 4, 'Parent_ID', 'Parent group', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Parent_ID', 0),
+  (10900136, 10000062, 6, 'Unit', 'Unit', 0, 10900023, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Unit', 10900031);
+update mdField set RefTable_Code = 3, RefTable_ID = 10000062, RefField_ID = 10900131 where Field_ID = 10900113;
+update mdField set Parent_ID = 10900113, LookupField_ID = 10900134, LookupType_Code = 3 where Field_ID = 10900114;
+update mdField set RefTable_Code = 3, RefTable_ID = 10000144, RefField_ID = 10900121 where Field_ID = 10900132;
+update mdField set IsNullable = 0 where Field_ID = 10900102;
+update mdTable set SelectForm_ID = 10900401, RefForm_ID = 10000071 where Table_ID = 10000062;
+update mdTable set SelectForm_ID = 10900402, RefForm_ID = 10000071 where Table_ID = 10000144;
+update mdTable set RefForm_ID = 10000408 where Table_ID = 10000271;
+-- the seek forms of products (grid) and groups (tree), each over an entity of its table
+insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID) values
+  (10900411, 'Products_Help', 'Products', 10900412, 0, 10, 0, 0, 302, 301, 0, 0),
+  (10900413, 'ProductGroups_Help', 'Product groups', 10900414, 0, 10, 0, 0, 302, 301, 0, 0);
+insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, Refresh_Code) values
+  (10900412, 10900411, 10000062, 'Products_Help', 'Products', 0, 1, 1, 1, 0, 0, 0, 1, 0),
+  (10900414, 10900413, 10000144, 'ProductGroups_Help', 'Product groups', 0, 1, 1, 1, 0, 0, 0, 1, 0);
+-- the forms of MyApp, as its SocketProvider registers them (ids and timestamps), under the child form base (51)
+insert into mdForm (Form_ID, Form_Name, Form_Title, Entity_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, Class_ID, PluginLoader_ID, ContextMenuForm_ID, ContextMenu_ID, Icon_ID, OpenStyle_Code, Timestamp) values
+  (10000408, 'OrderBills_Edit', 'Order bills', 10000274, 10, 0, 51, 0, 0, 0, 0, 0, 0, 1, 46147),
+  (10000071, 'Products_Edit', 'Products', 10000064, 10, 0, 51, 0, 0, 0, 0, 0, 0, 1, 46145),
+  (3000112, 'Sample1', 'Sample 1', 3000111, 10, 0, 51, 0, 0, 0, 0, 0, 0, 1, 46144),
+  (10900401, 'Products_Help', 'Products', 10900411, 10, 0, 52, 0, 0, 0, 0, 0, 0, 4, null),
+  (10900402, 'ProductGroups_Help', 'Product groups', 10900413, 10, 0, 0, 0, 2910003, 0, 0, 0, 0, 4, null);
+insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name, Control_Title, ControlType_ID, ETable_ID, Field_ID, Function_ID, Command_ID, CommandForm_ID, IsActive, IsNative) values
+  (10900301, 10000408, 2910101, 1, 'BillsGrid', 'Bills', 14701, 10900201, 0, 0, 0, 0, 1, 0),
+  (10900302, 10000408, 10900301, 1, null, null, 2910022, 10900201, 10900102, 0, 0, 0, 1, 0),
+  (10900303, 10000408, 10900301, 2, null, null, 2910022, 10900201, 10900103, 0, 0, 0, 1, 0),
+  (10900304, 10000408, 2910101, 2, 'BillNo', null, 2910022, 10900201, 10900102, 0, 0, 0, 1, 0),
+  (10900305, 10000408, 2910101, 3, 'Amount', null, 2910022, 10900201, 10900103, 0, 0, 0, 1, 0),
+  (10900306, 10000408, 2910101, 4, 'DetailsGrid', 'Details', 14701, 10900202, 0, 0, 0, 0, 1, 0),
+  (10900307, 10000408, 10900306, 1, null, null, 2910022, 10900202, 10900113, 0, 0, 0, 1, 0),
+  (10900308, 10000408, 10900306, 2, null, null, 2910022, 10900202, 10900114, 0, 0, 0, 1, 0),
+  (10900309, 10000408, 10900306, 3, null, null, 2910022, 10900202, 10900115, 0, 0, 0, 1, 0),
+  (10900310, 10000408, 10900306, 4, null, null, 2910022, 10900202, 10900116, 0, 0, 0, 1, 0),
+  (10900311, 10000071, 2910101, 1, 'GroupTree', 'Groups', 14702, 10900203, 0, 0, 0, 0, 1, 0),
+  (10900312, 10000071, 10900311, 1, null, null, 2910022, 10900203, 10900122, 0, 0, 0, 1, 0),
+  (10900313, 10000071, 2910101, 2, 'ProductsGrid', 'Products', 14701, 10900204, 0, 0, 0, 0, 1, 0),
+  (10900314, 10000071, 10900313, 1, null, null, 2910022, 10900204, 10900133, 0, 0, 0, 1, 0),
+  (10900315, 10000071, 10900313, 2, null, null, 2910022, 10900204, 10900134, 0, 0, 0, 1, 0),
+  (10900316, 10000071, 10900313, 3, null, null, 2910022, 10900204, 10900136, 0, 0, 0, 1, 0),
+  (10900317, 10000071, 10900313, 4, null, null, 2910022, 10900204, 10900132, 0, 0, 0, 1, 0),
+  (3000225, 3000112, 2910101, 1, null, 'Samples', 14701, 10900205, 0, 0, 0, 0, 1, 0),
+  (10900321, 3000112, 3000225, 1, null, null, 2910022, 10900205, 10900141, 0, 0, 0, 1, 0),
+  (10900322, 3000112, 3000225, 2, null, null, 2910022, 10900205, 10900142, 0, 0, 0, 1, 0),
+  (10900331, 10900401, 2910102, 2, 'MainGridControl', 'Products', 14701, 10900412, 0, 0, 0, 0, 1, 1),
+  (10900332, 10900401, 10900331, 1, null, null, 2910022, 10900412, 10900133, 0, 0, 0, 1, 0),
+  (10900333, 10900401, 10900331, 2, null, null, 2910022, 10900412, 10900134, 0, 0, 0, 1, 0),
+  (10900341, 10900402, 0, 1, 'mainLayout', 'Layout', 2910021, 0, 0, 0, 0, 0, 1, 1),
+  (10900342, 10900402, 10900341, 1, 'QryTree', 'Groups', 14702, 10900414, 0, 0, 0, 0, 1, 1),
+  (10900343, 10900402, 10900342, 1, null, null, 2910022, 10900414, 10900122, 0, 0, 0, 1, 0);
+insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID, ServerPluginLoader_ID, App_ID, Timestamp) values
+  (10000408, 16, 'OrderBills_Edit', 0, 0, 10, 46147), (10000071, 16, 'Products_Edit', 0, 0, 10, 46145), (3000112, 16, 'Sample1', 0, 0, 10, 46144);
+-- MyApp's entries in the main menu (83) open their forms: the socket of MyApp's workbench (10900381/170002 in MyApp's
+-- SocketProvider, a form over the default workbench) attaches OpenFormForCommand to the entries' items
+insert into mdForm (Form_ID, Form_Name, Form_Title, Entity_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, Class_ID, PluginLoader_ID, ContextMenuForm_ID, ContextMenu_ID, Icon_ID, OpenStyle_Code, Timestamp) values
+  (10900381, 'MyAppWorkbench', 'MyApp', 2900081, 10, 0, 82, 0, 0, 0, 0, 0, 0, 2, 170002);
+update mdApp set WorkbenchForm_ID = 10900381 where App_ID = 10;
+insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID, ServerPluginLoader_ID, App_ID, Timestamp) values
+  (10900381, 16, 'MyAppWorkbench', 0, 0, 10, 170002);
+insert into mdCommand (Command_ID, Form_ID, Parent_ID, Command_No, Command_Name, Command_Title, CommandType_ID, Function_ID, LinkCommand_ID, LinkForm_ID, Icon_ID, IsActive, IsOnMenu, IsSeperate, HasChecking, IsAltDown, IsCtrlDown, IsShiftDown, ShortCutChar) values
+  (10900351, 83, 2900310, 2, 'OrderBills', 'Order bills', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (10900352, 83, 2900310, 3, 'Products', 'Products', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0);
+-- ==== end of the metadata forms ====

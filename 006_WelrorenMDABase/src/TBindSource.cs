@@ -19,6 +19,7 @@ namespace Welroren.MDA.Base
         private TWhereInfo FFilterInfo;
         private readonly Dictionary<string, string> FFilters = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         private bool FEof;
+        private DataRow FCurrentRow;
 
         public event EventHandler<TPositionChangeArgs> PositionChanging;
 
@@ -177,6 +178,28 @@ namespace Welroren.MDA.Base
         {
             FEof = false;
             base.OnPositionChanged(e);
+            CheckCurrentRow(FCurrentRow == null);
+        }
+
+        protected override void OnListChanged(ListChangedEventArgs e)
+        {
+            base.OnListChanged(e);
+            if (CurrencyManager != null)
+                CheckCurrentRow(true);
+        }
+
+        /// <summary>
+        /// Another record at the current place without a move from one record to another (the first rows of an empty list,
+        /// the list fetched again): the sources of the details bound through this one are told, so that they show its details.
+        /// </summary>
+        private void CheckCurrentRow(bool notify)
+        {
+            DataRow row = Row;
+            if (row == FCurrentRow)
+                return;
+            FCurrentRow = row;
+            if (notify && row != null)
+                CurrencyManager.Refresh();
         }
 
         /// <summary>状态栏上显示的记录位置, 如 "3/20"; 分页未取完时加 "+"</summary>

@@ -109,8 +109,7 @@ namespace Welroren.MDA.Forms
           if (frm == null)
             frm = this;
         }
-        if (frm.Define != null && frm.Define.ID == 82 &&
-          this.ActiveMdiChild != null)
+        if (frm == this && this.ActiveMdiChild != null)
           frm = this.ActiveMdiChild as IBaseMDForm;
         lastActiveForm = frm;
         return frm;

@@ -80,6 +80,14 @@ namespace Welroren.MDA.Forms
             DataSource = dataBind.BindSource;
         }
 
+        /// <summary>The grid entered becomes its form's current unit, which the form's commands act on.</summary>
+        protected override void OnEnter(EventArgs e)
+        {
+            base.OnEnter(e);
+            if (editWrapper != null && editWrapper.Owner != null)
+                editWrapper.Owner.CurrentUnit = this;
+        }
+
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public IEditWrapper EditWrapper
         {

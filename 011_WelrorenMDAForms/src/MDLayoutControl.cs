@@ -72,6 +72,36 @@ namespace Welroren.MDA.Forms
         }
     }
 
+    /// <summary>
+    /// 布局容器构造器: the form's native layout (IsNative, found by name on the form) or a new one placed in its parent,
+    /// with the editors of its sub-controls built into it.
+    /// </summary>
+    public class MDLayoutControlBuilder : BaseEditBuilder
+    {
+        public override object Build(IEditWrapper editWrapper)
+        {
+            if (editWrapper.Define == null || editWrapper.Owner == null)
+                return null;
+            MDLayoutControl layout = editWrapper.Define.IsNative ? editWrapper.Owner.GetNativeUnit(editWrapper.EditName) as MDLayoutControl : new MDLayoutControl();
+            if (layout == null)
+                throw new MDAException("Layout {0} is not on its form.", editWrapper.Define);
+            layout.EditWrapper = editWrapper;
+            layout.BeginUpdate();
+            try
+            {
+                foreach (ControlDefine define in editWrapper.Define.SubControls)
+                    EditWrapperService.Build(define, editWrapper.Owner, layout);
+            }
+            finally { layout.EndUpdate(); }
+            editWrapper.EditItem = layout;
+            if (editWrapper.ParentEdit == null || editWrapper.Define.IsNative)
+                return layout;
+            layout.Name = editWrapper.EditName;
+            editWrapper.Wrapper = editWrapper.ParentEdit.CreateEdit(layout);
+            return editWrapper.Wrapper;
+        }
+    }
+
     /// <summary>布局组, with a background image named in the image table</summary>
     [ToolboxItem(false)]
     public class MDLayoutControlGroup : LayoutControlGroup, IUnit

@@ -46,6 +46,14 @@ namespace Welroren.MDA.Forms
             DataSource = dataBind.BindSource;
         }
 
+        /// <summary>The tree entered becomes its form's current unit, which the form's commands act on.</summary>
+        protected override void OnEnter(EventArgs e)
+        {
+            base.OnEnter(e);
+            if (editWrapper != null && editWrapper.Owner != null)
+                editWrapper.Owner.CurrentUnit = this;
+        }
+
         private void MDTreeList_ShowTreeListMenu(object sender, TreeListMenuEventArgs e)
         {
             if (!isShowContextMenu)

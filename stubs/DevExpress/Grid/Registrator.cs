@@ -68,6 +68,7 @@ namespace DevExpress.XtraGrid.Registrator
         }
         protected override void OnRemoveComplete(int index, object value) { var r = (BaseInfoRegistrator)value; if (Names[r.ViewName] == r) Names.Remove(r.ViewName); }
         protected override void OnClearComplete() => Names.Clear();
+        protected override void OnSetComplete(int index, object oldValue, object newValue) { var r = (BaseInfoRegistrator)newValue; if (Names[r.ViewName] == oldValue) Names[r.ViewName] = r; }
     }
 }
 
