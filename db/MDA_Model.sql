@@ -812,7 +812,7 @@ insert into mdAtom (Atom_ID, Atom_Name, Atom_Title, FieldType_Code, StoreLen, De
   (9905001, 'Action', 'Action', 91, 0, 0, 0, 1, 9);
 -- the designer's server library, built on the server from the model (SocketProvider of the hosts of app 9), as MyApp's
 insert into mdAssembly (Assembly_ID, Assembly_Name, Assembly_Title, App_ID, DllType_Code, IsDynamic, Location_Code, NameSpace, UsingNameSpaces) values
-  (9905002, 'MDA.Studio.Server', 'MDA Studio server', 9, 3, 1, 16, 'MDA.Studio.Server', 'System;Welroren.MDA.Utils;Welroren.MDA.Base;Welroren.MDA.PlugIn');
+  (9905002, 'MDA.Studio.Server', 'MDA Studio server', 9, 3, 1, 16, 'MDA.Studio.Server', 'System;System.Collections.Generic;System.Data;Welroren.MDA.Utils;Welroren.MDA.Base;Welroren.MDA.PlugIn');
 insert into mdAssemblyVersion (Assembly_ID, DeployVersion, RecVersion) values (9905002, 1, 1);
 insert into mdAssemblyRef (AssemblyRef_ID, Assembly_ID, RefAssembly_ID) values (9905003, 9905002, 1), (9905004, 9905002, 3), (9905005, 9905002, 2);
 update mdApp set ServerDll_ID = 9905002 where App_ID = 9;
@@ -998,7 +998,7 @@ insert into mdFunction (Function_ID, Entity_ID, Function_No, Function_Name, Func
   (9907020, 16290, 8, 'Control_Inheriting_Set', 'Control Inheriting Set', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
   (9907021, 16290, 9, 'Command_ItemSet', 'Command ItemSet', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
   (9907023, 129077, 1, 'Confirm', 'OK', 16, 0, 0, 0, 1, 0, 1, 0, 0, 0, 0, 0, 1),
-  (9907025, 352422, 1, 'Confirm', 'OK', 16, 0, 1, 1, 0, 1, 0, 0, 1, 0, 0, 0, 1);
+  (9907025, 352422, 1, 'Confirm', 'OK', 16, 0, 1, 1, 0, 1, 0, 0, 1, 1, 0, 0, 1);
 -- control types with the atoms they show and the controls they contain, command types, the menus of the forms and the designer's main menu
 create table mdControlContainRule (ControlContainRule_ID int primary key, ControlType_ID int, SubControlType_ID int, Timestamp rowversion);
 insert into mdTable (Table_ID, Table_Name, Table_Title, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable) values
@@ -1150,11 +1150,12 @@ insert into mdTableCore (Table_ID, Table_Name, KeyField_Name) values (9905012, '
 insert into mdTableCache (Table_ID, Table_Name, TableType_Code, DB_ID, App_ID, CacheType_Code) values (9905012, 'mdPluginTypeParam', 0, 1, 9, 1);
 -- the server plugin of a function that runs an expression of the model on one of its events (MDA.PlugIn's MDFunctionAdapterEventPlugin):
 -- its plugin type with the parameters Event (an expression over the function's context) and EventType; the designer's server library
--- refers to MDA.PlugIn (and System.Data) and uses its namespace
+-- refers to MDA.PlugIn (and System.Data, System.Xml) and uses its namespace
 insert into mdAssembly (Assembly_ID, Assembly_Name, Assembly_Title, App_ID, DllType_Code, IsDynamic, Location_Code, NameSpace) values
   (9905013, 'MDA.PlugIn', 'MDA PlugIn', 2, 2, 0, 8, 'Welroren.MDA.PlugIn'),
-  (9905035, 'System.Data', 'System.Data', 1, 2, 0, 1, 'System.Data');
-insert into mdAssemblyRef (AssemblyRef_ID, Assembly_ID, RefAssembly_ID) values (9905014, 9905002, 9905013), (9905036, 9905002, 9905035);
+  (9905035, 'System.Data', 'System.Data', 1, 2, 0, 1, 'System.Data'), (9905050, 'System.Xml', 'System.Xml', 1, 2, 0, 1, 'System.Xml');
+insert into mdAssemblyRef (AssemblyRef_ID, Assembly_ID, RefAssembly_ID) values (9905014, 9905002, 9905013), (9905036, 9905002, 9905035),
+  (9905051, 9905002, 9905050);
 insert into mdClass (Class_ID, Assembly_ID, ClassType_ID, ClassName, ClassTitle) values
   (9905015, 9905013, 11, 'MDFunctionAdapterEventPlugin', 'Expression on an event of a server function'),
   (9905016, 2, 0, 'bool', 'bool'), (9905017, 3, 0, 'FunctionContext', 'Context of a function'),
@@ -1793,6 +1794,67 @@ insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID,
 -- the base atom takes the socket of Welroren.MDA.Codes (17/27962: the reference lookups of the fields that the designer's tables
 -- look up), unless the seed gave it that timestamp already
 update mdAtom set Timestamp = 27962 where Atom_ID = 17 and isnull(Timestamp, 0) <> 27962;
+-- the server behaviour of the designer's functions: a plugin on each server function whose expression calls the partial code of its
+-- entity (compiled into the designer's server library)
+insert into mdPlugin (Plugin_ID, Owner_ID, Plugin_Title, MDClass_Code, Seq_No, PluginType_ID, IsDebug, IsDebugParam, IsStaticBuild, Replace_Code, Debugger_ID, IsActive) values
+  (9905052, 9907025, 'Duplicate the form', 13, 1, 9905021, 0, 0, 0, 1, 0, 1);
+insert into mdPluginParam (PluginParam_ID, Plugin_ID, PluginTypeParam_ID, ParamValue, ArrayIndex, IsConstValue, TreeLevel, Parent_ID, ParamExpr_ID) values
+  (9905053, 9905052, 9905022, 'Duplicate(e)', 0, 0, 0, 0, 0),
+  (9905054, 9905052, 9905023, 'MDFunctionAdapterEventType.DftExecute', 0, 1, 0, 0, 0);
+insert into mdPartialCode (PartialCode_ID, Owner_ID, MDClass_Code, IsForClient, CodeText, IsActive) values
+  (9905055, 352422, 12, 0, '// a copy of the form FromForm_ID under a new id, name and path, with its controls and commands under new ids
+private bool Duplicate(FunctionContext e)
+{
+    int from = e["FromForm_ID"].AsInt;
+    int form = IDServer.GetNextID(1);
+    using (TConnection db = ConnectionService.GetConnection(1))
+    {
+        DataRow row = DBHelper.ExecuteTable(db, "select * from mdForm where Form_ID = {0}", from).Rows[0];
+        row["Form_ID"] = form;
+        row["Form_Name"] = e["Form_Name"].AsString;
+        if (!e["Form_Title"].IsNull)
+            row["Form_Title"] = e["Form_Title"].AsString;
+        row["Path_ID"] = e["Path_ID"].AsInt;
+        Insert(db, "mdForm", row);
+        CopyItems(db, "mdControl", "Control_ID", from, form);
+        CopyItems(db, "mdCommand", "Command_ID", from, form);
+    }
+    DBCacheService.SetStale(new string[] { "mdForm", "mdControl", "mdCommand" });
+    e.SetValue("Form_ID", ParamDirection.Output, form);
+    return false;
+}
+
+// the controls or commands of a form copied to another, their references to each other following the new ids
+private static void CopyItems(TConnection db, string table, string key, int from, int form)
+{
+    DataTable items = DBHelper.ExecuteTable(db, "select * from " + table + " where Form_ID = {0}", from);
+    Dictionary<int, int> ids = new Dictionary<int, int>();
+    foreach (DataRow item in items.Rows)
+        ids[TConvert.ToInt(item[key])] = IDServer.GetNextID(1);
+    foreach (DataRow item in items.Rows)
+    {
+        item["Form_ID"] = form;
+        foreach (string field in new string[] { key, "Parent_ID", "LinkCommand_ID" })
+            if (items.Columns.Contains(field) && ids.ContainsKey(TConvert.ToInt(item[field])))
+                item[field] = ids[TConvert.ToInt(item[field])];
+        Insert(db, table, item);
+    }
+}
+
+private static void Insert(TConnection db, string table, DataRow row)
+{
+    List<string> names = new List<string>();
+    List<string> marks = new List<string>();
+    List<object> values = new List<object>();
+    foreach (DataColumn column in row.Table.Columns)
+        if (column.ColumnName != "Timestamp" && row[column] != DBNull.Value)
+        {
+            marks.Add("{" + names.Count + "}");
+            names.Add(column.ColumnName);
+            values.Add(row[column]);
+        }
+    DBHelper.ExecuteNonQuery(db, "insert into " + table + " (" + string.Join(", ", names.ToArray()) + ") values (" + string.Join(", ", marks.ToArray()) + ")", values.ToArray());
+}', 1);
 insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID, ServerPluginLoader_ID, App_ID, Timestamp) values
   (77608, 7, 'mdForm_Edit', 0, 0, 9, 43035),
   (128919, 7, 'mdForm_Add', 0, 0, 9, 43081),
