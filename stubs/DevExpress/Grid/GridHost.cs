@@ -222,7 +222,8 @@ namespace DevExpress.XtraGrid
             View?.RaiseDoubleClick(e);
             grid.RaiseDoubleClick(e);
         }
-        protected override void OnMouseDown(MouseEventArgs e) { base.OnMouseDown(e); grid.RaiseMouseDown(ToGrid(e)); }
+        // a click anywhere on the grid (also below its rows) focuses it, as the suite's grid does
+        protected override void OnMouseDown(MouseEventArgs e) { if (!ContainsFocus) Focus(); base.OnMouseDown(e); grid.RaiseMouseDown(ToGrid(e)); }
         protected override void OnMouseUp(MouseEventArgs e)
         {
             base.OnMouseUp(e);

@@ -33,7 +33,7 @@ namespace DevExpress.XtraGrid.Views.Base
         internal ColumnView ColumnView => (ColumnView)BaseView;
         public GridElementsPainter ElementsPainter { get; } = new GridElementsPainter();
 
-        /// <summary>The appearance of a cell: the view's appearances by priority (focused cell, focused/selected row, odd/even, column, row) over the defaults.</summary>
+        /// <summary>The appearance of a cell: the view's appearances by priority (focused cell, focused/selected row with their defaults, odd/even, column, row) over the defaults.</summary>
         internal AppearanceObject GetCellAppearance(int rowHandle, GridColumn column)
         {
             var v = ColumnView; var a = v.AppearanceInternal; var d = GridViewAppearances.Defaults;
@@ -44,13 +44,11 @@ namespace DevExpress.XtraGrid.Views.Base
             int vis = v.GetVisibleIndex(rowHandle);
             var list = new List<AppearanceObject>();
             if (focusedCell) list.Add(a.FocusedCell);
-            if (focusedRow && !inverted) list.Add(a.FocusedRow);
-            if (selected && !inverted) list.Add(a.SelectedRow);
+            if (focusedRow && !inverted) { list.Add(a.FocusedRow); list.Add(d.FocusedRow); }
+            if (selected && !inverted) { list.Add(a.SelectedRow); list.Add(d.SelectedRow); }
             if (v.OptionsView.EnableAppearanceEvenRow && vis % 2 == 0) list.Add(a.EvenRow);
             if (v.OptionsView.EnableAppearanceOddRow && vis % 2 == 1) list.Add(a.OddRow);
             list.Add(column.AppearanceCell); list.Add(a.Row);
-            if (focusedRow && !inverted) list.Add(d.FocusedRow);
-            if (selected && !inverted) list.Add(d.SelectedRow);
             list.Add(d.Row);
             return Merge(list, v.GridControl?.Font);
         }
