@@ -102,10 +102,11 @@ namespace Welroren.MDA.Forms
     {
       get
       {
-        IBaseMDForm frm = Form.ActiveForm as IBaseMDForm;
+        // a dialog that has just closed stays Form.ActiveForm under Mono until the next activation is handled
+        IBaseMDForm frm = Form.ActiveForm != null && Form.ActiveForm.Visible ? Form.ActiveForm as IBaseMDForm : null;
         if (frm == null)
         {
-          frm = lastActiveForm;
+          frm = lastActiveForm != null && lastActiveForm.AsForm.Visible ? lastActiveForm : null;
           if (frm == null)
             frm = this;
         }

@@ -78,7 +78,20 @@ namespace MDA.Startup
         /// <summary>Opens the workbench of the current app and runs it until it is closed; the session ends when this returns.</summary>
         static void OpenWorkbench(AppEnvClient env)
         {
-            Application.Run(CreateWorkbench(env).MainForm);
+            Form main = CreateWorkbench(env).MainForm;
+            main.Shown += (sender, e) => OpenMainMenu();
+            Application.Run(main);
+        }
+
+        /// <summary>
+        /// Opens the main menu form of the current app (AppDefine.MainMenuForm_ID, unless it is abstract) in the workbench: a
+        /// menu entry picked in it opens its form.
+        /// </summary>
+        public static void OpenMainMenu()
+        {
+            FormDefine menu = FormDefine.GetByID(AppDefine.Current.MainMenuForm_ID, false);
+            if (menu != null && !menu.IsAbstract)
+                FormService.Show(menu);
         }
 
         /// <summary>
