@@ -30,5 +30,22 @@ namespace MDA.Tests.Designer
                 Assert.NotNull(entity.Funcs["Form_Edit", true].AsType(typeof(OpenFormForFunc1), false));
             }
         }
+
+        [Fact]
+        public void AFormChangedInTheDesignerIsSeenByTheClientOnceTheCacheOfItsTableIsStale()
+        {
+            // the client has built the form before; its title is changed in the designer's list of forms
+            int form = FormDefine.GetByName("mdCommandType.Edit", true).ID;
+            string title = FormDefine.GetByID(form).Title + "+";
+            using (MDEntityClient entity = MDEntityClient.Build("mdForm_List"))
+            {
+                entity.Open(new TWhereInfo("Form_ID", TWhereOperator.Equal, form));
+                entity.MTable.Rows[0]["Form_Title"] = title;
+                Assert.True(entity.ApplyUpdate(true));
+            }
+            // the cache of the forms' table is made stale (as the designer's cache refreshing plugins do)
+            DBCacheService.SetStale(new[] { "mdForm" });
+            Assert.Equal(title, FormDefine.GetByID(form).Title);
+        }
     }
 }
