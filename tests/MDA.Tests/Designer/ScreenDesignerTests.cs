@@ -32,7 +32,7 @@ namespace MDA.Tests.Designer
         }
 
         [Fact]
-        public void AFormChangedInTheDesignerIsSeenByTheClientOnceTheCacheOfItsTableIsStale()
+        public void AFormChangedInTheDesignerIsSeenByTheClientOnceTheCacheOfItsTableIsMadeStale()
         {
             // the client has built the form before; its title is changed in the designer's list of forms
             int form = FormDefine.GetByName("mdCommandType.Edit", true).ID;
@@ -43,8 +43,12 @@ namespace MDA.Tests.Designer
                 entity.MTable.Rows[0]["Form_Title"] = title;
                 Assert.True(entity.ApplyUpdate(true));
             }
-            // the cache of the forms' table is made stale (as the designer's cache refreshing plugins do)
-            DBCacheService.SetStale(new[] { "mdForm" });
+            // the cache of the forms' table is made stale in the designer's table caches
+            using (MDEntityClient caches = MDEntityClient.Build("mdTableCache_Edit"))
+            {
+                caches.Open(new TWhereInfo("Table_Name", TWhereOperator.Equal, "mdForm"));
+                caches.ExecuteFunction("RemoveCache", new FunctionClientContext());
+            }
             Assert.Equal(title, FormDefine.GetByID(form).Title);
         }
     }
