@@ -107,7 +107,9 @@ namespace DevExpress.XtraBars
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing)
+            // a form left to the finalizer disposes its bars there: their windows belong to the UI thread
+            if (disposing && strip != null && strip.InvokeRequired) strip = null;
+            else if (disposing)
             {
                 ItemLinks.Clear();
                 RemoveStrip();
