@@ -19,6 +19,8 @@ namespace Welroren.MDA.Base
         private TWhereInfo FFilterInfo;
         private readonly Dictionary<string, string> FFilters = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         private bool FEof;
+        private DataRow FPositionRow;
+        private DataRow FCurrentRow;
 
         public event EventHandler<TPositionChangeArgs> PositionChanging;
 
@@ -173,10 +175,37 @@ namespace Welroren.MDA.Base
                 Position = Position + 1;
         }
 
+        /// <summary>只在当前记录变了时通知 (Mono 的 CurrencyManager 在列表每次重置时, 如 AcceptChanges, 都报一次位置)</summary>
         protected override void OnPositionChanged(EventArgs e)
         {
             FEof = false;
+            DataRow row = Row;
+            if (row != null && row == FPositionRow)
+                return;
+            FPositionRow = row;
             base.OnPositionChanged(e);
+            CheckCurrentRow(FCurrentRow == null);
+        }
+
+        protected override void OnListChanged(ListChangedEventArgs e)
+        {
+            base.OnListChanged(e);
+            if (CurrencyManager != null)
+                CheckCurrentRow(true);
+        }
+
+        /// <summary>
+        /// Another record at the current place without a move from one record to another (the first rows of an empty list,
+        /// the list fetched again): the sources of the details bound through this one are told, so that they show its details.
+        /// </summary>
+        private void CheckCurrentRow(bool notify)
+        {
+            DataRow row = Row;
+            if (row == FCurrentRow)
+                return;
+            FCurrentRow = row;
+            if (notify && row != null)
+                CurrencyManager.Refresh();
         }
 
         /// <summary>状态栏上显示的记录位置, 如 "3/20"; 分页未取完时加 "+"</summary>

@@ -102,15 +102,15 @@ namespace Welroren.MDA.Forms
     {
       get
       {
-        IBaseMDForm frm = Form.ActiveForm as IBaseMDForm;
+        // a dialog that has just closed stays Form.ActiveForm under Mono until the next activation is handled
+        IBaseMDForm frm = Form.ActiveForm != null && Form.ActiveForm.Visible ? Form.ActiveForm as IBaseMDForm : null;
         if (frm == null)
         {
-          frm = lastActiveForm;
+          frm = lastActiveForm != null && lastActiveForm.AsForm.Visible ? lastActiveForm : null;
           if (frm == null)
             frm = this;
         }
-        if (frm.Define != null && frm.Define.ID == 82 &&
-          this.ActiveMdiChild != null)
+        if (frm == this && this.ActiveMdiChild != null)
           frm = this.ActiveMdiChild as IBaseMDForm;
         lastActiveForm = frm;
         return frm;
