@@ -449,7 +449,8 @@ insert into mdFunctionType (FuncType_ID, FuncType_Name, FuncType_Title, IsUpdate
   (2902201, 'ClientFunction', 'Client function', 0, 0, 1, 0, 0, 0, 9, 16, 3);
 insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID, ServerPluginLoader_ID, App_ID, Timestamp) values
   (16, 113, 'BaseAbstractFunc', 0, 0, 2, 26124);
--- the user-database tables (DB 10); IsAssign/IsPrefer/ConfirmPassword/FromSection_ID are the client's own columns (FieldSrc 5)
+-- the user-database tables (DB 10); ConfirmPassword is the client's own column (FieldSrc 5), IsAssign/IsPrefer come empty from the
+-- server (FieldSrc 1, no expression) and are filled by the sockets
 insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable) values
   (2902010, 'mymda_User', 'Users', 'mymda_User', 0, 10, 3, 0, 61, 0, 1, 0, 1),
   (2902020, 'mymda_UserPassWord', 'Password', 'mymda_UserLogin', 0, 10, 3, 0, 61, 0, 1, 0, 1),
@@ -480,7 +481,7 @@ insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, Fiel
   (2902033, 2902030, 3, 'Role_No', 'Role no', 0, 18, 50, 0, 0, 1, 0, 0, 1, 1, 1, 1, 1, 'Role_No'),
   (2902034, 2902030, 4, 'Role_Title', 'Role', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Role_Title'),
   (2902035, 2902030, 5, 'IsActive', 'Active', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsActive'),
-  (2902036, 2902030, 6, 'IsAssign', 'Assigned', 5, 21, 1, 0, 0, 1, 1, 0, 1, 0, 0, 0, 1, null),
+  (2902036, 2902030, 6, 'IsAssign', 'Assigned', 1, 21, 1, 0, 0, 1, 1, 0, 1, 0, 0, 0, 1, null),
   (2902037, 2902030, 7, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp'),
   (2902041, 2902040, 1, 'User_ID', 'User', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'User_ID'),
   (2902042, 2902040, 2, 'Role_ID', 'Role', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Role_ID'),
@@ -490,7 +491,7 @@ insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, Fiel
   (2902052, 2902050, 2, 'Parent_ID', 'Parent', 0, 17, 4, 0, 0, 0, 1, 0, 1, 1, 1, 1, 1, 'Parent_ID'),
   (2902053, 2902050, 3, 'Permission_Name', 'Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Permission_Name'),
   (2902054, 2902050, 4, 'Permission_Title', 'Permission', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Permission_Title'),
-  (2902055, 2902050, 5, 'IsAssign', 'Assigned', 5, 21, 1, 0, 0, 1, 1, 0, 1, 0, 0, 0, 1, null),
+  (2902055, 2902050, 5, 'IsAssign', 'Assigned', 1, 21, 1, 0, 0, 1, 1, 0, 1, 0, 0, 0, 1, null),
   (2902056, 2902050, 6, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp'),
   (2902061, 2902060, 1, 'Role_ID', 'Role', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Role_ID'),
   (2902062, 2902060, 2, 'Permission_ID', 'Permission', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Permission_ID'),
@@ -508,7 +509,7 @@ insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, Fiel
   (2902093, 2902090, 3, 'Section_Title', 'Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Section_Title'),
   (2902094, 2902090, 4, 'DB_Name', 'Database', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'DB_Name'),
   (2902095, 2902090, 5, 'DesignOn', 'Design', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'DesignOn'),
-  (2902096, 2902090, 6, 'FromSection_ID', 'Copied from', 5, 17, 4, 0, 0, 1, 1, 0, 1, 0, 0, 0, 1, null),
+  (2902096, 2902090, 6, 'FromSection_ID', 'Copied from', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'FromSection_ID'),
   (2902097, 2902090, 7, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp'),
   (2902101, 2902100, 1, 'Role_ID', 'Role', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Role_ID'),
   (2902102, 2902100, 2, 'ReportFmt_ID', 'Report format', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'ReportFmt_ID'),
@@ -516,8 +517,8 @@ insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, Fiel
   (2902111, 2902110, 1, 'ReportFmt_ID', 'ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'ReportFmt_ID'),
   (2902112, 2902110, 2, 'Form_ID', 'Form', 0, 17, 4, 0, 0, 0, 1, 0, 1, 1, 1, 1, 1, 'Form_ID'),
   (2902113, 2902110, 3, 'ReportFmt_Title', 'Report format', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'ReportFmt_Title'),
-  (2902114, 2902110, 4, 'IsPrefer', 'Preferred', 5, 21, 1, 0, 0, 1, 1, 0, 1, 0, 0, 0, 1, null),
-  (2902115, 2902110, 5, 'IsAssign', 'Assigned', 5, 21, 1, 0, 0, 1, 1, 0, 1, 0, 0, 0, 1, null),
+  (2902114, 2902110, 4, 'IsPrefer', 'Preferred', 1, 21, 1, 0, 0, 1, 1, 0, 1, 0, 0, 0, 1, null),
+  (2902115, 2902110, 5, 'IsAssign', 'Assigned', 1, 21, 1, 0, 0, 1, 1, 0, 1, 0, 0, 0, 1, null),
   (2902116, 2902110, 6, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp'),
   (2902121, 2902120, 1, 'PreferFieldValue_ID', 'ID', 0, 17, 4, 0, 1, 0, 0, 0, 1, 1, 1, 1, 1, 'PreferFieldValue_ID'),
   (2902122, 2902120, 2, 'Table_ID', 'Table', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Table_ID'),
@@ -582,4 +583,123 @@ insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID,
 -- a new user, role or user-role row takes the section of the session (CurrentSectionIDExpr, MDA.Base, as the fields' default)
 insert into mdClass (Class_ID, Assembly_ID, ClassType_ID, ClassName, ClassTitle) values (2902501, 3, 0, 'CurrentSectionIDExpr', 'The section of the session');
 update mdField set DefaultExpr_ID = 2902501 where Field_ID in (2902012, 2902032, 2902043);
+-- the session manager's DeleteLog runs on the server: FuncSQLExecutor2 (MDA.PlugIn) deletes the sessions logged in before the
+-- date that the client's parameter plugin asks for (Start_Date); the server builds it into its library of app 3 from these rows
+-- (class 201 is the text type that PluginHelper quotes constants of)
+insert into mdAssembly (Assembly_ID, Assembly_Name, Assembly_Title, App_ID, DllType_Code, IsDynamic, Location_Code, NameSpace) values
+  (2902601, 'MDA.PlugIn', 'MDA PlugIn', 2, 2, 0, 8, 'Welroren.MDA.PlugIn');
+insert into mdAssemblyRef (AssemblyRef_ID, Assembly_ID, RefAssembly_ID) values (2902602, 31, 2902601);
+insert into mdClass (Class_ID, Assembly_ID, ClassType_ID, ClassName, ClassTitle) values
+  (2902603, 2902601, 11, 'FuncSQLExecutor2', 'Runs an SQL statement for a function on the server'),
+  (201, 2, 0, 'string', 'Text'), (2902605, 3, 0, 'FunctionContext', 'Function context'),
+  (2902606, 2902601, 0, 'FuncExecutorOption', 'Stage of a function executor'), (2902607, 3, 0, 'DBOpenType', 'How an SQL statement is run');
+insert into mdPluginParamType (PluginParamType_ID, PluginParamType_Name, Class_ID, ContextType_ID, ResultType_ID, Expr_Code, RefTable_ID, RefField_ID, RefWhere_ID) values
+  (2902608, 'FunctionSQL', 0, 2902605, 201, 1, 0, 0, 0), (2902609, 'FuncExecutorOption', 0, 2902605, 2902606, 0, 0, 0, 0),
+  (2902610, 'DBOpenType', 0, 2902605, 2902607, 0, 0, 0, 0);
+insert into mdPluginType (PluginType_ID, PluginType_Name, PluginType_Title, MDClass_Code, Interface_ID, ClientClass_ID, ServerClass_ID, EditorEntity_ID) values
+  (2902611, 'FuncSQLExecutor2', 'SQL of a function', 13, 0, 0, 2902603, 0);
+insert into mdPluginTypeParam (PluginTypeParam_ID, PluginType_ID, Param_No, Param_Name, PluginParamType_ID, Enum_ID, IsArray, IsNullable, IsForClient, IsForServer) values
+  (2902612, 2902611, 1, 'SQLExpr', 2902608, 0, 0, 0, 0, 1), (2902613, 2902611, 2, 'SQLOpenType', 2902610, 0, 0, 0, 0, 1),
+  (2902614, 2902611, 3, 'Options', 2902609, 0, 0, 0, 0, 1);
+insert into mdObject (MDObj_ID, Container_ID, Obj_Name, Container_Name, Obj_Seq, App_ID, IsActive) values
+  (2901001, 278850, 'DeleteLog', 'mymda_Session_Manager', 3, 3, 1);
+insert into mdPlugin (Plugin_ID, Owner_ID, Plugin_Title, MDClass_Code, Seq_No, PluginType_ID, IsDebug, IsDebugParam, IsStaticBuild, Replace_Code, Debugger_ID, IsActive) values
+  (2902615, 2901001, 'Delete the sessions before the date', 13, 1, 2902611, 0, 0, 0, 1, 0, 1);
+insert into mdPluginParam (PluginParam_ID, Plugin_ID, PluginTypeParam_ID, ParamValue, ArrayIndex, IsConstValue, TreeLevel, Parent_ID, ParamExpr_ID) values
+  (2902616, 2902615, 2902612, 'delete from mymda_Session where Login_Time < @Start_Date', 0, 1, 0, 0, 0),
+  (2902617, 2902615, 2902613, 'DBOpenType.OpenNonQuery', 0, 1, 0, 0, 0),
+  (2902618, 2902615, 2902614, 'Welroren.MDA.PlugIn.FuncExecutorOption.Execute', 0, 1, 0, 0, 0);
+-- the parameters of the plugin types reach the caches with their types (PluginTypeDefine reads them as its second result)
+insert into mdTableCore (Table_ID, Table_Name, KeyField_Name) values (2902619, 'mdPluginTypeParam', 'PluginTypeParam_ID');
+insert into mdTableCache (Table_ID, Table_Name, TableType_Code, DB_ID, App_ID, CacheType_Code) values (2902619, 'mdPluginTypeParam', 0, 1, 2, 1);
+update mdProvider set LoadSQL = 'select * from mdPluginType where PluginType_ID in (@ID); select * from mdPluginTypeParam where PluginType_ID in (@ID) order by PluginType_ID, Param_No' where Provider_ID = 20;
+-- a section added from the current one (mymda_Section_Add) gets its users, logins, roles, role permissions and id counter copied
+-- on the server once its row is inserted (TableSQLExecutor2 on the entity's table, after the update, for the added records), so that one can
+-- log in to it
+insert into mdClass (Class_ID, Assembly_ID, ClassType_ID, ClassName, ClassTitle) values
+  (2902620, 2902601, 11, 'TableSQLExecutor2', 'Runs an SQL statement for the records of a table on the server'),
+  (2902621, 3, 0, 'IRecContext', 'Record'), (2902622, 2902601, 0, 'EntityTableExecutorOption', 'Stage of a table executor'),
+  (2902623, 3, 0, 'UpdateFilter', 'Kinds of records');
+insert into mdPluginParamType (PluginParamType_ID, PluginParamType_Name, Class_ID, ContextType_ID, ResultType_ID, Expr_Code, RefTable_ID, RefField_ID, RefWhere_ID) values
+  (2902624, 'RecordSQL', 0, 2902621, 201, 1, 0, 0, 0), (2902625, 'EntityTableExecutorOption', 0, 2902621, 2902622, 0, 0, 0, 0),
+  (2902626, 'UpdateFilter', 0, 2902621, 2902623, 0, 0, 0, 0), (2902627, 'RecordDBOpenType', 0, 2902621, 2902607, 0, 0, 0, 0);
+insert into mdPluginType (PluginType_ID, PluginType_Name, PluginType_Title, MDClass_Code, Interface_ID, ClientClass_ID, ServerClass_ID, EditorEntity_ID) values
+  (2902628, 'TableSQLExecutor2', 'SQL of the records of a table', 11, 0, 0, 2902620, 0);
+insert into mdPluginTypeParam (PluginTypeParam_ID, PluginType_ID, Param_No, Param_Name, PluginParamType_ID, Enum_ID, IsArray, IsNullable, IsForClient, IsForServer) values
+  (2902629, 2902628, 1, 'SQLExpr', 2902624, 0, 0, 0, 0, 1), (2902630, 2902628, 2, 'SQLOpenType', 2902627, 0, 0, 0, 0, 1),
+  (2902631, 2902628, 3, 'Options', 2902625, 0, 0, 0, 0, 1), (2902632, 2902628, 4, 'UpdateKind', 2902626, 0, 0, 0, 0, 1);
+insert into mdObject (MDObj_ID, Container_ID, Obj_Name, Container_Name, Obj_Seq, App_ID, IsActive) values
+  (2902312, 350405, 'mymda_Section_Add', 'mymda_Section_Add', 1, 3, 1);
+insert into mdPlugin (Plugin_ID, Owner_ID, Plugin_Title, MDClass_Code, Seq_No, PluginType_ID, IsDebug, IsDebugParam, IsStaticBuild, Replace_Code, Debugger_ID, IsActive) values
+  (2902634, 2902312, 'Copy the accounts of the section it comes from', 11, 1, 2902628, 0, 0, 0, 1, 0, 1);
+insert into mdPluginParam (PluginParam_ID, Plugin_ID, PluginTypeParam_ID, ParamValue, ArrayIndex, IsConstValue, TreeLevel, Parent_ID, ParamExpr_ID) values
+  (2902635, 2902634, 2902629, 'insert into mymda_User (User_ID, Section_ID, User_No, User_Name, IsActive) select User_ID, @Section_ID, User_No, User_Name, IsActive from mymda_User where Section_ID = @FromSection_ID;
+insert into mymda_UserLogin (User_ID, Section_ID, Password, DefaultRole_ID) select User_ID, @Section_ID, Password, DefaultRole_ID from mymda_UserLogin where Section_ID = @FromSection_ID;
+insert into mymda_Role (Role_ID, Section_ID, Role_No, Role_Title, IsActive) select Role_ID, @Section_ID, Role_No, Role_Title, IsActive from mymda_Role where Section_ID = @FromSection_ID;
+insert into mymda_UserRole (User_ID, Role_ID, Section_ID) select User_ID, Role_ID, @Section_ID from mymda_UserRole where Section_ID = @FromSection_ID;
+insert into mymda_ID (Section_ID, NextID) select @Section_ID, NextID from mymda_ID where Section_ID = @FromSection_ID', 0, 1, 0, 0, 0),
+  (2902636, 2902634, 2902630, 'DBOpenType.OpenNonQuery', 0, 1, 0, 0, 0),
+  (2902637, 2902634, 2902631, 'Welroren.MDA.PlugIn.EntityTableExecutorOption.Executed', 0, 1, 0, 0, 0),
+  (2902638, 2902634, 2902632, 'UpdateFilter.Added', 0, 1, 0, 0, 0);
+-- the accounts are kept a section each: the server fetches the users, logins, roles and user roles of the session's section
+-- (RecordSectionServer on their Section_ID)
+insert into mdClass (Class_ID, Assembly_ID, ClassType_ID, ClassName, ClassTitle) values
+  (2902640, 2902601, 11, 'RecordSectionServer', 'Fetches the records of one value of a field'), (2902641, 2, 0, 'object', 'Value'),
+  (2902642, 3, 0, 'FieldDefine', 'Field');
+insert into mdPluginParamType (PluginParamType_ID, PluginParamType_Name, Class_ID, ContextType_ID, ResultType_ID, Expr_Code, RefTable_ID, RefField_ID, RefWhere_ID) values
+  (2902643, 'FieldValue', 0, 2902642, 2902641, 1, 0, 0, 0);
+insert into mdPluginType (PluginType_ID, PluginType_Name, PluginType_Title, MDClass_Code, Interface_ID, ClientClass_ID, ServerClass_ID, EditorEntity_ID) values
+  (2902644, 'RecordSectionServer', 'Records of a value', 6, 0, 0, 2902640, 0);
+insert into mdPluginTypeParam (PluginTypeParam_ID, PluginType_ID, Param_No, Param_Name, PluginParamType_ID, Enum_ID, IsArray, IsNullable, IsForClient, IsForServer) values
+  (2902645, 2902644, 1, 'Value', 2902643, 0, 0, 0, 0, 1);
+insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID, ServerPluginLoader_ID, App_ID, Timestamp) values
+  (2902010, 7, 'mymda_User', 0, 0, 3, 1),
+  (2902020, 7, 'mymda_UserPassWord', 0, 0, 3, 1),
+  (2902030, 7, 'mymda_Role', 0, 0, 3, 1),
+  (2902040, 7, 'mymda_UserRole', 0, 0, 3, 1),
+  (2902070, 7, 'mymda_UserLogin', 0, 0, 3, 1);
+insert into mdObject (MDObj_ID, Container_ID, Obj_Name, Container_Name, Obj_Seq, App_ID, IsActive) values
+  (2902012, 2902010, 'Section_ID', 'mymda_User', 2, 3, 1),
+  (2902022, 2902020, 'Section_ID', 'mymda_UserPassWord', 2, 3, 1),
+  (2902032, 2902030, 'Section_ID', 'mymda_Role', 2, 3, 1),
+  (2902043, 2902040, 'Section_ID', 'mymda_UserRole', 2, 3, 1),
+  (2902072, 2902070, 'Section_ID', 'mymda_UserLogin', 2, 3, 1);
+insert into mdPlugin (Plugin_ID, Owner_ID, Plugin_Title, MDClass_Code, Seq_No, PluginType_ID, IsDebug, IsDebugParam, IsStaticBuild, Replace_Code, Debugger_ID, IsActive) values
+  (2902650, 2902012, 'Rows of the section of the session', 6, 1, 2902644, 0, 0, 0, 1, 0, 1),
+  (2902651, 2902022, 'Rows of the section of the session', 6, 1, 2902644, 0, 0, 0, 1, 0, 1),
+  (2902652, 2902032, 'Rows of the section of the session', 6, 1, 2902644, 0, 0, 0, 1, 0, 1),
+  (2902653, 2902043, 'Rows of the section of the session', 6, 1, 2902644, 0, 0, 0, 1, 0, 1),
+  (2902654, 2902072, 'Rows of the section of the session', 6, 1, 2902644, 0, 0, 0, 1, 0, 1);
+insert into mdPluginParam (PluginParam_ID, Plugin_ID, PluginTypeParam_ID, ParamValue, ArrayIndex, IsConstValue, TreeLevel, Parent_ID, ParamExpr_ID) values
+  (2902660, 2902650, 2902645, 'AppEnv.Current.Section.ID', 0, 0, 0, 0, 0),
+  (2902661, 2902651, 2902645, 'AppEnv.Current.Section.ID', 0, 0, 0, 0, 0),
+  (2902662, 2902652, 2902645, 'AppEnv.Current.Section.ID', 0, 0, 0, 0, 0),
+  (2902663, 2902653, 2902645, 'AppEnv.Current.Section.ID', 0, 0, 0, 0, 0),
+  (2902664, 2902654, 2902645, 'AppEnv.Current.Section.ID', 0, 0, 0, 0, 0);
+-- the option screens: company and system information are memory tables (TableType 3) whose one row is built from the option
+-- values (TOption, kept in mymda_PreferFieldValue); their table sockets are Welroren.MDA.Tools' (107300/43073, 107549/43074)
+insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable, Timestamp) values
+  (107300, 'Option_CompanyInfo', 'Company information', null, 3, 10, 9, 0, 0, 0, 1, 0, 0, 43073),
+  (107549, 'Option_SystemInfo', 'System information', null, 3, 10, 9, 0, 0, 0, 1, 0, 0, 43074);
+insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsTitleField, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName) values
+  (2902701, 107300, 1, 'CompanyName', 'Company', 0, 19, 200, 0, 0, 1, 0, 1, 1, 0, 1, 1, 1, null),
+  (2902702, 107300, 2, 'Address', 'Address', 0, 19, 200, 0, 0, 1, 1, 0, 1, 0, 1, 1, 1, null),
+  (2902703, 107300, 3, 'Phone', 'Phone', 0, 18, 50, 0, 0, 1, 1, 0, 1, 0, 1, 1, 1, null),
+  (2902704, 107300, 4, 'LOGO1', 'Logo', 0, 264, 0, 0, 0, 1, 1, 0, 1, 0, 1, 1, 1, null),
+  (2902705, 107300, 5, 'LOGO2', 'Small logo', 0, 264, 0, 0, 0, 1, 1, 0, 1, 0, 1, 1, 1, null),
+  (2902711, 107549, 1, 'SYS_Title', 'System title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 0, 1, 1, 1, null),
+  (2902712, 107549, 2, 'SYS_DateType', 'Date format', 0, 267, 4, 0, 0, 1, 1, 0, 1, 0, 1, 1, 1, null),
+  (2902713, 107549, 3, 'IconMaintain', 'Icons', 0, 19, 200, 0, 0, 1, 1, 0, 0, 0, 0, 1, 1, null);
+insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID, Timestamp) values
+  (107206, 'Option_CompanyInfo', 'Company information', 2902721, 0, 3, 0, 0, 302, 301, 0, 0, 45850),
+  (107517, 'Option_SystemInfo', 'System information', 2902722, 0, 3, 0, 0, 302, 301, 0, 0, 45851);
+insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, MasterFieldMap, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code) values
+  (2902721, 107206, 107300, 'Option_CompanyInfo', 'Company information', 0, null, 1, 1, 1, 0, 0, 1, 0, 1, 0),
+  (2902722, 107517, 107549, 'Option_SystemInfo', 'System information', 0, null, 1, 1, 1, 0, 0, 1, 0, 1, 0);
+insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID, ServerPluginLoader_ID, App_ID, Timestamp) values
+  (107300, 7, 'Option_CompanyInfo', 0, 0, 9, 43073), (107549, 7, 'Option_SystemInfo', 0, 0, 9, 43074),
+  (107206, 12, 'Option_CompanyInfo', 0, 0, 3, 45850), (107517, 12, 'Option_SystemInfo', 0, 0, 3, 45851);
+-- two report formats of the form over mymda_AppEnv (16283), to prefer and to assign to roles
+insert into mdReportFmt (ReportFmt_ID, Form_ID, ReportFmt_Title, ReportKind_Code, RowPerPage, PrintCurrentRow) values
+  (2902801, 16283, 'Settings list', 0, 0, 0), (2902802, 16283, 'Settings card', 0, 0, 0);
 -- ==== end of MDA.Support ====

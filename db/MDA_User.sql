@@ -3,7 +3,8 @@
 create table mymda_AppDB (DB_ID int primary key, RealDB_Name nvarchar(100), Timestamp rowversion);
 create table mymda_Section (Section_ID int primary key, Section_Name nvarchar(50), Section_Title nvarchar(200), HintText nvarchar(max), DesignOn bit,
   DB_Name nvarchar(100), UUID uniqueidentifier, Timestamp rowversion);
-create table mymda_User (User_ID int primary key, Section_ID int, User_No nvarchar(50), User_Name nvarchar(100), IsActive bit, Timestamp rowversion);
+create table mymda_User (User_ID int, Section_ID int, User_No nvarchar(50), User_Name nvarchar(100), IsActive bit, Timestamp rowversion,
+  primary key (User_ID, Section_ID));
 create table mymda_UserLogin (User_ID int, Section_ID int, Password nvarchar(100), DefaultRole_ID int, Timestamp rowversion, primary key (User_ID, Section_ID));
 create table mymda_Role (Role_ID int, Section_ID int, Role_No nvarchar(50), Role_Title nvarchar(200), IsActive bit, Timestamp rowversion, primary key (Role_ID, Section_ID));
 create table mymda_UserRole (User_ID int, Role_ID int, Section_ID int, Timestamp rowversion, primary key (User_ID, Role_ID, Section_ID));
@@ -33,6 +34,8 @@ insert into mymda_AppEnv (AppEnv_ID, AppEnv_Name, AppEnv_Value) values (1, 'Sect
 create table mymda_Permission (Permission_ID int primary key, Parent_ID int, Permission_Name nvarchar(100), Permission_Title nvarchar(200), Timestamp rowversion);
 create table mymda_RolePermission (Role_ID int, Permission_ID int, Timestamp rowversion, primary key (Role_ID, Permission_ID));
 create table mymda_ReportFmtAssign (Role_ID int, ReportFmt_ID int, Timestamp rowversion, primary key (Role_ID, ReportFmt_ID));
+-- a section records the section it was copied from
+alter table mymda_Section add FromSection_ID int;
 create table mymda_PreferFieldValue (PreferFieldValue_ID int primary key, Table_ID int, Field_ID int, Role_ID int, User_ID int, Section_ID int,
   RecSrc_Code int, ValueStr nvarchar(max), Timestamp rowversion);
 GO

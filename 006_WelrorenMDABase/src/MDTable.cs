@@ -787,12 +787,13 @@ namespace Welroren.MDA.Base
                 else
                     e.ResultDataSet = Entity.EntityServer.FetchData(TableName, e);
             }
+            // FetchedData sees the fetched rows before they are merged (the sockets fill their own columns in them)
+            if (FetchedData != null)
+                FetchedData(this, e);
             DataTable data = GetResultTable(e.ResultDataSet);
             if (data != null)
                 MergeData(data, false);
             FPageEof = count <= 0 || data == null || data.Rows.Count < count;
-            if (FetchedData != null)
-                FetchedData(this, e);
         }
 
         private DataTable GetResultTable(DataSet ds)

@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
 using System.Configuration;
 using System.Data;
 using MDA.Tests.Server;
@@ -144,6 +147,165 @@ namespace MDA.Tests.Support
             LoginAgain("admin", "admin");
             Assert.Equal(2902001, AppEnv.Current.Session.RoleID);
             ChangeRole(1);
+        }
+
+        private static DataRow[] OldSessions(MDEntityClient sessions)
+        {
+            sessions.Close();
+            sessions.Open();
+            return sessions.MTable.Select("Login_Time < #2022-01-01#", "Login_Time");
+        }
+
+        /// <summary>Runs the step while a timer answers each modal window it opens.</summary>
+        private static void Answering(Func<Form, DialogResult> answer, Action step)
+        {
+            using (Timer timer = new Timer { Interval = 100 })
+            {
+                List<Form> seen = Application.OpenForms.Cast<Form>().ToList();
+                timer.Tick += (s, e) =>
+                {
+                    Form dialog = Application.OpenForms.Cast<Form>().ToArray().LastOrDefault(f => f.Modal && !seen.Contains(f));
+                    if (dialog == null)
+                        return;
+                    seen.Add(dialog);
+                    dialog.DialogResult = answer(dialog);
+                };
+                timer.Start();
+                step();
+            }
+        }
+
+        [Fact]
+        public void TheSessionLogIsDeletedBeforeTheDateAsked()
+        {
+            DateTime asked = DateTime.MinValue;
+            using (MDEntityClient sessions = MDEntityClient.Build("mymda_Session_Manager"))
+            {
+                DataRow[] old = OldSessions(sessions);
+                Assert.Equal(2, old.Length);
+                object[] first = old[0].ItemArray;
+                Answering(dialog =>
+                {
+                    asked = ((InputDateForm)dialog).SelectedDate;
+                    ((InputDateForm)dialog).SelectedDate = new DateTime(2021, 1, 1);
+                    return DialogResult.OK;
+                }, () => Assert.True(sessions.Funcs["DeleteLog", true].Execute(null)));
+                Assert.Equal(DateTime.Today.AddDays(-90), asked.Date);
+                old = OldSessions(sessions);
+                Assert.Equal(new DateTime(2021, 3, 1, 9, 0, 0), old.Single()["Login_Time"]);
+
+                DataRow again = sessions.MTable.NewRow(false);
+                again.ItemArray = first;
+                sessions.MTable.Rows.Add(again);
+                Assert.True(sessions.ApplyUpdate());
+            }
+        }
+
+        [Fact]
+        public void ASectionAddedFromTheCurrentOneIsOneToLogInTo()
+        {
+            string name = "S" + DateTime.Now.Ticks;
+            int dialogs = 0;
+            using (MDEntityClient added = MDEntityClient.Build("mymda_Section_Add"))
+            {
+                added.MTable.OpenEmpty();
+                DataRow row = added.MTable.NewRow(true);
+                row["FromSection_ID"] = AppEnv.Current.Section.ID;
+                row["Section_Name"] = name;
+                row["Section_Title"] = "Copy of Main";
+                row["DB_Name"] = "MDA_Data";
+                added.MTable.Rows.Add(row);
+                added.MTable.DefaultSource.Position = 0;
+                // asked to save the new section first, then told that it is added
+                Answering(dialog => ++dialogs == 1 ? DialogResult.Yes : DialogResult.OK, () => Assert.True(added.Funcs["Confirm", true].Execute(null)));
+            }
+            Assert.Equal(2, dialogs);
+            client.Dispose();
+            client = AppEnvClient.Login(ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None), new LoginInfo
+            {
+                ServerURL = server.Url,
+                ProtocalType = MDProtocolType.BasicHttpBinding,
+                SectName = name,
+                User_No = "admin",
+                Password = "admin",
+                ComputerName = "localhost"
+            });
+            Assert.Equal(name, AppEnv.Current.Section.Section_Name);
+        }
+
+        // the option tables are app 9's (their table sockets are Welroren.MDA.Tools'), so saving them needs app 9's server library
+        [Fact(Skip = "until app 9 (MDAStudio) has its server library (mdApp.ServerDll_ID), which the designer's branch adds")]
+        public void CompanyInformationWithItsLogoIsSavedAndReadBack()
+        {
+            string name = "Company " + DateTime.Now.Ticks;
+            byte[] logo = { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A, 1, 2, 3 };
+            using (MDEntityClient info = MDEntityClient.Build("Option_CompanyInfo"))
+            {
+                info.Open();
+                RecEventContext row = info.MTable.CurrentRecord(true);
+                row["CompanyName"].Value = name;
+                row["LOGO1"].Value = logo;
+                Assert.True(info.ApplyUpdate());
+            }
+            LoginAgain("admin", "admin");
+            using (MDEntityClient info = MDEntityClient.Build("Option_CompanyInfo"))
+            {
+                info.Open();
+                RecEventContext row = info.MTable.CurrentRecord(true);
+                Assert.Equal(name, row["CompanyName"].AsString);
+                Assert.Equal(logo, (byte[])row["LOGO1"].Value);
+            }
+        }
+
+        private static int PreferredFormat(int? prefer)
+        {
+            using (MDEntityClient formats = MDEntityClient.Build("mdReportFmt_Prefer"))
+            {
+                formats.Open(new TWhereInfo("Form_ID", TWhereOperator.Equal, 16283), true);
+                if (prefer != null)
+                {
+                    foreach (DataRow row in formats.MTable.Rows)
+                        row["IsPrefer"] = TConvert.ToInt(row["ReportFmt_ID"]) == prefer;
+                    Assert.True(formats.ApplyUpdate());
+                }
+                DataRow[] preferred = formats.MTable.Select("IsPrefer = true");
+                return preferred.Length == 0 ? 0 : TConvert.ToInt(preferred.Single()["ReportFmt_ID"]);
+            }
+        }
+
+        [Fact]
+        public void TheReportFormatAUserPrefersIsMarkedWhenTheFormatsAreListed()
+        {
+            PreferredFormat(2902802);
+            Assert.Equal(2902802, PreferredFormat(null));
+            PreferredFormat(2902801);
+            Assert.Equal(2902801, PreferredFormat(null));
+        }
+
+        private static bool AssignedToRole(int formatID, int roleID, bool? assign)
+        {
+            using (MDEntityClient roles = MDEntityClient.Build("mymdaRoleReportAssign"))
+            {
+                roles.Props.Add("ReportFmtID", ParamDirection.Input, formatID);
+                roles.Open();
+                DataRow role = roles.MTable.Rows.Find(roleID);
+                if (assign != null)
+                {
+                    role["IsAssign"] = assign;
+                    Assert.True(roles.ApplyUpdate());
+                }
+                return TConvert.ToBoolean(role["IsAssign"]);
+            }
+        }
+
+        [Fact]
+        public void AReportFormatAssignedToARoleStaysAssigned()
+        {
+            AssignedToRole(2902801, 2902001, true);
+            Assert.True(AssignedToRole(2902801, 2902001, null));
+            Assert.False(AssignedToRole(2902802, 2902001, null));
+            AssignedToRole(2902801, 2902001, false);
+            Assert.False(AssignedToRole(2902801, 2902001, null));
         }
     }
 }
