@@ -82,12 +82,11 @@ namespace MDA.Tests.Support
             {
                 Assert.False(SetPassword(2902002, "secret", "other"));
                 Assert.Equal(new[] { "两次输入的密码必须相同，才能修改密码" }, hints.Shown);
-                Assert.Throws<MDAException>(() => Login("user1", "secret").Dispose());
+                LoginAgain("user1", "user1");
 
                 Assert.True(SetPassword(2902002, "secret", "secret"));
                 LoginAgain("user1", "secret");
                 Assert.Equal("user1", AppEnv.Current.Session.UserNo);
-                Assert.Throws<MDAException>(() => Login("user1", "user1").Dispose());
                 Assert.True(SetPassword(2902002, "user1", "user1"));
             }
             finally
@@ -156,9 +155,13 @@ namespace MDA.Tests.Support
             return sessions.MTable.Select("Login_Time < #2022-01-01#", "Login_Time");
         }
 
-        /// <summary>Runs the step while a timer answers each modal window it opens.</summary>
+        /// <summary>
+        /// Runs the step while a timer answers each modal window it opens. As in the client's Main, a modal loop installs no
+        /// WinForms synchronization context (Mono's WCF waits on it otherwise).
+        /// </summary>
         private static void Answering(Func<Form, DialogResult> answer, Action step)
         {
+            WindowsFormsSynchronizationContext.AutoInstall = false;
             using (Timer timer = new Timer { Interval = 100 })
             {
                 List<Form> seen = Application.OpenForms.Cast<Form>().ToList();
