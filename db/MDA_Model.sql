@@ -665,6 +665,7 @@ insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Co
   (2902050, 'mymda_Permission', 'Permissions', 'mymda_Permission', 0, 10, 3, 0, 61, 0, 1, 0, 1),
   (2902060, 'mymda_RolePermission', 'Permissions of the roles', 'mymda_RolePermission', 0, 10, 3, 0, 61, 0, 1, 0, 1),
   (2902070, 'mymda_UserLogin', 'Logins', 'mymda_UserLogin', 0, 10, 3, 0, 61, 0, 1, 0, 1),
+  (2902080, 'mymda_Section_Edit', 'Sections', 'mymda_Section', 0, 10, 3, 0, 61, 0, 1, 0, 1),
   (2902090, 'mymda_Section_Add', 'New section', 'mymda_Section', 0, 10, 3, 0, 61, 0, 1, 0, 1),
   (2902100, 'mymda_ReportFmtAssign', 'Report formats of the roles', 'mymda_ReportFmtAssign', 0, 10, 3, 0, 61, 0, 1, 0, 1),
   (2902110, 'mdReportFmt_List', 'Report formats', 'mdReportFmt', 0, 1, 3, 0, 61, 0, 1, 0, 1),
@@ -706,10 +707,11 @@ insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, Fiel
   (2902072, 2902070, 2, 'Section_ID', 'Section', 0, 17, 4, 0, 1, 0, 0, 0, 1, 1, 1, 1, 1, 'Section_ID'),
   (2902073, 2902070, 3, 'DefaultRole_ID', 'Role', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'DefaultRole_ID'),
   (2902074, 2902070, 4, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp'),
-  (2902075, 278870, 4, 'Section_Title', 'Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Section_Title'),
-  (2902076, 278870, 5, 'DB_Name', 'Database', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'DB_Name'),
-  (2902077, 278870, 6, 'DesignOn', 'Design', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'DesignOn'),
-  (2902078, 278870, 7, 'HintText', 'Hint', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'HintText'),
+  (2902081, 2902080, 1, 'Section_ID', 'ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Section_ID'),
+  (2902082, 2902080, 2, 'Section_Name', 'Name', 0, 18, 50, 0, 0, 1, 0, 0, 1, 1, 1, 1, 1, 'Section_Name'),
+  (2902083, 2902080, 3, 'Section_Title', 'Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Section_Title'),
+  (2902084, 2902080, 4, 'DB_Name', 'Database', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'DB_Name'),
+  (2902085, 2902080, 5, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp'),
   (2902091, 2902090, 1, 'Section_ID', 'ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Section_ID'),
   (2902092, 2902090, 2, 'Section_Name', 'Name', 0, 18, 50, 0, 0, 1, 0, 0, 1, 1, 1, 1, 1, 'Section_Name'),
   (2902093, 2902090, 3, 'Section_Title', 'Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Section_Title'),
@@ -763,7 +765,7 @@ insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title,
   (2902308, 273189, 2902030, 'RoleList', 'Roles', 0, null, 1, 1, 1, 0, 0, 0, 1, 1, 0),
   (2902309, 273189, 2902050, 'PermissionList', 'Permissions', 0, null, 2, 0, 1, 0, 0, 1, 1, 0, 0),
   (2902310, 273189, 2902060, 'RolePermission', 'Permissions of the roles', 0, null, 3, 0, 1, 1, 1, 1, 1, 0, 0),
-  (2902311, 336369, 278870, 'mymda_Section', 'Sections', 0, null, 1, 1, 1, 0, 0, 1, 1, 1, 0),
+  (2902311, 336369, 2902080, 'mymda_Section', 'Sections', 0, null, 1, 1, 1, 0, 0, 1, 1, 1, 0),
   (2902312, 350405, 2902090, 'mymda_Section_Add', 'New section', 0, null, 1, 1, 1, 0, 1, 1, 1, 1, 0),
   (2902313, 158104, 2902110, 'mdReportFmt_List', 'Report formats', 0, null, 1, 1, 1, 0, 0, 1, 1, 1, 0),
   (2902314, 158104, 278880, 'mymda_ReportFmtPrefer', 'Preferred report formats', 0, null, 2, 0, 1, 1, 1, 1, 1, 0, 0),
@@ -908,4 +910,79 @@ insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID,
 -- two report formats of the form over mymda_AppEnv (16283), to prefer and to assign to roles
 insert into mdReportFmt (ReportFmt_ID, Form_ID, ReportFmt_Title, ReportKind_Code, RowPerPage, PrintCurrentRow) values
   (2902801, 16283, 'Settings list', 0, 0, 0), (2902802, 16283, 'Settings card', 0, 0, 0);
+-- the support screens' forms, under the child form base (51): a grid or editors under its layout (2910101), the functions of
+-- the entity as items of a menu of their own in the form's menu bar (2910401; items of type 2902901 run their function on a
+-- click, MDA.Forms' PopupMenuItemBuilder); the forms whose sockets MDA.Support registers keep their ids and timestamps
+insert into mdClass (Class_ID, Assembly_ID, ClassType_ID, ClassName, ClassTitle) values (2902902, 2900001, 3, 'PopupMenuItemBuilder', 'Function item');
+insert into mdCommandType (CommandType_ID, CommandType_Name, App_ID, BuilderClass_ID, PluginLoader_ID, Icon_ID, IsContainer) values
+  (2902901, 'FunctionItem', 3, 2902902, 0, 0, 0);
+insert into mdForm (Form_ID, Form_Name, Form_Title, Entity_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, Class_ID, PluginLoader_ID, ContextMenuForm_ID, ContextMenu_ID, Icon_ID, OpenStyle_Code, Timestamp) values
+  (2902911, 'mymda_User_Edit', 'Users', 16131, 3, 0, 51, 0, 0, 0, 0, 0, 0, 1, null),
+  (2902912, 'mymda_UserPassWord', 'Password', 283646, 3, 0, 51, 0, 0, 0, 0, 0, 0, 1, null),
+  (2902913, 'mymda_User_Self', 'My account', 2500143, 3, 0, 51, 0, 0, 0, 0, 0, 0, 1, null),
+  (2902914, 'mymda_Session_Manager', 'Sessions', 278850, 3, 0, 51, 0, 0, 0, 0, 0, 0, 1, null),
+  (2902915, 'mymda_Session_His', 'Session history', 278850, 3, 0, 51, 0, 0, 0, 0, 0, 0, 1, null),
+  (2902916, 'mymda_Section_Edit', 'Sections', 336369, 3, 0, 51, 0, 0, 0, 0, 0, 0, 1, null),
+  (2902917, 'mymda_Section_Add', 'New section', 350405, 3, 0, 51, 0, 0, 0, 0, 0, 0, 1, null),
+  (276908, 'mymda_UserRole_Assign', 'Roles of the users', 276902, 3, 0, 51, 0, 0, 0, 0, 0, 0, 1, 45605),
+  (2902918, 'mymda_UserRole_Change', 'Change role', 215393, 3, 0, 51, 0, 0, 0, 0, 0, 0, 1, null),
+  (164685, 'mdReportFmt_Prefer', 'Preferred report format', 158104, 3, 0, 51, 0, 0, 0, 0, 0, 0, 1, 45599);
+insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID, ServerPluginLoader_ID, App_ID, Timestamp) values
+  (276908, 16, 'mymda_UserRole_Assign', 0, 0, 3, 45605), (164685, 16, 'mdReportFmt_Prefer', 0, 0, 3, 45599);
+insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name, Control_Title, ControlType_ID, ETable_ID, Field_ID, Function_ID, Command_ID, CommandForm_ID, IsActive, IsNative) values
+  (2902921, 2902911, 2910101, 1, 'UsersGrid', 'Users', 14701, 2902301, 0, 0, 0, 0, 1, 0),
+  (2902922, 2902911, 2902921, 1, null, null, 2910022, 2902301, 2902013, 0, 0, 0, 1, 0),
+  (2902923, 2902911, 2902921, 2, null, null, 2910022, 2902301, 2902014, 0, 0, 0, 1, 0),
+  (2902924, 2902911, 2902921, 3, null, null, 2910022, 2902301, 2902015, 0, 0, 0, 1, 0),
+  (2902925, 2902912, 2910101, 1, 'NewPassword', null, 2910022, 2902303, 2902023, 0, 0, 0, 1, 0),
+  (2902926, 2902912, 2910101, 2, 'ConfirmPassword', null, 2910022, 2902303, 2902024, 0, 0, 0, 1, 0),
+  (2902927, 2902913, 2910101, 1, 'User_No', null, 2910022, 2902302, 2902013, 0, 0, 0, 1, 0),
+  (2902928, 2902913, 2910101, 2, 'User_Name', null, 2910022, 2902302, 2902014, 0, 0, 0, 1, 0),
+  (2902929, 2902914, 2910101, 1, 'SessionsGrid', 'Sessions', 14701, 278859, 0, 0, 0, 0, 1, 0),
+  (2902930, 2902914, 2902929, 1, null, null, 2910022, 278859, 278853, 0, 0, 0, 1, 0),
+  (2902931, 2902914, 2902929, 2, null, null, 2910022, 278859, 278855, 0, 0, 0, 1, 0),
+  (2902932, 2902914, 2902929, 3, null, null, 2910022, 278859, 278856, 0, 0, 0, 1, 0),
+  (2902933, 2902914, 2902929, 4, null, null, 2910022, 278859, 278857, 0, 0, 0, 1, 0),
+  (2902934, 2902915, 2910101, 1, 'HistoryGrid', 'Sessions', 14701, 278859, 0, 0, 0, 0, 1, 0),
+  (2902935, 2902915, 2902934, 1, null, null, 2910022, 278859, 278853, 0, 0, 0, 1, 0),
+  (2902936, 2902915, 2902934, 2, null, null, 2910022, 278859, 278856, 0, 0, 0, 1, 0),
+  (2902937, 2902915, 2902934, 3, null, null, 2910022, 278859, 278857, 0, 0, 0, 1, 0),
+  (2902938, 2902916, 2910101, 1, 'SectionsGrid', 'Sections', 14701, 2902311, 0, 0, 0, 0, 1, 0),
+  (2902939, 2902916, 2902938, 1, null, null, 2910022, 2902311, 2902082, 0, 0, 0, 1, 0),
+  (2902940, 2902916, 2902938, 2, null, null, 2910022, 2902311, 2902083, 0, 0, 0, 1, 0),
+  (2902941, 2902916, 2902938, 3, null, null, 2910022, 2902311, 2902084, 0, 0, 0, 1, 0),
+  (2902942, 2902917, 2910101, 1, 'Section_Name', null, 2910022, 2902312, 2902092, 0, 0, 0, 1, 0),
+  (2902943, 2902917, 2910101, 2, 'Section_Title', null, 2910022, 2902312, 2902093, 0, 0, 0, 1, 0),
+  (2902944, 2902917, 2910101, 3, 'DB_Name', null, 2910022, 2902312, 2902094, 0, 0, 0, 1, 0),
+  (2902945, 276908, 2910101, 1, 'UsersGrid', 'Users', 14701, 2902304, 0, 0, 0, 0, 1, 0),
+  (2902946, 276908, 2902945, 1, null, null, 2910022, 2902304, 2902013, 0, 0, 0, 1, 0),
+  (2902947, 276908, 2902945, 2, null, null, 2910022, 2902304, 2902014, 0, 0, 0, 1, 0),
+  (2902948, 276908, 2910101, 2, 'RoleListEx', 'Roles', 14701, 2902305, 0, 0, 0, 0, 1, 0),
+  (2902949, 276908, 2902948, 1, null, null, 2910022, 2902305, 2902036, 0, 0, 0, 1, 0),
+  (2902950, 276908, 2902948, 2, null, null, 2910022, 2902305, 2902034, 0, 0, 0, 1, 0),
+  (2902951, 2902918, 2910101, 1, 'DefaultRole_ID', null, 2910022, 2902307, 2902073, 0, 0, 0, 1, 0),
+  (2902952, 164685, 2910101, 1, 'GridmdReportFmt', 'Report formats', 14701, 2902313, 0, 0, 0, 0, 1, 0),
+  (2902953, 164685, 2902952, 1, null, null, 2910022, 2902313, 2902114, 0, 0, 0, 1, 0),
+  (2902954, 164685, 2902952, 2, null, null, 2910022, 2902313, 2902113, 0, 0, 0, 1, 0);
+insert into mdCommand (Command_ID, Form_ID, Parent_ID, Command_No, Command_Name, Command_Title, CommandType_ID, Function_ID, LinkCommand_ID, LinkForm_ID, Icon_ID, IsActive, IsOnMenu, IsSeperate, HasChecking, IsAltDown, IsCtrlDown, IsShiftDown, ShortCutChar) values
+  (2902971, 2902911, 2910401, 2, 'UserFuncs', 'User', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2902972, 2902911, 2902971, 1, 'Password', 'Set password', 2902901, 2902401, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2902973, 2902912, 2910401, 2, 'PasswordFuncs', 'Password', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2902974, 2902912, 2902973, 1, 'Confirm', 'Confirm', 2902901, 2902403, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2902975, 2902913, 2910401, 2, 'SelfFuncs', 'Account', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2902976, 2902913, 2902975, 1, 'SetPassWord', 'Change my password', 2902901, 2902402, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2902977, 2902914, 2910401, 2, 'SessionFuncs', 'Sessions', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2902978, 2902914, 2902977, 1, 'DeleteLog', 'Delete the log', 2902901, 2901001, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2902979, 2902914, 2902977, 2, 'HistoryLog', 'History', 2902901, 2901002, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2902980, 2902916, 2910401, 2, 'SectionFuncs', 'Section', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2902981, 2902916, 2902980, 1, 'Insert', 'Add a section', 2902901, 2902404, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2902982, 2902917, 2910401, 2, 'SectionAddFuncs', 'Section', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2902983, 2902917, 2902982, 1, 'Confirm', 'Confirm', 2902901, 2902405, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0);
+-- the entries of the main menu (mdMenu) of the seeded user's app (10) that open these forms
+insert into mdMenu (Menu_ID, Parent_ID, App_ID, Menu_No, Menu_Name, Menu_Title, Form_ID, Command_ID, Icon_ID, IsActive) values
+  (2902990, 0, 10, 90, 'SupportMenu', 'System management', 0, 0, 0, 1),
+  (2902991, 2902990, 10, 1, 'Users', 'Users', 2902911, 0, 0, 1), (2902992, 2902990, 10, 2, 'MyAccount', 'My account', 2902913, 0, 0, 1),
+  (2902993, 2902990, 10, 3, 'UserRoles', 'Roles of the users', 276908, 0, 0, 1), (2902994, 2902990, 10, 4, 'ChangeRole', 'Change role', 2902918, 0, 0, 1),
+  (2902995, 2902990, 10, 5, 'Sessions', 'Sessions', 2902914, 0, 0, 1), (2902996, 2902990, 10, 6, 'Sections', 'Sections', 2902916, 0, 0, 1),
+  (2902997, 2902990, 10, 7, 'ReportFormats', 'Preferred report format', 164685, 0, 0, 1);
 -- ==== end of MDA.Support ====
