@@ -817,10 +817,6 @@ insert into mdPluginParam (PluginParam_ID, Plugin_ID, PluginTypeParam_ID, ParamV
   (2902616, 2902615, 2902612, 'delete from mymda_Session where Login_Time < @Start_Date', 0, 1, 0, 0, 0),
   (2902617, 2902615, 2902613, 'DBOpenType.OpenNonQuery', 0, 1, 0, 0, 0),
   (2902618, 2902615, 2902614, 'Welroren.MDA.PlugIn.FuncExecutorOption.Execute', 0, 1, 0, 0, 0);
--- the parameters of the plugin types reach the caches with their types (PluginTypeDefine reads them as its second result)
-insert into mdTableCore (Table_ID, Table_Name, KeyField_Name) values (2902619, 'mdPluginTypeParam', 'PluginTypeParam_ID');
-insert into mdTableCache (Table_ID, Table_Name, TableType_Code, DB_ID, App_ID, CacheType_Code) values (2902619, 'mdPluginTypeParam', 0, 1, 2, 1);
-update mdProvider set LoadSQL = 'select * from mdPluginType where PluginType_ID in (@ID); select * from mdPluginTypeParam where PluginType_ID in (@ID) order by PluginType_ID, Param_No' where Provider_ID = 20;
 -- a section added from the current one (mymda_Section_Add) gets its users, logins, roles, role permissions and id counter copied
 -- on the server once its row is inserted (TableSQLExecutor2 on the entity's table, after the update, for the added records), so that one can
 -- log in to it
@@ -978,11 +974,1769 @@ insert into mdCommand (Command_ID, Form_ID, Parent_ID, Command_No, Command_Name,
   (2902981, 2902916, 2902980, 1, 'Insert', 'Add a section', 2902901, 2902404, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
   (2902982, 2902917, 2910401, 2, 'SectionAddFuncs', 'Section', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
   (2902983, 2902917, 2902982, 1, 'Confirm', 'Confirm', 2902901, 2902405, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0);
--- the entries of the main menu (mdMenu) of the seeded user's app (10) that open these forms
+-- the entries of the main menu (mdMenu) of the support app (3) that open these forms (the main menu form, mdMainMenu, lists them)
 insert into mdMenu (Menu_ID, Parent_ID, App_ID, Menu_No, Menu_Name, Menu_Title, Form_ID, Command_ID, Icon_ID, IsActive) values
-  (2902990, 0, 10, 90, 'SupportMenu', 'System management', 0, 0, 0, 1),
-  (2902991, 2902990, 10, 1, 'Users', 'Users', 2902911, 0, 0, 1), (2902992, 2902990, 10, 2, 'MyAccount', 'My account', 2902913, 0, 0, 1),
-  (2902993, 2902990, 10, 3, 'UserRoles', 'Roles of the users', 276908, 0, 0, 1), (2902994, 2902990, 10, 4, 'ChangeRole', 'Change role', 2902918, 0, 0, 1),
-  (2902995, 2902990, 10, 5, 'Sessions', 'Sessions', 2902914, 0, 0, 1), (2902996, 2902990, 10, 6, 'Sections', 'Sections', 2902916, 0, 0, 1),
-  (2902997, 2902990, 10, 7, 'ReportFormats', 'Preferred report format', 164685, 0, 0, 1);
+  (2902990, 0, 3, 90, 'SupportMenu', 'System management', 0, 0, 0, 1),
+  (2902991, 2902990, 3, 1, 'Users', 'Users', 2902911, 0, 0, 1), (2902992, 2902990, 3, 2, 'MyAccount', 'My account', 2902913, 0, 0, 1),
+  (2902993, 2902990, 3, 3, 'UserRoles', 'Roles of the users', 276908, 0, 0, 1), (2902994, 2902990, 3, 4, 'ChangeRole', 'Change role', 2902918, 0, 0, 1),
+  (2902995, 2902990, 3, 5, 'Sessions', 'Sessions', 2902914, 0, 0, 1), (2902996, 2902990, 3, 6, 'Sections', 'Sections', 2902916, 0, 0, 1),
+  (2902997, 2902990, 3, 7, 'ReportFormats', 'Preferred report format', 164685, 0, 0, 1);
 -- ==== end of MDA.Support ====
+-- ==== the designer (issue 15, app 9 MDAStudio, client library Welroren.MDA.Tools): its workbench and main menu, and the model of
+-- the md* tables that its forms edit; rows 9901001-9904999 besides the host ids and timestamps that 005's SocketProvider registers ====
+-- A session works in the app that its server runs (CloudAppEnv: -AppID, 10 by default): a server started with -AppID=9 opens the
+-- designer's workbench (9901001, over the default workbench 82) after login. Its menu bar shows the children of the designer's main
+-- menu form (9901002, over the main menu 83: the System menu and its items are inherited, MyApp's menu is hidden).
+insert into mdForm (Form_ID, Form_Name, Form_Title, Entity_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, Class_ID, PluginLoader_ID, ContextMenuForm_ID, ContextMenu_ID, Icon_ID, OpenStyle_Code) values
+  (9901001, 'StudioWorkbench', 'MDA Studio', 2900081, 9, 0, 82, 0, 0, 0, 0, 0, 0, 2),
+  (9901002, 'StudioMainMenu', 'MDA Studio menu', 2900081, 9, 0, 83, 1, 0, 0, 0, 0, 0, 2);
+insert into mdCommand (Command_ID, Form_ID, Parent_ID, Command_No, Command_Name, Command_Title, CommandType_ID, Function_ID, LinkCommand_ID, LinkForm_ID, Icon_ID, IsActive, IsOnMenu, IsSeperate, HasChecking, IsAltDown, IsCtrlDown, IsShiftDown, ShortCutChar) values
+  (9901011, 9901001, 2900101, 1, 'MainMenuItems', 'Main menu', 43, 0, 2900301, 9901002, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (9901012, 9901001, 2900111, 1, 'ToolSample1', 'Sample 1', 42, 0, 2900311, 83, 0, 0, 1, 0, 0, 0, 0, 0, 0),
+  (9901021, 9901002, 2900301, 2, 'MyAppMenu', 'MyApp', 2900022, 0, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0),
+  (9901022, 9901002, 2900301, 3, 'ModelMenu', 'Model', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0);
+update mdApp set WorkbenchForm_ID = 9901001, MainMenuForm_ID = 9901002 where App_ID = 9;
+-- the designer's new ids (section 9 of the model database) start above the ids of the seed
+update mymda_ID set NextID = 12000000 where Section_ID = 9;
+-- ==== the designer, part 2 (issue 16, folder 005): screens, plug-ins, apps and tools; rows 9905001-9909999 besides the ids and
+-- timestamps that 005's SocketProvider registers for its hosts ====
+-- the action fields of the designer's tables (a button that opens the plugins, partial code or documents of a record)
+insert into mdAtom (Atom_ID, Atom_Name, Atom_Title, FieldType_Code, StoreLen, DecLen, Ancestor_ID, IsActive, App_ID) values
+  (9905001, 'Action', 'Action', 91, 0, 0, 0, 1, 9);
+-- the designer's server library, built on the server from the model (SocketProvider of the hosts of app 9), as MyApp's
+insert into mdAssembly (Assembly_ID, Assembly_Name, Assembly_Title, App_ID, DllType_Code, IsDynamic, Location_Code, NameSpace, UsingNameSpaces) values
+  (9905002, 'MDA.Studio.Server', 'MDA Studio server', 9, 3, 1, 16, 'MDA.Studio.Server', 'System;System.Collections.Generic;System.Data;Welroren.MDA.Utils;Welroren.MDA.Base;Welroren.MDA.PlugIn');
+insert into mdAssemblyVersion (Assembly_ID, DeployVersion, RecVersion) values (9905002, 1, 1);
+insert into mdAssemblyRef (AssemblyRef_ID, Assembly_ID, RefAssembly_ID) values (9905003, 9905002, 1), (9905004, 9905002, 3), (9905005, 9905002, 2);
+update mdApp set ServerDll_ID = 9905002 where App_ID = 9;
+-- the columns of the model tables that the designer's forms edit and the code reads
+alter table mdCommand add Class_ID int;
+-- forms: the forms of the model with their controls and commands (mdForm.List, mdForm.AddBox, mdForm_Dup, mdForm.Edit)
+insert into mdTable (Table_ID, Table_Name, Table_Title, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable) values
+  (9905140, 'mdForm_Dup', 'Duplicate a form', 3, 1, 9, 0, 0, 0, 1, 0, 0),
+  (9905701, 'mdCommand_Helps', 'Commands of the ancestor', 3, 1, 9, 0, 0, 0, 1, 0, 0);
+insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable, Timestamp, SelectForm_ID) values
+  (9905058, 'mdEntity_Ref', 'Entities', 'mdEntity', 0, 1, 9, 0, 61, 0, 1, 0, 1, null, 9906170),
+  (9905104, 'mdPath_Ref', 'Paths', 'mdPath', 0, 1, 9, 0, 61, 0, 1, 0, 1, null, null),
+  (77608, 'mdForm_Edit', 'Forms', 'mdForm', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43035, null),
+  (128919, 'mdForm_Add', 'New form', null, 3, 1, 9, 0, 0, 0, 1, 0, 0, 43081, null),
+  (77564, 'mdControl_Edit', 'Controls', 'mdControl', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43014, null),
+  (157074, 'mdControl_List', 'Controls', 'mdControl', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43086, null),
+  (116939, 'mdCommand_Edit', 'Commands', 'mdCommand', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43075, null),
+  (192768, 'mdCommand_List', 'Commands', 'mdCommand', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43150, null);
+insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsTitleField, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive) values
+  (9905123, 77608, 14, 'Plugin', 'Plugin', 4, 9905001, 0, 0, 0, 1, 1, 0, 1, 1, 0, 0, 1),
+  (9905124, 77608, 15, 'PartialCode', 'PartialCode', 4, 9905001, 0, 0, 0, 1, 1, 0, 1, 1, 0, 0, 1),
+  (9905125, 77608, 16, 'Documents', 'Documents', 4, 9905001, 0, 0, 0, 1, 1, 0, 1, 1, 0, 0, 1),
+  (9905164, 77564, 19, 'Plugin', 'Plugin', 4, 9905001, 0, 0, 0, 1, 1, 0, 1, 1, 0, 0, 1),
+  (9905183, 157074, 19, 'Plugin', 'Plugin', 4, 9905001, 0, 0, 0, 1, 1, 0, 1, 1, 0, 0, 1),
+  (9905206, 116939, 23, 'Plugin', 'Plugin', 4, 9905001, 0, 0, 0, 1, 1, 0, 1, 1, 0, 0, 1),
+  (9905229, 192768, 23, 'Plugin', 'Plugin', 4, 9905001, 0, 0, 0, 1, 1, 0, 1, 1, 0, 0, 1);
+insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsTitleField, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName, Parent_ID, LookupField_ID, LookupType_Code, RefTable_ID, RefField_ID, RefTable_Code, DefaultExpr_ID) values
+  (9905059, 9905058, 1, 'Entity_ID', 'Entity ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Entity_ID', null, null, null, null, null, null, null),
+  (9905064, 9905058, 2, 'Entity_Name', 'Entity Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Entity_Name', null, null, null, null, null, null, null),
+  (9905065, 9905058, 3, 'Entity_Title', 'Entity Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Entity_Title', null, null, null, null, null, null, null),
+  (9905066, 9905104, 1, 'Path_ID', 'Path ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Path_ID', null, null, null, null, null, null, null),
+  (9905067, 9905104, 2, 'Parent_ID', 'Parent ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Parent_ID', null, null, null, null, null, null, null),
+  (9905068, 9905104, 3, 'Path_Name', 'Path Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Path_Name', null, null, null, null, null, null, null),
+  (9905069, 9905104, 4, 'Path_Title', 'Path Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Path_Title', null, null, null, null, null, null, null),
+  (9905070, 9905104, 5, 'Tree_No', 'Tree No', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Tree_No', null, null, null, null, null, null, null),
+  (9905071, 77608, 1, 'Form_ID', 'Form ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Form_ID', null, null, null, null, null, null, null),
+  (9905111, 77608, 2, 'Form_Name', 'Form Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Form_Name', null, null, null, null, null, null, null),
+  (9905112, 77608, 3, 'Form_Title', 'Form Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Form_Title', null, null, null, null, null, null, null),
+  (9905113, 77608, 4, 'Entity_ID', 'Entity ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Entity_ID', null, null, null, 9905058, 9905059, 3, null),
+  (9905114, 77608, 5, 'Entity_Name', 'Entity Name', 2, 18, 100, 0, 0, 1, 1, 0, 1, 1, 0, 1, 1, null, 9905113, 9905064, 2, null, null, null, null),
+  (9905072, 77608, 6, 'App_ID', 'App ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'App_ID', null, null, null, null, null, null, null),
+  (9905073, 77608, 7, 'Path_ID', 'Path ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Path_ID', null, null, null, null, null, null, null),
+  (9905117, 77608, 8, 'Ancestor_ID', 'Ancestor ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Ancestor_ID', null, null, null, null, null, null, null),
+  (9905074, 77608, 9, 'IsAbstract', 'IsAbstract', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsAbstract', null, null, null, null, null, null, null),
+  (9905119, 77608, 10, 'Class_ID', 'Class ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Class_ID', null, null, null, null, null, null, null),
+  (9905120, 77608, 11, 'Icon_ID', 'Icon ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Icon_ID', null, null, null, null, null, null, null),
+  (9905121, 77608, 12, 'OpenStyle_Code', 'OpenStyle Code', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'OpenStyle_Code', null, null, null, null, null, null, null),
+  (9905075, 77608, 13, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null, null),
+  (9905076, 128919, 1, 'Box_ID', 'Box ID', 0, 17, 4, 0, 1, 0, 0, 0, 1, 1, 1, 1, 1, 'Box_ID', null, null, null, null, null, null, null),
+  (9905077, 128919, 2, 'Form_ID', 'Form ID', 0, 267, 4, 0, 0, 0, 1, 0, 1, 1, 1, 1, 1, 'Form_ID', null, null, null, null, null, null, 9905043),
+  (9905127, 128919, 3, 'Form_Name', 'Form Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Form_Name', null, null, null, null, null, null, null),
+  (9905128, 128919, 4, 'Form_Title', 'Form Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Form_Title', null, null, null, null, null, null, null),
+  (9905129, 128919, 5, 'Entity_ID', 'Entity ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Entity_ID', null, null, null, 9905058, 9905059, 3, null),
+  (9905078, 128919, 6, 'Entity_Name', 'Entity Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Entity_Name', 9905129, 9905064, 3, null, null, null, null),
+  (9905131, 128919, 7, 'Entity_Title', 'Entity Title', 0, 19, 200, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Entity_Title', 9905129, 9905065, 3, null, null, null, null),
+  (9905079, 128919, 8, 'Path_ID', 'Path ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Path_ID', null, null, null, null, null, null, null),
+  (9905134, 128919, 9, 'Ancestor_ID', 'Ancestor ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Ancestor_ID', null, null, null, null, null, null, null),
+  (9905138, 128919, 10, 'OpenStyle_Code', 'OpenStyle Code', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'OpenStyle_Code', null, null, null, null, null, null, null),
+  (9905080, 9905140, 1, 'Form_ID', 'Form ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Form_ID', null, null, null, null, null, null, null),
+  (9905081, 9905140, 2, 'FromForm_ID', 'FromForm ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'FromForm_ID', null, null, null, null, null, null, null),
+  (9905143, 9905140, 3, 'Form_Name', 'Form Name', 0, 18, 100, 0, 0, 1, 0, 0, 1, 1, 1, 1, 1, 'Form_Name', null, null, null, null, null, null, null),
+  (9905144, 9905140, 4, 'Form_Title', 'Form Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Form_Title', null, null, null, null, null, null, null),
+  (9905082, 9905140, 5, 'Path_ID', 'Path ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Path_ID', null, null, null, null, null, null, null),
+  (9905083, 77564, 1, 'Control_ID', 'Control ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Control_ID', null, null, null, null, null, null, null),
+  (9905084, 77564, 2, 'Form_ID', 'Form ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Form_ID', null, null, null, null, null, null, null),
+  (9905148, 77564, 3, 'Parent_ID', 'Parent ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Parent_ID', null, null, null, null, null, null, null),
+  (9905149, 77564, 4, 'Control_No', 'Control No', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Control_No', null, null, null, null, null, null, null),
+  (9905150, 77564, 5, 'Control_Name', 'Control Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Control_Name', null, null, null, null, null, null, null),
+  (9905151, 77564, 6, 'Control_Title', 'Control Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Control_Title', null, null, null, null, null, null, null),
+  (9905152, 77564, 7, 'ControlType_ID', 'ControlType ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ControlType_ID', null, null, null, null, null, null, null),
+  (9905085, 77564, 8, 'Category', 'Category', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Category', null, null, null, null, null, null, null),
+  (9905154, 77564, 9, 'ETable_ID', 'ETable ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ETable_ID', null, null, null, null, null, null, null),
+  (9905155, 77564, 10, 'Field_ID', 'Field ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Field_ID', null, null, null, null, null, null, null),
+  (9905156, 77564, 11, 'Function_ID', 'Function ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Function_ID', null, null, null, null, null, null, null),
+  (9905086, 77564, 12, 'Command_ID', 'Command ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Command_ID', null, null, null, null, null, null, null),
+  (9905087, 77564, 13, 'CommandForm_ID', 'CommandForm ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'CommandForm_ID', null, null, null, null, null, null, null),
+  (9905088, 77564, 14, 'HintText', 'HintText', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'HintText', null, null, null, null, null, null, null),
+  (9905089, 77564, 15, 'IsActive', 'IsActive', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsActive', null, null, null, null, null, null, null),
+  (9905161, 77564, 16, 'IsNative', 'IsNative', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsNative', null, null, null, null, null, null, null),
+  (9905090, 77564, 17, 'Props', 'Props', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Props', null, null, null, null, null, null, null),
+  (9905091, 77564, 18, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null, null),
+  (9905092, 157074, 1, 'Control_ID', 'Control ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Control_ID', null, null, null, null, null, null, null),
+  (9905093, 157074, 2, 'Form_ID', 'Form ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Form_ID', null, null, null, null, null, null, null),
+  (9905094, 157074, 3, 'Parent_ID', 'Parent ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Parent_ID', null, null, null, null, null, null, null),
+  (9905095, 157074, 4, 'Control_No', 'Control No', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Control_No', null, null, null, null, null, null, null),
+  (9905096, 157074, 5, 'Control_Name', 'Control Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Control_Name', null, null, null, null, null, null, null),
+  (9905097, 157074, 6, 'Control_Title', 'Control Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Control_Title', null, null, null, null, null, null, null),
+  (9905098, 157074, 7, 'ControlType_ID', 'ControlType ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ControlType_ID', null, null, null, null, null, null, null),
+  (9905099, 157074, 8, 'Category', 'Category', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Category', null, null, null, null, null, null, null),
+  (9905656, 157074, 9, 'ETable_ID', 'ETable ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ETable_ID', null, null, null, null, null, null, null),
+  (9905657, 157074, 10, 'Field_ID', 'Field ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Field_ID', null, null, null, null, null, null, null),
+  (9905658, 157074, 11, 'Function_ID', 'Function ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Function_ID', null, null, null, null, null, null, null),
+  (9905659, 157074, 12, 'Command_ID', 'Command ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Command_ID', null, null, null, null, null, null, null),
+  (9905660, 157074, 13, 'CommandForm_ID', 'CommandForm ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'CommandForm_ID', null, null, null, null, null, null, null),
+  (9905661, 157074, 14, 'HintText', 'HintText', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'HintText', null, null, null, null, null, null, null),
+  (9905662, 157074, 15, 'IsActive', 'IsActive', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsActive', null, null, null, null, null, null, null),
+  (9905663, 157074, 16, 'IsNative', 'IsNative', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsNative', null, null, null, null, null, null, null),
+  (9905664, 157074, 17, 'Props', 'Props', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Props', null, null, null, null, null, null, null),
+  (9905665, 157074, 18, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null, null),
+  (9905666, 116939, 1, 'Command_ID', 'Command ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Command_ID', null, null, null, null, null, null, null),
+  (9905667, 116939, 2, 'Form_ID', 'Form ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Form_ID', null, null, null, null, null, null, null),
+  (9905186, 116939, 3, 'Parent_ID', 'Parent ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Parent_ID', null, null, null, null, null, null, null),
+  (9905187, 116939, 4, 'Command_No', 'Command No', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Command_No', null, null, null, null, null, null, null),
+  (9905188, 116939, 5, 'Command_Name', 'Command Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Command_Name', null, null, null, null, null, null, null),
+  (9905189, 116939, 6, 'Command_Title', 'Command Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Command_Title', null, null, null, null, null, null, null),
+  (9905190, 116939, 7, 'CommandType_ID', 'CommandType ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'CommandType_ID', null, null, null, null, null, null, null),
+  (9905191, 116939, 8, 'Function_ID', 'Function ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Function_ID', null, null, null, null, null, null, null),
+  (9905192, 116939, 9, 'LinkCommand_ID', 'LinkCommand ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'LinkCommand_ID', null, null, null, null, null, null, null),
+  (9905668, 116939, 10, 'LinkForm_ID', 'LinkForm ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'LinkForm_ID', null, null, null, null, null, null, null),
+  (9905669, 116939, 11, 'HintText', 'HintText', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'HintText', null, null, null, null, null, null, null),
+  (9905195, 116939, 12, 'Icon_ID', 'Icon ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Icon_ID', null, null, null, null, null, null, null),
+  (9905670, 116939, 13, 'IsActive', 'IsActive', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsActive', null, null, null, null, null, null, null),
+  (9905197, 116939, 14, 'IsOnMenu', 'IsOnMenu', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsOnMenu', null, null, null, null, null, null, null),
+  (9905671, 116939, 15, 'IsSeperate', 'IsSeperate', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsSeperate', null, null, null, null, null, null, null),
+  (9905672, 116939, 16, 'HasChecking', 'HasChecking', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'HasChecking', null, null, null, null, null, null, null),
+  (9905673, 116939, 17, 'IsAltDown', 'IsAltDown', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsAltDown', null, null, null, null, null, null, null),
+  (9905674, 116939, 18, 'IsCtrlDown', 'IsCtrlDown', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsCtrlDown', null, null, null, null, null, null, null),
+  (9905675, 116939, 19, 'IsShiftDown', 'IsShiftDown', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsShiftDown', null, null, null, null, null, null, null),
+  (9905676, 116939, 20, 'ShortCutChar', 'ShortCutChar', 0, 18, 10, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ShortCutChar', null, null, null, null, null, null, null),
+  (9905677, 116939, 21, 'Class_ID', 'Class ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Class_ID', null, null, null, null, null, null, null),
+  (9905678, 116939, 22, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null, null),
+  (9905679, 192768, 1, 'Command_ID', 'Command ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Command_ID', null, null, null, null, null, null, null),
+  (9905680, 192768, 2, 'Form_ID', 'Form ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Form_ID', null, null, null, null, null, null, null),
+  (9905681, 192768, 3, 'Parent_ID', 'Parent ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Parent_ID', null, null, null, null, null, null, null),
+  (9905682, 192768, 4, 'Command_No', 'Command No', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Command_No', null, null, null, null, null, null, null),
+  (9905683, 192768, 5, 'Command_Name', 'Command Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Command_Name', null, null, null, null, null, null, null),
+  (9905684, 192768, 6, 'Command_Title', 'Command Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Command_Title', null, null, null, null, null, null, null),
+  (9905685, 192768, 7, 'CommandType_ID', 'CommandType ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'CommandType_ID', null, null, null, null, null, null, null),
+  (9905686, 192768, 8, 'Function_ID', 'Function ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Function_ID', null, null, null, null, null, null, null),
+  (9905687, 192768, 9, 'LinkCommand_ID', 'LinkCommand ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'LinkCommand_ID', null, null, null, null, null, null, null),
+  (9905688, 192768, 10, 'LinkForm_ID', 'LinkForm ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'LinkForm_ID', null, null, null, null, null, null, null),
+  (9905689, 192768, 11, 'HintText', 'HintText', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'HintText', null, null, null, null, null, null, null),
+  (9905690, 192768, 12, 'Icon_ID', 'Icon ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Icon_ID', null, null, null, null, null, null, null),
+  (9905691, 192768, 13, 'IsActive', 'IsActive', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsActive', null, null, null, null, null, null, null),
+  (9905692, 192768, 14, 'IsOnMenu', 'IsOnMenu', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsOnMenu', null, null, null, null, null, null, null),
+  (9905693, 192768, 15, 'IsSeperate', 'IsSeperate', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsSeperate', null, null, null, null, null, null, null),
+  (9905694, 192768, 16, 'HasChecking', 'HasChecking', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'HasChecking', null, null, null, null, null, null, null),
+  (9905695, 192768, 17, 'IsAltDown', 'IsAltDown', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsAltDown', null, null, null, null, null, null, null),
+  (9905696, 192768, 18, 'IsCtrlDown', 'IsCtrlDown', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsCtrlDown', null, null, null, null, null, null, null),
+  (9905697, 192768, 19, 'IsShiftDown', 'IsShiftDown', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsShiftDown', null, null, null, null, null, null, null),
+  (9905698, 192768, 20, 'ShortCutChar', 'ShortCutChar', 0, 18, 10, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ShortCutChar', null, null, null, null, null, null, null),
+  (9905699, 192768, 21, 'Class_ID', 'Class ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Class_ID', null, null, null, null, null, null, null),
+  (9905700, 192768, 22, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null, null),
+  (9905702, 9905701, 1, 'isSelect', 'Select', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'isSelect', null, null, null, null, null, null, null),
+  (9905703, 9905701, 2, 'Existed', 'Existed', 0, 21, 1, 0, 0, 1, 1, 0, 0, 1, 1, 1, 1, 'Existed', null, null, null, null, null, null, null),
+  (9905704, 9905701, 3, 'Command_ID', 'Command ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Command_ID', null, null, null, null, null, null, null),
+  (9905705, 9905701, 4, 'Form_ID', 'Form ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Form_ID', null, null, null, null, null, null, null),
+  (9905706, 9905701, 5, 'Parent_ID', 'Parent ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Parent_ID', null, null, null, null, null, null, null),
+  (9905707, 9905701, 6, 'Command_No', 'Command No', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Command_No', null, null, null, null, null, null, null),
+  (9905708, 9905701, 7, 'Command_Name', 'Command Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Command_Name', null, null, null, null, null, null, null),
+  (9905709, 9905701, 8, 'Command_Title', 'Command Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Command_Title', null, null, null, null, null, null, null),
+  (9905710, 9905701, 9, 'CommandType_ID', 'CommandType ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'CommandType_ID', null, null, null, null, null, null, null),
+  (9905711, 9905701, 10, 'Function_ID', 'Function ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Function_ID', null, null, null, null, null, null, null),
+  (9905712, 9905701, 11, 'LinkCommand_ID', 'LinkCommand ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'LinkCommand_ID', null, null, null, null, null, null, null),
+  (9905713, 9905701, 12, 'LinkForm_ID', 'LinkForm ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'LinkForm_ID', null, null, null, null, null, null, null),
+  (9905714, 9905701, 13, 'HintText', 'HintText', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'HintText', null, null, null, null, null, null, null),
+  (9905715, 9905701, 14, 'Icon_ID', 'Icon ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Icon_ID', null, null, null, null, null, null, null),
+  (9905716, 9905701, 15, 'IsActive', 'IsActive', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsActive', null, null, null, null, null, null, null),
+  (9905717, 9905701, 16, 'IsOnMenu', 'IsOnMenu', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsOnMenu', null, null, null, null, null, null, null),
+  (9905718, 9905701, 17, 'IsSeperate', 'IsSeperate', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsSeperate', null, null, null, null, null, null, null),
+  (9905719, 9905701, 18, 'HasChecking', 'HasChecking', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'HasChecking', null, null, null, null, null, null, null),
+  (9905720, 9905701, 19, 'IsAltDown', 'IsAltDown', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsAltDown', null, null, null, null, null, null, null),
+  (9905721, 9905701, 20, 'IsCtrlDown', 'IsCtrlDown', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsCtrlDown', null, null, null, null, null, null, null),
+  (9905722, 9905701, 21, 'IsShiftDown', 'IsShiftDown', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsShiftDown', null, null, null, null, null, null, null),
+  (9905723, 9905701, 22, 'ShortCutChar', 'ShortCutChar', 0, 18, 10, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ShortCutChar', null, null, null, null, null, null, null),
+  (9905724, 9905701, 23, 'Class_ID', 'Class ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Class_ID', null, null, null, null, null, null, null),
+  (9905725, 9905701, 24, 'ToOverrided', 'ToOverrided', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ToOverrided', null, null, null, null, null, null, null);
+insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID) values
+  (9907026, 'mdControl_List', 'Controls', 9907027, 0, 9, 0, 0, 302, 301, 0, 0),
+  (9907028, 'mdCommand_List', 'Commands', 9907029, 0, 9, 0, 0, 302, 301, 0, 0);
+insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID, Timestamp) values
+  (196164, 'mdForm_Edit_Base', 'Forms', 9907000, 0, 9, 0, 1, 302, 301, 0, 0, 44380),
+  (167282, 'mdForm_List', 'Forms', 9907008, 0, 9, 196164, 0, 302, 301, 0, 0, 44345),
+  (16290, 'mdForm_Edit', 'Form', 9907010, 0, 9, 196164, 0, 302, 301, 0, 0, 44305),
+  (129077, 'mdForm_Add', 'New form', 9907022, 0, 9, 0, 0, 302, 301, 0, 0, 44330),
+  (352422, 'mdForm_Dup', 'Duplicate a form', 9907024, 0, 9, 0, 0, 302, 301, 0, 0, 44422);
+insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code) values
+  (9907000, 196164, 77608, 'Form', 'Form', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907008, 167282, 77608, 'Form', 'Form', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907009, 167282, 9905104, 'Path', 'Path', 0, 2, 0, 1, 0, 0, 0, 0, 0, 0),
+  (9907010, 16290, 77608, 'Form', 'Form', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907022, 129077, 128919, 'mdForm_Add', 'mdForm Add', 0, 1, 1, 1, 1, 1, 1, 0, 0, 0),
+  (9907024, 352422, 9905140, 'mdForm_Dup', 'mdForm Dup', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907027, 9907026, 157074, 'Control', 'Control', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907029, 9907028, 192768, 'Command', 'Command', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0);
+insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, MasterFieldMap, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code) values
+  (9907011, 16290, 77564, 'Control', 'Control', 9907010, 'Form_ID=Form_ID', 2, 0, 1, 1, 1, 1, 1, 1, 0),
+  (9907012, 16290, 116939, 'Command', 'Command', 9907010, 'Form_ID=Form_ID', 3, 0, 1, 1, 1, 1, 1, 1, 0);
+insert into mdFunction (Function_ID, Entity_ID, Function_No, Function_Name, Function_Title, FuncType_ID, ETable_ID, IsUpdateFunc, IsTransaction, IsClientSide, IsServerSide, IsSaveFirst, Refresh_Code, Context_Code, ParamSelect_Code, ParamTable_ID, Permission_ID, IsActive) values
+  (9907001, 196164, 1, 'Insert', 'New form', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907002, 196164, 2, 'Duplicate', 'Duplicate', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907003, 196164, 3, 'Form_Open', 'Open the form', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907004, 196164, 4, 'SychTitle', 'Titles from the fields', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907005, 196164, 5, 'Form_Menu', 'Menus of the form', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907006, 196164, 6, 'Form_Edit', 'Edit the form', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907007, 196164, 7, 'Form_ViewQuery', 'Views of the form', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907013, 16290, 1, 'Form_OpenAll', 'Form OpenAll', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907014, 16290, 2, 'Control_AddFields', 'Control AddFields', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907015, 16290, 3, 'Control_Compare', 'Control Compare', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907016, 16290, 4, 'Command_Inheriting', 'Command Inheriting', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907017, 16290, 5, 'Command_Ancestor', 'Command Ancestor', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907018, 16290, 6, 'Control_ItemSet', 'Control ItemSet', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907019, 16290, 7, 'Command_Inheriting_Set', 'Command Inheriting Set', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907020, 16290, 8, 'Control_Inheriting_Set', 'Control Inheriting Set', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907021, 16290, 9, 'Command_ItemSet', 'Command ItemSet', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907023, 129077, 1, 'Confirm', 'OK', 16, 0, 1, 1, 0, 1, 0, 0, 1, 1, 0, 0, 1),
+  (9907025, 352422, 1, 'Confirm', 'OK', 16, 0, 1, 1, 0, 1, 0, 0, 1, 1, 0, 0, 1);
+-- a new form takes its id when the box opens (the default expression NextModelIDExpr), so that the box opens it after adding it
+insert into mdClass (Class_ID, Assembly_ID, ClassType_ID, ClassName, ClassTitle) values (9905043, 3, 0, 'NextModelIDExpr', 'Next id of the model');
+-- control types with the atoms they show and the controls they contain, command types, the menus of the forms and the designer's main menu
+create table mdControlContainRule (ControlContainRule_ID int primary key, ControlType_ID int, SubControlType_ID int, Timestamp rowversion);
+insert into mdTable (Table_ID, Table_Name, Table_Title, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable) values
+  (9905288, 'mdMenu_Cond', 'Menu', 3, 1, 9, 0, 0, 0, 1, 0, 0);
+insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable, Timestamp, SelectForm_ID) values
+  (9905230, 'mdAtom_Ref', 'Atoms', 'mdAtom', 0, 1, 9, 0, 61, 0, 1, 0, 1, null, 9906171),
+  (171496, 'mdControlType_Edit', 'Control types', 'mdControlType', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43110, 9906176),
+  (77566, 'mdControlContainRule', 'Contained controls', 'mdControlContainRule', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43016, null),
+  (77565, 'mdControlAtomRule_ControlType', 'Atoms of the control type', 'mdAtomControl', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43015, null),
+  (207284, 'mdControlAtomRule', 'Control types of the atom', 'mdAtomControl', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43155, null),
+  (125305, 'mdCommandType_Edit', 'Command types', 'mdCommandType', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43078, null),
+  (77635, 'mdMenu', 'Menus', 'mdMenu', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43047, 9909900);
+insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsTitleField, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive) values
+  (9905249, 171496, 16, 'PlugIn', 'PlugIn', 4, 9905001, 0, 0, 0, 1, 1, 0, 1, 1, 0, 0, 1),
+  (9905276, 125305, 10, 'PlugIn', 'PlugIn', 4, 9905001, 0, 0, 0, 1, 1, 0, 1, 1, 0, 0, 1);
+insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsTitleField, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName, Parent_ID, LookupField_ID, LookupType_Code, RefTable_ID, RefField_ID, RefTable_Code) values
+  (9905231, 9905230, 1, 'Atom_ID', 'Atom ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Atom_ID', null, null, null, null, null, null),
+  (9905232, 9905230, 2, 'Atom_Name', 'Atom Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Atom_Name', null, null, null, null, null, null),
+  (9905233, 9905230, 3, 'Atom_Title', 'Atom Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Atom_Title', null, null, null, null, null, null),
+  (9905234, 171496, 1, 'ControlType_ID', 'ControlType ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'ControlType_ID', null, null, null, null, null, null),
+  (9905235, 171496, 2, 'ControlType_Name', 'ControlType Name', 0, 18, 100, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'ControlType_Name', null, null, null, null, null, null),
+  (9905236, 171496, 3, 'Ancestor_ID', 'Ancestor ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Ancestor_ID', null, null, null, null, null, null),
+  (9905237, 171496, 4, 'App_ID', 'App ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'App_ID', null, null, null, null, null, null),
+  (9905238, 171496, 5, 'BuilderClass_ID', 'BuilderClass ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'BuilderClass_ID', null, null, null, null, null, null),
+  (9905239, 171496, 6, 'PluginLoader_ID', 'PluginLoader ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'PluginLoader_ID', null, null, null, null, null, null),
+  (9905240, 171496, 7, 'Icon_ID', 'Icon ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Icon_ID', null, null, null, null, null, null),
+  (9905241, 171496, 8, 'IsContainer', 'IsContainer', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsContainer', null, null, null, null, null, null),
+  (9905242, 171496, 9, 'CanShowField', 'CanShowField', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'CanShowField', null, null, null, null, null, null),
+  (9905243, 171496, 10, 'CanShowFunction', 'CanShowFunction', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'CanShowFunction', null, null, null, null, null, null),
+  (9905244, 171496, 11, 'CanShowTable', 'CanShowTable', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'CanShowTable', null, null, null, null, null, null),
+  (9905245, 171496, 12, 'Command_ID', 'Command ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Command_ID', null, null, null, null, null, null),
+  (9905246, 171496, 13, 'CommandForm_ID', 'CommandForm ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'CommandForm_ID', null, null, null, null, null, null),
+  (9905247, 171496, 14, 'DefaultSubControlType_ID', 'DefaultSubControlType ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'DefaultSubControlType_ID', null, null, null, null, null, null),
+  (9905248, 171496, 15, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null),
+  (9905250, 77566, 1, 'ControlContainRule_ID', 'ControlContainRule ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'ControlContainRule_ID', null, null, null, null, null, null),
+  (9905251, 77566, 2, 'ControlType_ID', 'ControlType ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ControlType_ID', null, null, null, null, null, null),
+  (9905252, 77566, 3, 'SubControlType_ID', 'SubControlType ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'SubControlType_ID', null, null, null, 171496, 9905234, 3),
+  (9905253, 77566, 4, 'SubControlType_Name', 'SubControlType Name', 2, 18, 100, 0, 0, 1, 1, 0, 1, 1, 0, 1, 1, null, 9905252, 9905235, 2, null, null, null),
+  (9905254, 77566, 5, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null),
+  (9905255, 77565, 1, 'AtomControl_ID', 'AtomControl ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'AtomControl_ID', null, null, null, null, null, null),
+  (9905256, 77565, 2, 'Atom_ID', 'Atom ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Atom_ID', null, null, null, 9905230, 9905231, 3),
+  (9905257, 77565, 3, 'Atom_Name', 'Atom Name', 2, 18, 100, 0, 0, 1, 1, 0, 1, 1, 0, 1, 1, null, 9905256, 9905232, 2, null, null, null),
+  (9905258, 77565, 4, 'ControlType_ID', 'ControlType ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ControlType_ID', null, null, null, null, null, null),
+  (9905259, 77565, 5, 'SubControlType_ID', 'SubControlType ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'SubControlType_ID', null, null, null, null, null, null),
+  (9905260, 77565, 6, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null),
+  (9905261, 207284, 1, 'AtomControl_ID', 'AtomControl ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'AtomControl_ID', null, null, null, null, null, null),
+  (9905262, 207284, 2, 'Atom_ID', 'Atom ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Atom_ID', null, null, null, 9905230, 9905231, 3),
+  (9905263, 207284, 3, 'Atom_Name', 'Atom Name', 2, 18, 100, 0, 0, 1, 1, 0, 1, 1, 0, 1, 1, null, 9905262, 9905232, 2, null, null, null),
+  (9905264, 207284, 4, 'ControlType_ID', 'ControlType ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ControlType_ID', null, null, null, null, null, null),
+  (9905265, 207284, 5, 'SubControlType_ID', 'SubControlType ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'SubControlType_ID', null, null, null, null, null, null),
+  (9905266, 207284, 6, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null),
+  (9905267, 125305, 1, 'CommandType_ID', 'CommandType ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'CommandType_ID', null, null, null, null, null, null),
+  (9905268, 125305, 2, 'CommandType_Name', 'CommandType Name', 0, 18, 100, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'CommandType_Name', null, null, null, null, null, null),
+  (9905269, 125305, 3, 'App_ID', 'App ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'App_ID', null, null, null, null, null, null),
+  (9905270, 125305, 4, 'BuilderClass_ID', 'BuilderClass ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'BuilderClass_ID', null, null, null, null, null, null),
+  (9905271, 125305, 5, 'PluginLoader_ID', 'PluginLoader ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'PluginLoader_ID', null, null, null, null, null, null),
+  (9905272, 125305, 6, 'Icon_ID', 'Icon ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Icon_ID', null, null, null, null, null, null),
+  (9905273, 125305, 7, 'IsContainer', 'IsContainer', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsContainer', null, null, null, null, null, null),
+  (9905274, 125305, 8, 'HintText', 'HintText', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'HintText', null, null, null, null, null, null),
+  (9905275, 125305, 9, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null),
+  (9905277, 77635, 1, 'Menu_ID', 'Menu ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Menu_ID', null, null, null, null, null, null),
+  (9905278, 77635, 2, 'Parent_ID', 'Parent ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Parent_ID', null, null, null, null, null, null),
+  (9905279, 77635, 3, 'App_ID', 'App ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'App_ID', null, null, null, null, null, null),
+  (9905280, 77635, 4, 'Menu_No', 'Menu No', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Menu_No', null, null, null, null, null, null),
+  (9905281, 77635, 5, 'Menu_Name', 'Menu Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Menu_Name', null, null, null, null, null, null),
+  (9905282, 77635, 6, 'Menu_Title', 'Menu Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Menu_Title', null, null, null, null, null, null),
+  (9905283, 77635, 7, 'Form_ID', 'Form ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Form_ID', null, null, null, null, null, null),
+  (9905284, 77635, 8, 'Command_ID', 'Command ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Command_ID', null, null, null, null, null, null),
+  (9905285, 77635, 9, 'Icon_ID', 'Icon ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Icon_ID', null, null, null, null, null, null),
+  (9905286, 77635, 10, 'IsActive', 'IsActive', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsActive', null, null, null, null, null, null),
+  (9905287, 77635, 11, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null),
+  (9905289, 9905288, 1, 'Cond_ID', 'Cond ID', 0, 17, 4, 0, 1, 0, 0, 0, 1, 1, 1, 1, 1, 'Cond_ID', null, null, null, null, null, null),
+  (9905290, 9905288, 2, 'Pick_ID', 'Menu', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Pick_ID', null, null, null, 77635, 9905277, 3),
+  (9905291, 9905288, 3, 'Form_ID', 'Form', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Form_ID', 9905290, 9905283, 3, null, null, null),
+  (9905292, 9905288, 4, 'Menu_ID', 'Menu ID', 0, 17, 4, 0, 0, 0, 1, 0, 1, 1, 1, 1, 1, 'Menu_ID', 9905290, 9905277, 3, null, null, null);
+insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID) values
+  (9907033, 'mdCommandType_Edit', 'Command types', 9907034, 0, 9, 0, 0, 302, 301, 0, 0),
+  (9905758, 'mdCommand_Helps', 'Commands of the ancestor', 9905759, 0, 9, 0, 0, 302, 301, 0, 0),
+  (9907040, 'mdMenu_Help', 'Menus', 9907041, 0, 9, 0, 0, 302, 301, 0, 0);
+insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID, Timestamp) values
+  (171478, 'mdControlType_Edit', 'Control types', 9907030, 0, 9, 0, 0, 302, 301, 0, 0, 44352),
+  (171075, 'mdMenu_Edit', 'Menus', 9907035, 0, 9, 0, 0, 302, 301, 0, 0, 44351),
+  (185752, 'mdMainMenu', 'Main menu', 9907037, 0, 9, 0, 0, 302, 301, 0, 0, 44363);
+insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code) values
+  (9907030, 171478, 171496, 'mdControlType', 'mdControlType', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907034, 9907033, 125305, 'mdCommandType', 'mdCommandType', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9905759, 9905758, 9905701, 'mdCommand_Helps', 'mdCommand Helps', 0, 1, 1, 1, 1, 1, 1, 0, 0, 0),
+  (9907035, 171075, 77635, 'mdMenu', 'mdMenu', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907037, 185752, 77635, 'mdMenu', 'mdMenu', 0, 1, 1, 1, 0, 0, 0, 1, 0, 0),
+  (9907038, 185752, 9905288, 'mdMenu_Cond', 'mdMenu Cond', 0, 2, 0, 1, 1, 1, 1, 0, 0, 0),
+  (9907041, 9907040, 77635, 'mdMenu_Help', 'mdMenu Help', 0, 1, 1, 1, 0, 0, 0, 1, 0, 0);
+insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, MasterFieldMap, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code) values
+  (9907031, 171478, 77566, 'ContainRule', 'ContainRule', 9907030, 'ControlType_ID=ControlType_ID', 2, 0, 1, 1, 1, 1, 1, 1, 0),
+  (9907032, 171478, 77565, 'AtomRule', 'AtomRule', 9907030, 'ControlType_ID=ControlType_ID', 3, 0, 1, 1, 1, 1, 1, 1, 0);
+insert into mdFunction (Function_ID, Entity_ID, Function_No, Function_Name, Function_Title, FuncType_ID, ETable_ID, IsUpdateFunc, IsTransaction, IsClientSide, IsServerSide, IsSaveFirst, Refresh_Code, Context_Code, ParamSelect_Code, ParamTable_ID, Permission_ID, IsActive) values
+  (9907036, 171075, 1, 'FormOpen', 'Open the form', 16, 9907035, 0, 0, 1, 0, 0, 0, 1, 1, 0, 0, 1),
+  (9907039, 185752, 1, 'OpenForm', 'Open the form', 16, 9907038, 0, 0, 1, 0, 0, 0, 1, 1, 0, 0, 1);
+-- icons (in groups; the icon table of the workbench, 2900031) and images, loaded from files and kept in the model
+create table mdIconGroup (IconGroup_ID int primary key, IconGroup_Name nvarchar(100), IconGroup_Title nvarchar(200), Timestamp rowversion);
+alter table mdIcon add IconGroup_ID int;
+create table mdImageGroup (ImageGroup_ID int primary key, ImageGroup_Name nvarchar(100), ImageGroup_Title nvarchar(200), Timestamp rowversion);
+create table mdImage (Image_ID int primary key, ImageGroup_ID int, Image_Name nvarchar(100), ImageBin varbinary(max), Timestamp rowversion);
+insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName) values
+  (9905006, 2900031, 5, 'IconGroup_ID', 'Group', 0, 17, 4, 0, 0, 1, 1, 1, 1, 1, 1, 1, 'IconGroup_ID');
+insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable) values
+  (9905293, 'mdIconGroup', 'Icon groups', 'mdIconGroup', 0, 1, 9, 0, 61, 0, 1, 0, 1),
+  (9905298, 'mdImageGroup', 'Image groups', 'mdImageGroup', 0, 1, 9, 0, 61, 0, 1, 0, 1);
+insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable, Timestamp) values
+  (176546, 'mdImage', 'Images', 'mdImage', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43117);
+insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsTitleField, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName) values
+  (9905294, 9905293, 1, 'IconGroup_ID', 'IconGroup ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'IconGroup_ID'),
+  (9905295, 9905293, 2, 'IconGroup_Name', 'IconGroup Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IconGroup_Name'),
+  (9905296, 9905293, 3, 'IconGroup_Title', 'IconGroup Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'IconGroup_Title'),
+  (9905297, 9905293, 4, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp'),
+  (9905299, 9905298, 1, 'ImageGroup_ID', 'ImageGroup ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'ImageGroup_ID'),
+  (9905300, 9905298, 2, 'ImageGroup_Name', 'ImageGroup Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ImageGroup_Name'),
+  (9905301, 9905298, 3, 'ImageGroup_Title', 'ImageGroup Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'ImageGroup_Title'),
+  (9905302, 9905298, 4, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp'),
+  (9905303, 176546, 1, 'Image_ID', 'Image ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Image_ID'),
+  (9905304, 176546, 2, 'ImageGroup_ID', 'ImageGroup ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ImageGroup_ID'),
+  (9905305, 176546, 3, 'Image_Name', 'Image Name', 0, 18, 100, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Image_Name'),
+  (9905306, 176546, 4, 'ImageBin', 'ImageBin', 0, 2900041, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ImageBin'),
+  (9905307, 176546, 5, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp');
+insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID, Timestamp) values
+  (16299, 'mdIcon_Edit', 'Icons', 9907042, 0, 9, 0, 0, 302, 301, 0, 0, 44307),
+  (176552, 'mdImage_Edit', 'Images', 9907046, 0, 9, 0, 0, 302, 301, 0, 0, 44354);
+insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code) values
+  (9907042, 16299, 9905293, 'mdIconGroup', 'mdIconGroup', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907046, 176552, 9905298, 'mdImageGroup', 'mdImageGroup', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0);
+insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, MasterFieldMap, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code) values
+  (9907043, 16299, 2900031, 'mdIcon', 'mdIcon', 9907042, 'IconGroup_ID=IconGroup_ID', 2, 0, 1, 1, 1, 1, 1, 1, 0),
+  (9907047, 176552, 176546, 'mdImage', 'mdImage', 9907046, 'ImageGroup_ID=ImageGroup_ID', 2, 0, 1, 1, 1, 1, 1, 1, 0);
+insert into mdFunction (Function_ID, Entity_ID, Function_No, Function_Name, Function_Title, FuncType_ID, ETable_ID, IsUpdateFunc, IsTransaction, IsClientSide, IsServerSide, IsSaveFirst, Refresh_Code, Context_Code, ParamSelect_Code, ParamTable_ID, Permission_ID, IsActive) values
+  (9907044, 16299, 1, 'ImportIcon', 'Load icons', 16, 9907043, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907045, 16299, 2, 'Useage', 'Forms of the icon', 16, 9907043, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907048, 176552, 1, 'ImportImage', 'Load images', 16, 9907047, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1);
+-- plug-ins: plugin types (in groups) with their parameters and parameter types, the plugins and partial code of a host, the hosts
+-- and their socket code, classes and class types
+create table mdPluginTypeGroup (PluginTypeGroup_ID int primary key, PluginTypeGroup_Name nvarchar(100), PluginTypeGroup_Title nvarchar(200), Timestamp rowversion);
+alter table mdPluginType add PluginTypeGroup_ID int;
+-- the designer's classes compiled from the model (a dynamic library of app 9, compiled where it is used): the expression 12693 that
+-- the plugin types' socket names (the model database's name), of the class type of the expressions over a function's context (30)
+insert into mdClassType (ClassType_ID, ClassType_Name, ClassType_Title, InterfaceName, HandleClass_ID, DynamicDll_ID, Expr_Code) values
+  (30, 'ContextExpr', 'Expression over a function', 'IExpr<object,FunctionContext>', 0, 9905008, 1);
+insert into mdAssembly (Assembly_ID, Assembly_Name, Assembly_Title, App_ID, DllType_Code, IsDynamic, Location_Code, NameSpace, UsingNameSpaces) values
+  (9905008, 'MDA.Studio.Common', 'MDA Studio classes', 9, 2, 1, 16, 'MDA.Studio.Common', 'System;Welroren.MDA.Utils;Welroren.MDA.Base');
+insert into mdAssemblyVersion (Assembly_ID, DeployVersion, RecVersion) values (9905008, 1, 1);
+insert into mdAssemblyRef (AssemblyRef_ID, Assembly_ID, RefAssembly_ID) values (9905009, 9905008, 1), (9905010, 9905008, 3), (9905011, 9905008, 2);
+insert into mdClass (Class_ID, Assembly_ID, ClassType_ID, ClassName, ClassTitle, ScriptText) values
+  (12693, 9905008, 30, 'ModelDBName', 'The model database', 'DBDefine.GetDBRealName(1)');
+-- the plugin types read their parameters with them (provider 20), which the caches of the model keep
+update mdProvider set LoadSize_Code = 3, LoadSQL = 'select * from mdPluginType where PluginType_ID in (@ID); select * from mdPluginTypeParam where PluginType_ID in (@ID) order by PluginType_ID, Param_No'
+  where Provider_ID = 20;
+insert into mdTableCore (Table_ID, Table_Name, KeyField_Name) values (9905012, 'mdPluginTypeParam', 'PluginTypeParam_ID');
+insert into mdTableCache (Table_ID, Table_Name, TableType_Code, DB_ID, App_ID, CacheType_Code) values (9905012, 'mdPluginTypeParam', 0, 1, 9, 1);
+-- the server plugin of a function that runs an expression of the model on one of its events (MDA.PlugIn's MDFunctionAdapterEventPlugin):
+-- its plugin type with the parameters Event (an expression over the function's context) and EventType; the designer's server library
+-- refers to MDA.PlugIn (and System.Data, System.Xml) and uses its namespace
+insert into mdAssembly (Assembly_ID, Assembly_Name, Assembly_Title, App_ID, DllType_Code, IsDynamic, Location_Code, NameSpace) values
+  (9905013, 'MDA.PlugIn', 'MDA PlugIn', 2, 2, 0, 8, 'Welroren.MDA.PlugIn'),
+  (9905035, 'System.Data', 'System.Data', 1, 2, 0, 1, 'System.Data'), (9905050, 'System.Xml', 'System.Xml', 1, 2, 0, 1, 'System.Xml');
+insert into mdAssemblyRef (AssemblyRef_ID, Assembly_ID, RefAssembly_ID) values (9905014, 9905002, 9905013), (9905036, 9905002, 9905035),
+  (9905051, 9905002, 9905050);
+insert into mdClass (Class_ID, Assembly_ID, ClassType_ID, ClassName, ClassTitle) values
+  (9905015, 9905013, 11, 'MDFunctionAdapterEventPlugin', 'Expression on an event of a server function'),
+  (9905016, 2, 0, 'bool', 'bool'), (9905017, 3, 0, 'FunctionContext', 'Context of a function'),
+  (9905018, 9905013, 0, 'MDFunctionAdapterEventType', 'Event of a server function');
+insert into mdPluginParamType (PluginParamType_ID, PluginParamType_Name, Class_ID, ContextType_ID, ResultType_ID, Expr_Code, RefTable_ID, RefField_ID, RefWhere_ID) values
+  (9905019, 'FuncCondition', 0, 9905017, 9905016, 1, 0, 0, 0), (9905020, 'FuncEventType', 0, 9905017, 9905018, 0, 0, 0, 0);
+insert into mdPluginType (PluginType_ID, PluginType_Name, PluginType_Title, MDClass_Code, Interface_ID, ClientClass_ID, ServerClass_ID, EditorEntity_ID) values
+  (9905021, 'FuncEventServer', 'Server function expression', 13, 0, 0, 9905015, 0);
+insert into mdPluginTypeParam (PluginTypeParam_ID, PluginType_ID, Param_No, Param_Name, PluginParamType_ID, IsArray, IsNullable, IsForClient, IsForServer) values
+  (9905022, 9905021, 1, 'Event', 9905019, 0, 0, 0, 1), (9905023, 9905021, 2, 'EventType', 9905020, 0, 0, 0, 1);
+-- the server plugin of a table that runs an expression of the model on one of its events (MDTableAdapterEventPlugin), and the plugin
+-- on the designer's plugin table that gives a new plugin the parameters of its type
+insert into mdClass (Class_ID, Assembly_ID, ClassType_ID, ClassName, ClassTitle) values
+  (9905024, 9905013, 11, 'MDTableAdapterEventPlugin', 'Expression on an event of a server table'), (9905025, 2, 0, 'object', 'object'),
+  (9905026, 9905013, 0, 'MDAdapterEventType', 'Event of a server table');
+insert into mdPluginParamType (PluginParamType_ID, PluginParamType_Name, Class_ID, ContextType_ID, ResultType_ID, Expr_Code, RefTable_ID, RefField_ID, RefWhere_ID) values
+  (9905027, 'EventCondition', 0, 9905025, 9905016, 1, 0, 0, 0), (9905028, 'TableEventType', 0, 9905025, 9905026, 0, 0, 0, 0);
+insert into mdPluginType (PluginType_ID, PluginType_Name, PluginType_Title, MDClass_Code, Interface_ID, ClientClass_ID, ServerClass_ID, EditorEntity_ID) values
+  (9905029, 'TableEventServer', 'Server table expression', 7, 0, 0, 9905024, 0);
+insert into mdPluginTypeParam (PluginTypeParam_ID, PluginType_ID, Param_No, Param_Name, PluginParamType_ID, IsArray, IsNullable, IsForClient, IsForServer) values
+  (9905030, 9905029, 1, 'Event', 9905027, 0, 0, 0, 1), (9905031, 9905029, 2, 'EventType', 9905028, 0, 0, 0, 1);
+insert into mdPlugin (Plugin_ID, Owner_ID, Plugin_Title, MDClass_Code, Seq_No, PluginType_ID, IsDebug, IsDebugParam, IsStaticBuild, Replace_Code, Debugger_ID, IsActive) values
+  (9905032, 77656, 'The parameters of a new plugin', 7, 1, 9905029, 0, 0, 0, 1, 0, 1);
+insert into mdPluginParam (PluginParam_ID, Plugin_ID, PluginTypeParam_ID, ParamValue, ArrayIndex, IsConstValue, TreeLevel, Parent_ID, ParamExpr_ID) values
+  (9905033, 9905032, 9905030, '{
+    TableUpdateRecordContext c = e as TableUpdateRecordContext;
+    if (c.UpdateKind != TUpdateKind.Insert)
+        return false;
+    TConnection db = c.Owner.Connection;
+    foreach (PluginTypeParamDefine p in PluginTypeDefine.GetByID(TConvert.ToInt(c.Row["PluginType_ID"]), true).Params)
+    {
+        System.Data.Common.DbCommand cmd = db.GetSqlStringCommand(
+            "insert into mdPluginParam (PluginParam_ID, Plugin_ID, PluginTypeParam_ID, ParamValue, ArrayIndex, IsConstValue, TreeLevel, Parent_ID, ParamExpr_ID) values (@ID, @Plugin_ID, @Param_ID, @Value, 0, @IsConst, 0, 0, 0)",
+            new string[] { "@ID", "@Plugin_ID", "@Param_ID", "@Value", "@IsConst" },
+            new System.Data.DbType[] { System.Data.DbType.Int32, System.Data.DbType.Int32, System.Data.DbType.Int32, System.Data.DbType.String, System.Data.DbType.Boolean });
+        cmd.Parameters[0].Value = IDServer.GetNextID(1);
+        cmd.Parameters[1].Value = c.Row["Plugin_ID"];
+        cmd.Parameters[2].Value = p.ID;
+        cmd.Parameters[3].Value = p.Default_Value ?? string.Empty;
+        cmd.Parameters[4].Value = p.Type.Expr_Code == ExprCode.Value;
+        db.ExecuteNonQuery(cmd);
+    }
+    return false;
+}', 0, 0, 0, 0, 0),
+  (9905034, 9905032, 9905031, 'MDAdapterEventType.UpdatedRecord', 0, 1, 0, 0, 0);
+-- the server's caches of the plugins and partial code are made stale when the designer saves them, so that the server builds the
+-- sockets of their hosts from them
+insert into mdPlugin (Plugin_ID, Owner_ID, Plugin_Title, MDClass_Code, Seq_No, PluginType_ID, IsDebug, IsDebugParam, IsStaticBuild, Replace_Code, Debugger_ID, IsActive) values
+  (9905037, 77656, 'The server caches of the plugins', 7, 2, 9905029, 0, 0, 0, 1, 0, 1),
+  (9905040, 174186, 'The server cache of the partial code', 7, 1, 9905029, 0, 0, 0, 1, 0, 1);
+insert into mdPluginParam (PluginParam_ID, Plugin_ID, PluginTypeParam_ID, ParamValue, ArrayIndex, IsConstValue, TreeLevel, Parent_ID, ParamExpr_ID) values
+  (9905038, 9905037, 9905030, '{
+    DBCacheService.SetStale(new string[] { "mdPlugin", "mdPluginParam" });
+    return false;
+}', 0, 0, 0, 0, 0),
+  (9905039, 9905037, 9905031, 'MDAdapterEventType.PostUpdated', 0, 1, 0, 0, 0),
+  (9905041, 9905040, 9905030, '{
+    DBCacheService.SetStale(new string[] { "mdPartialCode" });
+    return false;
+}', 0, 0, 0, 0, 0),
+  (9905042, 9905040, 9905031, 'MDAdapterEventType.PostUpdated', 0, 1, 0, 0, 0);
+insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable) values
+  (9905316, 'mdPluginTypeGroup', 'Plugin type groups', 'mdPluginTypeGroup', 0, 1, 9, 0, 61, 0, 1, 0, 1),
+  (9905321, 'mdPluginType_Edit', 'Plugin types', 'mdPluginType', 0, 1, 9, 0, 61, 0, 1, 0, 1);
+insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable, Timestamp, SelectForm_ID) values
+  (9905308, 'mdAssembly_Ref', 'Assemblies', 'mdAssembly', 0, 1, 9, 0, 61, 0, 1, 0, 1, null, 9906173),
+  (9905311, 'mdObject', 'Model objects', 'mdObject', 0, 1, 9, 0, 61, 0, 1, 0, 1, null, 9906175),
+  (77664, 'mdPluginTypeParam', 'Parameters of the plugin type', 'mdPluginTypeParam', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43059, null),
+  (77660, 'mdPluginParamType_Edit', 'Parameter types', 'mdPluginParamType', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43057, null),
+  (77656, 'mdPlugin_Edit', 'Plugins', 'mdPlugin', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43055, null),
+  (77659, 'mdPluginParam_Edit', 'Parameters', 'mdPluginParam', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43056, null),
+  (305871, 'mdPluginParam_List', 'Parameters', 'mdPluginParam', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43184, null),
+  (9905403, 'mdPluginHost_Edit', 'Plugin hosts', 'mdPluginHost', 0, 1, 9, 0, 61, 0, 1, 0, 1, null, 9906174),
+  (174186, 'mdPartialCode_Edit', 'Partial code', 'mdPartialCode', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43114, null),
+  (174948, 'mdPartialCode_Plugin', 'Partial code', 'mdPartialCode', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43116, null),
+  (333202, 'mdClass_Edit', 'Classes', 'mdClass', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43206, null),
+  (77563, 'mdClassType_Edit', 'Class types', 'mdClassType', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43013, null);
+insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsTitleField, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive) values
+  (9905361, 77660, 11, 'Usage', 'Usage', 4, 9905001, 0, 0, 0, 1, 1, 0, 1, 1, 0, 0, 1),
+  (9905381, 77659, 5, 'ParamText', 'ParamText', 5, 265, 0, 0, 0, 1, 1, 0, 1, 1, 0, 0, 1),
+  (9905387, 77659, 11, 'ParamExpr', 'ParamExpr', 5, 265, 0, 0, 0, 1, 1, 0, 1, 1, 0, 0, 1),
+  (9905388, 77659, 12, 'IsArray', 'IsArray', 5, 21, 1, 0, 0, 1, 1, 0, 1, 1, 0, 0, 1),
+  (9905394, 305871, 5, 'ParamText', 'ParamText', 5, 265, 0, 0, 0, 1, 1, 0, 1, 1, 0, 0, 1),
+  (9905400, 305871, 11, 'ParamExpr', 'ParamExpr', 5, 265, 0, 0, 0, 1, 1, 0, 1, 1, 0, 0, 1),
+  (9905401, 305871, 12, 'IsArray', 'IsArray', 5, 21, 1, 0, 0, 1, 1, 0, 1, 1, 0, 0, 1);
+insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsTitleField, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName, SelectExpr, Parent_ID, LookupField_ID, LookupType_Code, RefTable_ID, RefField_ID, RefTable_Code) values
+  (9905309, 9905308, 1, 'Assembly_ID', 'Assembly ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Assembly_ID', null, null, null, null, null, null, null),
+  (9905310, 9905308, 2, 'Assembly_Name', 'Assembly Name', 0, 18, 100, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Assembly_Name', null, null, null, null, null, null, null),
+  (9905312, 9905311, 1, 'MDObj_ID', 'MDObj ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'MDObj_ID', null, null, null, null, null, null, null),
+  (9905313, 9905311, 2, 'Container_ID', 'Container ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Container_ID', null, null, null, null, null, null, null),
+  (9905314, 9905311, 3, 'Obj_No', 'Obj No', 0, 18, 100, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Obj_Name', null, null, null, null, null, null, null),
+  (9905315, 9905311, 4, 'App_ID', 'App ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'App_ID', null, null, null, null, null, null, null),
+  (9905317, 9905316, 1, 'PluginTypeGroup_ID', 'PluginTypeGroup ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'PluginTypeGroup_ID', null, null, null, null, null, null, null),
+  (9905318, 9905316, 2, 'PluginTypeGroup_Name', 'PluginTypeGroup Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'PluginTypeGroup_Name', null, null, null, null, null, null, null),
+  (9905319, 9905316, 3, 'PluginTypeGroup_Title', 'PluginTypeGroup Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'PluginTypeGroup_Title', null, null, null, null, null, null, null),
+  (9905320, 9905316, 4, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null, null),
+  (9905322, 9905321, 1, 'PluginType_ID', 'PluginType ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'PluginType_ID', null, null, null, null, null, null, null),
+  (9905323, 9905321, 2, 'PluginTypeGroup_ID', 'PluginTypeGroup ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'PluginTypeGroup_ID', null, null, null, null, null, null, null),
+  (9905324, 9905321, 3, 'PluginType_Name', 'PluginType Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'PluginType_Name', null, null, null, null, null, null, null),
+  (9905325, 9905321, 4, 'PluginType_Title', 'PluginType Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'PluginType_Title', null, null, null, null, null, null, null),
+  (9905326, 9905321, 5, 'MDClass_Code', 'MDClass Code', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'MDClass_Code', null, null, null, null, null, null, null),
+  (9905327, 9905321, 6, 'Interface_ID', 'Interface ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Interface_ID', null, null, null, null, null, null, null),
+  (9905328, 9905321, 7, 'ClientClass_ID', 'ClientClass ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ClientClass_ID', null, null, null, null, null, null, null),
+  (9905329, 9905321, 8, 'ServerClass_ID', 'ServerClass ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ServerClass_ID', null, null, null, null, null, null, null),
+  (9905330, 9905321, 9, 'EditorEntity_ID', 'EditorEntity ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'EditorEntity_ID', null, null, null, null, null, null, null),
+  (9905331, 9905321, 10, 'HintText', 'HintText', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'HintText', null, null, null, null, null, null, null),
+  (9905332, 9905321, 11, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null, null),
+  (9905333, 77664, 1, 'PluginTypeParam_ID', 'PluginTypeParam ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'PluginTypeParam_ID', null, null, null, null, null, null, null),
+  (9905334, 77664, 2, 'PluginType_ID', 'PluginType ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'PluginType_ID', null, null, null, null, null, null, null),
+  (9905335, 77664, 3, 'Param_No', 'Param No', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Param_No', null, null, null, null, null, null, null),
+  (9905336, 77664, 4, 'Param_Name', 'Param Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Param_Name', null, null, null, null, null, null, null),
+  (9905337, 77664, 5, 'PluginParamType_ID', 'PluginParamType ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'PluginParamType_ID', null, null, null, null, null, null, null),
+  (9905338, 77664, 6, 'Enum_ID', 'Enum ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Enum_ID', null, null, null, null, null, null, null),
+  (9905339, 77664, 7, 'Default_Value', 'Default Value', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Default_Value', null, null, null, null, null, null, null),
+  (9905340, 77664, 8, 'Default_ValueText', 'Default ValueText', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Default_ValueText', null, null, null, null, null, null, null),
+  (9905341, 77664, 9, 'IsArray', 'IsArray', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsArray', null, null, null, null, null, null, null),
+  (9905342, 77664, 10, 'IsNullable', 'IsNullable', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsNullable', null, null, null, null, null, null, null),
+  (9905343, 77664, 11, 'IsForClient', 'IsForClient', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsForClient', null, null, null, null, null, null, null),
+  (9905344, 77664, 12, 'IsForServer', 'IsForServer', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsForServer', null, null, null, null, null, null, null),
+  (9905345, 77664, 13, 'RefTable_ID', 'RefTable ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'RefTable_ID', null, null, null, null, null, null, null),
+  (9905346, 77664, 14, 'RefField_ID', 'RefField ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'RefField_ID', null, null, null, null, null, null, null),
+  (9905347, 77664, 15, 'RefWhere', 'RefWhere', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'RefWhere', null, null, null, null, null, null, null),
+  (9905348, 77664, 16, 'RefWhere_ID', 'RefWhere ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'RefWhere_ID', null, null, null, null, null, null, null),
+  (9905349, 77664, 17, 'HintText', 'HintText', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'HintText', null, null, null, null, null, null, null),
+  (9905350, 77664, 18, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null, null),
+  (9905351, 77660, 1, 'PluginParamType_ID', 'PluginParamType ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'PluginParamType_ID', null, null, null, null, null, null, null),
+  (9905352, 77660, 2, 'PluginParamType_Name', 'PluginParamType Name', 0, 18, 100, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'PluginParamType_Name', null, null, null, null, null, null, null),
+  (9905353, 77660, 3, 'Class_ID', 'Class ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Class_ID', null, null, null, null, null, null, null),
+  (9905354, 77660, 4, 'ContextType_ID', 'ContextType ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ContextType_ID', null, null, null, null, null, null, null),
+  (9905355, 77660, 5, 'ResultType_ID', 'ResultType ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ResultType_ID', null, null, null, null, null, null, null),
+  (9905356, 77660, 6, 'Expr_Code', 'Expr Code', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Expr_Code', null, null, null, null, null, null, null),
+  (9905357, 77660, 7, 'RefTable_ID', 'RefTable ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'RefTable_ID', null, null, null, null, null, null, null),
+  (9905358, 77660, 8, 'RefField_ID', 'RefField ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'RefField_ID', null, null, null, null, null, null, null),
+  (9905359, 77660, 9, 'RefWhere_ID', 'RefWhere ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'RefWhere_ID', null, null, null, null, null, null, null),
+  (9905360, 77660, 10, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null, null),
+  (9905362, 77656, 1, 'Plugin_ID', 'Plugin ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Plugin_ID', null, null, null, null, null, null, null),
+  (9905363, 77656, 2, 'Owner_ID', 'Owner ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Owner_ID', null, null, null, null, 9905311, 9905312, 3),
+  (9905364, 77656, 3, 'Container_ID', 'Container ID', 2, 17, 4, 0, 0, 1, 1, 0, 1, 1, 0, 1, 1, null, null, 9905363, 9905313, 2, null, null, null),
+  (9905365, 77656, 4, 'App_ID', 'App ID', 2, 17, 4, 0, 0, 1, 1, 0, 1, 1, 0, 1, 1, null, null, 9905363, 9905315, 2, null, null, null),
+  (9905366, 77656, 5, 'Plugin_Title', 'Plugin Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Plugin_Title', null, null, null, null, null, null, null),
+  (9905367, 77656, 6, 'MDClass_Code', 'MDClass Code', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'MDClass_Code', null, null, null, null, null, null, null),
+  (9905368, 77656, 7, 'Seq_No', 'Seq No', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Seq_No', null, null, null, null, null, null, null),
+  (9905369, 77656, 8, 'PluginType_ID', 'PluginType ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'PluginType_ID', null, null, null, null, null, null, null),
+  (9905370, 77656, 9, 'IsDebug', 'IsDebug', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsDebug', null, null, null, null, null, null, null),
+  (9905371, 77656, 10, 'IsDebugParam', 'IsDebugParam', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsDebugParam', null, null, null, null, null, null, null),
+  (9905372, 77656, 11, 'IsStaticBuild', 'IsStaticBuild', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsStaticBuild', null, null, null, null, null, null, null),
+  (9905373, 77656, 12, 'Replace_Code', 'Replace Code', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Replace_Code', null, null, null, null, null, null, null),
+  (9905374, 77656, 13, 'Debugger_ID', 'Debugger ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Debugger_ID', null, null, null, null, null, null, null),
+  (9905375, 77656, 14, 'IsActive', 'IsActive', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsActive', null, null, null, null, null, null, null),
+  (9905376, 77656, 15, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null, null),
+  (9905377, 77659, 1, 'PluginParam_ID', 'PluginParam ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'PluginParam_ID', null, null, null, null, null, null, null),
+  (9905378, 77659, 2, 'Plugin_ID', 'Plugin ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Plugin_ID', null, null, null, null, null, null, null),
+  (9905379, 77659, 3, 'PluginTypeParam_ID', 'PluginTypeParam ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'PluginTypeParam_ID', null, null, null, null, null, null, null),
+  (9905380, 77659, 4, 'ParamValue', 'ParamValue', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ParamValue', null, null, null, null, null, null, null),
+  (9905382, 77659, 6, 'ArrayIndex', 'ArrayIndex', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ArrayIndex', null, null, null, null, null, null, null),
+  (9905383, 77659, 7, 'IsConstValue', 'IsConstValue', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsConstValue', null, null, null, null, null, null, null),
+  (9905384, 77659, 8, 'TreeLevel', 'TreeLevel', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'TreeLevel', null, null, null, null, null, null, null),
+  (9905385, 77659, 9, 'Parent_ID', 'Parent ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Parent_ID', null, null, null, null, null, null, null),
+  (9905386, 77659, 10, 'ParamExpr_ID', 'ParamExpr ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ParamExpr_ID', null, null, null, null, null, null, null),
+  (9905389, 77659, 13, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null, null),
+  (9905390, 305871, 1, 'PluginParam_ID', 'PluginParam ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'PluginParam_ID', null, null, null, null, null, null, null),
+  (9905391, 305871, 2, 'Plugin_ID', 'Plugin ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Plugin_ID', null, null, null, null, null, null, null),
+  (9905392, 305871, 3, 'PluginTypeParam_ID', 'PluginTypeParam ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'PluginTypeParam_ID', null, null, null, null, null, null, null),
+  (9905393, 305871, 4, 'ParamValue', 'ParamValue', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ParamValue', null, null, null, null, null, null, null),
+  (9905395, 305871, 6, 'ArrayIndex', 'ArrayIndex', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ArrayIndex', null, null, null, null, null, null, null),
+  (9905396, 305871, 7, 'IsConstValue', 'IsConstValue', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsConstValue', null, null, null, null, null, null, null),
+  (9905397, 305871, 8, 'TreeLevel', 'TreeLevel', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'TreeLevel', null, null, null, null, null, null, null),
+  (9905398, 305871, 9, 'Parent_ID', 'Parent ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Parent_ID', null, null, null, null, null, null, null),
+  (9905399, 305871, 10, 'ParamExpr_ID', 'ParamExpr ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ParamExpr_ID', null, null, null, null, null, null, null),
+  (9905402, 305871, 13, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null, null),
+  (9905404, 9905403, 1, 'Obj_ID', 'Obj ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Obj_ID', null, null, null, null, null, null, null),
+  (9905405, 9905403, 2, 'MDClass_Code', 'MDClass Code', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'MDClass_Code', null, null, null, null, null, null, null),
+  (9905406, 9905403, 3, 'Obj_Name', 'Obj Name', 0, 18, 100, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Obj_Name', null, null, null, null, null, null, null),
+  (9905407, 9905403, 4, 'ClientPluginLoader_ID', 'ClientPluginLoader ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ClientPluginLoader_ID', null, null, null, null, null, null, null),
+  (9905408, 9905403, 5, 'ServerPluginLoader_ID', 'ServerPluginLoader ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ServerPluginLoader_ID', null, null, null, null, null, null, null),
+  (9905409, 9905403, 6, 'App_ID', 'App ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'App_ID', null, null, null, null, null, null, null),
+  (9905410, 9905403, 7, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null, null),
+  (9905411, 174186, 1, 'PartialCode_ID', 'PartialCode ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'PartialCode_ID', null, null, null, null, null, null, null),
+  (9905412, 174186, 2, 'Owner_ID', 'Owner ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Owner_ID', null, null, null, null, 9905403, 9905404, 3),
+  (9905413, 174186, 3, 'App_ID', 'App ID', 2, 17, 4, 0, 0, 1, 1, 0, 1, 1, 0, 1, 1, null, null, 9905412, 9905409, 2, null, null, null),
+  (9905414, 174186, 4, 'MDClass_Code', 'MDClass Code', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'MDClass_Code', null, null, null, null, null, null, null),
+  (9905415, 174186, 5, 'IsForClient', 'IsForClient', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsForClient', null, null, null, null, null, null, null),
+  (9905416, 174186, 6, 'CodeText', 'CodeText', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'CodeText', null, null, null, null, null, null, null),
+  (9905417, 174186, 7, 'IsActive', 'IsActive', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsActive', null, null, null, null, null, null, null),
+  (9905418, 174186, 8, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null, null),
+  (9905419, 174948, 1, 'PartialCode_ID', 'PartialCode ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'PartialCode_ID', null, null, null, null, null, null, null),
+  (9905420, 174948, 2, 'Owner_ID', 'Owner ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Owner_ID', null, null, null, null, 9905403, 9905404, 3),
+  (9905421, 174948, 3, 'Container_ID', 'Container ID', 2, 17, 4, 0, 0, 1, 1, 0, 1, 1, 0, 1, 1, null, null, 9905420, 9905404, 2, null, null, null),
+  (9905422, 174948, 4, 'App_ID', 'App ID', 2, 17, 4, 0, 0, 1, 1, 0, 1, 1, 0, 1, 1, null, null, 9905420, 9905409, 2, null, null, null),
+  (9905423, 174948, 5, 'MDClass_Code', 'MDClass Code', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'MDClass_Code', null, null, null, null, null, null, null),
+  (9905424, 174948, 6, 'IsForClient', 'IsForClient', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsForClient', null, null, null, null, null, null, null),
+  (9905425, 174948, 7, 'CodeText', 'CodeText', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'CodeText', null, null, null, null, null, null, null),
+  (9905426, 174948, 8, 'IsActive', 'IsActive', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsActive', null, null, null, null, null, null, null),
+  (9905427, 174948, 9, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null, null),
+  (9905428, 333202, 1, 'Class_ID', 'Class ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Class_ID', null, null, null, null, null, null, null),
+  (9905429, 333202, 2, 'Assembly_ID', 'Assembly ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Assembly_ID', null, null, null, null, 9905308, 9905309, 3),
+  (9905430, 333202, 3, 'Assembly_Name', 'Assembly Name', 2, 18, 100, 0, 0, 1, 1, 0, 1, 1, 0, 1, 1, null, null, 9905429, 9905310, 2, null, null, null),
+  (9905431, 333202, 4, 'ClassType_ID', 'ClassType ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ClassType_ID', null, null, null, null, null, null, null),
+  (9905432, 333202, 5, 'ClassName', 'ClassName', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ClassName', null, null, null, null, null, null, null),
+  (9905433, 333202, 6, 'ClassTitle', 'ClassTitle', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'ClassTitle', null, null, null, null, null, null, null),
+  (9905434, 333202, 7, 'ScriptText', 'ScriptText', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ScriptText', null, null, null, null, null, null, null),
+  (9905435, 333202, 8, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null, null),
+  (9905436, 77563, 1, 'ClassType_ID', 'ClassType ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'ClassType_ID', null, null, null, null, null, null, null),
+  (9905437, 77563, 2, 'ClassType_Name', 'ClassType Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ClassType_Name', null, null, null, null, null, null, null),
+  (9905438, 77563, 3, 'ClassType_Title', 'ClassType Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'ClassType_Title', null, null, null, null, null, null, null),
+  (9905439, 77563, 4, 'InterfaceName', 'InterfaceName', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'InterfaceName', null, null, null, null, null, null, null),
+  (9905440, 77563, 5, 'HandleClass_ID', 'HandleClass ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'HandleClass_ID', null, null, null, null, null, null, null),
+  (9905441, 77563, 6, 'DynamicDll_ID', 'DynamicDll ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'DynamicDll_ID', null, null, null, null, null, null, null),
+  (9905442, 77563, 7, 'Expr_Code', 'Expr Code', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Expr_Code', null, null, null, null, null, null, null),
+  (9905443, 77563, 8, 'RefFields', 'RefFields', 0, 19, 200, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'RefFields', null, null, null, null, null, null, null),
+  (9905444, 77563, 9, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null, null),
+  (9905445, 77563, 10, 'ClassCount', 'ClassCount', 1, 267, 4, 0, 0, 1, 1, 0, 1, 1, 0, 1, 1, null, 'select count(*) from mdClass x where x.ClassType_ID = <ClassType_ID>', null, null, null, null, null, null);
+insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID) values
+  (9907054, 'mdPluginParamType_Edit', 'Parameter types', 9907055, 0, 9, 0, 0, 302, 301, 0, 0),
+  (9907077, 'mdClassType_Edit', 'Class types', 9907078, 0, 9, 0, 0, 302, 301, 0, 0);
+insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID, Timestamp) values
+  (16325, 'mdPluginType_Edit', 'Plugin types', 9907049, 0, 9, 0, 0, 302, 301, 0, 0, 44315),
+  (16319, 'mdPlugin_Edit', 'Plugins', 9907056, 0, 9, 0, 0, 302, 301, 0, 0, 44313),
+  (175119, 'mdPartialCode_Edit', 'Partial code', 9907069, 0, 9, 0, 0, 302, 301, 0, 0, 44353),
+  (333226, 'mdClass_Base', 'Classes', 9907071, 0, 9, 0, 1, 302, 301, 0, 0, 44419),
+  (223734, 'mdClass_Edit', 'Classes', 9907075, 0, 9, 333226, 0, 302, 301, 0, 0, 44385),
+  (2014555, 'mdSupportPluginSocket', 'Plugin hosts', 9907079, 0, 9, 0, 0, 302, 301, 0, 0, 44427);
+insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code) values
+  (9907049, 16325, 9905321, 'Main', 'Main', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907050, 16325, 9905316, 'Group', 'Group', 0, 2, 0, 1, 1, 1, 1, 0, 0, 0),
+  (9907055, 9907054, 77660, 'mdPluginParamType', 'mdPluginParamType', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907056, 16319, 77656, 'mdPlugin', 'mdPlugin', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907069, 175119, 174186, 'PartialCode', 'PartialCode', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907071, 333226, 333202, 'mdClass', 'mdClass', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907075, 223734, 333202, 'mdClass', 'mdClass', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907078, 9907077, 77563, 'mdClassType', 'mdClassType', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907079, 2014555, 9905403, 'MTable', 'MTable', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0);
+insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, MasterFieldMap, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code) values
+  (9907051, 16325, 77664, 'Param', 'Param', 9907049, 'PluginType_ID=PluginType_ID', 3, 0, 1, 1, 1, 1, 1, 1, 0),
+  (9907057, 16319, 77659, 'mdPluginParam', 'mdPluginParam', 9907056, 'Plugin_ID=Plugin_ID', 2, 0, 1, 1, 1, 1, 1, 1, 0);
+insert into mdFunction (Function_ID, Entity_ID, Function_No, Function_Name, Function_Title, FuncType_ID, ETable_ID, IsUpdateFunc, IsTransaction, IsClientSide, IsServerSide, IsSaveFirst, Refresh_Code, Context_Code, ParamSelect_Code, ParamTable_ID, Permission_ID, IsActive) values
+  (9907052, 16325, 1, 'ResetParams', 'Reset the parameters of the plugins', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
+  (9907053, 16325, 2, 'GeneraterPatch', 'Patch', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
+  (9907058, 16319, 1, 'GenerateClass', 'Generate the class', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
+  (9907059, 16319, 2, 'QueryByContainer', 'Plugins of the host', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907060, 16319, 3, 'CopyByID', 'Copy a plugin', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907061, 16319, 4, 'ProjectClient', 'Client project', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
+  (9907062, 16319, 5, 'ProjectServer', 'Server project', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
+  (9907063, 16319, 6, 'GeneratAll', 'Generate all', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
+  (9907064, 16319, 7, 'CodeEdit', 'Edit the code', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907065, 16319, 8, 'Class', 'Classes', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907066, 16319, 9, 'ArrayItemAdd', 'Add an item', 16, 9907057, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907067, 16319, 10, 'CopyByOwnerID', 'Copy to another owner', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907068, 16319, 11, 'PartialCodeManage', 'Partial code', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907070, 175119, 1, 'CodeEdit', 'Edit the code', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907072, 333226, 1, 'CodeEdit', 'Edit the code', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907073, 333226, 2, 'Compile', 'Compile', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907074, 333226, 3, 'Check', 'Check', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907076, 223734, 1, 'FromPlugin', 'Plugins of the class', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907080, 2014555, 1, 'Recompile', 'Socket code', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1);
+-- apps, their assemblies (with the classes and compiled images of each), the deploy of the dynamic assemblies, documents of a model object
+create table mdDocument (Document_ID int primary key, Owner_ID int, MDClass_Code int, FileName nvarchar(400), FileContent varbinary(max), Timestamp rowversion);
+insert into mdTable (Table_ID, Table_Name, Table_Title, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable) values
+  (9905480, 'mdDeploy', 'Deploy', 3, 1, 9, 0, 0, 0, 1, 0, 0);
+insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable, Timestamp) values
+  (77639, 'mdApp_Edit', 'Apps', 'mdApp', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43048),
+  (119531, 'mdApp_AddBox', 'New app', null, 3, 1, 9, 0, 0, 0, 1, 0, 0, 43076),
+  (77542, 'mdAssembly_Edit', 'Assemblies', 'mdAssembly', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43009),
+  (77543, 'mdAssemblyImage', 'Compiled images', 'mdAssemblyVersion', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43010),
+  (300058, 'mdDocument', 'Documents', 'mdDocument', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43183),
+  (298496, 'mdDocument_Edit', 'Documents', 'mdDocument', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43181);
+insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsTitleField, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName, SelectExpr) values
+  (9905446, 77639, 1, 'App_ID', 'App ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'App_ID', null),
+  (9905726, 77639, 2, 'App_Name', 'App Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'App_Name', null),
+  (9905448, 77639, 3, 'App_Title', 'App Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'App_Title', null),
+  (9905449, 77639, 4, 'ClientDll_ID', 'ClientDll ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ClientDll_ID', null),
+  (9905450, 77639, 5, 'ServerDll_ID', 'ServerDll ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ServerDll_ID', null),
+  (9905451, 77639, 6, 'CommDll_ID', 'CommDll ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'CommDll_ID', null),
+  (9905452, 77639, 7, 'WorkbenchForm_ID', 'WorkbenchForm ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'WorkbenchForm_ID', null),
+  (9905453, 77639, 8, 'MainMenuForm_ID', 'MainMenuForm ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'MainMenuForm_ID', null),
+  (9905454, 77639, 9, 'Vendor_UID', 'Vendor UID', 0, 22, 16, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Vendor_UID', null),
+  (9905455, 77639, 10, 'UUID', 'UUID', 0, 22, 16, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'UUID', null),
+  (9905456, 77639, 11, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null),
+  (9905457, 119531, 1, 'App_ID', 'App ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'App_ID', null),
+  (9905727, 119531, 2, 'App_Name', 'App Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'App_Name', null),
+  (9905459, 119531, 3, 'App_Title', 'App Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'App_Title', null),
+  (9905461, 77542, 1, 'Assembly_ID', 'Assembly ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Assembly_ID', null),
+  (9905462, 77542, 2, 'Assembly_Name', 'Assembly Name', 0, 18, 100, 0, 0, 1, 0, 0, 1, 1, 1, 1, 1, 'Assembly_Name', null),
+  (9905463, 77542, 3, 'Assembly_Title', 'Assembly Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Assembly_Title', null),
+  (9905464, 77542, 4, 'App_ID', 'App ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'App_ID', null),
+  (9905465, 77542, 5, 'DllType_Code', 'DllType Code', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'DllType_Code', null),
+  (9905466, 77542, 6, 'IsDynamic', 'IsDynamic', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsDynamic', null),
+  (9905467, 77542, 7, 'Location_Code', 'Location Code', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Location_Code', null),
+  (9905468, 77542, 8, 'NameSpace', 'NameSpace', 0, 19, 200, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'NameSpace', null),
+  (9905469, 77542, 9, 'UsingNameSpaces', 'UsingNameSpaces', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'UsingNameSpaces', null),
+  (9905470, 77542, 10, 'DesignDoc', 'DesignDoc', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'DesignDoc', null),
+  (9905471, 77542, 11, 'UUID', 'UUID', 0, 22, 16, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'UUID', null),
+  (9905472, 77542, 12, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null),
+  (9905473, 77542, 13, 'ClassNums', 'ClassNums', 1, 267, 4, 0, 0, 1, 1, 0, 1, 1, 0, 1, 1, null, 'select count(*) from mdClass x where x.Assembly_ID = <Assembly_ID>'),
+  (9905474, 77543, 1, 'Assembly_ID', 'Assembly ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Assembly_ID', null),
+  (9905475, 77543, 2, 'DeployVersion', 'DeployVersion', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'DeployVersion', null),
+  (9905476, 77543, 3, 'Deploy_Time', 'Deploy Time', 0, 20, 8, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Deploy_Time', null),
+  (9905477, 77543, 4, 'RecVersion', 'RecVersion', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'RecVersion', null),
+  (9905478, 77543, 5, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null),
+  (9905479, 77543, 6, 'ClassNums', 'ClassNums', 1, 267, 4, 0, 0, 1, 1, 0, 1, 1, 0, 1, 1, null, 'select count(*) from mdClass x where x.Assembly_ID = <Assembly_ID>'),
+  (9905481, 9905480, 1, 'Deploy_ID', 'Deploy ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Deploy_ID', null),
+  (9905482, 9905480, 2, 'IsDesigning', 'IsDesigning', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsDesigning', null),
+  (9905483, 9905480, 3, 'DBVersion', 'DBVersion', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'DBVersion', null),
+  (9905484, 300058, 1, 'Document_ID', 'Document ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Document_ID', null),
+  (9905485, 300058, 2, 'Owner_ID', 'Owner ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Owner_ID', null),
+  (9905486, 300058, 3, 'MDClass_Code', 'MDClass Code', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'MDClass_Code', null),
+  (9905487, 300058, 4, 'FileName', 'FileName', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'FileName', null),
+  (9905488, 300058, 5, 'FileContent', 'FileContent', 0, 264, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'FileContent', null),
+  (9905489, 300058, 6, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null),
+  (9905490, 298496, 1, 'Document_ID', 'Document ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Document_ID', null),
+  (9905491, 298496, 2, 'Owner_ID', 'Owner ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Owner_ID', null),
+  (9905492, 298496, 3, 'MDClass_Code', 'MDClass Code', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'MDClass_Code', null),
+  (9905493, 298496, 4, 'FileName', 'FileName', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'FileName', null),
+  (9905494, 298496, 5, 'FileContent', 'FileContent', 0, 264, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'FileContent', null),
+  (9905495, 298496, 6, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null);
+insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID) values
+  (9907088, 'mdApp_AddBox', 'New app', 9907089, 0, 9, 0, 0, 302, 301, 0, 0),
+  (9907098, 'mdAssemblyImage', 'Compiled images', 9907099, 0, 9, 0, 0, 302, 301, 0, 0),
+  (9907103, 'mdDocument', 'Documents', 9907104, 0, 9, 0, 0, 302, 301, 0, 0),
+  (9907105, 'mdDocument_Edit', 'Documents', 9907106, 0, 9, 0, 0, 302, 301, 0, 0);
+insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID, Timestamp) values
+  (16310, 'mdApp', 'Apps', 9907081, 0, 9, 0, 0, 302, 301, 0, 0, 44310),
+  (333224, 'mdApp.Edit', 'App', 9907083, 0, 9, 0, 0, 302, 301, 0, 0, 44418),
+  (16242, 'mdAssembly_Edit', 'Assemblies', 9907091, 0, 9, 0, 0, 302, 301, 0, 0, 44292),
+  (16266, 'mdDeploy', 'Deploy', 9907100, 0, 9, 0, 0, 302, 301, 0, 0, 44298);
+insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code) values
+  (9907081, 16310, 77639, 'mdApp', 'mdApp', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907083, 333224, 77639, 'mdApp', 'mdApp', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907089, 9907088, 119531, 'mdApp', 'mdApp', 0, 1, 1, 1, 1, 1, 1, 0, 0, 0),
+  (9907091, 16242, 77542, 'mdAssembly', 'mdAssembly', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907099, 9907098, 77543, 'mdAssemblyImage', 'mdAssemblyImage', 0, 1, 1, 1, 0, 0, 0, 1, 0, 0),
+  (9907100, 16266, 9905480, 'mdDeploy', 'mdDeploy', 0, 1, 1, 1, 1, 1, 1, 0, 0, 0),
+  (9907104, 9907103, 300058, 'mdDocument', 'mdDocument', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907106, 9907105, 298496, 'mdDocument', 'mdDocument', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0);
+insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, MasterFieldMap, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code) values
+  (9907084, 333224, 77542, 'mdAssembly', 'mdAssembly', 9907083, 'App_ID=App_ID', 2, 0, 1, 1, 1, 1, 1, 1, 0),
+  (9907092, 16242, 333202, 'mdClass', 'mdClass', 9907091, 'Assembly_ID=Assembly_ID', 2, 0, 1, 1, 1, 1, 1, 1, 0);
+insert into mdFunction (Function_ID, Entity_ID, Function_No, Function_Name, Function_Title, FuncType_ID, ETable_ID, IsUpdateFunc, IsTransaction, IsClientSide, IsServerSide, IsSaveFirst, Refresh_Code, Context_Code, ParamSelect_Code, ParamTable_ID, Permission_ID, IsActive) values
+  (9907082, 16310, 1, 'Insert', 'New app', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907085, 333224, 1, 'Insert', 'New app', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907086, 333224, 2, 'ExportModel', 'Export the model', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
+  (9907087, 333224, 3, 'ImportModel', 'Import a model', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
+  (9905760, 9907088, 1, 'Confirm', 'OK', 16, 0, 1, 1, 0, 1, 0, 0, 1, 1, 0, 0, 1),
+  (9907093, 16242, 1, 'Project', 'Project', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907094, 16242, 2, 'View', 'View', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907095, 16242, 3, 'DeployAll', 'Deploy all', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
+  (9907096, 16242, 4, 'DeployOne', 'Deploy', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
+  (9907097, 16242, 5, 'CompileImage', 'Compiled images', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907101, 16266, 1, 'Deploy', 'Deploy', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
+  (9907102, 16266, 2, 'Download', 'Download', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1);
+-- tickets (a request to a developer, with its passing on from one developer to another), the developers, the permissions that
+-- the functions need, the responsibilities (classes of class type 8) of the developers
+create table mdTicket (Ticket_ID int primary key, Parent_ID int, Ticket_Title nvarchar(200), Content nvarchar(max), User_ID int, CreateUser_ID int,
+  Create_Time datetime, Form_Name nvarchar(100), Entity_Name nvarchar(100), Table_Name nvarchar(100), IsClosed bit, Timestamp rowversion);
+create table mdTicketProcess (TicketProcess_ID int primary key, Ticket_ID int, FromUser_ID int, ToUser_ID int, Send_Time datetime, Content nvarchar(max),
+  Timestamp rowversion);
+create table mdResp (Resp_ID int primary key, User_ID int, Class_ID int, Resp_Title nvarchar(200), Timestamp rowversion);
+insert into mdTable (Table_ID, Table_Name, Table_Title, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable) values
+  (9905530, 'mdTicket_Cond', 'Ticket query', 3, 1, 9, 0, 0, 0, 1, 0, 0);
+insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable, Timestamp, SelectForm_ID) values
+  (9905496, 'mdUser_Ref', 'Developers', 'mdUser', 0, 1, 9, 0, 61, 0, 1, 0, 1, null, 9906172),
+  (77691, 'mdTicket_Edit', 'Tickets', 'mdTicket', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43068, null),
+  (77692, 'mdTicketProcess', 'Passing on', 'mdTicketProcess', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43069, null),
+  (333222, 'mdTicketProcess_Add', 'Pass on', 'mdTicketProcess', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43208, null),
+  (9905534, 'mdUser_Edit', 'Developers', 'mdUser', 0, 1, 9, 0, 61, 0, 1, 0, 1, null, null),
+  (77677, 'mdResp', 'Responsibilities', 'mdResp', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43064, null);
+insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsTitleField, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName, SelectExpr, Parent_ID, LookupField_ID, LookupType_Code, RefTable_ID, RefField_ID, RefTable_Code) values
+  (9905497, 9905496, 1, 'User_ID', 'User ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'User_ID', null, null, null, null, null, null, null),
+  (9905498, 9905496, 2, 'User_No', 'User No', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'User_No', null, null, null, null, null, null, null),
+  (9905499, 9905496, 3, 'User_Name', 'User Name', 0, 18, 100, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'User_Name', null, null, null, null, null, null, null),
+  (9905500, 77691, 1, 'Ticket_ID', 'Ticket ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Ticket_ID', null, null, null, null, null, null, null),
+  (9905501, 77691, 2, 'Parent_ID', 'Parent ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Parent_ID', null, null, null, null, null, null, null),
+  (9905502, 77691, 3, 'Ticket_Title', 'Ticket Title', 0, 19, 200, 0, 0, 1, 0, 1, 1, 1, 1, 1, 1, 'Ticket_Title', null, null, null, null, null, null, null),
+  (9905503, 77691, 4, 'Content', 'Content', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Content', null, null, null, null, null, null, null),
+  (9905504, 77691, 5, 'User_ID', 'User ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'User_ID', null, null, null, null, 9905496, 9905497, 3),
+  (9905505, 77691, 6, 'User_Name', 'User Name', 2, 18, 100, 0, 0, 1, 1, 0, 1, 1, 0, 1, 1, null, null, 9905504, 9905499, 2, null, null, null),
+  (9905506, 77691, 7, 'CreateUser_ID', 'CreateUser ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'CreateUser_ID', null, null, null, null, null, null, null),
+  (9905507, 77691, 8, 'Create_Time', 'Create Time', 0, 20, 8, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Create_Time', null, null, null, null, null, null, null),
+  (9905508, 77691, 9, 'Form_Name', 'Form Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Form_Name', null, null, null, null, null, null, null),
+  (9905509, 77691, 10, 'Entity_Name', 'Entity Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Entity_Name', null, null, null, null, null, null, null),
+  (9905510, 77691, 11, 'Table_Name', 'Table Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Table_Name', null, null, null, null, null, null, null),
+  (9905511, 77691, 12, 'IsClosed', 'IsClosed', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsClosed', null, null, null, null, null, null, null),
+  (9905512, 77691, 13, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null, null),
+  (9905513, 77691, 14, 'ChildCount', 'ChildCount', 1, 267, 4, 0, 0, 1, 1, 0, 1, 1, 0, 1, 1, null, 'select count(*) from mdTicket x where x.Parent_ID = <Ticket_ID>', null, null, null, null, null, null),
+  (9905514, 77692, 1, 'TicketProcess_ID', 'TicketProcess ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'TicketProcess_ID', null, null, null, null, null, null, null),
+  (9905515, 77692, 2, 'Ticket_ID', 'Ticket ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Ticket_ID', null, null, null, null, null, null, null),
+  (9905516, 77692, 3, 'FromUser_ID', 'FromUser ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'FromUser_ID', null, null, null, null, null, null, null),
+  (9905517, 77692, 4, 'ToUser_ID', 'ToUser ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ToUser_ID', null, null, null, null, 9905496, 9905497, 3),
+  (9905518, 77692, 5, 'User_Name', 'User Name', 2, 18, 100, 0, 0, 1, 1, 0, 1, 1, 0, 1, 1, null, null, 9905517, 9905499, 2, null, null, null),
+  (9905519, 77692, 6, 'Send_Time', 'Send Time', 0, 20, 8, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Send_Time', null, null, null, null, null, null, null),
+  (9905520, 77692, 7, 'Content', 'Content', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Content', null, null, null, null, null, null, null),
+  (9905521, 77692, 8, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null, null),
+  (9905522, 333222, 1, 'TicketProcess_ID', 'TicketProcess ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'TicketProcess_ID', null, null, null, null, null, null, null),
+  (9905523, 333222, 2, 'Ticket_ID', 'Ticket ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Ticket_ID', null, null, null, null, null, null, null),
+  (9905524, 333222, 3, 'FromUser_ID', 'FromUser ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'FromUser_ID', null, null, null, null, null, null, null),
+  (9905525, 333222, 4, 'ToUser_ID', 'ToUser ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ToUser_ID', null, null, null, null, 9905496, 9905497, 3),
+  (9905526, 333222, 5, 'User_Name', 'User Name', 2, 18, 100, 0, 0, 1, 1, 0, 1, 1, 0, 1, 1, null, null, 9905525, 9905499, 2, null, null, null),
+  (9905527, 333222, 6, 'Send_Time', 'Send Time', 0, 20, 8, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Send_Time', null, null, null, null, null, null, null),
+  (9905528, 333222, 7, 'Content', 'Content', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Content', null, null, null, null, null, null, null),
+  (9905529, 333222, 8, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null, null),
+  (9905531, 9905530, 1, 'Cond_ID', 'Cond ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Cond_ID', null, null, null, null, null, null, null),
+  (9905532, 9905530, 2, 'User_ID', 'User ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'User_ID', null, null, null, null, null, null, null),
+  (9905533, 9905530, 3, 'IsClosed', 'IsClosed', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsClosed', null, null, null, null, null, null, null),
+  (9905535, 9905534, 1, 'User_ID', 'User ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'User_ID', null, null, null, null, null, null, null),
+  (9905536, 9905534, 2, 'User_No', 'User No', 0, 18, 100, 0, 0, 1, 0, 0, 1, 1, 1, 1, 1, 'User_No', null, null, null, null, null, null, null),
+  (9905537, 9905534, 3, 'User_Name', 'User Name', 0, 18, 100, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'User_Name', null, null, null, null, null, null, null),
+  (9905538, 9905534, 4, 'Password', 'Password', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Password', null, null, null, null, null, null, null),
+  (9905539, 9905534, 5, 'IsActive', 'IsActive', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsActive', null, null, null, null, null, null, null),
+  (9905540, 9905534, 6, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null, null),
+  (9905541, 77677, 1, 'Resp_ID', 'Resp ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Resp_ID', null, null, null, null, null, null, null),
+  (9905542, 77677, 2, 'User_ID', 'User ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'User_ID', null, null, null, null, null, null, null),
+  (9905543, 77677, 3, 'Class_ID', 'Class ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Class_ID', null, null, null, null, null, null, null),
+  (9905544, 77677, 4, 'Resp_Title', 'Resp Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Resp_Title', null, null, null, null, null, null, null),
+  (9905545, 77677, 5, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null, null);
+insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID, Timestamp) values
+  (16349, 'mdTicket', 'Tickets', 9907107, 0, 9, 0, 0, 302, 301, 0, 0, 44317),
+  (16350, 'mdTicketProcess_Add', 'Pass a ticket on', 9907112, 0, 9, 0, 0, 302, 301, 0, 0, 44318),
+  (190040, 'mdUser_Edit', 'Developers', 9907114, 0, 9, 0, 0, 302, 301, 0, 0, 44372);
+insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code) values
+  (9907107, 16349, 77691, 'mdTicket', 'mdTicket', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907109, 16349, 9905530, 'Cond', 'Cond', 0, 3, 0, 1, 1, 1, 1, 0, 0, 0),
+  (9907112, 16350, 333222, 'mdTicketProcess', 'mdTicketProcess', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907114, 190040, 9905534, 'mdUser', 'mdUser', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0);
+insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, MasterFieldMap, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code) values
+  (9907108, 16349, 77692, 'Process', 'Process', 9907107, 'Ticket_ID=Ticket_ID', 2, 0, 1, 0, 0, 0, 1, 1, 0),
+  (9907115, 190040, 77677, 'mdResp', 'mdResp', 9907114, 'User_ID=User_ID', 2, 0, 1, 1, 1, 1, 1, 1, 0);
+insert into mdFunction (Function_ID, Entity_ID, Function_No, Function_Name, Function_Title, FuncType_ID, ETable_ID, IsUpdateFunc, IsTransaction, IsClientSide, IsServerSide, IsSaveFirst, Refresh_Code, Context_Code, ParamSelect_Code, ParamTable_ID, Permission_ID, IsActive) values
+  (9907110, 16349, 1, 'PassTicket', 'Pass on', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907111, 16349, 2, 'Query', 'Query', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907113, 16350, 1, 'Confirm', 'OK', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907116, 190040, 1, 'InjectUser', 'Make a user', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1);
+-- tools: the export of a form's data (with its conditions), the caches of the server, the query of a form's data (QBE), translated values
+-- of the fields (culture), inner tools (the next ids of the sections), report templates
+create table mdCulture (Culture_ID int primary key, Culture_Name nvarchar(100), Culture_Title nvarchar(200), Timestamp rowversion);
+create table mdCultureField (CultureField_ID int primary key, Table_ID int, Field_ID int, Table_Name nvarchar(100), Field_Name nvarchar(100),
+  Timestamp rowversion);
+create table mdCultureValue (CultureValue_ID int primary key, CultureField_ID int, Culture_ID int, Rec_ID int, OrgValue nvarchar(max),
+  Value nvarchar(max), Timestamp rowversion);
+create table mdCReport (CReport_ID int primary key, Form_ID int, CReport_Title nvarchar(200), Content nvarchar(max), Timestamp rowversion);
+insert into mdTable (Table_ID, Table_Name, Table_Title, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable) values
+  (9905551, 'mdDataExport_Table', 'Tables', 3, 1, 9, 0, 0, 0, 1, 0, 0),
+  (9905560, 'mdDataExport_Field', 'Fields', 3, 1, 9, 0, 0, 0, 1, 0, 0),
+  (9905567, 'mdCacheManage_ServerItem', 'Server caches', 3, 1, 9, 0, 0, 0, 1, 0, 0),
+  (9905575, 'mdQueryTable', 'Tables', 3, 1, 9, 0, 0, 0, 1, 0, 0),
+  (9905588, 'mdOrderField', 'Fields to order by', 3, 1, 9, 0, 0, 0, 1, 0, 0),
+  (9905594, 'mdOrderFieldAdded', 'Order', 3, 1, 9, 0, 0, 0, 1, 0, 0),
+  (9905602, 'mdQueryInfo', 'Query', 3, 1, 9, 0, 0, 0, 1, 0, 0),
+  (9905642, 'mdCultureField_Value', 'Values', 3, 1, 9, 0, 0, 0, 1, 0, 0),
+  (9905646, 'mdInnerTool', 'Inner tools', 3, 1, 9, 0, 0, 0, 1, 0, 0);
+insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable, Timestamp) values
+  (296358, 'mdDataExport_Cond', 'Export', null, 3, 1, 9, 0, 0, 0, 1, 0, 0, 43178),
+  (77672, 'mdQueryTableField', 'Conditions', null, 3, 1, 9, 0, 0, 0, 1, 0, 0, 43062),
+  (9905605, 'mymda_QBE', 'Saved queries', 'mymda_QBE', 0, 10, 9, 0, 61, 0, 1, 0, 1, null),
+  (329669, 'mymda_RecSaving_Edit', 'Saved records', 'mymda_RecSaving', 0, 10, 9, 0, 61, 0, 1, 0, 1, 43201),
+  (9905622, 'mdCulture', 'Cultures', 'mdCulture', 0, 1, 9, 0, 61, 0, 1, 0, 1, null),
+  (9905627, 'mdCultureField', 'Translated fields', 'mdCultureField', 0, 1, 9, 0, 61, 0, 1, 0, 1, null),
+  (9905634, 'mdCultureValue', 'Translated values', 'mdCultureValue', 0, 1, 9, 0, 61, 0, 1, 0, 1, null),
+  (9905648, 'mymda_ID', 'Next ids', 'mymda_ID', 0, 1, 9, 0, 61, 0, 1, 0, 1, null),
+  (77568, 'mdCReport', 'Report templates', 'mdCReport', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43018);
+insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsTitleField, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName) values
+  (9905546, 296358, 1, 'Cond_ID', 'Cond ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Cond_ID'),
+  (9905547, 296358, 2, 'ExportFileName', 'ExportFileName', 0, 265, 0, 0, 0, 1, 0, 0, 1, 1, 1, 1, 1, 'ExportFileName'),
+  (9905548, 296358, 3, 'DataExportOption', 'DataExportOption', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'DataExportOption'),
+  (9905549, 296358, 4, 'ExportRecRange', 'ExportRecRange', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ExportRecRange'),
+  (9905550, 296358, 5, 'ExportStyle', 'ExportStyle', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ExportStyle'),
+  (9905552, 9905551, 1, 'ETable_ID', 'ETable ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'ETable_ID'),
+  (9905553, 9905551, 2, 'Sele_Flag', 'Sele Flag', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Sele_Flag'),
+  (9905554, 9905551, 3, 'Seq_No', 'Seq No', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Seq_No'),
+  (9905555, 9905551, 4, 'Entity_ID', 'Entity ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Entity_ID'),
+  (9905556, 9905551, 5, 'EntityTable_Title', 'EntityTable Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'EntityTable_Title'),
+  (9905557, 9905551, 6, 'Table_ID', 'Table ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Table_ID'),
+  (9905558, 9905551, 7, 'ExportFields', 'ExportFields', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ExportFields'),
+  (9905559, 9905551, 8, 'MasterETableID', 'MasterETableID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'MasterETableID'),
+  (9905561, 9905560, 1, 'Field_ID', 'Field ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Field_ID'),
+  (9905562, 9905560, 2, 'Sele_Flag', 'Sele Flag', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Sele_Flag'),
+  (9905563, 9905560, 3, 'ETable_ID', 'ETable ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ETable_ID'),
+  (9905564, 9905560, 4, 'Field_No', 'Field No', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Field_No'),
+  (9905565, 9905560, 5, 'Field_Name', 'Field Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Field_Name'),
+  (9905566, 9905560, 6, 'Field_Title', 'Field Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Field_Title'),
+  (9905568, 9905567, 1, 'CacheName', 'CacheName', 0, 19, 200, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'CacheName'),
+  (9905569, 9905567, 2, 'CacheType', 'CacheType', 0, 19, 200, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'CacheType'),
+  (9905570, 9905567, 3, 'CacheSize', 'CacheSize', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'CacheSize'),
+  (9905571, 9905567, 4, 'LastUpdateTime', 'LastUpdateTime', 0, 20, 8, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'LastUpdateTime'),
+  (9905572, 9905567, 5, 'LastAccessTime', 'LastAccessTime', 0, 20, 8, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'LastAccessTime'),
+  (9905573, 9905567, 6, 'KeepSeconds', 'KeepSeconds', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'KeepSeconds'),
+  (9905574, 9905567, 7, 'StorageType', 'StorageType', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'StorageType'),
+  (9905576, 9905575, 1, 'ETable_ID', 'ETable ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'ETable_ID'),
+  (9905577, 9905575, 2, 'ETable_Title', 'ETable Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'ETable_Title'),
+  (9905578, 9905575, 3, 'ETable_Name', 'ETable Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ETable_Name'),
+  (9905579, 9905575, 4, 'Table_ID', 'Table ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Table_ID'),
+  (9905580, 77672, 1, 'QueryField_ID', 'QueryField ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'QueryField_ID'),
+  (9905581, 77672, 2, 'ETable_ID', 'ETable ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ETable_ID'),
+  (9905582, 77672, 3, 'Table_ID', 'Table ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Table_ID'),
+  (9905583, 77672, 4, 'Field_Name', 'Field Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Field_Name'),
+  (9905584, 77672, 5, 'Field_Title', 'Field Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Field_Title'),
+  (9905585, 77672, 6, 'isReverse', 'isReverse', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'isReverse'),
+  (9905586, 77672, 7, 'Conditions', 'Conditions', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Conditions'),
+  (9905587, 77672, 8, 'QueryValue', 'QueryValue', 0, 19, 200, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'QueryValue'),
+  (9905589, 9905588, 1, 'OrderField_ID', 'OrderField ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'OrderField_ID'),
+  (9905590, 9905588, 2, 'OrderTable_ID', 'OrderTable ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'OrderTable_ID'),
+  (9905591, 9905588, 3, 'OrderField_No', 'OrderField No', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'OrderField_No'),
+  (9905592, 9905588, 4, 'OrderField_Name', 'OrderField Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'OrderField_Name'),
+  (9905593, 9905588, 5, 'OrderField_Title', 'OrderField Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'OrderField_Title'),
+  (9905595, 9905594, 1, 'OrderField_ID', 'OrderField ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'OrderField_ID'),
+  (9905596, 9905594, 2, 'OrderTable_ID', 'OrderTable ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'OrderTable_ID'),
+  (9905597, 9905594, 3, 'OrderField_No', 'OrderField No', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'OrderField_No'),
+  (9905598, 9905594, 4, 'OrderField_Name', 'OrderField Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'OrderField_Name'),
+  (9905599, 9905594, 5, 'OrderField_Title', 'OrderField Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'OrderField_Title'),
+  (9905600, 9905594, 6, 'OrderBy_Name', 'OrderBy Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'OrderBy_Name'),
+  (9905601, 9905594, 7, 'OrderBy_Title', 'OrderBy Title', 0, 19, 200, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'OrderBy_Title'),
+  (9905603, 9905602, 1, 'QueryInfo_ID', 'QueryInfo ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'QueryInfo_ID'),
+  (9905604, 9905602, 2, 'Query_WhereInfo', 'Query WhereInfo', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Query_WhereInfo'),
+  (9905606, 9905605, 1, 'QBE_ID', 'QBE ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'QBE_ID'),
+  (9905607, 9905605, 2, 'Entity_ID', 'Entity ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Entity_ID'),
+  (9905608, 9905605, 3, 'Role_ID', 'Role ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Role_ID'),
+  (9905609, 9905605, 4, 'User_ID', 'User ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'User_ID'),
+  (9905610, 9905605, 5, 'UserRank_Code', 'UserRank Code', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'UserRank_Code'),
+  (9905611, 9905605, 6, 'QBE_Title', 'QBE Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'QBE_Title'),
+  (9905612, 9905605, 7, 'QBEValue', 'QBEValue', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'QBEValue'),
+  (9905613, 9905605, 8, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp'),
+  (9905614, 329669, 1, 'RecSaving_ID', 'RecSaving ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'RecSaving_ID'),
+  (9905615, 329669, 2, 'Table_ID', 'Table ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Table_ID'),
+  (9905616, 329669, 3, 'User_ID', 'User ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'User_ID'),
+  (9905617, 329669, 4, 'RecType_Code', 'RecType Code', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'RecType_Code'),
+  (9905618, 329669, 5, 'SavingProj_Title', 'SavingProj Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'SavingProj_Title'),
+  (9905619, 329669, 6, 'RecValue', 'RecValue', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'RecValue'),
+  (9905620, 329669, 7, 'IsPrefer', 'IsPrefer', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsPrefer'),
+  (9905621, 329669, 8, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp'),
+  (9905623, 9905622, 1, 'Culture_ID', 'Culture ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Culture_ID'),
+  (9905624, 9905622, 2, 'Culture_Name', 'Culture Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Culture_Name'),
+  (9905625, 9905622, 3, 'Culture_Title', 'Culture Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Culture_Title'),
+  (9905626, 9905622, 4, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp'),
+  (9905628, 9905627, 1, 'CultureField_ID', 'CultureField ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'CultureField_ID'),
+  (9905629, 9905627, 2, 'Table_ID', 'Table ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Table_ID'),
+  (9905630, 9905627, 3, 'Field_ID', 'Field ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Field_ID'),
+  (9905631, 9905627, 4, 'Table_Name', 'Table Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Table_Name'),
+  (9905632, 9905627, 5, 'Field_Name', 'Field Name', 0, 18, 100, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Field_Name'),
+  (9905633, 9905627, 6, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp'),
+  (9905635, 9905634, 1, 'CultureValue_ID', 'CultureValue ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'CultureValue_ID'),
+  (9905636, 9905634, 2, 'CultureField_ID', 'CultureField ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'CultureField_ID'),
+  (9905637, 9905634, 3, 'Culture_ID', 'Culture ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Culture_ID'),
+  (9905638, 9905634, 4, 'Rec_ID', 'Rec ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Rec_ID'),
+  (9905639, 9905634, 5, 'OrgValue', 'OrgValue', 0, 265, 0, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'OrgValue'),
+  (9905640, 9905634, 6, 'Value', 'Value', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Value'),
+  (9905641, 9905634, 7, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp'),
+  (9905643, 9905642, 1, 'CultureValue_ID', 'CultureValue ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'CultureValue_ID'),
+  (9905644, 9905642, 2, 'Culture_ID', 'Culture ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Culture_ID'),
+  (9905645, 9905642, 3, 'CultureField_ID', 'CultureField ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'CultureField_ID'),
+  (9905647, 9905646, 1, 'InnerTool_ID', 'InnerTool ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'InnerTool_ID'),
+  (9905649, 9905648, 1, 'Section_ID', 'Section ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Section_ID'),
+  (9905650, 9905648, 2, 'NextID', 'NextID', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'NextID'),
+  (9905651, 77568, 1, 'CReport_ID', 'CReport ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'CReport_ID'),
+  (9905652, 77568, 2, 'Form_ID', 'Form ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Form_ID'),
+  (9905653, 77568, 3, 'CReport_Title', 'CReport Title', 0, 19, 200, 0, 0, 1, 0, 1, 1, 1, 1, 1, 1, 'CReport_Title'),
+  (9905654, 77568, 4, 'Content', 'Content', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Content'),
+  (9905655, 77568, 5, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp');
+insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID) values
+  (9907167, 'mdNextID_Help', 'Next ids', 9907168, 0, 9, 0, 0, 302, 301, 0, 0),
+  (9907169, 'mdCReport', 'Report templates', 9907170, 0, 9, 0, 0, 302, 301, 0, 0);
+insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID, Timestamp) values
+  (296384, 'mdDataExporter', 'Export', 9907117, 0, 9, 0, 0, 302, 301, 0, 0, 44398),
+  (281257, 'mdCacheManage_Server', 'Server caches', 9907122, 0, 9, 0, 0, 302, 301, 0, 0, 44391),
+  (16330, 'mdQueryTable', 'Query', 9907125, 0, 9, 0, 0, 302, 301, 0, 0, 44316),
+  (124467, 'mymda_QBE', 'Saved queries', 9907141, 0, 9, 0, 0, 302, 301, 0, 0, 44328),
+  (329331, 'mymda_RecSaving_Edit', 'Saved records', 9907148, 0, 9, 0, 0, 302, 301, 0, 0, 44415),
+  (16287, 'mdCultureTranslate', 'Translation', 9907152, 0, 9, 0, 0, 302, 301, 0, 0, 44304),
+  (183117, 'mdCultureField_LoadValue', 'Load the values', 9907157, 0, 9, 0, 0, 302, 301, 0, 0, 44359),
+  (183241, 'mdCultureField_SaveValue', 'Save the values', 9907159, 0, 9, 0, 0, 302, 301, 0, 0, 44360),
+  (16301, 'mdInnerTool', 'Inner tools', 9907161, 0, 9, 0, 0, 302, 301, 0, 0, 44309);
+insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code) values
+  (9907117, 296384, 296358, 'Cond', 'Cond', 0, 1, 1, 1, 1, 1, 1, 0, 0, 0),
+  (9907118, 296384, 9905551, 'Table', 'Table', 0, 2, 0, 1, 1, 1, 1, 0, 0, 0),
+  (9907122, 281257, 9905567, 'mdCacheManage_ServerItem', 'mdCacheManage ServerItem', 0, 1, 1, 1, 1, 1, 1, 0, 0, 0),
+  (9907125, 16330, 9905575, 'mdQueryTable', 'mdQueryTable', 0, 1, 1, 1, 1, 1, 1, 0, 0, 0),
+  (9907127, 16330, 9905588, 'mdOrderField', 'mdOrderField', 0, 3, 0, 1, 1, 1, 1, 0, 0, 0),
+  (9907128, 16330, 9905594, 'mdOrderFieldAdded', 'mdOrderFieldAdded', 0, 4, 0, 1, 1, 1, 1, 0, 0, 0),
+  (9907129, 16330, 9905602, 'mdQueryInfo', 'mdQueryInfo', 0, 5, 0, 1, 1, 1, 1, 0, 0, 0),
+  (9907141, 124467, 9905605, 'mymda_QBE', 'mymda QBE', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907148, 329331, 329669, 'mymda_RecSaving', 'mymda RecSaving', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907152, 16287, 9905627, 'mdCultureField', 'mdCultureField', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907157, 183117, 9905642, 'mdCultureField_Value', 'mdCultureField Value', 0, 1, 1, 1, 1, 1, 1, 0, 0, 0),
+  (9907159, 183241, 9905642, 'mdCultureField_Value', 'mdCultureField Value', 0, 1, 1, 1, 1, 1, 1, 0, 0, 0),
+  (9907161, 16301, 9905646, 'mdInnerTool', 'mdInnerTool', 0, 1, 1, 1, 1, 1, 1, 0, 0, 0),
+  (9907168, 9907167, 9905648, 'mymda_ID', 'mymda ID', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907170, 9907169, 77568, 'mdCReport', 'mdCReport', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0);
+insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, MasterFieldMap, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code) values
+  (9907119, 296384, 9905560, 'Field', 'Field', 9907118, 'ETable_ID=ETable_ID', 3, 0, 1, 1, 1, 1, 0, 1, 0),
+  (9907126, 16330, 77672, 'mdQueryTableField', 'mdQueryTableField', 9907125, 'ETable_ID=ETable_ID', 2, 0, 1, 1, 1, 1, 0, 1, 0),
+  (9907153, 16287, 9905634, 'mdCultureValue', 'mdCultureValue', 9907152, 'CultureField_ID=CultureField_ID', 2, 0, 1, 1, 1, 1, 1, 1, 0);
+insert into mdFunction (Function_ID, Entity_ID, Function_No, Function_Name, Function_Title, FuncType_ID, ETable_ID, IsUpdateFunc, IsTransaction, IsClientSide, IsServerSide, IsSaveFirst, Refresh_Code, Context_Code, ParamSelect_Code, ParamTable_ID, Permission_ID, IsActive) values
+  (9907120, 296384, 1, 'LoadEntity', 'Load', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907121, 296384, 2, 'Confirm', 'Export', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907123, 281257, 1, 'GetCacheInfo', 'Server caches', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
+  (9907124, 281257, 2, 'RemoveAllCache', 'Clear the caches', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
+  (9907130, 16330, 1, 'Open', 'Open', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907131, 16330, 2, 'Add', 'Add', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907132, 16330, 3, 'Remove', 'Remove', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907133, 16330, 4, 'QueryUp', 'Ascending', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907134, 16330, 5, 'QueryDown', 'Descending', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907135, 16330, 6, 'up', 'Up', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907136, 16330, 7, 'Down', 'Down', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907137, 16330, 8, 'Clear', 'Clear', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907138, 16330, 9, 'Save', 'Save the query', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907139, 16330, 10, 'OK', 'OK', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907140, 16330, 11, 'Load', 'Load a query', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907142, 124467, 1, 'Open', 'Open', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907143, 124467, 2, 'Save', 'Save', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907144, 124467, 3, 'RemoveAll', 'Remove all', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907145, 124467, 4, 'RemoveCurrent', 'Remove', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907146, 124467, 5, 'Load', 'Load', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907147, 124467, 6, 'AddNew', 'Add', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907149, 329331, 1, 'Use', 'Use', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907150, 329331, 2, 'Insert', 'Save the record', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907151, 329331, 3, 'InitTable', 'Initialise', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907154, 16287, 1, 'ImportField', 'Import the fields', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
+  (9907155, 16287, 2, 'mdCultureField_SaveValue', 'Save the values', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907156, 16287, 3, 'mdCultureField_LoadValue', 'Load the values', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907158, 183117, 1, 'Confirm', 'OK', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
+  (9907160, 183241, 1, 'Confirm', 'OK', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
+  (9907162, 16301, 1, 'cmPreferField', 'Preferred values', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907163, 16301, 2, 'IDServer', 'Next ids', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907164, 16301, 3, 'cmDBversion', 'Database version', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907165, 16301, 4, 'cmLogClock', 'Log clock', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907166, 16301, 5, 'Db_Tidy', 'Tidy the database', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1);
+-- the socket host of the inner tools keeps a timestamp of its own: the server builds its socket from the model's plugins when it
+-- first builds the entity
+insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID, ServerPluginLoader_ID, App_ID) values (16301, 12, 'mdInnerTool', 0, 0, 9);
+-- the application environment (mymda_AppEnv) takes the socket that Welroren.MDA.Tools registers (16276/44301), whose function Searching opens
+-- the query, and so is app 9's
+insert into mdFunction (Function_ID, Entity_ID, Function_No, Function_Name, Function_Title, FuncType_ID, ETable_ID, IsUpdateFunc, IsTransaction, IsClientSide, IsServerSide, IsSaveFirst, Refresh_Code, Context_Code, ParamSelect_Code, ParamTable_ID, Permission_ID, IsActive) values
+  (9905007, 16276, 1, 'Searching', 'Query', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1);
+delete from mdEntity where Entity_ID = 16276;
+insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID, Timestamp) values
+  (16276, 'mymda_AppEnv', 'Application environment', 16282, 0, 9, 0, 0, 302, 301, 0, 0, 44301);
+-- the base atom takes the socket of Welroren.MDA.Codes (17/27962: the reference lookups of the fields that the designer's tables
+-- look up), unless the seed gave it that timestamp already
+update mdAtom set Timestamp = 27962 where Atom_ID = 17 and isnull(Timestamp, 0) <> 27962;
+-- the designer's forms. A button (control type Button, MDButtonBuilder) runs the function of its control or the relation of its field
+-- (the plugins, partial code or documents of a record); a menu item of command type ButtonItem (PopupMenuItemBuilder) runs its function
+insert into mdClass (Class_ID, Assembly_ID, ClassType_ID, ClassName, ClassTitle) values
+  (9905062, 2900001, 3, 'MDButtonBuilder', 'Button'), (9905063, 2900001, 3, 'PopupMenuItemBuilder', 'Function item');
+insert into mdControlType (ControlType_ID, ControlType_Name, Ancestor_ID, App_ID, BuilderClass_ID, PluginLoader_ID, Icon_ID, IsContainer, CanShowField, CanShowFunction, CanShowTable, Command_ID, CommandForm_ID, DefaultSubControlType_ID) values
+  (9905060, 'Button', 0, 9, 9905062, 0, 0, 0, 1, 1, 0, 0, 0, 0);
+insert into mdCommandType (CommandType_ID, CommandType_Name, App_ID, BuilderClass_ID, PluginLoader_ID, Icon_ID, IsContainer) values
+  (9905061, 'ButtonItem', 9, 9905063, 0, 0, 0);
+insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID) values
+  (9905761, 'mdEntity_Ref_Help', 'Entities', 9905762, 0, 9, 0, 0, 302, 301, 0, 0),
+  (9905763, 'mdAtom_Ref_Help', 'Atoms', 9905764, 0, 9, 0, 0, 302, 301, 0, 0),
+  (9905765, 'mdUser_Ref_Help', 'Developers', 9905766, 0, 9, 0, 0, 302, 301, 0, 0),
+  (9905767, 'mdAssembly_Ref_Help', 'Assemblies', 9905768, 0, 9, 0, 0, 302, 301, 0, 0),
+  (9905769, 'mdPluginHost_Edit_Help', 'Plugin hosts', 9905770, 0, 9, 0, 0, 302, 301, 0, 0),
+  (9905771, 'mdObject_Help', 'Model objects', 9905772, 0, 9, 0, 0, 302, 301, 0, 0),
+  (9905773, 'mdControlType_Edit_Help', 'Control types', 9905774, 0, 9, 0, 0, 302, 301, 0, 0);
+insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code) values
+  (9905762, 9905761, 9905058, 'mdEntity_Ref', 'mdEntity Ref', 0, 1, 1, 1, 0, 0, 0, 1, 0, 0),
+  (9905764, 9905763, 9905230, 'mdAtom_Ref', 'mdAtom Ref', 0, 1, 1, 1, 0, 0, 0, 1, 0, 0),
+  (9905766, 9905765, 9905496, 'mdUser_Ref', 'mdUser Ref', 0, 1, 1, 1, 0, 0, 0, 1, 0, 0),
+  (9905768, 9905767, 9905308, 'mdAssembly_Ref', 'mdAssembly Ref', 0, 1, 1, 1, 0, 0, 0, 1, 0, 0),
+  (9905770, 9905769, 9905403, 'mdPluginHost_Edit', 'mdPluginHost Edit', 0, 1, 1, 1, 0, 0, 0, 1, 0, 0),
+  (9905772, 9905771, 9905311, 'mdObject', 'mdObject', 0, 1, 1, 1, 0, 0, 0, 1, 0, 0),
+  (9905774, 9905773, 171496, 'mdControlType_Edit', 'mdControlType Edit', 0, 1, 1, 1, 0, 0, 0, 1, 0, 0);
+insert into mdForm (Form_ID, Form_Name, Form_Title, Entity_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, Class_ID, PluginLoader_ID, ContextMenuForm_ID, ContextMenu_ID, Icon_ID, OpenStyle_Code) values
+  (9908000, 'mdForm.List', 'Forms', 167282, 9, 0, 51, 0, 0, 0, 0, 0, 0, 1),
+  (9908018, 'mdForm.AddBox', 'New form', 129077, 9, 0, 0, 0, 2900016, 0, 0, 0, 0, 4),
+  (9908027, 'mdForm_Dup', 'Duplicate a form', 352422, 9, 0, 0, 0, 2900016, 0, 0, 0, 0, 4),
+  (9908032, 'mdForm.Edit', 'Form', 16290, 9, 0, 51, 0, 0, 0, 0, 0, 0, 1),
+  (9908064, 'mdMainMenu', 'Main menu', 185752, 9, 0, 51, 0, 0, 0, 0, 0, 0, 1),
+  (9908070, 'mdMenu.Edit', 'Menus', 171075, 9, 0, 51, 0, 0, 0, 0, 0, 0, 1),
+  (9909900, 'mdMenu.Help', 'Menus', 9907040, 9, 0, 0, 0, 2910003, 0, 0, 0, 0, 4),
+  (9905783, 'mdControlType.Edit', 'Control types', 171478, 9, 0, 51, 0, 0, 0, 0, 0, 0, 1),
+  (9905800, 'mdCommandType.Edit', 'Command types', 9907033, 9, 0, 51, 0, 0, 0, 0, 0, 0, 1),
+  (9905807, 'mdCommand.List', 'Commands', 9907028, 9, 0, 51, 0, 0, 0, 0, 0, 0, 1),
+  (9905816, 'mdControl.List', 'Controls', 9907026, 9, 0, 51, 0, 0, 0, 0, 0, 0, 1),
+  (9905825, 'mdIcon.Edit', 'Icons', 16299, 9, 0, 51, 0, 0, 0, 0, 0, 0, 1),
+  (9905835, 'mdImage.Edit', 'Images', 176552, 9, 0, 51, 0, 0, 0, 0, 0, 0, 1),
+  (9905843, 'mdPluginType.Edit', 'Plugin types', 16325, 9, 0, 51, 0, 0, 0, 0, 0, 0, 1),
+  (9905862, 'mdPluginParamType.Edit', 'Parameter types', 9907054, 9, 0, 51, 0, 0, 0, 0, 0, 0, 1),
+  (9905894, 'mdPlugin.Edit', 'Plugins', 16319, 9, 0, 51, 0, 0, 0, 0, 0, 0, 1),
+  (9905907, 'mdPartialCode.Box', 'Partial code', 175119, 9, 0, 51, 0, 0, 0, 0, 0, 0, 1),
+  (9905914, 'mdClass.Edit', 'Classes', 223734, 9, 0, 51, 0, 0, 0, 0, 0, 0, 1),
+  (9905924, 'mdClassType.Edit', 'Class types', 9907077, 9, 0, 51, 0, 0, 0, 0, 0, 0, 1),
+  (9905931, 'mdSupportPluginSocket', 'Plugin hosts', 2014555, 9, 0, 51, 0, 0, 0, 0, 0, 0, 1),
+  (9905938, 'mdApp.List', 'Apps', 16310, 9, 0, 51, 0, 0, 0, 0, 0, 0, 1),
+  (9905948, 'mdApp.AddBox', 'New app', 9907088, 9, 0, 0, 0, 2900016, 0, 0, 0, 0, 4),
+  (9905954, 'mdApp.Edit', 'App', 333224, 9, 0, 51, 0, 0, 0, 0, 0, 0, 1),
+  (9905969, 'mdAssembly.Edit', 'Assemblies', 16242, 9, 0, 51, 0, 0, 0, 0, 0, 0, 1),
+  (9905986, 'mdAssemblyImage.List', 'Compiled images', 9907098, 9, 0, 51, 0, 0, 0, 0, 0, 0, 1),
+  (9905993, 'mdDeploy', 'Deploy', 16266, 9, 0, 51, 0, 0, 0, 0, 0, 0, 1),
+  (9905998, 'mdDocument.Box', 'Documents', 9907103, 9, 0, 51, 0, 0, 0, 0, 0, 0, 1),
+  (9906003, 'mdDocument.Edit', 'Documents', 9907105, 9, 0, 51, 0, 0, 0, 0, 0, 0, 1),
+  (9906025, 'mdTicketProcess_Add', 'Pass the ticket on', 16350, 9, 0, 0, 0, 2900016, 0, 0, 0, 0, 4),
+  (9906031, 'mdUser.Edit', 'Developers', 190040, 9, 0, 51, 0, 0, 0, 0, 0, 0, 1),
+  (9906040, 'mdDataExporter', 'Export', 296384, 9, 0, 0, 0, 2900016, 0, 0, 0, 0, 4),
+  (9906054, 'mdCacheManage_Client', 'Client caches', 281061, 9, 0, 51, 0, 0, 0, 0, 0, 0, 1),
+  (9906065, 'mdCacheManage_Server', 'Server caches', 281257, 9, 0, 51, 0, 0, 0, 0, 0, 0, 1),
+  (9906075, 'mdQueryTable', 'Query', 16330, 9, 0, 0, 0, 2900016, 0, 0, 0, 0, 4),
+  (9906099, 'mymda_QBE', 'Saved queries', 124467, 9, 0, 0, 0, 2900016, 0, 0, 0, 0, 4),
+  (9906109, 'mdCultureTranslate', 'Translation', 16287, 9, 0, 51, 0, 0, 0, 0, 0, 0, 1),
+  (9906120, 'mdCultureField_LoadValue', 'Load the values', 183117, 9, 0, 0, 0, 2900016, 0, 0, 0, 0, 4),
+  (9906125, 'mdCultureField_SaveValue', 'Save the values', 183241, 9, 0, 0, 0, 2900016, 0, 0, 0, 0, 4),
+  (9906130, 'mdInnerTool', 'Inner tools', 16301, 9, 0, 51, 0, 0, 0, 0, 0, 0, 1),
+  (9906132, 'mdNextID_Help', 'Next ids', 9907167, 9, 0, 0, 0, 2900016, 0, 0, 0, 0, 4),
+  (9906137, 'mymda_RecSaving_Edit', 'Saved records', 329331, 9, 0, 51, 0, 0, 0, 0, 0, 0, 1),
+  (9906145, 'mdCReport', 'Report templates', 9907169, 9, 0, 51, 0, 0, 0, 0, 0, 0, 1),
+  (9906170, 'mdEntity_Ref.Help', 'Entities', 9905761, 9, 0, 52, 0, 0, 0, 0, 0, 0, 4),
+  (9906171, 'mdAtom_Ref.Help', 'Atoms', 9905763, 9, 0, 52, 0, 0, 0, 0, 0, 0, 4),
+  (9906172, 'mdUser_Ref.Help', 'Developers', 9905765, 9, 0, 52, 0, 0, 0, 0, 0, 0, 4),
+  (9906173, 'mdAssembly_Ref.Help', 'Assemblies', 9905767, 9, 0, 52, 0, 0, 0, 0, 0, 0, 4),
+  (9906174, 'mdPluginHost_Edit.Help', 'Plugin hosts', 9905769, 9, 0, 52, 0, 0, 0, 0, 0, 0, 4),
+  (9906175, 'mdObject.Help', 'Model objects', 9905771, 9, 0, 52, 0, 0, 0, 0, 0, 0, 4),
+  (9906176, 'mdControlType_Edit.Help', 'Control types', 9905773, 9, 0, 52, 0, 0, 0, 0, 0, 0, 4);
+insert into mdForm (Form_ID, Form_Name, Form_Title, Entity_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, Class_ID, PluginLoader_ID, ContextMenuForm_ID, ContextMenu_ID, Icon_ID, OpenStyle_Code, Timestamp) values
+  (315884, 'mdCommand_Helps', 'Commands of the ancestor', 9905758, 9, 0, 0, 0, 2900016, 0, 0, 0, 0, 4, 42966),
+  (117687, 'mdPlugin.Box', 'Plugins', 16319, 9, 0, 51, 0, 0, 0, 0, 0, 0, 1, 42877),
+  (345959, 'mdPlugin.Box_1', 'Plugins', 16319, 9, 0, 51, 0, 0, 0, 0, 0, 0, 1, 42985),
+  (98024, 'mdTicket.Edit', 'Tickets', 16349, 9, 0, 51, 0, 0, 0, 0, 0, 0, 1, 42846);
+insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, ControlType_ID, ETable_ID, Field_ID, Function_ID, Command_ID, CommandForm_ID, IsActive, IsNative) values
+  (9908002, 9908000, 9908001, 2, 2910022, 9907008, 9905111, 0, 0, 0, 1, 0),
+  (9908003, 9908000, 9908001, 3, 2910022, 9907008, 9905112, 0, 0, 0, 1, 0),
+  (9908004, 9908000, 9908001, 4, 2910022, 9907008, 9905114, 0, 0, 0, 1, 0),
+  (9908005, 9908000, 9908001, 5, 2910022, 9907008, 9905117, 0, 0, 0, 1, 0),
+  (9908006, 9908000, 9908001, 6, 2910022, 9907008, 9905121, 0, 0, 0, 1, 0),
+  (9908045, 9908032, 9908044, 13, 2910022, 9907011, 9905149, 0, 0, 0, 1, 0),
+  (9908046, 9908032, 9908044, 14, 2910022, 9907011, 9905150, 0, 0, 0, 1, 0),
+  (9908047, 9908032, 9908044, 15, 2910022, 9907011, 9905151, 0, 0, 0, 1, 0),
+  (9908048, 9908032, 9908044, 16, 2910022, 9907011, 9905152, 0, 0, 0, 1, 0),
+  (9908049, 9908032, 9908044, 17, 2910022, 9907011, 9905148, 0, 0, 0, 1, 0),
+  (9908050, 9908032, 9908044, 18, 2910022, 9907011, 9905154, 0, 0, 0, 1, 0),
+  (9908051, 9908032, 9908044, 19, 2910022, 9907011, 9905155, 0, 0, 0, 1, 0),
+  (9908052, 9908032, 9908044, 20, 2910022, 9907011, 9905156, 0, 0, 0, 1, 0),
+  (9908053, 9908032, 9908044, 21, 2910022, 9907011, 9905161, 0, 0, 0, 1, 0),
+  (9908055, 9908032, 9908054, 23, 2910022, 9907012, 9905187, 0, 0, 0, 1, 0),
+  (9908056, 9908032, 9908054, 24, 2910022, 9907012, 9905188, 0, 0, 0, 1, 0),
+  (9908057, 9908032, 9908054, 25, 2910022, 9907012, 9905189, 0, 0, 0, 1, 0),
+  (9908058, 9908032, 9908054, 26, 2910022, 9907012, 9905190, 0, 0, 0, 1, 0),
+  (9908059, 9908032, 9908054, 27, 2910022, 9907012, 9905186, 0, 0, 0, 1, 0),
+  (9908060, 9908032, 9908054, 28, 2910022, 9907012, 9905191, 0, 0, 0, 1, 0),
+  (9908061, 9908032, 9908054, 29, 2910022, 9907012, 9905192, 0, 0, 0, 1, 0),
+  (9908062, 9908032, 9908054, 30, 2910022, 9907012, 9905197, 0, 0, 0, 1, 0),
+  (9908063, 9908032, 9908054, 31, 2910022, 9907012, 9905195, 0, 0, 0, 1, 0),
+  (9908068, 9908064, 9908067, 4, 2910022, 9907037, 9905282, 0, 0, 0, 1, 0),
+  (9908069, 9908064, 9908067, 5, 2910022, 9907037, 9905280, 0, 0, 0, 1, 0),
+  (9908072, 9908070, 9908071, 2, 2910022, 9907035, 9905280, 0, 0, 0, 1, 0),
+  (9908073, 9908070, 9908071, 3, 2910022, 9907035, 9905281, 0, 0, 0, 1, 0),
+  (9908074, 9908070, 9908071, 4, 2910022, 9907035, 9905282, 0, 0, 0, 1, 0),
+  (9908075, 9908070, 9908071, 5, 2910022, 9907035, 9905278, 0, 0, 0, 1, 0),
+  (9908076, 9908070, 9908071, 6, 2910022, 9907035, 9905279, 0, 0, 0, 1, 0),
+  (9908077, 9908070, 9908071, 7, 2910022, 9907035, 9905283, 0, 0, 0, 1, 0),
+  (9908078, 9908070, 9908071, 8, 2910022, 9907035, 9905285, 0, 0, 0, 1, 0),
+  (9908079, 9908070, 9908071, 9, 2910022, 9907035, 9905286, 0, 0, 0, 1, 0),
+  (9908083, 9909900, 9908082, 3, 2910022, 9907041, 9905282, 0, 0, 0, 1, 0),
+  (9905775, 9909900, 9908082, 4, 2910022, 9907041, 9905280, 0, 0, 0, 1, 0),
+  (9905777, 315884, 315943, 3, 2910022, 9905759, 9905702, 0, 0, 0, 1, 0),
+  (9905778, 315884, 315943, 4, 2910022, 9905759, 9905703, 0, 0, 0, 1, 0),
+  (9905779, 315884, 315943, 5, 2910022, 9905759, 9905708, 0, 0, 0, 1, 0),
+  (9905780, 315884, 315943, 6, 2910022, 9905759, 9905709, 0, 0, 0, 1, 0),
+  (9905781, 315884, 315943, 7, 2910022, 9905759, 9905710, 0, 0, 0, 1, 0),
+  (9905782, 315884, 315943, 8, 2910022, 9905759, 9905706, 0, 0, 0, 1, 0),
+  (9905785, 9905783, 9905784, 2, 2910022, 9907030, 9905235, 0, 0, 0, 1, 0),
+  (9905786, 9905783, 9905784, 3, 2910022, 9907030, 9905238, 0, 0, 0, 1, 0),
+  (9905787, 9905783, 9905784, 4, 2910022, 9907030, 9905241, 0, 0, 0, 1, 0),
+  (9905788, 9905783, 9905784, 5, 2910022, 9907030, 9905242, 0, 0, 0, 1, 0),
+  (9905789, 9905783, 9905784, 6, 2910022, 9907030, 9905244, 0, 0, 0, 1, 0),
+  (9905790, 9905783, 9905784, 7, 2910022, 9907030, 9905243, 0, 0, 0, 1, 0),
+  (9905791, 9905783, 9905784, 8, 2910022, 9907030, 9905247, 0, 0, 0, 1, 0),
+  (9905794, 9905783, 9905793, 11, 2910022, 9907031, 9905252, 0, 0, 0, 1, 0),
+  (9905795, 9905783, 9905793, 12, 2910022, 9907031, 9905253, 0, 0, 0, 1, 0),
+  (9905797, 9905783, 9905796, 14, 2910022, 9907032, 9905256, 0, 0, 0, 1, 0),
+  (9905798, 9905783, 9905796, 15, 2910022, 9907032, 9905257, 0, 0, 0, 1, 0),
+  (9905799, 9905783, 9905796, 16, 2910022, 9907032, 9905259, 0, 0, 0, 1, 0),
+  (9905802, 9905800, 9905801, 2, 2910022, 9907034, 9905268, 0, 0, 0, 1, 0),
+  (9905803, 9905800, 9905801, 3, 2910022, 9907034, 9905270, 0, 0, 0, 1, 0),
+  (9905804, 9905800, 9905801, 4, 2910022, 9907034, 9905273, 0, 0, 0, 1, 0),
+  (9905805, 9905800, 9905801, 5, 2910022, 9907034, 9905274, 0, 0, 0, 1, 0),
+  (9905809, 9905807, 9905808, 2, 2910022, 9907029, 9905680, 0, 0, 0, 1, 0),
+  (9905810, 9905807, 9905808, 3, 2910022, 9907029, 9905683, 0, 0, 0, 1, 0),
+  (9905811, 9905807, 9905808, 4, 2910022, 9907029, 9905684, 0, 0, 0, 1, 0),
+  (9905812, 9905807, 9905808, 5, 2910022, 9907029, 9905685, 0, 0, 0, 1, 0),
+  (9905813, 9905807, 9905808, 6, 2910022, 9907029, 9905681, 0, 0, 0, 1, 0),
+  (9905814, 9905807, 9905808, 7, 2910022, 9907029, 9905686, 0, 0, 0, 1, 0),
+  (9905815, 9905807, 9905808, 8, 2910022, 9907029, 9905692, 0, 0, 0, 1, 0),
+  (9905818, 9905816, 9905817, 2, 2910022, 9907027, 9905093, 0, 0, 0, 1, 0),
+  (9905819, 9905816, 9905817, 3, 2910022, 9907027, 9905096, 0, 0, 0, 1, 0),
+  (9905820, 9905816, 9905817, 4, 2910022, 9907027, 9905097, 0, 0, 0, 1, 0),
+  (9905821, 9905816, 9905817, 5, 2910022, 9907027, 9905098, 0, 0, 0, 1, 0),
+  (9905822, 9905816, 9905817, 6, 2910022, 9907027, 9905656, 0, 0, 0, 1, 0),
+  (9905823, 9905816, 9905817, 7, 2910022, 9907027, 9905657, 0, 0, 0, 1, 0),
+  (9905824, 9905816, 9905817, 8, 2910022, 9907027, 9905658, 0, 0, 0, 1, 0),
+  (9905827, 9905825, 9905826, 2, 2910022, 9907042, 9905295, 0, 0, 0, 1, 0),
+  (9905828, 9905825, 9905826, 3, 2910022, 9907042, 9905296, 0, 0, 0, 1, 0),
+  (9905830, 9905825, 9905829, 5, 2910022, 9907043, 2900032, 0, 0, 0, 1, 0),
+  (9905831, 9905825, 9905829, 6, 2910022, 9907043, 2900033, 0, 0, 0, 1, 0),
+  (9905832, 9905825, 9905829, 7, 2910022, 9907043, 2900034, 0, 0, 0, 1, 0),
+  (9905837, 9905835, 9905836, 2, 2910022, 9907046, 9905300, 0, 0, 0, 1, 0),
+  (9905838, 9905835, 9905836, 3, 2910022, 9907046, 9905301, 0, 0, 0, 1, 0),
+  (9905840, 9905835, 9905839, 5, 2910022, 9907047, 9905305, 0, 0, 0, 1, 0),
+  (9905841, 9905835, 9905839, 6, 2910022, 9907047, 9905306, 0, 0, 0, 1, 0),
+  (9905845, 9905843, 9905844, 2, 2910022, 9907050, 9905318, 0, 0, 0, 1, 0),
+  (9905846, 9905843, 9905844, 3, 2910022, 9907050, 9905319, 0, 0, 0, 1, 0),
+  (9905848, 9905843, 9905847, 5, 2910022, 9907049, 9905324, 0, 0, 0, 1, 0),
+  (9905849, 9905843, 9905847, 6, 2910022, 9907049, 9905325, 0, 0, 0, 1, 0),
+  (9905850, 9905843, 9905847, 7, 2910022, 9907049, 9905326, 0, 0, 0, 1, 0),
+  (9905851, 9905843, 9905847, 8, 2910022, 9907049, 9905328, 0, 0, 0, 1, 0),
+  (9905852, 9905843, 9905847, 9, 2910022, 9907049, 9905329, 0, 0, 0, 1, 0),
+  (9905853, 9905843, 9905847, 10, 2910022, 9907049, 9905323, 0, 0, 0, 1, 0),
+  (9905855, 9905843, 9905854, 12, 2910022, 9907051, 9905335, 0, 0, 0, 1, 0),
+  (9905856, 9905843, 9905854, 13, 2910022, 9907051, 9905336, 0, 0, 0, 1, 0),
+  (9905857, 9905843, 9905854, 14, 2910022, 9907051, 9905337, 0, 0, 0, 1, 0),
+  (9905858, 9905843, 9905854, 15, 2910022, 9907051, 9905341, 0, 0, 0, 1, 0),
+  (9905859, 9905843, 9905854, 16, 2910022, 9907051, 9905343, 0, 0, 0, 1, 0),
+  (9905860, 9905843, 9905854, 17, 2910022, 9907051, 9905344, 0, 0, 0, 1, 0),
+  (9905861, 9905843, 9905854, 18, 2910022, 9907051, 9905339, 0, 0, 0, 1, 0),
+  (9905864, 9905862, 9905863, 2, 2910022, 9907055, 9905352, 0, 0, 0, 1, 0),
+  (9905865, 9905862, 9905863, 3, 2910022, 9907055, 9905353, 0, 0, 0, 1, 0),
+  (9905866, 9905862, 9905863, 4, 2910022, 9907055, 9905354, 0, 0, 0, 1, 0),
+  (9905867, 9905862, 9905863, 5, 2910022, 9907055, 9905355, 0, 0, 0, 1, 0),
+  (9905868, 9905862, 9905863, 6, 2910022, 9907055, 9905356, 0, 0, 0, 1, 0),
+  (9905871, 117687, 9905870, 2, 2910022, 9907056, 9905366, 0, 0, 0, 1, 0),
+  (9905872, 117687, 9905870, 3, 2910022, 9907056, 9905369, 0, 0, 0, 1, 0),
+  (9905873, 117687, 9905870, 4, 2910022, 9907056, 9905368, 0, 0, 0, 1, 0),
+  (9905874, 117687, 9905870, 5, 2910022, 9907056, 9905373, 0, 0, 0, 1, 0),
+  (9905875, 117687, 9905870, 6, 2910022, 9907056, 9905375, 0, 0, 0, 1, 0),
+  (9905876, 117687, 9905870, 7, 2910022, 9907056, 9905363, 0, 0, 0, 1, 0),
+  (9905878, 117687, 9905877, 9, 2910022, 9907057, 9905379, 0, 0, 0, 1, 0),
+  (9905879, 117687, 9905877, 10, 2910022, 9907057, 9905380, 0, 0, 0, 1, 0),
+  (9905880, 117687, 9905877, 11, 2910022, 9907057, 9905383, 0, 0, 0, 1, 0),
+  (9905883, 345959, 9905882, 2, 2910022, 9907056, 9905366, 0, 0, 0, 1, 0),
+  (9905884, 345959, 9905882, 3, 2910022, 9907056, 9905369, 0, 0, 0, 1, 0),
+  (9905885, 345959, 9905882, 4, 2910022, 9907056, 9905368, 0, 0, 0, 1, 0),
+  (9905886, 345959, 9905882, 5, 2910022, 9907056, 9905373, 0, 0, 0, 1, 0),
+  (9905887, 345959, 9905882, 6, 2910022, 9907056, 9905375, 0, 0, 0, 1, 0),
+  (9905888, 345959, 9905882, 7, 2910022, 9907056, 9905363, 0, 0, 0, 1, 0),
+  (9905890, 345959, 9905889, 9, 2910022, 9907057, 9905379, 0, 0, 0, 1, 0),
+  (9905891, 345959, 9905889, 10, 2910022, 9907057, 9905380, 0, 0, 0, 1, 0),
+  (9905892, 345959, 9905889, 11, 2910022, 9907057, 9905383, 0, 0, 0, 1, 0),
+  (9905896, 9905894, 9905895, 2, 2910022, 9907056, 9905363, 0, 0, 0, 1, 0),
+  (9905897, 9905894, 9905895, 3, 2910022, 9907056, 9905364, 0, 0, 0, 1, 0),
+  (9905898, 9905894, 9905895, 4, 2910022, 9907056, 9905366, 0, 0, 0, 1, 0),
+  (9905899, 9905894, 9905895, 5, 2910022, 9907056, 9905369, 0, 0, 0, 1, 0),
+  (9905900, 9905894, 9905895, 6, 2910022, 9907056, 9905367, 0, 0, 0, 1, 0),
+  (9905901, 9905894, 9905895, 7, 2910022, 9907056, 9905368, 0, 0, 0, 1, 0),
+  (9905902, 9905894, 9905895, 8, 2910022, 9907056, 9905375, 0, 0, 0, 1, 0),
+  (9905904, 9905894, 9905903, 10, 2910022, 9907057, 9905379, 0, 0, 0, 1, 0),
+  (9905905, 9905894, 9905903, 11, 2910022, 9907057, 9905380, 0, 0, 0, 1, 0),
+  (9905906, 9905894, 9905903, 12, 2910022, 9907057, 9905383, 0, 0, 0, 1, 0),
+  (9905909, 9905907, 9905908, 2, 2910022, 9907069, 9905412, 0, 0, 0, 1, 0),
+  (9905910, 9905907, 9905908, 3, 2910022, 9907069, 9905414, 0, 0, 0, 1, 0),
+  (9905911, 9905907, 9905908, 4, 2910022, 9907069, 9905415, 0, 0, 0, 1, 0),
+  (9905912, 9905907, 9905908, 5, 2910022, 9907069, 9905417, 0, 0, 0, 1, 0),
+  (9905916, 9905914, 9905915, 2, 2910022, 9907075, 9905429, 0, 0, 0, 1, 0),
+  (9905917, 9905914, 9905915, 3, 2910022, 9907075, 9905430, 0, 0, 0, 1, 0),
+  (9905918, 9905914, 9905915, 4, 2910022, 9907075, 9905432, 0, 0, 0, 1, 0),
+  (9905919, 9905914, 9905915, 5, 2910022, 9907075, 9905433, 0, 0, 0, 1, 0),
+  (9905920, 9905914, 9905915, 6, 2910022, 9907075, 9905431, 0, 0, 0, 1, 0),
+  (9905926, 9905924, 9905925, 2, 2910022, 9907078, 9905437, 0, 0, 0, 1, 0),
+  (9905927, 9905924, 9905925, 3, 2910022, 9907078, 9905438, 0, 0, 0, 1, 0),
+  (9905928, 9905924, 9905925, 4, 2910022, 9907078, 9905439, 0, 0, 0, 1, 0),
+  (9905929, 9905924, 9905925, 5, 2910022, 9907078, 9905442, 0, 0, 0, 1, 0),
+  (9905930, 9905924, 9905925, 6, 2910022, 9907078, 9905445, 0, 0, 0, 1, 0),
+  (9905933, 9905931, 9905932, 2, 2910022, 9907079, 9905404, 0, 0, 0, 1, 0),
+  (9905934, 9905931, 9905932, 3, 2910022, 9907079, 9905405, 0, 0, 0, 1, 0),
+  (9905935, 9905931, 9905932, 4, 2910022, 9907079, 9905406, 0, 0, 0, 1, 0),
+  (9905936, 9905931, 9905932, 5, 2910022, 9907079, 9905409, 0, 0, 0, 1, 0),
+  (9905940, 9905938, 9905939, 2, 2910022, 9907081, 9905446, 0, 0, 0, 1, 0),
+  (9905941, 9905938, 9905939, 3, 2910022, 9907081, 9905726, 0, 0, 0, 1, 0),
+  (9905942, 9905938, 9905939, 4, 2910022, 9907081, 9905448, 0, 0, 0, 1, 0),
+  (9905943, 9905938, 9905939, 5, 2910022, 9907081, 9905449, 0, 0, 0, 1, 0),
+  (9905944, 9905938, 9905939, 6, 2910022, 9907081, 9905450, 0, 0, 0, 1, 0),
+  (9905945, 9905938, 9905939, 7, 2910022, 9907081, 9905452, 0, 0, 0, 1, 0),
+  (9905946, 9905938, 9905939, 8, 2910022, 9907081, 9905453, 0, 0, 0, 1, 0),
+  (9905962, 9905954, 9905961, 8, 2910022, 9907084, 9905462, 0, 0, 0, 1, 0),
+  (9905963, 9905954, 9905961, 9, 2910022, 9907084, 9905463, 0, 0, 0, 1, 0),
+  (9905964, 9905954, 9905961, 10, 2910022, 9907084, 9905465, 0, 0, 0, 1, 0),
+  (9905965, 9905954, 9905961, 11, 2910022, 9907084, 9905466, 0, 0, 0, 1, 0),
+  (9905966, 9905954, 9905961, 12, 2910022, 9907084, 9905467, 0, 0, 0, 1, 0),
+  (9905967, 9905954, 9905961, 13, 2910022, 9907084, 9905468, 0, 0, 0, 1, 0),
+  (9905968, 9905954, 9905961, 14, 2910022, 9907084, 9905473, 0, 0, 0, 1, 0),
+  (9905971, 9905969, 9905970, 2, 2910022, 9907091, 9905462, 0, 0, 0, 1, 0),
+  (9905972, 9905969, 9905970, 3, 2910022, 9907091, 9905463, 0, 0, 0, 1, 0),
+  (9905973, 9905969, 9905970, 4, 2910022, 9907091, 9905464, 0, 0, 0, 1, 0),
+  (9905974, 9905969, 9905970, 5, 2910022, 9907091, 9905465, 0, 0, 0, 1, 0),
+  (9905975, 9905969, 9905970, 6, 2910022, 9907091, 9905466, 0, 0, 0, 1, 0),
+  (9905976, 9905969, 9905970, 7, 2910022, 9907091, 9905467, 0, 0, 0, 1, 0),
+  (9905977, 9905969, 9905970, 8, 2910022, 9907091, 9905468, 0, 0, 0, 1, 0),
+  (9905978, 9905969, 9905970, 9, 2910022, 9907091, 9905473, 0, 0, 0, 1, 0),
+  (9905980, 9905969, 9905979, 11, 2910022, 9907092, 9905432, 0, 0, 0, 1, 0),
+  (9905981, 9905969, 9905979, 12, 2910022, 9907092, 9905433, 0, 0, 0, 1, 0),
+  (9905982, 9905969, 9905979, 13, 2910022, 9907092, 9905431, 0, 0, 0, 1, 0),
+  (9905988, 9905986, 9905987, 2, 2910022, 9907099, 9905474, 0, 0, 0, 1, 0),
+  (9905989, 9905986, 9905987, 3, 2910022, 9907099, 9905475, 0, 0, 0, 1, 0),
+  (9905990, 9905986, 9905987, 4, 2910022, 9907099, 9905477, 0, 0, 0, 1, 0),
+  (9905991, 9905986, 9905987, 5, 2910022, 9907099, 9905476, 0, 0, 0, 1, 0),
+  (9905992, 9905986, 9905987, 6, 2910022, 9907099, 9905479, 0, 0, 0, 1, 0),
+  (9906000, 9905998, 9905999, 2, 2910022, 9907104, 9905485, 0, 0, 0, 1, 0),
+  (9906001, 9905998, 9905999, 3, 2910022, 9907104, 9905486, 0, 0, 0, 1, 0),
+  (9906002, 9905998, 9905999, 4, 2910022, 9907104, 9905487, 0, 0, 0, 1, 0),
+  (9906005, 9906003, 9906004, 2, 2910022, 9907106, 9905491, 0, 0, 0, 1, 0),
+  (9906006, 9906003, 9906004, 3, 2910022, 9907106, 9905492, 0, 0, 0, 1, 0),
+  (9906007, 9906003, 9906004, 4, 2910022, 9907106, 9905493, 0, 0, 0, 1, 0),
+  (9906009, 98024, 9906008, 2, 2910022, 9907107, 9905502, 0, 0, 0, 1, 0),
+  (9906010, 98024, 9906008, 3, 2910022, 9907107, 9905504, 0, 0, 0, 1, 0),
+  (9906011, 98024, 9906008, 4, 2910022, 9907107, 9905505, 0, 0, 0, 1, 0),
+  (9906012, 98024, 9906008, 5, 2910022, 9907107, 9905508, 0, 0, 0, 1, 0),
+  (9906013, 98024, 9906008, 6, 2910022, 9907107, 9905509, 0, 0, 0, 1, 0),
+  (9906014, 98024, 9906008, 7, 2910022, 9907107, 9905510, 0, 0, 0, 1, 0),
+  (9906015, 98024, 9906008, 8, 2910022, 9907107, 9905511, 0, 0, 0, 1, 0),
+  (9906016, 98024, 9906008, 9, 2910022, 9907107, 9905513, 0, 0, 0, 1, 0),
+  (9906019, 98024, 9906018, 12, 2910022, 9907108, 9905516, 0, 0, 0, 1, 0),
+  (9906020, 98024, 9906018, 13, 2910022, 9907108, 9905517, 0, 0, 0, 1, 0),
+  (9906021, 98024, 9906018, 14, 2910022, 9907108, 9905518, 0, 0, 0, 1, 0),
+  (9906022, 98024, 9906018, 15, 2910022, 9907108, 9905519, 0, 0, 0, 1, 0),
+  (9906023, 98024, 9906018, 16, 2910022, 9907108, 9905520, 0, 0, 0, 1, 0),
+  (9906033, 9906031, 9906032, 2, 2910022, 9907114, 9905536, 0, 0, 0, 1, 0),
+  (9906034, 9906031, 9906032, 3, 2910022, 9907114, 9905537, 0, 0, 0, 1, 0),
+  (9906035, 9906031, 9906032, 4, 2910022, 9907114, 9905539, 0, 0, 0, 1, 0),
+  (9906037, 9906031, 9906036, 6, 2910022, 9907115, 9905544, 0, 0, 0, 1, 0),
+  (9906038, 9906031, 9906036, 7, 2910022, 9907115, 9905543, 0, 0, 0, 1, 0),
+  (9906047, 9906040, 9906046, 7, 2910022, 9907118, 9905553, 0, 0, 0, 1, 0),
+  (9906048, 9906040, 9906046, 8, 2910022, 9907118, 9905556, 0, 0, 0, 1, 0),
+  (9906050, 9906040, 9906049, 10, 2910022, 9907119, 9905562, 0, 0, 0, 1, 0),
+  (9906051, 9906040, 9906049, 11, 2910022, 9907119, 9905566, 0, 0, 0, 1, 0),
+  (9906052, 9906040, 9906049, 12, 2910022, 9907119, 9905565, 0, 0, 0, 1, 0),
+  (9906056, 9906054, 9906055, 2, 2910022, 9900009, 9900002, 0, 0, 0, 1, 0),
+  (9906057, 9906054, 9906055, 3, 2910022, 9900009, 9900003, 0, 0, 0, 1, 0),
+  (9906058, 9906054, 9906055, 4, 2910022, 9900009, 9900004, 0, 0, 0, 1, 0),
+  (9906059, 9906054, 9906055, 5, 2910022, 9900009, 9900005, 0, 0, 0, 1, 0),
+  (9906060, 9906054, 9906055, 6, 2910022, 9900009, 9900006, 0, 0, 0, 1, 0),
+  (9906061, 9906054, 9906055, 7, 2910022, 9900009, 9900007, 0, 0, 0, 1, 0),
+  (9906067, 9906065, 9906066, 2, 2910022, 9907122, 9905568, 0, 0, 0, 1, 0),
+  (9906068, 9906065, 9906066, 3, 2910022, 9907122, 9905569, 0, 0, 0, 1, 0),
+  (9906069, 9906065, 9906066, 4, 2910022, 9907122, 9905570, 0, 0, 0, 1, 0),
+  (9906070, 9906065, 9906066, 5, 2910022, 9907122, 9905571, 0, 0, 0, 1, 0),
+  (9906071, 9906065, 9906066, 6, 2910022, 9907122, 9905572, 0, 0, 0, 1, 0),
+  (9906072, 9906065, 9906066, 7, 2910022, 9907122, 9905573, 0, 0, 0, 1, 0),
+  (9906078, 9906075, 9906077, 3, 2910022, 9907125, 9905577, 0, 0, 0, 1, 0),
+  (9906080, 9906075, 9906079, 5, 2910022, 9907126, 9905584, 0, 0, 0, 1, 0),
+  (9906081, 9906075, 9906079, 6, 2910022, 9907126, 9905586, 0, 0, 0, 1, 0),
+  (9906082, 9906075, 9906079, 7, 2910022, 9907126, 9905587, 0, 0, 0, 1, 0),
+  (9906083, 9906075, 9906079, 8, 2910022, 9907126, 9905585, 0, 0, 0, 1, 0),
+  (9906085, 9906075, 9906084, 10, 2910022, 9907127, 9905593, 0, 0, 0, 1, 0),
+  (9906091, 9906075, 9906090, 16, 2910022, 9907128, 9905599, 0, 0, 0, 1, 0),
+  (9906092, 9906075, 9906090, 17, 2910022, 9907128, 9905601, 0, 0, 0, 1, 0),
+  (9906102, 9906099, 9906101, 3, 2910022, 9907141, 9905611, 0, 0, 0, 1, 0),
+  (9906103, 9906099, 9906101, 4, 2910022, 9907141, 9905607, 0, 0, 0, 1, 0),
+  (9906111, 9906109, 9906110, 2, 2910022, 9907152, 9905631, 0, 0, 0, 1, 0),
+  (9906112, 9906109, 9906110, 3, 2910022, 9907152, 9905632, 0, 0, 0, 1, 0),
+  (9906114, 9906109, 9906113, 5, 2910022, 9907153, 9905637, 0, 0, 0, 1, 0),
+  (9906115, 9906109, 9906113, 6, 2910022, 9907153, 9905638, 0, 0, 0, 1, 0),
+  (9906116, 9906109, 9906113, 7, 2910022, 9907153, 9905639, 0, 0, 0, 1, 0),
+  (9906117, 9906109, 9906113, 8, 2910022, 9907153, 9905640, 0, 0, 0, 1, 0),
+  (9906135, 9906132, 9906134, 3, 2910022, 9907168, 9905649, 0, 0, 0, 1, 0),
+  (9906136, 9906132, 9906134, 4, 2910022, 9907168, 9905650, 0, 0, 0, 1, 0),
+  (9906139, 9906137, 9906138, 2, 2910022, 9907148, 9905618, 0, 0, 0, 1, 0),
+  (9906140, 9906137, 9906138, 3, 2910022, 9907148, 9905615, 0, 0, 0, 1, 0),
+  (9906141, 9906137, 9906138, 4, 2910022, 9907148, 9905617, 0, 0, 0, 1, 0),
+  (9906142, 9906137, 9906138, 5, 2910022, 9907148, 9905620, 0, 0, 0, 1, 0),
+  (9906143, 9906137, 9906138, 6, 2910022, 9907148, 9905619, 0, 0, 0, 1, 0),
+  (9906147, 9906145, 9906146, 2, 2910022, 9907170, 9905653, 0, 0, 0, 1, 0),
+  (9906148, 9906145, 9906146, 3, 2910022, 9907170, 9905652, 0, 0, 0, 1, 0),
+  (9906149, 9906145, 9906146, 4, 2910022, 9907170, 9905654, 0, 0, 0, 1, 0),
+  (9906151, 9906170, 9906150, 2, 2910022, 9905762, 9905064, 0, 0, 0, 1, 0),
+  (9906152, 9906170, 9906150, 3, 2910022, 9905762, 9905065, 0, 0, 0, 1, 0),
+  (9906154, 9906171, 9906153, 2, 2910022, 9905764, 9905232, 0, 0, 0, 1, 0),
+  (9906155, 9906171, 9906153, 3, 2910022, 9905764, 9905233, 0, 0, 0, 1, 0),
+  (9906157, 9906172, 9906156, 2, 2910022, 9905766, 9905498, 0, 0, 0, 1, 0),
+  (9906158, 9906172, 9906156, 3, 2910022, 9905766, 9905499, 0, 0, 0, 1, 0),
+  (9906160, 9906173, 9906159, 2, 2910022, 9905768, 9905310, 0, 0, 0, 1, 0),
+  (9906162, 9906174, 9906161, 2, 2910022, 9905770, 9905406, 0, 0, 0, 1, 0),
+  (9906163, 9906174, 9906161, 3, 2910022, 9905770, 9905405, 0, 0, 0, 1, 0),
+  (9906164, 9906174, 9906161, 4, 2910022, 9905770, 9905409, 0, 0, 0, 1, 0),
+  (9906166, 9906175, 9906165, 2, 2910022, 9905772, 9905314, 0, 0, 0, 1, 0),
+  (9906167, 9906175, 9906165, 3, 2910022, 9905772, 9905313, 0, 0, 0, 1, 0),
+  (9906169, 9906176, 9906168, 2, 2910022, 9905774, 9905235, 0, 0, 0, 1, 0);
+insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name, Control_Title, ControlType_ID, ETable_ID, Field_ID, Function_ID, Command_ID, CommandForm_ID, IsActive, IsNative) values
+  (9908001, 9908000, 2910101, 1, 'FormGrid', 'Forms', 14701, 9907008, 0, 0, 0, 0, 1, 0),
+  (9908007, 9908000, 2910101, 7, 'btnInsert', null, 9905060, 0, 0, 9907001, 0, 0, 1, 0),
+  (9908008, 9908000, 2910101, 8, 'btnForm_Edit', null, 9905060, 0, 0, 9907006, 0, 0, 1, 0),
+  (9908009, 9908000, 2910101, 9, 'btnDuplicate', null, 9905060, 0, 0, 9907002, 0, 0, 1, 0),
+  (9908010, 9908000, 2910101, 10, 'btnForm_Open', null, 9905060, 0, 0, 9907003, 0, 0, 1, 0),
+  (9908011, 9908000, 2910101, 11, 'btnForm_Menu', null, 9905060, 0, 0, 9907005, 0, 0, 1, 0),
+  (9908019, 9908018, 0, 1, 'MainLayout', 'Layout', 2910021, 0, 0, 0, 0, 0, 1, 1),
+  (9908020, 9908018, 9908019, 2, 'Form_Name', null, 2910022, 9907022, 9905127, 0, 0, 0, 1, 0),
+  (9908021, 9908018, 9908019, 3, 'Form_Title', null, 2910022, 9907022, 9905128, 0, 0, 0, 1, 0),
+  (9908022, 9908018, 9908019, 4, 'Entity_ID', null, 2910022, 9907022, 9905129, 0, 0, 0, 1, 0),
+  (9908023, 9908018, 9908019, 5, 'Entity_Title', null, 2910022, 9907022, 9905131, 0, 0, 0, 1, 0),
+  (9908024, 9908018, 9908019, 6, 'Ancestor_ID', null, 2910022, 9907022, 9905134, 0, 0, 0, 1, 0),
+  (9908025, 9908018, 9908019, 7, 'OpenStyle_Code', null, 2910022, 9907022, 9905138, 0, 0, 0, 1, 0),
+  (9908026, 9908018, 9908019, 8, 'btnConfirm', null, 9905060, 0, 0, 9907023, 0, 0, 1, 0),
+  (9908028, 9908027, 0, 1, 'MainLayout', 'Layout', 2910021, 0, 0, 0, 0, 0, 1, 1),
+  (9908029, 9908027, 9908028, 2, 'Form_Name', null, 2910022, 9907024, 9905143, 0, 0, 0, 1, 0),
+  (9908030, 9908027, 9908028, 3, 'Form_Title', null, 2910022, 9907024, 9905144, 0, 0, 0, 1, 0),
+  (9908031, 9908027, 9908028, 4, 'btnConfirm', null, 9905060, 0, 0, 9907025, 0, 0, 1, 0),
+  (9908033, 9908032, 2910101, 1, 'Form_Name', null, 2910022, 9907010, 9905111, 0, 0, 0, 1, 0),
+  (9908034, 9908032, 2910101, 2, 'Form_Title', null, 2910022, 9907010, 9905112, 0, 0, 0, 1, 0),
+  (9908035, 9908032, 2910101, 3, 'Entity_ID', null, 2910022, 9907010, 9905113, 0, 0, 0, 1, 0),
+  (9908036, 9908032, 2910101, 4, 'Ancestor_ID', null, 2910022, 9907010, 9905117, 0, 0, 0, 1, 0),
+  (9908037, 9908032, 2910101, 5, 'Class_ID', null, 2910022, 9907010, 9905119, 0, 0, 0, 1, 0),
+  (9908038, 9908032, 2910101, 6, 'OpenStyle_Code', null, 2910022, 9907010, 9905121, 0, 0, 0, 1, 0),
+  (9908039, 9908032, 2910101, 7, 'Icon_ID', null, 2910022, 9907010, 9905120, 0, 0, 0, 1, 0),
+  (9908040, 9908032, 2910101, 8, 'btnPlugin', 'Plugin', 9905060, 9907010, 9905123, 0, 0, 0, 1, 0),
+  (9908041, 9908032, 2910101, 9, 'btnPartialCode', 'PartialCode', 9905060, 9907010, 9905124, 0, 0, 0, 1, 0),
+  (9908042, 9908032, 2910101, 10, 'btnDocuments', 'Documents', 9905060, 9907010, 9905125, 0, 0, 0, 1, 0),
+  (9908043, 9908032, 2910101, 11, 'btnForm_Menu', null, 9905060, 0, 0, 9907005, 0, 0, 1, 0),
+  (9908044, 9908032, 2910101, 12, 'ControlGrid', 'Controls', 14701, 9907011, 0, 0, 0, 0, 1, 0),
+  (9908054, 9908032, 2910101, 22, 'CommandGrid', 'Commands', 14701, 9907012, 0, 0, 0, 0, 1, 0),
+  (9908065, 9908064, 2910101, 1, 'Pick_ID', null, 2910022, 9907038, 9905290, 0, 0, 0, 1, 0),
+  (9908066, 9908064, 2910101, 2, 'Form_ID', null, 2910022, 9907038, 9905291, 0, 0, 0, 1, 0),
+  (9908067, 9908064, 2910101, 3, 'MenuTree', 'Menus', 14702, 9907037, 0, 0, 0, 0, 1, 0),
+  (9908071, 9908070, 2910101, 1, 'MenuGrid', 'Menus', 14701, 9907035, 0, 0, 0, 0, 1, 0),
+  (9908080, 9908070, 2910101, 10, 'btnFormOpen', null, 9905060, 0, 0, 9907036, 0, 0, 1, 0),
+  (9908081, 9909900, 0, 1, 'MainLayout', 'Layout', 2910021, 0, 0, 0, 0, 0, 1, 1),
+  (9908082, 9909900, 9908081, 2, 'QryTree', 'Menus', 14702, 9907041, 0, 0, 0, 0, 1, 1),
+  (9905776, 315884, 0, 1, 'MainLayout', 'Layout', 2910021, 0, 0, 0, 0, 0, 1, 1),
+  (315943, 315884, 9905776, 2, null, 'Commands', 14701, 9905759, 0, 0, 0, 0, 1, 0),
+  (9905784, 9905783, 2910101, 1, 'ControlTypeGrid', 'Control types', 14701, 9907030, 0, 0, 0, 0, 1, 0),
+  (9905792, 9905783, 2910101, 9, 'btnPlugIn', 'Plugins', 9905060, 9907030, 9905249, 0, 0, 0, 1, 0),
+  (9905793, 9905783, 2910101, 10, 'ContainGrid', 'Controls it contains', 14701, 9907031, 0, 0, 0, 0, 1, 0),
+  (9905796, 9905783, 2910101, 13, 'AtomGrid', 'Atoms it shows', 14701, 9907032, 0, 0, 0, 0, 1, 0),
+  (9905801, 9905800, 2910101, 1, 'CommandTypeGrid', 'Command types', 14701, 9907034, 0, 0, 0, 0, 1, 0),
+  (9905806, 9905800, 2910101, 6, 'btnPlugIn', 'Plugins', 9905060, 9907034, 9905276, 0, 0, 0, 1, 0),
+  (9905808, 9905807, 2910101, 1, 'CommandGrid', 'Commands', 14701, 9907029, 0, 0, 0, 0, 1, 0),
+  (9905817, 9905816, 2910101, 1, 'ControlGrid', 'Controls', 14701, 9907027, 0, 0, 0, 0, 1, 0),
+  (9905826, 9905825, 2910101, 1, 'GroupGrid', 'Groups', 14701, 9907042, 0, 0, 0, 0, 1, 0),
+  (9905829, 9905825, 2910101, 4, 'IconGrid', 'Icons', 14701, 9907043, 0, 0, 0, 0, 1, 0),
+  (9905833, 9905825, 2910101, 8, 'btnImportIcon', null, 9905060, 0, 0, 9907044, 0, 0, 1, 0),
+  (9905834, 9905825, 2910101, 9, 'btnUseage', null, 9905060, 0, 0, 9907045, 0, 0, 1, 0),
+  (9905836, 9905835, 2910101, 1, 'GroupGrid', 'Groups', 14701, 9907046, 0, 0, 0, 0, 1, 0),
+  (9905839, 9905835, 2910101, 4, 'ImageGrid', 'Images', 14701, 9907047, 0, 0, 0, 0, 1, 0),
+  (9905842, 9905835, 2910101, 7, 'btnImportImage', null, 9905060, 0, 0, 9907048, 0, 0, 1, 0),
+  (9905844, 9905843, 2910101, 1, 'GroupGrid', 'Groups', 14701, 9907050, 0, 0, 0, 0, 1, 0),
+  (9905847, 9905843, 2910101, 4, 'TypeGrid', 'Plugin types', 14701, 9907049, 0, 0, 0, 0, 1, 0),
+  (9905854, 9905843, 2910101, 11, 'ParamGrid', 'Parameters', 14701, 9907051, 0, 0, 0, 0, 1, 0),
+  (9905863, 9905862, 2910101, 1, 'ParamTypeGrid', 'Parameter types', 14701, 9907055, 0, 0, 0, 0, 1, 0),
+  (9905869, 9905862, 2910101, 7, 'btnUsage', 'Plugin types using it', 9905060, 9907055, 9905361, 0, 0, 0, 1, 0),
+  (9905870, 117687, 2910101, 1, 'PluginGrid', 'Plugins', 14701, 9907056, 0, 0, 0, 0, 1, 0),
+  (9905877, 117687, 2910101, 8, 'PluginParamGrid', 'Parameters', 14701, 9907057, 0, 0, 0, 0, 1, 0),
+  (9905881, 117687, 2910101, 12, 'btnPartialCodeManage', null, 9905060, 0, 0, 9907068, 0, 0, 1, 0),
+  (9905882, 345959, 2910101, 1, 'PluginGrid', 'Plugins', 14701, 9907056, 0, 0, 0, 0, 1, 0),
+  (9905889, 345959, 2910101, 8, 'PluginParamGrid', 'Parameters', 14701, 9907057, 0, 0, 0, 0, 1, 0),
+  (9905893, 345959, 2910101, 12, 'btnPartialCodeManage', null, 9905060, 0, 0, 9907068, 0, 0, 1, 0),
+  (9905895, 9905894, 2910101, 1, 'PluginGrid', 'Plugins', 14701, 9907056, 0, 0, 0, 0, 1, 0),
+  (9905903, 9905894, 2910101, 9, 'ParamGrid', 'Parameters', 14701, 9907057, 0, 0, 0, 0, 1, 0),
+  (9905908, 9905907, 2910101, 1, 'CodeGrid', 'Partial code', 14701, 9907069, 0, 0, 0, 0, 1, 0),
+  (9905913, 9905907, 2910101, 6, 'CodeText', null, 2910022, 9907069, 9905416, 0, 0, 0, 1, 0),
+  (9905915, 9905914, 2910101, 1, 'ClassGrid', 'Classes', 14701, 9907075, 0, 0, 0, 0, 1, 0),
+  (9905921, 9905914, 2910101, 7, 'ScriptText', null, 2910022, 9907075, 9905434, 0, 0, 0, 1, 0),
+  (9905922, 9905914, 2910101, 8, 'btnCompile', null, 9905060, 0, 0, 9907073, 0, 0, 1, 0),
+  (9905923, 9905914, 2910101, 9, 'btnCheck', null, 9905060, 0, 0, 9907074, 0, 0, 1, 0),
+  (9905925, 9905924, 2910101, 1, 'ClassTypeGrid', 'Class types', 14701, 9907078, 0, 0, 0, 0, 1, 0),
+  (9905932, 9905931, 2910101, 1, 'HostGrid', 'Plugin hosts', 14701, 9907079, 0, 0, 0, 0, 1, 0),
+  (9905937, 9905931, 2910101, 6, 'btnRecompile', null, 9905060, 0, 0, 9907080, 0, 0, 1, 0),
+  (9905939, 9905938, 2910101, 1, 'AppGrid', 'Apps', 14701, 9907081, 0, 0, 0, 0, 1, 0),
+  (9905947, 9905938, 2910101, 9, 'btnInsert', null, 9905060, 0, 0, 9907082, 0, 0, 1, 0),
+  (9905949, 9905948, 0, 1, 'MainLayout', 'Layout', 2910021, 0, 0, 0, 0, 0, 1, 1),
+  (9905950, 9905948, 9905949, 2, 'App_ID', null, 2910022, 9907089, 9905457, 0, 0, 0, 1, 0),
+  (9905951, 9905948, 9905949, 3, 'App_Name', null, 2910022, 9907089, 9905727, 0, 0, 0, 1, 0),
+  (9905952, 9905948, 9905949, 4, 'App_Title', null, 2910022, 9907089, 9905459, 0, 0, 0, 1, 0),
+  (9905953, 9905948, 9905949, 5, 'btnConfirm', null, 9905060, 0, 0, 9905760, 0, 0, 1, 0),
+  (9905955, 9905954, 2910101, 1, 'App_Name', null, 2910022, 9907083, 9905726, 0, 0, 0, 1, 0),
+  (9905956, 9905954, 2910101, 2, 'App_Title', null, 2910022, 9907083, 9905448, 0, 0, 0, 1, 0),
+  (9905957, 9905954, 2910101, 3, 'ClientDll_ID', null, 2910022, 9907083, 9905449, 0, 0, 0, 1, 0),
+  (9905958, 9905954, 2910101, 4, 'ServerDll_ID', null, 2910022, 9907083, 9905450, 0, 0, 0, 1, 0),
+  (9905959, 9905954, 2910101, 5, 'WorkbenchForm_ID', null, 2910022, 9907083, 9905452, 0, 0, 0, 1, 0),
+  (9905960, 9905954, 2910101, 6, 'MainMenuForm_ID', null, 2910022, 9907083, 9905453, 0, 0, 0, 1, 0),
+  (9905961, 9905954, 2910101, 7, 'AssemblyGrid', 'Assemblies', 14701, 9907084, 0, 0, 0, 0, 1, 0),
+  (9905970, 9905969, 2910101, 1, 'AssemblyGrid', 'Assemblies', 14701, 9907091, 0, 0, 0, 0, 1, 0),
+  (9905979, 9905969, 2910101, 10, 'ClassGrid', 'Classes', 14701, 9907092, 0, 0, 0, 0, 1, 0),
+  (9905983, 9905969, 2910101, 14, 'btnDeployOne', null, 9905060, 0, 0, 9907096, 0, 0, 1, 0),
+  (9905984, 9905969, 2910101, 15, 'btnDeployAll', null, 9905060, 0, 0, 9907095, 0, 0, 1, 0),
+  (9905985, 9905969, 2910101, 16, 'btnCompileImage', null, 9905060, 0, 0, 9907097, 0, 0, 1, 0),
+  (9905987, 9905986, 2910101, 1, 'ImageGrid', 'Compiled images', 14701, 9907099, 0, 0, 0, 0, 1, 0),
+  (9905994, 9905993, 2910101, 1, 'IsDesigning', null, 2910022, 9907100, 9905482, 0, 0, 0, 1, 0),
+  (9905995, 9905993, 2910101, 2, 'DBVersion', null, 2910022, 9907100, 9905483, 0, 0, 0, 1, 0),
+  (9905996, 9905993, 2910101, 3, 'btnDeploy', null, 9905060, 0, 0, 9907101, 0, 0, 1, 0),
+  (9905997, 9905993, 2910101, 4, 'btnDownload', null, 9905060, 0, 0, 9907102, 0, 0, 1, 0),
+  (9905999, 9905998, 2910101, 1, 'DocumentGrid', 'Documents', 14701, 9907104, 0, 0, 0, 0, 1, 0),
+  (9906004, 9906003, 2910101, 1, 'DocumentGrid', 'Documents', 14701, 9907106, 0, 0, 0, 0, 1, 0),
+  (9906008, 98024, 2910101, 1, 'TicketGrid', 'Tickets', 14701, 9907107, 0, 0, 0, 0, 1, 0),
+  (9906017, 98024, 2910101, 10, 'Content', null, 2910022, 9907107, 9905503, 0, 0, 0, 1, 0),
+  (9906018, 98024, 2910101, 11, 'DetailGrid', 'Passed on', 14701, 9907108, 0, 0, 0, 0, 1, 0),
+  (9906024, 98024, 2910101, 17, 'btnPassTicket', null, 9905060, 0, 0, 9907110, 0, 0, 1, 0),
+  (9906026, 9906025, 0, 1, 'MainLayout', 'Layout', 2910021, 0, 0, 0, 0, 0, 1, 1),
+  (9906027, 9906025, 9906026, 2, 'ToUser_ID', null, 2910022, 9907112, 9905525, 0, 0, 0, 1, 0),
+  (9906028, 9906025, 9906026, 3, 'User_Name', null, 2910022, 9907112, 9905526, 0, 0, 0, 1, 0),
+  (9906029, 9906025, 9906026, 4, 'Content', null, 2910022, 9907112, 9905528, 0, 0, 0, 1, 0),
+  (9906030, 9906025, 9906026, 5, 'btnConfirm', null, 9905060, 0, 0, 9907113, 0, 0, 1, 0),
+  (9906032, 9906031, 2910101, 1, 'UserGrid', 'Developers', 14701, 9907114, 0, 0, 0, 0, 1, 0),
+  (9906036, 9906031, 2910101, 5, 'RespGrid', 'Responsibilities', 14701, 9907115, 0, 0, 0, 0, 1, 0),
+  (9906039, 9906031, 2910101, 8, 'btnInjectUser', null, 9905060, 0, 0, 9907116, 0, 0, 1, 0),
+  (9906041, 9906040, 0, 1, 'MainLayout', 'Layout', 2910021, 0, 0, 0, 0, 0, 1, 1),
+  (9906042, 9906040, 9906041, 2, 'ExportFileName', null, 2910022, 9907117, 9905547, 0, 0, 0, 1, 0),
+  (9906043, 9906040, 9906041, 3, 'DataExportOption', null, 2910022, 9907117, 9905548, 0, 0, 0, 1, 0),
+  (9906044, 9906040, 9906041, 4, 'ExportRecRange', null, 2910022, 9907117, 9905549, 0, 0, 0, 1, 0),
+  (9906045, 9906040, 9906041, 5, 'ExportStyle', null, 2910022, 9907117, 9905550, 0, 0, 0, 1, 0),
+  (9906046, 9906040, 9906041, 6, 'TableGrid', 'Tables', 14701, 9907118, 0, 0, 0, 0, 1, 0),
+  (9906049, 9906040, 9906041, 9, 'FieldGrid', 'Fields', 14701, 9907119, 0, 0, 0, 0, 1, 0),
+  (9906053, 9906040, 9906041, 13, 'btnConfirm', null, 9905060, 0, 0, 9907121, 0, 0, 1, 0),
+  (9906055, 9906054, 2910101, 1, 'CacheGrid', 'Caches', 14701, 9900009, 0, 0, 0, 0, 1, 0),
+  (9906062, 9906054, 2910101, 8, 'btnGetCacheInfo', null, 9905060, 0, 0, 9900010, 0, 0, 1, 0),
+  (9906063, 9906054, 2910101, 9, 'btnRemoveSelected', null, 9905060, 0, 0, 9900012, 0, 0, 1, 0),
+  (9906064, 9906054, 2910101, 10, 'btnRemoveAllCache', null, 9905060, 0, 0, 9900011, 0, 0, 1, 0),
+  (9906066, 9906065, 2910101, 1, 'CacheGrid', 'Caches', 14701, 9907122, 0, 0, 0, 0, 1, 0),
+  (9906073, 9906065, 2910101, 8, 'btnGetCacheInfo', null, 9905060, 0, 0, 9907123, 0, 0, 1, 0),
+  (9906074, 9906065, 2910101, 9, 'btnRemoveAllCache', null, 9905060, 0, 0, 9907124, 0, 0, 1, 0),
+  (9906076, 9906075, 0, 1, 'MainLayout', 'Layout', 2910021, 0, 0, 0, 0, 0, 1, 1),
+  (9906077, 9906075, 9906076, 2, 'TableGrid', 'Tables', 14701, 9907125, 0, 0, 0, 0, 1, 0),
+  (9906079, 9906075, 9906076, 4, 'FieldGrid', 'Conditions', 14701, 9907126, 0, 0, 0, 0, 1, 0),
+  (9906084, 9906075, 9906076, 9, 'OrderFieldGrid', 'Fields', 14701, 9907127, 0, 0, 0, 0, 1, 0),
+  (9906086, 9906075, 9906076, 11, 'btnAdd', null, 9905060, 0, 0, 9907131, 0, 0, 1, 0),
+  (9906087, 9906075, 9906076, 12, 'btnRemove', null, 9905060, 0, 0, 9907132, 0, 0, 1, 0),
+  (9906088, 9906075, 9906076, 13, 'btnQueryUp', null, 9905060, 0, 0, 9907133, 0, 0, 1, 0),
+  (9906089, 9906075, 9906076, 14, 'btnQueryDown', null, 9905060, 0, 0, 9907134, 0, 0, 1, 0),
+  (9906090, 9906075, 9906076, 15, 'OrderGrid', 'Order', 14701, 9907128, 0, 0, 0, 0, 1, 0),
+  (9906093, 9906075, 9906076, 18, 'btnup', null, 9905060, 0, 0, 9907135, 0, 0, 1, 0),
+  (9906094, 9906075, 9906076, 19, 'btnDown', null, 9905060, 0, 0, 9907136, 0, 0, 1, 0),
+  (9906095, 9906075, 9906076, 20, 'btnClear', null, 9905060, 0, 0, 9907137, 0, 0, 1, 0),
+  (9906096, 9906075, 9906076, 21, 'btnSave', null, 9905060, 0, 0, 9907138, 0, 0, 1, 0),
+  (9906097, 9906075, 9906076, 22, 'btnLoad', null, 9905060, 0, 0, 9907140, 0, 0, 1, 0),
+  (9906098, 9906075, 9906076, 23, 'btnOK', null, 9905060, 0, 0, 9907139, 0, 0, 1, 0),
+  (9906100, 9906099, 0, 1, 'MainLayout', 'Layout', 2910021, 0, 0, 0, 0, 0, 1, 1),
+  (9906101, 9906099, 9906100, 2, 'QBEGrid', 'Saved queries', 14701, 9907141, 0, 0, 0, 0, 1, 0),
+  (9906104, 9906099, 9906100, 5, 'btnAddNew', null, 9905060, 0, 0, 9907147, 0, 0, 1, 0),
+  (9906105, 9906099, 9906100, 6, 'btnSave', null, 9905060, 0, 0, 9907143, 0, 0, 1, 0),
+  (9906106, 9906099, 9906100, 7, 'btnRemoveCurrent', null, 9905060, 0, 0, 9907145, 0, 0, 1, 0),
+  (9906107, 9906099, 9906100, 8, 'btnRemoveAll', null, 9905060, 0, 0, 9907144, 0, 0, 1, 0),
+  (9906108, 9906099, 9906100, 9, 'btnLoad', null, 9905060, 0, 0, 9907146, 0, 0, 1, 0),
+  (9906110, 9906109, 2910101, 1, 'FieldGrid', 'Translated fields', 14701, 9907152, 0, 0, 0, 0, 1, 0),
+  (9906113, 9906109, 2910101, 4, 'ValueGrid', 'Values', 14701, 9907153, 0, 0, 0, 0, 1, 0),
+  (9906118, 9906109, 2910101, 9, 'btnmdCultureField_LoadValue', null, 9905060, 0, 0, 9907156, 0, 0, 1, 0),
+  (9906119, 9906109, 2910101, 10, 'btnmdCultureField_SaveValue', null, 9905060, 0, 0, 9907155, 0, 0, 1, 0),
+  (9906121, 9906120, 0, 1, 'MainLayout', 'Layout', 2910021, 0, 0, 0, 0, 0, 1, 1),
+  (9906122, 9906120, 9906121, 2, 'Culture_ID', null, 2910022, 9907157, 9905644, 0, 0, 0, 1, 0),
+  (9906123, 9906120, 9906121, 3, 'CultureField_ID', null, 2910022, 9907157, 9905645, 0, 0, 0, 1, 0),
+  (9906124, 9906120, 9906121, 4, 'btnConfirm', null, 9905060, 0, 0, 9907158, 0, 0, 1, 0),
+  (9906126, 9906125, 0, 1, 'MainLayout', 'Layout', 2910021, 0, 0, 0, 0, 0, 1, 1),
+  (9906127, 9906125, 9906126, 2, 'Culture_ID', null, 2910022, 9907159, 9905644, 0, 0, 0, 1, 0),
+  (9906128, 9906125, 9906126, 3, 'CultureField_ID', null, 2910022, 9907159, 9905645, 0, 0, 0, 1, 0),
+  (9906129, 9906125, 9906126, 4, 'btnConfirm', null, 9905060, 0, 0, 9907160, 0, 0, 1, 0),
+  (9906131, 9906130, 2910101, 1, 'btnIDServer', null, 9905060, 0, 0, 9907163, 0, 0, 1, 0),
+  (9906133, 9906132, 0, 1, 'MainLayout', 'Layout', 2910021, 0, 0, 0, 0, 0, 1, 1),
+  (9906134, 9906132, 9906133, 2, 'IDGrid', 'Next ids', 14701, 9907168, 0, 0, 0, 0, 1, 0),
+  (9906138, 9906137, 2910101, 1, 'RecGrid', 'Saved records', 14701, 9907148, 0, 0, 0, 0, 1, 0),
+  (9906144, 9906137, 2910101, 7, 'btnUse', null, 9905060, 0, 0, 9907149, 0, 0, 1, 0),
+  (9906146, 9906145, 2910101, 1, 'CReportGrid', 'Report templates', 14701, 9907170, 0, 0, 0, 0, 1, 0),
+  (9906150, 9906170, 2910102, 1, 'MainGridControl', 'Entities', 14701, 9905762, 0, 0, 0, 0, 1, 1),
+  (9906153, 9906171, 2910102, 1, 'MainGridControl', 'Atoms', 14701, 9905764, 0, 0, 0, 0, 1, 1),
+  (9906156, 9906172, 2910102, 1, 'MainGridControl', 'Developers', 14701, 9905766, 0, 0, 0, 0, 1, 1),
+  (9906159, 9906173, 2910102, 1, 'MainGridControl', 'Assemblies', 14701, 9905768, 0, 0, 0, 0, 1, 1),
+  (9906161, 9906174, 2910102, 1, 'MainGridControl', 'Plugin hosts', 14701, 9905770, 0, 0, 0, 0, 1, 1),
+  (9906165, 9906175, 2910102, 1, 'MainGridControl', 'Model objects', 14701, 9905772, 0, 0, 0, 0, 1, 1),
+  (9906168, 9906176, 2910102, 1, 'MainGridControl', 'Control types', 14701, 9905774, 0, 0, 0, 0, 1, 1);
+insert into mdCommand (Command_ID, Form_ID, Parent_ID, Command_No, Command_Name, CommandType_ID, Function_ID, LinkCommand_ID, LinkForm_ID, Icon_ID, IsActive, IsOnMenu, IsSeperate, HasChecking, IsAltDown, IsCtrlDown, IsShiftDown) values
+  (9908013, 9908000, 9908012, 1, 'Insert', 9905061, 9907001, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0),
+  (9908014, 9908000, 9908012, 2, 'Form_Edit', 9905061, 9907006, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0),
+  (9908015, 9908000, 9908012, 3, 'Duplicate', 9905061, 9907002, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0),
+  (9908016, 9908000, 9908012, 4, 'Form_Open', 9905061, 9907003, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0),
+  (9908017, 9908000, 9908012, 5, 'Form_Menu', 9905061, 9907005, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0);
+insert into mdCommand (Command_ID, Form_ID, Parent_ID, Command_No, Command_Name, Command_Title, CommandType_ID, Function_ID, LinkCommand_ID, LinkForm_ID, Icon_ID, IsActive, IsOnMenu, IsSeperate, HasChecking, IsAltDown, IsCtrlDown, IsShiftDown) values
+  (9908012, 9908000, 2910401, 21, 'FunctionMenu', 'Forms', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0);
+-- the designer's main menu: its entries, and the main menu form in the designer's workbench
+insert into mdMenu (Menu_ID, Parent_ID, App_ID, Menu_No, Menu_Name, Menu_Title, Form_ID, Command_ID, Icon_ID, IsActive) values
+  (9906900, 0, 9, 21, 'Group21', 'Forms and menus', 0, 0, 0, 1),
+  (9906901, 9906900, 9, 2101, 'mdForm.List', 'Forms', 9908000, 0, 0, 1),
+  (9905728, 9906900, 9, 2102, 'mdControlType.Edit', 'Control types', 9905783, 0, 0, 1),
+  (9905729, 9906900, 9, 2103, 'mdCommandType.Edit', 'Command types', 9905800, 0, 0, 1),
+  (9905730, 9906900, 9, 2104, 'mdCommand.List', 'Commands', 9905807, 0, 0, 1),
+  (9905731, 9906900, 9, 2105, 'mdControl.List', 'Controls', 9905816, 0, 0, 1),
+  (9905732, 9906900, 9, 2106, 'mdMenu.Edit', 'Menus', 9908070, 0, 0, 1),
+  (9905733, 9906900, 9, 2107, 'mdIcon.Edit', 'Icons', 9905825, 0, 0, 1),
+  (9905734, 9906900, 9, 2108, 'mdImage.Edit', 'Images', 9905835, 0, 0, 1),
+  (9905735, 0, 9, 22, 'Group22', 'Plug-ins', 0, 0, 0, 1),
+  (9905736, 9905735, 9, 2201, 'mdPluginType.Edit', 'Plugin types', 9905843, 0, 0, 1),
+  (9905737, 9905735, 9, 2202, 'mdPluginParamType.Edit', 'Parameter types', 9905862, 0, 0, 1),
+  (9905738, 9905735, 9, 2203, 'mdPlugin.Edit', 'Plugins', 9905894, 0, 0, 1),
+  (9905739, 9905735, 9, 2204, 'mdPartialCode.Box', 'Partial code', 9905907, 0, 0, 1),
+  (9905740, 9905735, 9, 2205, 'mdSupportPluginSocket', 'Plugin hosts', 9905931, 0, 0, 1),
+  (9905741, 9905735, 9, 2206, 'mdClass.Edit', 'Classes', 9905914, 0, 0, 1),
+  (9905742, 9905735, 9, 2207, 'mdClassType.Edit', 'Class types', 9905924, 0, 0, 1),
+  (9905743, 0, 9, 23, 'Group23', 'Apps', 0, 0, 0, 1),
+  (9905744, 9905743, 9, 2301, 'mdApp.List', 'Apps', 9905938, 0, 0, 1),
+  (9905745, 9905743, 9, 2302, 'mdAssembly.Edit', 'Assemblies', 9905969, 0, 0, 1),
+  (9905746, 9905743, 9, 2303, 'mdAssemblyImage.List', 'Compiled images', 9905986, 0, 0, 1),
+  (9905747, 9905743, 9, 2304, 'mdDeploy', 'Deploy', 9905993, 0, 0, 1),
+  (9905748, 9905743, 9, 2305, 'mdDocument.Edit', 'Documents', 9906003, 0, 0, 1),
+  (9905749, 9905743, 9, 2306, 'mdTicket.Edit', 'Tickets', 98024, 0, 0, 1),
+  (9905750, 9905743, 9, 2307, 'mdUser.Edit', 'Developers', 9906031, 0, 0, 1),
+  (9905751, 0, 9, 24, 'Group24', 'Tools', 0, 0, 0, 1),
+  (9905752, 9905751, 9, 2401, 'mdCacheManage_Client', 'Client caches', 9906054, 0, 0, 1),
+  (9905753, 9905751, 9, 2402, 'mdCacheManage_Server', 'Server caches', 9906065, 0, 0, 1),
+  (9905754, 9905751, 9, 2403, 'mdCultureTranslate', 'Translation', 9906109, 0, 0, 1),
+  (9905755, 9905751, 9, 2404, 'mdInnerTool', 'Inner tools', 9906130, 0, 0, 1),
+  (9905756, 9905751, 9, 2405, 'mymda_RecSaving_Edit', 'Saved records', 9906137, 0, 0, 1),
+  (9905757, 9905751, 9, 2406, 'mdCReport', 'Report templates', 9906145, 0, 0, 1);
+update mdApp set MainMenuForm_ID = 9908064 where App_ID = 9;
+-- the server behaviour of the designer's functions: a plugin on each server function whose expression calls the partial code of its
+-- entity (compiled into the designer's server library)
+insert into mdPlugin (Plugin_ID, Owner_ID, Plugin_Title, MDClass_Code, Seq_No, PluginType_ID, IsDebug, IsDebugParam, IsStaticBuild, Replace_Code, Debugger_ID, IsActive) values
+  (9905052, 9907025, 'Duplicate the form', 13, 1, 9905021, 0, 0, 0, 1, 0, 1),
+  (9905045, 9907023, 'Add the form', 13, 1, 9905021, 0, 0, 0, 1, 0, 1),
+  (9905049, 9905760, 'Add the app', 13, 1, 9905021, 0, 0, 0, 1, 0, 1);
+insert into mdPluginParam (PluginParam_ID, Plugin_ID, PluginTypeParam_ID, ParamValue, ArrayIndex, IsConstValue, TreeLevel, Parent_ID, ParamExpr_ID) values
+  (9905053, 9905052, 9905022, 'Duplicate(e)', 0, 0, 0, 0, 0),
+  (9905044, 9905052, 9905023, 'MDFunctionAdapterEventType.DftExecute', 0, 1, 0, 0, 0),
+  (9905046, 9905045, 9905022, 'AddForm(e)', 0, 0, 0, 0, 0),
+  (9905047, 9905045, 9905023, 'MDFunctionAdapterEventType.DftExecute', 0, 1, 0, 0, 0),
+  (9905056, 9905049, 9905022, 'AddApp(e)', 0, 0, 0, 0, 0),
+  (9905054, 9905049, 9905023, 'MDFunctionAdapterEventType.DftExecute', 0, 1, 0, 0, 0);
+insert into mdPartialCode (PartialCode_ID, Owner_ID, MDClass_Code, IsForClient, CodeText, IsActive) values
+  (9905055, 352422, 12, 0, '// a copy of the form FromForm_ID under a new id, name and path, with its controls and commands under new ids
+private bool Duplicate(FunctionContext e)
+{
+    int from = e["FromForm_ID"].AsInt;
+    int form = IDServer.GetNextID(1);
+    using (TConnection db = ConnectionService.GetConnection(1))
+    {
+        DataRow row = DBHelper.ExecuteTable(db, "select * from mdForm where Form_ID = {0}", from).Rows[0];
+        row["Form_ID"] = form;
+        row["Form_Name"] = e["Form_Name"].AsString;
+        if (!e["Form_Title"].IsNull)
+            row["Form_Title"] = e["Form_Title"].AsString;
+        row["Path_ID"] = e["Path_ID"].AsInt;
+        Insert(db, "mdForm", row);
+        CopyItems(db, "mdControl", "Control_ID", from, form);
+        CopyItems(db, "mdCommand", "Command_ID", from, form);
+    }
+    DBCacheService.SetStale(new string[] { "mdForm", "mdControl", "mdCommand" });
+    e.SetValue("Form_ID", ParamDirection.Output, form);
+    return false;
+}
+
+// the controls or commands of a form copied to another, their references to each other following the new ids
+private static void CopyItems(TConnection db, string table, string key, int from, int form)
+{
+    DataTable items = DBHelper.ExecuteTable(db, "select * from " + table + " where Form_ID = {0}", from);
+    Dictionary<int, int> ids = new Dictionary<int, int>();
+    foreach (DataRow item in items.Rows)
+        ids[TConvert.ToInt(item[key])] = IDServer.GetNextID(1);
+    foreach (DataRow item in items.Rows)
+    {
+        item["Form_ID"] = form;
+        foreach (string field in new string[] { key, "Parent_ID", "LinkCommand_ID" })
+            if (items.Columns.Contains(field) && ids.ContainsKey(TConvert.ToInt(item[field])))
+                item[field] = ids[TConvert.ToInt(item[field])];
+        Insert(db, table, item);
+    }
+}
+
+private static void Insert(TConnection db, string table, DataRow row)
+{
+    List<string> names = new List<string>();
+    List<string> marks = new List<string>();
+    List<object> values = new List<object>();
+    foreach (DataColumn column in row.Table.Columns)
+        if (column.ColumnName != "Timestamp" && row[column] != DBNull.Value)
+        {
+            marks.Add("{" + names.Count + "}");
+            names.Add(column.ColumnName);
+            values.Add(row[column]);
+        }
+    DBHelper.ExecuteNonQuery(db, "insert into " + table + " (" + string.Join(", ", names.ToArray()) + ") values (" + string.Join(", ", marks.ToArray()) + ")", values.ToArray());
+}', 1),
+  (9905048, 129077, 12, 0, '// a new form of the entity Entity_ID (in the entity''s app) under a new id, returned as Form_ID
+private bool AddForm(FunctionContext e)
+{
+    int form = IDServer.GetNextID(1);
+    using (TConnection db = ConnectionService.GetConnection(1))
+        DBHelper.ExecuteNonQuery(db, "insert into mdForm (Form_ID, Form_Name, Form_Title, Entity_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, Class_ID, PluginLoader_ID, ContextMenuForm_ID, ContextMenu_ID, Icon_ID, OpenStyle_Code) "
+            + "select {0}, {1}, {2}, Entity_ID, App_ID, {3}, {4}, 0, 0, 0, 0, 0, 0, {5} from mdEntity where Entity_ID = {6}",
+            form, e["Form_Name"].AsString, e["Form_Title"].AsString, e["Path_ID"].AsInt, e["Ancestor_ID"].AsInt, e["OpenStyle_Code"].AsInt, e["Entity_ID"].AsInt);
+    DBCacheService.SetStale(new string[] { "mdForm" });
+    e.SetValue("Form_ID", ParamDirection.Output, form);
+    return false;
+}', 1),
+  (9905057, 9907088, 12, 0, '// a new app under the id App_ID that the box took
+private bool AddApp(FunctionContext e)
+{
+    using (TConnection db = ConnectionService.GetConnection(1))
+        DBHelper.ExecuteNonQuery(db, "insert into mdApp (App_ID, App_Name, App_Title, ClientDll_ID, ServerDll_ID, CommDll_ID, WorkbenchForm_ID, MainMenuForm_ID) values ({0}, {1}, {2}, 0, 0, 0, 0, 0)",
+            e["App_ID"].AsInt, e["App_Name"].AsString, e["App_Title"].AsString);
+    DBCacheService.SetStale(new string[] { "mdApp" });
+    return false;
+}', 1);
+insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID, ServerPluginLoader_ID, App_ID, Timestamp) values
+  (77608, 7, 'mdForm_Edit', 0, 0, 9, 43035),
+  (128919, 7, 'mdForm_Add', 0, 0, 9, 43081),
+  (77564, 7, 'mdControl_Edit', 0, 0, 9, 43014),
+  (157074, 7, 'mdControl_List', 0, 0, 9, 43086),
+  (116939, 7, 'mdCommand_Edit', 0, 0, 9, 43075),
+  (192768, 7, 'mdCommand_List', 0, 0, 9, 43150),
+  (196164, 12, 'mdForm_Edit_Base', 0, 0, 9, 44380),
+  (167282, 12, 'mdForm_List', 0, 0, 9, 44345),
+  (16290, 12, 'mdForm_Edit', 0, 0, 9, 44305),
+  (129077, 12, 'mdForm_Add', 0, 0, 9, 44330),
+  (352422, 12, 'mdForm_Dup', 0, 0, 9, 44422),
+  (171496, 7, 'mdControlType_Edit', 0, 0, 9, 43110),
+  (77566, 7, 'mdControlContainRule', 0, 0, 9, 43016),
+  (77565, 7, 'mdControlAtomRule_ControlType', 0, 0, 9, 43015),
+  (207284, 7, 'mdControlAtomRule', 0, 0, 9, 43155),
+  (125305, 7, 'mdCommandType_Edit', 0, 0, 9, 43078),
+  (77635, 7, 'mdMenu', 0, 0, 9, 43047),
+  (171478, 12, 'mdControlType_Edit', 0, 0, 9, 44352),
+  (171075, 12, 'mdMenu_Edit', 0, 0, 9, 44351),
+  (185752, 12, 'mdMainMenu', 0, 0, 9, 44363),
+  (176546, 7, 'mdImage', 0, 0, 9, 43117),
+  (16299, 12, 'mdIcon_Edit', 0, 0, 9, 44307),
+  (176552, 12, 'mdImage_Edit', 0, 0, 9, 44354),
+  (77664, 7, 'mdPluginTypeParam', 0, 0, 9, 43059),
+  (77660, 7, 'mdPluginParamType_Edit', 0, 0, 9, 43057),
+  (77656, 7, 'mdPlugin_Edit', 0, 0, 9, 43055),
+  (77659, 7, 'mdPluginParam_Edit', 0, 0, 9, 43056),
+  (305871, 7, 'mdPluginParam_List', 0, 0, 9, 43184),
+  (174186, 7, 'mdPartialCode_Edit', 0, 0, 9, 43114),
+  (174948, 7, 'mdPartialCode_Plugin', 0, 0, 9, 43116),
+  (333202, 7, 'mdClass_Edit', 0, 0, 9, 43206),
+  (77563, 7, 'mdClassType_Edit', 0, 0, 9, 43013),
+  (16325, 12, 'mdPluginType_Edit', 0, 0, 9, 44315),
+  (16319, 12, 'mdPlugin_Edit', 0, 0, 9, 44313),
+  (175119, 12, 'mdPartialCode_Edit', 0, 0, 9, 44353),
+  (333226, 12, 'mdClass_Base', 0, 0, 9, 44419),
+  (223734, 12, 'mdClass_Edit', 0, 0, 9, 44385),
+  (2014555, 12, 'mdSupportPluginSocket', 0, 0, 9, 44427),
+  (77639, 7, 'mdApp_Edit', 0, 0, 9, 43048),
+  (119531, 7, 'mdApp_AddBox', 0, 0, 9, 43076),
+  (77542, 7, 'mdAssembly_Edit', 0, 0, 9, 43009),
+  (77543, 7, 'mdAssemblyImage', 0, 0, 9, 43010),
+  (300058, 7, 'mdDocument', 0, 0, 9, 43183),
+  (298496, 7, 'mdDocument_Edit', 0, 0, 9, 43181),
+  (16310, 12, 'mdApp', 0, 0, 9, 44310),
+  (333224, 12, 'mdApp.Edit', 0, 0, 9, 44418),
+  (16242, 12, 'mdAssembly_Edit', 0, 0, 9, 44292),
+  (16266, 12, 'mdDeploy', 0, 0, 9, 44298),
+  (77691, 7, 'mdTicket_Edit', 0, 0, 9, 43068),
+  (77692, 7, 'mdTicketProcess', 0, 0, 9, 43069),
+  (333222, 7, 'mdTicketProcess_Add', 0, 0, 9, 43208),
+  (77677, 7, 'mdResp', 0, 0, 9, 43064),
+  (16349, 12, 'mdTicket', 0, 0, 9, 44317),
+  (16350, 12, 'mdTicketProcess_Add', 0, 0, 9, 44318),
+  (190040, 12, 'mdUser_Edit', 0, 0, 9, 44372),
+  (296358, 7, 'mdDataExport_Cond', 0, 0, 9, 43178),
+  (77672, 7, 'mdQueryTableField', 0, 0, 9, 43062),
+  (329669, 7, 'mymda_RecSaving_Edit', 0, 0, 9, 43201),
+  (77568, 7, 'mdCReport', 0, 0, 9, 43018),
+  (296384, 12, 'mdDataExporter', 0, 0, 9, 44398),
+  (281257, 12, 'mdCacheManage_Server', 0, 0, 9, 44391),
+  (16330, 12, 'mdQueryTable', 0, 0, 9, 44316),
+  (124467, 12, 'mymda_QBE', 0, 0, 9, 44328),
+  (329331, 12, 'mymda_RecSaving_Edit', 0, 0, 9, 44415),
+  (16287, 12, 'mdCultureTranslate', 0, 0, 9, 44304),
+  (183117, 12, 'mdCultureField_LoadValue', 0, 0, 9, 44359),
+  (183241, 12, 'mdCultureField_SaveValue', 0, 0, 9, 44360),
+  (16276, 12, 'mymda_AppEnv', 0, 0, 9, 44301),
+  (315884, 16, 'mdCommand_Helps', 0, 0, 9, 42966),
+  (117687, 16, 'mdPlugin.Box', 0, 0, 9, 42877),
+  (345959, 16, 'mdPlugin.Box_1', 0, 0, 9, 42985),
+  (98024, 16, 'mdTicket.Edit', 0, 0, 9, 42846);
+-- the designer's entities, their functions and its tables as the owners of plugins (mdObject: an object and the socket host it belongs to)
+insert into mdObject (MDObj_ID, Container_ID, Obj_Name, Container_Name, Obj_Seq, App_ID, IsActive)
+  select Entity_ID, Entity_ID, Entity_Name, Entity_Name, 0, App_ID, 1 from mdEntity where Entity_ID in (select Obj_ID from mdPluginHost where App_ID = 9)
+  union all select f.Function_ID, e.Entity_ID, f.Function_Name, e.Entity_Name, f.Function_No, e.App_ID, 1 from mdFunction f join mdEntity e on e.Entity_ID = f.Entity_ID
+  where e.Entity_ID in (select Obj_ID from mdPluginHost where App_ID = 9)
+  union all select Table_ID, Table_ID, Table_Name, Table_Name, 0, App_ID, 1 from mdTable where Table_ID in (select Obj_ID from mdPluginHost where App_ID = 9 and MDClass_Code = 7);
+-- ==== end of the designer, part 2 ====

@@ -53,3 +53,9 @@ insert into mymda_Session (Session_ID, User_ID, Section_ID, ComputerName, Login_
   ('5c0a7d3e-1f2b-4c8d-9e6f-2902000000a1', 2, 1, 'localhost', '2020-01-06 09:00:00', '2020-01-06 17:00:00'),
   ('5c0a7d3e-1f2b-4c8d-9e6f-2902000000a2', 2902002, 1, 'localhost', '2021-03-01 09:00:00', '2021-03-01 12:00:00');
 -- ==== end of MDA.Support ====
+-- ==== the designer, part 2 (issue 16): the queries that the users save (mymda_QBE) and the records they keep to fill new records from ====
+create table mymda_QBE (QBE_ID int primary key, Entity_ID int, Role_ID int, User_ID int, UserRank_Code int, QBE_Title nvarchar(200), QBEValue nvarchar(max),
+  Timestamp rowversion);
+create table mymda_RecSaving (RecSaving_ID int primary key, Table_ID int, User_ID int, RecType_Code int, SavingProj_Title nvarchar(200),
+  RecValue nvarchar(max), IsPrefer bit, Timestamp rowversion);
+-- ==== end of the designer, part 2 ====
