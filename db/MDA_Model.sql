@@ -573,6 +573,17 @@ insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name,
   (2910211, 2910201, 2910102, 2, 'MainGridControl', 'Items', 14701, 2910302, 0, 0, 0, 0, 1, 1),
   (2910212, 2910201, 2910211, 1, null, null, 2910022, 2910302, 2910314, 0, 0, 0, 1, 0),
   (2910213, 2910201, 2910211, 2, null, null, 2910022, 2910302, 2910316, 0, 0, 0, 1, 0);
+-- the enumeration items as the engine reads them (EnumHelper, DataService.GetTitle: the table named mdEnumItem)
+insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable) values
+  (2910321, 'mdEnumItem', 'Enumeration items', 'mdEnumItem', 0, 1, 2, 0, 61, 0, 1, 0, 1);
+insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsTitleField, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName) values
+  (2910322, 2910321, 1, 'EnumItem_ID', 'ID', 0, 17, 4, 0, 1, 0, 0, 0, 1, 1, 1, 1, 1, 'EnumItem_ID'),
+  (2910323, 2910321, 2, 'Enum_ID', 'Enumeration', 0, 17, 4, 0, 0, 0, 1, 0, 1, 1, 1, 1, 1, 'Enum_ID'),
+  (2910324, 2910321, 3, 'EnumItem_Code', 'Code', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'EnumItem_Code'),
+  (2910325, 2910321, 4, 'EnumItem_Name', 'Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'EnumItem_Name'),
+  (2910326, 2910321, 5, 'EnumItem_Title', 'Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'EnumItem_Title'),
+  (2910327, 2910321, 6, 'IsActive', 'Active', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsActive'),
+  (2910328, 2910321, 7, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp');
 -- MyApp: a group tree above the products, a unit (enumeration) of each product, groups and products looked up from the forms
 -- through their seek forms; the order bill's number is required
 insert into mdAtom (Atom_ID, Atom_Name, Atom_Title, FieldType_Code, StoreLen, DecLen, Ancestor_ID, IsActive, App_ID) values
@@ -583,6 +594,14 @@ insert into mdEnumItem (EnumItem_ID, Enum_ID, EnumItem_Code, EnumItem_Name, Enum
 insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsTitleField, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName, Enum_ID) values
   (10900124, 10000144, 4, 'Parent_ID', 'Parent group', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Parent_ID', 0),
   (10900136, 10000062, 6, 'Unit', 'Unit', 0, 10900023, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Unit', 10900031);
+-- a referenced id shows the title of its row, an enumeration value the title of its item (the formatters of MDA.Base)
+insert into mdClass (Class_ID, Assembly_ID, ClassType_ID, ClassName, ClassTitle) values
+  (2910032, 3, 3, 'EnumFormatterBuilder', 'Enumeration formatter'), (2910034, 3, 3, 'ID2TitleFormatterBuilder', 'Id to title formatter');
+insert into mdFieldFormatter (FieldFormatter_ID, FieldFormatter_Name, FieldFormatter_Title, Class_ID, DisplayFormat, EditFormat) values
+  (2910031, 'Enum', 'Enumeration title', 2910032, null, null), (2910033, 'ID2Title', 'Title of the referenced row', 2910034, null, null);
+update mdField set FieldFormatter_ID = 2910031 where Field_ID = 10900136;
+update mdField set FieldFormatter_ID = 2910033, ShowField_ID = 10900133 where Field_ID = 10900113;
+update mdField set FieldFormatter_ID = 2910033, ShowField_ID = 10900122 where Field_ID = 10900132;
 update mdField set RefTable_Code = 3, RefTable_ID = 10000062, RefField_ID = 10900131 where Field_ID = 10900113;
 update mdField set Parent_ID = 10900113, LookupField_ID = 10900134, LookupType_Code = 3 where Field_ID = 10900114;
 update mdField set RefTable_Code = 3, RefTable_ID = 10000144, RefField_ID = 10900121 where Field_ID = 10900132;
@@ -633,16 +652,14 @@ insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name,
   (10900343, 10900402, 10900342, 1, null, null, 2910022, 10900414, 10900122, 0, 0, 0, 1, 0);
 insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID, ServerPluginLoader_ID, App_ID, Timestamp) values
   (10000408, 16, 'OrderBills_Edit', 0, 0, 10, 46147), (10000071, 16, 'Products_Edit', 0, 0, 10, 46145), (3000112, 16, 'Sample1', 0, 0, 10, 46144);
--- MyApp's entries in the main menu (83) open their forms: the socket of MyApp's workbench (10900381/170002 in MyApp's
--- SocketProvider, a form over the default workbench) attaches OpenFormForCommand to the entries' items
-insert into mdForm (Form_ID, Form_Name, Form_Title, Entity_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, Class_ID, PluginLoader_ID, ContextMenuForm_ID, ContextMenu_ID, Icon_ID, OpenStyle_Code, Timestamp) values
-  (10900381, 'MyAppWorkbench', 'MyApp', 2900081, 10, 0, 82, 0, 0, 0, 0, 0, 0, 2, 170002);
-update mdApp set WorkbenchForm_ID = 10900381 where App_ID = 10;
-insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID, ServerPluginLoader_ID, App_ID, Timestamp) values
-  (10900381, 16, 'MyAppWorkbench', 0, 0, 10, 170002);
-insert into mdCommand (Command_ID, Form_ID, Parent_ID, Command_No, Command_Name, Command_Title, CommandType_ID, Function_ID, LinkCommand_ID, LinkForm_ID, Icon_ID, IsActive, IsOnMenu, IsSeperate, HasChecking, IsAltDown, IsCtrlDown, IsShiftDown, ShortCutChar) values
-  (10900351, 83, 2900310, 2, 'OrderBills', 'Order bills', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
-  (10900352, 83, 2900310, 3, 'Products', 'Products', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0);
+-- MyApp's main menu: the designer's main menu form (over mdMainMenu) in MyApp's workbench, with MyApp's menu entries; picking an
+-- entry opens its form
+update mdApp set MainMenuForm_ID = 9908064 where App_ID = 10;
+insert into mdMenu (Menu_ID, Parent_ID, App_ID, Menu_No, Menu_Name, Menu_Title, Form_ID, Command_ID, Icon_ID, IsActive) values
+  (10900391, 0, 10, 1, 'MyApp', 'MyApp', 0, 0, 0, 1),
+  (10900392, 10900391, 10, 101, 'Sample1', 'Sample 1', 3000112, 0, 0, 1),
+  (10900393, 10900391, 10, 102, 'OrderBills_Edit', 'Order bills', 10000408, 0, 0, 1),
+  (10900394, 10900391, 10, 103, 'Products_Edit', 'Products', 10000071, 0, 0, 1);
 -- ==== end of the metadata forms ====
 -- ==== MDA.Support (issue 14): the screens of the support app (004, app 3) ====
 -- The entities keep the host ids and timestamps that MDA.Support's SocketProvider registers (Welroren.MDA.Tools' for

@@ -26,6 +26,8 @@ namespace Welroren.MDA.Forms
         public MDTreeList()
         {
             ParentFieldName = "Parent_id";
+            // the columns are those of the metadata (CreateEdit), not every field of the data source
+            OptionsBehavior.AutoPopulateColumns = false;
             dataBind = new MDDataBind(this);
             dataBind.BindChanged += new EventHandler(DataBind_BindChanged);
             detailDataBind = new MDDataBind(this);

@@ -72,7 +72,6 @@ namespace MyApp
             Register(5000805,158082L,null);
             Register(5000384,138030L,null);
             Register(5000387,138038L,null);
-            Register(10900381,170002L,typeof(F__10900381));
         }
     }
 }
