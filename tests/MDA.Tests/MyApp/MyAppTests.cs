@@ -55,8 +55,6 @@ namespace MDA.Tests.MyApp
                     IBaseMDForm menu = main.MdiChildren.OfType<IBaseMDForm>().Single(f => f.Define.ID == AppDefine.Current.MainMenuForm_ID);
                     Assert.Contains(menu.Entity.GetTable("mdMenu").Rows.Cast<DataRow>(), r => (int)r["Menu_ID"] == 10900393);
                     MDTable cond = menu.Entity.GetTable("mdMenu_Cond");
-                    if (cond.CurrentRecord(false) == null)
-                        cond.DefaultSource.AddNew(true);
                     cond.CurrentRecord(true)["Pick_ID"].Value = 10900393;
                     Application.DoEvents();
                     Assert.Contains(main.MdiChildren.OfType<IBaseMDForm>(), f => f.Define.Form_Name == "OrderBills_Edit");

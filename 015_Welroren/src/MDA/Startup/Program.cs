@@ -90,8 +90,14 @@ namespace MDA.Startup
         public static void OpenMainMenu()
         {
             FormDefine menu = FormDefine.GetByID(AppDefine.Current.MainMenuForm_ID, false);
-            if (menu != null && !menu.IsAbstract)
-                FormService.Show(menu);
+            if (menu == null || menu.IsAbstract)
+                return;
+            IBaseMDForm form = FormService.Create(menu);
+            // the entry is typed or picked into the entity's memory table, which takes it in a row of its own
+            foreach (MDTable table in form.Entity.MDTables)
+                if (table.IsMemoryTable && table.DefaultSource.Position < 0)
+                    table.DefaultSource.AddNew();
+            FormService.Show(form);
         }
 
         /// <summary>
