@@ -18,6 +18,8 @@ namespace Welroren.MDA.Base
     public class MDTable : DataTable, ISupportPlugin<MDTable>, IExtendAsType, ISupportDynamicProperties
     {
         private static int s_AutoRecID;
+        private static readonly System.Reflection.FieldInfo RowChangingFlag = typeof(DataRow).GetField("_inChangingEvent",
+            System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
 
         private EntityTableDefine FDefine;
         private TableDefine FTDefine;
@@ -413,29 +415,36 @@ namespace Welroren.MDA.Base
         private bool FNoInitRow;
 
         /// <summary>新建记录, initValues 为真时赋临时主键与缺省值</summary>
+        /// <summary>新建记录; initValues 时取初值, 并如用户新增的记录一样经过新记录的插件 (BindNewRow)</summary>
         public DataRow NewRow(bool initValues)
         {
+            return NewRow(initValues, null);
+        }
+
+        /// <summary>新建明细记录, 关系字段取主记录 (未给出时为主表的当前记录) 的值</summary>
+        public DataRow NewRow(bool initValues, DataRow masterRow)
+        {
+            DataRow row;
             FNoInitRow = !initValues;
             try
             {
-                return NewRow();
+                row = NewRow();
             }
             finally
             {
                 FNoInitRow = false;
             }
-        }
-
-        /// <summary>新建明细记录, 关系字段取主记录的值</summary>
-        public DataRow NewRow(bool initValues, DataRow masterRow)
-        {
-            DataRow row = NewRow(initValues);
             DataRelation rela = Relation;
+            MDTable master = rela == null ? null : rela.ParentTable as MDTable;
+            if (masterRow == null && initValues && master != null && master.DefaultSource != null)
+                masterRow = master.DefaultSource.Row;
             if (masterRow != null && rela != null)
             {
                 for (int i = 0; i < rela.ChildColumns.Length; i++)
                     row[rela.ChildColumns[i]] = masterRow[rela.ParentColumns[i]];
             }
+            if (initValues)
+                RaiseBindNewRow(new TRowArgs(row));
             return row;
         }
 
@@ -649,7 +658,10 @@ namespace Welroren.MDA.Base
             FMerging = true;
             try
             {
-                Clear();
+                // an empty table is not cleared: DataTable.Clear would also drop the values of the rows made for it and not yet
+                // added (a dialog fills its new row, then opens its table empty and adds the row)
+                if (Rows.Count > 0)
+                    Clear();
                 AcceptChanges();
             }
             finally
@@ -1085,7 +1097,20 @@ namespace Welroren.MDA.Base
                 }
                 TDataRowChangeArgs args = new TDataRowChangeArgs(e.Row, e.Action);
                 if (Posting != null)
-                    Posting(this, args);
+                {
+                    // the Posting handlers set values of the row being posted (they go into the record that is committed), which
+                    // DataRow refuses while DataTable raises RowChanging
+                    bool changing = (bool)RowChangingFlag.GetValue(e.Row);
+                    RowChangingFlag.SetValue(e.Row, false);
+                    try
+                    {
+                        Posting(this, args);
+                    }
+                    finally
+                    {
+                        RowChangingFlag.SetValue(e.Row, changing);
+                    }
+                }
                 if (!string.IsNullOrEmpty(args.Error) && !args.IsWarn)
                     TUtility.TrigFalse(args.Error);
             }

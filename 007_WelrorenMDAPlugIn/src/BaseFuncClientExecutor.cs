@@ -47,10 +47,10 @@ namespace Welroren.MDA.PlugIn
                 Owner.Executing += new EventHandler<FunctionContext>(m_Func_Executing);
             else if ((Options & FuncExecutorOption.Execute) == FuncExecutorOption.Execute)
                 Owner.DftExecute += new EventHandler<FunctionContext>(m_Func_Executing);
-            else if ((Options & (FuncExecutorOption.PostExecute | FuncExecutorOption.AfterExecute)) != 0)
-                Owner.Executed += new EventHandler<FunctionContext>(m_Func_Executing);
             else
-                Owner.DftExecute += new EventHandler<FunctionContext>(m_Func_Executing);
+                // after the default execution, which runs the server side of a server function (only while no DftExecute handler
+                // stands): what the client does with the server's results (the DataSet of LoadDTable) follows it
+                Owner.Executed += new EventHandler<FunctionContext>(m_Func_Executing);
         }
 
         private void m_Func_Executing(object sender, FunctionContext e)

@@ -1,6 +1,6 @@
 // Stand-in for SQL Server: runs a T-SQL batch on the SQLite file of the current catalog. Only the T-SQL that the
 // code and db/ send is translated: top, isnull, getdate(), @@dbts (rowversion columns kept by triggers), use,
-// sysobjects/sys.tables/object_id, Db..Table names, update/delete with from, if/else, begin/end, declare/set,
+// sysobjects/sys.tables/sys.columns/object_id, Db..Table names (also in create table), update/delete with from, if/else, begin/end, declare/set,
 // select @v =, and exec of the stored procedures that db/ defines (kept in the table __proc of each catalog).
 using System;
 using System.Collections.Generic;
@@ -158,7 +158,7 @@ namespace SqlServerStandIn
                 if (T[i].Kind != 'w' || k == "create") continue;
                 if (w == "case") cd++;
                 else if (w == "end") { if (cd > 0) cd--; else break; }
-                else if (Starters.Contains(w) && !IsPart(k, w, Low(i - 1))) break;
+                else if (cd == 0 && Starters.Contains(w) && !IsPart(k, w, Low(i - 1))) break;
             }
             if (proc) i = T.Count;
             if (run) Simple(T.GetRange(start, i - start));
@@ -320,6 +320,10 @@ namespace SqlServerStandIn
         {
             int open = s.FindIndex(t => t.Text == "(");
             string table = Name(s[open - 1]);
+            // Db..Table and Db.dbo.Table: the table of another catalog (attached under its name)
+            string db = open > 4 && s[3].Text == "." && s[2].Low != "dbo" ? Name(s[2]) : null;
+            if (db != null && db.Equals(Conn.Database, StringComparison.OrdinalIgnoreCase)) db = null;
+            string sch = db == null ? "" : "[" + db + "].";
             var defs = new List<string>();
             string ts = null;
             foreach (var d in Split(s.GetRange(open + 1, s.Count - open - 2)))
@@ -340,12 +344,12 @@ namespace SqlServerStandIn
                 if (TextTypes.Contains(type) && !m.Any(t => t.Low == "collate")) def += " collate nocase";
                 defs.Add(def);
             }
-            Raw(string.Format("create table [{0}] ({1})", table, string.Join(", ", defs)), null);
+            Raw(string.Format("create table {2}[{0}] ({1})", table, string.Join(", ", defs), sch), null);
             if (ts != null)
-                Raw(string.Format("create trigger [{0}__tsi] after insert on [{0}] begin update __dbts set v = max(v, ifnull(new.[{1}], 0)) + (new.[{1}] is null); "
+                Raw(string.Format("create trigger {2}[{0}__tsi] after insert on [{0}] begin update __dbts set v = max(v, ifnull(new.[{1}], 0)) + (new.[{1}] is null); "
                     + "update [{0}] set [{1}] = (select v from __dbts) where rowid = new.rowid and new.[{1}] is null; end;"
-                    + "create trigger [{0}__tsu] after update on [{0}] when new.[{1}] is old.[{1}] begin update __dbts set v = v + 1; "
-                    + "update [{0}] set [{1}] = (select v from __dbts) where rowid = new.rowid; end", table, ts), null);
+                    + "create trigger {2}[{0}__tsu] after update on [{0}] when new.[{1}] is old.[{1}] begin update __dbts set v = v + 1; "
+                    + "update [{0}] set [{1}] = (select v from __dbts) where rowid = new.rowid; end", table, ts, sch), null);
         }
 
         void Exec(List<Tok> s)
@@ -450,6 +454,10 @@ namespace SqlServerStandIn
                 {
                     string nm = Name(s[i + 2]);
                     string master = nm.StartsWith("tempdb.", StringComparison.OrdinalIgnoreCase) ? "temp.sqlite_master" : "main.sqlite_master";
+                    int dot = nm.IndexOf('.');
+                    if (dot > 0 && !nm.StartsWith("tempdb.", StringComparison.OrdinalIgnoreCase) && !nm.StartsWith("dbo.", StringComparison.OrdinalIgnoreCase)
+                        && !nm.Substring(0, dot).Equals(Conn.Database, StringComparison.OrdinalIgnoreCase))
+                        master = "[" + nm.Substring(0, dot) + "].sqlite_master";
                     nm = nm.Substring(nm.LastIndexOf('.') + 1).Trim('[', ']');
                     o.Add(string.Format("(select rowid from {0} where name = '{1}' collate nocase)", master, nm.Replace("'", "''")));
                     i += 3; continue;
@@ -468,7 +476,16 @@ namespace SqlServerStandIn
                     string name = j < s.Count ? s[j].Low : "";
                     string sys = null;
                     if (name == "sysobjects") sys = "sysobjects";
-                    else if (name == "sys" && j + 2 < s.Count && s[j + 1].Text == "." && (s[j + 2].Low == "tables" || s[j + 2].Low == "objects")) { sys = s[j + 2].Low; j += 2; }
+                    else if (name == "sys" && j + 2 < s.Count && s[j + 1].Text == "." && (s[j + 2].Low == "tables" || s[j + 2].Low == "objects" || s[j + 2].Low == "columns")) { sys = s[j + 2].Low; j += 2; }
+                    if (sys == "columns")
+                    {
+                        // the columns of the catalog's tables, by the object_id (rowid in sqlite_master) of their table
+                        o.Add(string.Format("(select m.rowid as object_id, p.name collate nocase as name, p.cid + 1 as column_id from {0}.sqlite_master m "
+                            + "join pragma_table_info(m.name, '{1}') p where m.type = 'table')", sch, schema ?? "main"));
+                        string nx = j + 1 < s.Count ? s[j + 1].Low : "";
+                        if (nx == "" || (s[j + 1].Kind != 'w' && s[j + 1].Kind != 'q') || NotAlias.Contains(nx)) o.Add("syscolumns");
+                        i = j; continue;
+                    }
                     if (sys != null)
                     {
                         o.Add(string.Format("(select rowid as id, rowid as object_id, name collate nocase as name, case type when 'table' then 'U' when 'view' then 'V' "

@@ -1,0 +1,383 @@
+using System;
+using System.Configuration;
+using System.Data;
+using System.Linq;
+using MDA.Tests.Server;
+using Welroren.MDA.Base;
+using Welroren.MDA.Forms;
+using Welroren.MDA.PlugIn;
+using Welroren.MDA.Utils;
+using Xunit;
+
+namespace MDA.Tests.Designer
+{
+    /// <summary>
+    /// The designer's jobs on the model (005, Welroren.MDA.Tools) through its entities over the test server: the client builds
+    /// each designer entity, the library's sockets attach, rows are saved and the server functions of the designer run.
+    /// </summary>
+    [Collection("Server")]
+    public class ModelDesignerTests : IDisposable
+    {
+        private readonly AppEnvClient client;
+
+        public ModelDesignerTests(ServerFixture server)
+        {
+            client = AppEnvClient.Login(ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None), new LoginInfo
+            {
+                ServerURL = server.Url,
+                ProtocalType = MDProtocolType.BasicHttpBinding,
+                SectName = "Main",
+                User_No = "admin",
+                Password = "admin",
+                ComputerName = "localhost"
+            });
+        }
+
+        public void Dispose()
+        {
+            client.Dispose();
+        }
+
+        private static string NewName(string prefix)
+        {
+            return prefix + DateTime.Now.Ticks % 100000000;
+        }
+
+        /// <summary>A new row of the entity's table through its binding source, with the values given.</summary>
+        private static DataRow Add(MDTable table, params object[] namesAndValues)
+        {
+            if (!table.Active)
+                table.OpenEmpty();
+            table.DefaultSource.AddNew(true);
+            DataRow row = table.DefaultSource.Row;
+            for (int i = 0; i < namesAndValues.Length; i += 2)
+                row[(string)namesAndValues[i]] = namesAndValues[i + 1];
+            table.DefaultSource.EndEdit(true);
+            return row;
+        }
+
+        private static DataRow AddDetail(MDTable table, DataRow master, params object[] namesAndValues)
+        {
+            DataRow row = table.NewRow(true, master);
+            for (int i = 0; i < namesAndValues.Length; i += 2)
+                row[(string)namesAndValues[i]] = namesAndValues[i + 1];
+            table.Rows.Add(row);
+            return row;
+        }
+
+        /// <summary>Runs the server side of a function of the entity with the values of the row, as its client part sends them.</summary>
+        private static FunctionContext RunOnServer(MDEntityClient entity, string function, params object[] namesAndValues)
+        {
+            FunctionContext e = new FunctionClientContext();
+            for (int i = 0; i < namesAndValues.Length; i += 2)
+                e.Add((string)namesAndValues[i], ParamDirection.InputOutput, namesAndValues[i + 1]);
+            MDEntityClient.ExecuteServerFunction(entity.Define.Funcs[function, true], e);
+            Assert.True(e.Errors.Count == 0, string.Join("\n", e.Errors.Select(x => x.Content)));
+            return e;
+        }
+
+        private static DataRow Single(MDEntityClient entity, string field, object value)
+        {
+            entity.Open(new TWhereInfo(field, TWhereOperator.Equal, value));
+            return Assert.Single(entity.MTable.Rows.Cast<DataRow>());
+        }
+
+        /// <summary>A table of the session's app with an id key, a name and a timestamp, added through the designer's add dialog.</summary>
+        private static int AddTable(string name)
+        {
+            using (MDEntityClient add = MDEntityClient.Build("mdTable_Add"))
+            {
+                DataRow table = Add(add.MTable, "Table_Name", name, "Table_Title", name, "DB_ID", 11);
+                MDTable fields = add.GetTable("Field");
+                AddDetail(fields, table, "Field_No", 1, "Field_Name", "ID", "Field_Title", "ID", "Atom_ID", 17, "IsKeyFlag", true);
+                AddDetail(fields, table, "Field_No", 2, "Field_Name", "Name", "Field_Title", "Name", "Atom_ID", 18);
+                AddDetail(fields, table, "Field_No", 3, "Field_Name", "Timestamp", "Field_Title", "Timestamp", "Atom_ID", 263);
+                Assert.True(add.ApplyUpdate(true));
+                int id = (int)add.MTable.Rows[0]["Table_ID"];
+                RunOnServer(add, "Confirm", "Table_ID", id);
+                return id;
+            }
+        }
+
+        private static void Stale(params string[] tables)
+        {
+            DBCacheService.SetStale(tables);
+        }
+
+        [Fact]
+        public void TheTableListShowsTheTablesOfTheSessionsAppWithTheirFieldsAndEntities()
+        {
+            using (MDEntityClient list = MDEntityClient.Build("mdTable_List"))
+            {
+                DataRow bills = Single(list, "Table_ID", 10000271);
+                Assert.Equal(4, Convert.ToInt32(bills["Fields"]));
+                Assert.Equal(1, Convert.ToInt32(bills["Entitys"]));
+                Assert.NotNull(list.GetTable("Path").AsType(typeof(ClientTreePlugin), false));
+                list.Open(new TWhereInfo("Table_ID", TWhereOperator.Equal, 149064));
+                Assert.Empty(list.MTable.Rows);
+            }
+        }
+
+        [Fact]
+        public void ATableAddedInTheDesignerIsCreatedInItsDatabaseAndItsEntityFetchesRows()
+        {
+            string name = NewName("DsgAdd");
+            AddTable(name);
+            Stale("mdTable", "mdField");
+            using (MDEntityClient entity = MDEntityClient.BuildByTable(name, false))
+            {
+                entity.Open();
+                Add(entity.MTable, "ID", 1, "Name", "one");
+                Assert.True(entity.ApplyUpdate(true));
+            }
+            using (MDEntityClient entity = MDEntityClient.BuildByTable(name, false))
+                Assert.Equal("one", Single(entity, "ID", 1)["Name"]);
+        }
+
+        [Fact]
+        public void AnEditedTableKeepsItsNewFieldAndItsStructureFollowsTheDatabase()
+        {
+            int id = AddTable(NewName("DsgEdit"));
+            using (MDEntityClient edit = MDEntityClient.Build("mdTable_Edit"))
+            {
+                DataRow table = Single(edit, "Table_ID", id);
+                table["Table_Title"] = "Edited";
+                AddDetail(edit.GetTable("Field"), table, "Field_No", 4, "Field_Name", "Price", "Field_Title", "Price", "Atom_ID", 10900021);
+                Assert.True(edit.ApplyUpdate(true));
+                RunOnServer(edit, "Table_DiffStruct", "Table_ID", id);
+            }
+            using (MDEntityClient edit = MDEntityClient.Build("mdTable_Edit"))
+            {
+                Assert.Equal("Edited", Single(edit, "Table_ID", id)["Table_Title"]);
+                MDTable diff = edit.GetTable("MDTableDiffStruct");
+                Assert.Equal(1, diff.Select("Field_Name = 'Price'").Single()["Diff_Code"]);
+                Assert.Equal(0, diff.Select("Field_Name = 'Name'").Single()["Diff_Code"]);
+                RunOnServer(edit, "Table_UpdateStruct", "Table_ID", id);
+            }
+            using (MDEntityClient edit = MDEntityClient.Build("mdTable_Edit"))
+            {
+                Single(edit, "Table_ID", id);
+                Assert.All(edit.GetTable("MDTableDiffStruct").Rows.Cast<DataRow>(), r => Assert.Equal(0, r["Diff_Code"]));
+            }
+        }
+
+        [Fact]
+        public void ADuplicatedTableTakesTheFieldsOfItsOriginal()
+        {
+            string name = NewName("DsgDup");
+            int id = AddTable(name);
+            using (MDEntityClient dup = MDEntityClient.Build("mdTable_Dup"))
+            {
+                DataRow copy = Add(dup.MTable, "Table_Name", name + "_Copy", "Table_Title", "Copy", "FromTable_ID", id);
+                Assert.True(dup.ApplyUpdate(true));
+                RunOnServer(dup, "Confirm", "FromTable_ID", id, "Table_ID", copy["Table_ID"]);
+            }
+            Stale("mdTable", "mdField");
+            TableDefine define = TableDefine.GetByName(name + "_Copy", true);
+            Assert.Equal(new[] { "ID", "Name", "Timestamp" }, define.Fields.Cast<FieldDefine>().Select(f => f.Field_Name));
+            Assert.Equal(11, define.DB_ID);
+        }
+
+        private static int FieldOf(int table, string name)
+        {
+            Stale("mdTable", "mdField");
+            return TableDefine.GetByID(table, true).Fields[name, true].Field_ID;
+        }
+
+        [Fact]
+        public void ATableImplementsAnInterfaceTableThroughItsFieldsOfTheSameName()
+        {
+            int table = AddTable(NewName("DsgIfc")), face = AddTable(NewName("DsgFace"));
+            using (MDEntityClient add = MDEntityClient.Build("mdTableInterface_Add"))
+            {
+                // as the table's form opens the dialog: a new interface of the table, whose table to implement the user then picks
+                DataRow row = add.MTable.NewRow(true);
+                row["Table_ID"] = table;
+                add.MTable.OpenEmpty();
+                add.MTable.Rows.Add(row);
+                row["FromTable_ID"] = face;
+                Assert.Equal(3, add.DTable.Rows.Count);
+                Assert.True(add.Funcs["Confirm", true].Execute(add, new FunctionClientContext()));
+            }
+            Stale("mdTable", "mdField", "mdTableInterface", "mdTableInterfaceField");
+            TableDefine define = TableDefine.GetByID(table, true);
+            Assert.Equal(FieldOf(table, "Name"), define.GetFieldByInterface(TableDefine.GetByID(face, true), "Name", true).Field_ID);
+        }
+
+        [Fact]
+        public void TheCacheSettingOfAModelTableIsKept()
+        {
+            using (MDEntityClient cache = MDEntityClient.Build("mdTableCache_Edit"))
+            {
+                Single(cache, "Table_ID", 41)["KeepSeconds"] = 60;
+                Assert.True(cache.ApplyUpdate(true));
+            }
+            using (MDEntityClient cache = MDEntityClient.Build("mdTableCache_Edit"))
+                Assert.Equal(60, Single(cache, "Table_ID", 41)["KeepSeconds"]);
+        }
+
+        [Fact]
+        public void AFieldEditedInTheFieldListKeepsItsTitle()
+        {
+            int table = AddTable(NewName("DsgFld")), field = FieldOf(table, "Name");
+            using (MDEntityClient list = MDEntityClient.Build("mdField_List"))
+            {
+                Single(list, "Field_ID", field)["Field_Title"] = "Full name";
+                Assert.True(list.ApplyUpdate(true));
+            }
+            Stale("mdField");
+            TableDefine.Provider.Refresh(table);
+            Assert.Equal("Full name", TableDefine.GetByID(table, true).Fields["Name", true].Field_Title);
+        }
+
+        [Fact]
+        public void TheParentFieldOfAReferenceIsTheKeyOfTheReferredTableAndItShowsItsTitle()
+        {
+            using (MDEntityClient lookup = MDEntityClient.Build("mdField_LookupSet"))
+            {
+                DataRow field = Add(lookup.MTable, "Field_ID", 1, "Table_ID", 2);
+                lookup.MTable.GetField("RefTable_ID").Value = 10000062;
+                Assert.Equal(10900131, field["RefField_ID"]);
+                Assert.Equal(TableDefine.GetByID(10000062, true).GetFields(FieldSelectType.Identifying)[0].ID, field["ShowField_ID"]);
+            }
+        }
+
+        [Fact]
+        public void ALookupSetOnAFieldRefersItToATableAndAddsItsLookupFields()
+        {
+            int table = AddTable(NewName("DsgLkp"));
+            int field = FieldOf(table, "Name");
+            using (MDEntityClient lookup = MDEntityClient.Build("mdField_LookupSet"))
+            {
+                DataRow master = Add(lookup.MTable, "Field_ID", field, "Table_ID", table);
+                lookup.MTable.GetField("RefTable_ID").Value = 10000062;
+                Assert.True(lookup.Funcs["LoadDTable", true].Execute(lookup, new FunctionClientContext()));
+                AddDetail(lookup.DTable, master, "Field_No", 9, "Field_Name", "Price", "Field_Title", "Price", "Atom_ID", 10900021,
+                    "LookupField_ID", 10900134, "SelectFieldName", "Price");
+                Assert.True(lookup.Funcs["Confirm", true].Execute(lookup, new FunctionClientContext()));
+            }
+            Stale("mdTable", "mdField");
+            TableDefine.Provider.Refresh(table);
+            TableDefine define = TableDefine.GetByID(table, true);
+            Assert.Equal(10000062, define.Fields["Name", true].RefTable_ID);
+            Assert.Equal(field, define.Fields["Price", true].Parent_ID);
+        }
+
+        /// <summary>An entity of the session's app over a new table, added through the designer's add dialog as a table's form opens it.</summary>
+        private static int AddEntity(string name, int table)
+        {
+            using (MDEntityClient add = MDEntityClient.Build("mdEntity_Add"))
+            {
+                DataRow row = add.MTable.NewRow(true);
+                add.MTable.OpenEmpty();
+                add.MTable.Rows.Add(row);
+                row["Table_ID"] = table;
+                Assert.True(add.ApplyUpdate(true));
+                int id = (int)add.MTable.Rows[0]["Entity_ID"];
+                RunOnServer(add, "Confirm", "Entity_ID", id, "Table_ID", table);
+                return id;
+            }
+        }
+
+        [Fact]
+        public void TheEntityListShowsTheEntitiesOfTheSessionsAppWithTheirForms()
+        {
+            using (MDEntityClient list = MDEntityClient.Build("mdEntity_List"))
+            {
+                DataRow bills = Single(list, "Entity_ID", 10000274);
+                Assert.Equal("OrderBills_Edit", bills["Entity_Name"]);
+                Assert.NotNull(list.GetTable("Path").AsType(typeof(ClientTreePlugin), false));
+            }
+        }
+
+        [Fact]
+        public void AnEntityAddedFromATableFetchesTheRowsOfItsTable()
+        {
+            string name = NewName("DsgEnt");
+            int entity = AddEntity(name, AddTable(name));
+            using (MDEntityClient add = MDEntityClient.Build("mdEntity_Add"))
+                Assert.Equal(name, Single(add, "Entity_ID", entity)["Entity_Title"]);
+            Stale("mdEntity", "mdETable", "mdTable", "mdField");
+            using (MDEntityClient built = MDEntityClient.Build(name))
+            {
+                Add(built.MTable, "ID", 7, "Name", "seven");
+                Assert.True(built.ApplyUpdate(true));
+                Assert.Equal("seven", Single(built, "ID", 7)["Name"]);
+            }
+        }
+
+        [Fact]
+        public void AnEditedEntityKeepsItsTitleAndItsNewFunction()
+        {
+            string name = NewName("DsgEed");
+            int entity = AddEntity(name, AddTable(name));
+            using (MDEntityClient edit = MDEntityClient.Build("mdEntity_Edit"))
+            {
+                DataRow row = Single(edit, "Entity_ID", entity);
+                row["Entity_Title"] = "Edited";
+                AddDetail(edit.GetTable("Function"), row, "Function_No", 1, "Function_Name", "Check", "Function_Title", "Check",
+                    "ETable_ID", edit.GetTable("ETable").Rows[0]["ETable_ID"]);
+                Assert.True(edit.ApplyUpdate(true));
+            }
+            Stale("mdEntity", "mdETable", "mdFunction", "mdTable", "mdField");
+            EntityDefine.Provider.Refresh(entity);
+            EntityDefine define = EntityDefine.GetByID(entity, true);
+            Assert.Equal("Edited", define.Title);
+            Assert.Contains(define.Funcs.Cast<FunctionDefine>(), f => f.Name == "Check");
+        }
+
+        [Fact]
+        public void ADuplicatedEntityTakesTheTablesAndFunctionsOfItsOriginal()
+        {
+            string name = NewName("DsgEdp");
+            int original = AddEntity(name, AddTable(name));
+            using (MDEntityClient dup = MDEntityClient.Build("mdEntity_Dup"))
+            {
+                DataRow copy = Add(dup.MTable, "Entity_Name", name + "_Copy", "Entity_Title", "Copy", "FromEntity_ID", 278850);
+                Assert.True(dup.ApplyUpdate(true));
+                RunOnServer(dup, "Confirm", "FromEntity_ID", 278850, "Entity_ID", copy["Entity_ID"]);
+            }
+            Stale("mdEntity", "mdETable", "mdFunction", "mdEntityInterface");
+            EntityDefine define = EntityDefine.GetByName(name + "_Copy", true);
+            Assert.Equal("mymda_Session", define.MainTable.Name);
+            Assert.Equal(new[] { "Login", "Logout", "DeleteLog", "HistoryLog" }, define.Funcs.Cast<FunctionDefine>().Select(f => f.Name));
+            Assert.NotEqual(original, define.Entity_ID);
+        }
+
+        [Fact]
+        public void TheTablesOfAnEntityAreListedAndEditedWithTheirTableNames()
+        {
+            using (MDEntityClient list = MDEntityClient.Build("mdETable_List"))
+            {
+                Single(list, "Entity_ID", 10000274);
+                MDTable tables = list.GetTable("ETable");
+                Assert.Equal(new[] { "OrderBills_Edit", "OrderDetails_Edit" }, tables.Rows.Cast<DataRow>().Select(r => (string)r["Table_Name"]).OrderBy(n => n));
+                tables.Select("ETable_Name = 'OrderDetails_Edit'").Single()["ETable_Title"] = "Bill lines";
+                Assert.True(list.ApplyUpdate(true));
+            }
+            using (MDEntityClient list = MDEntityClient.Build("mdETable_List"))
+            {
+                Single(list, "Entity_ID", 10000274);
+                Assert.Equal("Bill lines", list.GetTable("ETable").Select("ETable_Name = 'OrderDetails_Edit'").Single()["ETable_Title"]);
+            }
+        }
+
+        [Fact]
+        public void AnEntityImplementsAnInterfaceEntityThroughItsTablesAndFunctionsOfTheSameName()
+        {
+            string name = NewName("DsgEif");
+            int entity = AddEntity(name, AddTable(name));
+            using (MDEntityClient add = MDEntityClient.Build("mdEntityInterface_Add"))
+            {
+                Add(add.MTable, "Entity_ID", entity, "FromEntity_ID", 278850);
+                Assert.True(add.Funcs["LoadDTable", true].Execute(add, new FunctionClientContext()));
+                Assert.Equal(1, add.DTable.Rows.Count);
+                Assert.Equal(4, add.GetTable("Func").Rows.Count);
+                Assert.True(add.Funcs["Confirm", true].Execute(add, new FunctionClientContext()));
+            }
+            Stale("mdEntity", "mdEntityInterface");
+            EntityDefine.Provider.Refresh(entity);
+            Assert.Contains(EntityDefine.GetByID(entity, true).Interfaces.Cast<EntityInterfaceDefine>(), i => i.FromEntity_ID == 278850);
+        }
+    }
+}
