@@ -379,5 +379,211 @@ namespace MDA.Tests.Designer
             EntityDefine.Provider.Refresh(entity);
             Assert.Contains(EntityDefine.GetByID(entity, true).Interfaces.Cast<EntityInterfaceDefine>(), i => i.FromEntity_ID == 278850);
         }
+
+        private static int AddFunction(int entity, string name)
+        {
+            using (MDEntityClient edit = MDEntityClient.Build("mdFunction_Edit"))
+            {
+                DataRow row = Add(edit.MTable, "Entity_ID", entity, "Function_No", 1, "Function_Name", name, "Function_Title", name);
+                Assert.True(edit.ApplyUpdate(true));
+                return (int)row["Function_ID"];
+            }
+        }
+
+        [Fact]
+        public void TheFunctionListShowsTheFunctionsOfAnEntity()
+        {
+            using (MDEntityClient list = MDEntityClient.Build("mdFunction_List"))
+            {
+                list.Open(new TWhereInfo("Entity_ID", TWhereOperator.Equal, 278850));
+                Assert.Equal(new[] { "DeleteLog", "HistoryLog", "Login", "Logout" }, list.MTable.Rows.Cast<DataRow>().Select(r => (string)r["Function_Name"]).OrderBy(n => n));
+                Assert.All(list.MTable.Rows.Cast<DataRow>(), r => Assert.Equal("mymda_Session_Manager", r["Entity_Name"]));
+            }
+        }
+
+        [Fact]
+        public void AFunctionEditedInTheDesignerIsAFunctionOfItsEntity()
+        {
+            string name = NewName("DsgFun");
+            int entity = AddEntity(name, AddTable(name));
+            AddFunction(entity, "Approve");
+            Stale("mdEntity", "mdETable", "mdFunction", "mdTable", "mdField");
+            EntityDefine.Provider.Refresh(entity);
+            Assert.Contains(EntityDefine.GetByID(entity, true).Funcs.Cast<FunctionDefine>(), f => f.Name == "Approve");
+        }
+
+        [Fact]
+        public void TheFunctionTreeShowsAFunctionUnderTheFunctionOfTheAncestorEntity()
+        {
+            string name = NewName("DsgTre");
+            int table = AddTable(name);
+            int ancestor = AddEntity(name, table), heir = AddEntity(name + "_Heir", table);
+            using (MDEntityClient edit = MDEntityClient.Build("mdEntity_Edit"))
+            {
+                Single(edit, "Entity_ID", heir)["Ancestor_ID"] = ancestor;
+                Assert.True(edit.ApplyUpdate(true));
+            }
+            int top = AddFunction(ancestor, "Approve"), inherited = AddFunction(heir, "Approve");
+            using (MDEntityClient tree = MDEntityClient.Build("mdFunction_Tree"))
+            {
+                Assert.Equal(top, Single(tree, "Function_ID", inherited)["Parent_ID"]);
+                Assert.Equal(ancestor, tree.MTable.Rows[0]["EntityAncestor_ID"]);
+            }
+        }
+
+        [Fact]
+        public void AFunctionTypeAddedInTheDesignerBelongsToTheSessionsApp()
+        {
+            string name = NewName("DsgTyp");
+            using (MDEntityClient types = MDEntityClient.Build("mdFuncType_Edit"))
+            {
+                Add(types.MTable, "FuncType_Name", name, "FuncType_Title", name, "IsServerSide", true, "Ancestor_ID", 16);
+                Assert.True(types.ApplyUpdate(true));
+            }
+            using (MDEntityClient types = MDEntityClient.Build("mdFuncType_Edit"))
+                Assert.Equal(10, Single(types, "FuncType_Name", name)["App_ID"]);
+        }
+
+        [Fact]
+        public void TheFunctionSearchShowsTheFunctionsOfTheChosenEntity()
+        {
+            using (MDEntityClient search = MDEntityClient.Build("mdFunction_SearchHelps"))
+            {
+                search.Open();
+                MDTable entities = search.GetTable("mdFunction_SearchEntity");
+                entities.DefaultSource.Position = entities.DefaultSource.LocateKey(278850);
+                Assert.True(search.Funcs["FunctionSearch", true].Execute(search, new FunctionClientContext()));
+                Assert.Equal(4, search.MTable.Rows.Count);
+                Assert.All(search.MTable.Rows.Cast<DataRow>(), r => Assert.Equal(278850, r["Entity_ID"]));
+            }
+        }
+
+        [Fact]
+        public void AnExpressionIsAClassOfItsAssembly()
+        {
+            string name = NewName("DsgExp");
+            using (MDEntityClient express = MDEntityClient.Build("mdExpress_Edit"))
+            {
+                Add(express.MTable, "Assembly_ID", 3, "ClassName", name, "ClassTitle", "Expression");
+                Assert.True(express.ApplyUpdate(true));
+            }
+            using (MDEntityClient express = MDEntityClient.Build("mdExpress_Edit"))
+            {
+                DataRow row = Single(express, "ClassName", name);
+                Assert.Equal("MDA.Base", row["Assembly_Name"]);
+                Assert.Equal(22, row["ClassType_ID"]);
+            }
+        }
+
+        [Fact]
+        public void AnAtomIsAddedInItsGroup()
+        {
+            string name = NewName("DsgAtm");
+            int group, atom;
+            using (MDEntityClient atoms = MDEntityClient.Build("mdAtom_Edit"))
+            {
+                atoms.Open(new TWhereInfo("Atom_ID", TWhereOperator.Equal, 0));
+                Add(atoms.GetTable("Group"), "AtomGroup_Name", name, "AtomGroup_Title", "Amounts");
+                Assert.True(atoms.ApplyUpdate(true));
+                group = (int)atoms.GetTable("Group").DefaultSource.Row["AtomGroup_ID"];
+                // a new atom takes the group in which it is added
+                Add(atoms.MTable, "Atom_Name", name, "Atom_Title", "Amount", "FieldType_Code", 20, "StoreLen", 18, "DecLen", 2);
+                Assert.True(atoms.ApplyUpdate(true));
+                atom = (int)atoms.MTable.DefaultSource.Row["Atom_ID"];
+            }
+            using (MDEntityClient atoms = MDEntityClient.Build("mdAtom_Edit"))
+                Assert.Equal(group, Single(atoms, "Atom_ID", atom)["AtomGroup_ID"]);
+            Stale("mdAtom");
+            Assert.Equal(2, AtomDefine.GetByID(atom, true).DecLen);
+        }
+
+        [Fact]
+        public void AnEnumerationIsAddedWithItsItems()
+        {
+            string name = NewName("DsgEnm");
+            int id;
+            using (MDEntityClient edit = MDEntityClient.Build("mdEnum_Edit"))
+            {
+                DataRow row = Add(edit.MTable, "Enum_No", name, "Enum_Title", "Colours");
+                AddDetail(edit.GetTable("EnumItem"), row, "EnumItem_Code", 1, "EnumItem_Name", "Red", "EnumItem_Title", "Red");
+                AddDetail(edit.GetTable("EnumItem"), row, "EnumItem_Code", 2, "EnumItem_Name", "Green", "EnumItem_Title", "Green");
+                Assert.True(edit.ApplyUpdate(true));
+                id = (int)row["Enum_ID"];
+            }
+            using (MDEntityClient list = MDEntityClient.Build("mdEnum_List"))
+            {
+                Single(list, "Enum_ID", id);
+                Assert.Equal(new[] { "Green", "Red" }, list.GetTable("mdEnumItem").Rows.Cast<DataRow>().Select(r => (string)r["EnumItem_Name"]).OrderBy(n => n));
+            }
+            Stale("mdEnum", "mdEnumItem");
+            Assert.Equal(2, EnumDefine.GetByID(id, true).Items.Count);
+        }
+
+        [Fact]
+        public void APathIsEditedAndListedWithItsTablesAndEntities()
+        {
+            string name = NewName("DsgPth");
+            int path;
+            using (MDEntityClient edit = MDEntityClient.Build("mdPath_Edit"))
+            {
+                DataRow row = Add(edit.MTable, "Path_Name", name, "Path_Title", "Sales", "Short_Name", "S");
+                Assert.True(edit.ApplyUpdate(true));
+                path = (int)row["Path_ID"];
+            }
+            using (MDEntityClient list = MDEntityClient.Build("mdTable_Edit"))
+            {
+                Single(list, "Table_ID", AddTable(name))["Path_ID"] = path;
+                Assert.True(list.ApplyUpdate(true));
+            }
+            using (MDEntityClient edit = MDEntityClient.Build("mdPath_Edit"))
+                Assert.Equal(1, Convert.ToInt32(Single(edit, "Path_ID", path)["Tables"]));
+            // the title and the short name of a path follow its name
+            using (MDEntityClient help = MDEntityClient.Build("mdPath_Help"))
+                Assert.Equal(name, Single(help, "Path_ID", path)["Path_Title"]);
+            using (MDEntityClient tree = MDEntityClient.Build("mdPath_TreeHelps"))
+                Assert.Equal(name, Single(tree, "Path_ID", path)["Path_Name"]);
+        }
+
+        [Fact]
+        public void AProviderOfTheModelObjectsIsEdited()
+        {
+            using (MDEntityClient providers = MDEntityClient.Build("mdProvider"))
+            {
+                DataRow tables = Single(providers, "Provider_ID", 10);
+                Assert.Equal("mdTable", tables["Table_Name"]);
+                tables["ServerCaches"] = 2;
+                Assert.True(providers.ApplyUpdate(true));
+            }
+            using (MDEntityClient providers = MDEntityClient.Build("mdProvider"))
+                Assert.Equal(2, Convert.ToInt32(Single(providers, "Provider_ID", 10)["ServerCaches"]));
+        }
+
+        [Fact]
+        public void AnAdditionalDatabaseGetsTheViewsItsUsersAndRolesNeed()
+        {
+            using (MDEntityClient databases = MDEntityClient.Build("mdAdditionalDatabase"))
+            {
+                DataRow row = Add(databases.MTable, "DB_Name", "MDA_Extra", "SectionType_Code", 1);
+                Assert.StartsWith("create view cmuser", (string)row["DBCreateUser_View"]);
+                Assert.True(databases.ApplyUpdate(true));
+                Assert.Equal("MDA_Extra", Single(databases, "DB_ID", row["DB_ID"])["DB_Name"]);
+            }
+        }
+
+        [Fact]
+        public void ALockedSoftwareVersionCannotBeChanged()
+        {
+            Guid id = Guid.NewGuid();
+            using (MDEntityClient software = MDEntityClient.Build("mdSoftware_Edit"))
+            {
+                Add(software.MTable, "Software_UID", id, "Software_Name", "MyApp 1.0", "FromRevision", 1, "ToRevision", 1, "IsLocked", true);
+                Assert.True(software.ApplyUpdate(true));
+            }
+            using (MDEntityClient software = MDEntityClient.Build("mdSoftware_Edit"))
+            {
+                Single(software, "Software_UID", id);
+                Assert.ThrowsAny<Exception>(() => software.MTable.DefaultSource.Edit());
+            }
+        }
     }
 }
