@@ -799,12 +799,13 @@ namespace Welroren.MDA.Base
                 else
                     e.ResultDataSet = Entity.EntityServer.FetchData(TableName, e);
             }
+            // FetchedData sees the fetched rows before they are merged (the sockets fill their own columns in them)
+            if (FetchedData != null)
+                FetchedData(this, e);
             DataTable data = GetResultTable(e.ResultDataSet);
             if (data != null)
                 MergeData(data, false);
             FPageEof = count <= 0 || data == null || data.Rows.Count < count;
-            if (FetchedData != null)
-                FetchedData(this, e);
         }
 
         private DataTable GetResultTable(DataSet ds)
@@ -925,7 +926,8 @@ namespace Welroren.MDA.Base
 
         /// <summary>
         /// 按主键把 data 的记录合并到本表, 保留来源记录的状态(新增/修改/删除/未变);
-        /// preserveChanges 为真时不覆盖本表已修改的记录。合并期间不引发字段与记录事件。
+        /// preserveChanges 为真时不覆盖本表已修改的记录。合并期间不引发字段与记录事件,
+        /// 绑定的记录位置在合并完后才变 (合并中的新记录尚未接受修改)。
         /// </summary>
         public void MergeData(DataTable data, bool preserveChanges)
         {
@@ -936,6 +938,7 @@ namespace Welroren.MDA.Base
                 MergingData(this, e);
             bool old = FMerging;
             FMerging = true;
+            BeginLoadData();
             try
             {
                 foreach (DataRow src in data.Rows)
@@ -943,6 +946,7 @@ namespace Welroren.MDA.Base
             }
             finally
             {
+                EndLoadData();
                 FMerging = old;
             }
             if (MergedData != null)
