@@ -1707,96 +1707,49 @@ insert into mdFunction (Function_ID, Entity_ID, Function_No, Function_Name, Func
   (9901799, 188075, 3, 'Init', 'Initialize', 16, 9901796, 0, 0, 1, 0, 0, 0, 9, 1, 0, 0, 1),
   (9901802, 188516, 1, 'Insert', 'New table', 16, 9901801, 0, 0, 1, 0, 0, 0, 9, 1, 0, 0, 1),
   (9901803, 188516, 2, 'SychTable', 'Synchronize', 16, 9901801, 0, 0, 1, 0, 0, 0, 9, 1, 0, 0, 1);
--- the designer's server library (built on the server from the model like MDA.Base.Server) and the plugin that its server functions
--- take: FuncSQLExecutor2 (MDA.PlugIn) runs the SQL of its parameter SQLExpr, whose @names are the fields the client sends
-insert into mdAssembly (Assembly_ID, Assembly_Name, Assembly_Title, App_ID, DllType_Code, IsDynamic, Location_Code, NameSpace, UsingNameSpaces) values
-  (9901081, 'MDA.Studio.Server', 'MDA Studio server', 9, 3, 1, 16, 'MDA.Studio.Server', 'System;Welroren.MDA.Utils;Welroren.MDA.Base;Welroren.MDA.PlugIn'),
-  (9901082, 'MDA.PlugIn', 'MDA PlugIn', 2, 2, 0, 8, 'Welroren.MDA.PlugIn', null);
-insert into mdAssemblyVersion (Assembly_ID, DeployVersion, RecVersion) values (9901081, 1, 1);
-insert into mdAssemblyRef (AssemblyRef_ID, Assembly_ID, RefAssembly_ID) values
-  (9901083, 9901081, 1),
-  (9901084, 9901081, 3),
-  (9901085, 9901081, 2),
-  (9901086, 9901081, 9901082);
-update mdApp set ServerDll_ID = 9901081 where App_ID = 9;
-insert into mdClass (Class_ID, Assembly_ID, ClassType_ID, ClassName, ClassTitle) values
-  (201, 2, 0, 'string', 'String'),
-  (9901087, 3, 0, 'FunctionContext', 'Function context'),
-  (9901088, 9901082, 0, 'FuncExecutorOption', 'Function executor option'),
-  (9901089, 9901082, 0, 'FuncSQLExecutor2', 'Runs SQL in a server function'),
-  (9901096, 2, 0, 'bool', 'Boolean'),
-  (9901097, 9901082, 0, 'MDFunctionAdapterEventType', 'Server function event'),
-  (9901098, 9901082, 0, 'MDFunctionAdapterEventPlugin', 'Runs code on an event of a server function');
-insert into mdPluginParamType (PluginParamType_ID, PluginParamType_Name, Class_ID, ContextType_ID, ResultType_ID, Expr_Code, RefTable_ID, RefField_ID, RefWhere_ID) values
-  (9901090, 'SQL', 0, 9901087, 201, 1, 0, 0, 0),
-  (9901091, 'FuncExecutorOption', 0, 9901087, 9901088, 0, 0, 0, 0),
-  (9901099, 'FunctionCode', 0, 9901087, 9901096, 1, 0, 0, 0),
-  (9901100, 'MDFunctionAdapterEventType', 0, 9901087, 9901097, 0, 0, 0, 0);
-insert into mdPluginType (PluginType_ID, PluginType_Name, PluginType_Title, MDClass_Code, Interface_ID, ClientClass_ID, ServerClass_ID, EditorEntity_ID) values
-  (9901092, 'FuncSQLExecutor2', 'SQL of a server function', 13, 0, 0, 9901089, 0),
-  (9901071, 'MDFunctionAdapterEventPlugin', 'Code on an event of a server function', 13, 0, 0, 9901098, 0);
--- the parameters of the plugin types, which the model cache keeps with their types
-insert into mdTableCore (Table_ID, Table_Name, KeyField_Name) values (9901095, 'mdPluginTypeParam', 'PluginTypeParam_ID');
-insert into mdTableCache (Table_ID, Table_Name, TableType_Code, DB_ID, App_ID, CacheType_Code) values (9901095, 'mdPluginTypeParam', 0, 1, 2, 1);
-update mdProvider set LoadSQL = 'select * from mdPluginType where PluginType_ID in (@ID); select * from mdPluginTypeParam where PluginType_ID in (@ID) order by PluginType_ID, Param_No' where Provider_ID = 20;
-insert into mdPluginTypeParam (PluginTypeParam_ID, PluginType_ID, Param_No, Param_Name, PluginParamType_ID, Enum_ID, IsArray, IsNullable, IsForClient, IsForServer) values
-  (9901093, 9901092, 1, 'SQLExpr', 9901090, 0, 0, 1, 0, 1),
-  (9901094, 9901092, 2, 'Options', 9901091, 0, 0, 1, 0, 1),
-  (9901072, 9901071, 1, 'Event', 9901099, 0, 0, 1, 0, 1),
-  (9901073, 9901071, 2, 'EventType', 9901100, 0, 0, 1, 0, 1);
--- the server functions of the designer's entities and their SQL
-insert into mdObject (MDObj_ID, Container_ID, Obj_Name, Container_Name, Obj_Seq, App_ID, IsActive) values
-  (9901694, 195576, 'Table_UpdateStruct', 'mdTable_Edit_Base', 0, 9, 1),
-  (9901695, 195576, 'Table_DiffStruct', 'mdTable_Edit_Base', 0, 9, 1),
-  (9901710, 167881, 'Confirm', 'mdTable_Add', 0, 9, 1),
-  (9901712, 2003306, 'Confirm', 'mdTable_Dup', 0, 9, 1),
-  (9901715, 310299, 'LoadDTable', 'mdTableInterface_Add', 0, 9, 1),
-  (9901730, 158205, 'Confirm', 'mdField_LookupSet', 0, 9, 1),
-  (9901731, 158205, 'LoadDTable', 'mdField_LookupSet', 0, 9, 1),
-  (9901754, 160834, 'Confirm', 'mdEntity_Add', 0, 9, 1),
-  (9901756, 351878, 'Confirm', 'mdEntity_Dup', 0, 9, 1),
-  (9901763, 339437, 'LoadDTable', 'mdEntityInterface_Add', 0, 9, 1);
+-- the SQL of the server functions of the designer's entities (their owners, the functions as objects of the socket hosts of
+-- app 9, are the mdObject rows that part 2 makes for every function of those hosts)
 insert into mdPlugin (Plugin_ID, Owner_ID, Plugin_Title, MDClass_Code, Seq_No, PluginType_ID, IsDebug, IsDebugParam, IsStaticBuild, Replace_Code, Debugger_ID, IsActive) values
-  (9901804, 9901694, 'Create or update the database table', 13, 100, 9901092, 0, 0, 0, 1, 0, 1),
-  (9901807, 9901695, 'Compare with the database', 13, 100, 9901092, 0, 0, 0, 1, 0, 1),
-  (9901810, 9901710, 'OK', 13, 100, 9901092, 0, 0, 0, 1, 0, 1),
-  (9901813, 9901712, 'OK', 13, 100, 9901092, 0, 0, 0, 1, 0, 1),
-  (9901816, 9901715, 'Fields of the interface', 13, 100, 9901092, 0, 0, 0, 1, 0, 1),
-  (9901819, 9901715, 'Fields of the interface', 13, 110, 9901071, 0, 0, 0, 1, 0, 1),
-  (9901822, 9901730, 'OK', 13, 100, 9901092, 0, 0, 0, 1, 0, 1),
-  (9901825, 9901731, 'Lookup fields of the field', 13, 100, 9901092, 0, 0, 0, 1, 0, 1),
-  (9901828, 9901731, 'Lookup fields of the field', 13, 110, 9901071, 0, 0, 0, 1, 0, 1),
-  (9901831, 9901754, 'OK', 13, 100, 9901092, 0, 0, 0, 1, 0, 1),
-  (9901834, 9901756, 'OK', 13, 100, 9901092, 0, 0, 0, 1, 0, 1),
-  (9901837, 9901763, 'Tables and functions of the interface', 13, 100, 9901092, 0, 0, 0, 1, 0, 1),
-  (9901840, 9901763, 'Tables and functions of the interface', 13, 110, 9901071, 0, 0, 0, 1, 0, 1);
+  (9901804, 9901694, 'Create or update the database table', 13, 100, 2902611, 0, 0, 0, 1, 0, 1),
+  (9901807, 9901695, 'Compare with the database', 13, 100, 2902611, 0, 0, 0, 1, 0, 1),
+  (9901810, 9901710, 'OK', 13, 100, 2902611, 0, 0, 0, 1, 0, 1),
+  (9901813, 9901712, 'OK', 13, 100, 2902611, 0, 0, 0, 1, 0, 1),
+  (9901816, 9901715, 'Fields of the interface', 13, 100, 2902611, 0, 0, 0, 1, 0, 1),
+  (9901819, 9901715, 'Fields of the interface', 13, 110, 9905021, 0, 0, 0, 1, 0, 1),
+  (9901822, 9901730, 'OK', 13, 100, 2902611, 0, 0, 0, 1, 0, 1),
+  (9901825, 9901731, 'Lookup fields of the field', 13, 100, 2902611, 0, 0, 0, 1, 0, 1),
+  (9901828, 9901731, 'Lookup fields of the field', 13, 110, 9905021, 0, 0, 0, 1, 0, 1),
+  (9901831, 9901754, 'OK', 13, 100, 2902611, 0, 0, 0, 1, 0, 1),
+  (9901834, 9901756, 'OK', 13, 100, 2902611, 0, 0, 0, 1, 0, 1),
+  (9901837, 9901763, 'Tables and functions of the interface', 13, 100, 2902611, 0, 0, 0, 1, 0, 1),
+  (9901840, 9901763, 'Tables and functions of the interface', 13, 110, 9905021, 0, 0, 0, 1, 0, 1);
 insert into mdPluginParam (PluginParam_ID, Plugin_ID, PluginTypeParam_ID, ParamValue, ArrayIndex, IsConstValue, TreeLevel, Parent_ID, ParamExpr_ID) values
-  (9901805, 9901804, 9901093, 'exec mdTable_DBStruct @Table_ID, 1', 0, 1, 0, 0, 0),
-  (9901806, 9901804, 9901094, 'Welroren.MDA.PlugIn.FuncExecutorOption.Execute', 0, 1, 0, 0, 0),
-  (9901808, 9901807, 9901093, 'exec mdTable_DBStruct @Table_ID, 0', 0, 1, 0, 0, 0),
-  (9901809, 9901807, 9901094, 'Welroren.MDA.PlugIn.FuncExecutorOption.Execute', 0, 1, 0, 0, 0),
-  (9901811, 9901810, 9901093, 'exec mdTable_DBStruct @Table_ID, 1', 0, 1, 0, 0, 0),
-  (9901812, 9901810, 9901094, 'Welroren.MDA.PlugIn.FuncExecutorOption.Execute', 0, 1, 0, 0, 0),
-  (9901814, 9901813, 9901093, 'exec mdTable_Duplicate @FromTable_ID, @Table_ID', 0, 1, 0, 0, 0),
-  (9901815, 9901813, 9901094, 'Welroren.MDA.PlugIn.FuncExecutorOption.Execute', 0, 1, 0, 0, 0),
-  (9901817, 9901816, 9901093, 'select @FromTable_ID as FromTable_ID, f.Field_ID as FromField_ID, f.Field_No as FromField_No, @Table_ID as Table_ID, t.Field_ID from mdField f left join mdField t on t.Table_ID = @Table_ID and t.Field_Name = f.Field_Name where f.Table_ID = @FromTable_ID order by f.Field_No', 0, 1, 0, 0, 0),
-  (9901818, 9901816, 9901094, 'Welroren.MDA.PlugIn.FuncExecutorOption.Execute', 0, 1, 0, 0, 0),
-  (9901820, 9901819, 9901072, 'e.Add("DataSet", ParamDirection.Output, e["SQLResult"].Value); return false;', 0, 0, 0, 0, 0),
-  (9901821, 9901819, 9901073, 'Welroren.MDA.PlugIn.MDFunctionAdapterEventType.Executed', 0, 1, 0, 0, 0),
-  (9901823, 9901822, 9901093, 'update mdField set RefTable_Code = 3, RefTable_ID = @RefTable_ID, RefField_ID = @RefField_ID, ShowField_ID = @ShowField_ID where Field_ID = @Field_ID', 0, 1, 0, 0, 0),
-  (9901824, 9901822, 9901094, 'Welroren.MDA.PlugIn.FuncExecutorOption.Execute', 0, 1, 0, 0, 0),
-  (9901826, 9901825, 9901093, 'select Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsVisible, IsUpdatable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName, RefTable_ID, RefField_ID, Parent_ID, LookupField_ID, LookupType_Code, Timestamp from mdField where Parent_ID = @Field_ID order by Field_No', 0, 1, 0, 0, 0),
-  (9901827, 9901825, 9901094, 'Welroren.MDA.PlugIn.FuncExecutorOption.Execute', 0, 1, 0, 0, 0),
-  (9901829, 9901828, 9901072, 'e.Add("DataSet", ParamDirection.Output, e["SQLResult"].Value); return false;', 0, 0, 0, 0, 0),
-  (9901830, 9901828, 9901073, 'Welroren.MDA.PlugIn.MDFunctionAdapterEventType.Executed', 0, 1, 0, 0, 0),
-  (9901832, 9901831, 9901093, 'exec mdEntity_FromTable @Entity_ID, @Table_ID', 0, 1, 0, 0, 0),
-  (9901833, 9901831, 9901094, 'Welroren.MDA.PlugIn.FuncExecutorOption.Execute', 0, 1, 0, 0, 0),
-  (9901835, 9901834, 9901093, 'exec mdEntity_Duplicate @FromEntity_ID, @Entity_ID', 0, 1, 0, 0, 0),
-  (9901836, 9901834, 9901094, 'Welroren.MDA.PlugIn.FuncExecutorOption.Execute', 0, 1, 0, 0, 0),
-  (9901838, 9901837, 9901093, 'select @Entity_ID as Entity_ID, t.ETable_ID, e.Entity_ID as FromEntity_ID, e.ETable_ID as FromETable_ID from mdETable e left join mdETable t on t.Entity_ID = @Entity_ID and t.ETable_Name = e.ETable_Name where e.Entity_ID = @FromEntity_ID; select @Entity_ID as Entity_ID, g.Function_ID, f.Entity_ID as FromEntity_ID, f.Function_ID as FromFunction_ID from mdFunction f left join mdFunction g on g.Entity_ID = @Entity_ID and g.Function_Name = f.Function_Name where f.Entity_ID = @FromEntity_ID', 0, 1, 0, 0, 0),
-  (9901839, 9901837, 9901094, 'Welroren.MDA.PlugIn.FuncExecutorOption.Execute', 0, 1, 0, 0, 0),
-  (9901841, 9901840, 9901072, 'e.Add("DataSet", ParamDirection.Output, e["SQLResult"].Value); return false;', 0, 0, 0, 0, 0),
-  (9901842, 9901840, 9901073, 'Welroren.MDA.PlugIn.MDFunctionAdapterEventType.Executed', 0, 1, 0, 0, 0);
+  (9901805, 9901804, 2902612, 'exec mdTable_DBStruct @Table_ID, 1', 0, 1, 0, 0, 0),
+  (9901806, 9901804, 2902614, 'Welroren.MDA.PlugIn.FuncExecutorOption.Execute', 0, 1, 0, 0, 0),
+  (9901808, 9901807, 2902612, 'exec mdTable_DBStruct @Table_ID, 0', 0, 1, 0, 0, 0),
+  (9901809, 9901807, 2902614, 'Welroren.MDA.PlugIn.FuncExecutorOption.Execute', 0, 1, 0, 0, 0),
+  (9901811, 9901810, 2902612, 'exec mdTable_DBStruct @Table_ID, 1', 0, 1, 0, 0, 0),
+  (9901812, 9901810, 2902614, 'Welroren.MDA.PlugIn.FuncExecutorOption.Execute', 0, 1, 0, 0, 0),
+  (9901814, 9901813, 2902612, 'exec mdTable_Duplicate @FromTable_ID, @Table_ID', 0, 1, 0, 0, 0),
+  (9901815, 9901813, 2902614, 'Welroren.MDA.PlugIn.FuncExecutorOption.Execute', 0, 1, 0, 0, 0),
+  (9901817, 9901816, 2902612, 'select @FromTable_ID as FromTable_ID, f.Field_ID as FromField_ID, f.Field_No as FromField_No, @Table_ID as Table_ID, t.Field_ID from mdField f left join mdField t on t.Table_ID = @Table_ID and t.Field_Name = f.Field_Name where f.Table_ID = @FromTable_ID order by f.Field_No', 0, 1, 0, 0, 0),
+  (9901818, 9901816, 2902614, 'Welroren.MDA.PlugIn.FuncExecutorOption.Execute', 0, 1, 0, 0, 0),
+  (9901820, 9901819, 9905022, 'e.Add("DataSet", ParamDirection.Output, e["SQLResult"].Value); return false;', 0, 0, 0, 0, 0),
+  (9901821, 9901819, 9905023, 'Welroren.MDA.PlugIn.MDFunctionAdapterEventType.Executed', 0, 1, 0, 0, 0),
+  (9901823, 9901822, 2902612, 'update mdField set RefTable_Code = 3, RefTable_ID = @RefTable_ID, RefField_ID = @RefField_ID, ShowField_ID = @ShowField_ID where Field_ID = @Field_ID', 0, 1, 0, 0, 0),
+  (9901824, 9901822, 2902614, 'Welroren.MDA.PlugIn.FuncExecutorOption.Execute', 0, 1, 0, 0, 0),
+  (9901826, 9901825, 2902612, 'select Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsVisible, IsUpdatable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName, RefTable_ID, RefField_ID, Parent_ID, LookupField_ID, LookupType_Code, Timestamp from mdField where Parent_ID = @Field_ID order by Field_No', 0, 1, 0, 0, 0),
+  (9901827, 9901825, 2902614, 'Welroren.MDA.PlugIn.FuncExecutorOption.Execute', 0, 1, 0, 0, 0),
+  (9901829, 9901828, 9905022, 'e.Add("DataSet", ParamDirection.Output, e["SQLResult"].Value); return false;', 0, 0, 0, 0, 0),
+  (9901830, 9901828, 9905023, 'Welroren.MDA.PlugIn.MDFunctionAdapterEventType.Executed', 0, 1, 0, 0, 0),
+  (9901832, 9901831, 2902612, 'exec mdEntity_FromTable @Entity_ID, @Table_ID', 0, 1, 0, 0, 0),
+  (9901833, 9901831, 2902614, 'Welroren.MDA.PlugIn.FuncExecutorOption.Execute', 0, 1, 0, 0, 0),
+  (9901835, 9901834, 2902612, 'exec mdEntity_Duplicate @FromEntity_ID, @Entity_ID', 0, 1, 0, 0, 0),
+  (9901836, 9901834, 2902614, 'Welroren.MDA.PlugIn.FuncExecutorOption.Execute', 0, 1, 0, 0, 0),
+  (9901838, 9901837, 2902612, 'select @Entity_ID as Entity_ID, t.ETable_ID, e.Entity_ID as FromEntity_ID, e.ETable_ID as FromETable_ID from mdETable e left join mdETable t on t.Entity_ID = @Entity_ID and t.ETable_Name = e.ETable_Name where e.Entity_ID = @FromEntity_ID; select @Entity_ID as Entity_ID, g.Function_ID, f.Entity_ID as FromEntity_ID, f.Function_ID as FromFunction_ID from mdFunction f left join mdFunction g on g.Entity_ID = @Entity_ID and g.Function_Name = f.Function_Name where f.Entity_ID = @FromEntity_ID', 0, 1, 0, 0, 0),
+  (9901839, 9901837, 2902614, 'Welroren.MDA.PlugIn.FuncExecutorOption.Execute', 0, 1, 0, 0, 0),
+  (9901841, 9901840, 9905022, 'e.Add("DataSet", ParamDirection.Output, e["SQLResult"].Value); return false;', 0, 0, 0, 0, 0),
+  (9901842, 9901840, 9905023, 'Welroren.MDA.PlugIn.MDFunctionAdapterEventType.Executed', 0, 1, 0, 0, 0);
 -- the socket hosts of the designer (005 SocketProvider: id, timestamp)
 insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID, ServerPluginLoader_ID, App_ID, Timestamp) values
   (155274, 7, 'mdTable_List', 0, 0, 9, 43084),
@@ -1859,7 +1812,1237 @@ insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID,
   (2017050, 5, 'App_ID_Self', 0, 0, 9, 38785),
   (158265, 5, 'IsLocked', 0, 0, 9, 38778),
   (110, 5, 'ObjectSource', 0, 0, 9, 38775);
--- the base function type (socket 16/26124 of Welroren.MDA.Codes: the record fields a function sends) of the designer's functions
-insert into mdFunctionType (FuncType_ID, FuncType_Name, FuncType_Title, IsUpdateFunc, IsTransaction, IsClientSide, IsServerSide, IsSaveFirst, Refresh_Code, Context_Code, Ancestor_ID, App_ID, Timestamp) values
-  (16, 'BaseAbstractFunc', 'Function', 0, 0, 1, 0, 0, 0, 0, 0, 2, 26124);
 -- ==== end of the designer (issue 15) ====
+-- ==== the designer, part 2 (issue 16, folder 005): screens, plug-ins, apps and tools; rows 9905001-9909999 besides the ids and
+-- timestamps that 005's SocketProvider registers for its hosts ====
+-- the action fields of the designer's tables (a button that opens the plugins, partial code or documents of a record)
+insert into mdAtom (Atom_ID, Atom_Name, Atom_Title, FieldType_Code, StoreLen, DecLen, Ancestor_ID, IsActive, App_ID) values
+  (9905001, 'Action', 'Action', 91, 0, 0, 0, 1, 9);
+-- the designer's server library, built on the server from the model (SocketProvider of the hosts of app 9), as MyApp's
+insert into mdAssembly (Assembly_ID, Assembly_Name, Assembly_Title, App_ID, DllType_Code, IsDynamic, Location_Code, NameSpace, UsingNameSpaces) values
+  (9905002, 'MDA.Studio.Server', 'MDA Studio server', 9, 3, 1, 16, 'MDA.Studio.Server', 'System;System.Collections.Generic;System.Data;Welroren.MDA.Utils;Welroren.MDA.Base;Welroren.MDA.PlugIn');
+insert into mdAssemblyVersion (Assembly_ID, DeployVersion, RecVersion) values (9905002, 1, 1);
+insert into mdAssemblyRef (AssemblyRef_ID, Assembly_ID, RefAssembly_ID) values (9905003, 9905002, 1), (9905004, 9905002, 3), (9905005, 9905002, 2);
+update mdApp set ServerDll_ID = 9905002 where App_ID = 9;
+-- the columns of the model tables that the designer's forms edit and the code reads
+alter table mdCommand add Class_ID int;
+-- forms: the forms of the model with their controls and commands (mdForm.List, mdForm.AddBox, mdForm_Dup, mdForm.Edit)
+insert into mdTable (Table_ID, Table_Name, Table_Title, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable) values
+  (9905140, 'mdForm_Dup', 'Duplicate a form', 3, 1, 9, 0, 0, 0, 1, 0, 0);
+insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable, Timestamp) values
+  (9905100, 'mdEntity_Ref', 'Entities', 'mdEntity', 0, 1, 9, 0, 61, 0, 1, 0, 1, null),
+  (9905104, 'mdPath_Ref', 'Paths', 'mdPath', 0, 1, 9, 0, 61, 0, 1, 0, 1, null),
+  (77608, 'mdForm_Edit', 'Forms', 'mdForm', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43035),
+  (128919, 'mdForm_Add', 'New form', 'mdForm', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43081),
+  (77564, 'mdControl_Edit', 'Controls', 'mdControl', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43014),
+  (157074, 'mdControl_List', 'Controls', 'mdControl', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43086),
+  (116939, 'mdCommand_Edit', 'Commands', 'mdCommand', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43075),
+  (192768, 'mdCommand_List', 'Commands', 'mdCommand', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43150);
+insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsTitleField, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive) values
+  (9905123, 77608, 14, 'Plugin', 'Plugin', 4, 9905001, 0, 0, 0, 1, 1, 0, 1, 1, 0, 0, 1),
+  (9905124, 77608, 15, 'PartialCode', 'PartialCode', 4, 9905001, 0, 0, 0, 1, 1, 0, 1, 1, 0, 0, 1),
+  (9905125, 77608, 16, 'Documents', 'Documents', 4, 9905001, 0, 0, 0, 1, 1, 0, 1, 1, 0, 0, 1),
+  (9905164, 77564, 19, 'Plugin', 'Plugin', 4, 9905001, 0, 0, 0, 1, 1, 0, 1, 1, 0, 0, 1),
+  (9905183, 157074, 19, 'Plugin', 'Plugin', 4, 9905001, 0, 0, 0, 1, 1, 0, 1, 1, 0, 0, 1),
+  (9905206, 116939, 23, 'Plugin', 'Plugin', 4, 9905001, 0, 0, 0, 1, 1, 0, 1, 1, 0, 0, 1),
+  (9905229, 192768, 23, 'Plugin', 'Plugin', 4, 9905001, 0, 0, 0, 1, 1, 0, 1, 1, 0, 0, 1);
+insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsTitleField, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName, Parent_ID, LookupField_ID, LookupType_Code, RefTable_ID, RefField_ID, RefTable_Code) values
+  (9905101, 9905100, 1, 'Entity_ID', 'Entity ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Entity_ID', null, null, null, null, null, null),
+  (9905102, 9905100, 2, 'Entity_Name', 'Entity Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Entity_Name', null, null, null, null, null, null),
+  (9905103, 9905100, 3, 'Entity_Title', 'Entity Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Entity_Title', null, null, null, null, null, null),
+  (9905105, 9905104, 1, 'Path_ID', 'Path ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Path_ID', null, null, null, null, null, null),
+  (9905106, 9905104, 2, 'Parent_ID', 'Parent ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Parent_ID', null, null, null, null, null, null),
+  (9905107, 9905104, 3, 'Path_Name', 'Path Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Path_Name', null, null, null, null, null, null),
+  (9905108, 9905104, 4, 'Path_Title', 'Path Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Path_Title', null, null, null, null, null, null),
+  (9905109, 9905104, 5, 'Tree_No', 'Tree No', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Tree_No', null, null, null, null, null, null),
+  (9905110, 77608, 1, 'Form_ID', 'Form ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Form_ID', null, null, null, null, null, null),
+  (9905111, 77608, 2, 'Form_Name', 'Form Name', 0, 18, 100, 0, 0, 1, 0, 0, 1, 1, 1, 1, 1, 'Form_Name', null, null, null, null, null, null),
+  (9905112, 77608, 3, 'Form_Title', 'Form Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Form_Title', null, null, null, null, null, null),
+  (9905113, 77608, 4, 'Entity_ID', 'Entity ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Entity_ID', null, null, null, 9905100, 9905101, 3),
+  (9905114, 77608, 5, 'Entity_Name', 'Entity Name', 2, 18, 100, 0, 0, 1, 1, 0, 1, 1, 0, 1, 1, null, 9905113, 9905102, 2, null, null, null),
+  (9905115, 77608, 6, 'App_ID', 'App ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'App_ID', null, null, null, null, null, null),
+  (9905116, 77608, 7, 'Path_ID', 'Path ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Path_ID', null, null, null, null, null, null),
+  (9905117, 77608, 8, 'Ancestor_ID', 'Ancestor ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Ancestor_ID', null, null, null, null, null, null),
+  (9905118, 77608, 9, 'IsAbstract', 'IsAbstract', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsAbstract', null, null, null, null, null, null),
+  (9905119, 77608, 10, 'Class_ID', 'Class ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Class_ID', null, null, null, null, null, null),
+  (9905120, 77608, 11, 'Icon_ID', 'Icon ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Icon_ID', null, null, null, null, null, null),
+  (9905121, 77608, 12, 'OpenStyle_Code', 'OpenStyle Code', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'OpenStyle_Code', null, null, null, null, null, null),
+  (9905122, 77608, 13, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null),
+  (9905126, 128919, 1, 'Form_ID', 'Form ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Form_ID', null, null, null, null, null, null),
+  (9905127, 128919, 2, 'Form_Name', 'Form Name', 0, 18, 100, 0, 0, 1, 0, 0, 1, 1, 1, 1, 1, 'Form_Name', null, null, null, null, null, null),
+  (9905128, 128919, 3, 'Form_Title', 'Form Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Form_Title', null, null, null, null, null, null),
+  (9905129, 128919, 4, 'Entity_ID', 'Entity ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Entity_ID', null, null, null, 9905100, 9905101, 3),
+  (9905130, 128919, 5, 'Entity_Name', 'Entity Name', 2, 18, 100, 0, 0, 1, 1, 0, 1, 1, 0, 1, 1, null, 9905129, 9905102, 2, null, null, null),
+  (9905131, 128919, 6, 'Entity_Title', 'Entity Title', 2, 19, 200, 0, 0, 1, 1, 0, 1, 1, 0, 1, 1, null, 9905129, 9905103, 2, null, null, null),
+  (9905132, 128919, 7, 'App_ID', 'App ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'App_ID', null, null, null, null, null, null),
+  (9905133, 128919, 8, 'Path_ID', 'Path ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Path_ID', null, null, null, null, null, null),
+  (9905134, 128919, 9, 'Ancestor_ID', 'Ancestor ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Ancestor_ID', null, null, null, null, null, null),
+  (9905135, 128919, 10, 'IsAbstract', 'IsAbstract', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsAbstract', null, null, null, null, null, null),
+  (9905136, 128919, 11, 'Class_ID', 'Class ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Class_ID', null, null, null, null, null, null),
+  (9905137, 128919, 12, 'Icon_ID', 'Icon ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Icon_ID', null, null, null, null, null, null),
+  (9905138, 128919, 13, 'OpenStyle_Code', 'OpenStyle Code', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'OpenStyle_Code', null, null, null, null, null, null),
+  (9905139, 128919, 14, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null),
+  (9905141, 9905140, 1, 'Form_ID', 'Form ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Form_ID', null, null, null, null, null, null),
+  (9905142, 9905140, 2, 'FromForm_ID', 'FromForm ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'FromForm_ID', null, null, null, null, null, null),
+  (9905143, 9905140, 3, 'Form_Name', 'Form Name', 0, 18, 100, 0, 0, 1, 0, 0, 1, 1, 1, 1, 1, 'Form_Name', null, null, null, null, null, null),
+  (9905144, 9905140, 4, 'Form_Title', 'Form Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Form_Title', null, null, null, null, null, null),
+  (9905145, 9905140, 5, 'Path_ID', 'Path ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Path_ID', null, null, null, null, null, null),
+  (9905146, 77564, 1, 'Control_ID', 'Control ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Control_ID', null, null, null, null, null, null),
+  (9905147, 77564, 2, 'Form_ID', 'Form ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Form_ID', null, null, null, null, null, null),
+  (9905148, 77564, 3, 'Parent_ID', 'Parent ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Parent_ID', null, null, null, null, null, null),
+  (9905149, 77564, 4, 'Control_No', 'Control No', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Control_No', null, null, null, null, null, null),
+  (9905150, 77564, 5, 'Control_Name', 'Control Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Control_Name', null, null, null, null, null, null),
+  (9905151, 77564, 6, 'Control_Title', 'Control Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Control_Title', null, null, null, null, null, null),
+  (9905152, 77564, 7, 'ControlType_ID', 'ControlType ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ControlType_ID', null, null, null, null, null, null),
+  (9905153, 77564, 8, 'Category', 'Category', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Category', null, null, null, null, null, null),
+  (9905154, 77564, 9, 'ETable_ID', 'ETable ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ETable_ID', null, null, null, null, null, null),
+  (9905155, 77564, 10, 'Field_ID', 'Field ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Field_ID', null, null, null, null, null, null),
+  (9905156, 77564, 11, 'Function_ID', 'Function ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Function_ID', null, null, null, null, null, null),
+  (9905157, 77564, 12, 'Command_ID', 'Command ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Command_ID', null, null, null, null, null, null),
+  (9905158, 77564, 13, 'CommandForm_ID', 'CommandForm ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'CommandForm_ID', null, null, null, null, null, null),
+  (9905159, 77564, 14, 'HintText', 'HintText', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'HintText', null, null, null, null, null, null),
+  (9905160, 77564, 15, 'IsActive', 'IsActive', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsActive', null, null, null, null, null, null),
+  (9905161, 77564, 16, 'IsNative', 'IsNative', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsNative', null, null, null, null, null, null),
+  (9905162, 77564, 17, 'Props', 'Props', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Props', null, null, null, null, null, null),
+  (9905163, 77564, 18, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null),
+  (9905165, 157074, 1, 'Control_ID', 'Control ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Control_ID', null, null, null, null, null, null),
+  (9905166, 157074, 2, 'Form_ID', 'Form ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Form_ID', null, null, null, null, null, null),
+  (9905167, 157074, 3, 'Parent_ID', 'Parent ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Parent_ID', null, null, null, null, null, null),
+  (9905168, 157074, 4, 'Control_No', 'Control No', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Control_No', null, null, null, null, null, null),
+  (9905169, 157074, 5, 'Control_Name', 'Control Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Control_Name', null, null, null, null, null, null),
+  (9905170, 157074, 6, 'Control_Title', 'Control Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Control_Title', null, null, null, null, null, null),
+  (9905171, 157074, 7, 'ControlType_ID', 'ControlType ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ControlType_ID', null, null, null, null, null, null),
+  (9905172, 157074, 8, 'Category', 'Category', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Category', null, null, null, null, null, null),
+  (9905173, 157074, 9, 'ETable_ID', 'ETable ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ETable_ID', null, null, null, null, null, null),
+  (9905174, 157074, 10, 'Field_ID', 'Field ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Field_ID', null, null, null, null, null, null),
+  (9905175, 157074, 11, 'Function_ID', 'Function ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Function_ID', null, null, null, null, null, null),
+  (9905176, 157074, 12, 'Command_ID', 'Command ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Command_ID', null, null, null, null, null, null),
+  (9905177, 157074, 13, 'CommandForm_ID', 'CommandForm ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'CommandForm_ID', null, null, null, null, null, null),
+  (9905178, 157074, 14, 'HintText', 'HintText', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'HintText', null, null, null, null, null, null),
+  (9905179, 157074, 15, 'IsActive', 'IsActive', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsActive', null, null, null, null, null, null),
+  (9905180, 157074, 16, 'IsNative', 'IsNative', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsNative', null, null, null, null, null, null),
+  (9905181, 157074, 17, 'Props', 'Props', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Props', null, null, null, null, null, null),
+  (9905182, 157074, 18, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null),
+  (9905184, 116939, 1, 'Command_ID', 'Command ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Command_ID', null, null, null, null, null, null),
+  (9905185, 116939, 2, 'Form_ID', 'Form ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Form_ID', null, null, null, null, null, null),
+  (9905186, 116939, 3, 'Parent_ID', 'Parent ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Parent_ID', null, null, null, null, null, null),
+  (9905187, 116939, 4, 'Command_No', 'Command No', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Command_No', null, null, null, null, null, null),
+  (9905188, 116939, 5, 'Command_Name', 'Command Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Command_Name', null, null, null, null, null, null),
+  (9905189, 116939, 6, 'Command_Title', 'Command Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Command_Title', null, null, null, null, null, null),
+  (9905190, 116939, 7, 'CommandType_ID', 'CommandType ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'CommandType_ID', null, null, null, null, null, null),
+  (9905191, 116939, 8, 'Function_ID', 'Function ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Function_ID', null, null, null, null, null, null),
+  (9905192, 116939, 9, 'LinkCommand_ID', 'LinkCommand ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'LinkCommand_ID', null, null, null, null, null, null),
+  (9905193, 116939, 10, 'LinkForm_ID', 'LinkForm ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'LinkForm_ID', null, null, null, null, null, null),
+  (9905194, 116939, 11, 'HintText', 'HintText', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'HintText', null, null, null, null, null, null),
+  (9905195, 116939, 12, 'Icon_ID', 'Icon ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Icon_ID', null, null, null, null, null, null),
+  (9905196, 116939, 13, 'IsActive', 'IsActive', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsActive', null, null, null, null, null, null),
+  (9905197, 116939, 14, 'IsOnMenu', 'IsOnMenu', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsOnMenu', null, null, null, null, null, null),
+  (9905198, 116939, 15, 'IsSeperate', 'IsSeperate', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsSeperate', null, null, null, null, null, null),
+  (9905199, 116939, 16, 'HasChecking', 'HasChecking', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'HasChecking', null, null, null, null, null, null),
+  (9905200, 116939, 17, 'IsAltDown', 'IsAltDown', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsAltDown', null, null, null, null, null, null),
+  (9905201, 116939, 18, 'IsCtrlDown', 'IsCtrlDown', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsCtrlDown', null, null, null, null, null, null),
+  (9905202, 116939, 19, 'IsShiftDown', 'IsShiftDown', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsShiftDown', null, null, null, null, null, null),
+  (9905203, 116939, 20, 'ShortCutChar', 'ShortCutChar', 0, 18, 10, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ShortCutChar', null, null, null, null, null, null),
+  (9905204, 116939, 21, 'Class_ID', 'Class ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Class_ID', null, null, null, null, null, null),
+  (9905205, 116939, 22, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null),
+  (9905207, 192768, 1, 'Command_ID', 'Command ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Command_ID', null, null, null, null, null, null),
+  (9905208, 192768, 2, 'Form_ID', 'Form ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Form_ID', null, null, null, null, null, null),
+  (9905209, 192768, 3, 'Parent_ID', 'Parent ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Parent_ID', null, null, null, null, null, null),
+  (9905210, 192768, 4, 'Command_No', 'Command No', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Command_No', null, null, null, null, null, null),
+  (9905211, 192768, 5, 'Command_Name', 'Command Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Command_Name', null, null, null, null, null, null),
+  (9905212, 192768, 6, 'Command_Title', 'Command Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Command_Title', null, null, null, null, null, null),
+  (9905213, 192768, 7, 'CommandType_ID', 'CommandType ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'CommandType_ID', null, null, null, null, null, null),
+  (9905214, 192768, 8, 'Function_ID', 'Function ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Function_ID', null, null, null, null, null, null),
+  (9905215, 192768, 9, 'LinkCommand_ID', 'LinkCommand ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'LinkCommand_ID', null, null, null, null, null, null),
+  (9905216, 192768, 10, 'LinkForm_ID', 'LinkForm ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'LinkForm_ID', null, null, null, null, null, null),
+  (9905217, 192768, 11, 'HintText', 'HintText', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'HintText', null, null, null, null, null, null),
+  (9905218, 192768, 12, 'Icon_ID', 'Icon ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Icon_ID', null, null, null, null, null, null),
+  (9905219, 192768, 13, 'IsActive', 'IsActive', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsActive', null, null, null, null, null, null),
+  (9905220, 192768, 14, 'IsOnMenu', 'IsOnMenu', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsOnMenu', null, null, null, null, null, null),
+  (9905221, 192768, 15, 'IsSeperate', 'IsSeperate', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsSeperate', null, null, null, null, null, null),
+  (9905222, 192768, 16, 'HasChecking', 'HasChecking', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'HasChecking', null, null, null, null, null, null),
+  (9905223, 192768, 17, 'IsAltDown', 'IsAltDown', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsAltDown', null, null, null, null, null, null),
+  (9905224, 192768, 18, 'IsCtrlDown', 'IsCtrlDown', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsCtrlDown', null, null, null, null, null, null),
+  (9905225, 192768, 19, 'IsShiftDown', 'IsShiftDown', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsShiftDown', null, null, null, null, null, null),
+  (9905226, 192768, 20, 'ShortCutChar', 'ShortCutChar', 0, 18, 10, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ShortCutChar', null, null, null, null, null, null),
+  (9905227, 192768, 21, 'Class_ID', 'Class ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Class_ID', null, null, null, null, null, null),
+  (9905228, 192768, 22, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null);
+insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID) values
+  (9907026, 'mdControl_List', 'Controls', 9907027, 0, 9, 0, 0, 302, 301, 0, 0),
+  (9907028, 'mdCommand_List', 'Commands', 9907029, 0, 9, 0, 0, 302, 301, 0, 0);
+insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID, Timestamp) values
+  (196164, 'mdForm_Edit_Base', 'Forms', 9907000, 0, 9, 0, 1, 302, 301, 0, 0, 44380),
+  (167282, 'mdForm_List', 'Forms', 9907008, 0, 9, 196164, 0, 302, 301, 0, 0, 44345),
+  (16290, 'mdForm_Edit', 'Form', 9907010, 0, 9, 196164, 0, 302, 301, 0, 0, 44305),
+  (129077, 'mdForm_Add', 'New form', 9907022, 0, 9, 0, 0, 302, 301, 0, 0, 44330),
+  (352422, 'mdForm_Dup', 'Duplicate a form', 9907024, 0, 9, 0, 0, 302, 301, 0, 0, 44422);
+insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code) values
+  (9907000, 196164, 77608, 'Form', 'Form', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907008, 167282, 77608, 'Form', 'Form', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907009, 167282, 9905104, 'Path', 'Path', 0, 2, 0, 1, 0, 0, 0, 0, 0, 0),
+  (9907010, 16290, 77608, 'Form', 'Form', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907022, 129077, 128919, 'mdForm_Add', 'mdForm Add', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907024, 352422, 9905140, 'mdForm_Dup', 'mdForm Dup', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907027, 9907026, 157074, 'Control', 'Control', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907029, 9907028, 192768, 'Command', 'Command', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0);
+insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, MasterFieldMap, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code) values
+  (9907011, 16290, 77564, 'Control', 'Control', 9907010, 'Form_ID=Form_ID', 2, 0, 1, 1, 1, 1, 1, 1, 0),
+  (9907012, 16290, 116939, 'Command', 'Command', 9907010, 'Form_ID=Form_ID', 3, 0, 1, 1, 1, 1, 1, 1, 0);
+insert into mdFunction (Function_ID, Entity_ID, Function_No, Function_Name, Function_Title, FuncType_ID, ETable_ID, IsUpdateFunc, IsTransaction, IsClientSide, IsServerSide, IsSaveFirst, Refresh_Code, Context_Code, ParamSelect_Code, ParamTable_ID, Permission_ID, IsActive) values
+  (9907001, 196164, 1, 'Insert', 'New form', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907002, 196164, 2, 'Duplicate', 'Duplicate', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907003, 196164, 3, 'Form_Open', 'Open the form', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907004, 196164, 4, 'SychTitle', 'Titles from the fields', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907005, 196164, 5, 'Form_Menu', 'Menus of the form', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907006, 196164, 6, 'Form_Edit', 'Edit the form', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907007, 196164, 7, 'Form_ViewQuery', 'Views of the form', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907013, 16290, 1, 'Form_OpenAll', 'Form OpenAll', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907014, 16290, 2, 'Control_AddFields', 'Control AddFields', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907015, 16290, 3, 'Control_Compare', 'Control Compare', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907016, 16290, 4, 'Command_Inheriting', 'Command Inheriting', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907017, 16290, 5, 'Command_Ancestor', 'Command Ancestor', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907018, 16290, 6, 'Control_ItemSet', 'Control ItemSet', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907019, 16290, 7, 'Command_Inheriting_Set', 'Command Inheriting Set', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907020, 16290, 8, 'Control_Inheriting_Set', 'Control Inheriting Set', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907021, 16290, 9, 'Command_ItemSet', 'Command ItemSet', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907023, 129077, 1, 'Confirm', 'OK', 16, 0, 0, 0, 1, 0, 1, 0, 0, 0, 0, 0, 1),
+  (9907025, 352422, 1, 'Confirm', 'OK', 16, 0, 1, 1, 0, 1, 0, 0, 1, 1, 0, 0, 1);
+-- control types with the atoms they show and the controls they contain, command types, the menus of the forms and the designer's main menu
+create table mdControlContainRule (ControlContainRule_ID int primary key, ControlType_ID int, SubControlType_ID int, Timestamp rowversion);
+insert into mdTable (Table_ID, Table_Name, Table_Title, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable) values
+  (9905288, 'mdMenu_Cond', 'Menu', 3, 1, 9, 0, 0, 0, 1, 0, 0);
+insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable, Timestamp, SelectForm_ID) values
+  (9905230, 'mdAtom_Ref', 'Atoms', 'mdAtom', 0, 1, 9, 0, 61, 0, 1, 0, 1, null, null),
+  (171496, 'mdControlType_Edit', 'Control types', 'mdControlType', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43110, null),
+  (77566, 'mdControlContainRule', 'Contained controls', 'mdControlContainRule', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43016, null),
+  (77565, 'mdControlAtomRule_ControlType', 'Atoms of the control type', 'mdAtomControl', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43015, null),
+  (207284, 'mdControlAtomRule', 'Control types of the atom', 'mdAtomControl', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43155, null),
+  (125305, 'mdCommandType_Edit', 'Command types', 'mdCommandType', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43078, null),
+  (77635, 'mdMenu', 'Menus', 'mdMenu', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43047, 9909900);
+insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsTitleField, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive) values
+  (9905249, 171496, 16, 'PlugIn', 'PlugIn', 4, 9905001, 0, 0, 0, 1, 1, 0, 1, 1, 0, 0, 1),
+  (9905276, 125305, 10, 'PlugIn', 'PlugIn', 4, 9905001, 0, 0, 0, 1, 1, 0, 1, 1, 0, 0, 1);
+insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsTitleField, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName, Parent_ID, LookupField_ID, LookupType_Code, RefTable_ID, RefField_ID, RefTable_Code) values
+  (9905231, 9905230, 1, 'Atom_ID', 'Atom ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Atom_ID', null, null, null, null, null, null),
+  (9905232, 9905230, 2, 'Atom_Name', 'Atom Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Atom_Name', null, null, null, null, null, null),
+  (9905233, 9905230, 3, 'Atom_Title', 'Atom Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Atom_Title', null, null, null, null, null, null),
+  (9905234, 171496, 1, 'ControlType_ID', 'ControlType ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'ControlType_ID', null, null, null, null, null, null),
+  (9905235, 171496, 2, 'ControlType_Name', 'ControlType Name', 0, 18, 100, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'ControlType_Name', null, null, null, null, null, null),
+  (9905236, 171496, 3, 'Ancestor_ID', 'Ancestor ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Ancestor_ID', null, null, null, null, null, null),
+  (9905237, 171496, 4, 'App_ID', 'App ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'App_ID', null, null, null, null, null, null),
+  (9905238, 171496, 5, 'BuilderClass_ID', 'BuilderClass ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'BuilderClass_ID', null, null, null, null, null, null),
+  (9905239, 171496, 6, 'PluginLoader_ID', 'PluginLoader ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'PluginLoader_ID', null, null, null, null, null, null),
+  (9905240, 171496, 7, 'Icon_ID', 'Icon ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Icon_ID', null, null, null, null, null, null),
+  (9905241, 171496, 8, 'IsContainer', 'IsContainer', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsContainer', null, null, null, null, null, null),
+  (9905242, 171496, 9, 'CanShowField', 'CanShowField', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'CanShowField', null, null, null, null, null, null),
+  (9905243, 171496, 10, 'CanShowFunction', 'CanShowFunction', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'CanShowFunction', null, null, null, null, null, null),
+  (9905244, 171496, 11, 'CanShowTable', 'CanShowTable', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'CanShowTable', null, null, null, null, null, null),
+  (9905245, 171496, 12, 'Command_ID', 'Command ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Command_ID', null, null, null, null, null, null),
+  (9905246, 171496, 13, 'CommandForm_ID', 'CommandForm ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'CommandForm_ID', null, null, null, null, null, null),
+  (9905247, 171496, 14, 'DefaultSubControlType_ID', 'DefaultSubControlType ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'DefaultSubControlType_ID', null, null, null, null, null, null),
+  (9905248, 171496, 15, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null),
+  (9905250, 77566, 1, 'ControlContainRule_ID', 'ControlContainRule ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'ControlContainRule_ID', null, null, null, null, null, null),
+  (9905251, 77566, 2, 'ControlType_ID', 'ControlType ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ControlType_ID', null, null, null, null, null, null),
+  (9905252, 77566, 3, 'SubControlType_ID', 'SubControlType ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'SubControlType_ID', null, null, null, 171496, 9905234, 3),
+  (9905253, 77566, 4, 'SubControlType_Name', 'SubControlType Name', 2, 18, 100, 0, 0, 1, 1, 0, 1, 1, 0, 1, 1, null, 9905252, 9905235, 2, null, null, null),
+  (9905254, 77566, 5, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null),
+  (9905255, 77565, 1, 'AtomControl_ID', 'AtomControl ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'AtomControl_ID', null, null, null, null, null, null),
+  (9905256, 77565, 2, 'Atom_ID', 'Atom ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Atom_ID', null, null, null, 9905230, 9905231, 3),
+  (9905257, 77565, 3, 'Atom_Name', 'Atom Name', 2, 18, 100, 0, 0, 1, 1, 0, 1, 1, 0, 1, 1, null, 9905256, 9905232, 2, null, null, null),
+  (9905258, 77565, 4, 'ControlType_ID', 'ControlType ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ControlType_ID', null, null, null, null, null, null),
+  (9905259, 77565, 5, 'SubControlType_ID', 'SubControlType ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'SubControlType_ID', null, null, null, null, null, null),
+  (9905260, 77565, 6, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null),
+  (9905261, 207284, 1, 'AtomControl_ID', 'AtomControl ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'AtomControl_ID', null, null, null, null, null, null),
+  (9905262, 207284, 2, 'Atom_ID', 'Atom ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Atom_ID', null, null, null, 9905230, 9905231, 3),
+  (9905263, 207284, 3, 'Atom_Name', 'Atom Name', 2, 18, 100, 0, 0, 1, 1, 0, 1, 1, 0, 1, 1, null, 9905262, 9905232, 2, null, null, null),
+  (9905264, 207284, 4, 'ControlType_ID', 'ControlType ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ControlType_ID', null, null, null, null, null, null),
+  (9905265, 207284, 5, 'SubControlType_ID', 'SubControlType ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'SubControlType_ID', null, null, null, null, null, null),
+  (9905266, 207284, 6, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null),
+  (9905267, 125305, 1, 'CommandType_ID', 'CommandType ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'CommandType_ID', null, null, null, null, null, null),
+  (9905268, 125305, 2, 'CommandType_Name', 'CommandType Name', 0, 18, 100, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'CommandType_Name', null, null, null, null, null, null),
+  (9905269, 125305, 3, 'App_ID', 'App ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'App_ID', null, null, null, null, null, null),
+  (9905270, 125305, 4, 'BuilderClass_ID', 'BuilderClass ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'BuilderClass_ID', null, null, null, null, null, null),
+  (9905271, 125305, 5, 'PluginLoader_ID', 'PluginLoader ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'PluginLoader_ID', null, null, null, null, null, null),
+  (9905272, 125305, 6, 'Icon_ID', 'Icon ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Icon_ID', null, null, null, null, null, null),
+  (9905273, 125305, 7, 'IsContainer', 'IsContainer', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsContainer', null, null, null, null, null, null),
+  (9905274, 125305, 8, 'HintText', 'HintText', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'HintText', null, null, null, null, null, null),
+  (9905275, 125305, 9, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null),
+  (9905277, 77635, 1, 'Menu_ID', 'Menu ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Menu_ID', null, null, null, null, null, null),
+  (9905278, 77635, 2, 'Parent_ID', 'Parent ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Parent_ID', null, null, null, null, null, null),
+  (9905279, 77635, 3, 'App_ID', 'App ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'App_ID', null, null, null, null, null, null),
+  (9905280, 77635, 4, 'Menu_No', 'Menu No', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Menu_No', null, null, null, null, null, null),
+  (9905281, 77635, 5, 'Menu_Name', 'Menu Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Menu_Name', null, null, null, null, null, null),
+  (9905282, 77635, 6, 'Menu_Title', 'Menu Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Menu_Title', null, null, null, null, null, null),
+  (9905283, 77635, 7, 'Form_ID', 'Form ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Form_ID', null, null, null, null, null, null),
+  (9905284, 77635, 8, 'Command_ID', 'Command ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Command_ID', null, null, null, null, null, null),
+  (9905285, 77635, 9, 'Icon_ID', 'Icon ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Icon_ID', null, null, null, null, null, null),
+  (9905286, 77635, 10, 'IsActive', 'IsActive', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsActive', null, null, null, null, null, null),
+  (9905287, 77635, 11, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null),
+  (9905289, 9905288, 1, 'Cond_ID', 'Cond ID', 0, 17, 4, 0, 1, 0, 0, 0, 1, 1, 1, 1, 1, 'Cond_ID', null, null, null, null, null, null),
+  (9905290, 9905288, 2, 'Pick_ID', 'Menu', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Pick_ID', null, null, null, 77635, 9905277, 3),
+  (9905291, 9905288, 3, 'Form_ID', 'Form', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Form_ID', 9905290, 9905283, 3, null, null, null),
+  (9905292, 9905288, 4, 'Menu_ID', 'Menu ID', 0, 17, 4, 0, 0, 0, 1, 0, 1, 1, 1, 1, 1, 'Menu_ID', 9905290, 9905277, 3, null, null, null);
+insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID) values
+  (9907033, 'mdCommandType_Edit', 'Command types', 9907034, 0, 9, 0, 0, 302, 301, 0, 0),
+  (9907040, 'mdMenu_Help', 'Menus', 9907041, 0, 9, 0, 0, 302, 301, 0, 0);
+insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID, Timestamp) values
+  (171478, 'mdControlType_Edit', 'Control types', 9907030, 0, 9, 0, 0, 302, 301, 0, 0, 44352),
+  (171075, 'mdMenu_Edit', 'Menus', 9907035, 0, 9, 0, 0, 302, 301, 0, 0, 44351),
+  (185752, 'mdMainMenu', 'Main menu', 9907037, 0, 9, 0, 0, 302, 301, 0, 0, 44363);
+insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code) values
+  (9907030, 171478, 171496, 'mdControlType', 'mdControlType', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907034, 9907033, 125305, 'mdCommandType', 'mdCommandType', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907035, 171075, 77635, 'mdMenu', 'mdMenu', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907037, 185752, 77635, 'mdMenu', 'mdMenu', 0, 1, 1, 1, 0, 0, 0, 1, 0, 0),
+  (9907038, 185752, 9905288, 'mdMenu_Cond', 'mdMenu Cond', 0, 2, 0, 1, 1, 1, 1, 0, 0, 0),
+  (9907041, 9907040, 77635, 'mdMenu_Help', 'mdMenu Help', 0, 1, 1, 1, 0, 0, 0, 1, 0, 0);
+insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, MasterFieldMap, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code) values
+  (9907031, 171478, 77566, 'ContainRule', 'ContainRule', 9907030, 'ControlType_ID=ControlType_ID', 2, 0, 1, 1, 1, 1, 1, 1, 0),
+  (9907032, 171478, 77565, 'AtomRule', 'AtomRule', 9907030, 'ControlType_ID=ControlType_ID', 3, 0, 1, 1, 1, 1, 1, 1, 0);
+insert into mdFunction (Function_ID, Entity_ID, Function_No, Function_Name, Function_Title, FuncType_ID, ETable_ID, IsUpdateFunc, IsTransaction, IsClientSide, IsServerSide, IsSaveFirst, Refresh_Code, Context_Code, ParamSelect_Code, ParamTable_ID, Permission_ID, IsActive) values
+  (9907036, 171075, 1, 'FormOpen', 'Open the form', 16, 9907035, 0, 0, 1, 0, 0, 0, 1, 1, 0, 0, 1),
+  (9907039, 185752, 1, 'OpenForm', 'Open the form', 16, 9907038, 0, 0, 1, 0, 0, 0, 1, 1, 0, 0, 1);
+-- icons (in groups; the icon table of the workbench, 2900031) and images, loaded from files and kept in the model
+create table mdIconGroup (IconGroup_ID int primary key, IconGroup_Name nvarchar(100), IconGroup_Title nvarchar(200), Timestamp rowversion);
+alter table mdIcon add IconGroup_ID int;
+create table mdImageGroup (ImageGroup_ID int primary key, ImageGroup_Name nvarchar(100), ImageGroup_Title nvarchar(200), Timestamp rowversion);
+create table mdImage (Image_ID int primary key, ImageGroup_ID int, Image_Name nvarchar(100), ImageBin varbinary(max), Timestamp rowversion);
+insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName) values
+  (9905006, 2900031, 5, 'IconGroup_ID', 'Group', 0, 17, 4, 0, 0, 1, 1, 1, 1, 1, 1, 1, 'IconGroup_ID');
+insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable) values
+  (9905293, 'mdIconGroup', 'Icon groups', 'mdIconGroup', 0, 1, 9, 0, 61, 0, 1, 0, 1),
+  (9905298, 'mdImageGroup', 'Image groups', 'mdImageGroup', 0, 1, 9, 0, 61, 0, 1, 0, 1);
+insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable, Timestamp) values
+  (176546, 'mdImage', 'Images', 'mdImage', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43117);
+insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsTitleField, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName) values
+  (9905294, 9905293, 1, 'IconGroup_ID', 'IconGroup ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'IconGroup_ID'),
+  (9905295, 9905293, 2, 'IconGroup_Name', 'IconGroup Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IconGroup_Name'),
+  (9905296, 9905293, 3, 'IconGroup_Title', 'IconGroup Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'IconGroup_Title'),
+  (9905297, 9905293, 4, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp'),
+  (9905299, 9905298, 1, 'ImageGroup_ID', 'ImageGroup ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'ImageGroup_ID'),
+  (9905300, 9905298, 2, 'ImageGroup_Name', 'ImageGroup Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ImageGroup_Name'),
+  (9905301, 9905298, 3, 'ImageGroup_Title', 'ImageGroup Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'ImageGroup_Title'),
+  (9905302, 9905298, 4, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp'),
+  (9905303, 176546, 1, 'Image_ID', 'Image ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Image_ID'),
+  (9905304, 176546, 2, 'ImageGroup_ID', 'ImageGroup ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ImageGroup_ID'),
+  (9905305, 176546, 3, 'Image_Name', 'Image Name', 0, 18, 100, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Image_Name'),
+  (9905306, 176546, 4, 'ImageBin', 'ImageBin', 0, 2900041, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ImageBin'),
+  (9905307, 176546, 5, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp');
+insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID, Timestamp) values
+  (16299, 'mdIcon_Edit', 'Icons', 9907042, 0, 9, 0, 0, 302, 301, 0, 0, 44307),
+  (176552, 'mdImage_Edit', 'Images', 9907046, 0, 9, 0, 0, 302, 301, 0, 0, 44354);
+insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code) values
+  (9907042, 16299, 9905293, 'mdIconGroup', 'mdIconGroup', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907046, 176552, 9905298, 'mdImageGroup', 'mdImageGroup', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0);
+insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, MasterFieldMap, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code) values
+  (9907043, 16299, 2900031, 'mdIcon', 'mdIcon', 9907042, 'IconGroup_ID=IconGroup_ID', 2, 0, 1, 1, 1, 1, 1, 1, 0),
+  (9907047, 176552, 176546, 'mdImage', 'mdImage', 9907046, 'ImageGroup_ID=ImageGroup_ID', 2, 0, 1, 1, 1, 1, 1, 1, 0);
+insert into mdFunction (Function_ID, Entity_ID, Function_No, Function_Name, Function_Title, FuncType_ID, ETable_ID, IsUpdateFunc, IsTransaction, IsClientSide, IsServerSide, IsSaveFirst, Refresh_Code, Context_Code, ParamSelect_Code, ParamTable_ID, Permission_ID, IsActive) values
+  (9907044, 16299, 1, 'ImportIcon', 'Load icons', 16, 9907043, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907045, 16299, 2, 'Useage', 'Forms of the icon', 16, 9907043, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907048, 176552, 1, 'ImportImage', 'Load images', 16, 9907047, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1);
+-- plug-ins: plugin types (in groups) with their parameters and parameter types, the plugins and partial code of a host, the hosts
+-- and their socket code, classes and class types
+create table mdPluginTypeGroup (PluginTypeGroup_ID int primary key, PluginTypeGroup_Name nvarchar(100), PluginTypeGroup_Title nvarchar(200), Timestamp rowversion);
+alter table mdPluginType add PluginTypeGroup_ID int;
+-- the designer's classes compiled from the model (a dynamic library of app 9, compiled where it is used): the expression 12693 that
+-- the plugin types' socket names (the model database's name), of the class type of the expressions over a function's context (30)
+insert into mdClassType (ClassType_ID, ClassType_Name, ClassType_Title, InterfaceName, HandleClass_ID, DynamicDll_ID, Expr_Code) values
+  (30, 'ContextExpr', 'Expression over a function', 'IExpr<object,FunctionContext>', 0, 9905008, 1);
+insert into mdAssembly (Assembly_ID, Assembly_Name, Assembly_Title, App_ID, DllType_Code, IsDynamic, Location_Code, NameSpace, UsingNameSpaces) values
+  (9905008, 'MDA.Studio.Common', 'MDA Studio classes', 9, 2, 1, 16, 'MDA.Studio.Common', 'System;Welroren.MDA.Utils;Welroren.MDA.Base');
+insert into mdAssemblyVersion (Assembly_ID, DeployVersion, RecVersion) values (9905008, 1, 1);
+insert into mdAssemblyRef (AssemblyRef_ID, Assembly_ID, RefAssembly_ID) values (9905009, 9905008, 1), (9905010, 9905008, 3), (9905011, 9905008, 2);
+insert into mdClass (Class_ID, Assembly_ID, ClassType_ID, ClassName, ClassTitle, ScriptText) values
+  (12693, 9905008, 30, 'ModelDBName', 'The model database', 'DBDefine.GetDBRealName(1)');
+-- the plugin types read their parameters with them (provider 20; the caches keep mdPluginTypeParam, MDA.Support's rows)
+update mdProvider set LoadSize_Code = 3, LoadSQL = 'select * from mdPluginType where PluginType_ID in (@ID); select * from mdPluginTypeParam where PluginType_ID in (@ID) order by PluginType_ID, Param_No'
+  where Provider_ID = 20;
+-- the server plugin of a function that runs an expression of the model on one of its events (MDA.PlugIn's MDFunctionAdapterEventPlugin):
+-- its plugin type with the parameters Event (an expression over the function's context) and EventType; the designer's server library
+-- refers to MDA.PlugIn (and System.Data, System.Xml) and uses its namespace
+insert into mdAssembly (Assembly_ID, Assembly_Name, Assembly_Title, App_ID, DllType_Code, IsDynamic, Location_Code, NameSpace) values
+  (9905013, 'MDA.PlugIn', 'MDA PlugIn', 2, 2, 0, 8, 'Welroren.MDA.PlugIn'),
+  (9905035, 'System.Data', 'System.Data', 1, 2, 0, 1, 'System.Data'), (9905050, 'System.Xml', 'System.Xml', 1, 2, 0, 1, 'System.Xml');
+insert into mdAssemblyRef (AssemblyRef_ID, Assembly_ID, RefAssembly_ID) values (9905014, 9905002, 9905013), (9905036, 9905002, 9905035),
+  (9905051, 9905002, 9905050);
+insert into mdClass (Class_ID, Assembly_ID, ClassType_ID, ClassName, ClassTitle) values
+  (9905015, 9905013, 11, 'MDFunctionAdapterEventPlugin', 'Expression on an event of a server function'),
+  (9905016, 2, 0, 'bool', 'bool'), (9905017, 3, 0, 'FunctionContext', 'Context of a function'),
+  (9905018, 9905013, 0, 'MDFunctionAdapterEventType', 'Event of a server function');
+insert into mdPluginParamType (PluginParamType_ID, PluginParamType_Name, Class_ID, ContextType_ID, ResultType_ID, Expr_Code, RefTable_ID, RefField_ID, RefWhere_ID) values
+  (9905019, 'FuncCondition', 0, 9905017, 9905016, 1, 0, 0, 0), (9905020, 'FuncEventType', 0, 9905017, 9905018, 0, 0, 0, 0);
+insert into mdPluginType (PluginType_ID, PluginType_Name, PluginType_Title, MDClass_Code, Interface_ID, ClientClass_ID, ServerClass_ID, EditorEntity_ID) values
+  (9905021, 'FuncEventServer', 'Server function expression', 13, 0, 0, 9905015, 0);
+insert into mdPluginTypeParam (PluginTypeParam_ID, PluginType_ID, Param_No, Param_Name, PluginParamType_ID, IsArray, IsNullable, IsForClient, IsForServer) values
+  (9905022, 9905021, 1, 'Event', 9905019, 0, 0, 0, 1), (9905023, 9905021, 2, 'EventType', 9905020, 0, 0, 0, 1);
+-- the server plugin of a table that runs an expression of the model on one of its events (MDTableAdapterEventPlugin), and the plugin
+-- on the designer's plugin table that gives a new plugin the parameters of its type
+insert into mdClass (Class_ID, Assembly_ID, ClassType_ID, ClassName, ClassTitle) values
+  (9905024, 9905013, 11, 'MDTableAdapterEventPlugin', 'Expression on an event of a server table'), (9905025, 2, 0, 'object', 'object'),
+  (9905026, 9905013, 0, 'MDAdapterEventType', 'Event of a server table');
+insert into mdPluginParamType (PluginParamType_ID, PluginParamType_Name, Class_ID, ContextType_ID, ResultType_ID, Expr_Code, RefTable_ID, RefField_ID, RefWhere_ID) values
+  (9905027, 'EventCondition', 0, 9905025, 9905016, 1, 0, 0, 0), (9905028, 'TableEventType', 0, 9905025, 9905026, 0, 0, 0, 0);
+insert into mdPluginType (PluginType_ID, PluginType_Name, PluginType_Title, MDClass_Code, Interface_ID, ClientClass_ID, ServerClass_ID, EditorEntity_ID) values
+  (9905029, 'TableEventServer', 'Server table expression', 7, 0, 0, 9905024, 0);
+insert into mdPluginTypeParam (PluginTypeParam_ID, PluginType_ID, Param_No, Param_Name, PluginParamType_ID, IsArray, IsNullable, IsForClient, IsForServer) values
+  (9905030, 9905029, 1, 'Event', 9905027, 0, 0, 0, 1), (9905031, 9905029, 2, 'EventType', 9905028, 0, 0, 0, 1);
+insert into mdPlugin (Plugin_ID, Owner_ID, Plugin_Title, MDClass_Code, Seq_No, PluginType_ID, IsDebug, IsDebugParam, IsStaticBuild, Replace_Code, Debugger_ID, IsActive) values
+  (9905032, 77656, 'The parameters of a new plugin', 7, 1, 9905029, 0, 0, 0, 1, 0, 1);
+insert into mdPluginParam (PluginParam_ID, Plugin_ID, PluginTypeParam_ID, ParamValue, ArrayIndex, IsConstValue, TreeLevel, Parent_ID, ParamExpr_ID) values
+  (9905033, 9905032, 9905030, '{
+    TableUpdateRecordContext c = e as TableUpdateRecordContext;
+    if (c.UpdateKind != TUpdateKind.Insert)
+        return false;
+    TConnection db = c.Owner.Connection;
+    foreach (PluginTypeParamDefine p in PluginTypeDefine.GetByID(TConvert.ToInt(c.Row["PluginType_ID"]), true).Params)
+    {
+        System.Data.Common.DbCommand cmd = db.GetSqlStringCommand(
+            "insert into mdPluginParam (PluginParam_ID, Plugin_ID, PluginTypeParam_ID, ParamValue, ArrayIndex, IsConstValue, TreeLevel, Parent_ID, ParamExpr_ID) values (@ID, @Plugin_ID, @Param_ID, @Value, 0, @IsConst, 0, 0, 0)",
+            new string[] { "@ID", "@Plugin_ID", "@Param_ID", "@Value", "@IsConst" },
+            new System.Data.DbType[] { System.Data.DbType.Int32, System.Data.DbType.Int32, System.Data.DbType.Int32, System.Data.DbType.String, System.Data.DbType.Boolean });
+        cmd.Parameters[0].Value = IDServer.GetNextID(1);
+        cmd.Parameters[1].Value = c.Row["Plugin_ID"];
+        cmd.Parameters[2].Value = p.ID;
+        cmd.Parameters[3].Value = p.Default_Value ?? string.Empty;
+        cmd.Parameters[4].Value = p.Type.Expr_Code == ExprCode.Value;
+        db.ExecuteNonQuery(cmd);
+    }
+    return false;
+}', 0, 0, 0, 0, 0),
+  (9905034, 9905032, 9905031, 'MDAdapterEventType.UpdatedRecord', 0, 1, 0, 0, 0);
+-- the server's caches of the plugins and partial code are made stale when the designer saves them, so that the server builds the
+-- sockets of their hosts from them
+insert into mdPlugin (Plugin_ID, Owner_ID, Plugin_Title, MDClass_Code, Seq_No, PluginType_ID, IsDebug, IsDebugParam, IsStaticBuild, Replace_Code, Debugger_ID, IsActive) values
+  (9905037, 77656, 'The server caches of the plugins', 7, 2, 9905029, 0, 0, 0, 1, 0, 1),
+  (9905040, 174186, 'The server cache of the partial code', 7, 1, 9905029, 0, 0, 0, 1, 0, 1);
+insert into mdPluginParam (PluginParam_ID, Plugin_ID, PluginTypeParam_ID, ParamValue, ArrayIndex, IsConstValue, TreeLevel, Parent_ID, ParamExpr_ID) values
+  (9905038, 9905037, 9905030, '{
+    DBCacheService.SetStale(new string[] { "mdPlugin", "mdPluginParam" });
+    return false;
+}', 0, 0, 0, 0, 0),
+  (9905039, 9905037, 9905031, 'MDAdapterEventType.PostUpdated', 0, 1, 0, 0, 0),
+  (9905041, 9905040, 9905030, '{
+    DBCacheService.SetStale(new string[] { "mdPartialCode" });
+    return false;
+}', 0, 0, 0, 0, 0),
+  (9905042, 9905040, 9905031, 'MDAdapterEventType.PostUpdated', 0, 1, 0, 0, 0);
+insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable) values
+  (9905308, 'mdAssembly_Ref', 'Assemblies', 'mdAssembly', 0, 1, 9, 0, 61, 0, 1, 0, 1),
+  (9905311, 'mdObject', 'Model objects', 'mdObject', 0, 1, 9, 0, 61, 0, 1, 0, 1),
+  (9905316, 'mdPluginTypeGroup', 'Plugin type groups', 'mdPluginTypeGroup', 0, 1, 9, 0, 61, 0, 1, 0, 1),
+  (9905321, 'mdPluginType_Edit', 'Plugin types', 'mdPluginType', 0, 1, 9, 0, 61, 0, 1, 0, 1),
+  (9905403, 'mdPluginHost_Edit', 'Plugin hosts', 'mdPluginHost', 0, 1, 9, 0, 61, 0, 1, 0, 1);
+insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable, Timestamp) values
+  (77664, 'mdPluginTypeParam', 'Parameters of the plugin type', 'mdPluginTypeParam', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43059),
+  (77660, 'mdPluginParamType_Edit', 'Parameter types', 'mdPluginParamType', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43057),
+  (77656, 'mdPlugin_Edit', 'Plugins', 'mdPlugin', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43055),
+  (77659, 'mdPluginParam_Edit', 'Parameters', 'mdPluginParam', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43056),
+  (305871, 'mdPluginParam_List', 'Parameters', 'mdPluginParam', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43184),
+  (174186, 'mdPartialCode_Edit', 'Partial code', 'mdPartialCode', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43114),
+  (174948, 'mdPartialCode_Plugin', 'Partial code', 'mdPartialCode', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43116),
+  (333202, 'mdClass_Edit', 'Classes', 'mdClass', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43206),
+  (77563, 'mdClassType_Edit', 'Class types', 'mdClassType', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43013);
+insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsTitleField, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive) values
+  (9905361, 77660, 11, 'Usage', 'Usage', 4, 9905001, 0, 0, 0, 1, 1, 0, 1, 1, 0, 0, 1),
+  (9905381, 77659, 5, 'ParamText', 'ParamText', 5, 265, 0, 0, 0, 1, 1, 0, 1, 1, 0, 0, 1),
+  (9905387, 77659, 11, 'ParamExpr', 'ParamExpr', 5, 265, 0, 0, 0, 1, 1, 0, 1, 1, 0, 0, 1),
+  (9905388, 77659, 12, 'IsArray', 'IsArray', 5, 21, 1, 0, 0, 1, 1, 0, 1, 1, 0, 0, 1),
+  (9905394, 305871, 5, 'ParamText', 'ParamText', 5, 265, 0, 0, 0, 1, 1, 0, 1, 1, 0, 0, 1),
+  (9905400, 305871, 11, 'ParamExpr', 'ParamExpr', 5, 265, 0, 0, 0, 1, 1, 0, 1, 1, 0, 0, 1),
+  (9905401, 305871, 12, 'IsArray', 'IsArray', 5, 21, 1, 0, 0, 1, 1, 0, 1, 1, 0, 0, 1);
+insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsTitleField, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName, SelectExpr, Parent_ID, LookupField_ID, LookupType_Code, RefTable_ID, RefField_ID, RefTable_Code) values
+  (9905309, 9905308, 1, 'Assembly_ID', 'Assembly ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Assembly_ID', null, null, null, null, null, null, null),
+  (9905310, 9905308, 2, 'Assembly_Name', 'Assembly Name', 0, 18, 100, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Assembly_Name', null, null, null, null, null, null, null),
+  (9905312, 9905311, 1, 'MDObj_ID', 'MDObj ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'MDObj_ID', null, null, null, null, null, null, null),
+  (9905313, 9905311, 2, 'Container_ID', 'Container ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Container_ID', null, null, null, null, null, null, null),
+  (9905314, 9905311, 3, 'Obj_No', 'Obj No', 0, 18, 100, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Obj_Name', null, null, null, null, null, null, null),
+  (9905315, 9905311, 4, 'App_ID', 'App ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'App_ID', null, null, null, null, null, null, null),
+  (9905317, 9905316, 1, 'PluginTypeGroup_ID', 'PluginTypeGroup ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'PluginTypeGroup_ID', null, null, null, null, null, null, null),
+  (9905318, 9905316, 2, 'PluginTypeGroup_Name', 'PluginTypeGroup Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'PluginTypeGroup_Name', null, null, null, null, null, null, null),
+  (9905319, 9905316, 3, 'PluginTypeGroup_Title', 'PluginTypeGroup Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'PluginTypeGroup_Title', null, null, null, null, null, null, null),
+  (9905320, 9905316, 4, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null, null),
+  (9905322, 9905321, 1, 'PluginType_ID', 'PluginType ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'PluginType_ID', null, null, null, null, null, null, null),
+  (9905323, 9905321, 2, 'PluginTypeGroup_ID', 'PluginTypeGroup ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'PluginTypeGroup_ID', null, null, null, null, null, null, null),
+  (9905324, 9905321, 3, 'PluginType_Name', 'PluginType Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'PluginType_Name', null, null, null, null, null, null, null),
+  (9905325, 9905321, 4, 'PluginType_Title', 'PluginType Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'PluginType_Title', null, null, null, null, null, null, null),
+  (9905326, 9905321, 5, 'MDClass_Code', 'MDClass Code', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'MDClass_Code', null, null, null, null, null, null, null),
+  (9905327, 9905321, 6, 'Interface_ID', 'Interface ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Interface_ID', null, null, null, null, null, null, null),
+  (9905328, 9905321, 7, 'ClientClass_ID', 'ClientClass ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ClientClass_ID', null, null, null, null, null, null, null),
+  (9905329, 9905321, 8, 'ServerClass_ID', 'ServerClass ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ServerClass_ID', null, null, null, null, null, null, null),
+  (9905330, 9905321, 9, 'EditorEntity_ID', 'EditorEntity ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'EditorEntity_ID', null, null, null, null, null, null, null),
+  (9905331, 9905321, 10, 'HintText', 'HintText', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'HintText', null, null, null, null, null, null, null),
+  (9905332, 9905321, 11, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null, null),
+  (9905333, 77664, 1, 'PluginTypeParam_ID', 'PluginTypeParam ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'PluginTypeParam_ID', null, null, null, null, null, null, null),
+  (9905334, 77664, 2, 'PluginType_ID', 'PluginType ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'PluginType_ID', null, null, null, null, null, null, null),
+  (9905335, 77664, 3, 'Param_No', 'Param No', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Param_No', null, null, null, null, null, null, null),
+  (9905336, 77664, 4, 'Param_Name', 'Param Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Param_Name', null, null, null, null, null, null, null),
+  (9905337, 77664, 5, 'PluginParamType_ID', 'PluginParamType ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'PluginParamType_ID', null, null, null, null, null, null, null),
+  (9905338, 77664, 6, 'Enum_ID', 'Enum ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Enum_ID', null, null, null, null, null, null, null),
+  (9905339, 77664, 7, 'Default_Value', 'Default Value', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Default_Value', null, null, null, null, null, null, null),
+  (9905340, 77664, 8, 'Default_ValueText', 'Default ValueText', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Default_ValueText', null, null, null, null, null, null, null),
+  (9905341, 77664, 9, 'IsArray', 'IsArray', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsArray', null, null, null, null, null, null, null),
+  (9905342, 77664, 10, 'IsNullable', 'IsNullable', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsNullable', null, null, null, null, null, null, null),
+  (9905343, 77664, 11, 'IsForClient', 'IsForClient', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsForClient', null, null, null, null, null, null, null),
+  (9905344, 77664, 12, 'IsForServer', 'IsForServer', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsForServer', null, null, null, null, null, null, null),
+  (9905345, 77664, 13, 'RefTable_ID', 'RefTable ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'RefTable_ID', null, null, null, null, null, null, null),
+  (9905346, 77664, 14, 'RefField_ID', 'RefField ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'RefField_ID', null, null, null, null, null, null, null),
+  (9905347, 77664, 15, 'RefWhere', 'RefWhere', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'RefWhere', null, null, null, null, null, null, null),
+  (9905348, 77664, 16, 'RefWhere_ID', 'RefWhere ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'RefWhere_ID', null, null, null, null, null, null, null),
+  (9905349, 77664, 17, 'HintText', 'HintText', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'HintText', null, null, null, null, null, null, null),
+  (9905350, 77664, 18, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null, null),
+  (9905351, 77660, 1, 'PluginParamType_ID', 'PluginParamType ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'PluginParamType_ID', null, null, null, null, null, null, null),
+  (9905352, 77660, 2, 'PluginParamType_Name', 'PluginParamType Name', 0, 18, 100, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'PluginParamType_Name', null, null, null, null, null, null, null),
+  (9905353, 77660, 3, 'Class_ID', 'Class ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Class_ID', null, null, null, null, null, null, null),
+  (9905354, 77660, 4, 'ContextType_ID', 'ContextType ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ContextType_ID', null, null, null, null, null, null, null),
+  (9905355, 77660, 5, 'ResultType_ID', 'ResultType ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ResultType_ID', null, null, null, null, null, null, null),
+  (9905356, 77660, 6, 'Expr_Code', 'Expr Code', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Expr_Code', null, null, null, null, null, null, null),
+  (9905357, 77660, 7, 'RefTable_ID', 'RefTable ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'RefTable_ID', null, null, null, null, null, null, null),
+  (9905358, 77660, 8, 'RefField_ID', 'RefField ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'RefField_ID', null, null, null, null, null, null, null),
+  (9905359, 77660, 9, 'RefWhere_ID', 'RefWhere ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'RefWhere_ID', null, null, null, null, null, null, null),
+  (9905360, 77660, 10, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null, null),
+  (9905362, 77656, 1, 'Plugin_ID', 'Plugin ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Plugin_ID', null, null, null, null, null, null, null),
+  (9905363, 77656, 2, 'Owner_ID', 'Owner ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Owner_ID', null, null, null, null, 9905311, 9905312, 3),
+  (9905364, 77656, 3, 'Container_ID', 'Container ID', 2, 17, 4, 0, 0, 1, 1, 0, 1, 1, 0, 1, 1, null, null, 9905363, 9905313, 2, null, null, null),
+  (9905365, 77656, 4, 'App_ID', 'App ID', 2, 17, 4, 0, 0, 1, 1, 0, 1, 1, 0, 1, 1, null, null, 9905363, 9905315, 2, null, null, null),
+  (9905366, 77656, 5, 'Plugin_Title', 'Plugin Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Plugin_Title', null, null, null, null, null, null, null),
+  (9905367, 77656, 6, 'MDClass_Code', 'MDClass Code', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'MDClass_Code', null, null, null, null, null, null, null),
+  (9905368, 77656, 7, 'Seq_No', 'Seq No', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Seq_No', null, null, null, null, null, null, null),
+  (9905369, 77656, 8, 'PluginType_ID', 'PluginType ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'PluginType_ID', null, null, null, null, null, null, null),
+  (9905370, 77656, 9, 'IsDebug', 'IsDebug', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsDebug', null, null, null, null, null, null, null),
+  (9905371, 77656, 10, 'IsDebugParam', 'IsDebugParam', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsDebugParam', null, null, null, null, null, null, null),
+  (9905372, 77656, 11, 'IsStaticBuild', 'IsStaticBuild', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsStaticBuild', null, null, null, null, null, null, null),
+  (9905373, 77656, 12, 'Replace_Code', 'Replace Code', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Replace_Code', null, null, null, null, null, null, null),
+  (9905374, 77656, 13, 'Debugger_ID', 'Debugger ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Debugger_ID', null, null, null, null, null, null, null),
+  (9905375, 77656, 14, 'IsActive', 'IsActive', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsActive', null, null, null, null, null, null, null),
+  (9905376, 77656, 15, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null, null),
+  (9905377, 77659, 1, 'PluginParam_ID', 'PluginParam ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'PluginParam_ID', null, null, null, null, null, null, null),
+  (9905378, 77659, 2, 'Plugin_ID', 'Plugin ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Plugin_ID', null, null, null, null, null, null, null),
+  (9905379, 77659, 3, 'PluginTypeParam_ID', 'PluginTypeParam ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'PluginTypeParam_ID', null, null, null, null, null, null, null),
+  (9905380, 77659, 4, 'ParamValue', 'ParamValue', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ParamValue', null, null, null, null, null, null, null),
+  (9905382, 77659, 6, 'ArrayIndex', 'ArrayIndex', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ArrayIndex', null, null, null, null, null, null, null),
+  (9905383, 77659, 7, 'IsConstValue', 'IsConstValue', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsConstValue', null, null, null, null, null, null, null),
+  (9905384, 77659, 8, 'TreeLevel', 'TreeLevel', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'TreeLevel', null, null, null, null, null, null, null),
+  (9905385, 77659, 9, 'Parent_ID', 'Parent ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Parent_ID', null, null, null, null, null, null, null),
+  (9905386, 77659, 10, 'ParamExpr_ID', 'ParamExpr ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ParamExpr_ID', null, null, null, null, null, null, null),
+  (9905389, 77659, 13, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null, null),
+  (9905390, 305871, 1, 'PluginParam_ID', 'PluginParam ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'PluginParam_ID', null, null, null, null, null, null, null),
+  (9905391, 305871, 2, 'Plugin_ID', 'Plugin ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Plugin_ID', null, null, null, null, null, null, null),
+  (9905392, 305871, 3, 'PluginTypeParam_ID', 'PluginTypeParam ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'PluginTypeParam_ID', null, null, null, null, null, null, null),
+  (9905393, 305871, 4, 'ParamValue', 'ParamValue', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ParamValue', null, null, null, null, null, null, null),
+  (9905395, 305871, 6, 'ArrayIndex', 'ArrayIndex', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ArrayIndex', null, null, null, null, null, null, null),
+  (9905396, 305871, 7, 'IsConstValue', 'IsConstValue', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsConstValue', null, null, null, null, null, null, null),
+  (9905397, 305871, 8, 'TreeLevel', 'TreeLevel', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'TreeLevel', null, null, null, null, null, null, null),
+  (9905398, 305871, 9, 'Parent_ID', 'Parent ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Parent_ID', null, null, null, null, null, null, null),
+  (9905399, 305871, 10, 'ParamExpr_ID', 'ParamExpr ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ParamExpr_ID', null, null, null, null, null, null, null),
+  (9905402, 305871, 13, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null, null),
+  (9905404, 9905403, 1, 'Obj_ID', 'Obj ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Obj_ID', null, null, null, null, null, null, null),
+  (9905405, 9905403, 2, 'MDClass_Code', 'MDClass Code', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'MDClass_Code', null, null, null, null, null, null, null),
+  (9905406, 9905403, 3, 'Obj_Name', 'Obj Name', 0, 18, 100, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Obj_Name', null, null, null, null, null, null, null),
+  (9905407, 9905403, 4, 'ClientPluginLoader_ID', 'ClientPluginLoader ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ClientPluginLoader_ID', null, null, null, null, null, null, null),
+  (9905408, 9905403, 5, 'ServerPluginLoader_ID', 'ServerPluginLoader ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ServerPluginLoader_ID', null, null, null, null, null, null, null),
+  (9905409, 9905403, 6, 'App_ID', 'App ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'App_ID', null, null, null, null, null, null, null),
+  (9905410, 9905403, 7, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null, null),
+  (9905411, 174186, 1, 'PartialCode_ID', 'PartialCode ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'PartialCode_ID', null, null, null, null, null, null, null),
+  (9905412, 174186, 2, 'Owner_ID', 'Owner ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Owner_ID', null, null, null, null, 9905403, 9905404, 3),
+  (9905413, 174186, 3, 'App_ID', 'App ID', 2, 17, 4, 0, 0, 1, 1, 0, 1, 1, 0, 1, 1, null, null, 9905412, 9905409, 2, null, null, null),
+  (9905414, 174186, 4, 'MDClass_Code', 'MDClass Code', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'MDClass_Code', null, null, null, null, null, null, null),
+  (9905415, 174186, 5, 'IsForClient', 'IsForClient', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsForClient', null, null, null, null, null, null, null),
+  (9905416, 174186, 6, 'CodeText', 'CodeText', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'CodeText', null, null, null, null, null, null, null),
+  (9905417, 174186, 7, 'IsActive', 'IsActive', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsActive', null, null, null, null, null, null, null),
+  (9905418, 174186, 8, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null, null),
+  (9905419, 174948, 1, 'PartialCode_ID', 'PartialCode ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'PartialCode_ID', null, null, null, null, null, null, null),
+  (9905420, 174948, 2, 'Owner_ID', 'Owner ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Owner_ID', null, null, null, null, 9905403, 9905404, 3),
+  (9905421, 174948, 3, 'Container_ID', 'Container ID', 2, 17, 4, 0, 0, 1, 1, 0, 1, 1, 0, 1, 1, null, null, 9905420, 9905404, 2, null, null, null),
+  (9905422, 174948, 4, 'App_ID', 'App ID', 2, 17, 4, 0, 0, 1, 1, 0, 1, 1, 0, 1, 1, null, null, 9905420, 9905409, 2, null, null, null),
+  (9905423, 174948, 5, 'MDClass_Code', 'MDClass Code', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'MDClass_Code', null, null, null, null, null, null, null),
+  (9905424, 174948, 6, 'IsForClient', 'IsForClient', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsForClient', null, null, null, null, null, null, null),
+  (9905425, 174948, 7, 'CodeText', 'CodeText', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'CodeText', null, null, null, null, null, null, null),
+  (9905426, 174948, 8, 'IsActive', 'IsActive', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsActive', null, null, null, null, null, null, null),
+  (9905427, 174948, 9, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null, null),
+  (9905428, 333202, 1, 'Class_ID', 'Class ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Class_ID', null, null, null, null, null, null, null),
+  (9905429, 333202, 2, 'Assembly_ID', 'Assembly ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Assembly_ID', null, null, null, null, 9905308, 9905309, 3),
+  (9905430, 333202, 3, 'Assembly_Name', 'Assembly Name', 2, 18, 100, 0, 0, 1, 1, 0, 1, 1, 0, 1, 1, null, null, 9905429, 9905310, 2, null, null, null),
+  (9905431, 333202, 4, 'ClassType_ID', 'ClassType ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ClassType_ID', null, null, null, null, null, null, null),
+  (9905432, 333202, 5, 'ClassName', 'ClassName', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ClassName', null, null, null, null, null, null, null),
+  (9905433, 333202, 6, 'ClassTitle', 'ClassTitle', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'ClassTitle', null, null, null, null, null, null, null),
+  (9905434, 333202, 7, 'ScriptText', 'ScriptText', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ScriptText', null, null, null, null, null, null, null),
+  (9905435, 333202, 8, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null, null),
+  (9905436, 77563, 1, 'ClassType_ID', 'ClassType ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'ClassType_ID', null, null, null, null, null, null, null),
+  (9905437, 77563, 2, 'ClassType_Name', 'ClassType Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ClassType_Name', null, null, null, null, null, null, null),
+  (9905438, 77563, 3, 'ClassType_Title', 'ClassType Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'ClassType_Title', null, null, null, null, null, null, null),
+  (9905439, 77563, 4, 'InterfaceName', 'InterfaceName', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'InterfaceName', null, null, null, null, null, null, null),
+  (9905440, 77563, 5, 'HandleClass_ID', 'HandleClass ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'HandleClass_ID', null, null, null, null, null, null, null),
+  (9905441, 77563, 6, 'DynamicDll_ID', 'DynamicDll ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'DynamicDll_ID', null, null, null, null, null, null, null),
+  (9905442, 77563, 7, 'Expr_Code', 'Expr Code', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Expr_Code', null, null, null, null, null, null, null),
+  (9905443, 77563, 8, 'RefFields', 'RefFields', 0, 19, 200, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'RefFields', null, null, null, null, null, null, null),
+  (9905444, 77563, 9, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null, null),
+  (9905445, 77563, 10, 'ClassCount', 'ClassCount', 1, 267, 4, 0, 0, 1, 1, 0, 1, 1, 0, 1, 1, null, 'select count(*) from mdClass x where x.ClassType_ID = <ClassType_ID>', null, null, null, null, null, null);
+insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID) values
+  (9907054, 'mdPluginParamType_Edit', 'Parameter types', 9907055, 0, 9, 0, 0, 302, 301, 0, 0),
+  (9907077, 'mdClassType_Edit', 'Class types', 9907078, 0, 9, 0, 0, 302, 301, 0, 0);
+insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID, Timestamp) values
+  (16325, 'mdPluginType_Edit', 'Plugin types', 9907049, 0, 9, 0, 0, 302, 301, 0, 0, 44315),
+  (16319, 'mdPlugin_Edit', 'Plugins', 9907056, 0, 9, 0, 0, 302, 301, 0, 0, 44313),
+  (175119, 'mdPartialCode_Edit', 'Partial code', 9907069, 0, 9, 0, 0, 302, 301, 0, 0, 44353),
+  (333226, 'mdClass_Base', 'Classes', 9907071, 0, 9, 0, 1, 302, 301, 0, 0, 44419),
+  (223734, 'mdClass_Edit', 'Classes', 9907075, 0, 9, 333226, 0, 302, 301, 0, 0, 44385),
+  (2014555, 'mdSupportPluginSocket', 'Plugin hosts', 9907079, 0, 9, 0, 0, 302, 301, 0, 0, 44427);
+insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code) values
+  (9907049, 16325, 9905321, 'Main', 'Main', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907050, 16325, 9905316, 'Group', 'Group', 0, 2, 0, 1, 1, 1, 1, 0, 0, 0),
+  (9907055, 9907054, 77660, 'mdPluginParamType', 'mdPluginParamType', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907056, 16319, 77656, 'mdPlugin', 'mdPlugin', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907069, 175119, 174186, 'PartialCode', 'PartialCode', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907071, 333226, 333202, 'mdClass', 'mdClass', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907075, 223734, 333202, 'mdClass', 'mdClass', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907078, 9907077, 77563, 'mdClassType', 'mdClassType', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907079, 2014555, 9905403, 'MTable', 'MTable', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0);
+insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, MasterFieldMap, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code) values
+  (9907051, 16325, 77664, 'Param', 'Param', 9907049, 'PluginType_ID=PluginType_ID', 3, 0, 1, 1, 1, 1, 1, 1, 0),
+  (9907057, 16319, 77659, 'mdPluginParam', 'mdPluginParam', 9907056, 'Plugin_ID=Plugin_ID', 2, 0, 1, 1, 1, 1, 1, 1, 0);
+insert into mdFunction (Function_ID, Entity_ID, Function_No, Function_Name, Function_Title, FuncType_ID, ETable_ID, IsUpdateFunc, IsTransaction, IsClientSide, IsServerSide, IsSaveFirst, Refresh_Code, Context_Code, ParamSelect_Code, ParamTable_ID, Permission_ID, IsActive) values
+  (9907052, 16325, 1, 'ResetParams', 'Reset the parameters of the plugins', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
+  (9907053, 16325, 2, 'GeneraterPatch', 'Patch', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
+  (9907058, 16319, 1, 'GenerateClass', 'Generate the class', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
+  (9907059, 16319, 2, 'QueryByContainer', 'Plugins of the host', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907060, 16319, 3, 'CopyByID', 'Copy a plugin', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907061, 16319, 4, 'ProjectClient', 'Client project', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
+  (9907062, 16319, 5, 'ProjectServer', 'Server project', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
+  (9907063, 16319, 6, 'GeneratAll', 'Generate all', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
+  (9907064, 16319, 7, 'CodeEdit', 'Edit the code', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907065, 16319, 8, 'Class', 'Classes', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907066, 16319, 9, 'ArrayItemAdd', 'Add an item', 16, 9907057, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907067, 16319, 10, 'CopyByOwnerID', 'Copy to another owner', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907068, 16319, 11, 'PartialCodeManage', 'Partial code', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907070, 175119, 1, 'CodeEdit', 'Edit the code', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907072, 333226, 1, 'CodeEdit', 'Edit the code', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907073, 333226, 2, 'Compile', 'Compile', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907074, 333226, 3, 'Check', 'Check', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907076, 223734, 1, 'FromPlugin', 'Plugins of the class', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907080, 2014555, 1, 'Recompile', 'Socket code', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1);
+-- apps, their assemblies (with the classes and compiled images of each), the deploy of the dynamic assemblies, documents of a model object
+create table mdDocument (Document_ID int primary key, Owner_ID int, MDClass_Code int, FileName nvarchar(400), FileContent varbinary(max), Timestamp rowversion);
+insert into mdTable (Table_ID, Table_Name, Table_Title, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable) values
+  (9905480, 'mdDeploy', 'Deploy', 3, 1, 9, 0, 0, 0, 1, 0, 0);
+insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable, Timestamp) values
+  (77639, 'mdApp_Edit', 'Apps', 'mdApp', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43048),
+  (119531, 'mdApp_AddBox', 'New app', 'mdApp', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43076),
+  (77542, 'mdAssembly_Edit', 'Assemblies', 'mdAssembly', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43009),
+  (77543, 'mdAssemblyImage', 'Compiled images', 'mdAssemblyVersion', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43010),
+  (300058, 'mdDocument', 'Documents', 'mdDocument', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43183),
+  (298496, 'mdDocument_Edit', 'Documents', 'mdDocument', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43181);
+insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsTitleField, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName, SelectExpr) values
+  (9905446, 77639, 1, 'App_ID', 'App ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'App_ID', null),
+  (9905447, 77639, 2, 'App_Name', 'App Name', 0, 18, 100, 0, 0, 1, 0, 0, 1, 1, 1, 1, 1, 'App_Name', null),
+  (9905448, 77639, 3, 'App_Title', 'App Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'App_Title', null),
+  (9905449, 77639, 4, 'ClientDll_ID', 'ClientDll ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ClientDll_ID', null),
+  (9905450, 77639, 5, 'ServerDll_ID', 'ServerDll ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ServerDll_ID', null),
+  (9905451, 77639, 6, 'CommDll_ID', 'CommDll ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'CommDll_ID', null),
+  (9905452, 77639, 7, 'WorkbenchForm_ID', 'WorkbenchForm ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'WorkbenchForm_ID', null),
+  (9905453, 77639, 8, 'MainMenuForm_ID', 'MainMenuForm ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'MainMenuForm_ID', null),
+  (9905454, 77639, 9, 'Vendor_UID', 'Vendor UID', 0, 22, 16, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Vendor_UID', null),
+  (9905455, 77639, 10, 'UUID', 'UUID', 0, 22, 16, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'UUID', null),
+  (9905456, 77639, 11, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null),
+  (9905457, 119531, 1, 'App_ID', 'App ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'App_ID', null),
+  (9905458, 119531, 2, 'App_Name', 'App Name', 0, 18, 100, 0, 0, 1, 0, 0, 1, 1, 1, 1, 1, 'App_Name', null),
+  (9905459, 119531, 3, 'App_Title', 'App Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'App_Title', null),
+  (9905460, 119531, 4, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null),
+  (9905461, 77542, 1, 'Assembly_ID', 'Assembly ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Assembly_ID', null),
+  (9905462, 77542, 2, 'Assembly_Name', 'Assembly Name', 0, 18, 100, 0, 0, 1, 0, 0, 1, 1, 1, 1, 1, 'Assembly_Name', null),
+  (9905463, 77542, 3, 'Assembly_Title', 'Assembly Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Assembly_Title', null),
+  (9905464, 77542, 4, 'App_ID', 'App ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'App_ID', null),
+  (9905465, 77542, 5, 'DllType_Code', 'DllType Code', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'DllType_Code', null),
+  (9905466, 77542, 6, 'IsDynamic', 'IsDynamic', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsDynamic', null),
+  (9905467, 77542, 7, 'Location_Code', 'Location Code', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Location_Code', null),
+  (9905468, 77542, 8, 'NameSpace', 'NameSpace', 0, 19, 200, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'NameSpace', null),
+  (9905469, 77542, 9, 'UsingNameSpaces', 'UsingNameSpaces', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'UsingNameSpaces', null),
+  (9905470, 77542, 10, 'DesignDoc', 'DesignDoc', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'DesignDoc', null),
+  (9905471, 77542, 11, 'UUID', 'UUID', 0, 22, 16, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'UUID', null),
+  (9905472, 77542, 12, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null),
+  (9905473, 77542, 13, 'ClassNums', 'ClassNums', 1, 267, 4, 0, 0, 1, 1, 0, 1, 1, 0, 1, 1, null, 'select count(*) from mdClass x where x.Assembly_ID = <Assembly_ID>'),
+  (9905474, 77543, 1, 'Assembly_ID', 'Assembly ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Assembly_ID', null),
+  (9905475, 77543, 2, 'DeployVersion', 'DeployVersion', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'DeployVersion', null),
+  (9905476, 77543, 3, 'Deploy_Time', 'Deploy Time', 0, 20, 8, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Deploy_Time', null),
+  (9905477, 77543, 4, 'RecVersion', 'RecVersion', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'RecVersion', null),
+  (9905478, 77543, 5, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null),
+  (9905479, 77543, 6, 'ClassNums', 'ClassNums', 1, 267, 4, 0, 0, 1, 1, 0, 1, 1, 0, 1, 1, null, 'select count(*) from mdClass x where x.Assembly_ID = <Assembly_ID>'),
+  (9905481, 9905480, 1, 'Deploy_ID', 'Deploy ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Deploy_ID', null),
+  (9905482, 9905480, 2, 'IsDesigning', 'IsDesigning', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsDesigning', null),
+  (9905483, 9905480, 3, 'DBVersion', 'DBVersion', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'DBVersion', null),
+  (9905484, 300058, 1, 'Document_ID', 'Document ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Document_ID', null),
+  (9905485, 300058, 2, 'Owner_ID', 'Owner ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Owner_ID', null),
+  (9905486, 300058, 3, 'MDClass_Code', 'MDClass Code', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'MDClass_Code', null),
+  (9905487, 300058, 4, 'FileName', 'FileName', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'FileName', null),
+  (9905488, 300058, 5, 'FileContent', 'FileContent', 0, 264, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'FileContent', null),
+  (9905489, 300058, 6, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null),
+  (9905490, 298496, 1, 'Document_ID', 'Document ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Document_ID', null),
+  (9905491, 298496, 2, 'Owner_ID', 'Owner ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Owner_ID', null),
+  (9905492, 298496, 3, 'MDClass_Code', 'MDClass Code', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'MDClass_Code', null),
+  (9905493, 298496, 4, 'FileName', 'FileName', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'FileName', null),
+  (9905494, 298496, 5, 'FileContent', 'FileContent', 0, 264, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'FileContent', null),
+  (9905495, 298496, 6, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null);
+insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID) values
+  (9907088, 'mdApp_AddBox', 'New app', 9907089, 0, 9, 0, 0, 302, 301, 0, 0),
+  (9907098, 'mdAssemblyImage', 'Compiled images', 9907099, 0, 9, 0, 0, 302, 301, 0, 0),
+  (9907103, 'mdDocument', 'Documents', 9907104, 0, 9, 0, 0, 302, 301, 0, 0),
+  (9907105, 'mdDocument_Edit', 'Documents', 9907106, 0, 9, 0, 0, 302, 301, 0, 0);
+insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID, Timestamp) values
+  (16310, 'mdApp', 'Apps', 9907081, 0, 9, 0, 0, 302, 301, 0, 0, 44310),
+  (333224, 'mdApp.Edit', 'App', 9907083, 0, 9, 0, 0, 302, 301, 0, 0, 44418),
+  (16242, 'mdAssembly_Edit', 'Assemblies', 9907091, 0, 9, 0, 0, 302, 301, 0, 0, 44292),
+  (16266, 'mdDeploy', 'Deploy', 9907100, 0, 9, 0, 0, 302, 301, 0, 0, 44298);
+insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code) values
+  (9907081, 16310, 77639, 'mdApp', 'mdApp', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907083, 333224, 77639, 'mdApp', 'mdApp', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907089, 9907088, 119531, 'mdApp', 'mdApp', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907091, 16242, 77542, 'mdAssembly', 'mdAssembly', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907099, 9907098, 77543, 'mdAssemblyImage', 'mdAssemblyImage', 0, 1, 1, 1, 0, 0, 0, 1, 0, 0),
+  (9907100, 16266, 9905480, 'mdDeploy', 'mdDeploy', 0, 1, 1, 1, 1, 1, 1, 0, 0, 0),
+  (9907104, 9907103, 300058, 'mdDocument', 'mdDocument', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907106, 9907105, 298496, 'mdDocument', 'mdDocument', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0);
+insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, MasterFieldMap, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code) values
+  (9907084, 333224, 77542, 'mdAssembly', 'mdAssembly', 9907083, 'App_ID=App_ID', 2, 0, 1, 1, 1, 1, 1, 1, 0),
+  (9907092, 16242, 333202, 'mdClass', 'mdClass', 9907091, 'Assembly_ID=Assembly_ID', 2, 0, 1, 1, 1, 1, 1, 1, 0);
+insert into mdFunction (Function_ID, Entity_ID, Function_No, Function_Name, Function_Title, FuncType_ID, ETable_ID, IsUpdateFunc, IsTransaction, IsClientSide, IsServerSide, IsSaveFirst, Refresh_Code, Context_Code, ParamSelect_Code, ParamTable_ID, Permission_ID, IsActive) values
+  (9907082, 16310, 1, 'Insert', 'New app', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907085, 333224, 1, 'Insert', 'New app', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907086, 333224, 2, 'ExportModel', 'Export the model', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
+  (9907087, 333224, 3, 'ImportModel', 'Import a model', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
+  (9907090, 9907088, 1, 'Confirm', 'OK', 16, 0, 0, 0, 1, 0, 1, 0, 0, 0, 0, 0, 1),
+  (9907093, 16242, 1, 'Project', 'Project', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907094, 16242, 2, 'View', 'View', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907095, 16242, 3, 'DeployAll', 'Deploy all', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
+  (9907096, 16242, 4, 'DeployOne', 'Deploy', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
+  (9907097, 16242, 5, 'CompileImage', 'Compiled images', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907101, 16266, 1, 'Deploy', 'Deploy', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
+  (9907102, 16266, 2, 'Download', 'Download', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1);
+-- tickets (a request to a developer, with its passing on from one developer to another), the developers, the permissions that
+-- the functions need, the responsibilities (classes of class type 8) of the developers
+create table mdTicket (Ticket_ID int primary key, Parent_ID int, Ticket_Title nvarchar(200), Content nvarchar(max), User_ID int, CreateUser_ID int,
+  Create_Time datetime, Form_Name nvarchar(100), Entity_Name nvarchar(100), Table_Name nvarchar(100), IsClosed bit, Timestamp rowversion);
+create table mdTicketProcess (TicketProcess_ID int primary key, Ticket_ID int, FromUser_ID int, ToUser_ID int, Send_Time datetime, Content nvarchar(max),
+  Timestamp rowversion);
+create table mdResp (Resp_ID int primary key, User_ID int, Class_ID int, Resp_Title nvarchar(200), Timestamp rowversion);
+insert into mdTable (Table_ID, Table_Name, Table_Title, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable) values
+  (9905530, 'mdTicket_Cond', 'Ticket query', 3, 1, 9, 0, 0, 0, 1, 0, 0);
+insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable, Timestamp) values
+  (9905496, 'mdUser_Ref', 'Developers', 'mdUser', 0, 1, 9, 0, 61, 0, 1, 0, 1, null),
+  (77691, 'mdTicket_Edit', 'Tickets', 'mdTicket', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43068),
+  (77692, 'mdTicketProcess', 'Passing on', 'mdTicketProcess', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43069),
+  (333222, 'mdTicketProcess_Add', 'Pass on', 'mdTicketProcess', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43208),
+  (9905534, 'mdUser_Edit', 'Developers', 'mdUser', 0, 1, 9, 0, 61, 0, 1, 0, 1, null),
+  (77677, 'mdResp', 'Responsibilities', 'mdResp', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43064);
+insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsTitleField, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName, SelectExpr, Parent_ID, LookupField_ID, LookupType_Code, RefTable_ID, RefField_ID, RefTable_Code) values
+  (9905497, 9905496, 1, 'User_ID', 'User ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'User_ID', null, null, null, null, null, null, null),
+  (9905498, 9905496, 2, 'User_No', 'User No', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'User_No', null, null, null, null, null, null, null),
+  (9905499, 9905496, 3, 'User_Name', 'User Name', 0, 18, 100, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'User_Name', null, null, null, null, null, null, null),
+  (9905500, 77691, 1, 'Ticket_ID', 'Ticket ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Ticket_ID', null, null, null, null, null, null, null),
+  (9905501, 77691, 2, 'Parent_ID', 'Parent ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Parent_ID', null, null, null, null, null, null, null),
+  (9905502, 77691, 3, 'Ticket_Title', 'Ticket Title', 0, 19, 200, 0, 0, 1, 0, 1, 1, 1, 1, 1, 1, 'Ticket_Title', null, null, null, null, null, null, null),
+  (9905503, 77691, 4, 'Content', 'Content', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Content', null, null, null, null, null, null, null),
+  (9905504, 77691, 5, 'User_ID', 'User ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'User_ID', null, null, null, null, 9905496, 9905497, 3),
+  (9905505, 77691, 6, 'User_Name', 'User Name', 2, 18, 100, 0, 0, 1, 1, 0, 1, 1, 0, 1, 1, null, null, 9905504, 9905499, 2, null, null, null),
+  (9905506, 77691, 7, 'CreateUser_ID', 'CreateUser ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'CreateUser_ID', null, null, null, null, null, null, null),
+  (9905507, 77691, 8, 'Create_Time', 'Create Time', 0, 20, 8, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Create_Time', null, null, null, null, null, null, null),
+  (9905508, 77691, 9, 'Form_Name', 'Form Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Form_Name', null, null, null, null, null, null, null),
+  (9905509, 77691, 10, 'Entity_Name', 'Entity Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Entity_Name', null, null, null, null, null, null, null),
+  (9905510, 77691, 11, 'Table_Name', 'Table Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Table_Name', null, null, null, null, null, null, null),
+  (9905511, 77691, 12, 'IsClosed', 'IsClosed', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsClosed', null, null, null, null, null, null, null),
+  (9905512, 77691, 13, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null, null),
+  (9905513, 77691, 14, 'ChildCount', 'ChildCount', 1, 267, 4, 0, 0, 1, 1, 0, 1, 1, 0, 1, 1, null, 'select count(*) from mdTicket x where x.Parent_ID = <Ticket_ID>', null, null, null, null, null, null),
+  (9905514, 77692, 1, 'TicketProcess_ID', 'TicketProcess ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'TicketProcess_ID', null, null, null, null, null, null, null),
+  (9905515, 77692, 2, 'Ticket_ID', 'Ticket ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Ticket_ID', null, null, null, null, null, null, null),
+  (9905516, 77692, 3, 'FromUser_ID', 'FromUser ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'FromUser_ID', null, null, null, null, null, null, null),
+  (9905517, 77692, 4, 'ToUser_ID', 'ToUser ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ToUser_ID', null, null, null, null, 9905496, 9905497, 3),
+  (9905518, 77692, 5, 'User_Name', 'User Name', 2, 18, 100, 0, 0, 1, 1, 0, 1, 1, 0, 1, 1, null, null, 9905517, 9905499, 2, null, null, null),
+  (9905519, 77692, 6, 'Send_Time', 'Send Time', 0, 20, 8, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Send_Time', null, null, null, null, null, null, null),
+  (9905520, 77692, 7, 'Content', 'Content', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Content', null, null, null, null, null, null, null),
+  (9905521, 77692, 8, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null, null),
+  (9905522, 333222, 1, 'TicketProcess_ID', 'TicketProcess ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'TicketProcess_ID', null, null, null, null, null, null, null),
+  (9905523, 333222, 2, 'Ticket_ID', 'Ticket ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Ticket_ID', null, null, null, null, null, null, null),
+  (9905524, 333222, 3, 'FromUser_ID', 'FromUser ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'FromUser_ID', null, null, null, null, null, null, null),
+  (9905525, 333222, 4, 'ToUser_ID', 'ToUser ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ToUser_ID', null, null, null, null, 9905496, 9905497, 3),
+  (9905526, 333222, 5, 'User_Name', 'User Name', 2, 18, 100, 0, 0, 1, 1, 0, 1, 1, 0, 1, 1, null, null, 9905525, 9905499, 2, null, null, null),
+  (9905527, 333222, 6, 'Send_Time', 'Send Time', 0, 20, 8, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Send_Time', null, null, null, null, null, null, null),
+  (9905528, 333222, 7, 'Content', 'Content', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Content', null, null, null, null, null, null, null),
+  (9905529, 333222, 8, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null, null),
+  (9905531, 9905530, 1, 'Cond_ID', 'Cond ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Cond_ID', null, null, null, null, null, null, null),
+  (9905532, 9905530, 2, 'User_ID', 'User ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'User_ID', null, null, null, null, null, null, null),
+  (9905533, 9905530, 3, 'IsClosed', 'IsClosed', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsClosed', null, null, null, null, null, null, null),
+  (9905535, 9905534, 1, 'User_ID', 'User ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'User_ID', null, null, null, null, null, null, null),
+  (9905536, 9905534, 2, 'User_No', 'User No', 0, 18, 100, 0, 0, 1, 0, 0, 1, 1, 1, 1, 1, 'User_No', null, null, null, null, null, null, null),
+  (9905537, 9905534, 3, 'User_Name', 'User Name', 0, 18, 100, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'User_Name', null, null, null, null, null, null, null),
+  (9905538, 9905534, 4, 'Password', 'Password', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Password', null, null, null, null, null, null, null),
+  (9905539, 9905534, 5, 'IsActive', 'IsActive', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsActive', null, null, null, null, null, null, null),
+  (9905540, 9905534, 6, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null, null),
+  (9905541, 77677, 1, 'Resp_ID', 'Resp ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Resp_ID', null, null, null, null, null, null, null),
+  (9905542, 77677, 2, 'User_ID', 'User ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'User_ID', null, null, null, null, null, null, null),
+  (9905543, 77677, 3, 'Class_ID', 'Class ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Class_ID', null, null, null, null, null, null, null),
+  (9905544, 77677, 4, 'Resp_Title', 'Resp Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Resp_Title', null, null, null, null, null, null, null),
+  (9905545, 77677, 5, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp', null, null, null, null, null, null, null);
+insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID, Timestamp) values
+  (16349, 'mdTicket', 'Tickets', 9907107, 0, 9, 0, 0, 302, 301, 0, 0, 44317),
+  (16350, 'mdTicketProcess_Add', 'Pass a ticket on', 9907112, 0, 9, 0, 0, 302, 301, 0, 0, 44318),
+  (190040, 'mdUser_Edit', 'Developers', 9907114, 0, 9, 0, 0, 302, 301, 0, 0, 44372);
+insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code) values
+  (9907107, 16349, 77691, 'mdTicket', 'mdTicket', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907109, 16349, 9905530, 'Cond', 'Cond', 0, 3, 0, 1, 1, 1, 1, 0, 0, 0),
+  (9907112, 16350, 333222, 'mdTicketProcess', 'mdTicketProcess', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907114, 190040, 9905534, 'mdUser', 'mdUser', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0);
+insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, MasterFieldMap, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code) values
+  (9907108, 16349, 77692, 'Process', 'Process', 9907107, 'Ticket_ID=Ticket_ID', 2, 0, 1, 0, 0, 0, 1, 1, 0),
+  (9907115, 190040, 77677, 'mdResp', 'mdResp', 9907114, 'User_ID=User_ID', 2, 0, 1, 1, 1, 1, 1, 1, 0);
+insert into mdFunction (Function_ID, Entity_ID, Function_No, Function_Name, Function_Title, FuncType_ID, ETable_ID, IsUpdateFunc, IsTransaction, IsClientSide, IsServerSide, IsSaveFirst, Refresh_Code, Context_Code, ParamSelect_Code, ParamTable_ID, Permission_ID, IsActive) values
+  (9907110, 16349, 1, 'PassTicket', 'Pass on', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907111, 16349, 2, 'Query', 'Query', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907113, 16350, 1, 'Confirm', 'OK', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907116, 190040, 1, 'InjectUser', 'Make a user', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1);
+-- tools: the export of a form's data (with its conditions), the caches of the server, the query of a form's data (QBE), translated values
+-- of the fields (culture), inner tools (the next ids of the sections), report templates
+create table mdCulture (Culture_ID int primary key, Culture_Name nvarchar(100), Culture_Title nvarchar(200), Timestamp rowversion);
+create table mdCultureField (CultureField_ID int primary key, Table_ID int, Field_ID int, Table_Name nvarchar(100), Field_Name nvarchar(100),
+  Timestamp rowversion);
+create table mdCultureValue (CultureValue_ID int primary key, CultureField_ID int, Culture_ID int, Rec_ID int, OrgValue nvarchar(max),
+  Value nvarchar(max), Timestamp rowversion);
+create table mdCReport (CReport_ID int primary key, Form_ID int, CReport_Title nvarchar(200), Content nvarchar(max), Timestamp rowversion);
+insert into mdTable (Table_ID, Table_Name, Table_Title, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable) values
+  (9905551, 'mdDataExport_Table', 'Tables', 3, 1, 9, 0, 0, 0, 1, 0, 0),
+  (9905560, 'mdDataExport_Field', 'Fields', 3, 1, 9, 0, 0, 0, 1, 0, 0),
+  (9905567, 'mdCacheManage_ServerItem', 'Server caches', 3, 1, 9, 0, 0, 0, 1, 0, 0),
+  (9905575, 'mdQueryTable', 'Tables', 3, 1, 9, 0, 0, 0, 1, 0, 0),
+  (9905588, 'mdOrderField', 'Fields to order by', 3, 1, 9, 0, 0, 0, 1, 0, 0),
+  (9905594, 'mdOrderFieldAdded', 'Order', 3, 1, 9, 0, 0, 0, 1, 0, 0),
+  (9905602, 'mdQueryInfo', 'Query', 3, 1, 9, 0, 0, 0, 1, 0, 0),
+  (9905642, 'mdCultureField_Value', 'Values', 3, 1, 9, 0, 0, 0, 1, 0, 0),
+  (9905646, 'mdInnerTool', 'Inner tools', 3, 1, 9, 0, 0, 0, 1, 0, 0);
+insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable, Timestamp) values
+  (296358, 'mdDataExport_Cond', 'Export', null, 3, 1, 9, 0, 0, 0, 1, 0, 0, 43178),
+  (77672, 'mdQueryTableField', 'Conditions', null, 3, 1, 9, 0, 0, 0, 1, 0, 0, 43062),
+  (9905605, 'mymda_QBE', 'Saved queries', 'mymda_QBE', 0, 10, 9, 0, 61, 0, 1, 0, 1, null),
+  (329669, 'mymda_RecSaving_Edit', 'Saved records', 'mymda_RecSaving', 0, 10, 9, 0, 61, 0, 1, 0, 1, 43201),
+  (9905622, 'mdCulture', 'Cultures', 'mdCulture', 0, 1, 9, 0, 61, 0, 1, 0, 1, null),
+  (9905627, 'mdCultureField', 'Translated fields', 'mdCultureField', 0, 1, 9, 0, 61, 0, 1, 0, 1, null),
+  (9905634, 'mdCultureValue', 'Translated values', 'mdCultureValue', 0, 1, 9, 0, 61, 0, 1, 0, 1, null),
+  (9905648, 'mymda_ID', 'Next ids', 'mymda_ID', 0, 1, 9, 0, 61, 0, 1, 0, 1, null),
+  (77568, 'mdCReport', 'Report templates', 'mdCReport', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43018);
+insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsTitleField, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName) values
+  (9905546, 296358, 1, 'Cond_ID', 'Cond ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Cond_ID'),
+  (9905547, 296358, 2, 'ExportFileName', 'ExportFileName', 0, 265, 0, 0, 0, 1, 0, 0, 1, 1, 1, 1, 1, 'ExportFileName'),
+  (9905548, 296358, 3, 'DataExportOption', 'DataExportOption', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'DataExportOption'),
+  (9905549, 296358, 4, 'ExportRecRange', 'ExportRecRange', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ExportRecRange'),
+  (9905550, 296358, 5, 'ExportStyle', 'ExportStyle', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ExportStyle'),
+  (9905552, 9905551, 1, 'ETable_ID', 'ETable ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'ETable_ID'),
+  (9905553, 9905551, 2, 'Sele_Flag', 'Sele Flag', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Sele_Flag'),
+  (9905554, 9905551, 3, 'Seq_No', 'Seq No', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Seq_No'),
+  (9905555, 9905551, 4, 'Entity_ID', 'Entity ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Entity_ID'),
+  (9905556, 9905551, 5, 'EntityTable_Title', 'EntityTable Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'EntityTable_Title'),
+  (9905557, 9905551, 6, 'Table_ID', 'Table ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Table_ID'),
+  (9905558, 9905551, 7, 'ExportFields', 'ExportFields', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ExportFields'),
+  (9905559, 9905551, 8, 'MasterETableID', 'MasterETableID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'MasterETableID'),
+  (9905561, 9905560, 1, 'Field_ID', 'Field ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Field_ID'),
+  (9905562, 9905560, 2, 'Sele_Flag', 'Sele Flag', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Sele_Flag'),
+  (9905563, 9905560, 3, 'ETable_ID', 'ETable ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ETable_ID'),
+  (9905564, 9905560, 4, 'Field_No', 'Field No', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Field_No'),
+  (9905565, 9905560, 5, 'Field_Name', 'Field Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Field_Name'),
+  (9905566, 9905560, 6, 'Field_Title', 'Field Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Field_Title'),
+  (9905568, 9905567, 1, 'CacheName', 'CacheName', 0, 19, 200, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'CacheName'),
+  (9905569, 9905567, 2, 'CacheType', 'CacheType', 0, 19, 200, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'CacheType'),
+  (9905570, 9905567, 3, 'CacheSize', 'CacheSize', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'CacheSize'),
+  (9905571, 9905567, 4, 'LastUpdateTime', 'LastUpdateTime', 0, 20, 8, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'LastUpdateTime'),
+  (9905572, 9905567, 5, 'LastAccessTime', 'LastAccessTime', 0, 20, 8, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'LastAccessTime'),
+  (9905573, 9905567, 6, 'KeepSeconds', 'KeepSeconds', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'KeepSeconds'),
+  (9905574, 9905567, 7, 'StorageType', 'StorageType', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'StorageType'),
+  (9905576, 9905575, 1, 'ETable_ID', 'ETable ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'ETable_ID'),
+  (9905577, 9905575, 2, 'ETable_Title', 'ETable Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'ETable_Title'),
+  (9905578, 9905575, 3, 'ETable_Name', 'ETable Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ETable_Name'),
+  (9905579, 9905575, 4, 'Table_ID', 'Table ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Table_ID'),
+  (9905580, 77672, 1, 'QueryField_ID', 'QueryField ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'QueryField_ID'),
+  (9905581, 77672, 2, 'ETable_ID', 'ETable ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ETable_ID'),
+  (9905582, 77672, 3, 'Table_ID', 'Table ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Table_ID'),
+  (9905583, 77672, 4, 'Field_Name', 'Field Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Field_Name'),
+  (9905584, 77672, 5, 'Field_Title', 'Field Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Field_Title'),
+  (9905585, 77672, 6, 'isReverse', 'isReverse', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'isReverse'),
+  (9905586, 77672, 7, 'Conditions', 'Conditions', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Conditions'),
+  (9905587, 77672, 8, 'QueryValue', 'QueryValue', 0, 19, 200, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'QueryValue'),
+  (9905589, 9905588, 1, 'OrderField_ID', 'OrderField ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'OrderField_ID'),
+  (9905590, 9905588, 2, 'OrderTable_ID', 'OrderTable ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'OrderTable_ID'),
+  (9905591, 9905588, 3, 'OrderField_No', 'OrderField No', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'OrderField_No'),
+  (9905592, 9905588, 4, 'OrderField_Name', 'OrderField Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'OrderField_Name'),
+  (9905593, 9905588, 5, 'OrderField_Title', 'OrderField Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'OrderField_Title'),
+  (9905595, 9905594, 1, 'OrderField_ID', 'OrderField ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'OrderField_ID'),
+  (9905596, 9905594, 2, 'OrderTable_ID', 'OrderTable ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'OrderTable_ID'),
+  (9905597, 9905594, 3, 'OrderField_No', 'OrderField No', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'OrderField_No'),
+  (9905598, 9905594, 4, 'OrderField_Name', 'OrderField Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'OrderField_Name'),
+  (9905599, 9905594, 5, 'OrderField_Title', 'OrderField Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'OrderField_Title'),
+  (9905600, 9905594, 6, 'OrderBy_Name', 'OrderBy Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'OrderBy_Name'),
+  (9905601, 9905594, 7, 'OrderBy_Title', 'OrderBy Title', 0, 19, 200, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'OrderBy_Title'),
+  (9905603, 9905602, 1, 'QueryInfo_ID', 'QueryInfo ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'QueryInfo_ID'),
+  (9905604, 9905602, 2, 'Query_WhereInfo', 'Query WhereInfo', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Query_WhereInfo'),
+  (9905606, 9905605, 1, 'QBE_ID', 'QBE ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'QBE_ID'),
+  (9905607, 9905605, 2, 'Entity_ID', 'Entity ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Entity_ID'),
+  (9905608, 9905605, 3, 'Role_ID', 'Role ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Role_ID'),
+  (9905609, 9905605, 4, 'User_ID', 'User ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'User_ID'),
+  (9905610, 9905605, 5, 'UserRank_Code', 'UserRank Code', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'UserRank_Code'),
+  (9905611, 9905605, 6, 'QBE_Title', 'QBE Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'QBE_Title'),
+  (9905612, 9905605, 7, 'QBEValue', 'QBEValue', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'QBEValue'),
+  (9905613, 9905605, 8, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp'),
+  (9905614, 329669, 1, 'RecSaving_ID', 'RecSaving ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'RecSaving_ID'),
+  (9905615, 329669, 2, 'Table_ID', 'Table ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Table_ID'),
+  (9905616, 329669, 3, 'User_ID', 'User ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'User_ID'),
+  (9905617, 329669, 4, 'RecType_Code', 'RecType Code', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'RecType_Code'),
+  (9905618, 329669, 5, 'SavingProj_Title', 'SavingProj Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'SavingProj_Title'),
+  (9905619, 329669, 6, 'RecValue', 'RecValue', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'RecValue'),
+  (9905620, 329669, 7, 'IsPrefer', 'IsPrefer', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsPrefer'),
+  (9905621, 329669, 8, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp'),
+  (9905623, 9905622, 1, 'Culture_ID', 'Culture ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Culture_ID'),
+  (9905624, 9905622, 2, 'Culture_Name', 'Culture Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Culture_Name'),
+  (9905625, 9905622, 3, 'Culture_Title', 'Culture Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Culture_Title'),
+  (9905626, 9905622, 4, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp'),
+  (9905628, 9905627, 1, 'CultureField_ID', 'CultureField ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'CultureField_ID'),
+  (9905629, 9905627, 2, 'Table_ID', 'Table ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Table_ID'),
+  (9905630, 9905627, 3, 'Field_ID', 'Field ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Field_ID'),
+  (9905631, 9905627, 4, 'Table_Name', 'Table Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Table_Name'),
+  (9905632, 9905627, 5, 'Field_Name', 'Field Name', 0, 18, 100, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Field_Name'),
+  (9905633, 9905627, 6, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp'),
+  (9905635, 9905634, 1, 'CultureValue_ID', 'CultureValue ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'CultureValue_ID'),
+  (9905636, 9905634, 2, 'CultureField_ID', 'CultureField ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'CultureField_ID'),
+  (9905637, 9905634, 3, 'Culture_ID', 'Culture ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Culture_ID'),
+  (9905638, 9905634, 4, 'Rec_ID', 'Rec ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Rec_ID'),
+  (9905639, 9905634, 5, 'OrgValue', 'OrgValue', 0, 265, 0, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'OrgValue'),
+  (9905640, 9905634, 6, 'Value', 'Value', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Value'),
+  (9905641, 9905634, 7, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp'),
+  (9905643, 9905642, 1, 'CultureValue_ID', 'CultureValue ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'CultureValue_ID'),
+  (9905644, 9905642, 2, 'Culture_ID', 'Culture ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Culture_ID'),
+  (9905645, 9905642, 3, 'CultureField_ID', 'CultureField ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'CultureField_ID'),
+  (9905647, 9905646, 1, 'InnerTool_ID', 'InnerTool ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'InnerTool_ID'),
+  (9905649, 9905648, 1, 'Section_ID', 'Section ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Section_ID'),
+  (9905650, 9905648, 2, 'NextID', 'NextID', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'NextID'),
+  (9905651, 77568, 1, 'CReport_ID', 'CReport ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'CReport_ID'),
+  (9905652, 77568, 2, 'Form_ID', 'Form ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Form_ID'),
+  (9905653, 77568, 3, 'CReport_Title', 'CReport Title', 0, 19, 200, 0, 0, 1, 0, 1, 1, 1, 1, 1, 1, 'CReport_Title'),
+  (9905654, 77568, 4, 'Content', 'Content', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Content'),
+  (9905655, 77568, 5, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp');
+insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID) values
+  (9907167, 'mdNextID_Help', 'Next ids', 9907168, 0, 9, 0, 0, 302, 301, 0, 0),
+  (9907169, 'mdCReport', 'Report templates', 9907170, 0, 9, 0, 0, 302, 301, 0, 0);
+insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID, Timestamp) values
+  (296384, 'mdDataExporter', 'Export', 9907117, 0, 9, 0, 0, 302, 301, 0, 0, 44398),
+  (281257, 'mdCacheManage_Server', 'Server caches', 9907122, 0, 9, 0, 0, 302, 301, 0, 0, 44391),
+  (16330, 'mdQueryTable', 'Query', 9907125, 0, 9, 0, 0, 302, 301, 0, 0, 44316),
+  (124467, 'mymda_QBE', 'Saved queries', 9907141, 0, 9, 0, 0, 302, 301, 0, 0, 44328),
+  (329331, 'mymda_RecSaving_Edit', 'Saved records', 9907148, 0, 9, 0, 0, 302, 301, 0, 0, 44415),
+  (16287, 'mdCultureTranslate', 'Translation', 9907152, 0, 9, 0, 0, 302, 301, 0, 0, 44304),
+  (183117, 'mdCultureField_LoadValue', 'Load the values', 9907157, 0, 9, 0, 0, 302, 301, 0, 0, 44359),
+  (183241, 'mdCultureField_SaveValue', 'Save the values', 9907159, 0, 9, 0, 0, 302, 301, 0, 0, 44360),
+  (16301, 'mdInnerTool', 'Inner tools', 9907161, 0, 9, 0, 0, 302, 301, 0, 0, 44309);
+insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code) values
+  (9907117, 296384, 296358, 'Cond', 'Cond', 0, 1, 1, 1, 1, 1, 1, 0, 0, 0),
+  (9907118, 296384, 9905551, 'Table', 'Table', 0, 2, 0, 1, 1, 1, 1, 0, 0, 0),
+  (9907122, 281257, 9905567, 'mdCacheManage_ServerItem', 'mdCacheManage ServerItem', 0, 1, 1, 1, 1, 1, 1, 0, 0, 0),
+  (9907125, 16330, 9905575, 'mdQueryTable', 'mdQueryTable', 0, 1, 1, 1, 1, 1, 1, 0, 0, 0),
+  (9907127, 16330, 9905588, 'mdOrderField', 'mdOrderField', 0, 3, 0, 1, 1, 1, 1, 0, 0, 0),
+  (9907128, 16330, 9905594, 'mdOrderFieldAdded', 'mdOrderFieldAdded', 0, 4, 0, 1, 1, 1, 1, 0, 0, 0),
+  (9907129, 16330, 9905602, 'mdQueryInfo', 'mdQueryInfo', 0, 5, 0, 1, 1, 1, 1, 0, 0, 0),
+  (9907141, 124467, 9905605, 'mymda_QBE', 'mymda QBE', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907148, 329331, 329669, 'mymda_RecSaving', 'mymda RecSaving', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907152, 16287, 9905627, 'mdCultureField', 'mdCultureField', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907157, 183117, 9905642, 'mdCultureField_Value', 'mdCultureField Value', 0, 1, 1, 1, 1, 1, 1, 0, 0, 0),
+  (9907159, 183241, 9905642, 'mdCultureField_Value', 'mdCultureField Value', 0, 1, 1, 1, 1, 1, 1, 0, 0, 0),
+  (9907161, 16301, 9905646, 'mdInnerTool', 'mdInnerTool', 0, 1, 1, 1, 1, 1, 1, 0, 0, 0),
+  (9907168, 9907167, 9905648, 'mymda_ID', 'mymda ID', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
+  (9907170, 9907169, 77568, 'mdCReport', 'mdCReport', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0);
+insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, MasterFieldMap, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code) values
+  (9907119, 296384, 9905560, 'Field', 'Field', 9907118, 'ETable_ID=ETable_ID', 3, 0, 1, 1, 1, 1, 0, 1, 0),
+  (9907126, 16330, 77672, 'mdQueryTableField', 'mdQueryTableField', 9907125, 'ETable_ID=ETable_ID', 2, 0, 1, 1, 1, 1, 0, 1, 0),
+  (9907153, 16287, 9905634, 'mdCultureValue', 'mdCultureValue', 9907152, 'CultureField_ID=CultureField_ID', 2, 0, 1, 1, 1, 1, 1, 1, 0);
+insert into mdFunction (Function_ID, Entity_ID, Function_No, Function_Name, Function_Title, FuncType_ID, ETable_ID, IsUpdateFunc, IsTransaction, IsClientSide, IsServerSide, IsSaveFirst, Refresh_Code, Context_Code, ParamSelect_Code, ParamTable_ID, Permission_ID, IsActive) values
+  (9907120, 296384, 1, 'LoadEntity', 'Load', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907121, 296384, 2, 'Confirm', 'Export', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907123, 281257, 1, 'GetCacheInfo', 'Server caches', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
+  (9907124, 281257, 2, 'RemoveAllCache', 'Clear the caches', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
+  (9907130, 16330, 1, 'Open', 'Open', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907131, 16330, 2, 'Add', 'Add', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907132, 16330, 3, 'Remove', 'Remove', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907133, 16330, 4, 'QueryUp', 'Ascending', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907134, 16330, 5, 'QueryDown', 'Descending', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907135, 16330, 6, 'up', 'Up', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907136, 16330, 7, 'Down', 'Down', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907137, 16330, 8, 'Clear', 'Clear', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907138, 16330, 9, 'Save', 'Save the query', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907139, 16330, 10, 'OK', 'OK', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907140, 16330, 11, 'Load', 'Load a query', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907142, 124467, 1, 'Open', 'Open', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907143, 124467, 2, 'Save', 'Save', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907144, 124467, 3, 'RemoveAll', 'Remove all', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907145, 124467, 4, 'RemoveCurrent', 'Remove', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907146, 124467, 5, 'Load', 'Load', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907147, 124467, 6, 'AddNew', 'Add', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907149, 329331, 1, 'Use', 'Use', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907150, 329331, 2, 'Insert', 'Save the record', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907151, 329331, 3, 'InitTable', 'Initialise', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907154, 16287, 1, 'ImportField', 'Import the fields', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
+  (9907155, 16287, 2, 'mdCultureField_SaveValue', 'Save the values', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907156, 16287, 3, 'mdCultureField_LoadValue', 'Load the values', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907158, 183117, 1, 'Confirm', 'OK', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
+  (9907160, 183241, 1, 'Confirm', 'OK', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1),
+  (9907162, 16301, 1, 'cmPreferField', 'Preferred values', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907163, 16301, 2, 'IDServer', 'Next ids', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907164, 16301, 3, 'cmDBversion', 'Database version', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907165, 16301, 4, 'cmLogClock', 'Log clock', 16, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
+  (9907166, 16301, 5, 'Db_Tidy', 'Tidy the database', 16, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 1);
+-- the socket host of the inner tools keeps a timestamp of its own: the server builds its socket from the model's plugins when it
+-- first builds the entity
+insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID, ServerPluginLoader_ID, App_ID) values (16301, 12, 'mdInnerTool', 0, 0, 9);
+-- the application environment (mymda_AppEnv) takes the socket that Welroren.MDA.Tools registers (16276/44301), whose function Searching opens
+-- the query, and so is app 9's
+insert into mdFunction (Function_ID, Entity_ID, Function_No, Function_Name, Function_Title, FuncType_ID, ETable_ID, IsUpdateFunc, IsTransaction, IsClientSide, IsServerSide, IsSaveFirst, Refresh_Code, Context_Code, ParamSelect_Code, ParamTable_ID, Permission_ID, IsActive) values
+  (9905007, 16276, 1, 'Searching', 'Query', 1, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1);
+delete from mdEntity where Entity_ID = 16276;
+insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID, Timestamp) values
+  (16276, 'mymda_AppEnv', 'Application environment', 16282, 0, 9, 0, 0, 302, 301, 0, 0, 44301);
+-- the base atom takes the socket of Welroren.MDA.Codes (17/27962: the reference lookups of the fields that the designer's tables
+-- look up), unless the seed gave it that timestamp already
+update mdAtom set Timestamp = 27962 where Atom_ID = 17 and isnull(Timestamp, 0) <> 27962;
+-- the designer's forms. A button (control type Button, MDButtonBuilder) runs the function of its control or the relation of its field
+-- (the plugins, partial code or documents of a record); a menu item of command type ButtonItem (PopupMenuItemBuilder) runs its function
+insert into mdClass (Class_ID, Assembly_ID, ClassType_ID, ClassName, ClassTitle) values
+  (9905062, 2900001, 3, 'MDButtonBuilder', 'Button'), (9905063, 2900001, 3, 'PopupMenuItemBuilder', 'Function item');
+insert into mdControlType (ControlType_ID, ControlType_Name, Ancestor_ID, App_ID, BuilderClass_ID, PluginLoader_ID, Icon_ID, IsContainer, CanShowField, CanShowFunction, CanShowTable, Command_ID, CommandForm_ID, DefaultSubControlType_ID) values
+  (9905060, 'Button', 0, 9, 9905062, 0, 0, 0, 1, 1, 0, 0, 0, 0);
+insert into mdCommandType (CommandType_ID, CommandType_Name, App_ID, BuilderClass_ID, PluginLoader_ID, Icon_ID, IsContainer) values
+  (9905061, 'ButtonItem', 9, 9905063, 0, 0, 0);
+insert into mdForm (Form_ID, Form_Name, Form_Title, Entity_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, Class_ID, PluginLoader_ID, ContextMenuForm_ID, ContextMenu_ID, Icon_ID, OpenStyle_Code) values
+  (9908000, 'mdForm.List', 'Forms', 167282, 9, 0, 51, 0, 0, 0, 0, 0, 0, 1),
+  (9908018, 'mdForm.AddBox', 'New form', 129077, 9, 0, 0, 0, 2900016, 0, 0, 0, 0, 4),
+  (9908027, 'mdForm_Dup', 'Duplicate a form', 352422, 9, 0, 0, 0, 2900016, 0, 0, 0, 0, 4),
+  (9908032, 'mdForm.Edit', 'Form', 16290, 9, 0, 51, 0, 0, 0, 0, 0, 0, 1),
+  (9908064, 'mdMainMenu', 'Main menu', 185752, 9, 0, 51, 0, 0, 0, 0, 0, 0, 1),
+  (9908070, 'mdMenu.Edit', 'Menus', 171075, 9, 0, 51, 0, 0, 0, 0, 0, 0, 1),
+  (9909900, 'mdMenu.Help', 'Menus', 9907040, 9, 0, 0, 0, 2910003, 0, 0, 0, 0, 4);
+insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, ControlType_ID, ETable_ID, Field_ID, Function_ID, Command_ID, CommandForm_ID, IsActive, IsNative) values
+  (9908002, 9908000, 9908001, 2, 2910022, 9907008, 9905111, 0, 0, 0, 1, 0),
+  (9908003, 9908000, 9908001, 3, 2910022, 9907008, 9905112, 0, 0, 0, 1, 0),
+  (9908004, 9908000, 9908001, 4, 2910022, 9907008, 9905114, 0, 0, 0, 1, 0),
+  (9908005, 9908000, 9908001, 5, 2910022, 9907008, 9905117, 0, 0, 0, 1, 0),
+  (9908006, 9908000, 9908001, 6, 2910022, 9907008, 9905121, 0, 0, 0, 1, 0),
+  (9908045, 9908032, 9908044, 13, 2910022, 9907011, 9905149, 0, 0, 0, 1, 0),
+  (9908046, 9908032, 9908044, 14, 2910022, 9907011, 9905150, 0, 0, 0, 1, 0),
+  (9908047, 9908032, 9908044, 15, 2910022, 9907011, 9905151, 0, 0, 0, 1, 0),
+  (9908048, 9908032, 9908044, 16, 2910022, 9907011, 9905152, 0, 0, 0, 1, 0),
+  (9908049, 9908032, 9908044, 17, 2910022, 9907011, 9905148, 0, 0, 0, 1, 0),
+  (9908050, 9908032, 9908044, 18, 2910022, 9907011, 9905154, 0, 0, 0, 1, 0),
+  (9908051, 9908032, 9908044, 19, 2910022, 9907011, 9905155, 0, 0, 0, 1, 0),
+  (9908052, 9908032, 9908044, 20, 2910022, 9907011, 9905156, 0, 0, 0, 1, 0),
+  (9908053, 9908032, 9908044, 21, 2910022, 9907011, 9905161, 0, 0, 0, 1, 0),
+  (9908055, 9908032, 9908054, 23, 2910022, 9907012, 9905187, 0, 0, 0, 1, 0),
+  (9908056, 9908032, 9908054, 24, 2910022, 9907012, 9905188, 0, 0, 0, 1, 0),
+  (9908057, 9908032, 9908054, 25, 2910022, 9907012, 9905189, 0, 0, 0, 1, 0),
+  (9908058, 9908032, 9908054, 26, 2910022, 9907012, 9905190, 0, 0, 0, 1, 0),
+  (9908059, 9908032, 9908054, 27, 2910022, 9907012, 9905186, 0, 0, 0, 1, 0),
+  (9908060, 9908032, 9908054, 28, 2910022, 9907012, 9905191, 0, 0, 0, 1, 0),
+  (9908061, 9908032, 9908054, 29, 2910022, 9907012, 9905192, 0, 0, 0, 1, 0),
+  (9908062, 9908032, 9908054, 30, 2910022, 9907012, 9905197, 0, 0, 0, 1, 0),
+  (9908063, 9908032, 9908054, 31, 2910022, 9907012, 9905195, 0, 0, 0, 1, 0),
+  (9908068, 9908064, 9908067, 4, 2910022, 9907037, 9905282, 0, 0, 0, 1, 0),
+  (9908069, 9908064, 9908067, 5, 2910022, 9907037, 9905280, 0, 0, 0, 1, 0),
+  (9908072, 9908070, 9908071, 2, 2910022, 9907035, 9905280, 0, 0, 0, 1, 0),
+  (9908073, 9908070, 9908071, 3, 2910022, 9907035, 9905281, 0, 0, 0, 1, 0),
+  (9908074, 9908070, 9908071, 4, 2910022, 9907035, 9905282, 0, 0, 0, 1, 0),
+  (9908075, 9908070, 9908071, 5, 2910022, 9907035, 9905278, 0, 0, 0, 1, 0),
+  (9908076, 9908070, 9908071, 6, 2910022, 9907035, 9905279, 0, 0, 0, 1, 0),
+  (9908077, 9908070, 9908071, 7, 2910022, 9907035, 9905283, 0, 0, 0, 1, 0),
+  (9908078, 9908070, 9908071, 8, 2910022, 9907035, 9905285, 0, 0, 0, 1, 0),
+  (9908079, 9908070, 9908071, 9, 2910022, 9907035, 9905286, 0, 0, 0, 1, 0),
+  (9908083, 9909900, 9908082, 3, 2910022, 9907041, 9905282, 0, 0, 0, 1, 0),
+  (9908084, 9909900, 9908082, 4, 2910022, 9907041, 9905280, 0, 0, 0, 1, 0);
+insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name, Control_Title, ControlType_ID, ETable_ID, Field_ID, Function_ID, Command_ID, CommandForm_ID, IsActive, IsNative) values
+  (9908001, 9908000, 2910101, 1, 'FormGrid', 'Forms', 14701, 9907008, 0, 0, 0, 0, 1, 0),
+  (9908007, 9908000, 2910101, 7, 'btnInsert', null, 9905060, 0, 0, 9907001, 0, 0, 1, 0),
+  (9908008, 9908000, 2910101, 8, 'btnForm_Edit', null, 9905060, 0, 0, 9907006, 0, 0, 1, 0),
+  (9908009, 9908000, 2910101, 9, 'btnDuplicate', null, 9905060, 0, 0, 9907002, 0, 0, 1, 0),
+  (9908010, 9908000, 2910101, 10, 'btnForm_Open', null, 9905060, 0, 0, 9907003, 0, 0, 1, 0),
+  (9908011, 9908000, 2910101, 11, 'btnForm_Menu', null, 9905060, 0, 0, 9907005, 0, 0, 1, 0),
+  (9908019, 9908018, 0, 1, 'MainLayout', 'Layout', 2910021, 0, 0, 0, 0, 0, 1, 1),
+  (9908020, 9908018, 9908019, 2, 'Form_Name', null, 2910022, 9907022, 9905127, 0, 0, 0, 1, 0),
+  (9908021, 9908018, 9908019, 3, 'Form_Title', null, 2910022, 9907022, 9905128, 0, 0, 0, 1, 0),
+  (9908022, 9908018, 9908019, 4, 'Entity_ID', null, 2910022, 9907022, 9905129, 0, 0, 0, 1, 0),
+  (9908023, 9908018, 9908019, 5, 'Entity_Title', null, 2910022, 9907022, 9905131, 0, 0, 0, 1, 0),
+  (9908024, 9908018, 9908019, 6, 'Ancestor_ID', null, 2910022, 9907022, 9905134, 0, 0, 0, 1, 0),
+  (9908025, 9908018, 9908019, 7, 'OpenStyle_Code', null, 2910022, 9907022, 9905138, 0, 0, 0, 1, 0),
+  (9908026, 9908018, 9908019, 8, 'btnConfirm', null, 9905060, 0, 0, 9907023, 0, 0, 1, 0),
+  (9908028, 9908027, 0, 1, 'MainLayout', 'Layout', 2910021, 0, 0, 0, 0, 0, 1, 1),
+  (9908029, 9908027, 9908028, 2, 'Form_Name', null, 2910022, 9907024, 9905143, 0, 0, 0, 1, 0),
+  (9908030, 9908027, 9908028, 3, 'Form_Title', null, 2910022, 9907024, 9905144, 0, 0, 0, 1, 0),
+  (9908031, 9908027, 9908028, 4, 'btnConfirm', null, 9905060, 0, 0, 9907025, 0, 0, 1, 0),
+  (9908033, 9908032, 2910101, 1, 'Form_Name', null, 2910022, 9907010, 9905111, 0, 0, 0, 1, 0),
+  (9908034, 9908032, 2910101, 2, 'Form_Title', null, 2910022, 9907010, 9905112, 0, 0, 0, 1, 0),
+  (9908035, 9908032, 2910101, 3, 'Entity_ID', null, 2910022, 9907010, 9905113, 0, 0, 0, 1, 0),
+  (9908036, 9908032, 2910101, 4, 'Ancestor_ID', null, 2910022, 9907010, 9905117, 0, 0, 0, 1, 0),
+  (9908037, 9908032, 2910101, 5, 'Class_ID', null, 2910022, 9907010, 9905119, 0, 0, 0, 1, 0),
+  (9908038, 9908032, 2910101, 6, 'OpenStyle_Code', null, 2910022, 9907010, 9905121, 0, 0, 0, 1, 0),
+  (9908039, 9908032, 2910101, 7, 'Icon_ID', null, 2910022, 9907010, 9905120, 0, 0, 0, 1, 0),
+  (9908040, 9908032, 2910101, 8, 'btnPlugin', 'Plugin', 9905060, 9907010, 9905123, 0, 0, 0, 1, 0),
+  (9908041, 9908032, 2910101, 9, 'btnPartialCode', 'PartialCode', 9905060, 9907010, 9905124, 0, 0, 0, 1, 0),
+  (9908042, 9908032, 2910101, 10, 'btnDocuments', 'Documents', 9905060, 9907010, 9905125, 0, 0, 0, 1, 0),
+  (9908043, 9908032, 2910101, 11, 'btnForm_Menu', null, 9905060, 0, 0, 9907005, 0, 0, 1, 0),
+  (9908044, 9908032, 2910101, 12, 'ControlGrid', 'Controls', 14701, 9907011, 0, 0, 0, 0, 1, 0),
+  (9908054, 9908032, 2910101, 22, 'CommandGrid', 'Commands', 14701, 9907012, 0, 0, 0, 0, 1, 0),
+  (9908065, 9908064, 2910101, 1, 'Pick_ID', null, 2910022, 9907038, 9905290, 0, 0, 0, 1, 0),
+  (9908066, 9908064, 2910101, 2, 'Form_ID', null, 2910022, 9907038, 9905291, 0, 0, 0, 1, 0),
+  (9908067, 9908064, 2910101, 3, 'MenuTree', 'Menus', 14702, 9907037, 0, 0, 0, 0, 1, 0),
+  (9908071, 9908070, 2910101, 1, 'MenuGrid', 'Menus', 14701, 9907035, 0, 0, 0, 0, 1, 0),
+  (9908080, 9908070, 2910101, 10, 'btnFormOpen', null, 9905060, 0, 0, 9907036, 0, 0, 1, 0),
+  (9908081, 9909900, 0, 1, 'MainLayout', 'Layout', 2910021, 0, 0, 0, 0, 0, 1, 1),
+  (9908082, 9909900, 9908081, 2, 'QryTree', 'Menus', 14702, 9907041, 0, 0, 0, 0, 1, 1);
+insert into mdCommand (Command_ID, Form_ID, Parent_ID, Command_No, Command_Name, CommandType_ID, Function_ID, LinkCommand_ID, LinkForm_ID, Icon_ID, IsActive, IsOnMenu, IsSeperate, HasChecking, IsAltDown, IsCtrlDown, IsShiftDown) values
+  (9908013, 9908000, 9908012, 1, 'Insert', 9905061, 9907001, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0),
+  (9908014, 9908000, 9908012, 2, 'Form_Edit', 9905061, 9907006, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0),
+  (9908015, 9908000, 9908012, 3, 'Duplicate', 9905061, 9907002, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0),
+  (9908016, 9908000, 9908012, 4, 'Form_Open', 9905061, 9907003, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0),
+  (9908017, 9908000, 9908012, 5, 'Form_Menu', 9905061, 9907005, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0);
+insert into mdCommand (Command_ID, Form_ID, Parent_ID, Command_No, Command_Name, Command_Title, CommandType_ID, Function_ID, LinkCommand_ID, LinkForm_ID, Icon_ID, IsActive, IsOnMenu, IsSeperate, HasChecking, IsAltDown, IsCtrlDown, IsShiftDown) values
+  (9908012, 9908000, 2910401, 21, 'FunctionMenu', 'Forms', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0);
+-- the designer's main menu: its entries, and the main menu form in the designer's workbench
+insert into mdMenu (Menu_ID, Parent_ID, App_ID, Menu_No, Menu_Name, Menu_Title, Form_ID, Command_ID, Icon_ID, IsActive) values
+  (9906900, 0, 9, 21, 'Group21', 'Forms and menus', 0, 0, 0, 1),
+  (9906901, 9906900, 9, 2101, 'mdForm.List', 'Forms', 9908000, 0, 0, 1),
+  (9906902, 9906900, 9, 2102, 'mdMenu.Edit', 'Menus', 9908070, 0, 0, 1);
+update mdApp set MainMenuForm_ID = 9908064 where App_ID = 9;
+-- the server behaviour of the designer's functions: a plugin on each server function whose expression calls the partial code of its
+-- entity (compiled into the designer's server library)
+insert into mdPlugin (Plugin_ID, Owner_ID, Plugin_Title, MDClass_Code, Seq_No, PluginType_ID, IsDebug, IsDebugParam, IsStaticBuild, Replace_Code, Debugger_ID, IsActive) values
+  (9905052, 9907025, 'Duplicate the form', 13, 1, 9905021, 0, 0, 0, 1, 0, 1);
+insert into mdPluginParam (PluginParam_ID, Plugin_ID, PluginTypeParam_ID, ParamValue, ArrayIndex, IsConstValue, TreeLevel, Parent_ID, ParamExpr_ID) values
+  (9905053, 9905052, 9905022, 'Duplicate(e)', 0, 0, 0, 0, 0),
+  (9905054, 9905052, 9905023, 'MDFunctionAdapterEventType.DftExecute', 0, 1, 0, 0, 0);
+insert into mdPartialCode (PartialCode_ID, Owner_ID, MDClass_Code, IsForClient, CodeText, IsActive) values
+  (9905055, 352422, 12, 0, '// a copy of the form FromForm_ID under a new id, name and path, with its controls and commands under new ids
+private bool Duplicate(FunctionContext e)
+{
+    int from = e["FromForm_ID"].AsInt;
+    int form = IDServer.GetNextID(1);
+    using (TConnection db = ConnectionService.GetConnection(1))
+    {
+        DataRow row = DBHelper.ExecuteTable(db, "select * from mdForm where Form_ID = {0}", from).Rows[0];
+        row["Form_ID"] = form;
+        row["Form_Name"] = e["Form_Name"].AsString;
+        if (!e["Form_Title"].IsNull)
+            row["Form_Title"] = e["Form_Title"].AsString;
+        row["Path_ID"] = e["Path_ID"].AsInt;
+        Insert(db, "mdForm", row);
+        CopyItems(db, "mdControl", "Control_ID", from, form);
+        CopyItems(db, "mdCommand", "Command_ID", from, form);
+    }
+    DBCacheService.SetStale(new string[] { "mdForm", "mdControl", "mdCommand" });
+    e.SetValue("Form_ID", ParamDirection.Output, form);
+    return false;
+}
+
+// the controls or commands of a form copied to another, their references to each other following the new ids
+private static void CopyItems(TConnection db, string table, string key, int from, int form)
+{
+    DataTable items = DBHelper.ExecuteTable(db, "select * from " + table + " where Form_ID = {0}", from);
+    Dictionary<int, int> ids = new Dictionary<int, int>();
+    foreach (DataRow item in items.Rows)
+        ids[TConvert.ToInt(item[key])] = IDServer.GetNextID(1);
+    foreach (DataRow item in items.Rows)
+    {
+        item["Form_ID"] = form;
+        foreach (string field in new string[] { key, "Parent_ID", "LinkCommand_ID" })
+            if (items.Columns.Contains(field) && ids.ContainsKey(TConvert.ToInt(item[field])))
+                item[field] = ids[TConvert.ToInt(item[field])];
+        Insert(db, table, item);
+    }
+}
+
+private static void Insert(TConnection db, string table, DataRow row)
+{
+    List<string> names = new List<string>();
+    List<string> marks = new List<string>();
+    List<object> values = new List<object>();
+    foreach (DataColumn column in row.Table.Columns)
+        if (column.ColumnName != "Timestamp" && row[column] != DBNull.Value)
+        {
+            marks.Add("{" + names.Count + "}");
+            names.Add(column.ColumnName);
+            values.Add(row[column]);
+        }
+    DBHelper.ExecuteNonQuery(db, "insert into " + table + " (" + string.Join(", ", names.ToArray()) + ") values (" + string.Join(", ", marks.ToArray()) + ")", values.ToArray());
+}', 1);
+insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID, ServerPluginLoader_ID, App_ID, Timestamp) values
+  (77608, 7, 'mdForm_Edit', 0, 0, 9, 43035),
+  (128919, 7, 'mdForm_Add', 0, 0, 9, 43081),
+  (77564, 7, 'mdControl_Edit', 0, 0, 9, 43014),
+  (157074, 7, 'mdControl_List', 0, 0, 9, 43086),
+  (116939, 7, 'mdCommand_Edit', 0, 0, 9, 43075),
+  (192768, 7, 'mdCommand_List', 0, 0, 9, 43150),
+  (196164, 12, 'mdForm_Edit_Base', 0, 0, 9, 44380),
+  (167282, 12, 'mdForm_List', 0, 0, 9, 44345),
+  (16290, 12, 'mdForm_Edit', 0, 0, 9, 44305),
+  (129077, 12, 'mdForm_Add', 0, 0, 9, 44330),
+  (352422, 12, 'mdForm_Dup', 0, 0, 9, 44422),
+  (171496, 7, 'mdControlType_Edit', 0, 0, 9, 43110),
+  (77566, 7, 'mdControlContainRule', 0, 0, 9, 43016),
+  (77565, 7, 'mdControlAtomRule_ControlType', 0, 0, 9, 43015),
+  (207284, 7, 'mdControlAtomRule', 0, 0, 9, 43155),
+  (125305, 7, 'mdCommandType_Edit', 0, 0, 9, 43078),
+  (77635, 7, 'mdMenu', 0, 0, 9, 43047),
+  (171478, 12, 'mdControlType_Edit', 0, 0, 9, 44352),
+  (171075, 12, 'mdMenu_Edit', 0, 0, 9, 44351),
+  (185752, 12, 'mdMainMenu', 0, 0, 9, 44363),
+  (176546, 7, 'mdImage', 0, 0, 9, 43117),
+  (16299, 12, 'mdIcon_Edit', 0, 0, 9, 44307),
+  (176552, 12, 'mdImage_Edit', 0, 0, 9, 44354),
+  (77664, 7, 'mdPluginTypeParam', 0, 0, 9, 43059),
+  (77660, 7, 'mdPluginParamType_Edit', 0, 0, 9, 43057),
+  (77656, 7, 'mdPlugin_Edit', 0, 0, 9, 43055),
+  (77659, 7, 'mdPluginParam_Edit', 0, 0, 9, 43056),
+  (305871, 7, 'mdPluginParam_List', 0, 0, 9, 43184),
+  (174186, 7, 'mdPartialCode_Edit', 0, 0, 9, 43114),
+  (174948, 7, 'mdPartialCode_Plugin', 0, 0, 9, 43116),
+  (333202, 7, 'mdClass_Edit', 0, 0, 9, 43206),
+  (77563, 7, 'mdClassType_Edit', 0, 0, 9, 43013),
+  (16325, 12, 'mdPluginType_Edit', 0, 0, 9, 44315),
+  (16319, 12, 'mdPlugin_Edit', 0, 0, 9, 44313),
+  (175119, 12, 'mdPartialCode_Edit', 0, 0, 9, 44353),
+  (333226, 12, 'mdClass_Base', 0, 0, 9, 44419),
+  (223734, 12, 'mdClass_Edit', 0, 0, 9, 44385),
+  (2014555, 12, 'mdSupportPluginSocket', 0, 0, 9, 44427),
+  (77639, 7, 'mdApp_Edit', 0, 0, 9, 43048),
+  (119531, 7, 'mdApp_AddBox', 0, 0, 9, 43076),
+  (77542, 7, 'mdAssembly_Edit', 0, 0, 9, 43009),
+  (77543, 7, 'mdAssemblyImage', 0, 0, 9, 43010),
+  (300058, 7, 'mdDocument', 0, 0, 9, 43183),
+  (298496, 7, 'mdDocument_Edit', 0, 0, 9, 43181),
+  (16310, 12, 'mdApp', 0, 0, 9, 44310),
+  (333224, 12, 'mdApp.Edit', 0, 0, 9, 44418),
+  (16242, 12, 'mdAssembly_Edit', 0, 0, 9, 44292),
+  (16266, 12, 'mdDeploy', 0, 0, 9, 44298),
+  (77691, 7, 'mdTicket_Edit', 0, 0, 9, 43068),
+  (77692, 7, 'mdTicketProcess', 0, 0, 9, 43069),
+  (333222, 7, 'mdTicketProcess_Add', 0, 0, 9, 43208),
+  (77677, 7, 'mdResp', 0, 0, 9, 43064),
+  (16349, 12, 'mdTicket', 0, 0, 9, 44317),
+  (16350, 12, 'mdTicketProcess_Add', 0, 0, 9, 44318),
+  (190040, 12, 'mdUser_Edit', 0, 0, 9, 44372),
+  (296358, 7, 'mdDataExport_Cond', 0, 0, 9, 43178),
+  (77672, 7, 'mdQueryTableField', 0, 0, 9, 43062),
+  (329669, 7, 'mymda_RecSaving_Edit', 0, 0, 9, 43201),
+  (77568, 7, 'mdCReport', 0, 0, 9, 43018),
+  (296384, 12, 'mdDataExporter', 0, 0, 9, 44398),
+  (281257, 12, 'mdCacheManage_Server', 0, 0, 9, 44391),
+  (16330, 12, 'mdQueryTable', 0, 0, 9, 44316),
+  (124467, 12, 'mymda_QBE', 0, 0, 9, 44328),
+  (329331, 12, 'mymda_RecSaving_Edit', 0, 0, 9, 44415),
+  (16287, 12, 'mdCultureTranslate', 0, 0, 9, 44304),
+  (183117, 12, 'mdCultureField_LoadValue', 0, 0, 9, 44359),
+  (183241, 12, 'mdCultureField_SaveValue', 0, 0, 9, 44360),
+  (16276, 12, 'mymda_AppEnv', 0, 0, 9, 44301);
+-- the designer's entities, their functions and its tables as the owners of plugins (mdObject: an object and the socket host it belongs to)
+insert into mdObject (MDObj_ID, Container_ID, Obj_Name, Container_Name, Obj_Seq, App_ID, IsActive)
+  select Entity_ID, Entity_ID, Entity_Name, Entity_Name, 0, App_ID, 1 from mdEntity where Entity_ID in (select Obj_ID from mdPluginHost where App_ID = 9)
+  union all select f.Function_ID, e.Entity_ID, f.Function_Name, e.Entity_Name, f.Function_No, e.App_ID, 1 from mdFunction f join mdEntity e on e.Entity_ID = f.Entity_ID
+  where e.Entity_ID in (select Obj_ID from mdPluginHost where App_ID = 9)
+  union all select Table_ID, Table_ID, Table_Name, Table_Name, 0, App_ID, 1 from mdTable where Table_ID in (select Obj_ID from mdPluginHost where App_ID = 9 and MDClass_Code = 7);
+-- ==== end of the designer, part 2 ====

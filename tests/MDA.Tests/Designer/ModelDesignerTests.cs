@@ -581,8 +581,9 @@ namespace MDA.Tests.Designer
             }
             using (MDEntityClient software = MDEntityClient.Build("mdSoftware_Edit"))
             {
-                Single(software, "Software_UID", id);
-                Assert.ThrowsAny<Exception>(() => software.MTable.DefaultSource.Edit());
+                DataRow row = Single(software, "Software_UID", id);
+                // as an editor asks before it lets the user type in a field of the record
+                Assert.False(software.MTable.GetField("Software_Name").CheckEditing(software.MTable.DefaultSource, row, false));
             }
         }
     }
