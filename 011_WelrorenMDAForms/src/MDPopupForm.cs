@@ -42,9 +42,28 @@ namespace Welroren.MDA.Forms {
         }
 
         protected override void LoadFormControl() {
+            bool own = false;
+            foreach (ControlDefine c in Define.Controls)
+                if (c.Parent_ID != 0) own = true;
+            if (own) {
+                // a form whose controls are in the model: the title is a line above them (its designed item fills the empty form)
+                this.mdLayoutControlItem1.TextVisible = false;
+                this.mdLayoutControlItem1.Size = new Size(this.mdLayoutControlItem1.Width, this.titleLabel.Font.Height + 12);
+            }
             foreach (ControlDefine c in Define.Controls) {
                 if (c.IsContainer && c.Parent_ID == 0)
                     EditWrapperService.Build(c, this, null);
+            }
+            if (own) {
+                // and the form is as large as its controls were placed (within the screen)
+                int right = 0, bottom = 0;
+                foreach (BaseLayoutItem item in this.mdLayoutControlGroup1.Items) {
+                    right = Math.Max(right, item.Location.X + item.Size.Width);
+                    bottom = Math.Max(bottom, item.Location.Y + item.Size.Height);
+                }
+                Rectangle screen = Screen.PrimaryScreen.WorkingArea;
+                this.ClientSize = new Size(Math.Min(Math.Max(this.ClientSize.Width, right + 20), screen.Width * 4 / 5),
+                                           Math.Min(Math.Max(this.ClientSize.Height, bottom + 20), screen.Height * 4 / 5));
             }
         }
 

@@ -26,6 +26,8 @@ namespace Welroren.MDA.Forms
         public MDTreeList()
         {
             ParentFieldName = "Parent_id";
+            // the columns are the tree's column controls (as the grid's, MDGridViewHelper), not every field of its table
+            OptionsBehavior.AutoPopulateColumns = false;
             dataBind = new MDDataBind(this);
             dataBind.BindChanged += new EventHandler(DataBind_BindChanged);
             detailDataBind = new MDDataBind(this);
