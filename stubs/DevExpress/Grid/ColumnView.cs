@@ -520,7 +520,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public void MoveNext() => MoveBy(1);
         public void MovePrev() => MoveBy(-1);
         public void MoveBy(int delta) { int v = GetVisibleIndex(focusedRowHandle) + delta; if (v >= 0 && v < Display.Count) FocusedRowHandle = GetVisibleRowHandle(v); }
-        public bool IsLastVisibleRow => Display.Count > 0 && GetVisibleIndex(focusedRowHandle) == Display.Count - 1;
+        public bool IsLastVisibleRow => GetVisibleIndex(focusedRowHandle) == Display.Count - 1;
 
         // ---------------- selection -----------------
         internal bool IsCellSelect => this is GridView && OptionsSelection.MultiSelectMode == GridMultiSelectMode.CellSelect;
