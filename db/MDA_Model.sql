@@ -4201,21 +4201,14 @@ insert into mdObject (MDObj_ID, Container_ID, Obj_Name, Container_Name, Obj_Seq,
 -- ==== end of the designer, part 2 ====
 -- ==== reports (issue 17, part 3): the screens that ChildFormBase's report items open, rows 2904001-2904999 ====
 -- Data -> Report manager opens mdReportFmt_Box over mdReportFmt_Edit (the form and its formats; buttons design a new format
--- or the chosen one); Data -> Report formats opens mdReportFmt_Prefer (164685, as MDA.Support registers it), where the user
--- ticks the preferred format of the form (the one that preview and print take when a form has several)
+-- or the chosen one); Data -> Report formats opens mdReportFmt_Prefer (164685, seeded with the support screens)
 insert into mdForm (Form_ID, Form_Name, Form_Title, Entity_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, Class_ID, PluginLoader_ID, ContextMenuForm_ID, ContextMenu_ID, Icon_ID, OpenStyle_Code, Timestamp) values
-  (2904001, 'mdReportFmt_Box', 'Report formats', 293294, 3, 0, 51, 0, 0, 0, 0, 0, 0, 1, null),
-  (164685, 'mdReportFmt_Prefer', 'Preferred report format', 158104, 3, 0, 51, 0, 0, 0, 0, 0, 0, 1, 45599);
-insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID, ServerPluginLoader_ID, App_ID, Timestamp) values
-  (164685, 16, 'mdReportFmt_Prefer', 0, 0, 3, 45599);
+  (2904001, 'mdReportFmt_Box', 'Report formats', 293294, 3, 0, 51, 0, 0, 0, 0, 0, 0, 1, null);
 insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name, Control_Title, ControlType_ID, ETable_ID, Field_ID, Function_ID, Command_ID, CommandForm_ID, IsActive, IsNative) values
   (2904011, 2904001, 2910101, 1, 'GridReportFmt', 'Report formats', 14701, 2902316, 0, 0, 0, 0, 1, 0),
   (2904012, 2904001, 2904011, 1, null, null, 2910022, 2902316, 293281, 0, 0, 0, 1, 0),
   (2904013, 2904001, 2904011, 2, null, null, 2910022, 2902316, 293283, 0, 0, 0, 1, 0),
   (2904014, 2904001, 2904011, 3, null, null, 2910022, 2902316, 293288, 0, 0, 0, 1, 0),
   (2904015, 2904001, 2910101, 2, 'btnDesignNew', null, 9905060, 0, 0, 2902406, 0, 0, 1, 0),
-  (2904016, 2904001, 2910101, 3, 'btnDesign', null, 9905060, 0, 0, 2902407, 0, 0, 1, 0),
-  (2904021, 164685, 2910101, 1, 'GridmdReportFmt', 'Report formats', 14701, 2902313, 0, 0, 0, 0, 1, 0),
-  (2904022, 164685, 2904021, 1, null, null, 2910022, 2902313, 2902113, 0, 0, 0, 1, 0),
-  (2904023, 164685, 2904021, 2, null, null, 2910022, 2902313, 2902114, 0, 0, 0, 1, 0);
+  (2904016, 2904001, 2910101, 3, 'btnDesign', null, 9905060, 0, 0, 2902407, 0, 0, 1, 0);
 -- ==== end of reports ====
