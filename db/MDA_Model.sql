@@ -4212,3 +4212,36 @@ insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name,
   (2904015, 2904001, 2910101, 2, 'btnDesignNew', null, 9905060, 0, 0, 2902406, 0, 0, 1, 0),
   (2904016, 2904001, 2910101, 3, 'btnDesign', null, 9905060, 0, 0, 2902407, 0, 0, 1, 0);
 -- ==== end of reports ====
+-- ==== form views (issue 14, part 2): the form that FormviewManager builds to keep, list and load the grid layouts of a form
+-- (mdFormView_Edit, whose sockets MDA.Support registers: entity 16294, form 91955), rows 2903500-2903999 ====
+alter table mdFormView add FormView_Title nvarchar(200);
+alter table mdFormView add Modified_Time datetime;
+alter table mdFormView add FormatSize int;
+alter table mdFormView add IsNative bit;
+insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsTitleField, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName, SelectExpr) values
+  (2903501, 2900051, 5, 'FormView_Title', 'View', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'FormView_Title', null),
+  (2903502, 2900051, 6, 'Modified_Time', 'Modified', 0, 20, 8, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Modified_Time', null),
+  (2903503, 2900051, 7, 'FormatSize', 'Size', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'FormatSize', null),
+  (2903504, 2900051, 8, 'IsNative', 'Built in', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsNative', null),
+  (2903505, 2900051, 9, 'IsPrefer', 'Preferred', 1, 21, 1, 0, 0, 1, 1, 0, 1, 1, 0, 1, 1, null, '0');
+insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID, Timestamp) values
+  (16294, 'mdFormView_Edit', 'Form views', 2903511, 0, 3, 0, 0, 302, 301, 0, 0, 45849);
+insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, MasterFieldMap, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code) values
+  (2903511, 16294, 2900051, 'mdFormView', 'Form views', 0, null, 1, 1, 1, 1, 1, 1, 1, 1, 0);
+insert into mdFunction (Function_ID, Entity_ID, Function_No, Function_Name, Function_Title, FuncType_ID, ETable_ID, IsUpdateFunc, IsTransaction, IsClientSide, IsServerSide, IsSaveFirst, Refresh_Code, Context_Code, ParamSelect_Code, ParamTable_ID, Permission_ID, IsActive) values
+  (2903541, 16294, 1, 'Assign', 'Assign to roles', 2902201, 2903511, 0, 0, 1, 0, 0, 0, 1, 0, 0, 0, 1),
+  (2903542, 16294, 2, 'Add', 'Add', 2902201, 2903511, 0, 0, 1, 0, 0, 0, 1, 0, 0, 0, 1);
+insert into mdForm (Form_ID, Form_Name, Form_Title, Entity_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, Class_ID, PluginLoader_ID, ContextMenuForm_ID, ContextMenu_ID, Icon_ID, OpenStyle_Code, Timestamp) values
+  (91955, 'mdFormView_Edit', 'Form views', 16294, 3, 0, 51, 0, 0, 0, 0, 0, 0, 1, 45595);
+insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID, ServerPluginLoader_ID, App_ID, Timestamp) values
+  (16294, 12, 'mdFormView_Edit', 0, 0, 3, 45849), (91955, 16, 'mdFormView_Edit', 0, 0, 3, 45595);
+insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name, Control_Title, ControlType_ID, ETable_ID, Field_ID, Function_ID, Command_ID, CommandForm_ID, IsActive, IsNative) values
+  (2903521, 91955, 2910101, 1, 'C__16735', 'Form views', 14701, 2903511, 0, 0, 0, 0, 1, 0),
+  (2903522, 91955, 2903521, 1, null, null, 2910022, 2903511, 2903505, 0, 0, 0, 1, 0),
+  (2903523, 91955, 2903521, 2, null, null, 2910022, 2903511, 2903501, 0, 0, 0, 1, 0),
+  (2903524, 91955, 2903521, 3, null, null, 2910022, 2903511, 2903502, 0, 0, 0, 1, 0),
+  (2903525, 91955, 2903521, 4, null, null, 2910022, 2903511, 2903504, 0, 0, 0, 1, 0);
+insert into mdCommand (Command_ID, Form_ID, Parent_ID, Command_No, Command_Name, Command_Title, CommandType_ID, Function_ID, LinkCommand_ID, LinkForm_ID, Icon_ID, IsActive, IsOnMenu, IsSeperate, HasChecking, IsAltDown, IsCtrlDown, IsShiftDown, ShortCutChar) values
+  (2903531, 91955, 2910401, 2, 'FormViewFuncs', 'View', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (2903532, 91955, 2903531, 1, 'LoadFormat', 'Load the view', 9905061, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0);
+-- ==== end of form views ====

@@ -42,6 +42,10 @@ namespace MDA.Tests.Support
                     Assert.Equal(new[] { "System", "admin", "user1" }, users.Entity.MTable.Rows.Cast<System.Data.DataRow>().Select(r => r["User_No"]));
                     IBaseMDForm assign = Application.OpenForms.OfType<IBaseMDForm>().Single(f => f.Define.Form_Name == "mymda_UserRole_Assign");
                     Assert.NotNull(assign.EditWrappers["RoleListEx", true].AsType(typeof(Welroren.MDA.PlugIn.SimpleCheckedPlugin), false));
+                    // the views of a form's grid layout: the form that FormviewManager opens over mdFormView, its preferred view a radio tick
+                    FormviewService.Manager(users);
+                    IBaseMDForm views = Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == "mdFormView_Edit");
+                    Assert.NotNull(views.EditWrappers["C__16735", true].AsType(typeof(Welroren.MDA.PlugIn.SimpleCheckedPlugin), false));
                 }
             }
             finally
