@@ -319,13 +319,22 @@ namespace DevExpress.XtraGrid
             }
             return base.ProcessDataGridViewKey(e);
         }
-        void MoveColumn(int delta)
+        // Tab / Shift+Tab (in the grid or its in-place editor) moves between columns, past a row's end only with AutoMoveRowFocus;
+        // at the grid's end the focus leaves the grid
+        protected override bool ProcessDialogKey(Keys keyData)
         {
-            var v = View; if (v == null || CurrentCell == null) return;
+            var v = View;
+            if (v != null && (keyData & ~Keys.Shift) == Keys.Tab && (v.ActiveEditor == null || v.CloseEditor()) && MoveColumn(keyData == Keys.Tab ? 1 : -1)) return true;
+            return base.ProcessDialogKey(keyData);
+        }
+        bool MoveColumn(int delta)
+        {
+            var v = View; if (v == null || CurrentCell == null) return false;
             int c = CurrentCell.ColumnIndex + delta, r = CurrentCell.RowIndex;
             if (c >= Columns.Count) { c = 0; r++; } else if (c < 0) { c = Columns.Count - 1; r--; }
-            if (r < 0 || r >= RowCount || c < 0) return;
+            if (r < 0 || r >= RowCount || c < 0 || r != CurrentCell.RowIndex && !v.OptionsNavigation.AutoMoveRowFocus) return false;
             try { CurrentCell = this[c, r]; } catch (InvalidOperationException) { }
+            return true;
         }
 
         // ---------------- in-place editor -----------------
