@@ -22,15 +22,7 @@ namespace MDA.Tests.Designer
 
         public ModelDesignerTests(ServerFixture server)
         {
-            client = AppEnvClient.Login(ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None), new LoginInfo
-            {
-                ServerURL = server.Url,
-                ProtocalType = MDProtocolType.BasicHttpBinding,
-                SectName = "Main",
-                User_No = "admin",
-                Password = "admin",
-                ComputerName = "localhost"
-            });
+            client = server.LoginAdmin();
         }
 
         public void Dispose()

@@ -18,15 +18,7 @@ namespace MDA.Tests.Libraries
 
         public LibraryTests(ServerFixture server)
         {
-            client = AppEnvClient.Login(ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None), new LoginInfo
-            {
-                ServerURL = server.Url,
-                ProtocalType = Welroren.MDA.Utils.MDProtocolType.BasicHttpBinding,
-                SectName = "Main",
-                User_No = "admin",
-                Password = "admin",
-                ComputerName = "localhost"
-            });
+            client = server.LoginAdmin();
         }
 
         public void Dispose()

@@ -28,15 +28,7 @@ namespace MDA.Tests.Report
 
         public ReportTests(ServerFixture server)
         {
-            client = AppEnvClient.Login(ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None), new LoginInfo
-            {
-                ServerURL = server.Url,
-                ProtocalType = MDProtocolType.BasicHttpBinding,
-                SectName = "Main",
-                User_No = "admin",
-                Password = "admin",
-                ComputerName = "localhost"
-            });
+            client = server.LoginAdmin();
             MDEntityClient entity = MDEntityClient.Build("mymda_AppEnv", true);
             entity.Open();
             form = (IBaseMDForm)new FormProxy(FormDefine.GetByID(FormID), entity).GetTransparentProxy();

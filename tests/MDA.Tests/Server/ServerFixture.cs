@@ -6,6 +6,7 @@ using System.Net;
 using System.Net.Sockets;
 using Welroren.MDA.Base;
 using Welroren.MDA.Core;
+using Welroren.MDA.Forms;
 using Welroren.MDA.Utils;
 using Xunit;
 
@@ -54,6 +55,20 @@ namespace MDA.Tests.Server
         public void CompressClientFiles()
         {
             runner.CompressClientFiles();
+        }
+
+        /// <summary>Logs in to this server as admin in section Main; the client's session ends when it is disposed.</summary>
+        public AppEnvClient LoginAdmin()
+        {
+            return AppEnvClient.Login(ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None), new LoginInfo
+            {
+                ServerURL = Url,
+                ProtocalType = MDProtocolType.BasicHttpBinding,
+                SectName = "Main",
+                User_No = "admin",
+                Password = "admin",
+                ComputerName = "localhost"
+            });
         }
 
         /// <summary>The ids of the sessions that the server holds.</summary>
