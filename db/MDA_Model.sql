@@ -4245,3 +4245,6 @@ insert into mdCommand (Command_ID, Form_ID, Parent_ID, Command_No, Command_Name,
   (2903531, 91955, 2910401, 2, 'FormViewFuncs', 'View', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
   (2903532, 91955, 2903531, 1, 'LoadFormat', 'Load the view', 9905061, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0);
 -- ==== end of form views ====
+-- round5 q13: the query window's conditions name their entity table (mdQueryTable__EntityClient.DoQuery)
+insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsTitleField, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName) values
+  (10901001, 77672, 9, 'ETable_Name', 'ETable Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ETable_Name');

@@ -80,6 +80,7 @@ namespace Welroren.MDA.Tools
 					row["QueryValue"] = "";
 					row["Table_ID"] = table.Table.ID;
 					row["ETable_ID"] = table.ID;
+					row["ETable_Name"] = table.Name;
 					row["QueryField_ID"] = field.ID;
 					((DataTable)Owner.DTable).Rows.Add(row);
 				}

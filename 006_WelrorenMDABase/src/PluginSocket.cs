@@ -64,8 +64,8 @@ namespace Welroren.MDA.Base
             for (int i = m_Items.Count - 1; i >= 0; i--)
             {
                 PluginSocketInfo item = m_Items[i];
-                bool replace = item.SeqNo == SeqNo &&
-                    ((AppendCode & PluginSocketReplaceCode.ToReplaceSameNo) != 0 || (item.ReplaceCode & PluginSocketReplaceCode.BeOverride) != 0);
+                bool replace = item.SeqNo == SeqNo && ((AppendCode & PluginSocketReplaceCode.ToReplaceSameNo) != 0 ||
+                    ((item.ReplaceCode & PluginSocketReplaceCode.BeOverride) != 0 && (AppendCode & PluginSocketReplaceCode.ToReplaceSameType) == 0));
                 if (!replace && (AppendCode & PluginSocketReplaceCode.ToReplaceSameType) != 0)
                     replace = item.Instance.GetType() == instance.GetType();
                 if (replace)

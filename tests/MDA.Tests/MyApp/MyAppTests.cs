@@ -66,6 +66,76 @@ namespace MDA.Tests.MyApp
             }
         }
 
+        /// <summary>Runs the job in the workbench, where it opens its forms as the main menu does.</summary>
+        private void InTheWorkbench(Action job)
+        {
+            TUtility.IsRuntime = true; // as the launcher's Main
+            WindowsFormsSynchronizationContext.AutoInstall = false;
+            try
+            {
+                using (Form main = Program.CreateWorkbench(client).MainForm)
+                {
+                    main.Show();
+                    job();
+                }
+            }
+            finally
+            {
+                TUtility.IsRuntime = false;
+            }
+        }
+
+        private static IBaseMDForm Show(string name)
+        {
+            FormService.Show(name);
+            return Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == name);
+        }
+
+        /// <summary>Runs the step while a timer does the answer in each modal window it opens, then closes it with OK.</summary>
+        private static void Answering(Action<IBaseMDForm> answer, Action step)
+        {
+            using (Timer timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+                    if (dialog == null)
+                        return;
+                    timer.Stop();
+                    answer((IBaseMDForm)dialog);
+                    dialog.DialogResult = DialogResult.OK;
+                };
+                timer.Start();
+                step();
+            }
+        }
+
+        [Fact]
+        public void TheQueryWindowFiltersTheRowsOfTheForm()
+        {
+            InTheWorkbench(() =>
+            {
+                IBaseMDForm bills = Show("OrderBills_Edit");
+                Answering(query =>
+                {
+                    ((DataTable)query.Entity.DTable).Select("Field_Name = 'BillNo'").Single()["QueryValue"] = "B0001";
+                    Assert.True(query.Entity.Funcs["OK", true].Execute(null));
+                }, () => ((MDBarManager)bills.BarManager).Items["Queries"].PerformClick());
+                Assert.Equal(new object[] { "B0001" }, bills.Entity.MTable.Rows.Cast<DataRow>().Select(r => r["BillNo"]));
+            });
+        }
+
+        [Fact]
+        public void Sample1sGridTakesTheFocusedCellColoursOfItsFormBesideTheRowColoursOfTheGridType()
+        {
+            InTheWorkbench(() =>
+            {
+                IEditWrapper grid = Show("Sample1").EditWrappers["C__2DC7A1", true];
+                Assert.NotNull(grid.AsType(typeof(global::MyApp.SetGridFocusedCellBackColorPlugin), false));
+                Assert.NotNull(grid.AsType(typeof(Welroren.MDA.PlugIn.RowBackColorPlugin), false));
+            });
+        }
+
         [Fact]
         public void ABillSavesWithTheSubTotalsOfItsDetailsAndTheirSumAsAmount()
         {
@@ -87,6 +157,18 @@ namespace MDA.Tests.MyApp
                 bill.Open(new TWhereInfo("BillNo", TWhereOperator.Equal, no));
                 Assert.Equal(16m, TConvert.ToDecimal(bill.MTable.DefaultSource.Row["Amount"]));
                 Assert.Equal(2, bill.GetTable("OrderDetails_Edit").DefaultSource.Count);
+            }
+        }
+
+        [Fact]
+        public void ABillWithoutItsNumberIsRefusedWithItsMessage()
+        {
+            using (MDEntityClient bill = MDEntityClient.Build("OrderBills_Edit"))
+            {
+                bill.Open(new TWhereInfo("ID", TWhereOperator.Equal, -1));
+                bill.MTable.DefaultSource.AddNew(true);
+                Exception refused = Record.Exception(() => bill.MTable.DefaultSource.EndEdit(true));
+                Assert.Equal("Bill no不能为空", refused.Message);
             }
         }
 
