@@ -4245,3 +4245,32 @@ insert into mdCommand (Command_ID, Form_ID, Parent_ID, Command_No, Command_Name,
   (2903531, 91955, 2910401, 2, 'FormViewFuncs', 'View', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
   (2903532, 91955, 2903531, 1, 'LoadFormat', 'Load the view', 9905061, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0);
 -- ==== end of form views ====
+-- round5 sup5 (issue 14): the permissions of the roles (form 273191 of MDA.Support's socket: the roles, and the permissions in a
+-- tree whose tick column IsAssign carries a tick to the children and the parents) and the option screens (company and system
+-- information), with their entries in the support app's main menu; rows 2905001-2905999
+insert into mdForm (Form_ID, Form_Name, Form_Title, Entity_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, Class_ID, PluginLoader_ID, ContextMenuForm_ID, ContextMenu_ID, Icon_ID, OpenStyle_Code, Timestamp) values
+  (273191, 'mymda_RolePermission_Edit', 'Permissions of the roles', 273189, 3, 0, 51, 0, 0, 0, 0, 0, 0, 1, 45603),
+  (2905001, 'Option_CompanyInfo', 'Company information', 107206, 3, 0, 51, 0, 0, 0, 0, 0, 0, 1, null),
+  (2905002, 'Option_SystemInfo', 'System information', 107517, 3, 0, 51, 0, 0, 0, 0, 0, 0, 1, null);
+insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID, ServerPluginLoader_ID, App_ID, Timestamp) values
+  (273191, 16, 'mymda_RolePermission_Edit', 0, 0, 3, 45603);
+insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name, Control_Title, ControlType_ID, ETable_ID, Field_ID, Function_ID, Command_ID, CommandForm_ID, IsActive, IsNative) values
+  (2905011, 273191, 2910101, 1, 'RolesGrid', 'Roles', 14701, 2902308, 0, 0, 0, 0, 1, 0),
+  (2905012, 273191, 2905011, 1, null, null, 2910022, 2902308, 2902033, 0, 0, 0, 1, 0),
+  (2905013, 273191, 2905011, 2, null, null, 2910022, 2902308, 2902034, 0, 0, 0, 1, 0),
+  (2905014, 273191, 2910101, 2, 'CheckTree', 'Permissions', 14702, 2902309, 0, 0, 0, 0, 1, 0),
+  (2905015, 273191, 2905014, 1, 'IsAssign', null, 2910022, 2902309, 2902055, 0, 0, 0, 1, 0),
+  (2905016, 273191, 2905014, 2, null, null, 2910022, 2902309, 2902054, 0, 0, 0, 1, 0),
+  (2905021, 2905001, 2910101, 1, 'CompanyName', null, 2910022, 2902721, 2902701, 0, 0, 0, 1, 0),
+  (2905022, 2905001, 2910101, 2, 'Address', null, 2910022, 2902721, 2902702, 0, 0, 0, 1, 0),
+  (2905023, 2905001, 2910101, 3, 'Phone', null, 2910022, 2902721, 2902703, 0, 0, 0, 1, 0),
+  (2905024, 2905001, 2910101, 4, 'LOGO1', null, 2910022, 2902721, 2902704, 0, 0, 0, 1, 0),
+  (2905025, 2905001, 2910101, 5, 'LOGO2', null, 2910022, 2902721, 2902705, 0, 0, 0, 1, 0),
+  (2905026, 2905002, 2910101, 1, 'SYS_Title', null, 2910022, 2902722, 2902711, 0, 0, 0, 1, 0),
+  (2905027, 2905002, 2910101, 2, 'SYS_DateType', null, 2910022, 2902722, 2902712, 0, 0, 0, 1, 0),
+  (2905028, 2905002, 2910101, 3, 'IconMaintain', null, 2910022, 2902722, 2902713, 0, 0, 0, 1, 0);
+insert into mdMenu (Menu_ID, Parent_ID, App_ID, Menu_No, Menu_Name, Menu_Title, Form_ID, Command_ID, Icon_ID, IsActive) values
+  (2905031, 2902990, 3, 8, 'RolePermissions', 'Permissions of the roles', 273191, 0, 0, 1),
+  (2905032, 2902990, 3, 9, 'CompanyInfo', 'Company information', 2905001, 0, 0, 1),
+  (2905033, 2902990, 3, 10, 'SystemInfo', 'System information', 2905002, 0, 0, 1);
+-- ==== end of round5 sup5 ====

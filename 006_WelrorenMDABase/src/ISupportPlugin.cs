@@ -46,8 +46,8 @@ namespace Welroren.MDA.Base
         , New = Append, NoReplace = Append, Default = Append, Auto = Append, Before = Append
         , Replaceable = BeOverride, Base = BeOverride, Inherited = BeOverride, Old = BeOverride
         , DevelopKeep = BeOverride, System = BeOverride, BeforeReplaced = BeOverride
-        , Replace = ToReplaceSameNo, NormalReplace = ToReplaceSameNo, ReplaceCode = ToReplaceSameNo, ReplaceOnly = ToReplaceSameNo
+        , Replace = ToReplaceSameNo, NormalReplace = ToReplaceSameNo, ReplaceCode = ToReplaceSameNo
         , New_Host_Replace = ToReplaceSameNo, Replace_InsteadIntherit = ToReplaceSameNo, Stop = ToReplaceSameNo
-        , ReplaceType = ToReplaceSameType, Implement = ToReplaceSameType, PlugAndSlot = ToReplaceSameType, Merge = ToReplaceSameType
+        , ReplaceType = ToReplaceSameType, Implement = ToReplaceSameType, PlugAndSlot = ToReplaceSameType, Merge = ToReplaceSameType, ReplaceOnly = ToReplaceSameType
     }
 }

@@ -272,6 +272,8 @@ namespace DevExpress.XtraTreeList
                 object item = list[node.ListIndex];
                 if (item is IEditableObject eo && editingItem != item) { EndCurrentEdit(); eo.BeginEdit(); editingItem = item; }
                 pd.SetValue(item, ConvertTo(value, pd.PropertyType, item is DataRowView));
+                // a node other than the focused one (a value carried to a parent or a child) is posted at once
+                if (node != focusedNode) EndCurrentEdit();
             }
             else
             {

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using MDA.Startup;
 using MDA.Tests.Server;
 using Welroren.MDA.Base;
+using Welroren.MDA.Core;
 using Welroren.MDA.Forms;
 using Welroren.MDA.Utils;
 using Xunit;
@@ -32,7 +33,7 @@ namespace MDA.Tests.Support
                 {
                     main.Show();
                     foreach (string name in new[] { "mymda_User_Edit", "mymda_UserPassWord", "mymda_User_Self", "mymda_Session_Manager",
-                        "mymda_Session_His", "mymda_Section_Edit", "mymda_Section_Add", "mymda_UserRole_Assign", "mymda_UserRole_Change", "mdReportFmt_Prefer" })
+                        "mymda_Session_His", "mymda_Section_Edit", "mymda_Section_Add", "mymda_UserRole_Assign", "mymda_UserRole_Change", "mdReportFmt_Prefer", "Option_CompanyInfo", "Option_SystemInfo" })
                     {
                         FormService.Show(name);
                         IBaseMDForm form = Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == name);
@@ -46,6 +47,54 @@ namespace MDA.Tests.Support
                     FormviewService.Manager(users);
                     IBaseMDForm views = Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == "mdFormView_Edit");
                     Assert.NotNull(views.EditWrappers["C__16735", true].AsType(typeof(Welroren.MDA.PlugIn.SimpleCheckedPlugin), false));
+                }
+            }
+            finally
+            {
+                TUtility.IsRuntime = false;
+            }
+        }
+
+        private static int[] PermissionsOf(int roleID)
+        {
+            return DataService.GetTable("mymda_RolePermission", "Permission_ID", new TWhereInfo("Role_ID", TWhereOperator.Equal, roleID)).Rows
+                .Cast<System.Data.DataRow>().Select(r => TConvert.ToInt(r[0])).OrderBy(id => id).ToArray();
+        }
+
+        [Fact]
+        public void APermissionTickedInTheTreeCarriesToItsChildrenAndParentsAndIsSaved()
+        {
+            TUtility.IsRuntime = true;
+            WindowsFormsSynchronizationContext.AutoInstall = false;
+            try
+            {
+                using (AppEnvClient env = Program.Login(new LoginInfo(new CommandLineParams(new[] { "-r=" + server.Url, "-t=3", "-s=Main", "-u=admin", "-p=admin" }))))
+                using (Form main = Program.CreateWorkbench(env).MainForm)
+                {
+                    main.Show();
+                    FormService.Show("mymda_RolePermission_Edit");
+                    IBaseMDForm form = Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == "mymda_RolePermission_Edit");
+                    MDTable roles = form.Entity.GetTable("RoleList");
+                    roles.DefaultSource.Position = roles.DefaultSource.LocateKey(2902001);
+                    MDTreeList tree = (MDTreeList)form.EditWrappers["CheckTree", true].EditItem;
+                    System.Action<int> tick = id =>
+                    {
+                        tree.FocusedNode = tree.FindNodeByKeyID(id);
+                        tree.FocusedColumn = tree.Columns["IsAssign"];
+                        tree.ShowEditor();
+                        tree.CloseEditor();
+                    };
+                    tick(2902011); // System: its children too
+                    tick(2902016); // Design reports: its parent Reports too
+                    Assert.True(form.Entity.ApplyUpdate());
+                    Assert.Equal(new[] { 2902011, 2902012, 2902013, 2902014, 2902015, 2902016 }, PermissionsOf(2902001));
+                    tick(2902012);
+                    tick(2902015);
+                    Assert.True(form.Entity.ApplyUpdate());
+                    Assert.Equal(new[] { 2902011, 2902013, 2902014 }, PermissionsOf(2902001));
+                    tick(2902011);
+                    Assert.True(form.Entity.ApplyUpdate());
+                    Assert.Empty(PermissionsOf(2902001));
                 }
             }
             finally

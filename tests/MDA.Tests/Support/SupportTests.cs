@@ -236,8 +236,7 @@ namespace MDA.Tests.Support
             Assert.Equal(name, AppEnv.Current.Section.Section_Name);
         }
 
-        // the option tables are app 9's (their table sockets are Welroren.MDA.Tools'), so saving them needs app 9's server library
-        [Fact(Skip = "until app 9 (MDAStudio) has its server library (mdApp.ServerDll_ID), which the designer's branch adds")]
+        [Fact]
         public void CompanyInformationWithItsLogoIsSavedAndReadBack()
         {
             string name = "Company " + DateTime.Now.Ticks;
