@@ -4245,3 +4245,24 @@ insert into mdCommand (Command_ID, Form_ID, Parent_ID, Command_No, Command_Name,
   (2903531, 91955, 2910401, 2, 'FormViewFuncs', 'View', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
   (2903532, 91955, 2903531, 1, 'LoadFormat', 'Load the view', 9905061, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0);
 -- ==== end of form views ====
+-- round5 des2a: the server caches of the designer (mdCacheManage_Server): its server functions list (CacheTable) and clear the caches
+-- that the server keeps for all sections, by the partial code of the entity
+insert into mdPlugin (Plugin_ID, Owner_ID, Plugin_Title, MDClass_Code, Seq_No, PluginType_ID, IsDebug, IsDebugParam, IsStaticBuild, Replace_Code, Debugger_ID, IsActive) values
+  (9911001, 9907123, 'List the server caches', 13, 1, 9905021, 0, 0, 0, 1, 0, 1),
+  (9911002, 9907124, 'Clear the server caches', 13, 1, 9905021, 0, 0, 0, 1, 0, 1);
+insert into mdPluginParam (PluginParam_ID, Plugin_ID, PluginTypeParam_ID, ParamValue, ArrayIndex, IsConstValue, TreeLevel, Parent_ID, ParamExpr_ID) values
+  (9911003, 9911001, 9905022, 'CacheInfo(e)', 0, 0, 0, 0, 0),
+  (9911004, 9911001, 9905023, 'MDFunctionAdapterEventType.DftExecute', 0, 1, 0, 0, 0),
+  (9911005, 9911002, 9905022, 'ClearCaches(e)', 0, 0, 0, 0, 0),
+  (9911006, 9911002, 9905023, 'MDFunctionAdapterEventType.DftExecute', 0, 1, 0, 0, 0);
+insert into mdPartialCode (PartialCode_ID, Owner_ID, MDClass_Code, IsForClient, CodeText, IsActive) values
+  (9911007, 281257, 12, 0, 'private bool CacheInfo(FunctionContext e)
+{
+    e.SetValue("CacheTable", ParamDirection.Output, MemCacheService.GetObject(true));
+    return false;
+}
+private bool ClearCaches(FunctionContext e)
+{
+    MemCacheService.RemoveAll(true);
+    return false;
+}', 1);

@@ -218,7 +218,7 @@ namespace Welroren.MDA.Base {
         public static void Refresh(TableDefine define) {
             GetInstance(define).SetStale(define);
             //对于激活的缓存，直接更新
-            GetInstance(define).Refresh(define);
+            GetInstance(define).Refresh(define.ID);
         }
         //刷新一时激活的表格
         public static void Refresh() {
@@ -229,7 +229,10 @@ namespace Welroren.MDA.Base {
         }
 
         public static void Refresh(string TableName) {
-            Refresh(TableDefine.GetByName(TableName, true));
+            TableCacheDefine define = TableCacheDefine.GetByName(TableName);
+            if (define == null) return;
+            SetStale(define);
+            GetInstance(define).Refresh(define.TableID);
         }
 
         //******************************

@@ -339,9 +339,9 @@ namespace Welroren.MDA.Base
             }
         }
 
-        public void Refresh(TableDefine define)
+        public void Refresh(int TableID)
         {
-            TableCacheStatus st = GetItem(define.ID);
+            TableCacheStatus st = GetItem(TableID);
             if (st == null || !st.CanCache) return;
             lock (this)
             {

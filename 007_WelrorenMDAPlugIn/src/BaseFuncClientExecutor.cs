@@ -6,7 +6,7 @@ namespace Welroren.MDA.PlugIn
 {
     /// <summary>
     /// 客户端功能的执行者：按 Options 的执行阶段挂到功能的事件上
-    /// （Check、PreExecute: Executing；Execute 或未指定: DftExecute；PostExecute、AfterExecute: Executed）
+    /// （Check、PreExecute 而无 AfterExecute: Executing；Execute 或未指定: DftExecute；PostExecute、AfterExecute: Executed）
     /// </summary>
     public abstract class BaseFuncClientExecutor : BasePlugin_FunctionClient
     {
@@ -43,7 +43,7 @@ namespace Welroren.MDA.PlugIn
             Owner.Executed -= new EventHandler<FunctionContext>(m_Func_Executing);
             if (!active) return;
 
-            if ((Options & (FuncExecutorOption.Check | FuncExecutorOption.PreExecute)) != 0)
+            if ((Options & (FuncExecutorOption.Check | FuncExecutorOption.PreExecute)) != 0 && (Options & FuncExecutorOption.AfterExecute) == 0)
                 Owner.Executing += new EventHandler<FunctionContext>(m_Func_Executing);
             else if ((Options & FuncExecutorOption.Execute) == FuncExecutorOption.Execute)
                 Owner.DftExecute += new EventHandler<FunctionContext>(m_Func_Executing);

@@ -51,5 +51,35 @@ namespace MDA.Tests.Designer
             }
             Assert.Equal(title, FormDefine.GetByID(form).Title);
         }
+
+        [Fact]
+        public void TheClientAndServerCachesAreListedAndATableCacheIsRefreshed()
+        {
+            MemCacheService.Add(false, "ScreenDesignerTests", "a cached value", 60, MemCacheItemOption.NoStorage);
+            using (MDEntityClient caches = MDEntityClient.Build("mdCacheManage_Client"))
+            {
+                caches.ExecuteFunction("GetCacheInfo", new FunctionClientContext());
+                Assert.Single(caches.MTable.Select("CacheName = 'ScreenDesignerTests'"));
+            }
+            using (MDEntityClient caches = MDEntityClient.Build("mdCacheManage_Server"))
+            {
+                caches.ExecuteFunction("GetCacheInfo", new FunctionClientContext());
+                Assert.Single(caches.MTable.Select("CacheName = 'EntitySeverPool_mdCacheManage_Server'"));
+            }
+            // a form's title changed in the designer shows once the table of the forms is refreshed in the table caches
+            int form = FormDefine.GetByName("mdControlType.Edit", true).ID;
+            using (MDEntityClient forms = MDEntityClient.Build("mdForm_List"))
+            {
+                forms.Open(new TWhereInfo("Form_ID", TWhereOperator.Equal, form));
+                forms.MTable.Rows[0]["Form_Title"] = "Control types+";
+                Assert.True(forms.ApplyUpdate(true));
+            }
+            using (MDEntityClient caches = MDEntityClient.Build("mdTableCache_Edit"))
+            {
+                caches.Open(new TWhereInfo("Table_Name", TWhereOperator.Equal, "mdForm"));
+                caches.ExecuteFunction("RefreshCurrentTable", new FunctionClientContext());
+            }
+            Assert.Equal("Control types+", FormDefine.GetByID(form).Title);
+        }
     }
 }
