@@ -56,7 +56,7 @@ namespace Welroren.MDA.Base
         public bool IsActive { get { return m_Active; } }
 
         /// <summary>
-        /// 加入插件：同号的可覆盖插件或ToReplaceSameNo时同号的插件、ToReplaceSameType时同类型的插件被替换；
+        /// 加入插件：ToReplaceSameNo时同号的插件、非ToReplaceSameType时同号的可覆盖插件、ToReplaceSameType时同类型的插件被替换；
         /// 插座已激活时，新插件立即激活
         /// </summary>
         public void AddNew(int SeqNo, IPlugin<T> instance, PluginSocketReplaceCode AppendCode)

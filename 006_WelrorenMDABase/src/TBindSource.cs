@@ -222,7 +222,8 @@ namespace Welroren.MDA.Base
         public bool IsEdit()
         {
             DataRowView view = RowView;
-            return view != null && (view.IsEdit || view.IsNew);
+            // Mono's binding begins an edit of the current row when bound: an unchanged row with no value set is not being edited
+            return view != null && (view.IsNew || view.IsEdit && (view.Row.RowState != DataRowState.Unchanged || view.Row.HasVersion(DataRowVersion.Proposed)));
         }
 
         /// <summary>把当前记录置于编辑状态</summary>

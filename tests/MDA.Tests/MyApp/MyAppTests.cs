@@ -137,6 +137,32 @@ namespace MDA.Tests.MyApp
         }
 
         [Fact]
+        public void AFormLeftUnchangedClosesWithoutAskingToSave()
+        {
+            InTheWorkbench(() =>
+            {
+                IBaseMDForm sample = Show("Sample1");
+                bool asked = false;
+                using (Timer timer = new Timer { Interval = 100 })
+                {
+                    timer.Tick += (s, e) =>
+                    {
+                        Form question = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+                        if (question != null)
+                        {
+                            asked = true;
+                            question.DialogResult = DialogResult.Cancel;
+                        }
+                    };
+                    timer.Start();
+                    ((MDBarManager)sample.BarManager).Items["FormClose"].PerformClick();
+                }
+                Assert.False(asked);
+                Assert.True(sample.AsForm.IsDisposed);
+            });
+        }
+
+        [Fact]
         public void ABillSavesWithTheSubTotalsOfItsDetailsAndTheirSumAsAmount()
         {
             string no = "B-" + Guid.NewGuid().ToString("N").Substring(0, 8);
