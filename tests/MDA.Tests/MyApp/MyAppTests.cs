@@ -163,6 +163,19 @@ namespace MDA.Tests.MyApp
         }
 
         [Fact]
+        public void AnEnumerationFieldTakesTheItemPickedInItsSeekForm()
+        {
+            InTheWorkbench(() =>
+            {
+                IBaseMDForm products = Show("Products_Edit");
+                MDTable items = products.Entity.GetTable("Products_Edit");
+                Answering(seek => ((MDEnumSeekForm)seek).SetSelect(3), () => items.GetField("Unit").Seek(products.AsForm, items.DefaultSource));
+                Assert.Equal(3, TConvert.ToInt(items.DefaultSource.Row["Unit"]));
+                products.Entity.CancelUpdate();
+            });
+        }
+
+        [Fact]
         public void ABillSavesWithTheSubTotalsOfItsDetailsAndTheirSumAsAmount()
         {
             string no = "B-" + Guid.NewGuid().ToString("N").Substring(0, 8);
