@@ -55,14 +55,8 @@ namespace MDA.Tests.Support
             }
         }
 
-        private static int[] PermissionsOf(int roleID)
-        {
-            return DataService.GetTable("mymda_RolePermission", "Permission_ID", new TWhereInfo("Role_ID", TWhereOperator.Equal, roleID)).Rows
-                .Cast<System.Data.DataRow>().Select(r => TConvert.ToInt(r[0])).OrderBy(id => id).ToArray();
-        }
-
-        [Fact]
-        public void APermissionTickedInTheTreeCarriesToItsChildrenAndParentsAndIsSaved()
+        /// <summary>Runs the step with the workbench of an admin session shown, as the launcher's Main opens it.</summary>
+        private void InWorkbench(System.Action step)
         {
             TUtility.IsRuntime = true;
             WindowsFormsSynchronizationContext.AutoInstall = false;
@@ -72,35 +66,101 @@ namespace MDA.Tests.Support
                 using (Form main = Program.CreateWorkbench(env).MainForm)
                 {
                     main.Show();
-                    FormService.Show("mymda_RolePermission_Edit");
-                    IBaseMDForm form = Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == "mymda_RolePermission_Edit");
-                    MDTable roles = form.Entity.GetTable("RoleList");
-                    roles.DefaultSource.Position = roles.DefaultSource.LocateKey(2902001);
-                    MDTreeList tree = (MDTreeList)form.EditWrappers["CheckTree", true].EditItem;
-                    System.Action<int> tick = id =>
-                    {
-                        tree.FocusedNode = tree.FindNodeByKeyID(id);
-                        tree.FocusedColumn = tree.Columns["IsAssign"];
-                        tree.ShowEditor();
-                        tree.CloseEditor();
-                    };
-                    tick(2902011); // System: its children too
-                    tick(2902016); // Design reports: its parent Reports too
-                    Assert.True(form.Entity.ApplyUpdate());
-                    Assert.Equal(new[] { 2902011, 2902012, 2902013, 2902014, 2902015, 2902016 }, PermissionsOf(2902001));
-                    tick(2902012);
-                    tick(2902015);
-                    Assert.True(form.Entity.ApplyUpdate());
-                    Assert.Equal(new[] { 2902011, 2902013, 2902014 }, PermissionsOf(2902001));
-                    tick(2902011);
-                    Assert.True(form.Entity.ApplyUpdate());
-                    Assert.Empty(PermissionsOf(2902001));
+                    step();
                 }
             }
             finally
             {
                 TUtility.IsRuntime = false;
             }
+        }
+
+        private static int[] PermissionsOf(int roleID)
+        {
+            return DataService.GetTable("mymda_RolePermission", "Permission_ID", new TWhereInfo("Role_ID", TWhereOperator.Equal, roleID)).Rows
+                .Cast<System.Data.DataRow>().Select(r => TConvert.ToInt(r[0])).OrderBy(id => id).ToArray();
+        }
+
+        [Fact]
+        public void APermissionTickedInTheTreeCarriesToItsChildrenAndParentsAndIsSaved()
+        {
+            InWorkbench(() =>
+            {
+                FormService.Show("mymda_RolePermission_Edit");
+                IBaseMDForm form = Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == "mymda_RolePermission_Edit");
+                MDTable roles = form.Entity.GetTable("RoleList");
+                roles.DefaultSource.Position = roles.DefaultSource.LocateKey(2902001);
+                MDTreeList tree = (MDTreeList)form.EditWrappers["CheckTree", true].EditItem;
+                System.Action<int> tick = id =>
+                {
+                    tree.FocusedNode = tree.FindNodeByKeyID(id);
+                    tree.FocusedColumn = tree.Columns["IsAssign"];
+                    tree.ShowEditor();
+                    tree.CloseEditor();
+                };
+                tick(2902011); // System: its children too
+                tick(2902016); // Design reports: its parent Reports too
+                Assert.True(form.Entity.ApplyUpdate());
+                Assert.Equal(new[] { 2902011, 2902012, 2902013, 2902014, 2902015, 2902016 }, PermissionsOf(2902001));
+                tick(2902012);
+                tick(2902015);
+                Assert.True(form.Entity.ApplyUpdate());
+                Assert.Equal(new[] { 2902011, 2902013, 2902014 }, PermissionsOf(2902001));
+                tick(2902011);
+                Assert.True(form.Entity.ApplyUpdate());
+                Assert.Empty(PermissionsOf(2902001));
+            });
+        }
+
+        private static IBaseMDForm ShowSample1()
+        {
+            FormService.Show("Sample1");
+            return Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == "Sample1");
+        }
+
+        private static DevExpress.XtraGrid.Columns.GridColumn NameColumn(IBaseMDForm form)
+        {
+            MDGridControl grid = (MDGridControl)form.EditWrappers["C__2DC7A1", true].EditItem;
+            return ((DevExpress.XtraGrid.Views.Base.ColumnView)grid.MainView).Columns.ColumnByFieldName("Name");
+        }
+
+        [Fact]
+        public void AGridLayoutKeptAsAViewOfAFormIsLoadedWhenTheFormOpensAndWhenChosen()
+        {
+            InWorkbench(() =>
+            {
+                using (Timer timer = new Timer { Interval = 100 })
+                {
+                    // the new view is saved in its box (Save), which is then closed
+                    timer.Tick += (s, e) =>
+                    {
+                        IBaseMDForm box = Application.OpenForms.OfType<IBaseMDForm>().LastOrDefault(f => f.AsForm.Modal && f.Define.Form_Name == "mdFormView_Edit");
+                        if (box == null || box.AsForm.DialogResult != DialogResult.None) return;
+                        Assert.True(box.Entity.ApplyUpdate());
+                        box.AsForm.DialogResult = DialogResult.Cancel;
+                    };
+                    timer.Start();
+                    IBaseMDForm form = ShowSample1();
+                    NameColumn(form).Width = 222;
+                    FormviewService.SaveAs(form);
+                    timer.Stop();
+                    NameColumn(form).Width = 100;
+                    FormviewService.LoadDefault(form); // as the form does when it first shows
+                    Assert.Equal(222, NameColumn(form).Width);
+                    NameColumn(form).Width = 100;
+                    FormviewService.Manager(form);
+                    FormviewService.Load();
+                    Assert.Equal(222, NameColumn(form).Width);
+
+                    using (MDEntityClient views = MDEntityClient.Build("mdFormView_Edit"))
+                    {
+                        views.Open(new TWhereInfo("Form_ID", TWhereOperator.Equal, 3000112), true);
+                        foreach (System.Data.DataRow row in views.MTable.Rows.Cast<System.Data.DataRow>().ToArray())
+                            row.Delete();
+                        Assert.True(views.ApplyUpdate());
+                    }
+                }
+            });
         }
     }
 }
