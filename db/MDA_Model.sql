@@ -4273,4 +4273,6 @@ insert into mdMenu (Menu_ID, Parent_ID, App_ID, Menu_No, Menu_Name, Menu_Title, 
   (2905031, 2902990, 3, 8, 'RolePermissions', 'Permissions of the roles', 273191, 0, 0, 1),
   (2905032, 2902990, 3, 9, 'CompanyInfo', 'Company information', 2905001, 0, 0, 1),
   (2905033, 2902990, 3, 10, 'SystemInfo', 'System information', 2905002, 0, 0, 1);
+-- the support app starts in the default workbench with the main menu form, as MyApp
+update mdApp set WorkbenchForm_ID = 82, MainMenuForm_ID = 9908064 where App_ID = 3;
 -- ==== end of round5 sup5 ====
