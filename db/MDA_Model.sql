@@ -4266,3 +4266,6 @@ private bool ClearCaches(FunctionContext e)
     MemCacheService.RemoveAll(true);
     return false;
 }', 1);
+-- the designer's function menu items (command type ButtonItem) show the title of the function they run
+update mdCommand set Command_Title = (select Function_Title from mdFunction f where f.Function_ID = mdCommand.Function_ID)
+  where CommandType_ID = 9905061 and Command_Title is null and Function_ID <> 0;

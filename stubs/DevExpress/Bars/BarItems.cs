@@ -107,7 +107,7 @@ namespace DevExpress.XtraBars
         }
         internal override ToolStripItem CreateStripItem(BarItemLink link, bool inMenu, bool inStatus)
         {
-            if (!(DropDownControl is PopupMenu popup) || inStatus) return base.CreateStripItem(link, inMenu, inStatus);
+            if (!(DropDownControl is PopupMenu popup) || popup.ItemLinks.Count == 0 || inStatus) return base.CreateStripItem(link, inMenu, inStatus);
             ToolStripDropDownItem t = inMenu ? (ToolStripDropDownItem)new ToolStripMenuItem() : new ToolStripSplitButton();
             if (t is ToolStripSplitButton sb) sb.ButtonClick += (s, e) => { if (Enabled) OnClick(link); };
             else t.Click += (s, e) => { if (Enabled && t.DropDownItems.Count == 0) OnClick(link); };

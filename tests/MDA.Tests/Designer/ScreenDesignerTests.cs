@@ -81,5 +81,50 @@ namespace MDA.Tests.Designer
             }
             Assert.Equal("Control types+", FormDefine.GetByID(form).Title);
         }
+
+        [Fact]
+        public void AMenuEntryEditedInTheDesignerShowsInTheMainMenuOnceTheCacheOfTheMenusIsStale()
+        {
+            using (MDEntityClient menus = MDEntityClient.Build("mdMenu_Edit"))
+            {
+                menus.Open(new TWhereInfo("Menu_ID", TWhereOperator.Equal, 9905733));
+                menus.MTable.Rows[0]["Menu_Title"] = "Icons+";
+                Assert.True(menus.ApplyUpdate(true));
+            }
+            DBCacheService.SetStale("mdMenu");
+            using (MDEntityClient main = MDEntityClient.Build("mdMainMenu"))
+            {
+                main.Open();
+                Assert.Equal("Icons+", main.GetTable("mdMenu").Select("Menu_ID = 9905733")[0]["Menu_Title"]);
+            }
+        }
+
+        [Fact]
+        public void AnIconLoadedIntoTheModelIsKeptAndTheIconListGivesItAnIndex()
+        {
+            byte[] bin;
+            using (System.Drawing.Bitmap image = new System.Drawing.Bitmap(16, 16))
+            using (System.Drawing.Icon icon = System.Drawing.Icon.FromHandle(image.GetHicon()))
+            using (System.IO.MemoryStream stream = new System.IO.MemoryStream())
+            {
+                icon.Save(stream);
+                bin = stream.ToArray();
+            }
+            using (MDEntityClient icons = MDEntityClient.Build("mdIcon_Edit"))
+            {
+                icons.MTable.OpenEmpty();
+                ((System.Data.DataRowView)icons.MTable.DefaultSource.AddNew(true)).Row["IconGroup_Name"] = "Tests";
+                icons.MTable.DefaultSource.EndEdit();
+                Assert.True(icons.ApplyUpdate(true));
+                TBindSource source = icons.GetTable("mdIcon").DefaultSource;
+                System.Data.DataRow row = ((System.Data.DataRowView)source.AddNew(true)).Row;
+                row["Icon_Name"] = "ScreenDesignerTests";
+                row["ImageBin"] = bin;
+                source.EndEdit();
+                Assert.True(icons.ApplyUpdate(true));
+            }
+            DBCacheService.SetStale("mdIcon");
+            Assert.True(new TIconList(IconSizeCode.Size16x16).GetIndex("ScreenDesignerTests") >= 0);
+        }
     }
 }
