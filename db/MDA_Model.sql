@@ -4245,3 +4245,11 @@ insert into mdCommand (Command_ID, Form_ID, Parent_ID, Command_No, Command_Name,
   (2903531, 91955, 2910401, 2, 'FormViewFuncs', 'View', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
   (2903532, 91955, 2903531, 1, 'LoadFormat', 'Load the view', 9905061, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0);
 -- ==== end of form views ====
+-- round5 out5: the report box's Assign button and the form it opens (a format's roles), so a new format reaches the preferred-format screen
+insert into mdForm (Form_ID, Form_Name, Form_Title, Entity_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, Class_ID, PluginLoader_ID, ContextMenuForm_ID, ContextMenu_ID, Icon_ID, OpenStyle_Code, Timestamp) values
+  (2906001, 'mymdaRoleReportAssign', 'Roles of a report format', 293751, 3, 0, 51, 0, 0, 0, 0, 0, 0, 1, null);
+insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name, Control_Title, ControlType_ID, ETable_ID, Field_ID, Function_ID, Command_ID, CommandForm_ID, IsActive, IsNative) values
+  (2906011, 2906001, 2910101, 1, 'GridRoles', 'Roles', 14701, 2902317, 0, 0, 0, 0, 1, 0),
+  (2906012, 2906001, 2906011, 1, null, null, 2910022, 2902317, 2902036, 0, 0, 0, 1, 0),
+  (2906013, 2906001, 2906011, 2, null, null, 2910022, 2902317, 2902034, 0, 0, 0, 1, 0),
+  (2906014, 2904001, 2910101, 4, 'btnAssign', null, 9905060, 0, 0, 2902408, 0, 0, 1, 0);

@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.Data;
+using System.Linq;
 using System.Windows.Forms;
 using Welroren.MDA.Utils;
 using Welroren.MDA.Base;
@@ -63,10 +64,9 @@ namespace Welroren.MDA.Forms
         protected override void OnInit()
         {
             base.OnInit();
-            if (MdiParent != null)
-                Size = MdiParent.ClientSize;
-            else
-                Size = WorkbenchService.MainForm.ClientSize;
+            Form parent = MdiParent ?? WorkbenchService.MainForm;
+            StartPosition = FormStartPosition.Manual;
+            Bounds = new Rectangle(Point.Empty, (parent.Controls.OfType<MdiClient>().FirstOrDefault() ?? (Control)parent).ClientSize);
         }
         /// <summary>
         /// 窗体控件加载入口

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace MDA.Tests.Support
 {
-    /// <summary>The support screens open in the workbench over their entities, with the controls their sockets name.</summary>
+    /// <summary>The support screens open in the workbench over their entities, with the controls their sockets name, in the workbench's window area.</summary>
     [Collection("Server")]
     public class SupportScreenTests
     {
@@ -46,6 +46,15 @@ namespace MDA.Tests.Support
                     FormviewService.Manager(users);
                     IBaseMDForm views = Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == "mdFormView_Edit");
                     Assert.NotNull(views.EditWrappers["C__16735", true].AsType(typeof(Welroren.MDA.PlugIn.SimpleCheckedPlugin), false));
+                    // the report box fills the workbench's window area, its buttons in sight
+                    FormService.Show("mdReportFmt_Box");
+                    Form box = Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == "mdReportFmt_Box").AsForm;
+                    Assert.True(main.Controls.OfType<MdiClient>().Single().ClientRectangle.Contains(box.Bounds), box.Bounds.ToString());
+                    foreach (string name in new[] { "btnDesignNew", "btnDesign", "btnAssign" })
+                    {
+                        Control button = (Control)((IBaseMDForm)box).EditWrappers[name, true].EditItem;
+                        Assert.True(box.ClientRectangle.Contains(box.RectangleToClient(button.RectangleToScreen(button.ClientRectangle))), name);
+                    }
                 }
             }
             finally
