@@ -623,6 +623,10 @@ namespace Welroren.MDA.Base
             FActive = true;
             if (!IsMemoryTable)
                 FetchPage(new TRecordPageInfo(TPageKind.First));
+            // Close closed the details: they open again over the masters fetched now
+            foreach (MDTable child in GetChildTables())
+                if (child != this)
+                    child.Open();
             if (Opened != null)
                 Opened(this, EventArgs.Empty);
         }

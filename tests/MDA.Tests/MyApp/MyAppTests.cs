@@ -122,6 +122,7 @@ namespace MDA.Tests.MyApp
                     Assert.True(query.Entity.Funcs["OK", true].Execute(null));
                 }, () => ((MDBarManager)bills.BarManager).Items["Queries"].PerformClick());
                 Assert.Equal(new object[] { "B0001" }, bills.Entity.MTable.Rows.Cast<DataRow>().Select(r => r["BillNo"]));
+                Assert.Equal(2, bills.Entity.GetTable("OrderDetails_Edit").Rows.Count);
             });
         }
 
