@@ -4245,3 +4245,8 @@ insert into mdCommand (Command_ID, Form_ID, Parent_ID, Command_No, Command_Name,
   (2903531, 91955, 2910401, 2, 'FormViewFuncs', 'View', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
   (2903532, 91955, 2903531, 1, 'LoadFormat', 'Load the view', 9905061, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0);
 -- ==== end of form views ====
+-- round5 des1: the designer's paths (app 9), the roots of the path trees of its lists
+insert into mdPath (Path_ID, Parent_ID, TopParent_ID, App_ID, Path_Name, Path_Title, Short_Name, Full_Name, Tree_No, TreeLevel, Leaf_Flag) values
+  (9910001, 0, 9910001, 9, 'Model', 'Model', 'Model', 'Model', '01', 1, 0),
+  (9910002, 9910001, 9910001, 9, 'Tables', 'Tables and fields', 'Tables', 'Model.Tables', '0101', 2, 1),
+  (9910003, 9910001, 9910001, 9, 'Entities', 'Entities and functions', 'Entities', 'Model.Entities', '0102', 2, 1);
