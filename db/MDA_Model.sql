@@ -4311,3 +4311,8 @@ insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name,
   (2906012, 2906001, 2906011, 1, null, null, 2910022, 2902317, 2902036, 0, 0, 0, 1, 0),
   (2906013, 2906001, 2906011, 2, null, null, 2910022, 2902317, 2902034, 0, 0, 0, 1, 0),
   (2906014, 2904001, 2910101, 4, 'btnAssign', null, 9905060, 0, 0, 2902408, 0, 0, 1, 0);
+-- round5 des1: the designer's paths (app 9), the roots of the path trees of its lists
+insert into mdPath (Path_ID, Parent_ID, TopParent_ID, App_ID, Path_Name, Path_Title, Short_Name, Full_Name, Tree_No, TreeLevel, Leaf_Flag) values
+  (9910001, 0, 9910001, 9, 'Model', 'Model', 'Model', 'Model', '01', 1, 0),
+  (9910002, 9910001, 9910001, 9, 'Tables', 'Tables and fields', 'Tables', 'Model.Tables', '0101', 2, 1),
+  (9910003, 9910001, 9910001, 9, 'Entities', 'Entities and functions', 'Entities', 'Model.Entities', '0102', 2, 1);
