@@ -126,5 +126,18 @@ namespace MDA.Tests.Designer
             DBCacheService.SetStale("mdIcon");
             Assert.True(new TIconList(IconSizeCode.Size16x16).GetIndex("ScreenDesignerTests") >= 0);
         }
+
+        [Fact]
+        public void TheQueryOfAFormListsTheQueriableFieldsOfItsEntity()
+        {
+            using (MDEntityClient forms = MDEntityClient.Build("mdForm_List"))
+            using (MDEntityClient query = MDEntityClient.Build("mdQueryTable"))
+            {
+                query.Props.SetValue("Entity_Table", forms.Define);
+                query.Props.SetValue("MTable", forms.MTable);
+                query.ExecuteFunction("Open", new FunctionClientContext());
+                Assert.NotEmpty(query.DTable.Select("Field_Name = 'Form_Name'"));
+            }
+        }
     }
 }
