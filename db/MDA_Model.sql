@@ -4245,6 +4245,40 @@ insert into mdCommand (Command_ID, Form_ID, Parent_ID, Command_No, Command_Name,
   (2903531, 91955, 2910401, 2, 'FormViewFuncs', 'View', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
   (2903532, 91955, 2903531, 1, 'LoadFormat', 'Load the view', 9905061, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0);
 -- ==== end of form views ====
+-- round5 q13: the query window's conditions name their entity table (mdQueryTable__EntityClient.DoQuery)
+insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsTitleField, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName) values
+  (10901001, 77672, 9, 'ETable_Name', 'ETable Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ETable_Name');
+-- round5 sup5 (issue 14): the permissions of the roles (form 273191 of MDA.Support's socket: the roles, and the permissions in a
+-- tree whose tick column IsAssign carries a tick to the children and the parents) and the option screens (company and system
+-- information), with their entries in the support app's main menu; rows 2905001-2905999
+insert into mdForm (Form_ID, Form_Name, Form_Title, Entity_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, Class_ID, PluginLoader_ID, ContextMenuForm_ID, ContextMenu_ID, Icon_ID, OpenStyle_Code, Timestamp) values
+  (273191, 'mymda_RolePermission_Edit', 'Permissions of the roles', 273189, 3, 0, 51, 0, 0, 0, 0, 0, 0, 1, 45603),
+  (2905001, 'Option_CompanyInfo', 'Company information', 107206, 3, 0, 51, 0, 0, 0, 0, 0, 0, 1, null),
+  (2905002, 'Option_SystemInfo', 'System information', 107517, 3, 0, 51, 0, 0, 0, 0, 0, 0, 1, null);
+insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID, ServerPluginLoader_ID, App_ID, Timestamp) values
+  (273191, 16, 'mymda_RolePermission_Edit', 0, 0, 3, 45603);
+insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name, Control_Title, ControlType_ID, ETable_ID, Field_ID, Function_ID, Command_ID, CommandForm_ID, IsActive, IsNative) values
+  (2905011, 273191, 2910101, 1, 'RolesGrid', 'Roles', 14701, 2902308, 0, 0, 0, 0, 1, 0),
+  (2905012, 273191, 2905011, 1, null, null, 2910022, 2902308, 2902033, 0, 0, 0, 1, 0),
+  (2905013, 273191, 2905011, 2, null, null, 2910022, 2902308, 2902034, 0, 0, 0, 1, 0),
+  (2905014, 273191, 2910101, 2, 'CheckTree', 'Permissions', 14702, 2902309, 0, 0, 0, 0, 1, 0),
+  (2905015, 273191, 2905014, 1, 'IsAssign', null, 2910022, 2902309, 2902055, 0, 0, 0, 1, 0),
+  (2905016, 273191, 2905014, 2, null, null, 2910022, 2902309, 2902054, 0, 0, 0, 1, 0),
+  (2905021, 2905001, 2910101, 1, 'CompanyName', null, 2910022, 2902721, 2902701, 0, 0, 0, 1, 0),
+  (2905022, 2905001, 2910101, 2, 'Address', null, 2910022, 2902721, 2902702, 0, 0, 0, 1, 0),
+  (2905023, 2905001, 2910101, 3, 'Phone', null, 2910022, 2902721, 2902703, 0, 0, 0, 1, 0),
+  (2905024, 2905001, 2910101, 4, 'LOGO1', null, 2910022, 2902721, 2902704, 0, 0, 0, 1, 0),
+  (2905025, 2905001, 2910101, 5, 'LOGO2', null, 2910022, 2902721, 2902705, 0, 0, 0, 1, 0),
+  (2905026, 2905002, 2910101, 1, 'SYS_Title', null, 2910022, 2902722, 2902711, 0, 0, 0, 1, 0),
+  (2905027, 2905002, 2910101, 2, 'SYS_DateType', null, 2910022, 2902722, 2902712, 0, 0, 0, 1, 0),
+  (2905028, 2905002, 2910101, 3, 'IconMaintain', null, 2910022, 2902722, 2902713, 0, 0, 0, 1, 0);
+insert into mdMenu (Menu_ID, Parent_ID, App_ID, Menu_No, Menu_Name, Menu_Title, Form_ID, Command_ID, Icon_ID, IsActive) values
+  (2905031, 2902990, 3, 8, 'RolePermissions', 'Permissions of the roles', 273191, 0, 0, 1),
+  (2905032, 2902990, 3, 9, 'CompanyInfo', 'Company information', 2905001, 0, 0, 1),
+  (2905033, 2902990, 3, 10, 'SystemInfo', 'System information', 2905002, 0, 0, 1);
+-- the support app starts in the default workbench with the main menu form, as MyApp
+update mdApp set WorkbenchForm_ID = 82, MainMenuForm_ID = 9908064 where App_ID = 3;
+-- ==== end of round5 sup5 ====
 -- round5 des2a: the server caches of the designer (mdCacheManage_Server): its server functions list (CacheTable) and clear the caches
 -- that the server keeps for all sections, by the partial code of the entity
 insert into mdPlugin (Plugin_ID, Owner_ID, Plugin_Title, MDClass_Code, Seq_No, PluginType_ID, IsDebug, IsDebugParam, IsStaticBuild, Replace_Code, Debugger_ID, IsActive) values
@@ -4269,3 +4303,11 @@ private bool ClearCaches(FunctionContext e)
 -- the designer's function menu items (command type ButtonItem) show the title of the function they run
 update mdCommand set Command_Title = (select Function_Title from mdFunction f where f.Function_ID = mdCommand.Function_ID)
   where CommandType_ID = 9905061 and Command_Title is null and Function_ID <> 0;
+-- round5 out5: the report box's Assign button and the form it opens (a format's roles), so a new format reaches the preferred-format screen
+insert into mdForm (Form_ID, Form_Name, Form_Title, Entity_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, Class_ID, PluginLoader_ID, ContextMenuForm_ID, ContextMenu_ID, Icon_ID, OpenStyle_Code, Timestamp) values
+  (2906001, 'mymdaRoleReportAssign', 'Roles of a report format', 293751, 3, 0, 51, 0, 0, 0, 0, 0, 0, 1, null);
+insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name, Control_Title, ControlType_ID, ETable_ID, Field_ID, Function_ID, Command_ID, CommandForm_ID, IsActive, IsNative) values
+  (2906011, 2906001, 2910101, 1, 'GridRoles', 'Roles', 14701, 2902317, 0, 0, 0, 0, 1, 0),
+  (2906012, 2906001, 2906011, 1, null, null, 2910022, 2902317, 2902036, 0, 0, 0, 1, 0),
+  (2906013, 2906001, 2906011, 2, null, null, 2910022, 2902317, 2902034, 0, 0, 0, 1, 0),
+  (2906014, 2904001, 2910101, 4, 'btnAssign', null, 9905060, 0, 0, 2902408, 0, 0, 1, 0);
