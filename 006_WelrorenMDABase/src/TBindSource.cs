@@ -257,6 +257,8 @@ namespace Welroren.MDA.Base
                     return null;
                 }
             }
+            if (isUsr && MasterSource != null)
+                MasterSource.EndEdit(true);
             if (isUsr)
                 EndEdit(true);
             object result = AddNew();

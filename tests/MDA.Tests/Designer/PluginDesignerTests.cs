@@ -66,6 +66,28 @@ namespace MDA.Tests.Designer
         }
 
         [Fact]
+        public void APluginTypeAddedInItsGridIsSavedWithTheParameterAddedUnderIt()
+        {
+            string name = "Type" + System.DateTime.Now.Ticks % 100000000;
+            using (MDEntityClient types = MDEntityClient.Build("mdPluginType_Edit"))
+            {
+                types.MTable.OpenEmpty();
+                // the user adds the type in its grid and, with the row still in edit, a parameter in the grid below it
+                DataRow type = ((DataRowView)types.MTable.DefaultSource.AddNew(true)).Row;
+                type["PluginType_Name"] = name;
+                type["MDClass_Code"] = (int)MDClassCode.Function;
+                type["ServerClass_ID"] = 9905015;
+                DataRow param = ((DataRowView)types.GetTable("Param").DefaultSource.AddNew(true)).Row;
+                param["Param_No"] = 1;
+                param["Param_Name"] = "Event";
+                param["PluginParamType_ID"] = 9905019;
+                Assert.True(types.ApplyUpdate(true));
+                types.Open(new TWhereInfo("PluginType_Name", TWhereOperator.Equal, name));
+                Assert.Equal("Event", Assert.Single(types.GetTable("Param").Select())["Param_Name"]);
+            }
+        }
+
+        [Fact]
         public void AnErrorInAPartialCodeIsReportedWithItsLine()
         {
             using (MDEntityClient code = MDEntityClient.Build("mdPartialCode_Edit"))
