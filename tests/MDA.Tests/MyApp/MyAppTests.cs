@@ -58,6 +58,9 @@ namespace MDA.Tests.MyApp
                     cond.CurrentRecord(true)["Pick_ID"].Value = 10900393;
                     Application.DoEvents();
                     Assert.Contains(main.MdiChildren.OfType<IBaseMDForm>(), f => f.Define.Form_Name == "OrderBills_Edit");
+                    cond.CurrentRecord(true)["Pick_ID"].Value = 10900394;
+                    Application.DoEvents();
+                    Assert.Contains(main.MdiChildren.OfType<IBaseMDForm>(), f => f.Define.Form_Name == "Products_Edit");
                 }
             }
             finally

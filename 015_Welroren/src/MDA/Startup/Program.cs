@@ -93,10 +93,14 @@ namespace MDA.Startup
             if (menu == null || menu.IsAbstract)
                 return;
             IBaseMDForm form = FormService.Create(menu);
-            // the entry is typed or picked into the entity's memory table, which takes it in a row of its own
+            // the entry is typed or picked into the entity's memory table, which takes it in a row of its own, ended at once: the
+            // function OpenForm accepts the table's changes, and on Mono that drops a row still being added
             foreach (MDTable table in form.Entity.MDTables)
                 if (table.IsMemoryTable && table.DefaultSource.Position < 0)
+                {
                     table.DefaultSource.AddNew();
+                    table.DefaultSource.EndEdit();
+                }
             FormService.Show(form);
         }
 
