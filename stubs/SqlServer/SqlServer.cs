@@ -102,7 +102,8 @@ namespace SqlServerStandIn
         protected override DbTransaction BeginDbTransaction(IsolationLevel isolationLevel)
         {
             if (Tran != null) throw new InvalidOperationException("SqlConnection does not support parallel transactions.");
-            return Tran = new SqlServerTransaction(this, Inner.BeginTransaction());
+            // deferred, as a SQL Server transaction locks nothing before it reads or writes (another connection still takes ids meanwhile)
+            return Tran = new SqlServerTransaction(this, Inner.BeginTransaction(true));
         }
 
         protected override DbCommand CreateDbCommand() { return new SqlServerCommand { Connection = this }; }

@@ -170,6 +170,20 @@ namespace MDA.Tests.Designer
             Assert.Equal(11, define.DB_ID);
         }
 
+        [Fact]
+        public void ADuplicatedFormTakesTheControlsOfItsOriginal()
+        {
+            string name = NewName("DsgFdp");
+            using (MDEntityClient dup = MDEntityClient.Build("mdForm_Dup"))
+            {
+                DataRow copy = Add(dup.MTable, "Form_Name", name, "FromForm_ID", 9908064, "Path_ID", 0);
+                RunOnServer(dup, "Confirm", "FromForm_ID", 9908064, "Form_Name", name, "Form_Title", null, "Path_ID", 0, "Form_ID", copy["Form_ID"]);
+            }
+            Stale("mdForm", "mdControl");
+            ControlDefine pick = FormDefine.GetByName(name, true).SelfControls.Cast<ControlDefine>().Single(c => c.Name == "Pick_ID");
+            Assert.NotEqual(9908065, pick.ID);
+        }
+
         private static int FieldOf(int table, string name)
         {
             Stale("mdTable", "mdField");
