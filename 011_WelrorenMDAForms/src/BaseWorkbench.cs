@@ -38,6 +38,7 @@ namespace Welroren.MDA.Forms
       EditWrappers = new EditWrappers();
       WorkbenchService.Workbench = this;
       FormServiceManager.FormService = FormServiceInstance.Current;
+      ErrorService.Register(ErrorPublisher.Current);
       MDField.Extender = TFieldExtender.Current;
     }
 

@@ -165,6 +165,15 @@ namespace Welroren.MDA.Forms
             this.DoShowGridMenu(e);
         }
 
+        /// <summary>列头与合计栏显示本项目的菜单, 数据行显示主框架的弹出菜单</summary>
+        protected override void DoShowGridMenu(GridMenuEventArgs e)
+        {
+            if (e.Menu is DevExpress.XtraGrid.Menu.GridViewColumnMenu) e.Menu = new MDGridViewColumnMenu(this);
+            else if (e.Menu is DevExpress.XtraGrid.Menu.GridViewFooterMenu) e.Menu = (e.HitInfo.Column as MDGridColumn)?.CanShowFooterMenu == false ? null : new MDGridViewFooterMenu(this);
+            else if (e.MenuType == GridMenuType.Row) MenuPopupService.ShowFormPopup(WorkbenchService.Workbench, GridControl.PointToScreen(e.Point));
+            base.DoShowGridMenu(e);
+        }
+
         public void ShowMDGridMenu(DevExpress.XtraGrid.Menu.GridViewMenu menu, GridHitInfo hitInfo)
         {
             this.DoShowGridMenu(menu, hitInfo);

@@ -230,7 +230,7 @@ namespace DevExpress.XtraGrid
             var ge = ToGrid(e);
             if (e.Button == MouseButtons.Right)
             {
-                if (View is GridView gv && HitTest(e.X, e.Y).Type != DataGridViewHitTestType.Cell) gv.ShowMenuAt(ge.Location);
+                if (View is GridView gv && (HitTest(e.X, e.Y).Type != DataGridViewHitTestType.Cell || grid.ContextMenuStrip == null && grid.ContextMenu == null)) gv.ShowMenuAt(ge.Location);
                 else if (grid.ContextMenuStrip == null && grid.ContextMenu != null) grid.ContextMenu.Show(grid, ge.Location);
                 else grid.ContextMenuStrip?.Show(grid, ge.Location);
             }

@@ -125,6 +125,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (hi.InColumn && hi.Column != null && OptionsMenu.EnableColumnMenu) { menu = new GridViewColumnMenu(this); type = GridMenuType.Column; }
             else if (hi.InFooter && hi.Column != null && OptionsMenu.EnableFooterMenu) { menu = new GridViewFooterMenu(this); type = GridMenuType.Summary; }
             else if (hi.InGroupPanel && OptionsMenu.EnableGroupPanelMenu) { menu = new GridViewGroupPanelMenu(this); type = GridMenuType.Group; }
+            else if (hi.InRow) type = GridMenuType.Row;
             else menu = CreateOtherMenu(hi, ref type);
             var e = new GridMenuEventArgs(type, menu, hi, gridPoint);
             ShowGridMenu?.Invoke(this, e);

@@ -7,6 +7,7 @@ using MDA.Tests.Server;
 using Welroren.MDA.Base;
 using Welroren.MDA.Forms;
 using Welroren.MDA.Utils;
+using DevExpress.XtraGrid.Views.Grid;
 using Xunit;
 
 namespace MDA.Tests.MyApp
@@ -134,6 +135,69 @@ namespace MDA.Tests.MyApp
                 IEditWrapper grid = Show("Sample1").EditWrappers["C__2DC7A1", true];
                 Assert.NotNull(grid.AsType(typeof(global::MyApp.SetGridFocusedCellBackColorPlugin), false));
                 Assert.NotNull(grid.AsType(typeof(Welroren.MDA.PlugIn.RowBackColorPlugin), false));
+            });
+        }
+
+        [Fact]
+        public void AGridColumnHeaderShowsTheGridsOwnColumnMenu()
+        {
+            InTheWorkbench(() =>
+            {
+                MDGridView view = (MDGridView)((MDGridControl)Show("Sample1").EditWrappers["C__2DC7A1", true].EditItem).MainView;
+                GridMenuEventArgs header = new GridMenuEventArgs(GridMenuType.Column, new DevExpress.XtraGrid.Menu.GridViewColumnMenu(view), view.CalcHitInfo(40, 5), new System.Drawing.Point(40, 5));
+                view.ShowMDGridMenu(header);
+                Assert.IsType<MDGridViewColumnMenu>(header.Menu);
+            });
+        }
+
+        [Fact]
+        public void TheContextMenuOfAGridRowEditsTheRowsTogether()
+        {
+            InTheWorkbench(() =>
+            {
+                MDGridControl grid = (MDGridControl)Show("Sample1").EditWrappers["C__2DC7A1", true].EditItem;
+                grid.Focus();
+                MDGridView view = (MDGridView)grid.MainView;
+                Form dialog = null;
+                using (Timer timer = new Timer { Interval = 100 })
+                {
+                    timer.Tick += (s, e) =>
+                    {
+                        dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+                        if (dialog != null) { timer.Stop(); dialog.DialogResult = DialogResult.Cancel; }
+                    };
+                    timer.Start();
+                    view.ShowMDGridMenu(new GridMenuEventArgs(GridMenuType.Row, null, view.CalcHitInfo(40, 30), new System.Drawing.Point(40, 30)));
+                    ((MDBarManager)WorkbenchService.Workbench.BarManager).Items["ContextMenu_Grid_Update"].PerformClick();
+                }
+                Assert.IsType<DataGridBatchEditForm>(dialog);
+            });
+        }
+
+        [Fact]
+        public void TheErrorsOfAFailedSaveAreListedInTheErrorWindow()
+        {
+            InTheWorkbench(() =>
+            {
+                using (MDEntityClient sample = MDEntityClient.Build("Sample1"))
+                {
+                    sample.Open(new TWhereInfo("ID", TWhereOperator.Equal, -1));
+                    sample.MTable.DefaultSource.AddNew(true);
+                    sample.MTable.CurrentRecord(true)["ID"].Value = 1;
+                    sample.MTable.DefaultSource.EndEdit(true);
+                    Form dialog = null;
+                    using (Timer timer = new Timer { Interval = 100 })
+                    {
+                        timer.Tick += (s, e) =>
+                        {
+                            dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+                            if (dialog != null) { timer.Stop(); dialog.Close(); }
+                        };
+                        timer.Start();
+                        Assert.False(sample.ApplyUpdate());
+                    }
+                    Assert.IsType<ErrorPublisherForm>(dialog);
+                }
             });
         }
 
