@@ -354,12 +354,9 @@ insert into mdCommand (Command_ID, Form_ID, Parent_ID, Command_No, Command_Name,
   (2900101, 55, 0, 1, 'MainMenubar', 'Menu', 2900021, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
   (2900102, 55, 2900101, 1, 'MainMenuItems', 'Main menu', 43, 0, 2900301, 83, 0, 1, 1, 0, 0, 0, 0, 0, 0),
   (2900111, 55, 0, 2, 'ToolBar', 'Tool bar', 44, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
-  (2900112, 55, 2900111, 1, 'ToolSample1', 'Sample 1', 42, 0, 2900311, 83, 0, 1, 1, 0, 0, 0, 0, 0, 0),
   (2900301, 83, 0, 1, 'MainMenu', 'Main menu', 2900021, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
   (2900302, 83, 2900301, 1, 'SystemMenu', 'System', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
   (2900303, 83, 2900302, 9, 'AppExit', 'Exit', 2900022, 0, 0, 0, 0, 1, 1, 1, 0, 0, 0, 0, 0),
-  (2900310, 83, 2900301, 2, 'MyAppMenu', 'MyApp', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
-  (2900311, 83, 2900310, 1, 'Sample1', 'Sample 1', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
   (2900113, 55, 2900111, 2, 'ToolAbout', 'About', 42, 0, 2900333, 83, 0, 1, 1, 1, 0, 0, 0, 0, 0),
   (2900114, 55, 2900111, 3, 'ToolExit', 'Exit', 42, 0, 2900303, 83, 0, 1, 1, 0, 0, 0, 0, 0, 0),
   (2900320, 83, 2900301, 3, 'WindowMenu', 'Window', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
@@ -1011,9 +1008,7 @@ insert into mdForm (Form_ID, Form_Name, Form_Title, Entity_ID, App_ID, Path_ID, 
   (9901001, 'StudioWorkbench', 'MDA Studio', 2900081, 9, 0, 82, 0, 0, 0, 0, 0, 0, 2),
   (9901002, 'StudioMainMenu', 'MDA Studio menu', 2900081, 9, 0, 83, 1, 0, 0, 0, 0, 0, 2);
 insert into mdCommand (Command_ID, Form_ID, Parent_ID, Command_No, Command_Name, Command_Title, CommandType_ID, Function_ID, LinkCommand_ID, LinkForm_ID, Icon_ID, IsActive, IsOnMenu, IsSeperate, HasChecking, IsAltDown, IsCtrlDown, IsShiftDown, ShortCutChar) values
-  (9901011, 9901001, 2900101, 1, 'MainMenuItems', 'Main menu', 43, 0, 2900301, 9901002, 0, 1, 1, 0, 0, 0, 0, 0, 0),
-  (9901012, 9901001, 2900111, 1, 'ToolSample1', 'Sample 1', 42, 0, 2900311, 83, 0, 0, 1, 0, 0, 0, 0, 0, 0),
-  (9901021, 9901002, 2900301, 2, 'MyAppMenu', 'MyApp', 2900022, 0, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0);
+  (9901011, 9901001, 2900101, 1, 'MainMenuItems', 'Main menu', 43, 0, 2900301, 9901002, 0, 1, 1, 0, 0, 0, 0, 0, 0);
 update mdApp set WorkbenchForm_ID = 9901001, MainMenuForm_ID = 9901002 where App_ID = 9;
 -- the designer's new ids (section 9 of the model database) start above the ids of the seed
 update mymda_ID set NextID = 12000000 where Section_ID = 9;

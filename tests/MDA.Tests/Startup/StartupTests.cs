@@ -71,7 +71,7 @@ namespace MDA.Tests.Startup
                     main.Show();
                     MDBarManager bars = (MDBarManager)WorkbenchService.Workbench.BarManager;
                     Assert.Equal("MyApp", main.Text);
-                    Assert.Equal(new[] { "System", "MyApp", "Window", "Help" }, bars.MainMenu.ItemLinks.Cast<BarItemLink>().Select(l => l.Item.Caption));
+                    Assert.Equal(new[] { "System", "Window", "Help" }, bars.MainMenu.ItemLinks.Cast<BarItemLink>().Select(l => l.Item.Caption));
                     Assert.Equal("Exit", ((BarSubItem)bars.Items["SystemMenu"]).ItemLinks.Cast<BarItemLink>().Last().Item.Caption);
                     Assert.Equal("Administrator(Administrators)", MDStatusBar.LoginUser.Caption);
                     Assert.Contains("Main section", MDStatusBar.LoginSection.Caption);
