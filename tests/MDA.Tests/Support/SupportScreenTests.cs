@@ -121,6 +121,27 @@ namespace MDA.Tests.Support
             });
         }
 
+        [Fact]
+        public void TickingPreferredOnTheFormatsScreenMakesThatFormatTheOnePreferred()
+        {
+            InWorkbench(() =>
+            {
+                FormService.Show("mdReportFmt_Prefer");
+                IBaseMDForm form = Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == "mdReportFmt_Prefer");
+                MDTable formats = form.Entity.MTable;
+                form.Entity.Open(new TWhereInfo("Form_ID", TWhereOperator.Equal, 16283), true);
+                int format = TConvert.ToInt(formats.Select("IsPrefer = false")[0]["ReportFmt_ID"]);
+                formats.DefaultSource.Position = formats.DefaultSource.LocateKey(format);
+                var view = (DevExpress.XtraGrid.Views.Grid.GridView)((MDGridControl)form.EditWrappers["GridmdReportFmt", true].EditItem).MainView;
+                view.FocusedColumn = view.Columns.ColumnByFieldName("IsPrefer");
+                view.ShowEditor();
+                view.CloseEditor();
+                Assert.True(form.Entity.ApplyUpdate());
+                form.Entity.Open(new TWhereInfo("Form_ID", TWhereOperator.Equal, 16283), true);
+                Assert.Equal(new[] { format }, formats.Select("IsPrefer = true").Select(r => TConvert.ToInt(r["ReportFmt_ID"])));
+            });
+        }
+
         private static IBaseMDForm ShowSample1()
         {
             FormService.Show("Sample1");
