@@ -4316,3 +4316,12 @@ insert into mdPath (Path_ID, Parent_ID, TopParent_ID, App_ID, Path_Name, Path_Ti
   (9910001, 0, 9910001, 9, 'Model', 'Model', 'Model', 'Model', '01', 1, 0),
   (9910002, 9910001, 9910001, 9, 'Tables', 'Tables and fields', 'Tables', 'Model.Tables', '0101', 2, 1),
   (9910003, 9910001, 9910001, 9, 'Entities', 'Entities and functions', 'Entities', 'Model.Entities', '0102', 2, 1);
+-- round5 des2b: the new-app box's entity is the socket host of its partial code (AddApp) and of the plugin on its Confirm
+insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID, ServerPluginLoader_ID, App_ID) values (9907088, 12, 'mdApp_AddBox', 0, 0, 9);
+insert into mdObject (MDObj_ID, Container_ID, Obj_Name, Container_Name, Obj_Seq, App_ID, IsActive)
+  select Entity_ID, Entity_ID, Entity_Name, Entity_Name, 0, App_ID, 1 from mdEntity where Entity_ID = 9907088
+  union all select Function_ID, Entity_ID, Function_Name, 'mdApp_AddBox', Function_No, 9, 1 from mdFunction where Entity_ID = 9907088;
+-- the list of apps goes over the app entity whose socket (mdApp.Edit, 333224) fills the new-app box with a row under a new App_ID
+update mdForm set Entity_ID = 333224 where Form_ID = 9905938;
+update mdControl set ETable_ID = 9907083 where Form_ID = 9905938 and ETable_ID = 9907081;
+update mdControl set Function_ID = 9907085 where Control_ID = 9905947;

@@ -1,0 +1,56 @@
+using System.Linq;
+using System.Windows.Forms;
+using MDA.Startup;
+using MDA.Tests.Server;
+using Welroren.MDA.Base;
+using Welroren.MDA.Forms;
+using Welroren.MDA.Utils;
+using Xunit;
+
+namespace MDA.Tests.Designer
+{
+    /// <summary>The designer's apps over the test server: the list of apps adds an app through its new-app box, which takes a new App_ID.</summary>
+    [Collection("Server")]
+    public class AppDesignerTests : DesignerClient
+    {
+        public AppDesignerTests(ServerFixture server) : base(server)
+        {
+        }
+
+        [Fact]
+        public void TheListOfAppsAddsAnAppThroughItsBoxUnderANewAppID()
+        {
+            TUtility.IsRuntime = true;
+            WindowsFormsSynchronizationContext.AutoInstall = false;
+            try
+            {
+                using (Form main = Program.CreateWorkbench(Client).MainForm)
+                using (Timer timer = new Timer { Interval = 100 })
+                {
+                    main.Show();
+                    FormService.Show("mdApp.List");
+                    IBaseMDForm list = Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == "mdApp.List");
+                    int rows = list.Entity.MTable.Rows.Count;
+                    object app = null;
+                    // the box opens with a row under a new App_ID; it is left
+                    timer.Tick += (s, e) =>
+                    {
+                        IBaseMDForm box = Application.OpenForms.OfType<IBaseMDForm>().LastOrDefault(f => f.Define != null && f.Define.Form_Name == "mdApp.AddBox");
+                        if (box == null) return;
+                        timer.Stop();
+                        app = box.Entity.MTable.Rows.Count == 1 ? box.Entity.MTable.Rows[0]["App_ID"] : null;
+                        box.AsForm.DialogResult = DialogResult.Cancel;
+                    };
+                    timer.Start();
+                    list.Entity.ExecuteFunction("Insert", new FunctionClientContext());
+                    Assert.True(app is int && (int)app > 0, "App_ID " + app);
+                    Assert.Equal(rows, list.Entity.MTable.Rows.Count);
+                }
+            }
+            finally
+            {
+                TUtility.IsRuntime = false;
+            }
+        }
+    }
+}
