@@ -62,9 +62,9 @@ namespace Welroren.MDA.PlugIn
         /// <summary>执行前</summary>
         PreExecute = 2, BeforeExec = PreExecute, BeforeExecute = PreExecute, feoBeforeEntityOperation = PreExecute, BeforePutData = PreExecute,
         /// <summary>执行（缺省执行）</summary>
-        Execute = 8, Exec = Execute, WhenRun = Execute, EntryButton = Execute, EntryOrBuildMenu = Execute,
+        Execute = 8, Exec = Execute, EntryButton = Execute, EntryOrBuildMenu = Execute,
         /// <summary>执行后</summary>
-        PostExecute = 16, AfterExec = PostExecute, WhenDone = PostExecute, WhenSuccess = PostExecute, SecondPhase = PostExecute,
+        PostExecute = 16, AfterExec = PostExecute, WhenDone = PostExecute, WhenRun = PostExecute, WhenSuccess = PostExecute, SecondPhase = PostExecute,
         /// <summary>执行完成后</summary>
         AfterExecute = 32, feoAfterCompleted = AfterExecute, Always = AfterExecute,
         /// <summary>结果需要确认</summary>
