@@ -4248,6 +4248,33 @@ insert into mdCommand (Command_ID, Form_ID, Parent_ID, Command_No, Command_Name,
 -- round5 q13: the query window's conditions name their entity table (mdQueryTable__EntityClient.DoQuery)
 insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsTitleField, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName) values
   (10901001, 77672, 9, 'ETable_Name', 'ETable Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ETable_Name');
+-- round5 q13 (issue 13/14): System > Parameters opens mdOption.Setting (MDMainOptionForm): its tree lists the option pages, menu
+-- rows under 10901020 whose Form_ID names a page (MDChildOptionForm over the option entities); OK saves each page's entity
+insert into mdClass (Class_ID, Assembly_ID, ClassType_ID, ClassName, ClassTitle) values
+  (10901002, 2900001, 1, 'MDMainOptionForm', 'Options'), (10901003, 2900001, 1, 'MDChildOptionForm', 'Option page');
+insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID, Timestamp) values
+  (10901011, 'mdOption_Setting', 'Options', 10901012, 0, 3, 0, 0, 302, 301, 0, 0, null);
+insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, MasterFieldMap, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code, SqlWhere) values
+  (10901012, 10901011, 77635, 'mdMenu', 'Option pages', 0, null, 1, 1, 1, 0, 0, 0, 0, 1, 0, 'Parent_ID = 10901020');
+insert into mdMenu (Menu_ID, Parent_ID, App_ID, Menu_No, Menu_Name, Menu_Title, Form_ID, Command_ID, Icon_ID, IsActive) values
+  (10901020, 0, 0, 1, 'Options', 'Options', 0, 0, 0, 1),
+  (10901021, 10901020, 0, 1, 'CompanyInfo', 'Company information', 10901032, 0, 0, 1),
+  (10901022, 10901020, 0, 2, 'SystemInfo', 'System information', 10901033, 0, 0, 1);
+insert into mdForm (Form_ID, Form_Name, Form_Title, Entity_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, Class_ID, PluginLoader_ID, ContextMenuForm_ID, ContextMenu_ID, Icon_ID, OpenStyle_Code, Timestamp) values
+  (10901031, 'mdOption.Setting', 'Options', 10901011, 3, 0, 0, 0, 10901002, 0, 0, 0, 0, 4, null),
+  (10901032, 'mdOption.CompanyInfo', 'Company information', 107206, 3, 0, 0, 0, 10901003, 0, 0, 0, 0, 0, null),
+  (10901033, 'mdOption.SystemInfo', 'System information', 107517, 3, 0, 0, 0, 10901003, 0, 0, 0, 0, 0, null);
+insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name, Control_Title, ControlType_ID, ETable_ID, Field_ID, Function_ID, Command_ID, CommandForm_ID, IsActive, IsNative) values
+  (10901041, 10901031, 0, 1, 'MainLayout', 'Layout', 2910021, 0, 0, 0, 0, 0, 1, 1),
+  (10901042, 10901031, 10901041, 1, 'MainTreeList', 'Pages', 14702, 10901012, 0, 0, 0, 0, 1, 1),
+  (10901043, 10901031, 10901042, 1, null, null, 2910022, 10901012, 9905282, 0, 0, 0, 1, 0),
+  (10901051, 10901032, 0, 1, 'MainLayout', 'Layout', 2910021, 0, 0, 0, 0, 0, 1, 1),
+  (10901052, 10901032, 10901051, 1, 'CompanyName', null, 2910022, 2902721, 2902701, 0, 0, 0, 1, 0),
+  (10901053, 10901032, 10901051, 2, 'Address', null, 2910022, 2902721, 2902702, 0, 0, 0, 1, 0),
+  (10901054, 10901032, 10901051, 3, 'Phone', null, 2910022, 2902721, 2902703, 0, 0, 0, 1, 0),
+  (10901061, 10901033, 0, 1, 'MainLayout', 'Layout', 2910021, 0, 0, 0, 0, 0, 1, 1),
+  (10901062, 10901033, 10901061, 1, 'SYS_Title', null, 2910022, 2902722, 2902711, 0, 0, 0, 1, 0),
+  (10901063, 10901033, 10901061, 2, 'SYS_DateType', null, 2910022, 2902722, 2902712, 0, 0, 0, 1, 0);
 -- round5 sup5 (issue 14): the permissions of the roles (form 273191 of MDA.Support's socket: the roles, and the permissions in a
 -- tree whose tick column IsAssign carries a tick to the children and the parents) and the option screens (company and system
 -- information), with their entries in the support app's main menu; rows 2905001-2905999

@@ -121,6 +121,32 @@ namespace MDA.Tests.Support
             });
         }
 
+        [Fact]
+        public void AValueTypedInAnOptionPageIsSavedByTheOptionsFormsOk()
+        {
+            string name = "Company " + System.DateTime.Now.Ticks;
+            InWorkbench(() =>
+            {
+                // System > Parameters: the options form's tree lists the pages, the focused page shows in its right panel
+                IBaseMDForm options = FormService.Create(FormDefine.GetByName("mdOption.Setting", true));
+                Assert.True(options.Entity.Open());
+                options.AsForm.Show();
+                MDTreeList pages = (MDTreeList)options.EditWrappers["MainTreeList", true].EditItem;
+                pages.FocusedNode = pages.FindNodeByKeyID(10901021);
+                Control panel = options.AsForm.Controls.Find("plOptionRight", true).Single();
+                IBaseMDForm page = panel.Controls.OfType<IBaseMDForm>().Single(f => f.AsForm.Visible);
+                Assert.Equal("mdOption.CompanyInfo", page.Define.Form_Name);
+                page.Entity.MTable.CurrentRecord(true)["CompanyName"].Value = name;
+                ((MDButton)options.AsForm.Controls.Find("btnOK", true).Single()).PerformClick();
+                Assert.False(options.AsForm.Visible);
+                using (MDEntityClient info = MDEntityClient.Build("Option_CompanyInfo"))
+                {
+                    info.Open();
+                    Assert.Equal(name, info.MTable.CurrentRecord(true)["CompanyName"].AsString);
+                }
+            });
+        }
+
         private static IBaseMDForm ShowSample1()
         {
             FormService.Show("Sample1");
