@@ -41,6 +41,14 @@ namespace Welroren.MDA.Forms
             return this.ShowForm(TFormStyle.fsModal);
         }
 
+        protected override void OnShown(EventArgs e)
+        {
+            base.OnShown(e);
+            // Mono's ShowDialog disables every open form, the option page already shown inside this one too
+            foreach (var c in childForms.Values)
+                c.AsForm.Enabled = true;
+        }
+
 
         private void MainTreeList_FocusedNodeChanged(object sender, FocusedNodeChangedEventArgs e)
         {
@@ -151,6 +159,7 @@ namespace Welroren.MDA.Forms
             MDEntityClient entity;
             foreach (var c in childForms.Values)
             {
+                (c as Form).ValidateChildren(); // Mono validates no editor of a page when the focus goes to OK
                 entity = c.Entity;
                 if(entity != null)
                     entity.ApplyUpdate(true);

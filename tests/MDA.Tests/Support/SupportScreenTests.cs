@@ -136,7 +136,7 @@ namespace MDA.Tests.Support
                 Control panel = options.AsForm.Controls.Find("plOptionRight", true).Single();
                 IBaseMDForm page = panel.Controls.OfType<IBaseMDForm>().Single(f => f.AsForm.Visible);
                 Assert.Equal("mdOption.CompanyInfo", page.Define.Form_Name);
-                page.Entity.MTable.CurrentRecord(true)["CompanyName"].Value = name;
+                ((MDTextBox)page.EditWrappers["CompanyName", true].EditItem).Text = name;
                 ((MDButton)options.AsForm.Controls.Find("btnOK", true).Single()).PerformClick();
                 Assert.False(options.AsForm.Visible);
                 using (MDEntityClient info = MDEntityClient.Build("Option_CompanyInfo"))
