@@ -23,7 +23,8 @@ namespace MDA.Tests.VSAddin
                 VSCodeEditor client = (VSCodeEditor)CodeEditorService.Editor;
                 ((DebuggerStandIn)dte.Debugger).Attach(client.ThisProcessID);
 
-                Assert.Equal(VSProcessConst.YES, client.IsDebugProcess(client.ThisProcessID));
+                // the add-in's pipe server starts on its own thread: on a busy machine the client's first connect may come before it listens
+                Assert.True(System.Threading.SpinWait.SpinUntil(() => client.IsDebugProcess(client.ThisProcessID) == VSProcessConst.YES, 10000));
                 Assert.True(CodeEditorService.StopDebugger());
                 Assert.Equal(VSProcessConst.NO, client.IsDebugProcess(client.ThisProcessID));
                 Assert.False(CodeEditorService.StopDebugger());
