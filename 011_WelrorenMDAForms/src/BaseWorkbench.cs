@@ -111,7 +111,8 @@ namespace Welroren.MDA.Forms
           if (frm == null)
             frm = this;
         }
-        if (frm == this && this.ActiveMdiChild != null)
+        // a child remembered from before gives way to the child active now
+        if ((frm == this || frm.AsForm.MdiParent == this) && this.ActiveMdiChild != null)
           frm = this.ActiveMdiChild as IBaseMDForm;
         lastActiveForm = frm;
         return frm;

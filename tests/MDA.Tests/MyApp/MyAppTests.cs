@@ -59,9 +59,11 @@ namespace MDA.Tests.MyApp
                     cond.CurrentRecord(true)["Pick_ID"].Value = 10900393;
                     Application.DoEvents();
                     Assert.Contains(main.MdiChildren.OfType<IBaseMDForm>(), f => f.Define.Form_Name == "OrderBills_Edit");
+                    menu.AsForm.Activate(); // as a click on the main menu
                     cond.CurrentRecord(true)["Pick_ID"].Value = 10900394;
                     Application.DoEvents();
                     Assert.Contains(main.MdiChildren.OfType<IBaseMDForm>(), f => f.Define.Form_Name == "Products_Edit");
+                    Assert.Equal("Products_Edit", WorkbenchService.ActiveMDForm.Define.Form_Name);
                 }
             }
             finally
