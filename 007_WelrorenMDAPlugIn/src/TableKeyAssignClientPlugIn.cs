@@ -180,7 +180,7 @@ namespace Welroren.MDA.PlugIn
 		}
 		private bool SelectTableEvent_Opened_EventExpr(object sender, object e)
 		{
-			return false;
+			return AssignTableEventExpr(sender, e); // the first record's position change came before these rows
 		}
 
 		/// <summary>

@@ -98,6 +98,7 @@ namespace MDA.Tests.Support
                 FormService.Show("mymda_RolePermission_Edit");
                 IBaseMDForm form = Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == "mymda_RolePermission_Edit");
                 MDTable roles = form.Entity.GetTable("RoleList");
+                Assert.DoesNotContain(form.Entity.GetTable("PermissionList").Rows.Cast<System.Data.DataRow>(), r => r.IsNull("IsAssign")); // the first role's ticks
                 roles.DefaultSource.Position = roles.DefaultSource.LocateKey(2902001);
                 MDTreeList tree = (MDTreeList)form.EditWrappers["CheckTree", true].EditItem;
                 System.Action<int> tick = id =>
