@@ -4336,7 +4336,7 @@ insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name,
 insert into mdClass (Class_ID, Assembly_ID, ClassType_ID, ClassName, ClassTitle) values (2906015, 2900001, 3, 'MDCheckBoxBuilder', 'Check box');
 insert into mdControlType (ControlType_ID, ControlType_Name, Ancestor_ID, App_ID, BuilderClass_ID, PluginLoader_ID, Icon_ID, IsContainer, CanShowField, CanShowFunction, CanShowTable, Command_ID, CommandForm_ID, DefaultSubControlType_ID) values
   (2906016, 'CheckBox', 0, 2, 2906015, 0, 0, 0, 1, 0, 0, 0, 0, 0);
-update mdControl set ControlType_ID = 2906016 where Control_ID in (2902949, 2902953, 2903522);
+update mdControl set ControlType_ID = 2906016 where Control_ID in (2902949, 2902953, 2903522, 2905015);
 -- round5 des1: the designer's paths (app 9), the roots of the path trees of its lists
 insert into mdPath (Path_ID, Parent_ID, TopParent_ID, App_ID, Path_Name, Path_Title, Short_Name, Full_Name, Tree_No, TreeLevel, Leaf_Flag) values
   (9910001, 0, 9910001, 9, 'Model', 'Model', 'Model', 'Model', '01', 1, 0),

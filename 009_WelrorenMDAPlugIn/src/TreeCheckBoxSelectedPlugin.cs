@@ -1,7 +1,7 @@
 /*
  * Makes a check-box column of a tree list toggle the focused node and, optionally, cascade the new
  * state up to its ancestors and down to its descendants. Activate hooks the tree's ShownEditor
- * only when the owner is a tree column edited by a check editor, and takes the field
+ * only when the owner is a tree column edited by MDRepositoryItemCheckEdit, and takes the field
  * name from the owner's field definition. tree_ShownEditor applies the first toggle and stores it
  * in editValue. Later EditValueChanged events of that editor toggle again from the stored state,
  * except the first one raised after opening. SetParentColumnValue and SetChildrenColumnValue
@@ -47,7 +47,7 @@ namespace Welroren.MDA.PlugIn
         {
             base.Activate();
 
-            if (Owner.Wrapper is TreeListColumn && (Owner.Wrapper as TreeListColumn).RealColumnEdit is DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit)
+            if (Owner.EditItem is TreeListColumn && (Owner.EditItem as TreeListColumn).ColumnEdit is MDRepositoryItemCheckEdit)
             {
                 fieldName = Owner.Define.Field.Field_Name;
 
