@@ -4351,3 +4351,11 @@ insert into mdObject (MDObj_ID, Container_ID, Obj_Name, Container_Name, Obj_Seq,
 update mdForm set Entity_ID = 333224 where Form_ID = 9905938;
 update mdControl set ETable_ID = 9907083 where Form_ID = 9905938 and ETable_ID = 9907081;
 update mdControl set Function_ID = 9907085 where Control_ID = 9905947;
+-- round6 q13d (issue 13): the order details keep their order in Seq_No, whose atom (283, the socket of Welroren.MDA.Codes) numbers
+-- new rows and lets the row context menu's record move reorder them
+insert into mdAtom (Atom_ID, Atom_Name, Atom_Title, FieldType_Code, StoreLen, DecLen, Ancestor_ID, IsActive, App_ID, Timestamp) values
+  (283, 'Seq_No', 'Sequence no', 5, 4, 0, 0, 1, 2, 27986);
+insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsTitleField, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName) values
+  (10902001, 10000273, 8, 'Seq_No', 'No', 0, 283, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Seq_No');
+insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name, Control_Title, ControlType_ID, ETable_ID, Field_ID, Function_ID, Command_ID, CommandForm_ID, IsActive, IsNative) values
+  (10902002, 10000408, 10900306, 0, null, null, 2910022, 10900202, 10902001, 0, 0, 0, 1, 0);

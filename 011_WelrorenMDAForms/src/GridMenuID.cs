@@ -38,7 +38,10 @@ namespace Welroren.MDA.Forms
         AddSameLevelBand,
         VisibleGridband,
         ShowBandChooser,
-        SetBandCaption
+        SetBandCaption,
+        NewRowPosition,
+        ChangeView,
+        SelectMode
     }
 
     /// <summary>Makes the items of the grid menus, captioned by their id.</summary>
@@ -76,7 +79,10 @@ namespace Welroren.MDA.Forms
             { GridMenuID.AddSameLevelBand, "增加同级带区" },
             { GridMenuID.VisibleGridband, "隐藏带区" },
             { GridMenuID.ShowBandChooser, "带区选择器" },
-            { GridMenuID.SetBandCaption, "修改带区标题" }
+            { GridMenuID.SetBandCaption, "修改带区标题" },
+            { GridMenuID.NewRowPosition, "新行位置" },
+            { GridMenuID.ChangeView, "视图类型" },
+            { GridMenuID.SelectMode, "选择方式" }
         };
 
         public static string GetCaption(GridMenuID id)

@@ -177,6 +177,9 @@ namespace Welroren.MDA.Forms
             {
                 items.Add(MDCreateGridMenuItem.CreateMenuCheckItem(GridMenuID.IsAllowShowGridNavigator, new EventHandler(this.OnShowGridNavigator),  
                 View.GridControl.UseEmbeddedNavigator, false));
+                items.Add(MDCreateGridMenuItem.CreateMenuItem(GridMenuID.NewRowPosition, new EventHandler(this.OnNewRowPositionMenu), true));
+                items.Add(MDCreateGridMenuItem.CreateMenuItem(GridMenuID.ChangeView, new EventHandler(this.OnViewTypeChanged)));
+                items.Add(MDCreateGridMenuItem.CreateMenuItem(GridMenuID.SelectMode, new EventHandler(this.OnSelectMode)));
             }
 
             if (this.Column != null)

@@ -98,7 +98,7 @@ namespace MDA.Tests.MyApp
         }
 
         /// <summary>Runs the step while a timer does the answer in each modal window it opens, then closes it with OK.</summary>
-        private static void Answering(Action<IBaseMDForm> answer, Action step)
+        private static void Answering(Action<Form> answer, Action step)
         {
             using (Timer timer = new Timer { Interval = 100 })
             {
@@ -108,7 +108,7 @@ namespace MDA.Tests.MyApp
                     if (dialog == null)
                         return;
                     timer.Stop();
-                    answer((IBaseMDForm)dialog);
+                    answer(dialog);
                     dialog.DialogResult = DialogResult.OK;
                 };
                 timer.Start();
@@ -124,8 +124,8 @@ namespace MDA.Tests.MyApp
                 IBaseMDForm bills = Show("OrderBills_Edit");
                 Answering(query =>
                 {
-                    ((DataTable)query.Entity.DTable).Select("Field_Name = 'BillNo'").Single()["QueryValue"] = "B0001";
-                    Assert.True(query.Entity.Funcs["OK", true].Execute(null));
+                    ((DataTable)((IBaseMDForm)query).Entity.DTable).Select("Field_Name = 'BillNo'").Single()["QueryValue"] = "B0001";
+                    Assert.True(((IBaseMDForm)query).Entity.Funcs["OK", true].Execute(null));
                 }, () => ((MDBarManager)bills.BarManager).Items["Queries"].PerformClick());
                 Assert.Equal(new object[] { "B0001" }, bills.Entity.MTable.Rows.Cast<DataRow>().Select(r => r["BillNo"]));
                 Assert.Equal(2, bills.Entity.GetTable("OrderDetails_Edit").Rows.Count);
@@ -148,11 +148,18 @@ namespace MDA.Tests.MyApp
         {
             InTheWorkbench(() =>
             {
-                MDGridView view = (MDGridView)((MDGridControl)Show("Sample1").EditWrappers["C__2DC7A1", true].EditItem).MainView;
-                GridMenuEventArgs header = new GridMenuEventArgs(GridMenuType.Column, new DevExpress.XtraGrid.Menu.GridViewColumnMenu(view), view.CalcHitInfo(40, 5), new System.Drawing.Point(40, 5));
-                view.ShowMDGridMenu(header);
-                Assert.IsType<MDGridViewColumnMenu>(header.Menu);
+                MDGridView view;
+                Assert.IsType<MDGridViewColumnMenu>(ShowColumnMenu(out view).Menu);
             });
+        }
+
+        /// <summary>Shows the menu of a column header of Sample1's grid, as a right click on it does.</summary>
+        private static GridMenuEventArgs ShowColumnMenu(out MDGridView view)
+        {
+            view = (MDGridView)((MDGridControl)Show("Sample1").EditWrappers["C__2DC7A1", true].EditItem).MainView;
+            GridMenuEventArgs header = new GridMenuEventArgs(GridMenuType.Column, new DevExpress.XtraGrid.Menu.GridViewColumnMenu(view), view.CalcHitInfo(40, 5), new System.Drawing.Point(40, 5));
+            view.ShowMDGridMenu(header);
+            return header;
         }
 
         [Fact]
@@ -176,6 +183,43 @@ namespace MDA.Tests.MyApp
                     ((MDBarManager)WorkbenchService.Workbench.BarManager).Items["ContextMenu_Grid_Update"].PerformClick();
                 }
                 Assert.IsType<DataGridBatchEditForm>(dialog);
+            });
+        }
+
+        [Fact]
+        public void TheOptionsOfTheColumnMenuSetTheGridInTheMenuSettingDialog()
+        {
+            InTheWorkbench(() =>
+            {
+                MDGridView view;
+                DevExpress.Utils.Menu.DXSubMenuItem options = ShowColumnMenu(out view).Menu.Items.OfType<DevExpress.Utils.Menu.DXSubMenuItem>().Single(i => GridMenuID.SampleOption.Equals(i.Tag));
+                Answering(dialog => ((RadioButton)dialog.Controls.Find("radNewRowTop", true)[0]).Checked = true,
+                    () => options.Items.Cast<DevExpress.Utils.Menu.DXMenuItem>().Single(i => GridMenuID.NewRowPosition.Equals(i.Tag)).OnClick());
+                Assert.Equal(NewItemRowPosition.Top, view.OptionsView.NewItemRowPosition);
+            });
+        }
+
+        [Fact]
+        public void ADetailMovedUpInTheMoveDialogKeepsItsNewPlaceWhenSaved()
+        {
+            InTheWorkbench(() =>
+            {
+                string no = "M-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+                IBaseMDForm bills = Show("OrderBills_Edit");
+                bills.Entity.MTable.DefaultSource.AddNew(true);
+                bills.Entity.MTable.CurrentRecord(true)["BillNo"].Value = no;
+                bills.Entity.MTable.DefaultSource.EndEdit(true);
+                AddDetail(bills.Entity, 1, 1);
+                DataRow second = AddDetail(bills.Entity, 2, 1);
+                Assert.Equal(2, TConvert.ToInt(second["Seq_No"]));
+                MDGridControl grid = (MDGridControl)bills.EditWrappers["DetailsGrid", true].EditItem;
+                grid.MainView.FocusedRowHandle = 1;
+                Assert.True(grid.CanRecMove());
+                Answering(dialog => ((IButtonControl)dialog.Controls.Find("btnMoveUp", true)[0]).PerformClick(), grid.ExecuteRecMove);
+                Assert.True(bills.Entity.ApplyUpdate());
+                object bill = DataService.GetTable("OrderBills_Edit", "ID", new TWhereInfo("BillNo", TWhereOperator.Equal, no)).Rows[0][0];
+                DataTable saved = DataService.GetTable("OrderDetails_Edit", "Price,Seq_No", new TWhereInfo("OrderBillID", TWhereOperator.Equal, bill));
+                Assert.Equal(2m, TConvert.ToDecimal(saved.Select("Seq_No = 1").Single()["Price"]));
             });
         }
 
