@@ -4351,3 +4351,17 @@ insert into mdObject (MDObj_ID, Container_ID, Obj_Name, Container_Name, Obj_Seq,
 update mdForm set Entity_ID = 333224 where Form_ID = 9905938;
 update mdControl set ETable_ID = 9907083 where Form_ID = 9905938 and ETable_ID = 9907081;
 update mdControl set Function_ID = 9907085 where Control_ID = 9905947;
+-- round6 opt6 (issues 14/16): the company logos in a grid on the company pages (the grid's default editor of a binary column shows
+-- the picture; a double click runs the designer's ImagePlugIn: load, delete, edit); the date format is an enumeration (the designer's
+-- seek on SYS_DateType opens the enum seek form of the field's enumeration), Gregorian unless set (an empty box fails the int binding)
+insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name, Control_Title, ControlType_ID, ETable_ID, Field_ID, Function_ID, Command_ID, CommandForm_ID, IsActive, IsNative) values
+  (2907001, 10901032, 10901051, 4, 'Logos', 'Logos', 14701, 2902721, 0, 0, 0, 0, 1, 0),
+  (2907002, 10901032, 2907001, 1, 'LOGO1', null, 2910022, 2902721, 2902704, 0, 0, 0, 1, 0),
+  (2907003, 10901032, 2907001, 2, 'LOGO2', null, 2910022, 2902721, 2902705, 0, 0, 0, 1, 0),
+  (2907004, 2905001, 2910101, 4, 'Logos', 'Logos', 14701, 2902721, 0, 0, 0, 0, 1, 0),
+  (2907005, 2905001, 2907004, 1, 'LOGO1', null, 2910022, 2902721, 2902704, 0, 0, 0, 1, 0),
+  (2907006, 2905001, 2907004, 2, 'LOGO2', null, 2910022, 2902721, 2902705, 0, 0, 0, 1, 0);
+insert into mdEnum (Enum_ID, EnumGroup_ID, Enum_No, Enum_Title, EnumClass_ID, IsFlags, IsDynamic, IsAppend) values (2907011, 0, 'DateType', 'Date format', 0, 0, 0, 0);
+insert into mdEnumItem (EnumItem_ID, Enum_ID, EnumItem_Code, EnumItem_Name, EnumItem_Title, IsActive, Icon_ID) values
+  (2907012, 2907011, 1, 'Gregorian', 'Gregorian', 1, 0), (2907013, 2907011, 2, 'ROC', 'Republic of China years', 1, 0);
+update mdField set Enum_ID = 2907011, DefaultValue = '1' where Field_ID = 2902712;

@@ -55,7 +55,7 @@ namespace Welroren.MDA.Tools
 		{
 			Welroren.MDA.Base.MDField fld = sender as Welroren.MDA.Base.MDField;
 			System.Reflection.Assembly assembly = Welroren.MDA.Utils.TUtility.FindAssembly(@"MDA.Forms");
-			System.Type seekType = assembly.GetType(@"Welroren.MDA.Forms.TEnumSeekForm");
+			System.Type seekType = assembly.GetType(@"Welroren.MDA.Forms.MDEnumSeekForm");
 			Welroren.MDA.Utils.TWhereInfo where = new Welroren.MDA.Utils.TWhereInfo();
 			if (Welroren.MDA.Utils.AppLangEnv.Default == Welroren.MDA.Utils.AppLang.CHT)
 				where.AddSql("<EnumItem_Code> in (1,2)");
@@ -63,7 +63,7 @@ namespace Welroren.MDA.Tools
 				where.AddSql(@"<EnumItem_Code> in (1)");
 			object[] c1 = new object[] 
 			{
-				fld,
+				fld.TDefine.Enum,
 				where,
 				false
 			};

@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using Welroren.MDA.Base;
 
 namespace Welroren.MDA.PlugIn
@@ -26,8 +27,49 @@ namespace Welroren.MDA.PlugIn
 
         private void Entity_Loaded(object sender, EventArgs e)
         {
+            // an option entity: its one row is built from the option values as its table opens, its changes go back to them when saved
+            if ((Options & EntityExtendOption.FromOptionTable) != 0)
+            {
+                Owner.MTable.Opened += Option_Opened;
+                Owner.MTable.ApplyUpdated += Option_ApplyUpdated;
+            }
             if (Extend != null)
                 Extend.GetValue(Owner, Owner);
+        }
+
+        private void Option_Opened(object sender, EventArgs e)
+        {
+            MDTable table = (MDTable)sender;
+            if (table.Rows.Count > 0) // built by the entity's own socket
+                return;
+            table.IsMemoryTable = true;
+            DataRow row = table.NewRow(true);
+            foreach (MDField field in table.Fields)
+            {
+                field.Nullable = true;
+                if (field.TDefine.IsNeedSave)
+                    row[field.ColumnName] = AppEnv.Current.Option.GetValue(field.TDefine).Value ?? DBNull.Value;
+            }
+            table.Rows.Add(row);
+            table.DataSet.AcceptChanges();
+        }
+
+        private void Option_ApplyUpdated(object sender, EntityUpdateContext e)
+        {
+            MDTable delta = e.Delta.Tables[((MDTable)sender).TableName] as MDTable;
+            if (delta == null || delta.Rows.Count == 0)
+                return;
+            FieldValueHelper.Current.BeginUpdates();
+            try
+            {
+                foreach (MDField field in delta.Fields)
+                    if (field.TDefine.IsNeedSave && !Welroren.MDA.Utils.TUtility.Equal(AppEnv.Current.Option.GetValue(field.TDefine).Value, delta.Rows[0][field.ColumnName]))
+                        AppEnv.Current.Option.GetValue(field.TDefine).Value = delta.Rows[0][field.ColumnName];
+            }
+            finally
+            {
+                FieldValueHelper.Current.EndUpdates();
+            }
         }
     }
 }

@@ -158,6 +158,10 @@ namespace MDA.Tests.Support
                 Control panel = options.AsForm.Controls.Find("plOptionRight", true).Single();
                 IBaseMDForm page = panel.Controls.OfType<IBaseMDForm>().Single(f => f.AsForm.Visible);
                 Assert.Equal("mdOption.CompanyInfo", page.Define.Form_Name);
+                // the logos: picture cells of a grid, loaded from a file by the designer's ImagePlugIn on a double click
+                MDGridControl logos = (MDGridControl)page.EditWrappers["Logos", true].EditItem;
+                Assert.IsType<DevExpress.XtraEditors.Repository.RepositoryItemPictureEdit>(((DevExpress.XtraGrid.Views.Base.ColumnView)logos.MainView).Columns.ColumnByFieldName("LOGO1").RealColumnEdit);
+                Assert.True(logos.Table.Fields["LOGO1"].CanSeek);
                 ((MDTextBox)page.EditWrappers["CompanyName", true].EditItem).Text = name;
                 ((MDButton)options.AsForm.Controls.Find("btnOK", true).Single()).PerformClick();
                 Assert.False(options.AsForm.Visible);
@@ -165,6 +169,31 @@ namespace MDA.Tests.Support
                 {
                     info.Open();
                     Assert.Equal(name, info.MTable.CurrentRecord(true)["CompanyName"].AsString);
+                }
+            });
+        }
+
+        [Fact]
+        public void TheDesignersSeekOnTheDateFormatSetsAnItemOfItsEnumeration()
+        {
+            InWorkbench(() =>
+            {
+                using (MDEntityClient info = MDEntityClient.Build("Option_SystemInfo"))
+                using (Timer timer = new Timer { Interval = 100 })
+                {
+                    info.Open();
+                    MDField field = info.MTable.Fields["SYS_DateType"];
+                    timer.Tick += (s, e) =>
+                    {
+                        MDEnumSeekForm seek = Application.OpenForms.OfType<MDEnumSeekForm>().FirstOrDefault(f => f.Modal);
+                        if (seek == null) return;
+                        timer.Stop();
+                        seek.SetSelect(2);
+                        seek.DialogResult = DialogResult.OK;
+                    };
+                    timer.Start();
+                    field.Seek(null, info.MTable.DefaultSource);
+                    Assert.Equal(2, TConvert.ToInt(field.Value));
                 }
             });
         }

@@ -259,6 +259,26 @@ namespace MDA.Tests.Support
             }
         }
 
+        [Fact]
+        public void SystemInformationBuiltFromTheOptionValuesIsSavedAndReadBack()
+        {
+            string title = "System " + DateTime.Now.Ticks;
+            using (MDEntityClient info = MDEntityClient.Build("Option_SystemInfo"))
+            {
+                info.Open();
+                RecEventContext row = info.MTable.CurrentRecord(true);
+                Assert.Equal(1, row["SYS_DateType"].AsInt); // the field's default until one is saved
+                row["SYS_Title"].Value = title;
+                Assert.True(info.ApplyUpdate());
+            }
+            LoginAgain("admin", "admin");
+            using (MDEntityClient info = MDEntityClient.Build("Option_SystemInfo"))
+            {
+                info.Open();
+                Assert.Equal(title, info.MTable.CurrentRecord(true)["SYS_Title"].AsString);
+            }
+        }
+
         private static int PreferredFormat(int? prefer)
         {
             using (MDEntityClient formats = MDEntityClient.Build("mdReportFmt_Prefer"))
