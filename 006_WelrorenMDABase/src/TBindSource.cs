@@ -192,6 +192,10 @@ namespace Welroren.MDA.Base
             base.OnListChanged(e);
             if (CurrencyManager != null)
                 CheckCurrentRow(true);
+            // a value of the current row set by code: Mono's currency manager does not show it in the bound editors, as .NET's does
+            if (e.ListChangedType == ListChangedType.ItemChanged && e.NewIndex == Position && CurrencyManager != null)
+                foreach (Binding binding in CurrencyManager.Bindings)
+                    binding.ReadValue();
         }
 
         /// <summary>
