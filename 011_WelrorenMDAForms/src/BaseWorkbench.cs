@@ -103,8 +103,10 @@ namespace Welroren.MDA.Forms
     {
       get
       {
-        // a dialog that has just closed stays Form.ActiveForm under Mono until the next activation is handled
-        IBaseMDForm frm = Form.ActiveForm != null && Form.ActiveForm.Visible ? Form.ActiveForm as IBaseMDForm : null;
+        // a dialog that has just closed stays Form.ActiveForm under Mono until the next activation is handled;
+        // Mono reads Form.ActiveForm from the window manager each time, so it is read once
+        Form active = Form.ActiveForm;
+        IBaseMDForm frm = active != null && active.Visible ? active as IBaseMDForm : null;
         if (frm == null)
         {
           frm = lastActiveForm != null && lastActiveForm.AsForm.Visible ? lastActiveForm : null;
