@@ -4351,3 +4351,11 @@ insert into mdObject (MDObj_ID, Container_ID, Obj_Name, Container_Name, Obj_Seq,
 update mdForm set Entity_ID = 333224 where Form_ID = 9905938;
 update mdControl set ETable_ID = 9907083 where Form_ID = 9905938 and ETable_ID = 9907081;
 update mdControl set Function_ID = 9907085 where Control_ID = 9905947;
+-- round6 des1b: the designer's path help (mdPath_Help, the paths' tree whose path name opens the path) as an entry of its main menu
+insert into mdMenu (Menu_ID, Parent_ID, App_ID, Menu_No, Menu_Name, Menu_Title, Form_ID, Command_ID, Icon_ID, IsActive) values
+  (9914001, 9902370, 9, 1304, 'mdPath_Help', 'Path help', 9902318, 0, 0, 1);
+-- its Edit button opens the chosen path in the form that a path's name opens (mdPath.Edit), the table's form
+update mdTable set RefForm_ID = 9902291 where Table_ID = 2017223;
+-- a new software version takes a new Guid as its key (GuidExpr, MDA.Base, as the key field's default)
+insert into mdClass (Class_ID, Assembly_ID, ClassType_ID, ClassName, ClassTitle) values (9914002, 3, 0, 'GuidExpr', 'A new Guid');
+update mdField set DefaultExpr_ID = 9914002 where Field_ID = 9901633;

@@ -340,7 +340,7 @@ namespace Welroren.MDA.Base
                 return true;
             foreach (DataRow row in Rows)
             {
-                if (row.RowState != DataRowState.Deleted && row.HasVersion(DataRowVersion.Proposed))
+                if (row.RowState != DataRowState.Deleted && TBindSource.IsValueProposed(row))
                     return true;
             }
             return false;

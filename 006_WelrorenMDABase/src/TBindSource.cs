@@ -222,8 +222,25 @@ namespace Welroren.MDA.Base
         public bool IsEdit()
         {
             DataRowView view = RowView;
-            // Mono's binding begins an edit of the current row when bound: an unchanged row with no value set is not being edited
-            return view != null && (view.IsNew || view.IsEdit && (view.Row.RowState != DataRowState.Unchanged || view.Row.HasVersion(DataRowVersion.Proposed)));
+            // Mono's binding begins an edit of the current row when bound, and writes back the values it shows when an editor
+            // is left (an empty text for a null): an unchanged row with no value changed is not being edited
+            return view != null && (view.IsNew || view.IsEdit && (view.Row.RowState != DataRowState.Unchanged || IsValueProposed(view.Row)));
+        }
+
+        /// <summary>A row in edit whose proposed values differ from its current ones.</summary>
+        internal static bool IsValueProposed(DataRow row)
+        {
+            if (!row.HasVersion(DataRowVersion.Proposed))
+                return false;
+            if (!row.HasVersion(DataRowVersion.Current))
+                return true;
+            foreach (DataColumn column in row.Table.Columns)
+            {
+                object proposed = row[column, DataRowVersion.Proposed], current = row[column, DataRowVersion.Current];
+                if (!Equals(proposed, current) && (column.DataType != typeof(string) || Convert.ToString(proposed) != Convert.ToString(current)))
+                    return true;
+            }
+            return false;
         }
 
         /// <summary>把当前记录置于编辑状态</summary>

@@ -154,6 +154,25 @@ namespace MDA.Tests.Base
         }
 
         [Fact]
+        public void ARowGivenBackTheValuesItShowsIsNotInEditButOneGivenANewValueIs()
+        {
+            NewOrder("A1");
+            line.DefaultSource.AddNew(true);
+            line.DefaultSource.EndEdit(true);
+            order.AcceptChanges();
+            line.AcceptChanges();
+            // as Mono's bindings do when an editor is left: the value it shows written back, an empty text for a null
+            DataRowView no = order.DefaultSource.RowView, item = line.DefaultSource.RowView;
+            no.BeginEdit();
+            no["No"] = "A1";
+            item.BeginEdit();
+            item["Item"] = "";
+            Assert.False(entity.IsEdit());
+            item["Item"] = "bolt";
+            Assert.True(entity.IsEdit());
+        }
+
+        [Fact]
         public void MergeDeltaSwapsTemporaryKeysForServerKeysInMasterAndDetail()
         {
             DataRow a = NewOrder("A1");
