@@ -579,10 +579,11 @@ namespace MDA.Tests.Designer
         [Fact]
         public void ALockedSoftwareVersionCannotBeChanged()
         {
-            Guid id = Guid.NewGuid();
+            Guid id;
             using (MDEntityClient software = MDEntityClient.Build("mdSoftware_Edit"))
             {
-                Add(software.MTable, "Software_UID", id, "Software_Name", "MyApp 1.0", "FromRevision", 1, "ToRevision", 1, "IsLocked", true);
+                // a new version takes a new Guid as its key
+                id = (Guid)Add(software.MTable, "Software_Name", "MyApp 1.0", "FromRevision", 1, "ToRevision", 1, "IsLocked", true)["Software_UID"];
                 Assert.True(software.ApplyUpdate(true));
             }
             using (MDEntityClient software = MDEntityClient.Build("mdSoftware_Edit"))
