@@ -4351,3 +4351,44 @@ insert into mdObject (MDObj_ID, Container_ID, Obj_Name, Container_Name, Obj_Seq,
 update mdForm set Entity_ID = 333224 where Form_ID = 9905938;
 update mdControl set ETable_ID = 9907083 where Form_ID = 9905938 and ETable_ID = 9907081;
 update mdControl set Function_ID = 9907085 where Control_ID = 9905947;
+-- round6 des2b: the class types that the seeded classes name (RegisterClassType: Form, BizServer, ClientModule, Plugin), so that a
+-- class of theirs compiles from the classes form
+insert into mdClassType (ClassType_ID, ClassType_Name, ClassType_Title, InterfaceName, HandleClass_ID, DynamicDll_ID, Expr_Code) values
+  (1, 'Form', 'Forms', null, 0, 0, 0),
+  (2, 'BizServer', 'Entity servers', null, 0, 0, 0),
+  (3, 'ClientModule', 'Client modules', null, 0, 0, 0),
+  (11, 'Plugin', 'Plugins', null, 0, 0, 0);
+-- the option values of the model's system section (TOption mdSys), whose DBVersion the deploy form shows
+insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable) values
+  (9916001, 'Option_mdSys', 'Model system', null, 3, 10, 9, 0, 0, 0, 1, 0, 0);
+insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsTitleField, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName) values
+  (9916002, 9916001, 1, 'DBVersion', 'Model version', 0, 18, 100, 0, 0, 1, 1, 1, 1, 0, 1, 1, 1, null);
+-- Make a user (mdUser_Edit's server function InjectUser): the developer becomes a user of the current section, by the partial code
+-- of the developers' entity; a user of the same number is kept and takes the developer's password
+update mdFunction set Context_Code = 1 where Function_ID = 9907116;
+insert into mdPlugin (Plugin_ID, Owner_ID, Plugin_Title, MDClass_Code, Seq_No, PluginType_ID, IsDebug, IsDebugParam, IsStaticBuild, Replace_Code, Debugger_ID, IsActive) values
+  (9916004, 9907116, 'Make a user', 13, 1, 9905021, 0, 0, 0, 1, 0, 1);
+insert into mdPluginParam (PluginParam_ID, Plugin_ID, PluginTypeParam_ID, ParamValue, ArrayIndex, IsConstValue, TreeLevel, Parent_ID, ParamExpr_ID) values
+  (9916005, 9916004, 9905022, 'InjectUser(e)', 0, 0, 0, 0, 0),
+  (9916006, 9916004, 9905023, 'MDFunctionAdapterEventType.DftExecute', 0, 1, 0, 0, 0);
+insert into mdPartialCode (PartialCode_ID, Owner_ID, MDClass_Code, IsForClient, CodeText, IsActive) values
+  (9916003, 190040, 12, 0, '// the developer as a user of the current section; a user of the same number is kept and takes the developer''s password
+private bool InjectUser(FunctionContext e)
+{
+    int section = AppEnv.Current.Section.ID;
+    using (TConnection db = ConnectionService.GetConnection(10))
+    {
+        object user = DBHelper.ExecuteScalar(db, "select User_ID from mymda_User where User_No = {0} and Section_ID = {1}", e["User_No"].AsString, section);
+        if (user == null || user == DBNull.Value)
+        {
+            int id = IDServer.GetNextID(10);
+            DBHelper.ExecuteNonQuery(db, "insert into mymda_User (User_ID, Section_ID, User_No, User_Name, IsActive) values ({0}, {1}, {2}, {3}, 1)",
+                id, section, e["User_No"].AsString, e["User_Name"].AsString);
+            DBHelper.ExecuteNonQuery(db, "insert into mymda_UserLogin (User_ID, Section_ID, Password, DefaultRole_ID) values ({0}, {1}, {2}, 0)",
+                id, section, e["Password"].AsString);
+        }
+        else
+            DBHelper.ExecuteNonQuery(db, "update mymda_UserLogin set Password = {0} where User_ID = {1} and Section_ID = {2}", e["Password"].AsString, user, section);
+    }
+    return false;
+}', 1);

@@ -104,7 +104,8 @@ namespace Welroren.MDA.Forms
       get
       {
         // a dialog that has just closed stays Form.ActiveForm under Mono until the next activation is handled
-        IBaseMDForm frm = Form.ActiveForm != null && Form.ActiveForm.Visible ? Form.ActiveForm as IBaseMDForm : null;
+        Form active = Form.ActiveForm; // read once: under Mono it may change between two reads while a dialog shows
+        IBaseMDForm frm = active != null && active.Visible ? active as IBaseMDForm : null;
         if (frm == null)
         {
           frm = lastActiveForm != null && lastActiveForm.AsForm.Visible ? lastActiveForm : null;

@@ -67,9 +67,14 @@ namespace SqlServerStandIn
             Inner.Open();
             using (var c = Inner.CreateCommand())
             {
-                c.CommandText = "create table if not exists __dbts(v integer not null);insert into __dbts select 2000 where not exists(select * from __dbts);"
-                    + "create table if not exists __proc(name nvarchar primary key collate nocase, params nvarchar, body nvarchar)";
-                c.ExecuteNonQuery();
+                // made only where missing: the insert would take the write lock that another connection's open transaction holds
+                c.CommandText = "select count(*) from sqlite_master where name in ('__dbts', '__proc')";
+                if (Convert.ToInt32(c.ExecuteScalar()) < 2)
+                {
+                    c.CommandText = "create table if not exists __dbts(v integer not null);insert into __dbts select 2000 where not exists(select * from __dbts);"
+                        + "create table if not exists __proc(name nvarchar primary key collate nocase, params nvarchar, body nvarchar)";
+                    c.ExecuteNonQuery();
+                }
                 // the other catalogs are attached, so that names as Db..Table and Db.dbo.Table reach them
                 foreach (string f in Directory.GetFiles(DataFolder, "*.db3"))
                 {

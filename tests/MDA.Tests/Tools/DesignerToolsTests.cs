@@ -1,0 +1,91 @@
+using System.Data;
+using MDA.Tests.Designer;
+using MDA.Tests.Server;
+using Welroren.MDA.Base;
+using Welroren.MDA.Utils;
+using Xunit;
+
+namespace MDA.Tests.Tools
+{
+    /// <summary>
+    /// The designer's tools over the test server (005, issue 16): classes compiled by the project's compiler, the deploy form,
+    /// tickets passed on and developers made users, through the designer's entities as their forms use them.
+    /// </summary>
+    [Collection("Server")]
+    public class DesignerToolsTests : DesignerClient
+    {
+        /// <summary>A row typed into the empty table of an entity.</summary>
+        private static DataRow Add(MDEntityClient entity, string table, params object[] values)
+        {
+            MDTable rows = entity.GetTable(table);
+            rows.OpenEmpty();
+            DataRow row = rows.NewRow(true);
+            for (int i = 0; i < values.Length; i += 2)
+                row[(string)values[i]] = values[i + 1];
+            rows.Rows.Add(row);
+            return row;
+        }
+
+        public DesignerToolsTests(ServerFixture server) : base(server)
+        {
+        }
+
+        [Fact]
+        public void AClassCompilesInItsDynamicAssemblyAndAnErrorInItIsReportedWithItsLine()
+        {
+            using (MDEntityClient classes = MDEntityClient.Build("mdClass_Edit"))
+            {
+                DataRow row = Add(classes, "mdClass", "Assembly_ID", 9905008, "ClassName", "ToolsClass", "ClassTitle", "Tools class",
+                    "ClassType_ID", 11, "ScriptText", "public class ToolsClass { public int Value() { return 1; } }");
+                classes.ExecuteFunction("Compile", new FunctionClientContext());
+                row["ScriptText"] = "public class ToolsClass { public int Value() { return undefinedName; } }";
+                MDAException error = Assert.Throws<MDAException>(() => AnsweringNo(() => { }, () => classes.ExecuteFunction("Compile", new FunctionClientContext())));
+                Assert.Matches(@"File: ToolsClass\.cs, Line: \d+, Error: .*undefinedName", error.Message);
+            }
+        }
+
+        [Fact]
+        public void TheDeployFormShowsWhetherTheModelIsDesigned()
+        {
+            using (MDEntityClient deploy = MDEntityClient.Build("mdDeploy"))
+            {
+                deploy.MTable.OpenEmpty();
+                Assert.Equal(AppEnv.IsDesigning, (bool)Assert.Single(deploy.MTable.Select())["IsDesigning"]);
+            }
+        }
+
+        [Fact]
+        public void ATicketIsPassedOnToADeveloper()
+        {
+            using (MDEntityClient pass = MDEntityClient.Build("mdTicketProcess_Add"))
+            {
+                Add(pass, "mdTicketProcess", "Ticket_ID", 9916000, "ToUser_ID", 1, "Content", "Over to you");
+                pass.ExecuteFunction("Confirm", new FunctionClientContext());
+            }
+            using (TConnection db = ConnectionService.GetConnection(1))
+                Assert.Equal("Over to you", DBHelper.ExecuteScalar(db, "select Content from mdTicketProcess where Ticket_ID = {0}", 9916000));
+        }
+
+        [Fact]
+        public void ADeveloperMadeAUserTakesTheDevelopersPassword()
+        {
+            using (MDEntityClient developers = MDEntityClient.Build("mdUser_Edit"))
+            {
+                FunctionContext e = new FunctionClientContext();
+                e.Add("User_No", ParamDirection.InputOutput, "dev9");
+                e.Add("User_Name", ParamDirection.InputOutput, "Developer");
+                e.Add("Password", ParamDirection.InputOutput, "secret");
+                MDEntityClient.ExecuteServerFunction(developers.Define.Funcs["InjectUser", true], e);
+                Assert.Empty(e.Errors);
+            }
+            using (TConnection db = ConnectionService.GetConnection(10))
+            {
+                object user = DBHelper.ExecuteScalar(db, "select User_ID from mymda_User where User_No = {0}", "dev9");
+                Assert.Equal("secret", DBHelper.ExecuteScalar(db, "select Password from mymda_UserLogin where User_ID = {0}", user));
+                // the other tests know the users of the seed only
+                DBHelper.ExecuteNonQuery(db, "delete from mymda_UserLogin where User_ID = {0}", user);
+                DBHelper.ExecuteNonQuery(db, "delete from mymda_User where User_ID = {0}", user);
+            }
+        }
+    }
+}
