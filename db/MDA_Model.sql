@@ -4351,3 +4351,9 @@ insert into mdObject (MDObj_ID, Container_ID, Obj_Name, Container_Name, Obj_Seq,
 update mdForm set Entity_ID = 333224 where Form_ID = 9905938;
 update mdControl set ETable_ID = 9907083 where Form_ID = 9905938 and ETable_ID = 9907081;
 update mdControl set Function_ID = 9907085 where Control_ID = 9905947;
+-- round6 des2a: the form editor's button for the commands of the ancestor (Command_Inheriting_Set opens mdCommand_Helps, whose socket
+-- ticks a command with its children: the commands are a tree with a tick column)
+insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name, Control_Title, ControlType_ID, ETable_ID, Field_ID, Function_ID, Command_ID, CommandForm_ID, IsActive, IsNative) values
+  (9915001, 9908032, 2910101, 23, 'btnCommand_Inheriting_Set', 'Commands of the ancestor', 9905060, 0, 0, 9907019, 0, 0, 1, 0);
+update mdControl set ControlType_ID = 14702 where Control_ID = 315943;
+update mdControl set ControlType_ID = 2906016 where Control_ID = 9905777;

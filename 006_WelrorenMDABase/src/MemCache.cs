@@ -143,7 +143,9 @@ namespace Welroren.MDA.Base
 
         public static DataTable GetObject()
         {
-            return GetInstance(false).GetObject();
+            DataTable result = GetInstance(false).GetObject();
+            if (AppEnv.Current.Section.ID != PublicSection_ID) result.Merge(GetInstance(true).GetObject());
+            return result;
         }
 
         public static DataTable GetObject(bool IsPublic)
@@ -168,6 +170,7 @@ namespace Welroren.MDA.Base
         public static void RemoveObject(String key)
         {
              GetInstance(false).RemoveObject(key);
+             GetInstance(true).RemoveObject(key);
         }
 
         public static void RemoveObject(bool IsPublic, String key)
