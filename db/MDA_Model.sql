@@ -4352,8 +4352,14 @@ update mdForm set Entity_ID = 333224 where Form_ID = 9905938;
 update mdControl set ETable_ID = 9907083 where Form_ID = 9905938 and ETable_ID = 9907081;
 update mdControl set Function_ID = 9907085 where Control_ID = 9905947;
 -- round6 des2a: the form editor's button for the commands of the ancestor (Command_Inheriting_Set opens mdCommand_Helps, whose socket
--- ticks a command with its children: the commands are a tree with a tick column)
+-- ticks a command with its children: the commands are a tree with a tick column, after the columns of the command)
 insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name, Control_Title, ControlType_ID, ETable_ID, Field_ID, Function_ID, Command_ID, CommandForm_ID, IsActive, IsNative) values
   (9915001, 9908032, 2910101, 23, 'btnCommand_Inheriting_Set', 'Commands of the ancestor', 9905060, 0, 0, 9907019, 0, 0, 1, 0);
 update mdControl set ControlType_ID = 14702 where Control_ID = 315943;
-update mdControl set ControlType_ID = 2906016 where Control_ID = 9905777;
+update mdControl set ControlType_ID = 2906016, Control_No = 9 where Control_ID = 9905777;
+update mdControl set Control_No = 10 where Control_ID = 9905778;
+-- the model's option of the culture that the translation's Load/Save the values boxes start with (TOption iModel_Option.Culture_ID)
+insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable) values
+  (9915002, 'iModel_Option', 'Model options', null, 3, 10, 9, 0, 0, 0, 1, 0, 0);
+insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsTitleField, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName) values
+  (9915003, 9915002, 1, 'Culture_ID', 'Culture', 0, 267, 4, 0, 0, 1, 1, 0, 1, 0, 1, 1, 1, null);
