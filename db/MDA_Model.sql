@@ -4381,3 +4381,28 @@ update mdTable set RefForm_ID = 9902291 where Table_ID = 2017223;
 -- a new software version takes a new Guid as its key (GuidExpr, MDA.Base, as the key field's default)
 insert into mdClass (Class_ID, Assembly_ID, ClassType_ID, ClassName, ClassTitle) values (9914002, 3, 0, 'GuidExpr', 'A new Guid');
 update mdField set DefaultExpr_ID = 9914002 where Field_ID = 9901633;
+-- round6 fva: the form views' Assign (mdFormView_Edit) opens mdFormatAssign: the views with the roles that load each one
+-- (mymda_FormViewAssign, read by FormviewManager); a role is picked from the roles' seek form
+insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID, Timestamp) values
+  (2908001, 'mdFormatAssign', 'Form views of the roles', 2908002, 0, 3, 0, 0, 302, 301, 0, 0, null),
+  (2908031, 'mymda_Role_Help', 'Roles', 2908032, 0, 3, 0, 0, 302, 301, 0, 0, null);
+insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, MasterFieldMap, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code) values
+  (2908002, 2908001, 2900051, 'mdFormView', 'Form views', 0, null, 1, 1, 1, 0, 0, 0, 1, 1, 0),
+  (2908003, 2908001, 2900071, 'mymda_FormViewAssign', 'Roles of the view', 2908002, 'FormView_ID=FormView_ID,Form_ID=Form_ID', 2, 0, 1, 1, 1, 1, 1, 0, 0),
+  (2908032, 2908031, 2902030, 'mymda_Role_Help', 'Roles', 0, null, 1, 1, 1, 0, 0, 0, 1, 1, 0);
+insert into mdForm (Form_ID, Form_Name, Form_Title, Entity_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, Class_ID, PluginLoader_ID, ContextMenuForm_ID, ContextMenu_ID, Icon_ID, OpenStyle_Code, Timestamp) values
+  (2908010, 'mdFormatAssign', 'Form views of the roles', 2908001, 3, 0, 51, 0, 0, 0, 0, 0, 0, 1, null),
+  (2908030, 'mymda_Role_Help', 'Roles', 2908031, 3, 0, 52, 0, 0, 0, 0, 0, 0, 4, null);
+insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name, Control_Title, ControlType_ID, ETable_ID, Field_ID, Function_ID, Command_ID, CommandForm_ID, IsActive, IsNative) values
+  (2908011, 2908010, 2910101, 1, 'GridViews', 'Form views', 14701, 2908002, 0, 0, 0, 0, 1, 0),
+  (2908012, 2908010, 2908011, 1, null, null, 2910022, 2908002, 2903501, 0, 0, 0, 1, 0),
+  (2908013, 2908010, 2908011, 2, null, null, 2910022, 2908002, 2903502, 0, 0, 0, 1, 0),
+  (2908014, 2908010, 2910101, 2, 'GridRoles', 'Roles', 14701, 2908003, 0, 0, 0, 0, 1, 0),
+  (2908015, 2908010, 2908014, 1, null, null, 2910022, 2908003, 2900073, 0, 0, 0, 1, 0),
+  (2908033, 2908030, 2910102, 2, 'MainGridControl', 'Roles', 14701, 2908032, 0, 0, 0, 0, 1, 1),
+  (2908034, 2908030, 2908033, 1, null, null, 2910022, 2908032, 2902033, 0, 0, 0, 1, 0),
+  (2908035, 2908030, 2908033, 2, null, null, 2910022, 2908032, 2902034, 0, 0, 0, 1, 0);
+insert into mdCommand (Command_ID, Form_ID, Parent_ID, Command_No, Command_Name, Command_Title, CommandType_ID, Function_ID, LinkCommand_ID, LinkForm_ID, Icon_ID, IsActive, IsOnMenu, IsSeperate, HasChecking, IsAltDown, IsCtrlDown, IsShiftDown, ShortCutChar) values
+  (2908021, 91955, 2903531, 2, 'Assign', 'Assign to roles', 9905061, 2903541, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0);
+update mdField set RefTable_Code = 3, RefTable_ID = 2902030, RefField_ID = 2902031, FieldFormatter_ID = 2910033, ShowField_ID = 2902034 where Field_ID = 2900073;
+update mdTable set SelectForm_ID = 2908030 where Table_ID = 2902030;

@@ -238,6 +238,24 @@ namespace MDA.Tests.Support
                     FormviewService.Load();
                     Assert.Equal(222, NameColumn(form).Width);
 
+                    // a second view, assigned to the session's role through the views' Assign (mdFormatAssign), is the one the form loads
+                    NameColumn(form).Width = 333;
+                    timer.Start();
+                    FormviewService.SaveAs(form);
+                    timer.Stop();
+                    Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == "mdFormView_Edit").Entity.Funcs["Assign", true].Execute(null);
+                    IBaseMDForm assign = Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == "mdFormatAssign");
+                    MDTable roles = assign.Entity.GetTable("mymda_FormViewAssign");
+                    System.Data.DataRow role = roles.NewRow(true, assign.Entity.MTable.Select("FormView_ID = max(FormView_ID)").Single());
+                    role["Role_ID"] = AppEnv.Current.Session.RoleIDs[0];
+                    roles.Rows.Add(role);
+                    Assert.True(assign.Entity.ApplyUpdate());
+                    MemCacheService.RemoveAll(false); // as a new login
+                    FormviewService.LoadDefault(form);
+                    Assert.Equal(333, NameColumn(form).Width);
+                    role.Delete();
+                    Assert.True(assign.Entity.ApplyUpdate());
+
                     using (MDEntityClient views = MDEntityClient.Build("mdFormView_Edit"))
                     {
                         views.Open(new TWhereInfo("Form_ID", TWhereOperator.Equal, 3000112), true);
