@@ -4351,3 +4351,9 @@ insert into mdObject (MDObj_ID, Container_ID, Obj_Name, Container_Name, Obj_Seq,
 update mdForm set Entity_ID = 333224 where Form_ID = 9905938;
 update mdControl set ETable_ID = 9907083 where Form_ID = 9905938 and ETable_ID = 9907081;
 update mdControl set Function_ID = 9907085 where Control_ID = 9905947;
+-- round6 des1a: the designer's tables and entities stand in its paths, whose tree the lists of tables and entities follow
+-- (each in two steps that give the rows back their timestamps, which the libraries register: an update that leaves a timestamp as it is renews it)
+update mdTable set Path_ID = 9910002, Timestamp = -Timestamp where App_ID = 9 and Path_ID = 0;
+update mdTable set Timestamp = -Timestamp where Path_ID = 9910002 and Timestamp < 0;
+update mdEntity set Path_ID = 9910003, Timestamp = -Timestamp where App_ID = 9 and Path_ID = 0;
+update mdEntity set Timestamp = -Timestamp where Path_ID = 9910003 and Timestamp < 0;

@@ -31,6 +31,7 @@ namespace Welroren.MDA.Forms
             dataBind = new MDDataBind(this);
             dataBind.BindChanged += new EventHandler(DataBind_BindChanged);
             detailDataBind = new MDDataBind(this);
+            FocusedNodeChanged += new FocusedNodeChangedEventHandler(MDTreeList_FocusedNodeChanged);
             ShowTreeListMenu += new TreeListMenuEventHandler(MDTreeList_ShowTreeListMenu);
         }
 
@@ -46,6 +47,16 @@ namespace Welroren.MDA.Forms
             if (table != null && table.PrimaryKey.Length == 1)
                 KeyFieldName = table.PrimaryKey[0].ColumnName;
             DataSource = dataBind.BindSource;
+        }
+
+        /// <summary>The detail shows the rows of the focused node and of the nodes under it (by the tree's key field).</summary>
+        private void MDTreeList_FocusedNodeChanged(object sender, FocusedNodeChangedEventArgs e)
+        {
+            if (detailDataBind.BindSource == null || e.Node == null) return;
+            MDTreeListOperation keys = new MDTreeListOperation(KeyFieldName);
+            keys.Execute(e.Node);
+            NodesIterator.DoOperation(e.Node.Nodes, keys);
+            detailDataBind.BindSource.SetFilter(Name, keys.Values.Count == 0 ? null : KeyFieldName + " in (" + string.Join(",", keys.Values) + ")");
         }
 
         /// <summary>The tree entered becomes its form's current unit, which the form's commands act on.</summary>

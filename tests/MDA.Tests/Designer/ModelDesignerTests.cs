@@ -110,6 +110,56 @@ namespace MDA.Tests.Designer
             }
         }
 
+        private static int AddPath(string name)
+        {
+            using (MDEntityClient edit = MDEntityClient.Build("mdPath_Edit"))
+            {
+                DataRow row = Add(edit.MTable, "Path_Name", name, "Path_Title", name, "Short_Name", name);
+                Assert.True(edit.ApplyUpdate(true));
+                return (int)row["Path_ID"];
+            }
+        }
+
+        /// <summary>Runs a step with the workbench of the client (logged in: run time) open, as the launcher opens it.</summary>
+        private void InWorkbench(Action step)
+        {
+            System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = false;
+            using (System.Windows.Forms.Form main = MDA.Startup.Program.CreateWorkbench(client).MainForm)
+            {
+                main.Show();
+                step();
+            }
+        }
+
+        [Fact]
+        public void TheTablesGridOfTheTableListFollowsThePathChosenInItsTree()
+        {
+            string name = NewName("DsgTpt");
+            int first = AddPath(name + "A"), second = AddPath(name + "B"), table = AddTable(name);
+            using (MDEntityClient edit = MDEntityClient.Build("mdTable_Edit"))
+            {
+                Single(edit, "Table_ID", table)["Path_ID"] = first;
+                Assert.True(edit.ApplyUpdate(true));
+            }
+            InWorkbench(() =>
+            {
+                IBaseMDForm list = FormService.Create(FormDefine.GetByName("mdTable.List", true));
+                using (list.AsForm)
+                {
+                    Assert.True(list.Entity.Open());
+                    list.AsForm.Show();
+                    list.AsForm.WindowState = System.Windows.Forms.FormWindowState.Maximized;
+                    System.Windows.Forms.Application.DoEvents();
+                    MDTreeList paths = (MDTreeList)list.EditWrappers["PathTree", true].EditItem;
+                    TBindSource tables = list.Entity.GetTable("Table").DefaultSource;
+                    paths.FocusedNode = paths.FindNodeByKeyID(first);
+                    Assert.Contains(tables.Cast<DataRowView>(), r => (int)r["Table_ID"] == table);
+                    paths.FocusedNode = paths.FindNodeByKeyID(second);
+                    Assert.DoesNotContain(tables.Cast<DataRowView>(), r => (int)r["Table_ID"] == table);
+                }
+            });
+        }
+
         [Fact]
         public void ATableAddedInTheDesignerIsCreatedInItsDatabaseAndItsEntityFetchesRows()
         {
@@ -283,6 +333,50 @@ namespace MDA.Tests.Designer
                 RunOnServer(add, "Confirm", "Entity_ID", id, "Table_ID", table);
                 return id;
             }
+        }
+
+        [Fact]
+        public void ATableAddedInTheDesignerOpensAsAFormOfItsEntityWhoseRowsAreSaved()
+        {
+            string name = NewName("DsgFrm");
+            int table = AddTable(name), entity = AddEntity(name, table);
+            // the entity's Create form: the new-form box's OK adds a child form of the entity
+            int form;
+            using (MDEntityClient add = MDEntityClient.Build("mdForm_Add"))
+                form = RunOnServer(add, "Confirm", "Entity_ID", entity, "Form_Name", name, "Form_Title", name, "Path_ID", 0, "Ancestor_ID", 51, "OpenStyle_Code", 1, "Form_ID", 0)["Form_ID"].AsInt;
+            Stale("mdEntity", "mdETable", "mdTable", "mdField");
+            int etable = EntityDefine.GetByID(entity, true).MainETable.ID;
+            // its grid in the form's controls, then a column for each field (as the fields' help adds them under the grid)
+            int grid;
+            using (MDEntityClient edit = MDEntityClient.Build("mdForm_Edit"))
+            {
+                AddDetail(edit.GetTable("Control"), Single(edit, "Form_ID", form), "Parent_ID", 2910101, "Control_No", 1, "Control_Name", "Grid", "ControlType_ID", 14701, "ETable_ID", etable, "IsActive", true);
+                Assert.True(edit.ApplyUpdate(true));
+            }
+            using (MDEntityClient edit = MDEntityClient.Build("mdForm_Edit"))
+            {
+                DataRow row = Single(edit, "Form_ID", form);
+                MDTable controls = edit.GetTable("Control");
+                grid = (int)controls.Rows[0]["Control_ID"];
+                AddDetail(controls, row, "Parent_ID", grid, "Control_No", 1, "ControlType_ID", 2910022, "ETable_ID", etable, "Field_ID", FieldOf(table, "ID"), "IsActive", true);
+                AddDetail(controls, row, "Parent_ID", grid, "Control_No", 2, "ControlType_ID", 2910022, "ETable_ID", etable, "Field_ID", FieldOf(table, "Name"), "IsActive", true);
+                Assert.True(edit.ApplyUpdate(true));
+            }
+            Stale("mdForm", "mdControl");
+            FormDefine.Provider.Refresh(form);
+            InWorkbench(() =>
+            {
+                IBaseMDForm opened = FormService.Create(FormDefine.GetByName(name, true));
+                using (opened.AsForm)
+                {
+                    opened.AsForm.Show();
+                    Assert.Equal(2, ((MDGridControl)opened.EditWrappers["Grid", true].EditItem).MainView.Columns.Count);
+                    Add(opened.Entity.MTable, "ID", 1, "Name", "typed");
+                    Assert.True(opened.Entity.ApplyUpdate(true));
+                }
+            });
+            using (MDEntityClient built = MDEntityClient.Build(name))
+                Assert.Equal("typed", Single(built, "ID", 1)["Name"]);
         }
 
         [Fact]
