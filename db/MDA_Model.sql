@@ -4459,3 +4459,9 @@ insert into mdCommand (Command_ID, Form_ID, Parent_ID, Command_No, Command_Name,
   (2908021, 91955, 2903531, 2, 'Assign', 'Assign to roles', 9905061, 2903541, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0);
 update mdField set RefTable_Code = 3, RefTable_ID = 2902030, RefField_ID = 2902031, FieldFormatter_ID = 2910033, ShowField_ID = 2902034 where Field_ID = 2900073;
 update mdTable set SelectForm_ID = 2908030 where Table_ID = 2902030;
+-- round6 des1a: the designer's tables and entities stand in its paths, whose tree the lists of tables and entities follow
+-- (each in two steps that give the rows back their timestamps, which the libraries register: an update that leaves a timestamp as it is renews it)
+update mdTable set Path_ID = 9910002, Timestamp = -Timestamp where App_ID = 9 and Path_ID = 0;
+update mdTable set Timestamp = -Timestamp where Path_ID = 9910002 and Timestamp < 0;
+update mdEntity set Path_ID = 9910003, Timestamp = -Timestamp where App_ID = 9 and Path_ID = 0;
+update mdEntity set Timestamp = -Timestamp where Path_ID = 9910003 and Timestamp < 0;
