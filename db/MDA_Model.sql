@@ -4465,3 +4465,5 @@ update mdTable set Path_ID = 9910002, Timestamp = -Timestamp where App_ID = 9 an
 update mdTable set Timestamp = -Timestamp where Path_ID = 9910002 and Timestamp < 0;
 update mdEntity set Path_ID = 9910003, Timestamp = -Timestamp where App_ID = 9 and Path_ID = 0;
 update mdEntity set Timestamp = -Timestamp where Path_ID = 9910003 and Timestamp < 0;
+-- round6 lead (issue 15): a control added in the form editor is active unless unticked (a control with IsActive empty is not built)
+update mdField set DefaultValue = '1' where Field_ID in (9905089, 9905662);

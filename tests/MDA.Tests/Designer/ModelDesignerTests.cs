@@ -350,7 +350,7 @@ namespace MDA.Tests.Designer
             int grid;
             using (MDEntityClient edit = MDEntityClient.Build("mdForm_Edit"))
             {
-                AddDetail(edit.GetTable("Control"), Single(edit, "Form_ID", form), "Parent_ID", 2910101, "Control_No", 1, "Control_Name", "Grid", "ControlType_ID", 14701, "ETable_ID", etable, "IsActive", true);
+                AddDetail(edit.GetTable("Control"), Single(edit, "Form_ID", form), "Parent_ID", 2910101, "Control_No", 1, "Control_Name", "Grid", "ControlType_ID", 14701, "ETable_ID", etable);
                 Assert.True(edit.ApplyUpdate(true));
             }
             using (MDEntityClient edit = MDEntityClient.Build("mdForm_Edit"))
@@ -358,8 +358,8 @@ namespace MDA.Tests.Designer
                 DataRow row = Single(edit, "Form_ID", form);
                 MDTable controls = edit.GetTable("Control");
                 grid = (int)controls.Rows[0]["Control_ID"];
-                AddDetail(controls, row, "Parent_ID", grid, "Control_No", 1, "ControlType_ID", 2910022, "ETable_ID", etable, "Field_ID", FieldOf(table, "ID"), "IsActive", true);
-                AddDetail(controls, row, "Parent_ID", grid, "Control_No", 2, "ControlType_ID", 2910022, "ETable_ID", etable, "Field_ID", FieldOf(table, "Name"), "IsActive", true);
+                AddDetail(controls, row, "Parent_ID", grid, "Control_No", 1, "ControlType_ID", 2910022, "ETable_ID", etable, "Field_ID", FieldOf(table, "ID"));
+                AddDetail(controls, row, "Parent_ID", grid, "Control_No", 2, "ControlType_ID", 2910022, "ETable_ID", etable, "Field_ID", FieldOf(table, "Name"));
                 Assert.True(edit.ApplyUpdate(true));
             }
             Stale("mdForm", "mdControl");
