@@ -6,7 +6,7 @@ namespace Welroren.MDA.PlugIn
 {
     /// <summary>
     /// 客户端功能的执行者：按 Options 的执行阶段挂到功能的事件上
-    /// （Check、PreExecute 而无 AfterExecute: Executing；Execute 或未指定: DftExecute；PostExecute、AfterExecute: Executed）
+    /// （Check、PreExecute 而无 AfterExecute: Executing；客户端功能的 Execute: DftExecute；其余: Executed，服务器端功能在其服务器执行之后）
     /// </summary>
     public abstract class BaseFuncClientExecutor : BasePlugin_FunctionClient
     {
@@ -45,7 +45,7 @@ namespace Welroren.MDA.PlugIn
 
             if ((Options & (FuncExecutorOption.Check | FuncExecutorOption.PreExecute)) != 0 && (Options & FuncExecutorOption.AfterExecute) == 0)
                 Owner.Executing += new EventHandler<FunctionContext>(m_Func_Executing);
-            else if ((Options & FuncExecutorOption.Execute) == FuncExecutorOption.Execute)
+            else if ((Options & FuncExecutorOption.Execute) == FuncExecutorOption.Execute && !Owner.IsServerSide)
                 Owner.DftExecute += new EventHandler<FunctionContext>(m_Func_Executing);
             else
                 // after the default execution, which runs the server side of a server function (only while no DftExecute handler
