@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using System.Data.OleDb;
 using System.IO;
 using System.Runtime.CompilerServices;
@@ -1022,7 +1023,10 @@ namespace Welroren.MDA.Base
 
         public bool NeedApplyUpdate()
         {
-            if (!HasChanges() && !IsEdit())
+            // Mono's bindings write the value an editor shows back into a saved row, not in edit, even when unchanged (.NET's only a
+            // changed one): a row modified only to its own values is no change to save
+            if (!IsEdit() && !Tables.Cast<DataTable>().Any(t => t.Rows.Cast<DataRow>().Any(r => r.RowState != DataRowState.Unchanged
+                && (r.RowState != DataRowState.Modified || t.Columns.Cast<DataColumn>().Any(c => !Equals(r[c, DataRowVersion.Original], r[c]))))))
                 return false;
             foreach (MDTable table in Tables)
             {
