@@ -1026,7 +1026,7 @@ namespace Welroren.MDA.Base
             // Mono's bindings write the value an editor shows back into a saved row, not in edit, even when unchanged (.NET's only a
             // changed one): a row modified only to its own values is no change to save
             if (!IsEdit() && !Tables.Cast<DataTable>().Any(t => t.Rows.Cast<DataRow>().Any(r => r.RowState != DataRowState.Unchanged
-                && (r.RowState != DataRowState.Modified || t.Columns.Cast<DataColumn>().Any(c => !Equals(r[c, DataRowVersion.Original], r[c]))))))
+                && (r.RowState != DataRowState.Modified || TBindSource.IsValueChanged(r, DataRowVersion.Original, DataRowVersion.Default)))))
                 return false;
             foreach (MDTable table in Tables)
             {

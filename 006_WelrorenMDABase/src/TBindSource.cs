@@ -236,12 +236,16 @@ namespace Welroren.MDA.Base
         {
             if (!row.HasVersion(DataRowVersion.Proposed))
                 return false;
-            if (!row.HasVersion(DataRowVersion.Current))
-                return true;
+            return !row.HasVersion(DataRowVersion.Current) || IsValueChanged(row, DataRowVersion.Current, DataRowVersion.Proposed);
+        }
+
+        /// <summary>A row with a value that differs between two of its versions (an empty text is the same text as a null).</summary>
+        internal static bool IsValueChanged(DataRow row, DataRowVersion from, DataRowVersion to)
+        {
             foreach (DataColumn column in row.Table.Columns)
             {
-                object proposed = row[column, DataRowVersion.Proposed], current = row[column, DataRowVersion.Current];
-                if (!Equals(proposed, current) && (column.DataType != typeof(string) || Convert.ToString(proposed) != Convert.ToString(current)))
+                object before = row[column, from], after = row[column, to];
+                if (!Equals(before, after) && (column.DataType != typeof(string) || Convert.ToString(before) != Convert.ToString(after)))
                     return true;
             }
             return false;
