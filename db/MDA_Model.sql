@@ -4467,3 +4467,78 @@ update mdEntity set Path_ID = 9910003, Timestamp = -Timestamp where App_ID = 9 a
 update mdEntity set Timestamp = -Timestamp where Path_ID = 9910003 and Timestamp < 0;
 -- round6 lead (issue 15): a control added in the form editor is active unless unticked (a control with IsActive empty is not built)
 update mdField set DefaultValue = '1' where Field_ID in (9905089, 9905662);
+-- round7 culture (issue 16): the translation's server functions, by the partial code of their entities: Import the fields makes the
+-- title fields of the model's tables culture fields; a culture's Save the values keeps the model's values of a culture field as rows
+-- to translate (the rows kept, with the values typed into them, stay); its Load the values writes the translated values into the model
+update mdFunction set Refresh_Code = 4 where Function_ID = 9907154;
+insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name, Control_Title, ControlType_ID, ETable_ID, Field_ID, Function_ID, Command_ID, CommandForm_ID, IsActive, IsNative) values
+  (9922013, 9906109, 2910101, 11, 'btnImportField', null, 9905060, 0, 0, 9907154, 0, 0, 1, 0);
+insert into mdPlugin (Plugin_ID, Owner_ID, Plugin_Title, MDClass_Code, Seq_No, PluginType_ID, IsDebug, IsDebugParam, IsStaticBuild, Replace_Code, Debugger_ID, IsActive) values
+  (9922001, 9907154, 'Import the fields', 13, 1, 9905021, 0, 0, 0, 1, 0, 1),
+  (9922004, 9907160, 'Save the values', 13, 1, 9905021, 0, 0, 0, 1, 0, 1),
+  (9922007, 9907158, 'Load the values', 13, 1, 9905021, 0, 0, 0, 1, 0, 1);
+insert into mdPluginParam (PluginParam_ID, Plugin_ID, PluginTypeParam_ID, ParamValue, ArrayIndex, IsConstValue, TreeLevel, Parent_ID, ParamExpr_ID) values
+  (9922002, 9922001, 9905022, 'ImportField(e)', 0, 0, 0, 0, 0),
+  (9922003, 9922001, 9905023, 'MDFunctionAdapterEventType.DftExecute', 0, 1, 0, 0, 0),
+  (9922005, 9922004, 9905022, 'SaveValue(e)', 0, 0, 0, 0, 0),
+  (9922006, 9922004, 9905023, 'MDFunctionAdapterEventType.DftExecute', 0, 1, 0, 0, 0),
+  (9922008, 9922007, 9905022, 'LoadValue(e)', 0, 0, 0, 0, 0),
+  (9922009, 9922007, 9905023, 'MDFunctionAdapterEventType.DftExecute', 0, 1, 0, 0, 0);
+insert into mdPartialCode (PartialCode_ID, Owner_ID, MDClass_Code, IsForClient, CodeText, IsActive) values
+  (9922010, 16287, 12, 0, '// the title fields of the model''s tables (their own columns of the atom Title, in a table keyed by an ID) become culture fields,
+// one for each table and field; the fields imported before are kept
+private bool ImportField(FunctionContext e)
+{
+    using (TConnection db = ConnectionService.GetConnection(1))
+    {
+        DataTable fields = DBHelper.ExecuteTable(db, "select t.Table_ID, f.Field_ID, t.SourceName, f.Field_Name from mdTable t join mdField f on f.Table_ID = t.Table_ID"
+            + " where t.DB_ID = 1 and t.TableType_Code = 0 and f.FieldSrc_Code = 0 and f.IsTitleField = 1 and f.Atom_ID = 19"
+            + " and exists (select 1 from mdField k where k.Table_ID = t.Table_ID and k.IsKeyFlag = 1 and k.Atom_ID = 17)"
+            + " and not exists (select 1 from mdCultureField c where c.Table_Name = t.SourceName and c.Field_Name = f.Field_Name) order by t.Table_ID");
+        Dictionary<string, int> added = new Dictionary<string, int>();
+        foreach (DataRow f in fields.Rows)
+        {
+            string name = f["SourceName"] + "." + f["Field_Name"];
+            if (added.ContainsKey(name))
+                continue;
+            added[name] = IDServer.GetNextID(1);
+            DBHelper.ExecuteNonQuery(db, "insert into mdCultureField (CultureField_ID, Table_ID, Field_ID, Table_Name, Field_Name) values ({0}, {1}, {2}, {3}, {4})",
+                added[name], f["Table_ID"], f["Field_ID"], f["SourceName"], f["Field_Name"]);
+        }
+    }
+    return false;
+}', 1),
+  (9922011, 183241, 12, 0, '// the model''s values of the culture field kept for the culture: a record without a row gets one whose original and translated value
+// are the model''s; the rows there (and the values typed into them) stay as they are
+private bool SaveValue(FunctionContext e)
+{
+    int field = e["CultureField_ID"].AsInt, culture = e["Culture_ID"].AsInt;
+    using (TConnection db = ConnectionService.GetConnection(1))
+    {
+        DataRow f = DBHelper.ExecuteTable(db, "select Table_ID, Table_Name, Field_Name from mdCultureField where CultureField_ID = {0}", field).Rows[0];
+        object key = DBHelper.ExecuteScalar(db, "select Field_Name from mdField where Table_ID = {0} and IsKeyFlag = 1", f["Table_ID"]);
+        DataTable recs = DBHelper.ExecuteTable(db, "select " + key + " as Rec_ID, " + f["Field_Name"] + " as Value from " + f["Table_Name"] + " where " + key
+            + " not in (select Rec_ID from mdCultureValue where CultureField_ID = {0} and Culture_ID = {1})", field, culture);
+        foreach (DataRow rec in recs.Rows)
+            DBHelper.ExecuteNonQuery(db, "insert into mdCultureValue (CultureValue_ID, CultureField_ID, Culture_ID, Rec_ID, OrgValue, Value) values ({0}, {1}, {2}, {3}, {4}, {4})",
+                IDServer.GetNextID(1), field, culture, rec["Rec_ID"], rec["Value"]);
+    }
+    return false;
+}', 1),
+  (9922012, 183117, 12, 0, '// the translated values that the culture keeps for the culture field written into the model''s records, whose caches are made stale
+private bool LoadValue(FunctionContext e)
+{
+    int field = e["CultureField_ID"].AsInt, culture = e["Culture_ID"].AsInt;
+    string table;
+    using (TConnection db = ConnectionService.GetConnection(1))
+    {
+        DataRow f = DBHelper.ExecuteTable(db, "select Table_ID, Table_Name, Field_Name from mdCultureField where CultureField_ID = {0}", field).Rows[0];
+        object key = DBHelper.ExecuteScalar(db, "select Field_Name from mdField where Table_ID = {0} and IsKeyFlag = 1", f["Table_ID"]);
+        table = (string)f["Table_Name"];
+        DBHelper.ExecuteNonQuery(db, "update " + table + " set " + f["Field_Name"] + " = (select v.Value from mdCultureValue v where v.CultureField_ID = {0} and v.Culture_ID = {1}"
+            + " and v.Rec_ID = " + table + "." + key + ") where " + key + " in (select Rec_ID from mdCultureValue where CultureField_ID = {0} and Culture_ID = {1} and Value is not null)",
+            field, culture);
+    }
+    DBCacheService.SetStale(new string[] { table });
+    return false;
+}', 1);

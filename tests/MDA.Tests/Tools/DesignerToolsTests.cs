@@ -149,5 +149,76 @@ namespace MDA.Tests.Tools
                 Assert.True(entity.ApplyUpdate(true));
             }
         }
+
+        /// <summary>The culture field of the menus' titles, after the translation's Import the fields.</summary>
+        private static int ImportMenuTitles()
+        {
+            FunctionContext e = new FunctionClientContext();
+            MDEntityClient.ExecuteServerFunction("mdCultureTranslate", "ImportField", e);
+            Assert.Empty(e.Errors);
+            using (TConnection db = ConnectionService.GetConnection(1))
+            {
+                // the cultures of these tests start without values (a run before keeps its own)
+                DBHelper.ExecuteNonQuery(db, "delete from mdCultureValue where Culture_ID between {0} and {1}", 9922901, 9922903);
+                return TConvert.ToInt(DBHelper.ExecuteScalar(db, "select CultureField_ID from mdCultureField where Table_Name = {0} and Field_Name = {1}", "mdMenu", "Menu_Title"));
+            }
+        }
+
+        /// <summary>A culture's values of a culture field saved or loaded through the OK of its box.</summary>
+        private static void RunBox(string box, int culture, int field)
+        {
+            using (MDEntityClient values = MDEntityClient.Build(box))
+            {
+                Add(values, "mdCultureField_Value", "Culture_ID", culture, "CultureField_ID", field);
+                values.ExecuteFunction("Confirm", new FunctionClientContext());
+            }
+        }
+
+        private static object CultureValue(int culture, int field, int record)
+        {
+            using (TConnection db = ConnectionService.GetConnection(1))
+                return DBHelper.ExecuteScalar(db, "select Value from mdCultureValue where Culture_ID = {0} and CultureField_ID = {1} and Rec_ID = {2}", culture, field, record);
+        }
+
+        [Fact]
+        public void TheTranslationImportsEachTitleFieldOfTheModelOnce()
+        {
+            ImportMenuTitles();
+            ImportMenuTitles();
+            using (TConnection db = ConnectionService.GetConnection(1))
+                Assert.Equal(1, TConvert.ToInt(DBHelper.ExecuteScalar(db, "select count(*) from mdCultureField where Table_Name = {0} and Field_Name = {1}", "mdMenu", "Menu_Title")));
+        }
+
+        [Fact]
+        public void SavingTheValuesOfACultureKeepsTheTitlesOfTheModelAndTheValuesTypedIntoTheTranslation()
+        {
+            int field = ImportMenuTitles();
+            RunBox("mdCultureField_SaveValue", 9922901, field);
+            Assert.Equal("Translation", CultureValue(9922901, field, 9905754));
+            using (MDEntityClient translate = MDEntityClient.Build("mdCultureTranslate"))
+            {
+                translate.Open(new TWhereInfo("CultureField_ID", TWhereOperator.Equal, field));
+                translate.GetTable("mdCultureValue").Select("Culture_ID = 9922901 and Rec_ID = 9905754")[0]["Value"] = "Uebersetzung";
+                Assert.True(translate.ApplyUpdate(true));
+            }
+            RunBox("mdCultureField_SaveValue", 9922901, field);
+            Assert.Equal("Uebersetzung", CultureValue(9922901, field, 9905754));
+        }
+
+        [Fact]
+        public void LoadingTheValuesOfACultureWritesThemIntoTheModel()
+        {
+            int field = ImportMenuTitles();
+            RunBox("mdCultureField_SaveValue", 9922902, field);
+            RunBox("mdCultureField_SaveValue", 9922903, field);
+            using (TConnection db = ConnectionService.GetConnection(1))
+            {
+                DBHelper.ExecuteNonQuery(db, "update mdCultureValue set Value = {0} where Culture_ID = {1} and Rec_ID = {2}", "Traduction", 9922903, 9905754);
+                RunBox("mdCultureField_LoadValue", 9922903, field);
+                Assert.Equal("Traduction", DBHelper.ExecuteScalar(db, "select Menu_Title from mdMenu where Menu_ID = {0}", 9905754));
+                RunBox("mdCultureField_LoadValue", 9922902, field);
+                Assert.Equal("Translation", DBHelper.ExecuteScalar(db, "select Menu_Title from mdMenu where Menu_ID = {0}", 9905754));
+            }
+        }
     }
 }
