@@ -4467,3 +4467,5 @@ update mdEntity set Path_ID = 9910003, Timestamp = -Timestamp where App_ID = 9 a
 update mdEntity set Timestamp = -Timestamp where Path_ID = 9910003 and Timestamp < 0;
 -- round6 lead (issue 15): a control added in the form editor is active unless unticked (a control with IsActive empty is not built)
 update mdField set DefaultValue = '1' where Field_ID in (9905089, 9905662);
+-- round7 (issue 13): Seq_No is the order field of the order details (FieldOrder_Code ascending): the server's fetch orders them by it
+update mdField set FieldOrder_Code = 1 where Field_ID = 10902001;

@@ -204,6 +204,9 @@ namespace Welroren.MDA.Base
 
 			TSqlBuilder sb = e.GetSQLBuild(Define, e.TableAdapter,Owner.OrgTableName);
 			sb.Title = "Fetch Data :" + Define.ToString();
+			// a fetch that names no order of its own gives the rows in the order of the table's order fields (FieldOrder_Code)
+			if (string.IsNullOrEmpty(sb.UserOrder))
+				sb.UserOrder = Owner.GetHelper().GetSortFields();
 			FetchDataInner(GetCommand(Owner.Connection, System.Data.CommandType.Text, sb.Sql, e), e.ResultDataSet, false);
 
 			//如果需要最大行编号则直接取、否则将取最大行编号的动作放到客户端进行

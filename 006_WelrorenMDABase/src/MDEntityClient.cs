@@ -532,9 +532,12 @@ namespace Welroren.MDA.Base
                     table.SortFields = source.DefaultSort;
                 }
                 source.ConfirmDelete = true;
+                source.Sort = source.DefaultSort;
             }
             else
             {
+                // a detail is not sorted here: bound through its master's relation, its list cannot be sorted in Mono's BindingSource
+                // before the master has a row (ArgumentException); its rows come in the order of the server's fetch
                 string[] masterFields, fields;
 
                 TStringHelper.CommaTextToArray(vDefine.MasterFieldMap, out masterFields, out fields);
@@ -556,7 +559,6 @@ namespace Welroren.MDA.Base
                 source.DataMember = relaName;
                 table.AutoMasterEdit = master.AllowEdit;
             }
-            source.Sort = source.DefaultSort;
             return table;
         }
 

@@ -220,6 +220,12 @@ namespace MDA.Tests.MyApp
                 object bill = DataService.GetTable("OrderBills_Edit", "ID", new TWhereInfo("BillNo", TWhereOperator.Equal, no)).Rows[0][0];
                 DataTable saved = DataService.GetTable("OrderDetails_Edit", "Price,Seq_No", new TWhereInfo("OrderBillID", TWhereOperator.Equal, bill));
                 Assert.Equal(2m, TConvert.ToDecimal(saved.Select("Seq_No = 1").Single()["Price"]));
+                using (MDEntityClient reopened = MDEntityClient.Build("OrderBills_Edit"))
+                {
+                    reopened.Open(new TWhereInfo("BillNo", TWhereOperator.Equal, no));
+                    TBindSource details = reopened.GetTable("OrderDetails_Edit").DefaultSource;
+                    Assert.Equal(new[] { 2m, 1m }, details.Cast<DataRowView>().Select(r => TConvert.ToDecimal(r["Price"])));
+                }
             });
         }
 
