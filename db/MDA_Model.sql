@@ -4469,3 +4469,7 @@ update mdEntity set Timestamp = -Timestamp where Path_ID = 9910003 and Timestamp
 update mdField set DefaultValue = '1' where Field_ID in (9905089, 9905662);
 -- round7 (issue 13): Seq_No is the order field of the order details (FieldOrder_Code ascending): the server's fetch orders them by it
 update mdField set FieldOrder_Code = 1 where Field_ID = 10902001;
+-- round7 (issue 14): the views box (mdFormView_Edit) keeps the user's preferred view of the form in its table mymda_FormViewPrefer,
+-- which MDA.Support's socket rewrites from the IsPrefer tick when the box is saved, as the preferred report format's
+insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, MasterFieldMap, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code) values
+  (2909001, 16294, 2900061, 'mymda_FormViewPrefer', 'Preferred views', 0, null, 2, 0, 1, 1, 1, 1, 1, 0, 0);

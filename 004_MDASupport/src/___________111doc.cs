@@ -103,6 +103,34 @@ namespace MDA.Support
 				 tbl.AddPlugin(
 					2, handler_2, PluginSocketReplaceCode.Replaceable
 				);
+				Welroren.MDA.PlugIn.MDTableEventPlugin handler_3 = new Welroren.MDA.PlugIn.MDTableEventPlugin(tbl);
+				handler_3.Owner = tbl;
+				handler_3.Event = new EventExpr<bool, object>(
+					delegate(object src, object e)
+					{
+						MemCacheService.Scavage(false, "mdFormView.Format__", true); // the forms load their views anew when they open again
+						MDTable pTbl = Owner.GetTable("mymda_FormViewPrefer");
+						pTbl.Open(TWhereInfo.Merge(Owner.MTable.FixQryInfo, new TWhereInfo("User_ID", TWhereOperator.Equ, AppEnv.Current.UserID)));
+						DataRow[] prefers = Owner.MTable.Select("IsPrefer = true");
+						if (prefers.Length == 0)
+						{
+							foreach (DataRow dr in pTbl.Select())
+								dr.Delete();
+							return false;
+						}
+						DataRow retDr = pTbl.Rows.Count > 0 ? pTbl.Rows[0] : pTbl.NewRow();
+						retDr["Form_ID"] = prefers[0]["Form_ID"];
+						retDr["User_ID"] = AppEnv.Current.UserID;
+						retDr["FormView_ID"] = prefers[0]["FormView_ID"];
+						if (retDr.RowState == DataRowState.Detached)
+							pTbl.Rows.Add(retDr);
+						return false;
+					}
+				);
+				handler_3.EventType = Welroren.MDA.PlugIn.MDTableEventType.OnRecordsetUpdating;
+				 tbl.AddPlugin(
+					3, handler_3, PluginSocketReplaceCode.Replaceable
+				);
 			}
 		}
 
@@ -115,6 +143,7 @@ namespace MDA.Support
 
 			备注： <c>Tables.mdFormView.EventPlugins</c>
 				4. 合并后,如果有prefer，从prefer里构造isprefer字段True值
+				5. update时重写prefer数据 (mymda_FormViewPrefer: the view ticked IsPrefer, or none)
 		*/	
 		#endregion
 	}

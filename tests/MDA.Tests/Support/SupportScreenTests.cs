@@ -256,6 +256,16 @@ namespace MDA.Tests.Support
                     role.Delete();
                     Assert.True(assign.Entity.ApplyUpdate());
 
+                    // the second view, ticked as the user's preferred one in the views box, is the one the form loads
+                    FormviewService.Manager(form);
+                    IBaseMDForm box = Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == "mdFormView_Edit");
+                    box.Entity.MTable.Select("FormView_ID = max(FormView_ID)").Single()["IsPrefer"] = true; // as the radio tick
+                    Assert.True(box.Entity.ApplyUpdate());
+                    MemCacheService.RemoveAll(false); // as a new login
+                    NameColumn(form).Width = 100;
+                    FormviewService.LoadDefault(form);
+                    Assert.Equal(333, NameColumn(form).Width);
+
                     using (MDEntityClient views = MDEntityClient.Build("mdFormView_Edit"))
                     {
                         views.Open(new TWhereInfo("Form_ID", TWhereOperator.Equal, 3000112), true);
