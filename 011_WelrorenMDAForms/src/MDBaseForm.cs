@@ -289,8 +289,10 @@ namespace Welroren.MDA.Forms
         {
             if (Define != null)
             {
-                //通过序列化配置创建实体的数据结果
-                Entity = MDEntityClient.Build(Define.Entity);
+                //通过序列化配置创建实体的数据结果; a form built over the entity of another form (AssignEntity) shares it
+                IsShareEntity = Entity != null;
+                if (Entity == null)
+                    Entity = MDEntityClient.Build(Define.Entity);
                 //通过实体操作指向窗体的共性操作（这是RAD模式的基本标识）
                 Entity.OwnerForms.Add(this);
                 //构建窗体的标题属性

@@ -287,12 +287,34 @@ namespace MDA.Tests.Designer
         }
 
         [Fact]
+        public void TheFieldFormOpenedFromATableFormShowsTheFieldChosenThere()
+        {
+            int table = AddTable(NewName("DsgFed"));
+            // the table form's entity, its second field chosen; the field form is built over it, as Field_Edit opens it
+            MDEntityClient entity = MDEntityClient.Build("mdTable_Edit");
+            entity.Open(new TWhereInfo("Table_ID", TWhereOperator.Equal, table));
+            entity.GetTable("Field").DefaultSource.Position = 1;
+            InWorkbench(() =>
+            {
+                IBaseMDForm form = FormService.Build(FormDefine.GetByName("mdTable.Edit_Field", true), false, entity);
+                using (form.AsForm)
+                {
+                    Assert.Same(entity, form.Entity);
+                    Assert.Equal("Name", form.Entity.GetTable("Field").DefaultSource.Row["Field_Name"]);
+                }
+            });
+        }
+
+        [Fact]
         public void TheParentFieldOfAReferenceIsTheKeyOfTheReferredTableAndItShowsItsTitle()
         {
             using (MDEntityClient lookup = MDEntityClient.Build("mdField_LookupSet"))
             {
                 DataRow field = Add(lookup.MTable, "Field_ID", 1, "Table_ID", 2);
-                lookup.MTable.GetField("RefTable_ID").Value = 10000062;
+                MDField refTable = lookup.MTable.GetField("RefTable_ID");
+                Assert.True(refTable.Updatable);
+                Assert.Equal("mdTable.Help", refTable.TDefine.RefTable.GetSelectForm().Form_Name);
+                refTable.Value = 10000062;
                 Assert.Equal(10900131, field["RefField_ID"]);
                 Assert.Equal(TableDefine.GetByID(10000062, true).GetFields(FieldSelectType.Identifying)[0].ID, field["ShowField_ID"]);
             }
