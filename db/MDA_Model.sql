@@ -4467,3 +4467,24 @@ update mdEntity set Path_ID = 9910003, Timestamp = -Timestamp where App_ID = 9 a
 update mdEntity set Timestamp = -Timestamp where Path_ID = 9910003 and Timestamp < 0;
 -- round6 lead (issue 15): a control added in the form editor is active unless unticked (a control with IsActive empty is not built)
 update mdField set DefaultValue = '1' where Field_ID in (9905089, 9905662);
+-- round7 forms2 (issue 16): the pop-up base form whose socket Welroren.MDA.Codes registers (PopupFormBaseEx1, 337571/29438): its OK
+-- (BtnOKMenu) runs the entity's Confirm, if any, and closes the pop-up with OK, which hands the choice back to the form that opened
+-- it; Cancel closes it; its Record menu moves among, adds, deletes, saves and drops the records. The designer's help pop-ups (the
+-- commands of the ancestor) descend from it.
+insert into mdForm (Form_ID, Form_Name, Form_Title, Entity_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, Class_ID, PluginLoader_ID, ContextMenuForm_ID, ContextMenu_ID, Icon_ID, OpenStyle_Code, Timestamp) values
+  (337571, 'PopupFormBaseEx1', 'Pop-up form', 0, 2, 0, 0, 1, 2900016, 0, 0, 0, 0, 4, 29438);
+insert into mdCommand (Command_ID, Form_ID, Parent_ID, Command_No, Command_Name, Command_Title, CommandType_ID, Function_ID, LinkCommand_ID, LinkForm_ID, Icon_ID, IsActive, IsOnMenu, IsSeperate, HasChecking, IsAltDown, IsCtrlDown, IsShiftDown, ShortCutChar) values
+  (9921001, 337571, 0, 1, 'PopupToolBar', 'Tool bar', 44, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (9921002, 337571, 9921001, 1, 'BtnOKMenu', 'OK', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (9921003, 337571, 9921001, 2, 'BtnCancel', 'Cancel', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (9921004, 337571, 0, 2, 'PopupMenubar', 'Menu', 2900021, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (9921005, 337571, 9921004, 1, 'PopupRecordMenu', 'Record', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (9921006, 337571, 9921005, 1, 'PreRecord', 'Previous', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (9921007, 337571, 9921005, 2, 'NextRecord', 'Next', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (9921008, 337571, 9921005, 3, 'NewRecord', 'Add', 2900022, 0, 0, 0, 0, 1, 1, 1, 0, 0, 0, 0, 0),
+  (9921009, 337571, 9921005, 4, 'DeleteRecord', 'Delete', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (9921010, 337571, 9921005, 5, 'SaveRecord', 'Save', 2900022, 0, 0, 0, 0, 1, 1, 1, 0, 0, 0, 0, 0),
+  (9921011, 337571, 9921005, 6, 'DropRecord', 'Drop the changes', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (9921012, 337571, 9921005, 7, 'CloseForm', 'Close', 2900022, 0, 0, 0, 0, 1, 1, 1, 0, 0, 0, 0, 0);
+update mdForm set Ancestor_ID = 337571, Timestamp = -Timestamp where Form_ID = 315884;
+update mdForm set Timestamp = -Timestamp where Form_ID = 315884;

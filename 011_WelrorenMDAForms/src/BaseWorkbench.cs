@@ -104,8 +104,12 @@ namespace Welroren.MDA.Forms
       get
       {
         // a dialog that has just closed stays Form.ActiveForm under Mono until the next activation is handled;
-        // Mono reads Form.ActiveForm from the window manager each time, so it is read once
-        Form active = Form.ActiveForm;
+        // Mono reads Form.ActiveForm from the window manager each time, so it is read once; a form shown modally (the innermost,
+        // which owns no other) is the active one, also where no window manager tells Mono so
+        List<Form> modal = new List<Form>();
+        foreach (Form f in Application.OpenForms)
+          if (f.Modal && f.Visible && f is IBaseMDForm) modal.Add(f);
+        Form active = modal.Find(f => !modal.Exists(o => o.Owner == f)) ?? Form.ActiveForm;
         IBaseMDForm frm = active != null && active.Visible ? active as IBaseMDForm : null;
         if (frm == null)
         {

@@ -1,7 +1,9 @@
 using System.Data;
+using System.Windows.Forms;
 using MDA.Tests.Designer;
 using MDA.Tests.Server;
 using Welroren.MDA.Base;
+using Welroren.MDA.Forms;
 using Welroren.MDA.Utils;
 using Xunit;
 
@@ -138,6 +140,33 @@ namespace MDA.Tests.Tools
                 }
             Assert.Equal(control, FormDefine.GetByID(form).SelfControls["btnCommand_Inheriting_Set"].Control_Title);
             Assert.Equal(command, FormDefine.GetByID(49).SelfCommands["FormDefine"].Command_Title);
+        }
+
+        [Fact]
+        public void ThePopupOfTheCommandsOfTheAncestorClosesWithOKSoTheCommandsTickedInItAreHandedBack()
+        {
+            // the form editor hands the ticked commands back only when the pop-up it shows modally closes with OK
+            WindowsFormsSynchronizationContext.AutoInstall = false;
+            using (Form main = MDA.Startup.Program.CreateWorkbench(Client).MainForm)
+            {
+                main.Show();
+                IBaseMDForm helps = FormService.Build("mdCommand_Helps", true, true);
+                using (helps.AsForm)
+                using (Timer timer = new Timer { Interval = 100 })
+                {
+                    int ticks = 0;
+                    timer.Tick += (s, e) =>
+                    {
+                        if (!helps.AsForm.Visible) return;
+                        if (++ticks == 1)
+                            ((MDBarManager)helps.BarManager).Items["BtnOKMenu"].PerformClick();
+                        else if (ticks == 50)
+                            helps.AsForm.DialogResult = DialogResult.Cancel;
+                    };
+                    timer.Start();
+                    Assert.True(helps.ShowModal());
+                }
+            }
         }
 
         private static void Retitle(string entityName, string idField, int id, string titleField, string title)
