@@ -4488,3 +4488,36 @@ insert into mdCommand (Command_ID, Form_ID, Parent_ID, Command_No, Command_Name,
   (9921012, 337571, 9921005, 7, 'CloseForm', 'Close', 2900022, 0, 0, 0, 0, 1, 1, 1, 0, 0, 0, 0, 0);
 update mdForm set Ancestor_ID = 337571, Timestamp = -Timestamp where Form_ID = 315884;
 update mdForm set Timestamp = -Timestamp where Form_ID = 315884;
+-- round7 forms2 (issue 16): the permissions (mdPermission, the host 16318/44312 of the designer's library): their tree is the
+-- user database's permission table that the role permissions use (mymda_Permission, table 2902050); Select lists the functions
+-- that a permission guards (mdFunction.Permission_ID, which PermissionVerifyClient checks before a function runs)
+insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable) values
+  (9921101, 'mdPermission_Function', 'Functions of a permission', 'mdFunction', 0, 1, 9, 9910002, 61, 0, 1, 0, 1);
+insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsTitleField, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName) values
+  (9921102, 9921101, 1, 'Function_ID', 'Function ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Function_ID'),
+  (9921103, 9921101, 2, 'Permission_ID', 'Permission', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Permission_ID'),
+  (9921104, 9921101, 3, 'Function_Name', 'Function Name', 0, 18, 100, 0, 0, 1, 1, 0, 0, 1, 0, 1, 1, 'Function_Name'),
+  (9921105, 9921101, 4, 'Function_Title', 'Function Title', 0, 19, 200, 0, 0, 1, 1, 1, 0, 1, 0, 1, 1, 'Function_Title'),
+  (9921106, 9921101, 5, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp');
+insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID, Timestamp) values
+  (16318, 'mdPermission', 'Permissions', 9921111, 9910003, 9, 0, 0, 302, 301, 0, 0, 44312);
+insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, MasterFieldMap, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code) values
+  (9921111, 16318, 2902050, 'Permission', 'Permissions', 0, null, 1, 1, 1, 1, 1, 1, 1, 1, 0),
+  (9921112, 16318, 9921101, 'Select', 'Functions of the permission', 9921111, 'Permission_ID=Permission_ID', 2, 0, 1, 0, 0, 1, 1, 0, 0);
+insert into mdFunction (Function_ID, Entity_ID, Function_No, Function_Name, Function_Title, FuncType_ID, ETable_ID, IsUpdateFunc, IsTransaction, IsClientSide, IsServerSide, IsSaveFirst, Refresh_Code, Context_Code, ParamSelect_Code, ParamTable_ID, Permission_ID, IsActive) values
+  (9921121, 16318, 1, 'InsertBySeek', 'Add functions', 16, 9921112, 0, 0, 1, 0, 0, 0, 1, 0, 0, 0, 1),
+  (9921122, 16318, 2, 'PermissionBuildByFunction', 'Build from the functions of a path', 16, 9921111, 0, 0, 1, 0, 0, 0, 1, 0, 0, 0, 1),
+  (9921123, 16318, 3, 'PermissionImportByFunction', 'Import from the functions of paths', 16, 9921111, 0, 0, 1, 0, 0, 0, 1, 0, 0, 0, 1);
+insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID, ServerPluginLoader_ID, App_ID, Timestamp) values
+  (16318, 12, 'mdPermission', 0, 0, 9, 44312);
+insert into mdForm (Form_ID, Form_Name, Form_Title, Entity_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, Class_ID, PluginLoader_ID, ContextMenuForm_ID, ContextMenu_ID, Icon_ID, OpenStyle_Code, Timestamp) values
+  (9921131, 'mdPermission.Edit', 'Permissions', 16318, 9, 0, 51, 0, 0, 0, 0, 0, 0, 1, null);
+insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name, Control_Title, ControlType_ID, ETable_ID, Field_ID, Function_ID, Command_ID, CommandForm_ID, IsActive, IsNative) values
+  (9921132, 9921131, 2910101, 1, 'PermissionTree', 'Permissions', 14702, 9921111, 0, 0, 0, 0, 1, 0),
+  (9921133, 9921131, 9921132, 1, null, null, 2910022, 9921111, 2902054, 0, 0, 0, 1, 0),
+  (9921134, 9921131, 9921132, 2, null, null, 2910022, 9921111, 2902053, 0, 0, 0, 1, 0),
+  (9921135, 9921131, 2910101, 2, 'FunctionGrid', 'Functions of the permission', 14701, 9921112, 0, 0, 0, 0, 1, 0),
+  (9921136, 9921131, 9921135, 1, null, null, 2910022, 9921112, 9921104, 0, 0, 0, 1, 0),
+  (9921137, 9921131, 9921135, 2, null, null, 2910022, 9921112, 9921105, 0, 0, 0, 1, 0);
+insert into mdMenu (Menu_ID, Parent_ID, App_ID, Menu_No, Menu_Name, Menu_Title, Form_ID, Command_ID, Icon_ID, IsActive) values
+  (9921138, 9902361, 9, 1209, 'mdPermission.Edit', 'Permissions', 9921131, 0, 0, 1);

@@ -169,6 +169,28 @@ namespace MDA.Tests.Tools
             }
         }
 
+        [Fact]
+        public void APermissionAddedToThePermissionsTreeIsSavedAmongThePermissionsOfTheRoles()
+        {
+            int id;
+            using (MDEntityClient permissions = MDEntityClient.Build("mdPermission"))
+            {
+                Assert.True(permissions.Open());
+                Assert.NotNull(permissions.GetTable("Permission").AsType(typeof(Welroren.MDA.PlugIn.ClientTreePlugin), false));
+                DataRow row = permissions.MTable.NewRow(true);
+                row["Permission_ID"] = id = permissions.GetNextID();
+                row["Parent_ID"] = 0;
+                row["Permission_Name"] = row["Permission_Title"] = "Designer";
+                permissions.MTable.Rows.Add(row);
+                Assert.True(permissions.ApplyUpdate(true));
+            }
+            using (MDEntityClient roles = MDEntityClient.Build("mymda_RolePermission_Edit"))
+            {
+                Assert.True(roles.Open());
+                Assert.Equal("Designer", roles.GetTable("PermissionList").Select("Permission_ID = " + id)[0]["Permission_Title"]);
+            }
+        }
+
         private static void Retitle(string entityName, string idField, int id, string titleField, string title)
         {
             using (MDEntityClient entity = MDEntityClient.Build(entityName))
