@@ -4521,3 +4521,39 @@ insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name,
   (9921137, 9921131, 9921135, 2, null, null, 2910022, 9921112, 9921105, 0, 0, 0, 1, 0);
 insert into mdMenu (Menu_ID, Parent_ID, App_ID, Menu_No, Menu_Name, Menu_Title, Form_ID, Command_ID, Icon_ID, IsActive) values
   (9921138, 9902361, 9, 1209, 'mdPermission.Edit', 'Permissions', 9921131, 0, 0, 1);
+-- round7 forms2 (issue 16): the form editor's pop-up of the controls of the ancestor (Control_Inheriting_Set opens
+-- mdControl_Helps: the ancestor's controls as a tree with a tick column; its OK adds the ticked ones to the form, unticks drop them)
+insert into mdTable (Table_ID, Table_Name, Table_Title, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable) values
+  (9921201, 'mdControl_Helps', 'Controls of the ancestor', 3, 1, 9, 9910002, 0, 0, 1, 0, 0);
+insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsTitleField, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName) values
+  (9921202, 9921201, 1, 'isSelect', 'Select', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'isSelect'),
+  (9921203, 9921201, 2, 'Existed', 'Existed', 0, 21, 1, 0, 0, 1, 1, 0, 0, 1, 1, 1, 1, 'Existed'),
+  (9921204, 9921201, 3, 'Control_ID', 'Control ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Control_ID'),
+  (9921205, 9921201, 4, 'Form_ID', 'Form ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Form_ID'),
+  (9921206, 9921201, 5, 'Parent_ID', 'Parent ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Parent_ID'),
+  (9921207, 9921201, 6, 'Control_No', 'Control No', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Control_No'),
+  (9921208, 9921201, 7, 'Control_Name', 'Control Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Control_Name'),
+  (9921209, 9921201, 8, 'Control_Title', 'Control Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Control_Title'),
+  (9921210, 9921201, 9, 'ControlType_ID', 'ControlType ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ControlType_ID'),
+  (9921211, 9921201, 10, 'Props', 'Props', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Props'),
+  (9921212, 9921201, 11, 'IsNative', 'IsNative', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsNative'),
+  (9921213, 9921201, 12, 'ETable_ID', 'ETable ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ETable_ID'),
+  (9921214, 9921201, 13, 'Field_ID', 'Field ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Field_ID'),
+  (9921215, 9921201, 14, 'IsActive', 'IsActive', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsActive'),
+  (9921216, 9921201, 15, 'HintText', 'HintText', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'HintText'),
+  (9921217, 9921201, 16, 'Command_ID', 'Command ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Command_ID');
+insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID) values
+  (9921220, 'mdControl_Helps', 'Controls of the ancestor', 9921221, 9910003, 9, 0, 0, 302, 301, 0, 0);
+insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code) values
+  (9921221, 9921220, 9921201, 'mdControl_Helps', 'Controls of the ancestor', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0);
+insert into mdForm (Form_ID, Form_Name, Form_Title, Entity_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, Class_ID, PluginLoader_ID, ContextMenuForm_ID, ContextMenu_ID, Icon_ID, OpenStyle_Code) values
+  (9921222, 'mdControl_Helps', 'Controls of the ancestor', 9921220, 9, 0, 337571, 0, 2900016, 0, 0, 0, 0, 4);
+insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name, Control_Title, ControlType_ID, ETable_ID, Field_ID, Function_ID, Command_ID, CommandForm_ID, IsActive, IsNative) values
+  (9921223, 9921222, 0, 1, 'MainLayout', 'Layout', 2910021, 0, 0, 0, 0, 0, 1, 1),
+  (9921224, 9921222, 9921223, 2, 'ControlTree', 'Controls', 14702, 9921221, 0, 0, 0, 0, 1, 0),
+  (9921225, 9921222, 9921224, 1, null, null, 2910022, 9921221, 9921208, 0, 0, 0, 1, 0),
+  (9921226, 9921222, 9921224, 2, null, null, 2910022, 9921221, 9921209, 0, 0, 0, 1, 0),
+  (9921227, 9921222, 9921224, 3, null, null, 2910022, 9921221, 9921210, 0, 0, 0, 1, 0),
+  (9921228, 9921222, 9921224, 4, null, null, 2906016, 9921221, 9921202, 0, 0, 0, 1, 0),
+  (9921229, 9921222, 9921224, 5, null, null, 2906016, 9921221, 9921203, 0, 0, 0, 1, 0),
+  (9921230, 9908032, 2910101, 24, 'btnControl_Inheriting_Set', 'Controls of the ancestor', 9905060, 0, 0, 9907020, 0, 0, 1, 0);
