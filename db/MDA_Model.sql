@@ -4554,3 +4554,93 @@ update mdField set FieldOrder_Code = 1 where Field_ID = 10902001;
 -- which MDA.Support's socket rewrites from the IsPrefer tick when the box is saved, as the preferred report format's
 insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, MasterFieldMap, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code) values
   (2909001, 16294, 2900061, 'mymda_FormViewPrefer', 'Preferred views', 0, null, 2, 0, 1, 1, 1, 1, 1, 0, 0);
+-- round7 forms2 (issue 16): the pop-up base form whose socket Welroren.MDA.Codes registers (PopupFormBaseEx1, 337571/29438): its OK
+-- (BtnOKMenu) runs the entity's Confirm, if any, and closes the pop-up with OK, which hands the choice back to the form that opened
+-- it; Cancel closes it; its Record menu moves among, adds, deletes, saves and drops the records. The designer's help pop-ups (the
+-- commands of the ancestor) descend from it.
+insert into mdForm (Form_ID, Form_Name, Form_Title, Entity_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, Class_ID, PluginLoader_ID, ContextMenuForm_ID, ContextMenu_ID, Icon_ID, OpenStyle_Code, Timestamp) values
+  (337571, 'PopupFormBaseEx1', 'Pop-up form', 0, 2, 0, 0, 1, 2900016, 0, 0, 0, 0, 4, 29438);
+insert into mdCommand (Command_ID, Form_ID, Parent_ID, Command_No, Command_Name, Command_Title, CommandType_ID, Function_ID, LinkCommand_ID, LinkForm_ID, Icon_ID, IsActive, IsOnMenu, IsSeperate, HasChecking, IsAltDown, IsCtrlDown, IsShiftDown, ShortCutChar) values
+  (9921001, 337571, 0, 1, 'PopupToolBar', 'Tool bar', 44, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (9921002, 337571, 9921001, 1, 'BtnOKMenu', 'OK', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (9921003, 337571, 9921001, 2, 'BtnCancel', 'Cancel', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (9921004, 337571, 0, 2, 'PopupMenubar', 'Menu', 2900021, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (9921005, 337571, 9921004, 1, 'PopupRecordMenu', 'Record', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (9921006, 337571, 9921005, 1, 'PreRecord', 'Previous', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (9921007, 337571, 9921005, 2, 'NextRecord', 'Next', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (9921008, 337571, 9921005, 3, 'NewRecord', 'Add', 2900022, 0, 0, 0, 0, 1, 1, 1, 0, 0, 0, 0, 0),
+  (9921009, 337571, 9921005, 4, 'DeleteRecord', 'Delete', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (9921010, 337571, 9921005, 5, 'SaveRecord', 'Save', 2900022, 0, 0, 0, 0, 1, 1, 1, 0, 0, 0, 0, 0),
+  (9921011, 337571, 9921005, 6, 'DropRecord', 'Drop the changes', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
+  (9921012, 337571, 9921005, 7, 'CloseForm', 'Close', 2900022, 0, 0, 0, 0, 1, 1, 1, 0, 0, 0, 0, 0);
+update mdForm set Ancestor_ID = 337571, Timestamp = -Timestamp where Form_ID = 315884;
+update mdForm set Timestamp = -Timestamp where Form_ID = 315884;
+-- round7 forms2 (issue 16): the permissions (mdPermission, the host 16318/44312 of the designer's library): their tree is the
+-- user database's permission table that the role permissions use (mymda_Permission, table 2902050); Select lists the functions
+-- that a permission guards (mdFunction.Permission_ID, which PermissionVerifyClient checks before a function runs)
+insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable) values
+  (9921101, 'mdPermission_Function', 'Functions of a permission', 'mdFunction', 0, 1, 9, 9910002, 61, 0, 1, 0, 1);
+insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsTitleField, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName) values
+  (9921102, 9921101, 1, 'Function_ID', 'Function ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Function_ID'),
+  (9921103, 9921101, 2, 'Permission_ID', 'Permission', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Permission_ID'),
+  (9921104, 9921101, 3, 'Function_Name', 'Function Name', 0, 18, 100, 0, 0, 1, 1, 0, 0, 1, 0, 1, 1, 'Function_Name'),
+  (9921105, 9921101, 4, 'Function_Title', 'Function Title', 0, 19, 200, 0, 0, 1, 1, 1, 0, 1, 0, 1, 1, 'Function_Title'),
+  (9921106, 9921101, 5, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 0, 1, 1, 1, 'Timestamp');
+insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID, Timestamp) values
+  (16318, 'mdPermission', 'Permissions', 9921111, 9910003, 9, 0, 0, 302, 301, 0, 0, 44312);
+insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, MasterFieldMap, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code) values
+  (9921111, 16318, 2902050, 'Permission', 'Permissions', 0, null, 1, 1, 1, 1, 1, 1, 1, 1, 0),
+  (9921112, 16318, 9921101, 'Select', 'Functions of the permission', 9921111, 'Permission_ID=Permission_ID', 2, 0, 1, 0, 0, 1, 1, 0, 0);
+insert into mdFunction (Function_ID, Entity_ID, Function_No, Function_Name, Function_Title, FuncType_ID, ETable_ID, IsUpdateFunc, IsTransaction, IsClientSide, IsServerSide, IsSaveFirst, Refresh_Code, Context_Code, ParamSelect_Code, ParamTable_ID, Permission_ID, IsActive) values
+  (9921121, 16318, 1, 'InsertBySeek', 'Add functions', 16, 9921112, 0, 0, 1, 0, 0, 0, 1, 0, 0, 0, 1),
+  (9921122, 16318, 2, 'PermissionBuildByFunction', 'Build from the functions of a path', 16, 9921111, 0, 0, 1, 0, 0, 0, 1, 0, 0, 0, 1),
+  (9921123, 16318, 3, 'PermissionImportByFunction', 'Import from the functions of paths', 16, 9921111, 0, 0, 1, 0, 0, 0, 1, 0, 0, 0, 1);
+insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID, ServerPluginLoader_ID, App_ID, Timestamp) values
+  (16318, 12, 'mdPermission', 0, 0, 9, 44312);
+insert into mdForm (Form_ID, Form_Name, Form_Title, Entity_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, Class_ID, PluginLoader_ID, ContextMenuForm_ID, ContextMenu_ID, Icon_ID, OpenStyle_Code, Timestamp) values
+  (9921131, 'mdPermission.Edit', 'Permissions', 16318, 9, 0, 51, 0, 0, 0, 0, 0, 0, 1, null);
+insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name, Control_Title, ControlType_ID, ETable_ID, Field_ID, Function_ID, Command_ID, CommandForm_ID, IsActive, IsNative) values
+  (9921132, 9921131, 2910101, 1, 'PermissionTree', 'Permissions', 14702, 9921111, 0, 0, 0, 0, 1, 0),
+  (9921133, 9921131, 9921132, 1, null, null, 2910022, 9921111, 2902054, 0, 0, 0, 1, 0),
+  (9921134, 9921131, 9921132, 2, null, null, 2910022, 9921111, 2902053, 0, 0, 0, 1, 0),
+  (9921135, 9921131, 2910101, 2, 'FunctionGrid', 'Functions of the permission', 14701, 9921112, 0, 0, 0, 0, 1, 0),
+  (9921136, 9921131, 9921135, 1, null, null, 2910022, 9921112, 9921104, 0, 0, 0, 1, 0),
+  (9921137, 9921131, 9921135, 2, null, null, 2910022, 9921112, 9921105, 0, 0, 0, 1, 0);
+insert into mdMenu (Menu_ID, Parent_ID, App_ID, Menu_No, Menu_Name, Menu_Title, Form_ID, Command_ID, Icon_ID, IsActive) values
+  (9921138, 9902361, 9, 1209, 'mdPermission.Edit', 'Permissions', 9921131, 0, 0, 1);
+-- round7 forms2 (issue 16): the form editor's pop-up of the controls of the ancestor (Control_Inheriting_Set opens
+-- mdControl_Helps: the ancestor's controls as a tree with a tick column; its OK adds the ticked ones to the form, unticks drop them)
+insert into mdTable (Table_ID, Table_Name, Table_Title, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable) values
+  (9921201, 'mdControl_Helps', 'Controls of the ancestor', 3, 1, 9, 9910002, 0, 0, 1, 0, 0);
+insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsTitleField, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName) values
+  (9921202, 9921201, 1, 'isSelect', 'Select', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'isSelect'),
+  (9921203, 9921201, 2, 'Existed', 'Existed', 0, 21, 1, 0, 0, 1, 1, 0, 0, 1, 1, 1, 1, 'Existed'),
+  (9921204, 9921201, 3, 'Control_ID', 'Control ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Control_ID'),
+  (9921205, 9921201, 4, 'Form_ID', 'Form ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Form_ID'),
+  (9921206, 9921201, 5, 'Parent_ID', 'Parent ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Parent_ID'),
+  (9921207, 9921201, 6, 'Control_No', 'Control No', 0, 267, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Control_No'),
+  (9921208, 9921201, 7, 'Control_Name', 'Control Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Control_Name'),
+  (9921209, 9921201, 8, 'Control_Title', 'Control Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Control_Title'),
+  (9921210, 9921201, 9, 'ControlType_ID', 'ControlType ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ControlType_ID'),
+  (9921211, 9921201, 10, 'Props', 'Props', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Props'),
+  (9921212, 9921201, 11, 'IsNative', 'IsNative', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsNative'),
+  (9921213, 9921201, 12, 'ETable_ID', 'ETable ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ETable_ID'),
+  (9921214, 9921201, 13, 'Field_ID', 'Field ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Field_ID'),
+  (9921215, 9921201, 14, 'IsActive', 'IsActive', 0, 21, 1, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'IsActive'),
+  (9921216, 9921201, 15, 'HintText', 'HintText', 0, 265, 0, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'HintText'),
+  (9921217, 9921201, 16, 'Command_ID', 'Command ID', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Command_ID');
+insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID) values
+  (9921220, 'mdControl_Helps', 'Controls of the ancestor', 9921221, 9910003, 9, 0, 0, 302, 301, 0, 0);
+insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code) values
+  (9921221, 9921220, 9921201, 'mdControl_Helps', 'Controls of the ancestor', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0);
+insert into mdForm (Form_ID, Form_Name, Form_Title, Entity_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, Class_ID, PluginLoader_ID, ContextMenuForm_ID, ContextMenu_ID, Icon_ID, OpenStyle_Code) values
+  (9921222, 'mdControl_Helps', 'Controls of the ancestor', 9921220, 9, 0, 337571, 0, 2900016, 0, 0, 0, 0, 4);
+insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name, Control_Title, ControlType_ID, ETable_ID, Field_ID, Function_ID, Command_ID, CommandForm_ID, IsActive, IsNative) values
+  (9921223, 9921222, 0, 1, 'MainLayout', 'Layout', 2910021, 0, 0, 0, 0, 0, 1, 1),
+  (9921224, 9921222, 9921223, 2, 'ControlTree', 'Controls', 14702, 9921221, 0, 0, 0, 0, 1, 0),
+  (9921225, 9921222, 9921224, 1, null, null, 2910022, 9921221, 9921208, 0, 0, 0, 1, 0),
+  (9921226, 9921222, 9921224, 2, null, null, 2910022, 9921221, 9921209, 0, 0, 0, 1, 0),
+  (9921227, 9921222, 9921224, 3, null, null, 2910022, 9921221, 9921210, 0, 0, 0, 1, 0),
+  (9921228, 9921222, 9921224, 4, null, null, 2906016, 9921221, 9921202, 0, 0, 0, 1, 0),
+  (9921229, 9921222, 9921224, 5, null, null, 2906016, 9921221, 9921203, 0, 0, 0, 1, 0),
+  (9921230, 9908032, 2910101, 24, 'btnControl_Inheriting_Set', 'Controls of the ancestor', 9905060, 0, 0, 9907020, 0, 0, 1, 0);
