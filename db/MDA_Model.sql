@@ -4040,11 +4040,11 @@ insert into mdPluginParam (PluginParam_ID, Plugin_ID, PluginTypeParam_ID, ParamV
   (9905056, 9905049, 9905022, 'AddApp(e)', 0, 0, 0, 0, 0),
   (9905054, 9905049, 9905023, 'MDFunctionAdapterEventType.DftExecute', 0, 1, 0, 0, 0);
 insert into mdPartialCode (PartialCode_ID, Owner_ID, MDClass_Code, IsForClient, CodeText, IsActive) values
-  (9905055, 352422, 12, 0, '// a copy of the form FromForm_ID under a new id, name and path, with its controls and commands under new ids
+  (9905055, 352422, 12, 0, '// a copy of the form FromForm_ID under the id Form_ID that the box took (the form editor opens on it), name and path, with its controls and commands under new ids
 private bool Duplicate(FunctionContext e)
 {
     int from = e["FromForm_ID"].AsInt;
-    int form = IDServer.GetNextID(1);
+    int form = e["Form_ID"].AsInt;
     using (TConnection db = ConnectionService.GetConnection(1))
     {
         DataRow row = DBHelper.ExecuteTable(db, "select * from mdForm where Form_ID = {0}", from).Rows[0];
@@ -4093,10 +4093,10 @@ private static void Insert(TConnection db, string table, DataRow row)
         }
     DBHelper.ExecuteNonQuery(db, "insert into " + table + " (" + string.Join(", ", names.ToArray()) + ") values (" + string.Join(", ", marks.ToArray()) + ")", values.ToArray());
 }', 1),
-  (9905048, 129077, 12, 0, '// a new form of the entity Entity_ID (in the entity''s app) under a new id, returned as Form_ID
+  (9905048, 129077, 12, 0, '// a new form of the entity Entity_ID (in the entity''s app) under the id Form_ID that the box took (the form editor opens on it)
 private bool AddForm(FunctionContext e)
 {
-    int form = IDServer.GetNextID(1);
+    int form = e["Form_ID"].AsInt;
     using (TConnection db = ConnectionService.GetConnection(1))
         DBHelper.ExecuteNonQuery(db, "insert into mdForm (Form_ID, Form_Name, Form_Title, Entity_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, Class_ID, PluginLoader_ID, ContextMenuForm_ID, ContextMenu_ID, Icon_ID, OpenStyle_Code) "
             + "select {0}, {1}, {2}, Entity_ID, App_ID, {3}, {4}, 0, 0, 0, 0, 0, 0, {5} from mdEntity where Entity_ID = {6}",
@@ -4467,3 +4467,12 @@ update mdEntity set Path_ID = 9910003, Timestamp = -Timestamp where App_ID = 9 a
 update mdEntity set Timestamp = -Timestamp where Path_ID = 9910003 and Timestamp < 0;
 -- round6 lead (issue 15): a control added in the form editor is active unless unticked (a control with IsActive empty is not built)
 update mdField set DefaultValue = '1' where Field_ID in (9905089, 9905662);
+-- chain: a lookup on a Table_ID field (its reference table mdTable_List) opens the tables' seek form mdTable.Help
+-- (in two steps that keep the timestamp the library registers)
+update mdTable set SelectForm_ID = 9902023, Timestamp = -Timestamp where Table_ID = 155274;
+update mdTable set Timestamp = -Timestamp where Table_ID = 155274 and Timestamp < 0;
+-- chain: the entities list runs the entity's New form (Entity_CreateForm, whose plugin opens the new-form box mdForm.AddBox on the entity)
+insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name, Control_Title, ControlType_ID, ETable_ID, Field_ID, Function_ID, Command_ID, CommandForm_ID, IsActive, IsNative) values
+  (9919001, 9902071, 2910101, 6, 'btnEntity_CreateForm', null, 9905060, 0, 0, 9901736, 0, 0, 1, 0);
+insert into mdCommand (Command_ID, Form_ID, Parent_ID, Command_No, Command_Name, Command_Title, CommandType_ID, Function_ID, LinkCommand_ID, LinkForm_ID, Icon_ID, IsActive, IsOnMenu, IsSeperate, HasChecking, IsAltDown, IsCtrlDown, IsShiftDown) values
+  (9919002, 9902071, 9902087, 4, 'Entity_CreateForm', null, 9905061, 9901736, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0);

@@ -106,6 +106,10 @@ namespace Welroren.MDA.Forms
         // a dialog that has just closed stays Form.ActiveForm under Mono until the next activation is handled;
         // Mono reads Form.ActiveForm from the window manager each time, so it is read once
         Form active = Form.ActiveForm;
+        // without a window manager Mono finds no active form once a message box has closed: a dialog shown is the form in use
+        if (active == null)
+          foreach (Form open in Application.OpenForms)
+            if (open.Modal && open.Visible) active = open;
         IBaseMDForm frm = active != null && active.Visible ? active as IBaseMDForm : null;
         if (frm == null)
         {

@@ -49,13 +49,15 @@ namespace Welroren.MDA.Forms
             DataSource = dataBind.BindSource;
         }
 
-        /// <summary>The detail shows the rows of the focused node and of the nodes under it (by the tree's key field).</summary>
+        /// <summary>The detail shows the rows of the focused node and of the nodes under it (by the tree's key field); a top node also
+        /// those at the root (RootValue: a table added with no path).</summary>
         private void MDTreeList_FocusedNodeChanged(object sender, FocusedNodeChangedEventArgs e)
         {
             if (detailDataBind.BindSource == null || e.Node == null) return;
             MDTreeListOperation keys = new MDTreeListOperation(KeyFieldName);
             keys.Execute(e.Node);
             NodesIterator.DoOperation(e.Node.Nodes, keys);
+            if (e.Node.ParentNode == null) keys.Values.Add(Convert.ToInt32(RootValue));
             detailDataBind.BindSource.SetFilter(Name, keys.Values.Count == 0 ? null : KeyFieldName + " in (" + string.Join(",", keys.Values) + ")");
         }
 

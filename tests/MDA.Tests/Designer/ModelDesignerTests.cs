@@ -343,7 +343,12 @@ namespace MDA.Tests.Designer
             // the entity's Create form: the new-form box's OK adds a child form of the entity
             int form;
             using (MDEntityClient add = MDEntityClient.Build("mdForm_Add"))
-                form = RunOnServer(add, "Confirm", "Entity_ID", entity, "Form_Name", name, "Form_Title", name, "Path_ID", 0, "Ancestor_ID", 51, "OpenStyle_Code", 1, "Form_ID", 0)["Form_ID"].AsInt;
+            {
+                DataRow box = Add(add.MTable, "Entity_ID", entity, "Form_Name", name);
+                form = RunOnServer(add, "Confirm", "Entity_ID", entity, "Form_Name", name, "Form_Title", name, "Path_ID", 0, "Ancestor_ID", 51, "OpenStyle_Code", 1, "Form_ID", box["Form_ID"])["Form_ID"].AsInt;
+                // the form editor opens after OK on the box's Form_ID (mdForm_Add's Confirm: <Form_ID> = @Form_ID of the box's row)
+                Assert.Equal(form, box["Form_ID"]);
+            }
             Stale("mdEntity", "mdETable", "mdTable", "mdField");
             int etable = EntityDefine.GetByID(entity, true).MainETable.ID;
             // its grid in the form's controls, then a column for each field (as the fields' help adds them under the grid)
