@@ -27,6 +27,10 @@ namespace SqlServerStandIn
         string _ConnectionString = "", _Database = "";
         internal SQLiteConnection Inner;
         internal SqlServerTransaction Tran;
+        // a connection opened on a thread whose transaction on the same catalog is open works inside that transaction: SQLite lets one
+        // connection write at a time, so its own write (mymda_ID_Get taking the next ids while a save runs) would wait on it until it failed
+        [ThreadStatic] internal static List<SqlServerConnection> OpenTrans;
+        bool Joined;
 
         // __ts8 (@@dbts as binary) must be registered before the SQLite connection opens
         static SqlServerConnection() { SQLiteFunction.RegisterFunction(typeof(Ts8Func)); }
@@ -63,6 +67,8 @@ namespace SqlServerStandIn
             string file = CatalogFile(_Database);
             if (string.IsNullOrEmpty(_Database) || !File.Exists(file))
                 throw new InvalidOperationException(string.Format("Cannot open database \"{0}\" requested by the login ({1} is missing).", _Database, file));
+            SqlServerConnection host = OpenTrans == null ? null : OpenTrans.LastOrDefault(c => c.Inner != null && string.Equals(c._Database, _Database, StringComparison.OrdinalIgnoreCase));
+            if (host != null) { Inner = host.Inner; Joined = true; return; }
             Inner = new SQLiteConnection(string.Format("Data Source={0};BinaryGUID=False;Pooling=False;Enlist=False;Default Timeout=30;BusyTimeout=30000", file));
             Inner.Open();
             using (var c = Inner.CreateCommand())
@@ -89,9 +95,11 @@ namespace SqlServerStandIn
         public override void Close()
         {
             if (Inner == null) return;
-            Inner.Dispose();
+            if (!Joined) Inner.Dispose();
+            if (OpenTrans != null) OpenTrans.Remove(this);
             Inner = null;
             Tran = null;
+            Joined = false;
         }
 
         public override void ChangeDatabase(string databaseName)
@@ -108,6 +116,8 @@ namespace SqlServerStandIn
         {
             if (Tran != null) throw new InvalidOperationException("SqlConnection does not support parallel transactions.");
             // deferred, as a SQL Server transaction locks nothing before it reads or writes (another connection still takes ids meanwhile)
+            if (Joined) return Tran = new SqlServerTransaction(this, null);
+            (OpenTrans ?? (OpenTrans = new List<SqlServerConnection>())).Add(this);
             return Tran = new SqlServerTransaction(this, Inner.BeginTransaction(true));
         }
 
@@ -121,12 +131,17 @@ namespace SqlServerStandIn
         readonly SqlServerConnection _Connection;
         SQLiteTransaction _Inner;
         internal SqlServerTransaction(SqlServerConnection conn, SQLiteTransaction inner) { _Connection = conn; _Inner = inner; }
-        protected override DbConnection DbConnection { get { return _Inner == null ? null : _Connection; } }
+        protected override DbConnection DbConnection { get { return _Connection.Tran == this ? _Connection : null; } }
         public override IsolationLevel IsolationLevel { get { return IsolationLevel.Serializable; } }
-        public override void Commit() { _Inner.Commit(); Done(); }
-        public override void Rollback() { _Inner.Rollback(); Done(); }
-        void Done() { _Inner.Dispose(); _Inner = null; if (_Connection.Tran == this) _Connection.Tran = null; }
-        protected override void Dispose(bool disposing) { if (disposing && _Inner != null) Rollback(); base.Dispose(disposing); }
+        // a transaction of a connection that joined another's (inner null) is part of that one, which commits or rolls back
+        public override void Commit() { if (_Inner != null) _Inner.Commit(); Done(); }
+        public override void Rollback() { if (_Inner != null) _Inner.Rollback(); Done(); }
+        void Done()
+        {
+            if (_Inner != null) { _Inner.Dispose(); _Inner = null; if (SqlServerConnection.OpenTrans != null) SqlServerConnection.OpenTrans.Remove(_Connection); }
+            if (_Connection.Tran == this) _Connection.Tran = null;
+        }
+        protected override void Dispose(bool disposing) { if (disposing && _Connection.Tran == this) Rollback(); base.Dispose(disposing); }
     }
 
     public sealed class SqlServerParameter : DbParameter
