@@ -4644,10 +4644,6 @@ insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name,
   (9921228, 9921222, 9921224, 4, null, null, 2906016, 9921221, 9921202, 0, 0, 0, 1, 0),
   (9921229, 9921222, 9921224, 5, null, null, 2906016, 9921221, 9921203, 0, 0, 0, 1, 0),
   (9921230, 9908032, 2910101, 24, 'btnControl_Inheriting_Set', 'Controls of the ancestor', 9905060, 0, 0, 9907020, 0, 0, 1, 0);
--- chain: a lookup on a Table_ID field (its reference table mdTable_List) opens the tables' seek form mdTable.Help
--- (in two steps that keep the timestamp the library registers)
-update mdTable set SelectForm_ID = 9902023, Timestamp = -Timestamp where Table_ID = 155274;
-update mdTable set Timestamp = -Timestamp where Table_ID = 155274 and Timestamp < 0;
 -- chain: the entities list runs the entity's New form (Entity_CreateForm, whose plugin opens the new-form box mdForm.AddBox on the entity)
 insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name, Control_Title, ControlType_ID, ETable_ID, Field_ID, Function_ID, Command_ID, CommandForm_ID, IsActive, IsNative) values
   (9919001, 9902071, 2910101, 6, 'btnEntity_CreateForm', null, 9905060, 0, 0, 9901736, 0, 0, 1, 0);
