@@ -4649,3 +4649,67 @@ insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name,
   (9919001, 9902071, 2910101, 6, 'btnEntity_CreateForm', null, 9905060, 0, 0, 9901736, 0, 0, 1, 0);
 insert into mdCommand (Command_ID, Form_ID, Parent_ID, Command_No, Command_Name, Command_Title, CommandType_ID, Function_ID, LinkCommand_ID, LinkForm_ID, Icon_ID, IsActive, IsOnMenu, IsSeperate, HasChecking, IsAltDown, IsCtrlDown, IsShiftDown) values
   (9919002, 9902071, 9902087, 4, 'Entity_CreateForm', null, 9905061, 9901736, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0);
+-- designer16 (issue 16): the form editor's Fields of the container (Control_ItemSet) and Functions of the entity (Command_ItemSet), and
+-- the entity editor's Inherit functions (Func_Inheriter_Set) open their pop-ups mdField_Helps (the fields of the container's table) and
+-- mdFunction_Helps (the functions of the entity, or of its ancestor) over the pop-up base form, whose OK hands the ticked rows back;
+-- the pop-up of the commands of the ancestor has the tick column its socket names (C__4D227), where a parent's tick ticks its children
+insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable) values
+  (9926001, 'mdField_Helps', 'Fields of the table', 'mdField', 0, 1, 9, 9910002, 61, 0, 1, 0, 1),
+  (9926021, 'mdFunction_Helps', 'Functions of the entity', 'mdFunction', 0, 1, 9, 9910002, 61, 0, 1, 0, 1);
+insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsTitleField, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName) values
+  (9926002, 9926001, 1, 'isSelect', 'Select', 1, 21, 1, 0, 0, 1, 1, 0, 1, 0, 0, 0, 1, null),
+  (9926003, 9926001, 2, 'Existed', 'Existed', 1, 21, 1, 0, 0, 1, 1, 0, 0, 0, 0, 0, 1, null),
+  (9926004, 9926001, 3, 'Field_ID', 'Field ID', 0, 17, 4, 0, 1, 1, 0, 0, 0, 1, 1, 1, 1, 'Field_ID'),
+  (9926005, 9926001, 4, 'Table_ID', 'Table ID', 0, 17, 4, 0, 0, 1, 1, 0, 0, 1, 1, 1, 1, 'Table_ID'),
+  (9926006, 9926001, 5, 'Field_No', 'Field No', 0, 267, 4, 0, 0, 1, 1, 0, 0, 1, 1, 1, 1, 'Field_No'),
+  (9926007, 9926001, 6, 'Field_Name', 'Field Name', 0, 18, 100, 0, 0, 1, 1, 0, 0, 1, 1, 1, 1, 'Field_Name'),
+  (9926008, 9926001, 7, 'Field_Title', 'Field Title', 0, 19, 200, 0, 0, 1, 1, 1, 0, 1, 1, 1, 1, 'Field_Title'),
+  (9926022, 9926021, 1, 'isSelect', 'Select', 1, 21, 1, 0, 0, 1, 1, 0, 1, 0, 0, 0, 1, null),
+  (9926023, 9926021, 2, 'Existed', 'Existed', 1, 21, 1, 0, 0, 1, 1, 0, 0, 0, 0, 0, 1, null),
+  (9926024, 9926021, 3, 'Function_ID', 'Function ID', 0, 17, 4, 0, 1, 1, 0, 0, 0, 1, 1, 1, 1, 'Function_ID'),
+  (9926025, 9926021, 4, 'Entity_ID', 'Entity ID', 0, 17, 4, 0, 0, 1, 1, 0, 0, 1, 1, 1, 1, 'Entity_ID'),
+  (9926026, 9926021, 5, 'Function_No', 'Function No', 0, 267, 4, 0, 0, 1, 1, 0, 0, 1, 1, 1, 1, 'Function_No'),
+  (9926027, 9926021, 6, 'Function_Name', 'Function Name', 0, 18, 100, 0, 0, 1, 1, 0, 0, 1, 1, 1, 1, 'Function_Name'),
+  (9926028, 9926021, 7, 'Function_Title', 'Function Title', 0, 19, 200, 0, 0, 1, 1, 1, 0, 1, 1, 1, 1, 'Function_Title'),
+  (9926029, 9926021, 8, 'FuncType_ID', 'FuncType ID', 0, 17, 4, 0, 0, 1, 1, 0, 0, 1, 1, 1, 1, 'FuncType_ID'),
+  (9926030, 9926021, 9, 'ETable_ID', 'ETable ID', 0, 17, 4, 0, 0, 1, 1, 0, 0, 1, 1, 1, 1, 'ETable_ID'),
+  (9926031, 9926021, 10, 'HintText', 'HintText', 0, 265, 0, 0, 0, 1, 1, 0, 0, 1, 1, 1, 1, 'HintText'),
+  (9926032, 9926021, 11, 'IsUpdateFunc', 'IsUpdateFunc', 0, 21, 1, 0, 0, 1, 1, 0, 0, 1, 1, 1, 1, 'IsUpdateFunc'),
+  (9926033, 9926021, 12, 'IsTransaction', 'IsTransaction', 0, 21, 1, 0, 0, 1, 1, 0, 0, 1, 1, 1, 1, 'IsTransaction'),
+  (9926034, 9926021, 13, 'IsClientSide', 'IsClientSide', 0, 21, 1, 0, 0, 1, 1, 0, 0, 1, 1, 1, 1, 'IsClientSide'),
+  (9926035, 9926021, 14, 'IsServerSide', 'IsServerSide', 0, 21, 1, 0, 0, 1, 1, 0, 0, 1, 1, 1, 1, 'IsServerSide'),
+  (9926036, 9926021, 15, 'IsSaveFirst', 'IsSaveFirst', 0, 21, 1, 0, 0, 1, 1, 0, 0, 1, 1, 1, 1, 'IsSaveFirst'),
+  (9926037, 9926021, 16, 'Refresh_Code', 'Refresh Code', 0, 267, 4, 0, 0, 1, 1, 0, 0, 1, 1, 1, 1, 'Refresh_Code'),
+  (9926038, 9926021, 17, 'Context_Code', 'Context Code', 0, 267, 4, 0, 0, 1, 1, 0, 0, 1, 1, 1, 1, 'Context_Code'),
+  (9926039, 9926021, 18, 'ParamSelect_Code', 'ParamSelect Code', 0, 267, 4, 0, 0, 1, 1, 0, 0, 1, 1, 1, 1, 'ParamSelect_Code'),
+  (9926040, 9926021, 19, 'IsActive', 'IsActive', 0, 21, 1, 0, 0, 1, 1, 0, 0, 1, 1, 1, 1, 'IsActive');
+-- the form editor's controls carry the number of their field, which a control added for a field of the container takes
+insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsTitleField, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName, SelectExpr) values
+  (9926052, 77564, 20, 'Field_No', 'Field No', 1, 267, 4, 0, 0, 0, 1, 0, 1, 0, 0, 1, 1, null, 'select x.Field_No from mdField x where x.Field_ID = <Field_ID>');
+insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID) values
+  (9926010, 'mdField_Helps', 'Fields of the table', 9926011, 9910003, 9, 0, 0, 302, 301, 0, 0),
+  (9926041, 'mdFunction_Helps', 'Functions of the entity', 9926042, 9910003, 9, 0, 0, 302, 301, 0, 0);
+insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code) values
+  (9926011, 9926010, 9926001, 'mdField_Helps', 'Fields of the table', 0, 1, 1, 1, 0, 0, 1, 1, 0, 0),
+  (9926042, 9926041, 9926021, 'mdFunction_Helps', 'Functions of the entity', 0, 1, 1, 1, 0, 0, 1, 1, 0, 0);
+insert into mdForm (Form_ID, Form_Name, Form_Title, Entity_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, Class_ID, PluginLoader_ID, ContextMenuForm_ID, ContextMenu_ID, Icon_ID, OpenStyle_Code) values
+  (9926012, 'mdField_Helps', 'Fields of the table', 9926010, 9, 0, 337571, 0, 2900016, 0, 0, 0, 0, 4),
+  (9926043, 'mdFunction_Helps', 'Functions of the entity', 9926041, 9, 0, 337571, 0, 2900016, 0, 0, 0, 0, 4);
+insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name, Control_Title, ControlType_ID, ETable_ID, Field_ID, Function_ID, Command_ID, CommandForm_ID, IsActive, IsNative) values
+  (9926013, 9926012, 0, 1, 'MainLayout', 'Layout', 2910021, 0, 0, 0, 0, 0, 1, 1),
+  (9926014, 9926012, 9926013, 2, 'FieldGrid', 'Fields', 14701, 9926011, 0, 0, 0, 0, 1, 0),
+  (9926015, 9926012, 9926014, 1, null, null, 2906016, 9926011, 9926002, 0, 0, 0, 1, 0),
+  (9926016, 9926012, 9926014, 2, null, null, 2910022, 9926011, 9926006, 0, 0, 0, 1, 0),
+  (9926017, 9926012, 9926014, 3, null, null, 2910022, 9926011, 9926007, 0, 0, 0, 1, 0),
+  (9926018, 9926012, 9926014, 4, null, null, 2910022, 9926011, 9926008, 0, 0, 0, 1, 0),
+  (9926044, 9926043, 0, 1, 'MainLayout', 'Layout', 2910021, 0, 0, 0, 0, 0, 1, 1),
+  (9926045, 9926043, 9926044, 2, 'FunctionGrid', 'Functions', 14701, 9926042, 0, 0, 0, 0, 1, 0),
+  (9926046, 9926043, 9926045, 1, null, null, 2906016, 9926042, 9926022, 0, 0, 0, 1, 0),
+  (9926047, 9926043, 9926045, 2, null, null, 2910022, 9926042, 9926026, 0, 0, 0, 1, 0),
+  (9926048, 9926043, 9926045, 3, null, null, 2910022, 9926042, 9926027, 0, 0, 0, 1, 0),
+  (9926049, 9926043, 9926045, 4, null, null, 2910022, 9926042, 9926028, 0, 0, 0, 1, 0),
+  (9926019, 9908032, 2910101, 25, 'btnControl_ItemSet', 'Fields of the container', 9905060, 0, 0, 9907018, 0, 0, 1, 0),
+  (9926050, 9908032, 2910101, 26, 'btnCommand_ItemSet', 'Functions of the entity', 9905060, 0, 0, 9907021, 0, 0, 1, 0),
+  (9926051, 9902101, 2910101, 10, 'btnFunc_Inheriter_Set', null, 9905060, 0, 0, 9901751, 0, 0, 1, 0);
+update mdControl set Control_Name = 'CommandTree' where Control_ID = 315943;
+update mdControl set Control_Name = 'C__4D227' where Control_ID = 9905777;

@@ -271,6 +271,9 @@ namespace Welroren.MDA.Codes
         {
             MDFunctionClient f = e.Entity.Funcs["Confirm", false];
             if (f != null) f.Execute(sender);
+            // the rows (e.g. the ticks of a help) are handed back to the form that opened the pop-up, not saved
+            e.Entity.EndEdit();
+            e.Entity.AcceptChanges();
             e.AsForm.DialogResult = System.Windows.Forms.DialogResult.OK;
             return true;
         } //BtnOKCommand
@@ -287,6 +290,7 @@ namespace Welroren.MDA.Codes
         {
             MDFunctionClient f = e.Entity.Funcs["Cancel", false];
             if (f != null) f.Execute(sender);
+            e.Entity.CancelUpdate();
             e.AsForm.DialogResult = System.Windows.Forms.DialogResult.Cancel;
             return true;
         } //BtnCancelCommand

@@ -151,6 +151,8 @@ namespace MDA.Tests.Tools
             {
                 main.Show();
                 IBaseMDForm helps = FormService.Build("mdCommand_Helps", true, true);
+                // its socket's tick column, where a parent's tick ticks its children
+                Assert.Equal("isSelect", helps.EditWrappers["C__4D227", true].Define.Field.Field_Name);
                 using (helps.AsForm)
                 using (Timer timer = new Timer { Interval = 100 })
                 {
@@ -166,6 +168,50 @@ namespace MDA.Tests.Tools
                     timer.Start();
                     Assert.True(helps.ShowModal());
                 }
+            }
+        }
+
+        [Fact]
+        public void ThePopupOfTheFieldsOfAContainerHandsTheFieldsTickedInItBackByItsOKWithoutAskingToSaveThem()
+        {
+            WindowsFormsSynchronizationContext.AutoInstall = false;
+            using (Form main = MDA.Startup.Program.CreateWorkbench(Client).MainForm)
+            {
+                main.Show();
+                // as the form editor's Fields of the container (Control_ItemSet) opens it: the fields of the container's table
+                IBaseMDForm helps = FormService.Build("mdField_Helps", true, true);
+                TWhereInfo where = new TWhereInfo();
+                where.AddField("Table_ID", TWhereOperator.Equal, 77564);
+                helps.Entity.MTable.QryInfo = where;
+                helps.Entity.MTable.ReQuery();
+                DataRow field = helps.Entity.MTable.Select("Field_Name = 'Control_Name'")[0];
+                bool asks = true;
+                helps.AsForm.FormClosing += (s, e) =>
+                {
+                    // the form asks to save what its entity still needs to apply when it closes
+                    asks = helps.Entity.NeedApplyUpdate();
+                    if (asks) helps.Entity.AcceptChanges();
+                };
+                using (helps.AsForm)
+                using (Timer timer = new Timer { Interval = 100 })
+                {
+                    int ticks = 0;
+                    timer.Tick += (s, e) =>
+                    {
+                        if (!helps.AsForm.Visible) return;
+                        if (++ticks == 1)
+                        {
+                            field["isSelect"] = true;
+                            ((MDBarManager)helps.BarManager).Items["BtnOKMenu"].PerformClick();
+                        }
+                        else if (ticks == 50)
+                            helps.AsForm.DialogResult = DialogResult.Cancel;
+                    };
+                    timer.Start();
+                    Assert.True(helps.ShowModal());
+                }
+                Assert.False(asks);
+                Assert.True(TConvert.ToBoolean(field["isSelect"]));
             }
         }
 
