@@ -4711,5 +4711,7 @@ insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name,
   (9926019, 9908032, 2910101, 25, 'btnControl_ItemSet', 'Fields of the container', 9905060, 0, 0, 9907018, 0, 0, 1, 0),
   (9926050, 9908032, 2910101, 26, 'btnCommand_ItemSet', 'Functions of the entity', 9905060, 0, 0, 9907021, 0, 0, 1, 0),
   (9926051, 9902101, 2910101, 10, 'btnFunc_Inheriter_Set', null, 9905060, 0, 0, 9901751, 0, 0, 1, 0);
+-- Inherit functions binds the ancestor of the entity (@Ancestor_ID) from the entity's row: an entity with no function of its own had no row to bind
+update mdFunction set ETable_ID = 9901740 where Function_ID = 9901751;
 update mdControl set Control_Name = 'CommandTree' where Control_ID = 315943;
 update mdControl set Control_Name = 'C__4D227' where Control_ID = 9905777;
