@@ -4715,3 +4715,17 @@ insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name,
 update mdFunction set ETable_ID = 9901740 where Function_ID = 9901751;
 update mdControl set Control_Name = 'CommandTree' where Control_ID = 315943;
 update mdControl set Control_Name = 'C__4D227' where Control_ID = 9905777;
+-- designer16 (issue 16): the conditions of a form's data export are the enumerations that the exporter reads (DataExportOption,
+-- ExportRecordRange, ExportStyle), picked by their titles; by default the data of all the rows of the form, to Excel (empty, they
+-- exported the table's structure alone, of the current row)
+insert into mdEnum (Enum_ID, EnumGroup_ID, Enum_No, Enum_Title, EnumClass_ID, IsFlags, IsDynamic, IsAppend) values
+  (9926060, 0, 'DataExportOption', 'What to export', 0, 0, 0, 0), (9926064, 0, 'ExportRecordRange', 'Rows to export', 0, 0, 0, 0),
+  (9926068, 0, 'ExportStyle', 'Export format', 0, 0, 0, 0);
+insert into mdEnumItem (EnumItem_ID, Enum_ID, EnumItem_Code, EnumItem_Name, EnumItem_Title, IsActive, Icon_ID) values
+  (9926061, 9926060, 0, 'ExportStructure', 'The structure', 1, 0), (9926062, 9926060, 1, 'ExportStructureAndData', 'The structure and the data', 1, 0),
+  (9926063, 9926060, 2, 'ExportDataOnly', 'The data only', 1, 0), (9926065, 9926064, 0, 'CurrentRecord', 'The current row', 1, 0),
+  (9926066, 9926064, 1, 'DataSource', 'All the rows', 1, 0), (9926069, 9926068, 0, 'Excel', 'Excel', 1, 0), (9926070, 9926068, 1, 'Txt', 'Text', 1, 0),
+  (9926071, 9926068, 2, 'XML', 'XML', 1, 0);
+update mdField set Enum_ID = 9926060, DefaultValue = '1' where Field_ID = 9905548;
+update mdField set Enum_ID = 9926064, DefaultValue = '1' where Field_ID = 9905549;
+update mdField set Enum_ID = 9926068, DefaultValue = '0' where Field_ID = 9905550;

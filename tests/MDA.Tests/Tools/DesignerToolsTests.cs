@@ -216,6 +216,22 @@ namespace MDA.Tests.Tools
         }
 
         [Fact]
+        public void AFormsDataExportStartsWithTheDataOfAllItsRows()
+        {
+            // as a form's Data > Export loads the exporter over the form's entity
+            using (MDEntityClient developers = MDEntityClient.Build("mdUser_Edit"))
+            using (MDEntityClient exporter = MDEntityClient.Build("mdDataExporter"))
+            {
+                FunctionClientContext context = new FunctionClientContext();
+                context.Add("ExportEntity", ParamDirection.In, developers);
+                exporter.ExecuteFunction("LoadEntity", context);
+                DataRow cond = Assert.Single(exporter.GetTable("Cond").Select());
+                Assert.Equal(DataExportOption.ExportStructureAndData, (DataExportOption)TConvert.ToInt(cond["DataExportOption"]));
+                Assert.Equal(ExportRecordRange.DataSource, (ExportRecordRange)TConvert.ToInt(cond["ExportRecRange"]));
+            }
+        }
+
+        [Fact]
         public void APermissionAddedToThePermissionsTreeIsSavedAmongThePermissionsOfTheRoles()
         {
             int id;
