@@ -4729,3 +4729,27 @@ insert into mdEnumItem (EnumItem_ID, Enum_ID, EnumItem_Code, EnumItem_Name, Enum
 update mdField set Enum_ID = 9926060, DefaultValue = '1' where Field_ID = 9905548;
 update mdField set Enum_ID = 9926064, DefaultValue = '1' where Field_ID = 9905549;
 update mdField set Enum_ID = 9926068, DefaultValue = '0' where Field_ID = 9905550;
+-- designer16 (issue 16): a developer's responsibility is a class of the message responders (class type 8, ModelClassTypeCode.MsgResp),
+-- which mdResp's socket offers: Class_ID refers to the classes (picked in their seek form), with the class's title beside it
+insert into mdClassType (ClassType_ID, ClassType_Name, ClassType_Title, InterfaceName, HandleClass_ID, DynamicDll_ID, Expr_Code) values
+  (8, 'MsgResp', 'Message responders', null, 0, 0, 0);
+insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable, SelectForm_ID) values
+  (9926080, 'mdClass_Ref', 'Classes', 'mdClass', 0, 1, 9, 0, 61, 0, 1, 0, 1, 9926087);
+insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsTitleField, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName, SelectExpr, Parent_ID, LookupField_ID, LookupType_Code, RefTable_ID, RefField_ID, RefTable_Code) values
+  (9926081, 9926080, 1, 'Class_ID', 'Class ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Class_ID', null, null, null, null, null, null, null),
+  (9926082, 9926080, 2, 'ClassType_ID', 'Class type', 0, 17, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ClassType_ID', null, null, null, null, null, null, null),
+  (9926083, 9926080, 3, 'ClassName', 'Class name', 0, 18, 200, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ClassName', null, null, null, null, null, null, null),
+  (9926084, 9926080, 4, 'ClassTitle', 'Class title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'ClassTitle', null, null, null, null, null, null, null),
+  (9926091, 77677, 6, 'ClassTitle', 'Class', 2, 19, 200, 0, 0, 1, 1, 0, 1, 1, 0, 1, 1, null, null, 9905543, 9926084, 2, null, null, null);
+update mdField set RefTable_ID = 9926080, RefField_ID = 9926081, RefTable_Code = 3 where Field_ID = 9905543;
+insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID) values
+  (9926085, 'mdClass_Ref_Help', 'Classes', 9926086, 0, 9, 0, 0, 302, 301, 0, 0);
+insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code) values
+  (9926086, 9926085, 9926080, 'mdClass_Ref', 'Classes', 0, 1, 1, 1, 0, 0, 0, 1, 0, 0);
+insert into mdForm (Form_ID, Form_Name, Form_Title, Entity_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, Class_ID, PluginLoader_ID, ContextMenuForm_ID, ContextMenu_ID, Icon_ID, OpenStyle_Code) values
+  (9926087, 'mdClass_Ref.Help', 'Classes', 9926085, 9, 0, 52, 0, 0, 0, 0, 0, 0, 4);
+insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name, Control_Title, ControlType_ID, ETable_ID, Field_ID, Function_ID, Command_ID, CommandForm_ID, IsActive, IsNative) values
+  (9926088, 9926087, 2910102, 1, 'MainGridControl', 'Classes', 14701, 9926086, 0, 0, 0, 0, 1, 1),
+  (9926089, 9926087, 9926088, 2, null, null, 2910022, 9926086, 9926083, 0, 0, 0, 1, 0),
+  (9926090, 9926087, 9926088, 3, null, null, 2910022, 9926086, 9926084, 0, 0, 0, 1, 0),
+  (9926092, 9906031, 9906036, 8, null, null, 2910022, 9907115, 9926091, 0, 0, 0, 1, 0);

@@ -92,6 +92,21 @@ namespace MDA.Tests.Tools
         }
 
         [Fact]
+        public void ADevelopersResponsibilityIsPickedAmongTheMessageResponders()
+        {
+            using (MDEntityClient developers = MDEntityClient.Build("mdUser_Edit"))
+            using (MDEntityClient classes = MDEntityClient.Build("mdClass_Ref_Help"))
+            {
+                DataRow resp = Add(developers, "mdResp", "Resp_Title", "Order messages");
+                MDField field = developers.GetTable("mdResp").Fields["Class_ID"];
+                // the classes its seek form lists
+                Assert.Equal(classes.Define.MainTable.Table_ID, field.TDefine.RefTable.Table_ID);
+                classes.Open(field.GetRefCondition(resp, true));
+                Assert.Empty(classes.MTable.Select("ClassType_ID <> 8"));
+            }
+        }
+
+        [Fact]
         public void TheClientCachesListAndRemoveThePublicEntriesToo()
         {
             MemCacheService.Add(true, "ToolsTests", "a public value", 60, MemCacheItemOption.NoStorage);
