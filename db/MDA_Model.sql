@@ -4649,3 +4649,13 @@ insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name,
   (9919001, 9902071, 2910101, 6, 'btnEntity_CreateForm', null, 9905060, 0, 0, 9901736, 0, 0, 1, 0);
 insert into mdCommand (Command_ID, Form_ID, Parent_ID, Command_No, Command_Name, Command_Title, CommandType_ID, Function_ID, LinkCommand_ID, LinkForm_ID, Icon_ID, IsActive, IsOnMenu, IsSeperate, HasChecking, IsAltDown, IsCtrlDown, IsShiftDown) values
   (9919002, 9902071, 9902087, 4, 'Entity_CreateForm', null, 9905061, 9901736, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0);
+-- designer15 (issue 15, rows 9925001-9925999): the table form's Controls of the field (Field_Controls opens mdControl.List on the field
+-- chosen) and References (FieldRef_Box opens mdFieldRef_Box, the fields list over the fields that refer to the table)
+insert into mdForm (Form_ID, Form_Name, Form_Title, Entity_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, Class_ID, PluginLoader_ID, ContextMenuForm_ID, ContextMenu_ID, Icon_ID, OpenStyle_Code) values
+  (9925001, 'mdFieldRef_Box', 'References', 155986, 9, 0, 9902028, 0, 0, 0, 0, 0, 0, 1);
+insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name, Control_Title, ControlType_ID, ETable_ID, Field_ID, Function_ID, Command_ID, CommandForm_ID, IsActive, IsNative) values
+  (9925002, 9901889, 2910101, 20, 'btnField_Controls', null, 9905060, 0, 0, 9901705, 0, 0, 1, 0),
+  (9925003, 9901889, 2910101, 21, 'btnFieldRef_Box', null, 9905060, 0, 0, 9901706, 0, 0, 1, 0);
+insert into mdCommand (Command_ID, Form_ID, Parent_ID, Command_No, Command_Name, Command_Title, CommandType_ID, Function_ID, LinkCommand_ID, LinkForm_ID, Icon_ID, IsActive, IsOnMenu, IsSeperate, HasChecking, IsAltDown, IsCtrlDown, IsShiftDown) values
+  (9925004, 9901889, 9901933, 9, 'Field_Controls', null, 9905061, 9901705, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0),
+  (9925005, 9901889, 9901933, 10, 'FieldRef_Box', null, 9905061, 9901706, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0);

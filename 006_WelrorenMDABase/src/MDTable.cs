@@ -30,6 +30,7 @@ namespace Welroren.MDA.Base
         private bool FUpdatable = true;
         private bool FBlockOnError = true;
         private bool FMerging;
+        private bool FSameValue;
         private bool FPageEof;
         private ParamContext FProps;
         private TSerializingData FSerializingData = TSerializingData.Remote;
@@ -1066,7 +1067,11 @@ namespace Welroren.MDA.Base
         protected override void OnColumnChanging(DataColumnChangeEventArgs e)
         {
             MDField field = e.Column as MDField;
-            if (!FMerging && field != null && !field.IsTrigDisabled)
+            // Mono's bindings write the value an editor shows back into its row also when unchanged (.NET's only a changed one):
+            // a value set to what the row holds is no change to trigger on
+            bool same = field != null && e.Row.RowState != DataRowState.Detached && e.Row.HasVersion(DataRowVersion.Default)
+                && (Equals(e.Row[field], e.ProposedValue) || field.DataType == typeof(string) && Convert.ToString(e.Row[field]) == Convert.ToString(e.ProposedValue));
+            if (!FMerging && field != null && !field.IsTrigDisabled && !same)
             {
                 TFieldChangeArgs args = new TFieldChangeArgs(e.Row, field, e.ProposedValue);
                 field.RaiseChanging(args);
@@ -1077,6 +1082,7 @@ namespace Welroren.MDA.Base
                 if (e.Row.GetColumnError(field).Length > 0)
                     e.Row.SetColumnError(field, string.Empty);
             }
+            FSameValue = same;
             base.OnColumnChanging(e);
         }
 
@@ -1086,7 +1092,7 @@ namespace Welroren.MDA.Base
             MDField field = e.Column as MDField;
             if (FMerging || field == null)
                 return;
-            if (!field.IsTrigDisabled)
+            if (!field.IsTrigDisabled && !FSameValue)
                 field.RaiseChanged(new TFieldChangeArgs(e.Row, field, e.ProposedValue));
             if (DataChanged != null)
                 DataChanged(this, new TDataChangedArgs(field));

@@ -254,6 +254,9 @@ namespace MDA.Tests.Designer
                 row["FromTable_ID"] = face;
                 Assert.Equal(3, add.DTable.Rows.Count);
                 Assert.True(add.Funcs["Confirm", true].Execute(add, new FunctionClientContext()));
+                // the box's editor writes its table back when the box closes: the same table is no change to save
+                row["FromTable_ID"] = face;
+                Assert.False(add.NeedApplyUpdate());
             }
             Stale("mdTable", "mdField", "mdTableInterface", "mdTableInterfaceField");
             TableDefine define = TableDefine.GetByID(table, true);
@@ -301,6 +304,30 @@ namespace MDA.Tests.Designer
                 {
                     Assert.Same(entity, form.Entity);
                     Assert.Equal("Name", form.Entity.GetTable("Field").DefaultSource.Row["Field_Name"]);
+                }
+            });
+        }
+
+        [Fact]
+        public void TheTableFormOpensTheControlsOfItsFieldAndTheFieldsReferringToIt()
+        {
+            InWorkbench(() =>
+            {
+                // the table form on MyApp's Sample1, its ID chosen
+                MDEntityClient entity = MDEntityClient.Build("mdTable_Edit");
+                entity.Open(new TWhereInfo("Table_ID", TWhereOperator.Equal, 3000022));
+                IBaseMDForm form = FormService.Build(FormDefine.GetByName("mdTable.Edit", true), false, entity);
+                using (form.AsForm)
+                {
+                    FormService.Show(form);
+                    Assert.True(entity.Funcs["Field_Controls", true].Execute(entity));
+                    using (System.Windows.Forms.Form controls = WorkbenchService.ActiveMDForm.AsForm)
+                        Assert.Equal(new object[] { 10900321 }, ((IBaseMDForm)controls).Entity.MTable.Rows.Cast<DataRow>().Select(r => r["Control_ID"]));
+                    // the fields that refer to the products' table
+                    entity.Open(new TWhereInfo("Table_ID", TWhereOperator.Equal, 10000062));
+                    Assert.True(entity.Funcs["FieldRef_Box", true].Execute(entity));
+                    using (System.Windows.Forms.Form references = WorkbenchService.ActiveMDForm.AsForm)
+                        Assert.Equal(new object[] { 10900113 }, ((IBaseMDForm)references).Entity.MTable.Rows.Cast<DataRow>().Select(r => r["Field_ID"]));
                 }
             });
         }
