@@ -4659,3 +4659,23 @@ insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name,
 insert into mdCommand (Command_ID, Form_ID, Parent_ID, Command_No, Command_Name, Command_Title, CommandType_ID, Function_ID, LinkCommand_ID, LinkForm_ID, Icon_ID, IsActive, IsOnMenu, IsSeperate, HasChecking, IsAltDown, IsCtrlDown, IsShiftDown) values
   (9925004, 9901889, 9901933, 9, 'Field_Controls', null, 9905061, 9901705, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0),
   (9925005, 9901889, 9901933, 10, 'FieldRef_Box', null, 9905061, 9901706, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0);
+-- designer15: a menu entry's form is picked in the forms' seek form (the menu's Form_ID refers to mdForm_Ref, whose select form is
+-- mdForm_Ref.Help), as an entity is picked in mdEntity_Ref.Help
+insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable, Timestamp, SelectForm_ID) values
+  (9925010, 'mdForm_Ref', 'Forms', 'mdForm', 0, 1, 9, 0, 61, 0, 1, 0, 1, null, 9925020);
+insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsTitleField, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName, Parent_ID, LookupField_ID, LookupType_Code, RefTable_ID, RefField_ID, RefTable_Code, DefaultExpr_ID) values
+  (9925011, 9925010, 1, 'Form_ID', 'Form ID', 0, 17, 4, 0, 1, 1, 0, 0, 1, 1, 1, 1, 1, 'Form_ID', null, null, null, null, null, null, null),
+  (9925012, 9925010, 2, 'Form_Name', 'Form Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Form_Name', null, null, null, null, null, null, null),
+  (9925013, 9925010, 3, 'Form_Title', 'Form Title', 0, 19, 200, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 'Form_Title', null, null, null, null, null, null, null);
+insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID) values
+  (9925014, 'mdForm_Ref_Help', 'Forms', 9925015, 0, 9, 0, 0, 302, 301, 0, 0);
+insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code) values
+  (9925015, 9925014, 9925010, 'mdForm_Ref', 'mdForm Ref', 0, 1, 1, 1, 0, 0, 0, 1, 0, 0);
+insert into mdForm (Form_ID, Form_Name, Form_Title, Entity_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, Class_ID, PluginLoader_ID, ContextMenuForm_ID, ContextMenu_ID, Icon_ID, OpenStyle_Code) values
+  (9925020, 'mdForm_Ref.Help', 'Forms', 9925014, 9, 0, 52, 0, 0, 0, 0, 0, 0, 4);
+insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name, Control_Title, ControlType_ID, ETable_ID, Field_ID, Function_ID, Command_ID, CommandForm_ID, IsActive, IsNative) values
+  (9925021, 9925020, 2910102, 1, 'MainGridControl', 'Forms', 14701, 9925015, 0, 0, 0, 0, 1, 1),
+  (9925022, 9925020, 9925021, 1, null, null, 2910022, 9925015, 9925011, 0, 0, 0, 1, 0),
+  (9925023, 9925020, 9925021, 2, null, null, 2910022, 9925015, 9925012, 0, 0, 0, 1, 0),
+  (9925024, 9925020, 9925021, 3, null, null, 2910022, 9925015, 9925013, 0, 0, 0, 1, 0);
+update mdField set RefTable_Code = 3, RefTable_ID = 9925010, RefField_ID = 9925011 where Field_ID = 9905283;

@@ -88,6 +88,8 @@ namespace MDA.Tests.Designer
             using (MDEntityClient menus = MDEntityClient.Build("mdMenu_Edit"))
             {
                 menus.Open(new TWhereInfo("Menu_ID", TWhereOperator.Equal, 9905733));
+                // an entry's form is picked in the forms' seek form
+                Assert.Equal("mdForm_Ref.Help", menus.MTable.GetField("Form_ID").TDefine.RefTable.GetSelectForm().Form_Name);
                 menus.MTable.Rows[0]["Menu_Title"] = "Icons+";
                 Assert.True(menus.ApplyUpdate(true));
             }
