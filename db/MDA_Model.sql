@@ -4679,3 +4679,15 @@ insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name,
   (9925023, 9925020, 9925021, 2, null, null, 2910022, 9925015, 9925012, 0, 0, 0, 1, 0),
   (9925024, 9925020, 9925021, 3, null, null, 2910022, 9925015, 9925013, 0, 0, 0, 1, 0);
 update mdField set RefTable_Code = 3, RefTable_ID = 9925010, RefField_ID = 9925011 where Field_ID = 9905283;
+-- designer15: a lookup field's field of the referred table (LookupField_ID, a reference to mdField_List) is picked in the fields'
+-- seek form mdField.Help (mdField_List's select form); the table keeps the timestamp its socket registers
+insert into mdForm (Form_ID, Form_Name, Form_Title, Entity_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, Class_ID, PluginLoader_ID, ContextMenuForm_ID, ContextMenu_ID, Icon_ID, OpenStyle_Code) values
+  (9925030, 'mdField.Help', 'Fields', 155986, 9, 0, 52, 0, 0, 0, 0, 0, 0, 4);
+insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name, Control_Title, ControlType_ID, ETable_ID, Field_ID, Function_ID, Command_ID, CommandForm_ID, IsActive, IsNative) values
+  (9925031, 9925030, 2910102, 1, 'MainGridControl', 'Fields', 14701, 9901726, 0, 0, 0, 0, 1, 1),
+  (9925032, 9925030, 9925031, 1, null, null, 2910022, 9901726, 9901190, 0, 0, 0, 1, 0),
+  (9925033, 9925030, 9925031, 2, null, null, 2910022, 9901726, 9901231, 0, 0, 0, 1, 0),
+  (9925034, 9925030, 9925031, 3, null, null, 2910022, 9901726, 9901193, 0, 0, 0, 1, 0),
+  (9925035, 9925030, 9925031, 4, null, null, 2910022, 9901726, 9901194, 0, 0, 0, 1, 0);
+update mdTable set SelectForm_ID = 9925030, Timestamp = -Timestamp where Table_ID = 155861;
+update mdTable set Timestamp = -Timestamp where Table_ID = 155861;

@@ -357,6 +357,8 @@ namespace MDA.Tests.Designer
                 DataRow master = Add(lookup.MTable, "Field_ID", field, "Table_ID", table);
                 lookup.MTable.GetField("RefTable_ID").Value = 10000062;
                 Assert.True(lookup.Funcs["LoadDTable", true].Execute(lookup, new FunctionClientContext()));
+                // the field of the referred table that a lookup field shows is picked in the fields' seek form
+                Assert.Equal("mdField.Help", lookup.DTable.GetField("LookupField_ID").TDefine.RefTable.GetSelectForm().Form_Name);
                 AddDetail(lookup.DTable, master, "Field_No", 9, "Field_Name", "Price", "Field_Title", "Price", "Atom_ID", 10900021,
                     "LookupField_ID", 10900134, "SelectFieldName", "Price");
                 Assert.True(lookup.Funcs["Confirm", true].Execute(lookup, new FunctionClientContext()));
