@@ -988,11 +988,7 @@ namespace Welroren.MDA.Base
                 {
                     foreach (MDTable table in FTables)
                     {
-                        if (!table.IsDetail())
-                            //注意：MergeDeta不能用于明细表，因为客户端是增量刷新，所以不
-                            //合并数据。合并以后会导致原来的状态丢失，deleted状态将无法转
-                            //存到服务器端。
-                            table.MergeDelta(e.RefreshData);
+                        table.MergeDelta(e.RefreshData);
                     }
                 }
                 finally

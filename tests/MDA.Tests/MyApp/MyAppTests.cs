@@ -212,6 +212,7 @@ namespace MDA.Tests.MyApp
                 AddDetail(bills.Entity, 1, 1);
                 DataRow second = AddDetail(bills.Entity, 2, 1);
                 Assert.Equal(2, TConvert.ToInt(second["Seq_No"]));
+                Assert.True(bills.Entity.ApplyUpdate(true)); // as the Save button, before the move
                 MDGridControl grid = (MDGridControl)bills.EditWrappers["DetailsGrid", true].EditItem;
                 grid.MainView.FocusedRowHandle = 1;
                 Assert.True(grid.CanRecMove());
