@@ -258,6 +258,24 @@ namespace MDA.Tests.MyApp
         }
 
         [Fact]
+        public void AFormOpenedByAnEntryTypedInTheMainMenuStaysClosedWhenClosed()
+        {
+            InTheWorkbench(() =>
+            {
+                Program.OpenMainMenu();
+                Application.DoEvents();
+                IBaseMDForm menu = Application.OpenForms.OfType<IBaseMDForm>().Single(f => f.Define != null && f.Define.ID == AppDefine.Current.MainMenuForm_ID);
+                menu.Entity.GetTable("mdMenu_Cond").CurrentRecord(true)["Pick_ID"].Value = 10900393; // the entry typed, then Tab
+                Application.DoEvents();
+                IBaseMDForm bills = Application.OpenForms.OfType<IBaseMDForm>().Single(f => f.Define != null && f.Define.Form_Name == "OrderBills_Edit");
+                ((MDBarManager)bills.BarManager).Items["FormClose"].PerformClick();
+                menu.AsForm.ValidateChildren(); // as Mono validates the main menu form that the workbench activates then
+                Application.DoEvents();
+                Assert.DoesNotContain(Application.OpenForms.OfType<IBaseMDForm>(), f => f.Define != null && f.Define.Form_Name == "OrderBills_Edit");
+            });
+        }
+
+        [Fact]
         public void AFormLeftUnchangedClosesWithoutAskingToSave()
         {
             InTheWorkbench(() =>
