@@ -212,6 +212,7 @@ namespace MDA.Tests.MyApp
                 AddDetail(bills.Entity, 1, 1);
                 DataRow second = AddDetail(bills.Entity, 2, 1);
                 Assert.Equal(2, TConvert.ToInt(second["Seq_No"]));
+                Assert.True(bills.Entity.ApplyUpdate(true)); // as the Save button, before the move
                 MDGridControl grid = (MDGridControl)bills.EditWrappers["DetailsGrid", true].EditItem;
                 grid.MainView.FocusedRowHandle = 1;
                 Assert.True(grid.CanRecMove());
@@ -253,6 +254,24 @@ namespace MDA.Tests.MyApp
                     }
                     Assert.IsType<ErrorPublisherForm>(dialog);
                 }
+            });
+        }
+
+        [Fact]
+        public void AFormOpenedByAnEntryTypedInTheMainMenuStaysClosedWhenClosed()
+        {
+            InTheWorkbench(() =>
+            {
+                Program.OpenMainMenu();
+                Application.DoEvents();
+                IBaseMDForm menu = Application.OpenForms.OfType<IBaseMDForm>().Single(f => f.Define != null && f.Define.ID == AppDefine.Current.MainMenuForm_ID);
+                menu.Entity.GetTable("mdMenu_Cond").CurrentRecord(true)["Pick_ID"].Value = 10900393; // the entry typed, then Tab
+                Application.DoEvents();
+                IBaseMDForm bills = Application.OpenForms.OfType<IBaseMDForm>().Single(f => f.Define != null && f.Define.Form_Name == "OrderBills_Edit");
+                ((MDBarManager)bills.BarManager).Items["FormClose"].PerformClick();
+                menu.AsForm.ValidateChildren(); // as Mono validates the main menu form that the workbench activates then
+                Application.DoEvents();
+                Assert.DoesNotContain(Application.OpenForms.OfType<IBaseMDForm>(), f => f.Define != null && f.Define.Form_Name == "OrderBills_Edit");
             });
         }
 
