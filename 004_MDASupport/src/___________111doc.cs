@@ -118,6 +118,8 @@ namespace MDA.Support
 								dr.Delete();
 							return false;
 						}
+						if (TConvert.ToInt(prefers[0]["FormView_ID"]) < 0) // a view saved with its tick gets its id now, for the preferred row to name it
+							prefers[0]["FormView_ID"] = Owner.MTable.GetNextID();
 						DataRow retDr = pTbl.Rows.Count > 0 ? pTbl.Rows[0] : pTbl.NewRow();
 						retDr["Form_ID"] = prefers[0]["Form_ID"];
 						retDr["User_ID"] = AppEnv.Current.UserID;

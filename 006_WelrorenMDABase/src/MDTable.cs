@@ -807,6 +807,8 @@ namespace Welroren.MDA.Base
             if (FetchedData != null)
                 FetchedData(this, e);
             DataTable data = GetResultTable(e.ResultDataSet);
+            if (FetchedData != null && data != null)
+                data.AcceptChanges(); // the columns the sockets filled are no change to save
             if (data != null)
                 MergeData(data, false);
             FPageEof = count <= 0 || data == null || data.Rows.Count < count;
@@ -1098,7 +1100,8 @@ namespace Welroren.MDA.Base
             {
                 foreach (MDField f in Fields)
                 {
-                    if (FDefaultSource == null)
+                    // a row added by code (not the one the bind source posts) is filled in afterwards
+                    if (FDefaultSource == null || e.Action == DataRowAction.Add && FDefaultSource.Row != e.Row)
                         break;
                     if (!f.Nullable && f.Visible && f.Updatable && f.IsNull(e.Row))
                         f.RaiseError(e.Row, string.Format("{0}不能为空", f.Caption));

@@ -207,6 +207,7 @@ namespace DevExpress.XtraGrid
             {
                 bool check = ColumnAt(e.ColumnIndex)?.RealColumnEdit is XtraEditors.Repository.RepositoryItemCheckEdit;
                 if (cellWasFocused || check) v.ShowEditorByMouse();
+                if (check && v.ActiveEditor is CheckEdit ce && !ce.Properties.ReadOnly) ce.Toggle(); // the click that opens a check editor toggles it
             }
         }
         protected override void OnCellMouseDoubleClick(DataGridViewCellMouseEventArgs e)

@@ -598,6 +598,7 @@ namespace DevExpress.XtraTreeList
             {
                 var hi = CalcHitInfo(PointToClient(Cursor.Position));
                 if (hi.HitInfoType == HitInfoType.Cell && (cellWasFocused || ColumnAt(e.ColumnIndex)?.RealColumnEdit is RepositoryItemCheckEdit)) tree.ShowEditor();
+                if (hi.HitInfoType == HitInfoType.Cell && ColumnAt(e.ColumnIndex)?.RealColumnEdit is RepositoryItemCheckEdit && tree.ActiveEditor is CheckEdit ce && !ce.Properties.ReadOnly) ce.Toggle(); // as in a grid
             }
         }
         protected override void OnCellMouseDoubleClick(DataGridViewCellMouseEventArgs e)

@@ -256,10 +256,14 @@ namespace MDA.Tests.Support
                     role.Delete();
                     Assert.True(assign.Entity.ApplyUpdate());
 
-                    // the second view, ticked as the user's preferred one in the views box, is the one the form loads
+                    // a copy of the second view, added in the views box and saved with its Preferred tick, is the one the form loads
                     FormviewService.Manager(form);
                     IBaseMDForm box = Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == "mdFormView_Edit");
-                    box.Entity.MTable.Select("FormView_ID = max(FormView_ID)").Single()["IsPrefer"] = true; // as the radio tick
+                    System.Data.DataRow second = box.Entity.MTable.Select("FormView_ID = max(FormView_ID)").Single(), copy = box.Entity.MTable.NewRow(true);
+                    foreach (string field in new[] { "FormView_Title", "Form_ID", "Modified_Time", "Format", "FormatSize", "IsNative" })
+                        copy[field] = second[field];
+                    copy["IsPrefer"] = true; // as the radio tick
+                    box.Entity.MTable.Rows.Add(copy);
                     Assert.True(box.Entity.ApplyUpdate());
                     MemCacheService.RemoveAll(false); // as a new login
                     NameColumn(form).Width = 100;

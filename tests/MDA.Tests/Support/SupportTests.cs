@@ -214,10 +214,12 @@ namespace MDA.Tests.Support
                 added.MTable.OpenEmpty();
                 DataRow row = added.MTable.NewRow(true);
                 row["FromSection_ID"] = AppEnv.Current.Section.ID;
+                added.MTable.Rows.Add(row); // as the sections' Add a section does, before the name is typed
+                row.BeginEdit();
                 row["Section_Name"] = name;
                 row["Section_Title"] = "Copy of Main";
                 row["DB_Name"] = "MDA_Data";
-                added.MTable.Rows.Add(row);
+                row.EndEdit();
                 added.MTable.DefaultSource.Position = 0;
                 // asked to save the new section first, then told that it is added
                 Answering(dialog => ++dialogs == 1 ? DialogResult.Yes : DialogResult.OK, () => Assert.True(added.Funcs["Confirm", true].Execute(null)));
@@ -284,6 +286,7 @@ namespace MDA.Tests.Support
             using (MDEntityClient formats = MDEntityClient.Build("mdReportFmt_Prefer"))
             {
                 formats.Open(new TWhereInfo("Form_ID", TWhereOperator.Equal, 16283), true);
+                Assert.False(formats.NeedApplyUpdate()); // the ticks filled in as the formats are fetched are no change
                 if (prefer != null)
                 {
                     foreach (DataRow row in formats.MTable.Rows)
@@ -310,6 +313,7 @@ namespace MDA.Tests.Support
             {
                 roles.Props.Add("ReportFmtID", ParamDirection.Input, formatID);
                 roles.Open();
+                Assert.False(roles.NeedApplyUpdate());
                 DataRow role = roles.MTable.Rows.Find(roleID);
                 if (assign != null)
                 {
