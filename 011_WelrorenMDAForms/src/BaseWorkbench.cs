@@ -39,6 +39,7 @@ namespace Welroren.MDA.Forms
       WorkbenchService.Workbench = this;
       FormServiceManager.FormService = FormServiceInstance.Current;
       ErrorService.Register(ErrorPublisher.Current);
+      HintService.Register(HintForm.Current);
       MDField.Extender = TFieldExtender.Current;
     }
 

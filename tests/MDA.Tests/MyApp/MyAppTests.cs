@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using MDA.Startup;
 using MDA.Tests.Server;
 using Welroren.MDA.Base;
+using Welroren.MDA.Core;
 using Welroren.MDA.Forms;
 using Welroren.MDA.Utils;
 using DevExpress.XtraGrid.Views.Grid;
@@ -361,6 +362,16 @@ namespace MDA.Tests.MyApp
                 details.CurrentRecord(true)["ProductID"].Value = 3;
                 Assert.Equal(12m, TConvert.ToDecimal(details.DefaultSource.Row["Price"]));
             }
+        }
+
+        [Fact]
+        public void AHintOfTheWorkbenchShowsInTheHintWindow()
+        {
+            InTheWorkbench(() =>
+            {
+                HintService.HintInfo("3记录");
+                Assert.True(HintForm.Hinting);
+            });
         }
 
         [Fact]
