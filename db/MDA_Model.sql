@@ -4795,3 +4795,33 @@ insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name,
   (9925035, 9925030, 9925031, 4, null, null, 2910022, 9901726, 9901194, 0, 0, 0, 1, 0);
 update mdTable set SelectForm_ID = 9925030, Timestamp = -Timestamp where Table_ID = 155861;
 update mdTable set Timestamp = -Timestamp where Table_ID = 155861;
+-- sessionlog (issue 14): the session manager's Login and Logout, which the server runs for each login and logout (the system's
+-- too), by the partial code of their entity: Login writes the session's row into mymda_Session, Logout its logout time
+insert into mdObject (MDObj_ID, Container_ID, Obj_Name, Container_Name, Obj_Seq, App_ID, IsActive) values
+  (278860, 278850, 'Login', 'mymda_Session_Manager', 1, 3, 1), (278861, 278850, 'Logout', 'mymda_Session_Manager', 2, 3, 1);
+insert into mdPlugin (Plugin_ID, Owner_ID, Plugin_Title, MDClass_Code, Seq_No, PluginType_ID, IsDebug, IsDebugParam, IsStaticBuild, Replace_Code, Debugger_ID, IsActive) values
+  (2909101, 278860, 'Log the session', 13, 1, 9905021, 0, 0, 0, 1, 0, 1),
+  (2909104, 278861, 'Log the logout time', 13, 1, 9905021, 0, 0, 0, 1, 0, 1);
+insert into mdPluginParam (PluginParam_ID, Plugin_ID, PluginTypeParam_ID, ParamValue, ArrayIndex, IsConstValue, TreeLevel, Parent_ID, ParamExpr_ID) values
+  (2909102, 2909101, 9905022, 'Login(e)', 0, 0, 0, 0, 0),
+  (2909103, 2909101, 9905023, 'Welroren.MDA.PlugIn.MDFunctionAdapterEventType.DftExecute', 0, 1, 0, 0, 0),
+  (2909105, 2909104, 9905022, 'Logout(e)', 0, 0, 0, 0, 0),
+  (2909106, 2909104, 9905023, 'Welroren.MDA.PlugIn.MDFunctionAdapterEventType.DftExecute', 0, 1, 0, 0, 0);
+insert into mdPartialCode (PartialCode_ID, Owner_ID, MDClass_Code, IsForClient, CodeText, IsActive) values
+  (2909107, 278850, 12, 0, '// the session''s row: its id, user, section, computer and login time
+private bool Login(FunctionContext e)
+{
+    SessionInfo s = (SessionInfo)e["Session"].Value;
+    using (TConnection db = ConnectionService.GetConnection(10))
+        DBHelper.ExecuteNonQuery(db, "insert into mymda_Session (Session_ID, User_ID, Section_ID, ComputerName, Login_Time) values ({0}, {1}, {2}, {3}, {4})",
+            s.SessionID, s.UserID, s.Section.ID, s.ClientComputer, s.LoginTime);
+    return false;
+}
+// the session''s logout time
+private bool Logout(FunctionContext e)
+{
+    SessionInfo s = (SessionInfo)e["Session"].Value;
+    using (TConnection db = ConnectionService.GetConnection(10))
+        DBHelper.ExecuteNonQuery(db, "update mymda_Session set Logout_Time = {0} where Session_ID = {1}", DateTime.Now, s.SessionID);
+    return false;
+}', 1);

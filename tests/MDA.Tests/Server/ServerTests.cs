@@ -62,7 +62,8 @@ namespace MDA.Tests.Server
             {
                 FunctionContext context = new FunctionClientContext();
                 context.Add("Note", ParamDirection.InputOutput, "kept");
-                entity.ExecuteFunc("Logout", context);
+                context.Add("Start_Date", ParamDirection.InputOutput, new DateTime(2000, 1, 1));
+                entity.ExecuteFunc("DeleteLog", context);
                 Assert.Equal(0, context.Errors.Count);
                 Assert.Equal("kept", context["Note"].Value);
             }

@@ -205,6 +205,22 @@ namespace MDA.Tests.Support
         }
 
         [Fact]
+        public void TheSessionOfALoginIsListedAndItsLogoutTimeSetAfterLogout()
+        {
+            Guid first = client.SessionID;
+            LoginAgain("admin", "admin");
+            using (MDEntityClient sessions = MDEntityClient.Build("mymda_Session_Manager"))
+            {
+                sessions.Open();
+                DataRow now = sessions.MTable.Rows.Find(client.SessionID);
+                Assert.Equal(2, TConvert.ToInt(now["User_ID"]));
+                Assert.Equal("localhost", now["ComputerName"]);
+                Assert.Equal(DBNull.Value, now["Logout_Time"]);
+                Assert.True((DateTime)sessions.MTable.Rows.Find(first)["Logout_Time"] <= DateTime.Now);
+            }
+        }
+
+        [Fact]
         public void ASectionAddedFromTheCurrentOneIsOneToLogInTo()
         {
             string name = "S" + DateTime.Now.Ticks;
