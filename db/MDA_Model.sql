@@ -4796,7 +4796,9 @@ insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name,
 update mdTable set SelectForm_ID = 9925030, Timestamp = -Timestamp where Table_ID = 155861;
 update mdTable set Timestamp = -Timestamp where Table_ID = 155861;
 -- sessionlog (issue 14): the session manager's Login and Logout, which the server runs for each login and logout (the system's
--- too), by the partial code of their entity: Login writes the session's row into mymda_Session, Logout its logout time
+-- too), by the partial code of their entity: Login writes the session's row into mymda_Session, Logout its logout time; the list
+-- of sessions is opened again after its Delete the log
+update mdFunction set Refresh_Code = 4 where Function_ID = 2901001;
 insert into mdObject (MDObj_ID, Container_ID, Obj_Name, Container_Name, Obj_Seq, App_ID, IsActive) values
   (278860, 278850, 'Login', 'mymda_Session_Manager', 1, 3, 1), (278861, 278850, 'Logout', 'mymda_Session_Manager', 2, 3, 1);
 insert into mdPlugin (Plugin_ID, Owner_ID, Plugin_Title, MDClass_Code, Seq_No, PluginType_ID, IsDebug, IsDebugParam, IsStaticBuild, Replace_Code, Debugger_ID, IsActive) values

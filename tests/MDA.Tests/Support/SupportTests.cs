@@ -194,6 +194,7 @@ namespace MDA.Tests.Support
                     return DialogResult.OK;
                 }, () => Assert.True(sessions.Funcs["DeleteLog", true].Execute(null)));
                 Assert.Equal(DateTime.Today.AddDays(-90), asked.Date);
+                Assert.Single(sessions.MTable.Select("Login_Time < #2022-01-01#"));
                 old = OldSessions(sessions);
                 Assert.Equal(new DateTime(2021, 3, 1, 9, 0, 0), old.Single()["Login_Time"]);
 
