@@ -194,6 +194,7 @@ namespace MDA.Tests.Support
                     return DialogResult.OK;
                 }, () => Assert.True(sessions.Funcs["DeleteLog", true].Execute(null)));
                 Assert.Equal(DateTime.Today.AddDays(-90), asked.Date);
+                Assert.Single(sessions.MTable.Select("Login_Time < #2022-01-01#"));
                 old = OldSessions(sessions);
                 Assert.Equal(new DateTime(2021, 3, 1, 9, 0, 0), old.Single()["Login_Time"]);
 
@@ -201,6 +202,22 @@ namespace MDA.Tests.Support
                 again.ItemArray = first;
                 sessions.MTable.Rows.Add(again);
                 Assert.True(sessions.ApplyUpdate());
+            }
+        }
+
+        [Fact]
+        public void TheSessionOfALoginIsListedAndItsLogoutTimeSetAfterLogout()
+        {
+            Guid first = client.SessionID;
+            LoginAgain("admin", "admin");
+            using (MDEntityClient sessions = MDEntityClient.Build("mymda_Session_Manager"))
+            {
+                sessions.Open();
+                DataRow now = sessions.MTable.Rows.Find(client.SessionID);
+                Assert.Equal(2, TConvert.ToInt(now["User_ID"]));
+                Assert.Equal("localhost", now["ComputerName"]);
+                Assert.Equal(DBNull.Value, now["Logout_Time"]);
+                Assert.True((DateTime)sessions.MTable.Rows.Find(first)["Logout_Time"] <= DateTime.Now);
             }
         }
 
