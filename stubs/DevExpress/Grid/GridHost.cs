@@ -24,7 +24,7 @@ namespace DevExpress.XtraGrid
             this.grid = grid;
             VirtualMode = true; ReadOnly = true; EditMode = DataGridViewEditMode.EditProgrammatically;
             AllowUserToAddRows = false; AllowUserToDeleteRows = false; AllowUserToResizeRows = false; AllowUserToOrderColumns = true;
-            SelectionMode = DataGridViewSelectionMode.CellSelect; MultiSelect = false; StandardTab = true;
+            SelectionMode = DataGridViewSelectionMode.CellSelect; MultiSelect = false; StandardTab = false;
             RowHeadersWidth = 24; RowHeadersWidthSizeMode = DataGridViewRowHeadersWidthSizeMode.DisableResizing;
             ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.DisableResizing;
             BorderStyle = BorderStyle.None; BackgroundColor = SystemColors.Window; DoubleBuffered = true;
@@ -320,12 +320,13 @@ namespace DevExpress.XtraGrid
             }
             return base.ProcessDataGridViewKey(e);
         }
-        // Tab / Shift+Tab (in the grid or its in-place editor) moves between columns, past a row's end only with AutoMoveRowFocus;
-        // at the grid's end the focus leaves the grid
+        // Tab / Shift+Tab (in the grid or its in-place editor) moves between columns, past a row's end only with AutoMoveRowFocus,
+        // and keeps the focus in the grid (Ctrl+Tab leaves it); Enter in the in-place editor is the editor's (its KeyDown ends the edit)
         protected override bool ProcessDialogKey(Keys keyData)
         {
             var v = View;
-            if (v != null && (keyData & ~Keys.Shift) == Keys.Tab && (v.ActiveEditor == null || v.CloseEditor()) && MoveColumn(keyData == Keys.Tab ? 1 : -1)) return true;
+            if (v != null && (keyData & ~Keys.Shift) == Keys.Tab) { if (v.ActiveEditor == null || v.CloseEditor()) MoveColumn(keyData == Keys.Tab ? 1 : -1); return true; }
+            if (v != null && keyData == Keys.Enter && v.ActiveEditor != null) return false;
             return base.ProcessDialogKey(keyData);
         }
         bool MoveColumn(int delta)
@@ -356,6 +357,8 @@ namespace DevExpress.XtraGrid
             editor.KeyDown -= Editor_KeyDown;
             editor.Leave -= Editor_Leave;
             bool hadFocus = editor.ContainsFocus;
+            // after a dialog (a seek form) Mono gives the focus back to a container of the grid rather than to the editor: the grid takes it
+            for (var p = Parent; p != null && !hadFocus; p = p.Parent) hadFocus = p.Focused;
             Controls.Remove(editor);
             if (hadFocus && !IsDisposed) Focus();
             Invalidate();
