@@ -132,8 +132,20 @@ namespace Welroren.MDA.Tools
                     rec2["Table_ID"] = rec1["Table_ID"].AsInt;
                     e.SecondForm.Entity.MTable.OpenEmpty();
                     e.SecondForm.Entity.MTable.Rows.Add(rec2);
+                    __InterfaceOpener = e.FirstForm;
+                    e.SecondForm.Entity.MTable.ApplyUpdated -= __InterfaceSaved;
+                    e.SecondForm.Entity.MTable.ApplyUpdated += __InterfaceSaved;
                 }
             return true;
+        }
+
+        private Welroren.MDA.Base.IBaseMDForm __InterfaceOpener;
+
+        // the box stays open after its OK: the table's form shows the saved interface in its list
+        private void __InterfaceSaved(System.Object sender, Welroren.MDA.Base.EntityUpdateContext e)
+        {
+            if (!__InterfaceOpener.Entity.IsModify() && __InterfaceOpener.Entity.MTable.Active)
+                __InterfaceOpener.Entity.MTable.ReQuery();
         }
 
         private System.Boolean __DD158251(System.Object sender, Welroren.MDA.Base.FormOpenPluginContext e)
