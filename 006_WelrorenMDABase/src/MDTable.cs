@@ -1072,7 +1072,7 @@ namespace Welroren.MDA.Base
             // Mono's bindings write the value an editor shows back into its row also when unchanged (.NET's only a changed one):
             // a value set to what the row holds is no change to trigger on
             bool same = field != null && e.Row.RowState != DataRowState.Detached && e.Row.HasVersion(DataRowVersion.Default)
-                && (Equals(e.Row[field], e.ProposedValue) || field.DataType == typeof(string) && Convert.ToString(e.Row[field]) == Convert.ToString(e.ProposedValue));
+                && TBindSource.IsSameValue(field, e.Row[field], e.ProposedValue);
             if (!FMerging && field != null && !field.IsTrigDisabled && !same)
             {
                 TFieldChangeArgs args = new TFieldChangeArgs(e.Row, field, e.ProposedValue);

@@ -244,11 +244,16 @@ namespace Welroren.MDA.Base
         {
             foreach (DataColumn column in row.Table.Columns)
             {
-                object before = row[column, from], after = row[column, to];
-                if (!Equals(before, after) && (column.DataType != typeof(string) || Convert.ToString(before) != Convert.ToString(after)))
+                if (!IsSameValue(column, row[column, from], row[column, to]))
                     return true;
             }
             return false;
+        }
+
+        /// <summary>Two values of a column that are the same (an empty text is the same text as a null).</summary>
+        internal static bool IsSameValue(DataColumn column, object before, object after)
+        {
+            return Equals(before, after) || column.DataType == typeof(string) && Convert.ToString(before) == Convert.ToString(after);
         }
 
         /// <summary>把当前记录置于编辑状态</summary>

@@ -1,3 +1,4 @@
+using System;
 using System.Data;
 using System.Windows.Forms;
 using MDA.Tests.Designer;
@@ -157,6 +158,28 @@ namespace MDA.Tests.Tools
             Assert.Equal(command, FormDefine.GetByID(49).SelfCommands["FormDefine"].Command_Title);
         }
 
+        /// <summary>Shows a pop-up modally, does what the user does in it, then clicks its OK (Cancel if OK leaves it open).</summary>
+        private static bool ShownModallyClosesWithOK(IBaseMDForm popup, Action userAction)
+        {
+            using (Timer timer = new Timer { Interval = 100 })
+            {
+                int ticks = 0;
+                timer.Tick += (s, e) =>
+                {
+                    if (!popup.AsForm.Visible) return;
+                    if (++ticks == 1)
+                    {
+                        userAction();
+                        ((MDBarManager)popup.BarManager).Items["BtnOKMenu"].PerformClick();
+                    }
+                    else if (ticks == 50)
+                        popup.AsForm.DialogResult = DialogResult.Cancel;
+                };
+                timer.Start();
+                return popup.ShowModal();
+            }
+        }
+
         [Fact]
         public void ThePopupOfTheCommandsOfTheAncestorClosesWithOKSoTheCommandsTickedInItAreHandedBack()
         {
@@ -169,20 +192,7 @@ namespace MDA.Tests.Tools
                 // its socket's tick column, where a parent's tick ticks its children
                 Assert.Equal("isSelect", helps.EditWrappers["C__4D227", true].Define.Field.Field_Name);
                 using (helps.AsForm)
-                using (Timer timer = new Timer { Interval = 100 })
-                {
-                    int ticks = 0;
-                    timer.Tick += (s, e) =>
-                    {
-                        if (!helps.AsForm.Visible) return;
-                        if (++ticks == 1)
-                            ((MDBarManager)helps.BarManager).Items["BtnOKMenu"].PerformClick();
-                        else if (ticks == 50)
-                            helps.AsForm.DialogResult = DialogResult.Cancel;
-                    };
-                    timer.Start();
-                    Assert.True(helps.ShowModal());
-                }
+                    Assert.True(ShownModallyClosesWithOK(helps, () => { }));
             }
         }
 
@@ -208,23 +218,7 @@ namespace MDA.Tests.Tools
                     if (asks) helps.Entity.AcceptChanges();
                 };
                 using (helps.AsForm)
-                using (Timer timer = new Timer { Interval = 100 })
-                {
-                    int ticks = 0;
-                    timer.Tick += (s, e) =>
-                    {
-                        if (!helps.AsForm.Visible) return;
-                        if (++ticks == 1)
-                        {
-                            field["isSelect"] = true;
-                            ((MDBarManager)helps.BarManager).Items["BtnOKMenu"].PerformClick();
-                        }
-                        else if (ticks == 50)
-                            helps.AsForm.DialogResult = DialogResult.Cancel;
-                    };
-                    timer.Start();
-                    Assert.True(helps.ShowModal());
-                }
+                    Assert.True(ShownModallyClosesWithOK(helps, () => field["isSelect"] = true));
                 Assert.False(asks);
                 Assert.True(TConvert.ToBoolean(field["isSelect"]));
             }
