@@ -4827,3 +4827,36 @@ private bool Logout(FunctionContext e)
         DBHelper.ExecuteNonQuery(db, "update mymda_Session set Logout_Time = {0} where Session_ID = {1}", DateTime.Now, s.SessionID);
     return false;
 }', 1);
+-- h16deploy (issue 16): the designer's deploy functions, by the partial code of their entities: the assemblies' Deploy (DeployOne)
+-- deploys the assembly of the current record, their Deploy all (DeployAll) and the deploy form's Deploy every dynamic assembly
+update mdFunction set Context_Code = 1 where Function_ID = 9907096;
+insert into mdPlugin (Plugin_ID, Owner_ID, Plugin_Title, MDClass_Code, Seq_No, PluginType_ID, IsDebug, IsDebugParam, IsStaticBuild, Replace_Code, Debugger_ID, IsActive) values
+  (9931001, 9907096, 'Deploy the assembly', 13, 1, 9905021, 0, 0, 0, 1, 0, 1),
+  (9931002, 9907095, 'Deploy all the assemblies', 13, 1, 9905021, 0, 0, 0, 1, 0, 1),
+  (9931003, 9907101, 'Deploy all the assemblies', 13, 1, 9905021, 0, 0, 0, 1, 0, 1);
+insert into mdPluginParam (PluginParam_ID, Plugin_ID, PluginTypeParam_ID, ParamValue, ArrayIndex, IsConstValue, TreeLevel, Parent_ID, ParamExpr_ID) values
+  (9931004, 9931001, 9905022, 'DeployOne(e)', 0, 0, 0, 0, 0),
+  (9931005, 9931001, 9905023, 'MDFunctionAdapterEventType.DftExecute', 0, 1, 0, 0, 0),
+  (9931006, 9931002, 9905022, 'DeployAll(e)', 0, 0, 0, 0, 0),
+  (9931007, 9931002, 9905023, 'MDFunctionAdapterEventType.DftExecute', 0, 1, 0, 0, 0),
+  (9931008, 9931003, 9905022, 'DeployAll(e)', 0, 0, 0, 0, 0),
+  (9931009, 9931003, 9905023, 'MDFunctionAdapterEventType.DftExecute', 0, 1, 0, 0, 0);
+insert into mdPartialCode (PartialCode_ID, Owner_ID, MDClass_Code, IsForClient, CodeText, IsActive) values
+  (9931010, 16242, 12, 0, '// the assembly of the current record compiled and its image deployed
+private bool DeployOne(FunctionContext e)
+{
+    CompileService.Deploy(AssemblyDefine.GetByID(e["Assembly_ID"].AsInt, true));
+    return false;
+}
+// the sockets of every dynamic assembly generated, each compiled and deployed
+private bool DeployAll(FunctionContext e)
+{
+    CompileService.DeployAll(null);
+    return false;
+}', 1),
+  (9931011, 16266, 12, 0, '// the sockets of every dynamic assembly generated, each compiled and deployed
+private bool DeployAll(FunctionContext e)
+{
+    CompileService.DeployAll(null);
+    return false;
+}', 1);

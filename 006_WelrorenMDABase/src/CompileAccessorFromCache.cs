@@ -26,7 +26,10 @@ namespace Welroren.MDA.Base
 
         public void UpLoad(int AssemblyID, int RecVersion, byte[] docImage)
         {
-            throw new NotSupportedException();
+            AssemblyDefine Assembly = AssemblyDefine.GetByID(AssemblyID, true);
+            if (Assembly.RecVersion != RecVersion) throw new MDAException("Assembly version is not same");
+
+            if (docImage != null) File.WriteAllBytes(CompileService.GetDownLoadFile(Assembly), docImage);
         }
         public List<int> LoadPluginHostIDs(int AssemblyID, bool IsForClient)
         {

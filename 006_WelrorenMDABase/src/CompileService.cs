@@ -313,7 +313,7 @@ namespace Welroren.MDA.Base
             string FileName = string.Format("{0}.{1}.App",
                 define.Name, define.RecVersion); 
             return Path.Combine(
-                Path.Combine(PathService.GetCachePath() , DownLoadFile), FileName);
+                Directory.CreateDirectory(Path.Combine(PathService.GetCachePath() , DownLoadFile)).FullName, FileName);
         }
 
         public static Assembly Deploy(AssemblyDefine Define)

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.IO;
 using System.Windows.Forms;
 using MDA.Tests.Designer;
 using MDA.Tests.Server;
@@ -56,6 +57,32 @@ namespace MDA.Tests.Tools
                 deploy.MTable.OpenEmpty();
                 Assert.Equal(AppEnv.IsDesigning, (bool)Assert.Single(deploy.MTable.Select())["IsDesigning"]);
             }
+        }
+
+        [Fact]
+        public void TheAssembliesDeployOneCompilesTheAssemblyAndKeepsItsImageForItsDownload()
+        {
+            string images = Path.Combine(Server.InstallPath, "Cache", "DownLoadApp");
+            if (Directory.Exists(images)) Directory.Delete(images, true);
+            using (MDEntityClient assemblies = MDEntityClient.Build("mdAssembly_Edit"))
+            {
+                FunctionContext e = new FunctionClientContext();
+                e.Add("Assembly_ID", ParamDirection.Input, 9905008);
+                MDEntityClient.ExecuteServerFunction(assemblies.Define.Funcs["DeployOne", true], e);
+                Assert.Empty(e.Errors);
+            }
+            Assert.NotEmpty(Directory.GetFiles(images, "MDA.Studio.Common.*.App"));
+        }
+
+        [Fact]
+        public void TheDeployFormsDeployDeploysEveryDynamicAssembly()
+        {
+            string images = Path.Combine(Server.InstallPath, "Cache", "DownLoadApp");
+            if (Directory.Exists(images)) Directory.Delete(images, true);
+            FunctionContext e = new FunctionClientContext();
+            MDEntityClient.ExecuteServerFunction("mdDeploy", "Deploy", e);
+            Assert.Empty(e.Errors);
+            Assert.NotEmpty(Directory.GetFiles(images, "MyApp.Server.*.App"));
         }
 
         [Fact]
