@@ -4827,3 +4827,23 @@ private bool Logout(FunctionContext e)
         DBHelper.ExecuteNonQuery(db, "update mymda_Session set Logout_Time = {0} where Session_ID = {1}", DateTime.Now, s.SessionID);
     return false;
 }', 1);
+-- h16icons (issue 16, rows 9929001-9929999): an icon is picked where the model has an Icon_ID (a form, command or menu entry) in the
+-- icons' seek form mdIcon.Help (the select form of mdIcon, 2900031); the icon's name shows for its id
+insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID) values
+  (9929001, 'mdIcon_Help', 'Icons', 9929002, 0, 9, 0, 0, 302, 301, 0, 0);
+insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code) values
+  (9929002, 9929001, 2900031, 'mdIcon', 'Icons', 0, 1, 1, 1, 0, 0, 0, 1, 0, 0);
+insert into mdForm (Form_ID, Form_Name, Form_Title, Entity_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, Class_ID, PluginLoader_ID, ContextMenuForm_ID, ContextMenu_ID, Icon_ID, OpenStyle_Code) values
+  (9929003, 'mdIcon.Help', 'Icons', 9929001, 9, 0, 52, 0, 0, 0, 0, 0, 0, 4);
+insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name, Control_Title, ControlType_ID, ETable_ID, Field_ID, Function_ID, Command_ID, CommandForm_ID, IsActive, IsNative) values
+  (9929004, 9929003, 2910102, 1, 'MainGridControl', 'Icons', 14701, 9929002, 0, 0, 0, 0, 1, 1),
+  (9929005, 9929003, 9929004, 1, null, null, 2910022, 9929002, 2900032, 0, 0, 0, 1, 0),
+  (9929006, 9929003, 9929004, 2, null, null, 2910022, 9929002, 2900033, 0, 0, 0, 1, 0),
+  (9929007, 9929003, 9929004, 3, null, null, 2910022, 9929002, 2900034, 0, 0, 0, 1, 0);
+update mdTable set SelectForm_ID = 9929003 where Table_ID = 2900031;
+update mdField set RefTable_Code = 3, RefTable_ID = 2900031, RefField_ID = 2900032, FieldFormatter_ID = 2910033, ShowField_ID = 2900033
+  where Field_ID in (9905120, 9905195, 9905690, 9905285);
+-- h16icons: an enumeration value in a text box shows its item's title (the enumeration formatter): the date format of the system
+-- information, the conditions of a form's data export; a title typed is parsed back by the items that EnumHelper reads (with their app)
+update mdField set FieldFormatter_ID = 2910031 where Field_ID in (2902712, 9905548, 9905549, 9905550);
+alter table mdEnumItem add App_ID int;

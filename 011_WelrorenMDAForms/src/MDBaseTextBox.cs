@@ -198,7 +198,31 @@ namespace Welroren.MDA.Forms
 			}
 
 			if (fieldBind.Field != null)
+			{
 				binding = this.DataBindings.Add("Text", fieldBind.BindSource, fieldBind.Field.ColumnName, true);
+				binding.Format += new ConvertEventHandler(binding_Format);
+				binding.Parse += new ConvertEventHandler(binding_Parse);
+			}
+		}
+
+		/// <summary>
+		/// 字段格式: 显示字段的格式化文本 (枚举的项目标题等), 输入的文本由字段解析回值
+		/// </summary>
+		void binding_Format(object sender, ConvertEventArgs e)
+		{
+			object text = e.Value;
+			if (fieldBind.Field.FormatValue(this, fieldBind.BindSource.Row, ref text, e.Value))
+				e.Value = text;
+		}
+
+		void binding_Parse(object sender, ConvertEventArgs e)
+		{
+			System.Data.DataRow row = fieldBind.BindSource.Row;
+			object value = e.Value, text = null;
+			if (row != null && fieldBind.Field.FormatValue(this, row, ref text, fieldBind.Field[row]) && Equals(text, e.Value))
+				e.Value = fieldBind.Field[row]; //显示的仍是字段值的文本: 值不变
+			else if (fieldBind.Field.ParseValue(this, row, e.DesiredType, ref value))
+				e.Value = value;
 		}
 
 		/// <summary>

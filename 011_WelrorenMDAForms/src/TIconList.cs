@@ -78,6 +78,20 @@ namespace Welroren.MDA.Forms
             }
             catch (System.ArgumentException)
             {
+                return ToBitmap(bin, size);
+            }
+        }
+
+        /// <summary>an image file (PNG, BMP...) kept as an icon, drawn at the list's size; null when the bytes are no image</summary>
+        private static Image ToBitmap(byte[] bin, int size)
+        {
+            try
+            {
+                using (Image image = Image.FromStream(new MemoryStream(bin)))
+                    return new Bitmap(image, size, size);
+            }
+            catch (System.ArgumentException)
+            {
                 return null;
             }
         }
@@ -106,7 +120,14 @@ namespace Welroren.MDA.Forms
         {
             int index = GetIndex(Icon_ID);
             if (index < 0) return null;
-            return new Icon(new MemoryStream(iconBins[Icon_ID]), (int)sizeCode, (int)sizeCode);
+            try
+            {
+                return new Icon(new MemoryStream(iconBins[Icon_ID]), (int)sizeCode, (int)sizeCode);
+            }
+            catch (System.ArgumentException)
+            {
+                return Icon.FromHandle(((Bitmap)ImageList.Images[index]).GetHicon());
+            }
         }
     }
 }

@@ -104,14 +104,18 @@ namespace MDA.Tests.Designer
         [Fact]
         public void AnIconLoadedIntoTheModelIsKeptAndTheIconListGivesItAnIndex()
         {
-            byte[] bin;
+            byte[] bin, png;
             using (System.Drawing.Bitmap image = new System.Drawing.Bitmap(16, 16))
             using (System.Drawing.Icon icon = System.Drawing.Icon.FromHandle(image.GetHicon()))
             using (System.IO.MemoryStream stream = new System.IO.MemoryStream())
+            using (System.IO.MemoryStream pngStream = new System.IO.MemoryStream())
             {
                 icon.Save(stream);
                 bin = stream.ToArray();
+                image.Save(pngStream, System.Drawing.Imaging.ImageFormat.Png);
+                png = pngStream.ToArray();
             }
+            object pngID;
             using (MDEntityClient icons = MDEntityClient.Build("mdIcon_Edit"))
             {
                 icons.MTable.OpenEmpty();
@@ -123,10 +127,24 @@ namespace MDA.Tests.Designer
                 row["Icon_Name"] = "ScreenDesignerTests";
                 row["ImageBin"] = bin;
                 source.EndEdit();
+                // an image file (PNG) loaded as an icon
+                System.Data.DataRow pngRow = ((System.Data.DataRowView)source.AddNew(true)).Row;
+                pngRow["Icon_Name"] = "ScreenDesignerTests.png";
+                pngRow["ImageBin"] = png;
+                source.EndEdit();
                 Assert.True(icons.ApplyUpdate(true));
+                pngID = pngRow["Icon_ID"];
             }
             DBCacheService.SetStale("mdIcon");
             Assert.True(new TIconList(IconSizeCode.Size16x16).GetIndex("ScreenDesignerTests") >= 0);
+            Assert.True(new TIconList(IconSizeCode.Size16x16).GetIndex(TConvert.ToInt(pngID)) >= 0);
+            // a menu entry's Icon_ID refers to the icons (picked in their seek form) and shows the icon's name
+            using (MDEntityClient menus = MDEntityClient.Build("mdMenu_Edit"))
+            {
+                object text = null;
+                Assert.True(menus.GetTable("mdMenu").Fields["Icon_ID"].FormatValue(null, null, ref text, pngID));
+                Assert.Equal("ScreenDesignerTests.png", text);
+            }
         }
 
         [Fact]

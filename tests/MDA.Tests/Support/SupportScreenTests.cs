@@ -198,6 +198,21 @@ namespace MDA.Tests.Support
             });
         }
 
+        [Fact]
+        public void TheDateFormatsBoxShowsTheTitleOfItsItemAndTakesATitleTyped()
+        {
+            InWorkbench(() =>
+            {
+                FormService.Show("Option_SystemInfo");
+                IBaseMDForm form = Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == "Option_SystemInfo");
+                MDTextBox box = (MDTextBox)form.EditWrappers["SYS_DateType", true].EditItem;
+                Assert.Equal("Gregorian", box.Text);
+                box.Text = "Republic of China years";
+                box.DataBindings[0].WriteValue();
+                Assert.Equal(2, TConvert.ToInt(form.Entity.MTable.Fields["SYS_DateType"].Value));
+            });
+        }
+
         private static IBaseMDForm ShowSample1()
         {
             FormService.Show("Sample1");

@@ -237,6 +237,8 @@ namespace MDA.Tests.Tools
                 DataRow cond = Assert.Single(exporter.GetTable("Cond").Select());
                 Assert.Equal(DataExportOption.ExportStructureAndData, (DataExportOption)TConvert.ToInt(cond["DataExportOption"]));
                 Assert.Equal(ExportRecordRange.DataSource, (ExportRecordRange)TConvert.ToInt(cond["ExportRecRange"]));
+                // the condition boxes show the titles of the items
+                Assert.Equal("All the rows", exporter.GetTable("Cond").Fields["ExportRecRange"].AsText(cond));
             }
         }
 
