@@ -4827,3 +4827,104 @@ private bool Logout(FunctionContext e)
         DBHelper.ExecuteNonQuery(db, "update mymda_Session set Logout_Time = {0} where Session_ID = {1}", DateTime.Now, s.SessionID);
     return false;
 }', 1);
+-- h16perm (issue 16): the permissions' Import from the functions of paths and Build from the functions of a path run on the server,
+-- by the partial code of mdPermission: Import hands back a permission for each ticked path (under its parent path's) and one under
+-- it for each function of the path's entities, which the client adds to the tree and links to its function; Build saves those of
+-- one path and links its functions, then the form is opened again. Import's pop-up mdPath_TreeHelps lists the paths with a tick column
+update mdFunction set IsServerSide = 1 where Function_ID in (9921122, 9921123);
+update mdFunction set Refresh_Code = 4 where Function_ID = 9921122;
+insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsTitleField, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName) values
+  (9930001, 318821, 12, 'IsSelect', 'Select', 1, 21, 1, 0, 0, 1, 1, 0, 1, 0, 0, 0, 1, null);
+insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID) values
+  (9930002, 'mdPath_TreeHelps_Pick', 'Paths to pick', 9930003, 9910003, 9, 0, 0, 302, 301, 0, 0);
+insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code) values
+  (9930003, 9930002, 318821, 'Path', 'Paths', 0, 1, 1, 1, 0, 0, 1, 1, 0, 0);
+insert into mdForm (Form_ID, Form_Name, Form_Title, Entity_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, Class_ID, PluginLoader_ID, ContextMenuForm_ID, ContextMenu_ID, Icon_ID, OpenStyle_Code) values
+  (9930004, 'mdPath_TreeHelps', 'Paths', 9930002, 9, 0, 337571, 0, 2900016, 0, 0, 0, 0, 4);
+insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name, Control_Title, ControlType_ID, ETable_ID, Field_ID, Function_ID, Command_ID, CommandForm_ID, IsActive, IsNative) values
+  (9930005, 9930004, 0, 1, 'MainLayout', 'Layout', 2910021, 0, 0, 0, 0, 0, 1, 1),
+  (9930006, 9930004, 9930005, 2, 'PathTree', 'Paths', 14702, 9930003, 0, 0, 0, 0, 1, 0),
+  (9930007, 9930004, 9930006, 1, null, null, 2910022, 9930003, 9901389, 0, 0, 0, 1, 0),
+  (9930008, 9930004, 9930006, 2, null, null, 2910022, 9930003, 9901388, 0, 0, 0, 1, 0),
+  (9930009, 9930004, 9930006, 3, null, null, 2906016, 9930003, 9930001, 0, 0, 0, 1, 0),
+  (9930010, 9921131, 2910101, 3, 'btnPermissionImportByFunction', null, 9905060, 0, 0, 9921123, 0, 0, 1, 0),
+  (9930011, 9921131, 2910101, 4, 'btnPermissionBuildByFunction', null, 9905060, 0, 0, 9921122, 0, 0, 1, 0);
+insert into mdObject (MDObj_ID, Container_ID, Obj_Name, Container_Name, Obj_Seq, App_ID, IsActive) values
+  (9921122, 16318, 'PermissionBuildByFunction', 'mdPermission', 2, 9, 1), (9921123, 16318, 'PermissionImportByFunction', 'mdPermission', 3, 9, 1);
+insert into mdPlugin (Plugin_ID, Owner_ID, Plugin_Title, MDClass_Code, Seq_No, PluginType_ID, IsDebug, IsDebugParam, IsStaticBuild, Replace_Code, Debugger_ID, IsActive) values
+  (9930012, 9921123, 'Import the permissions', 13, 1, 9905021, 0, 0, 0, 1, 0, 1),
+  (9930015, 9921122, 'Build the permissions', 13, 1, 9905021, 0, 0, 0, 1, 0, 1);
+insert into mdPluginParam (PluginParam_ID, Plugin_ID, PluginTypeParam_ID, ParamValue, ArrayIndex, IsConstValue, TreeLevel, Parent_ID, ParamExpr_ID) values
+  (9930013, 9930012, 9905022, 'Import(e)', 0, 0, 0, 0, 0),
+  (9930014, 9930012, 9905023, 'MDFunctionAdapterEventType.DftExecute', 0, 1, 0, 0, 0),
+  (9930016, 9930015, 9905022, 'Build(e)', 0, 0, 0, 0, 0),
+  (9930017, 9930015, 9905023, 'MDFunctionAdapterEventType.DftExecute', 0, 1, 0, 0, 0);
+-- a function added to a permission (a new row of its Select table, over mdFunction) is saved as the permission that guards it
+insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID, ServerPluginLoader_ID, App_ID) values (9921101, 7, 'mdPermission_Function', 0, 0, 9);
+insert into mdObject (MDObj_ID, Container_ID, Obj_Name, Container_Name, Obj_Seq, App_ID, IsActive) values
+  (9921101, 9921101, 'mdPermission_Function', 'mdPermission_Function', 0, 9, 1);
+insert into mdPlugin (Plugin_ID, Owner_ID, Plugin_Title, MDClass_Code, Seq_No, PluginType_ID, IsDebug, IsDebugParam, IsStaticBuild, Replace_Code, Debugger_ID, IsActive) values
+  (9930019, 9921101, 'The permission of an added function', 7, 1, 9905029, 0, 0, 0, 1, 0, 1);
+insert into mdPluginParam (PluginParam_ID, Plugin_ID, PluginTypeParam_ID, ParamValue, ArrayIndex, IsConstValue, TreeLevel, Parent_ID, ParamExpr_ID) values
+  (9930020, 9930019, 9905030, '{
+    TableUpdateRecordContext c = e as TableUpdateRecordContext;
+    if (c.UpdateKind != TUpdateKind.Insert)
+        return false;
+    DBHelper.ExecuteNonQuery(c.Owner.Connection, "update mdFunction set Permission_ID = {0} where Function_ID = {1}", c.Row["Permission_ID"], c.Row["Function_ID"]);
+    DBCacheService.SetStale(new string[] { "mdFunction" });
+    c.IsDone = true;
+    return false;
+}', 0, 0, 0, 0, 0),
+  (9930021, 9930019, 9905031, 'MDAdapterEventType.UpdatingRecord', 0, 1, 0, 0, 0);
+insert into mdPartialCode (PartialCode_ID, Owner_ID, MDClass_Code, IsForClient, CodeText, IsActive) values
+  (9930018, 16318, 12, 0, '// the permissions that Import hands back: a permission (its id from the user database''s ids) under its parent, with the function it guards
+private static DataTable NewPermissions()
+{
+    DataTable table = new DataTable("PermissionTable");
+    table.Columns.Add("Permission_ID", typeof(int));
+    table.Columns.Add("Parent_ID", typeof(int));
+    table.Columns.Add("Permission_Name", typeof(string));
+    table.Columns.Add("Permission_Title", typeof(string));
+    table.Columns.Add("Function_ID", typeof(int));
+    return table;
+}
+// the permission of a path (node, under parent) and, under it, one for each function of the path''s entities
+private static DataTable AddPathPermissions(TConnection db, DataTable table, int path, int node, int parent)
+{
+    DataRow p = DBHelper.ExecuteTable(db, "select Path_Name, Path_Title from mdPath where Path_ID = {0}", path).Rows[0];
+    table.Rows.Add(node, parent, p["Path_Name"], p["Path_Title"], 0);
+    foreach (DataRow f in DBHelper.ExecuteTable(db, "select f.Function_ID, e.Entity_Name, f.Function_Name, f.Function_Title from mdFunction f"
+        + " join mdEntity e on e.Entity_ID = f.Entity_ID where e.Path_ID = {0} order by e.Entity_ID, f.Function_No", path).Rows)
+        table.Rows.Add(IDServer.GetNextID(10), node, f["Entity_Name"] + "." + f["Function_Name"], f["Function_Title"], f["Function_ID"]);
+    return table;
+}
+// Import from the functions of paths: the permissions of the ticked paths (PathList: path -> parent path), a path''s under its
+// parent path''s when that is ticked too, handed back for the client to add to the tree and link to their functions
+private bool Import(FunctionContext e)
+{
+    Dictionary<int, int> paths = (Dictionary<int, int>)e["PathList"].Value;
+    Dictionary<int, int> nodes = new Dictionary<int, int>();
+    foreach (int path in paths.Keys)
+        nodes[path] = IDServer.GetNextID(10);
+    DataTable table = NewPermissions();
+    using (TConnection db = ConnectionService.GetConnection(1))
+        foreach (KeyValuePair<int, int> path in paths)
+            AddPathPermissions(db, table, path.Key, nodes[path.Key], nodes.ContainsKey(path.Value) ? nodes[path.Value] : 0);
+    e.SetValue("PermissionTable", ParamDirection.Output, table);
+    return false;
+}
+// Build from the functions of a path: the path''s permissions saved, each function of its entities linked to its own
+private bool Build(FunctionContext e)
+{
+    using (TConnection db = ConnectionService.GetConnection(1))
+    using (TConnection users = ConnectionService.GetConnection(10))
+        foreach (DataRow row in AddPathPermissions(db, NewPermissions(), e["Path_ID"].AsInt, IDServer.GetNextID(10), 0).Rows)
+        {
+            DBHelper.ExecuteNonQuery(users, "insert into mymda_Permission (Permission_ID, Parent_ID, Permission_Name, Permission_Title) values ({0}, {1}, {2}, {3})",
+                row["Permission_ID"], row["Parent_ID"], row["Permission_Name"], row["Permission_Title"]);
+            if ((int)row["Function_ID"] > 0)
+                DBHelper.ExecuteNonQuery(db, "update mdFunction set Permission_ID = {0} where Function_ID = {1}", row["Permission_ID"], row["Function_ID"]);
+        }
+    DBCacheService.SetStale(new string[] { "mdFunction" });
+    return false;
+}', 1);

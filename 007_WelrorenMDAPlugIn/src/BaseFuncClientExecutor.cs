@@ -6,7 +6,7 @@ namespace Welroren.MDA.PlugIn
 {
     /// <summary>
     /// 客户端功能的执行者：按 Options 的执行阶段挂到功能的事件上
-    /// （Check、PreExecute 而无 AfterExecute: Executing；客户端功能的 Execute: DftExecute；其余: Executed，服务器端功能在其服务器执行之后）
+    /// （Check、PreExecute 而无 AfterExecute，或服务器端功能的 Record: Executing；客户端功能的 Execute: DftExecute；其余: Executed，服务器端功能在其服务器执行之后）
     /// </summary>
     public abstract class BaseFuncClientExecutor : BasePlugin_FunctionClient
     {
@@ -43,7 +43,9 @@ namespace Welroren.MDA.PlugIn
             Owner.Executed -= new EventHandler<FunctionContext>(m_Func_Executing);
             if (!active) return;
 
-            if ((Options & (FuncExecutorOption.Check | FuncExecutorOption.PreExecute)) != 0 && (Options & FuncExecutorOption.AfterExecute) == 0)
+            // a Record executor of a server function picks what the server call takes (the record a pop-up hands back) before it
+            if (((Options & (FuncExecutorOption.Check | FuncExecutorOption.PreExecute)) != 0 && (Options & FuncExecutorOption.AfterExecute) == 0)
+                || ((Options & FuncExecutorOption.Record) == FuncExecutorOption.Record && Owner.IsServerSide))
                 Owner.Executing += new EventHandler<FunctionContext>(m_Func_Executing);
             else if ((Options & FuncExecutorOption.Execute) == FuncExecutorOption.Execute && !Owner.IsServerSide)
                 Owner.DftExecute += new EventHandler<FunctionContext>(m_Func_Executing);

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using System.Windows.Forms;
 using MDA.Tests.Designer;
 using MDA.Tests.Server;
@@ -259,6 +260,43 @@ namespace MDA.Tests.Tools
             {
                 Assert.True(roles.Open());
                 Assert.Equal("Designer", roles.GetTable("PermissionList").Select("Permission_ID = " + id)[0]["Permission_Title"]);
+            }
+        }
+
+        [Fact]
+        public void ThePermissionsImportedFromAPathTickedInItsPopupAreSavedWithTheFunctionsTheyGuard()
+        {
+            WindowsFormsSynchronizationContext.AutoInstall = false;
+            using (TConnection db = ConnectionService.GetConnection(1))
+            using (Form main = MDA.Startup.Program.CreateWorkbench(Client).MainForm)
+            using (Timer timer = new Timer { Interval = 100 })
+            {
+                main.Show();
+                FormService.Show("mdPermission.Edit");
+                IBaseMDForm form = Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == "mdPermission.Edit");
+                // a root path of this app (the tree shows its roots first) holding the saved records' entity (Use, Save the record, Initialise)
+                DBHelper.ExecuteNonQuery(db, "insert into mdPath (Path_ID, Parent_ID, TopParent_ID, App_ID, Path_Name, Path_Title) values ({0}, 0, {0}, {1}, {2}, {2})",
+                    9930030, AppEnv.Current.App_ID, "Saving");
+                DBHelper.ExecuteNonQuery(db, "update mdEntity set Path_ID = {0} where Entity_ID = {1}", 9930030, 329331);
+                IBaseMDForm paths = null;
+                timer.Tick += (s, e) =>
+                {
+                    paths = Application.OpenForms.OfType<IBaseMDForm>().LastOrDefault(f => f.Define != null && f.Define.Form_Name == "mdPath_TreeHelps");
+                    if (paths == null || !paths.AsForm.Visible) return;
+                    timer.Stop();
+                    paths.Entity.MTable.Select("Path_ID = 9930030")[0]["IsSelect"] = true;
+                    ((MDBarManager)paths.BarManager).Items["BtnOKMenu"].PerformClick();
+                };
+                timer.Start();
+                form.Entity.ExecuteFunction("PermissionImportByFunction", new FunctionClientContext());
+                DBHelper.ExecuteNonQuery(db, "update mdEntity set Path_ID = {0} where Entity_ID = {1}", 9910003, 329331);
+                DBHelper.ExecuteNonQuery(db, "delete from mdPath where Path_ID = {0}", 9930030);
+                paths.AsForm.Dispose();
+                DataRow path = form.Entity.MTable.Select("Permission_Name = 'Saving'").Last();
+                Assert.True(form.Entity.ApplyUpdate(true));
+                object guard = DBHelper.ExecuteScalar(db, "select Permission_ID from mdFunction where Function_ID = {0}", 9907150);
+                using (TConnection users = ConnectionService.GetConnection(10))
+                    Assert.Equal(path["Permission_ID"], DBHelper.ExecuteScalar(users, "select Parent_ID from mymda_Permission where Permission_ID = {0}", guard));
             }
         }
 
