@@ -109,6 +109,30 @@ namespace MDA.Tests.Tools
         }
 
         [Fact]
+        public void AResponsibilityTypedIntoItsNewRowIsSavedAndTheRowIsNoLongerEdited()
+        {
+            WindowsFormsSynchronizationContext.AutoInstall = false;
+            using (Form main = MDA.Startup.Program.CreateWorkbench(Client).MainForm)
+            {
+                main.Show();
+                FormService.Show("mdUser.Edit");
+                IBaseMDForm form = Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == "mdUser.Edit");
+                var view = (DevExpress.XtraGrid.Views.Grid.GridView)((MDGridControl)form.EditWrappers["RespGrid", true].EditItem).MainView;
+                // Add, then the title typed into the new row's cell and Save, without leaving the cell
+                form.Entity.GetTable("mdResp").DefaultSource.AddNew(true);
+                view.FocusedColumn = view.Columns.ColumnByFieldName("Resp_Title");
+                view.ShowEditor();
+                view.ActiveEditor.EditValue = "Deploy messages";
+                view.ActiveEditor.IsModified = true;
+                Assert.True(form.Entity.ApplyUpdate(true));
+                Assert.Null(view.ActiveEditor);
+                Assert.False(view.FocusedRowModified);
+                using (TConnection db = ConnectionService.GetConnection(1))
+                    Assert.Equal(1, TConvert.ToInt(DBHelper.ExecuteScalar(db, "select count(*) from mdResp where Resp_Title = {0}", "Deploy messages")));
+            }
+        }
+
+        [Fact]
         public void TheClientCachesListAndRemoveThePublicEntriesToo()
         {
             MemCacheService.Add(true, "ToolsTests", "a public value", 60, MemCacheItemOption.NoStorage);
