@@ -396,13 +396,13 @@ update mdApp set WorkbenchForm_ID = 82, MainMenuForm_ID = 83 where App_ID = 10;
 -- the base entity 115); it holds no icons yet
 insert into mdAtom (Atom_ID, Atom_Name, Atom_Title, FieldType_Code, StoreLen, DecLen, Ancestor_ID, IsActive, App_ID) values
   (2900041, 'Image', 'Image', 40, 0, 0, 0, 1, 2);
-insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable) values
-  (2900031, 'mdIcon', 'Icons', 'mdIcon', 0, 1, 2, 0, 61, 0, 1, 0, 1);
+insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable, Timestamp) values
+  (77625, 'mdIcon', 'Icons', 'mdIcon', 0, 1, 2, 0, 61, 0, 1, 0, 1, 43041);
 insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName) values
-  (2900032, 2900031, 1, 'Icon_ID', 'ID', 0, 17, 4, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Icon_ID'),
-  (2900033, 2900031, 2, 'Icon_Name', 'Name', 0, 18, 100, 0, 0, 1, 1, 1, 1, 1, 1, 1, 'Icon_Name'),
-  (2900034, 2900031, 3, 'ImageBin', 'Image', 0, 2900041, 0, 0, 0, 1, 1, 1, 1, 1, 1, 1, 'ImageBin'),
-  (2900035, 2900031, 4, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 1, 1, 1, 'Timestamp');
+  (2900032, 77625, 1, 'Icon_ID', 'ID', 0, 17, 4, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Icon_ID'),
+  (2900033, 77625, 2, 'Icon_Name', 'Name', 0, 18, 100, 0, 0, 1, 1, 1, 1, 1, 1, 1, 'Icon_Name'),
+  (2900034, 77625, 3, 'ImageBin', 'Image', 0, 2900041, 0, 0, 0, 1, 1, 1, 1, 1, 1, 1, 'ImageBin'),
+  (2900035, 77625, 4, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 1, 1, 1, 'Timestamp');
 -- the form views (FormviewManager): the format of a form that a user prefers or that his role is assigned, none yet
 insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable) values
   (2900051, 'mdFormView', 'Form views', 'mdFormView', 0, 1, 2, 0, 61, 0, 1, 0, 1),
@@ -993,10 +993,10 @@ insert into mdCommand (Command_ID, Form_ID, Parent_ID, Command_No, Command_Name,
 -- the entries of the main menu (mdMenu) of the support app (3) that open these forms (the main menu form, mdMainMenu, lists them)
 insert into mdMenu (Menu_ID, Parent_ID, App_ID, Menu_No, Menu_Name, Menu_Title, Form_ID, Command_ID, Icon_ID, IsActive) values
   (2902990, 0, 3, 90, 'SupportMenu', 'System management', 0, 0, 0, 1),
-  (2902991, 2902990, 3, 1, 'Users', 'Users', 2902911, 0, 0, 1), (2902992, 2902990, 3, 2, 'MyAccount', 'My account', 2902913, 0, 0, 1),
-  (2902993, 2902990, 3, 3, 'UserRoles', 'Roles of the users', 276908, 0, 0, 1), (2902994, 2902990, 3, 4, 'ChangeRole', 'Change role', 2902918, 0, 0, 1),
-  (2902995, 2902990, 3, 5, 'Sessions', 'Sessions', 2902914, 0, 0, 1), (2902996, 2902990, 3, 6, 'Sections', 'Sections', 2902916, 0, 0, 1),
-  (2902997, 2902990, 3, 7, 'ReportFormats', 'Preferred report format', 164685, 0, 0, 1);
+  (2902991, 2902990, 3, 9001, 'Users', 'Users', 2902911, 0, 0, 1), (2902992, 2902990, 3, 9002, 'MyAccount', 'My account', 2902913, 0, 0, 1),
+  (2902993, 2902990, 3, 9003, 'UserRoles', 'Roles of the users', 276908, 0, 0, 1), (2902994, 2902990, 3, 9004, 'ChangeRole', 'Change role', 2902918, 0, 0, 1),
+  (2902995, 2902990, 3, 9005, 'Sessions', 'Sessions', 2902914, 0, 0, 1), (2902996, 2902990, 3, 9006, 'Sections', 'Sections', 2902916, 0, 0, 1),
+  (2902997, 2902990, 3, 9007, 'ReportFormats', 'Preferred report format', 164685, 0, 0, 1);
 -- ==== end of MDA.Support ====
 -- ==== the designer (issue 15, app 9 MDAStudio, client library Welroren.MDA.Tools): its workbench and main menu, and the model of
 -- the md* tables that its forms edit; rows 9901001-9904999 besides the host ids and timestamps that 005's SocketProvider registers ====
@@ -2397,6 +2397,7 @@ insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID,
   (155861, 7, 'mdField_List', 0, 0, 9, 43085),
   (149151, 7, 'mdField_Edit', 0, 0, 9, 43083),
   (157599, 7, 'mdField_ParentField', 0, 0, 9, 43087),
+  (77625, 7, 'mdIcon', 0, 0, 9, 43041),
   (77593, 7, 'mdField', 0, 0, 9, 43029),
   (310320, 7, 'mdTableInterface_Edit', 0, 0, 9, 43187),
   (313511, 7, 'mdTableInterface_Add', 0, 0, 9, 43188),
@@ -2774,13 +2775,13 @@ insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title,
 insert into mdFunction (Function_ID, Entity_ID, Function_No, Function_Name, Function_Title, FuncType_ID, ETable_ID, IsUpdateFunc, IsTransaction, IsClientSide, IsServerSide, IsSaveFirst, Refresh_Code, Context_Code, ParamSelect_Code, ParamTable_ID, Permission_ID, IsActive) values
   (9907036, 171075, 1, 'FormOpen', 'Open the form', 16, 9907035, 0, 0, 1, 0, 0, 0, 1, 1, 0, 0, 1),
   (9907039, 185752, 1, 'OpenForm', 'Open the form', 16, 9907038, 0, 0, 1, 0, 0, 0, 1, 1, 0, 0, 1);
--- icons (in groups; the icon table of the workbench, 2900031) and images, loaded from files and kept in the model
+-- icons (in groups; the icon table of the workbench, 77625) and images, loaded from files and kept in the model
 create table mdIconGroup (IconGroup_ID int primary key, IconGroup_Name nvarchar(100), IconGroup_Title nvarchar(200), Timestamp rowversion);
 alter table mdIcon add IconGroup_ID int;
 create table mdImageGroup (ImageGroup_ID int primary key, ImageGroup_Name nvarchar(100), ImageGroup_Title nvarchar(200), Timestamp rowversion);
 create table mdImage (Image_ID int primary key, ImageGroup_ID int, Image_Name nvarchar(100), ImageBin varbinary(max), Timestamp rowversion);
 insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName) values
-  (9905006, 2900031, 5, 'IconGroup_ID', 'Group', 0, 17, 4, 0, 0, 1, 1, 1, 1, 1, 1, 1, 'IconGroup_ID');
+  (9905006, 77625, 5, 'IconGroup_ID', 'Group', 0, 17, 4, 0, 0, 1, 1, 1, 1, 1, 1, 1, 'IconGroup_ID');
 insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable) values
   (9905293, 'mdIconGroup', 'Icon groups', 'mdIconGroup', 0, 1, 9, 0, 61, 0, 1, 0, 1),
   (9905298, 'mdImageGroup', 'Image groups', 'mdImageGroup', 0, 1, 9, 0, 61, 0, 1, 0, 1);
@@ -2807,7 +2808,7 @@ insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title,
   (9907042, 16299, 9905293, 'mdIconGroup', 'mdIconGroup', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0),
   (9907046, 176552, 9905298, 'mdImageGroup', 'mdImageGroup', 0, 1, 1, 1, 1, 1, 1, 1, 0, 0);
 insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, MasterFieldMap, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code) values
-  (9907043, 16299, 2900031, 'mdIcon', 'mdIcon', 9907042, 'IconGroup_ID=IconGroup_ID', 2, 0, 1, 1, 1, 1, 1, 1, 0),
+  (9907043, 16299, 77625, 'mdIcon', 'mdIcon', 9907042, 'IconGroup_ID=IconGroup_ID', 2, 0, 1, 1, 1, 1, 1, 1, 0),
   (9907047, 176552, 176546, 'mdImage', 'mdImage', 9907046, 'ImageGroup_ID=ImageGroup_ID', 2, 0, 1, 1, 1, 1, 1, 1, 0);
 insert into mdFunction (Function_ID, Entity_ID, Function_No, Function_Name, Function_Title, FuncType_ID, ETable_ID, IsUpdateFunc, IsTransaction, IsClientSide, IsServerSide, IsSaveFirst, Refresh_Code, Context_Code, ParamSelect_Code, ParamTable_ID, Permission_ID, IsActive) values
   (9907044, 16299, 1, 'ImportIcon', 'Load icons', 16, 9907043, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 1),
@@ -4258,9 +4259,9 @@ insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID,
 insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, MasterFieldMap, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code, SqlWhere) values
   (10901012, 10901011, 77635, 'mdMenu', 'Option pages', 0, null, 1, 1, 1, 0, 0, 0, 0, 1, 0, 'Parent_ID = 10901020');
 insert into mdMenu (Menu_ID, Parent_ID, App_ID, Menu_No, Menu_Name, Menu_Title, Form_ID, Command_ID, Icon_ID, IsActive) values
-  (10901020, 0, 0, 1, 'Options', 'Options', 0, 0, 0, 1),
-  (10901021, 10901020, 0, 1, 'CompanyInfo', 'Company information', 10901032, 0, 0, 1),
-  (10901022, 10901020, 0, 2, 'SystemInfo', 'System information', 10901033, 0, 0, 1);
+  (10901020, 0, 0, 91, 'Options', 'Options', 0, 0, 0, 1),
+  (10901021, 10901020, 0, 9101, 'CompanyInfo', 'Company information', 10901032, 0, 0, 1),
+  (10901022, 10901020, 0, 9102, 'SystemInfo', 'System information', 10901033, 0, 0, 1);
 insert into mdForm (Form_ID, Form_Name, Form_Title, Entity_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, Class_ID, PluginLoader_ID, ContextMenuForm_ID, ContextMenu_ID, Icon_ID, OpenStyle_Code, Timestamp) values
   (10901031, 'mdOption.Setting', 'Options', 10901011, 3, 0, 0, 0, 10901002, 0, 0, 0, 0, 4, null),
   (10901032, 'mdOption.CompanyInfo', 'Company information', 107206, 3, 0, 0, 0, 10901003, 0, 0, 0, 0, 0, null),
@@ -4299,9 +4300,9 @@ insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name,
   (2905027, 2905002, 2910101, 2, 'SYS_DateType', null, 2910022, 2902722, 2902712, 0, 0, 0, 1, 0),
   (2905028, 2905002, 2910101, 3, 'IconMaintain', null, 2910022, 2902722, 2902713, 0, 0, 0, 1, 0);
 insert into mdMenu (Menu_ID, Parent_ID, App_ID, Menu_No, Menu_Name, Menu_Title, Form_ID, Command_ID, Icon_ID, IsActive) values
-  (2905031, 2902990, 3, 8, 'RolePermissions', 'Permissions of the roles', 273191, 0, 0, 1),
-  (2905032, 2902990, 3, 9, 'CompanyInfo', 'Company information', 2905001, 0, 0, 1),
-  (2905033, 2902990, 3, 10, 'SystemInfo', 'System information', 2905002, 0, 0, 1);
+  (2905031, 2902990, 3, 9008, 'RolePermissions', 'Permissions of the roles', 273191, 0, 0, 1),
+  (2905032, 2902990, 3, 9009, 'CompanyInfo', 'Company information', 2905001, 0, 0, 1),
+  (2905033, 2902990, 3, 9010, 'SystemInfo', 'System information', 2905002, 0, 0, 1);
 -- the support app starts in the default workbench with the main menu form, as MyApp
 update mdApp set WorkbenchForm_ID = 82, MainMenuForm_ID = 9908064 where App_ID = 3;
 -- ==== end of round5 sup5 ====
@@ -4861,11 +4862,11 @@ private bool DeployAll(FunctionContext e)
     return false;
 }', 1);
 -- h16icons (issue 16, rows 9929001-9929999): an icon is picked where the model has an Icon_ID (a form, command or menu entry) in the
--- icons' seek form mdIcon.Help (the select form of mdIcon, 2900031); the icon's name shows for its id
+-- icons' seek form mdIcon.Help (the select form of mdIcon, 77625); the icon's name shows for its id
 insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID) values
   (9929001, 'mdIcon_Help', 'Icons', 9929002, 0, 9, 0, 0, 302, 301, 0, 0);
 insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code) values
-  (9929002, 9929001, 2900031, 'mdIcon', 'Icons', 0, 1, 1, 1, 0, 0, 0, 1, 0, 0);
+  (9929002, 9929001, 77625, 'mdIcon', 'Icons', 0, 1, 1, 1, 0, 0, 0, 1, 0, 0);
 insert into mdForm (Form_ID, Form_Name, Form_Title, Entity_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, Class_ID, PluginLoader_ID, ContextMenuForm_ID, ContextMenu_ID, Icon_ID, OpenStyle_Code) values
   (9929003, 'mdIcon.Help', 'Icons', 9929001, 9, 0, 52, 0, 0, 0, 0, 0, 0, 4);
 insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name, Control_Title, ControlType_ID, ETable_ID, Field_ID, Function_ID, Command_ID, CommandForm_ID, IsActive, IsNative) values
@@ -4873,8 +4874,8 @@ insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name,
   (9929005, 9929003, 9929004, 1, null, null, 2910022, 9929002, 2900032, 0, 0, 0, 1, 0),
   (9929006, 9929003, 9929004, 2, null, null, 2910022, 9929002, 2900033, 0, 0, 0, 1, 0),
   (9929007, 9929003, 9929004, 3, null, null, 2910022, 9929002, 2900034, 0, 0, 0, 1, 0);
-update mdTable set SelectForm_ID = 9929003 where Table_ID = 2900031;
-update mdField set RefTable_Code = 3, RefTable_ID = 2900031, RefField_ID = 2900032, FieldFormatter_ID = 2910033, ShowField_ID = 2900033
+update mdTable set SelectForm_ID = 9929003 where Table_ID = 77625;
+update mdField set RefTable_Code = 3, RefTable_ID = 77625, RefField_ID = 2900032, FieldFormatter_ID = 2910033, ShowField_ID = 2900033
   where Field_ID in (9905120, 9905195, 9905690, 9905285);
 -- h16icons: an enumeration value in a text box shows its item's title (the enumeration formatter): the date format of the system
 -- information, the conditions of a form's data export; a title typed is parsed back by the items that EnumHelper reads (with their app)
