@@ -132,20 +132,21 @@ namespace Welroren.MDA.Tools
                     rec2["Table_ID"] = rec1["Table_ID"].AsInt;
                     e.SecondForm.Entity.MTable.OpenEmpty();
                     e.SecondForm.Entity.MTable.Rows.Add(rec2);
-                    __InterfaceOpener = e.FirstForm;
-                    e.SecondForm.Entity.MTable.ApplyUpdated -= __InterfaceSaved;
-                    e.SecondForm.Entity.MTable.ApplyUpdated += __InterfaceSaved;
+                    __BoxOpener = e.FirstForm;
+                    e.SecondForm.Entity.MTable.ApplyUpdated -= __BoxSaved;
+                    e.SecondForm.Entity.MTable.ApplyUpdated += __BoxSaved;
                 }
             return true;
         }
 
-        private Welroren.MDA.Base.IBaseMDForm __InterfaceOpener;
+        private Welroren.MDA.Base.IBaseMDForm __BoxOpener;
 
-        // the box stays open after its OK: the table's form shows the saved interface in its list
-        private void __InterfaceSaved(System.Object sender, Welroren.MDA.Base.EntityUpdateContext e)
+        // the box stays open after its OK: the table's form shows what it saved (the interface in its list, the field's lookup),
+        // so a lookup box opened again on the field starts from the saved values
+        private void __BoxSaved(System.Object sender, Welroren.MDA.Base.EntityUpdateContext e)
         {
-            if (!__InterfaceOpener.Entity.IsModify() && __InterfaceOpener.Entity.MTable.Active)
-                __InterfaceOpener.Entity.MTable.ReQuery();
+            if (!__BoxOpener.Entity.IsModify() && __BoxOpener.Entity.MTable.Active)
+                __BoxOpener.Entity.MTable.ReQuery();
         }
 
         private System.Boolean __DD158251(System.Object sender, Welroren.MDA.Base.FormOpenPluginContext e)
@@ -157,6 +158,9 @@ namespace Welroren.MDA.Tools
                     Welroren.MDA.Base.TTableHelper.AssignSameFields(rec2, rec1.Row, false);
                     e.SecondForm.Entity.MTable.Rows.Add(rec2);
                     e.SecondForm.Entity.Funcs["LoadDTable", true].Execute(e.SecondForm.Entity);
+                    __BoxOpener = e.FirstForm;
+                    e.SecondForm.Entity.MTable.ApplyUpdated -= __BoxSaved;
+                    e.SecondForm.Entity.MTable.ApplyUpdated += __BoxSaved;
                 }
             return true;
         }

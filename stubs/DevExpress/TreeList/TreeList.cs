@@ -647,6 +647,12 @@ namespace DevExpress.XtraTreeList
             if (e.KeyCode == Keys.Enter && e.Modifiers == Keys.None && tree.ActiveEditor == null) { tree.ShowEditor(); return true; }
             return base.ProcessDataGridViewKey(e);
         }
+        // Enter in the in-place editor is the editor's (its KeyDown posts the value and ends the edit), not DataGridView's dialog key
+        protected override bool ProcessDialogKey(Keys keyData)
+        {
+            if (keyData == Keys.Enter && tree.ActiveEditor != null) return false;
+            return base.ProcessDialogKey(keyData);
+        }
 
         internal void PlaceEditor(BaseEdit editor)
         {

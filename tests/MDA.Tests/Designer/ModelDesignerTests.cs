@@ -234,6 +234,36 @@ namespace MDA.Tests.Designer
             Assert.NotEqual(9908065, pick.ID);
         }
 
+        [Fact]
+        public void EnterInACellOfThePathsTreeEndsTheEditWithTheValueTyped()
+        {
+            string name = NewName("DsgPte");
+            int path = AddPath(name);
+            InWorkbench(() =>
+            {
+                IBaseMDForm form = FormService.Create(FormDefine.GetByName("mdPath.Edit", true));
+                using (form.AsForm)
+                {
+                    Assert.True(form.Entity.Open());
+                    form.AsForm.Show();
+                    System.Windows.Forms.Application.DoEvents();
+                    MDTreeList paths = (MDTreeList)form.EditWrappers["PathTree", true].EditItem;
+                    paths.FocusedNode = paths.FindNodeByKeyID(path);
+                    paths.FocusedColumn = paths.Columns["Short_Name"];
+                    paths.ShowEditor();
+                    System.Windows.Forms.TextBox box = ((DevExpress.XtraEditors.TextEdit)paths.ActiveEditor).MaskBox;
+                    box.Text = name + "X";
+                    // the key as the message loop hands it on: the dialog keys of the box and its containers first, then the box's KeyDown
+                    System.Windows.Forms.Message key = System.Windows.Forms.Message.Create(box.Handle, 0x100, (IntPtr)System.Windows.Forms.Keys.Enter, IntPtr.Zero);
+                    if (!box.PreProcessMessage(ref key))
+                        typeof(System.Windows.Forms.Control).GetMethod("WndProc", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(box, new object[] { key });
+                    System.Windows.Forms.Application.DoEvents();
+                    Assert.Null(paths.ActiveEditor);
+                    Assert.Equal(name + "X", form.Entity.MTable.DefaultSource.Row["Short_Name"]);
+                }
+            });
+        }
+
         private static int FieldOf(int table, string name)
         {
             Stale("mdTable", "mdField");
@@ -328,6 +358,33 @@ namespace MDA.Tests.Designer
                     Assert.True(entity.Funcs["FieldRef_Box", true].Execute(entity));
                     using (System.Windows.Forms.Form references = WorkbenchService.ActiveMDForm.AsForm)
                         Assert.Equal(new object[] { 10900113 }, ((IBaseMDForm)references).Entity.MTable.Rows.Cast<DataRow>().Select(r => r["Field_ID"]));
+                }
+            });
+        }
+
+        [Fact]
+        public void ALookupSavedInTheBoxOfTheTableFormShowsOnTheFieldThere()
+        {
+            int table = AddTable(NewName("DsgLkb"));
+            InWorkbench(() =>
+            {
+                MDEntityClient entity = MDEntityClient.Build("mdTable_Edit");
+                entity.Open(new TWhereInfo("Table_ID", TWhereOperator.Equal, table));
+                IBaseMDForm form = FormService.Build(FormDefine.GetByName("mdTable.Edit", true), false, entity);
+                using (form.AsForm)
+                {
+                    FormService.Show(form);
+                    Assert.True(entity.Funcs["Field_AddLookup", true].Execute(entity));
+                    object field;
+                    using (System.Windows.Forms.Form box = WorkbenchService.ActiveMDForm.AsForm)
+                    {
+                        MDEntityClient lookup = ((IBaseMDForm)box).Entity;
+                        field = lookup.MTable.Rows[0]["Field_ID"];
+                        lookup.MTable.GetField("RefTable_ID").Value = 10000062;
+                        Assert.True(lookup.Funcs["Confirm", true].Execute(lookup, new FunctionClientContext()));
+                    }
+                    // the box opened again on the field starts from the row of the table form: the saved lookup, not the one before
+                    Assert.Equal(10000062, entity.GetTable("Field").Rows.Cast<DataRow>().Single(r => r["Field_ID"].Equals(field))["RefTable_ID"]);
                 }
             });
         }
