@@ -38,8 +38,20 @@ namespace Welroren.MDA.Tools
                 TTableHelper.AssignSameFields(nd, rer.Row, false);
                 e.SecondForm.Entity.MTable.Rows.Add(nd);
                 e.SecondForm.Entity.Funcs["LoadDTable", true].Execute(e.SecondForm.Entity);
+                __Lister = e.FirstForm;
+                e.SecondForm.Entity.MTable.ApplyUpdated -= __LookupSaved;
+                e.SecondForm.Entity.MTable.ApplyUpdated += __LookupSaved;
             }
             return true;
+        }
+
+        private IBaseMDForm __Lister;
+
+        // the list shows the lookup the box saved on its field, so the box opened again on the field starts from it
+        void __LookupSaved(object sender, EntityUpdateContext e)
+        {
+            if (!__Lister.Entity.IsModify() && __Lister.Entity.MTable.Active)
+                __Lister.Entity.MTable.Refresh(TRefreshMode.rmCurRecord);
         }
     }
     public class F__155986 : BaseSocketFactory

@@ -390,6 +390,36 @@ namespace MDA.Tests.Designer
         }
 
         [Fact]
+        public void ALookupSavedInTheBoxOfTheFieldsListShowsOnTheFieldThere()
+        {
+            int field = FieldOf(AddTable(NewName("DsgLkl")), "Name");
+            InWorkbench(() =>
+            {
+                MDEntityClient entity = MDEntityClient.Build("mdField_List");
+                entity.Open(new TWhereInfo("Field_ID", TWhereOperator.Equal, field));
+                IBaseMDForm list = FormService.Build(FormDefine.GetByName("mdField.List", true), false, entity);
+                using (list.AsForm)
+                using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 })
+                {
+                    FormService.Show(list);
+                    // the box shows modally: its referred table typed, its OK, then it is closed
+                    timer.Tick += (s, e) =>
+                    {
+                        IBaseMDForm box = System.Windows.Forms.Application.OpenForms.OfType<IBaseMDForm>().LastOrDefault(f => f.Define != null && f.Define.Form_Name == "mdField.LookupSet");
+                        if (box == null || !box.AsForm.Visible) return;
+                        timer.Stop();
+                        box.Entity.MTable.GetField("RefTable_ID").Value = 10000062;
+                        Assert.True(box.Entity.Funcs["Confirm", true].Execute(box.Entity, new FunctionClientContext()));
+                        box.AsForm.Close();
+                    };
+                    timer.Start();
+                    entity.Funcs["Field_AddLookup", true].Execute(entity);
+                    Assert.Equal(10000062, entity.MTable.Rows[0]["RefTable_ID"]);
+                }
+            });
+        }
+
+        [Fact]
         public void TheParentFieldOfAReferenceIsTheKeyOfTheReferredTableAndItShowsItsTitle()
         {
             using (MDEntityClient lookup = MDEntityClient.Build("mdField_LookupSet"))
