@@ -262,6 +262,12 @@ namespace MDA.Tests.Designer
                     Assert.Equal(name + "X", form.Entity.MTable.DefaultSource.Row["Short_Name"]);
                 }
             });
+            // the path goes again: a tree of the paths that the other tests choose in shows theirs only
+            using (MDEntityClient edit = MDEntityClient.Build("mdPath_Edit"))
+            {
+                Single(edit, "Path_ID", path).Delete();
+                Assert.True(edit.ApplyUpdate(true));
+            }
         }
 
         private static int FieldOf(int table, string name)
