@@ -396,8 +396,8 @@ update mdApp set WorkbenchForm_ID = 82, MainMenuForm_ID = 83 where App_ID = 10;
 -- the base entity 115); it holds no icons yet
 insert into mdAtom (Atom_ID, Atom_Name, Atom_Title, FieldType_Code, StoreLen, DecLen, Ancestor_ID, IsActive, App_ID) values
   (2900041, 'Image', 'Image', 40, 0, 0, 0, 1, 2);
-insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable, Timestamp) values
-  (77625, 'mdIcon', 'Icons', 'mdIcon', 0, 1, 2, 0, 61, 0, 1, 0, 1, 43041);
+insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable, Timestamp, SelectForm_ID) values
+  (77625, 'mdIcon', 'Icons', 'mdIcon', 0, 1, 9, 0, 61, 0, 1, 0, 1, 43041, 9929003);
 insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName) values
   (2900032, 77625, 1, 'Icon_ID', 'ID', 0, 17, 4, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Icon_ID'),
   (2900033, 77625, 2, 'Icon_Name', 'Name', 0, 18, 100, 0, 0, 1, 1, 1, 1, 1, 1, 1, 'Icon_Name'),
@@ -4874,7 +4874,6 @@ insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name,
   (9929005, 9929003, 9929004, 1, null, null, 2910022, 9929002, 2900032, 0, 0, 0, 1, 0),
   (9929006, 9929003, 9929004, 2, null, null, 2910022, 9929002, 2900033, 0, 0, 0, 1, 0),
   (9929007, 9929003, 9929004, 3, null, null, 2910022, 9929002, 2900034, 0, 0, 0, 1, 0);
-update mdTable set SelectForm_ID = 9929003 where Table_ID = 77625;
 update mdField set RefTable_Code = 3, RefTable_ID = 77625, RefField_ID = 2900032, FieldFormatter_ID = 2910033, ShowField_ID = 2900033
   where Field_ID in (9905120, 9905195, 9905690, 9905285);
 -- h16icons: an enumeration value in a text box shows its item's title (the enumeration formatter): the date format of the system
