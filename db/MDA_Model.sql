@@ -4384,7 +4384,7 @@ update mdField set Enum_ID = 2907011, DefaultValue = '1' where Field_ID = 290271
 insert into mdMenu (Menu_ID, Parent_ID, App_ID, Menu_No, Menu_Name, Menu_Title, Form_ID, Command_ID, Icon_ID, IsActive) values
   (9914001, 9902370, 9, 1304, 'mdPath_Help', 'Path help', 9902318, 0, 0, 1);
 -- its Edit button opens the chosen path in the form that a path's name opens (mdPath.Edit), the table's form
-update mdTable set RefForm_ID = 9902291 where Table_ID = 2017223;
+update mdTable set RefForm_ID = 9902291, Timestamp = 43225 where Table_ID = 2017223; -- its timestamp stays the one its socket registers
 -- a new software version takes a new Guid as its key (GuidExpr, MDA.Base, as the key field's default)
 insert into mdClass (Class_ID, Assembly_ID, ClassType_ID, ClassName, ClassTitle) values (9914002, 3, 0, 'GuidExpr', 'A new Guid');
 update mdField set DefaultExpr_ID = 9914002 where Field_ID = 9901633;
