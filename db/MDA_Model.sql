@@ -4982,3 +4982,10 @@ private bool Build(FunctionContext e)
     DBCacheService.SetStale(new string[] { "mdFunction" });
     return false;
 }', 1);
+-- r2ctltype (issue 16, rows 9933001-9933999): a control's type in the form editor is picked in the control types' seek form
+-- (mdControlType_Edit.Help, the select form of mdControlType_Edit), which lists the types its parent's containment rules allow
+update mdField set RefTable_Code = 3, RefTable_ID = 171496, RefField_ID = 9905234 where Field_ID = 9905152;
+insert into mdControlContainRule (ControlContainRule_ID, ControlType_ID, SubControlType_ID) values
+  (9933001, 2910021, 2910021), (9933002, 2910021, 2910022), (9933003, 2910021, 14701), (9933004, 2910021, 14702),
+  (9933005, 2910021, 9905060), (9933006, 2910021, 2906016), (9933007, 14701, 2910022), (9933008, 14701, 2906016),
+  (9933009, 14702, 2910022), (9933010, 14702, 2906016);

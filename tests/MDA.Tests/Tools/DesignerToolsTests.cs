@@ -192,6 +192,25 @@ namespace MDA.Tests.Tools
         }
 
         [Fact]
+        public void AControlsTypeIsPickedAmongTheTypesItsParentsContainmentRulesAllow()
+        {
+            // the form editor's control added under the grid of the control types' seek form
+            using (MDEntityClient forms = MDEntityClient.Build("mdForm_Edit"))
+            using (MDEntityClient types = MDEntityClient.Build("mdControlType_Edit_Help"))
+            {
+                forms.Open(new TWhereInfo("Form_ID", TWhereOperator.Equal, 9906176));
+                MDTable controls = forms.GetTable("Control");
+                DataRow control = controls.NewRow(true);
+                control["Parent_ID"] = 9906168;
+                controls.Rows.Add(control);
+                MDField field = controls.Fields["ControlType_ID"];
+                Assert.Equal(types.Define.MainTable.Table_ID, field.TDefine.RefTable.Table_ID);
+                types.Open(field.GetRefCondition(control, true));
+                Assert.Equal(new[] { 2906016, 2910022 }, types.MTable.Select("", "ControlType_ID").Select(r => TConvert.ToInt(r["ControlType_ID"])));
+            }
+        }
+
+        [Fact]
         public void ControlsAndCommandsChangedInTheDesignerShowInTheirFormOnceTheirCacheIsRefreshed()
         {
             // the client has built the form editor and its ancestor before; a control and a command are retitled in the designer's lists
