@@ -142,12 +142,14 @@ namespace Welroren.MDA.Tools
 		
             RecEventContext ctx = e as RecEventContext;
             DataRow[] rows = ctx.Row.Table.Select(string.Format("Control_ID ={0}",Parent_ID));
+            //父控件为祖先界面的控件时, 取界面的控件定义
+            ControlDefine parent = rows.Length > 0 ? null : ControlDefine.GetByID(e["Form_ID"].AsInt, Parent_ID, false);
             //列控件类型
             int ControlType_ID = 0;
             //父控件存在
-            if(rows.Length > 0)
+            if(rows.Length > 0 || parent != null)
             {
-                ControlType_ID = TConvert.ToInt(rows[0]["ControlType_ID"]);
+                ControlType_ID = parent != null ? parent.ControlType_ID : TConvert.ToInt(rows[0]["ControlType_ID"]);
                 Response.WriteLine(""); 
                 Response.Write("<ControlType_ID> in (select SubControlType_ID from mdControlContainRule where ControlType_ID = ");
                 Response.Write(ControlType_ID );

@@ -200,13 +200,16 @@ namespace MDA.Tests.Tools
             {
                 forms.Open(new TWhereInfo("Form_ID", TWhereOperator.Equal, 9906176));
                 MDTable controls = forms.GetTable("Control");
-                DataRow control = controls.NewRow(true);
+                DataRow control = ((DataRowView)controls.DefaultSource.AddNew(true)).Row;
                 control["Parent_ID"] = 9906168;
-                controls.Rows.Add(control);
                 MDField field = controls.Fields["ControlType_ID"];
                 Assert.Equal(types.Define.MainTable.Table_ID, field.TDefine.RefTable.Table_ID);
                 types.Open(field.GetRefCondition(control, true));
                 Assert.Equal(new[] { 2906016, 2910022 }, types.MTable.Select("", "ControlType_ID").Select(r => TConvert.ToInt(r["ControlType_ID"])));
+                // under the layout that the form inherits from its ancestor, a grid too
+                control["Parent_ID"] = 2910102;
+                types.Open(field.GetRefCondition(control, true));
+                Assert.Single(types.MTable.Select("ControlType_ID = 14701"));
             }
         }
 
