@@ -4982,3 +4982,9 @@ private bool Build(FunctionContext e)
     DBCacheService.SetStale(new string[] { "mdFunction" });
     return false;
 }', 1);
+-- r2tree (issue 16): the tables list's Edit opens the current table (its Where names @Table_ID), so it needs the current record:
+-- without one (a path with no tables) the function is cancelled (Function_ParamsCollector) instead of binding its Where to no row
+update mdFunction set Context_Code = 1 where Function_ID = 9901688;
+-- the permissions are fetched again after a save (the main table's Refresh_Code): the functions added to a permission (by Import
+-- or Add functions, which set only the function's id) then show the name and title of their function
+update mdETable set Refresh_Code = 1 where ETable_ID = 9921111;

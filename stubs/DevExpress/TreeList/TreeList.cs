@@ -356,6 +356,8 @@ namespace DevExpress.XtraTreeList
             try { ed.EditValue = focusedNode.GetValue(c); } finally { ed.Properties.UnLockEvents(); }
             ed.IsModified = false;
             ActiveEditor = ed;
+            // a tick goes into the node's row at once (a pop-up's OK ends the rows' edits while its cell is still open)
+            if (ed is CheckEdit) ed.EditValueChanged += (s, e) => { if (ActiveEditor == s) PostEditor(); };
             host.PlaceEditor(ed);
             ShownEditor?.Invoke(this, EventArgs.Empty);
         }

@@ -161,6 +161,19 @@ namespace MDA.Tests.Designer
         }
 
         [Fact]
+        public void TheTableListsEditDoesNothingWhenThePathHasNoTables()
+        {
+            InWorkbench(() =>
+            {
+                FormService.Show("mdTable.List");
+                IBaseMDForm list = System.Windows.Forms.Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == "mdTable.List");
+                list.Entity.GetTable("Table").Open(new TWhereInfo("Table_ID", TWhereOperator.Equal, 149064));
+                ((MDBarManager)list.BarManager).Items["Table_Edit"].PerformClick();
+                Assert.DoesNotContain(System.Windows.Forms.Application.OpenForms.OfType<IBaseMDForm>(), f => f.Define != null && f.Define.Form_Name == "mdTable.Edit");
+            });
+        }
+
+        [Fact]
         public void ATableAddedInTheDesignerIsCreatedInItsDatabaseAndItsEntityFetchesRows()
         {
             string name = NewName("DsgAdd");

@@ -337,7 +337,13 @@ namespace MDA.Tests.Tools
                     paths = Application.OpenForms.OfType<IBaseMDForm>().LastOrDefault(f => f.Define != null && f.Define.Form_Name == "mdPath_TreeHelps");
                     if (paths == null || !paths.AsForm.Visible) return;
                     timer.Stop();
-                    paths.Entity.MTable.Select("Path_ID = 9930030")[0]["IsSelect"] = true;
+                    // the path ticked in the tree's tick column, then OK at once (its cell still open)
+                    MDTreeList tree = (MDTreeList)paths.EditWrappers["PathTree", true].EditItem;
+                    tree.FocusedNode = tree.FindNodeByKeyID(9930030);
+                    tree.FocusedColumn = tree.Columns.ColumnByFieldName("IsSelect");
+                    tree.ShowEditor();
+                    tree.ActiveEditor.IsModified = true;
+                    tree.ActiveEditor.EditValue = true;
                     ((MDBarManager)paths.BarManager).Items["BtnOKMenu"].PerformClick();
                 };
                 timer.Start();
@@ -347,6 +353,8 @@ namespace MDA.Tests.Tools
                 paths.AsForm.Dispose();
                 DataRow path = form.Entity.MTable.Select("Permission_Name = 'Saving'").Last();
                 Assert.True(form.Entity.ApplyUpdate(true));
+                // the function's row in the grid of the permission's functions shows its name and title
+                Assert.Equal("Save the record", form.Entity.GetTable("Select").Rows.Find(9907150)["Function_Title"]);
                 object guard = DBHelper.ExecuteScalar(db, "select Permission_ID from mdFunction where Function_ID = {0}", 9907150);
                 using (TConnection users = ConnectionService.GetConnection(10))
                     Assert.Equal(path["Permission_ID"], DBHelper.ExecuteScalar(users, "select Parent_ID from mymda_Permission where Permission_ID = {0}", guard));
