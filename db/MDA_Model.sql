@@ -4988,3 +4988,9 @@ insert into mdControlContainRule (ControlContainRule_ID, ControlType_ID, SubCont
   (9933001, 2910021, 2910021), (9933002, 2910021, 2910022), (9933003, 2910021, 14701), (9933004, 2910021, 14702),
   (9933005, 2910021, 9905060), (9933006, 2910021, 2906016), (9933007, 14701, 2910022), (9933008, 14701, 2906016),
   (9933009, 14702, 2910022), (9933010, 14702, 2906016);
+-- r2tree (issue 16): the tables list's Edit opens the current table (its Where names @Table_ID), so it needs the current record:
+-- without one (a path with no tables) the function is cancelled (Function_ParamsCollector) instead of binding its Where to no row
+update mdFunction set Context_Code = 1 where Function_ID = 9901688;
+-- the permissions are fetched again after a save (the main table's Refresh_Code): the functions added to a permission (by Import
+-- or Add functions, which set only the function's id) then show the name and title of their function
+update mdETable set Refresh_Code = 1 where ETable_ID = 9921111;
