@@ -4994,3 +4994,10 @@ update mdFunction set Context_Code = 1 where Function_ID = 9901688;
 -- the permissions are fetched again after a save (the main table's Refresh_Code): the functions added to a permission (by Import
 -- or Add functions, which set only the function's id) then show the name and title of their function
 update mdETable set Refresh_Code = 1 where ETable_ID = 9921111;
+-- r3ctx (issue 15/16): the designer functions that read the current record (an opener whose Where names an @field of it, or a
+-- dialog that copies it) need it: without one (an empty list) they are cancelled instead of failing (Object reference not set,
+-- or the table has no current record): Edit of atoms, entities, enums and forms, Fields and Atoms of an enum, Duplicate of
+-- tables, entities and forms, Open the form and Menus of the form, the table's Tables of the interface and References, and
+-- the Controls of a field
+update mdFunction set Context_Code = 1 where Function_ID in (9901775, 9901739, 9901782, 9901783, 9901785, 9907006, 9901685, 9901734,
+  9907002, 9907003, 9907005, 9901703, 9901706, 9901705);

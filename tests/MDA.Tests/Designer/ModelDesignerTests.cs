@@ -160,16 +160,23 @@ namespace MDA.Tests.Designer
             });
         }
 
-        [Fact]
-        public void TheTableListsEditDoesNothingWhenThePathHasNoTables()
+        [Theory]
+        [InlineData("mdTable.List", "Table_Edit")]
+        [InlineData("mdTable.List", "Duplicate")]
+        [InlineData("mdTable.Edit", "Field_Controls")]
+        [InlineData("mdEntity.List", "Table_Edit")]
+        [InlineData("mdForm.List", "Form_Edit")]
+        public void AFunctionOfTheCurrentRecordDoesNothingOnAnEmptyList(string form, string function)
         {
             InWorkbench(() =>
             {
-                FormService.Show("mdTable.List");
-                IBaseMDForm list = System.Windows.Forms.Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == "mdTable.List");
-                list.Entity.GetTable("Table").Open(new TWhereInfo("Table_ID", TWhereOperator.Equal, 149064));
-                ((MDBarManager)list.BarManager).Items["Table_Edit"].PerformClick();
-                Assert.DoesNotContain(System.Windows.Forms.Application.OpenForms.OfType<IBaseMDForm>(), f => f.Define != null && f.Define.Form_Name == "mdTable.Edit");
+                FormService.Show(form);
+                IBaseMDForm list = System.Windows.Forms.Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == form);
+                // an empty list: no row of the form's main table (so none of its details either)
+                list.Entity.Open(new TWhereInfo(list.Entity.MTable.TDefine.IDField.Field_Name, TWhereOperator.Equal, -1));
+                int forms = System.Windows.Forms.Application.OpenForms.Count;
+                ((MDBarManager)list.BarManager).Items[function].PerformClick();
+                Assert.Equal(forms, System.Windows.Forms.Application.OpenForms.Count);
             });
         }
 
