@@ -2,7 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using System.Data.OleDb;
+using System.Configuration;
+using System.Data.Common;
 using System.Data;
 using Welroren.MDA.Utils;
 using System.IO;
@@ -16,12 +17,24 @@ namespace Welroren.MDA.Base
     public class OleDBManageExcel
     {
         private string FileName;
-        private OleDbConnection conn = null;
+        private DbConnection conn = null;
+        /// <summary>
+        /// Excel 的 ADO.NET 提供者：appSettings 的 ExcelProvider，未指定时为 System.Data.OleDb
+        /// </summary>
+        static string ExcelProviderName
+        {
+            get
+            {
+                string setting = ConfigurationManager.AppSettings["ExcelProvider"];
+                return string.IsNullOrEmpty(setting) ? "System.Data.OleDb" : setting;
+            }
+        }
         public OleDBManageExcel(string FileName, bool IsRead)
         {
             this.FileName = FileName;
-            conn = new OleDbConnection(string.Format("Provider=Microsoft.Jet.OLEDB.4.0;Data Source={0};Extended Properties='Excel 8.0;HDR=Yes;IMEX={1}'", 
-                FileName, IsRead ? 1 : 0));
+            conn = DbProviderFactories.GetFactory(ExcelProviderName).CreateConnection();
+            conn.ConnectionString = string.Format("Provider=Microsoft.Jet.OLEDB.4.0;Data Source={0};Extended Properties='Excel 8.0;HDR=Yes;IMEX={1}'", 
+                FileName, IsRead ? 1 : 0);
         }
 
         /// <summary>
@@ -35,7 +48,7 @@ namespace Welroren.MDA.Base
             conn.Open();
             try
             {
-                DataTable dt = conn.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, new object[] { null, null, null, "TABLE" });
+                DataTable dt = conn.GetSchema("Tables", new string[] { null, null, null, "TABLE" });
                 if (dt == null || dt.Rows.Count == 0)
                 {
                     LoggingService.Error("Could not get sheet names");
@@ -47,7 +60,7 @@ namespace Welroren.MDA.Base
                     if (strSheet.EndsWith("$"))//忽略上标记
                         continue;
                     //取得Shee的字段
-                    DataTable dr2 = conn.GetOleDbSchemaTable(OleDbSchemaGuid.Columns, new object[] { null, null, strSheet, null });
+                    DataTable dr2 = conn.GetSchema("Columns", new string[] { null, null, strSheet, null });
                     List<string> ColList = new List<string>();
                     for (int i = 0; i < dr2.Rows.Count; i++)
                     {
@@ -74,7 +87,7 @@ namespace Welroren.MDA.Base
                 fieldlist.Add(string.Format("[{0}] VarChar", s));
             }
             string createTable = string.Format("CREATE TABLE {0} ({1})", SheetName, TStringHelper.Merge(fieldlist));
-            OleDbCommand cmd = new OleDbCommand(createTable, conn);
+            DbCommand cmd = CreateCommand(createTable);
             conn.Open();
             try
             {
@@ -94,7 +107,7 @@ namespace Welroren.MDA.Base
         /// <param name="Values">插入的值</param>
         public void BatchInsertData(string SheetName, string[] Fields, object[,] Values)
         {
-            OleDbCommand cmd = new OleDbCommand(string.Empty, conn);
+            DbCommand cmd = CreateCommand(string.Empty);
             conn.Open();
             try
             {
@@ -114,6 +127,12 @@ namespace Welroren.MDA.Base
             {
                 conn.Close();
             }
+        }
+        private DbCommand CreateCommand(string Sql)
+        {
+            DbCommand cmd = conn.CreateCommand();
+            cmd.CommandText = Sql;
+            return cmd;
         }
         /// <summary>
         /// 获取插入语句
@@ -173,7 +192,7 @@ namespace Welroren.MDA.Base
         public void InsertData(string SheetName, Dictionary<string, Object> Values)
         {
             string insert = GetInsertSql(SheetName, Values.Keys.ToArray(), Values.Values.ToArray());
-            OleDbCommand cmd = new OleDbCommand(insert, conn);
+            DbCommand cmd = CreateCommand(insert);
             conn.Open();
             try
             {

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using MDA.Startup;
@@ -337,6 +338,34 @@ namespace MDA.Tests.MyApp
                 Assert.Equal(16m, TConvert.ToDecimal(bill.MTable.DefaultSource.Row["Amount"]));
                 Assert.Equal(2, bill.GetTable("OrderDetails_Edit").DefaultSource.Count);
             }
+        }
+
+        [Fact]
+        public void TheExportToExcelWritesASheetPerTableWithTheFieldsTitlesAndTheRows()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xls");
+            using (MDEntityClient bill = MDEntityClient.Build("OrderBills_Edit"))
+            {
+                bill.Open(new TWhereInfo("BillNo", TWhereOperator.Equal, "B0001"));
+                // as the exporter's Confirm: each table with all its fields, structure and data of all the rows
+                var tables = bill.Tables.Cast<MDTable>().Select(t => new ExportTableDefine(t.Define)).ToList();
+                tables.ForEach(t => t.ETableDefine.Fields.ForEach(t.Fields.Add));
+                Assert.True(new DataExportManager(new DataExportArgs(DataExportOption.ExportStructureAndData, ExportRecordRange.DataSource, file, tables),
+                    ExportStyle.Excel, bill).Export());
+                using (FileStream stream = File.OpenRead(file))
+                {
+                    var workbook = new NPOI.HSSF.UserModel.HSSFWorkbook(stream);
+                    foreach (MDTable table in bill.Tables)
+                    {
+                        NPOI.SS.UserModel.ISheet sheet = workbook.GetSheet(table.Define.Title);
+                        Assert.Equal(table.Define.Fields.Select(f => f.Define.Title), sheet.GetRow(0).Cells.Select(c => c.StringCellValue));
+                        Assert.Equal(table.Rows.Cast<DataRow>().Select(r => table.Define.Fields.Select(f => table.GetField(f.Define.Name).AsText(r))),
+                            Enumerable.Range(1, sheet.LastRowNum).Select(i => sheet.GetRow(i).Cells.Select(c => c.StringCellValue)));
+                    }
+                    Assert.Equal(2, workbook.GetSheet("Order details").LastRowNum);
+                }
+            }
+            File.Delete(file);
         }
 
         [Fact]
