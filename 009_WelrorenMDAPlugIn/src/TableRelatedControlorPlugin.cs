@@ -119,7 +119,10 @@ namespace Welroren.MDA.PlugIn
                 return;
             }
             if (ownerSource.Row == null)
+            {
+                relatedTable.DefaultSource.SetFilter(filterName, "false"); // no master row: no detail rows shown until the child opens again
                 return;
+            }
             // Unsaved child changes are saved before the child table is closed and reloaded.
             if (relatedTable.HasChanges())
                 relatedTable.Entity.ApplyUpdate();

@@ -403,7 +403,7 @@ namespace DevExpress.XtraGrid.Views.Base
 
         public int GetRowHandle(int dataSourceIndex) => dataSourceIndex >= 0 && dataSourceIndex < handleOfIndex.Length ? handleOfIndex[dataSourceIndex] : GridControl.InvalidRowHandle;
         public int GetDataSourceRowIndex(int rowHandle) => IsDataRow(rowHandle) ? rows[rowHandle] : -1;
-        public object GetRow(int rowHandle) { int i = GetDataSourceRowIndex(rowHandle); return i < 0 || list == null ? null : list[i]; }
+        public object GetRow(int rowHandle) { int i = GetDataSourceRowIndex(rowHandle); return i < 0 || i >= ListCount ? null : list[i]; }
         public DataRow GetDataRow(int rowHandle) { var r = GetRow(rowHandle); return r as DataRow ?? (r as DataRowView)?.Row; }
         public DataRow GetFocusedDataRow() => GetDataRow(focusedRowHandle);
         public int GetVisibleIndex(int rowHandle) => visibleIndexOf.TryGetValue(rowHandle, out int i) ? i : -1;

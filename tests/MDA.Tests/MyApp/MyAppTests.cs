@@ -232,6 +232,28 @@ namespace MDA.Tests.MyApp
         }
 
         [Fact]
+        public void TheProductsGridFollowsItsRowsWhenTheLastIsDeletedInItsEditorOrTheQueryFindsNoGroup()
+        {
+            InTheWorkbench(() =>
+            {
+                IBaseMDForm products = Show("Products_Edit");
+                TBindSource items = products.Entity.GetTable("Products_Edit").DefaultSource;
+                var view = ((MDGridControl)products.EditWrappers["ProductsGrid", true].EditItem).MainView;
+                view.FocusedRowHandle = view.RowCount - 1;
+                view.ShowEditor();
+                Assert.True(items.Delete(false)); // Record > Delete, Yes
+                Assert.Equal(items.Count, view.RowCount);
+                products.Entity.CancelUpdate();
+                MDTable groups = products.Entity.MTable; // Query, Name like zzz%
+                groups.QryInfo = new TWhereInfo("Name", TWhereOperator.Like, "zzz%");
+                groups.Close();
+                groups.Open();
+                Assert.Equal(0, groups.DefaultSource.Count);
+                Assert.Equal(0, view.RowCount);
+            });
+        }
+
+        [Fact]
         public void TheErrorsOfAFailedSaveAreListedInTheErrorWindow()
         {
             InTheWorkbench(() =>
