@@ -271,8 +271,9 @@ namespace DevExpress.XtraGrid.Views.Base
         void List_ListChanged(object sender, ListChangedEventArgs e)
         {
             // the list ended the edit of the row the view edits (its binding source's EndEdit, as an entity's save does): the editor's
-            // value goes into the row first (the save's end of the rows' edits takes it), then the view's edit of the row is over
-            object edited = editingItem ?? (ActiveEditor != null ? GetRow(focusedRowHandle) : null);
+            // value goes into the row first (the save's end of the rows' edits takes it), then the view's edit of the row is over; a
+            // value written into a row the view does not edit (ItemChanged) leaves the editor that shows the row open
+            object edited = editingItem ?? (ActiveEditor != null && e.ListChangedType != ListChangedType.ItemChanged ? GetRow(focusedRowHandle) : null);
             if (edited is DataRowView editedRow && !editedRow.IsEdit && !editedRow.IsNew
                 && (e.ListChangedType == ListChangedType.Reset || e.NewIndex == GetDataSourceRowIndex(focusedRowHandle)))
             {

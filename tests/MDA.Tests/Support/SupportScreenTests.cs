@@ -123,6 +123,26 @@ namespace MDA.Tests.Support
         }
 
         [Fact]
+        public void ARoleTickedInTheGridIsTickedInItsRowWithTheTickStillInItsEditor()
+        {
+            InWorkbench(() =>
+            {
+                FormService.Show("mymda_UserRole_Assign");
+                IBaseMDForm form = Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == "mymda_UserRole_Assign");
+                IEditWrapper roles = form.EditWrappers["RoleListEx", true];
+                string field = ((Welroren.MDA.PlugIn.SimpleCheckedPlugin)roles.AsType(typeof(Welroren.MDA.PlugIn.SimpleCheckedPlugin), false)).FieldName;
+                var view = ((MDGridControl)roles.EditItem).MainView;
+                view.FocusedRowHandle = view.RowCount - 1; // a click on the tick of the last role
+                view.FocusedColumn = view.Columns.ColumnByFieldName(field);
+                bool ticked = TConvert.ToBoolean(view.GetRowCellValue(view.FocusedRowHandle, field));
+                view.ShowEditor();
+                Assert.Equal(!ticked, TConvert.ToBoolean(view.GetRowCellValue(view.FocusedRowHandle, field)));
+                Assert.NotNull(view.ActiveEditor);
+                form.Entity.CancelUpdate();
+            });
+        }
+
+        [Fact]
         public void TickingPreferredOnTheFormatsScreenMakesThatFormatTheOnePreferred()
         {
             InWorkbench(() =>
