@@ -409,10 +409,10 @@ namespace DevExpress.XtraTreeList
             if (focused && c == focusedColumn && OptionsSelection.EnableAppearanceFocusedCell) src.Add(a.FocusedCell);
             if (focused) src.Add(a.FocusedRow);
             if (selected) src.Add(a.SelectedRow);
+            if (focused) src.Add(d.FocusedRow); else if (selected) src.Add(d.SelectedRow);
             if (OptionsView.EnableAppearanceEvenRow && visibleIndex % 2 == 0) src.Add(a.EvenRow);
             if (OptionsView.EnableAppearanceOddRow && visibleIndex % 2 == 1) src.Add(a.OddRow);
             src.Add(c.AppearanceCell); src.Add(a.Row);
-            if (focused) src.Add(d.FocusedRow); else if (selected) src.Add(d.SelectedRow);
             src.Add(d.Row);
             return XtraGrid.Views.Base.BaseViewPainter.Merge(src, Font);
         }
