@@ -33,7 +33,7 @@ namespace Welroren.MDA.Tools
             {
                 Welroren.MDA.PlugIn.TableCacheRefresh_Func __plugin = new Welroren.MDA.PlugIn.TableCacheRefresh_Func(func);
                 __plugin.Owner = func;
-                __plugin.TableNames = new string[]{"mdTable"};
+                __plugin.TableNames = new string[]{"mdTable","mdField"};
                 __plugin.Options = Welroren.MDA.PlugIn.FuncExecutorOption.Always;
                 func.AddPlugin(23, __plugin);
             }

@@ -70,6 +70,7 @@ namespace Welroren.MDA.Base
 		{
 			FormDefine.Provider.Clear();
 			EntityDefine.Provider.Clear();
+			TableDefine.Provider.Clear();
             DBCacheService.SetStale("mdObject");
             DBCacheService.SetStale("mdPluginHost");
 		}

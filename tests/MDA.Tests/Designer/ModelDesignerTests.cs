@@ -74,8 +74,9 @@ namespace MDA.Tests.Designer
             return Assert.Single(entity.MTable.Rows.Cast<DataRow>());
         }
 
-        /// <summary>A table of the session's app with an id key, a name and a timestamp, added through the designer's add dialog.</summary>
-        private static int AddTable(string name)
+        /// <summary>A table of the session's app with an id key, a name and a timestamp, added through the designer's add dialog (its OK
+        /// on the client, with the box's socket, or its server part alone).</summary>
+        private static int AddTable(string name, bool byTheBox = false)
         {
             using (MDEntityClient add = MDEntityClient.Build("mdTable_Add"))
             {
@@ -86,7 +87,24 @@ namespace MDA.Tests.Designer
                 AddDetail(fields, table, "Field_No", 3, "Field_Name", "Timestamp", "Field_Title", "Timestamp", "Atom_ID", 263);
                 Assert.True(add.ApplyUpdate(true));
                 int id = (int)add.MTable.Rows[0]["Table_ID"];
-                RunOnServer(add, "Confirm", "Table_ID", id);
+                if (!byTheBox)
+                    RunOnServer(add, "Confirm", "Table_ID", id);
+                else
+                    using (IBaseMDForm box = FormService.Build(FormDefine.GetByName("mdTable.Add", true), false, add))
+                    using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 })
+                    {
+                        // the box shows modally: its OK, then it is closed
+                        bool confirmed = false;
+                        timer.Tick += (s, e) =>
+                        {
+                            timer.Stop();
+                            confirmed = add.Funcs["Confirm", true].Execute(add, new FunctionClientContext());
+                            box.AsForm.Close();
+                        };
+                        timer.Start();
+                        FormService.Show(box);
+                        Assert.True(confirmed);
+                    }
                 return id;
             }
         }
@@ -194,6 +212,21 @@ namespace MDA.Tests.Designer
             }
             using (MDEntityClient entity = MDEntityClient.BuildByTable(name, false))
                 Assert.Equal("one", Single(entity, "ID", 1)["Name"]);
+        }
+
+        [Fact]
+        public void ATableAddedInTheDesignerHasItsFieldsInTheSameLogin()
+        {
+            // the New table box's OK makes the cached model tables stale, so the new table's definition is read with its fields
+            int added = 0;
+            InWorkbench(() => added = AddTable(NewName("DsgNew"), true));
+            Assert.Equal(3, TableDefine.GetByID(added, true).Fields.Count);
+            // a table's definition read before its fields reached the cache is read again when they do (Table caches: Refresh of mdField)
+            int table = AddTable(NewName("DsgRfa"));
+            Stale("mdTable");
+            TableDefine.GetByID(table, true);
+            DBCacheService.Refresh("mdField");
+            Assert.Equal(3, TableDefine.GetByID(table, true).Fields.Count);
         }
 
         [Fact]
