@@ -75,7 +75,8 @@ namespace Welroren.MDA.Tools
 			ScriptDefine script = new ScriptDefine(record);
 			scripts.Add(script);
 			compiler.Compile(scripts);
-			HintService.HintInfo(String.Format("编译 {0} 成功",script.ClassName));
+			if (compiler.ResultAssembly != null)
+				HintService.HintInfo(String.Format("编译 {0} 成功",script.ClassName));
 			
 			return false;
 		}

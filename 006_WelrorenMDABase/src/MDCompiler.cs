@@ -529,14 +529,14 @@ EndGlobal
             }
             // Loaded from the output file rather than taken from result.CompiledAssembly, so every
             // file build returns the DLL on disk.
-            return Assembly.LoadFile(sln + ".dll");
+            return ResultAssembly = Assembly.LoadFile(sln + ".dll");
         }
 
         /// <summary>
         /// Lists each non-warning error as file name, line and text under a heading naming e. It
         /// throws when throwError is set or when not running on the client; on the client it asks
-        /// the user, throwing only if they decline, and otherwise returns normally. It returns at
-        /// once when the result holds no errors.
+        /// the user whether to go on with the version compiled before, throwing only if they decline,
+        /// and otherwise returns normally. It returns at once when the result holds no errors.
         /// </summary>
         public void ThrowErrors(CompilerResults result, string e, bool throwError)
         {
@@ -557,7 +557,7 @@ EndGlobal
             }
             else
             {
-                if (!MessageService.AskQuestion(rtn.ToString()))
+                if (!MessageService.AskQuestion(rtn.ToString() + "Go on with the version compiled before?"))
                     throw new MDAException(rtn.ToString());
             }
         }

@@ -26,6 +26,12 @@ namespace MDA.Tests.Designer
         /// <summary>Runs a job during which each modal window that it shows (a question) is answered No.</summary>
         protected static void AnsweringNo(Action answered, Action job)
         {
+            Answering(DialogResult.No, answered, job);
+        }
+
+        /// <summary>Runs a job during which each modal window that it shows (a question) is given the answer.</summary>
+        protected static void Answering(DialogResult answer, Action answered, Action job)
+        {
             using (Timer timer = new Timer { Interval = 100 })
             {
                 timer.Tick += (s, e) =>
@@ -33,7 +39,7 @@ namespace MDA.Tests.Designer
                     foreach (Form form in Application.OpenForms)
                         if (form.Modal)
                         {
-                            form.DialogResult = DialogResult.No;
+                            form.DialogResult = answer;
                             answered();
                             return;
                         }

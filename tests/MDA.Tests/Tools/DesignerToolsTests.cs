@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using MDA.Tests.Designer;
 using MDA.Tests.Server;
 using Welroren.MDA.Base;
+using Welroren.MDA.Core;
 using Welroren.MDA.Forms;
 using Welroren.MDA.Utils;
 using Xunit;
@@ -18,8 +19,13 @@ namespace MDA.Tests.Tools
     /// entities as their forms use them.
     /// </summary>
     [Collection("Server")]
-    public class DesignerToolsTests : DesignerClient
+    public class DesignerToolsTests : DesignerClient, IHintServiceImplement
     {
+        private readonly System.Collections.Generic.List<string> hints = new System.Collections.Generic.List<string>();
+        public void HintInfo(string msg) { hints.Add(msg); }
+        public void CloseHint() { }
+        public void ShowTitle(string msg) { }
+
         /// <summary>A row typed into the empty table of an entity.</summary>
         private static DataRow Add(MDEntityClient entity, string table, params object[] values)
         {
@@ -47,6 +53,16 @@ namespace MDA.Tests.Tools
                 row["ScriptText"] = "public class ToolsClass { public int Value() { return undefinedName; } }";
                 MDAException error = Assert.Throws<MDAException>(() => AnsweringNo(() => { }, () => classes.ExecuteFunction("Compile", new FunctionClientContext())));
                 Assert.Matches(@"File: ToolsClass\.cs, Line: \d+, Error: .*undefinedName", error.Message);
+                // Yes goes on with the version compiled before (the assembly's, compiled when the class's Check loads it, telling that
+                // the class is not in it yet): no success is reported
+                IHintServiceImplement before = HintService.Register(this);
+                Answering(DialogResult.Yes, () => { }, () =>
+                {
+                    classes.ExecuteFunction("Check", new FunctionClientContext());
+                    classes.ExecuteFunction("Compile", new FunctionClientContext());
+                });
+                HintService.Register(before);
+                Assert.Empty(hints);
             }
         }
 
