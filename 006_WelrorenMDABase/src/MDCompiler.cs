@@ -557,7 +557,7 @@ EndGlobal
             }
             else
             {
-                if (!MessageService.AskQuestion(rtn.ToString() + "Go on with the version compiled before?"))
+                if (!MessageService.AskQuestion(rtn.ToString() + "是否继续使用之前编译的版本？"))
                     throw new MDAException(rtn.ToString());
             }
         }
