@@ -9,7 +9,7 @@ namespace Welroren.MDA.Base
 {
     internal class CompileAccessorFromCache : Welroren.MDA.Base.ICompileAccessor
     {
-        private const string mdScript_GetOwnerByAssembly_ID = "\r\nselect x.Obj_ID as Owner_ID, x.MDClass_Code \r\nfrom mdPluginHost x inner join mdApp y on x.App_ID = y.App_ID\r\n";
+        private const string mdScript_GetOwnerByAssembly_ID = "\r\nselect x.Obj_ID as Owner_ID, x.MDClass_Code \r\nfrom mdPluginHost x inner join mdApp y on x.App_ID = y.App_ID\r\nwhere y.{0} = {{0}}";
 
         private const string mdAssembly_LoadScript = @"select * from mdClass where Assembly_ID = {0} and ClassType_ID not in (44,45,46,47,51,52,53,54,55,56);";
 
@@ -36,7 +36,7 @@ namespace Welroren.MDA.Base
             var Script = string.Format(mdScript_GetOwnerByAssembly_ID, IsForClient ? "ClientDll_ID" : "ServerDll_ID");
             var fieldName_list = new string[] { "mdPluginHost", "mdApp" };
             Welroren.MDA.Utils.TConnection Connection = DBCacheService.GetConnnection((int)ConnectionType.CentralDB, fieldName_list);
-            DataTable dt = DBHelper.ExecuteTable(Connection, Script);
+            DataTable dt = DBHelper.ExecuteTable(Connection, Script, AssemblyID);
             
             var result = new List<int>();
             foreach (DataRow dr in dt.Rows)

@@ -1,4 +1,5 @@
 using System;
+using System.Net;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 
@@ -16,6 +17,8 @@ namespace Welroren.MDA.Utils
             SBinding.SendTimeout = new TimeSpan(0, 30, 0);
             SBinding.OpenTimeout = new TimeSpan(0, 30, 0);
             SBinding.ReceiveTimeout = new TimeSpan(0, 30, 0);
+            //the server (Mono's HttpListener) closes a connection idle for 15 s, losing a call sent on it as it closes: the client closes its idle connections first
+            ServicePointManager.MaxServicePointIdleTime = 10000;
         }
         public static System.ServiceModel.Channels.Binding SBinding { get; private set; }
         public static string ServiceURL { get; private set; }

@@ -4,6 +4,9 @@ using System.Configuration;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.ServiceModel;
+using System.Threading;
 using Welroren.MDA.Base;
 using Welroren.MDA.Forms;
 using Welroren.MDA.Utils;
@@ -131,6 +134,36 @@ namespace MDA.Tests.Server
                 Assert.True((int)bill["ID"] > 0);
                 Assert.Equal(new[] { 7m, 24m }, bill.GetChildRows(entity.DTable.MasterRelation).Select(r => (decimal)r["SubTotal"]).OrderBy(v => v));
             }
+        }
+
+        [Fact]
+        public void TheCompilePortalGivesTheHostsOfTheAppsOfAnAssemblyAndTheServersMessage()
+        {
+            using (ICompilePortal portal = new ProxyBuild<ICompilePortal>("CompilePortal").GetProxyService())
+            {
+                // MDA.Support (32) is app 3's client library, MyApp.Server (10900001) app 10's server library
+                List<int> support = portal.GetPluginHostIDs(client.SessionID, 32, true);
+                List<int> myApp = portal.GetPluginHostIDs(client.SessionID, 10900001, false);
+                Assert.NotEmpty(support);
+                Assert.NotEmpty(myApp);
+                Assert.Empty(support.Intersect(myApp));
+                Assert.Empty(portal.GetPluginHostIDs(client.SessionID, 32, false));
+
+                // an MDAException of the service (a session unknown) reaches the client with its message
+                FaultException refused = Assert.ThrowsAny<FaultException>(() => portal.GetPluginHostIDs(Guid.Empty, 32, true));
+                Assert.Contains(Guid.Empty.ToString(), refused.Message);
+            }
+        }
+
+        [Fact]
+        public void TheClientClosesAnIdleConnectionBeforeTheServerDoes()
+        {
+            // the server closes a connection idle for 15 s; a call sent on it as it closed was lost
+            client.KeepLive();
+            ServicePoint point = ServicePointManager.FindServicePoint(new Uri(server.Url));
+            Assert.NotEqual(0, point.CurrentConnections);
+            Thread.Sleep(12000);
+            Assert.Equal(0, point.CurrentConnections);
         }
 
         [Fact]
