@@ -109,8 +109,10 @@ namespace MDA.Tests.Startup
                 using (Program.Login(Switches("-p=admin")))
                 {
                     Assert.True(ClientUpdate.Update(client) > 0);
-                    foreach (string file in new[] { "MDA.Base.dll", "MDA.Service.exe.config" })
+                    foreach (string file in new[] { "MDA.Base.dll", "MDA.Startup.exe.config" })
                         Assert.Equal(File.ReadAllBytes(Path.Combine(server.InstallPath, "Bin", file)), File.ReadAllBytes(Path.Combine(client, "Bin", file)));
+                    // the server's settings stay the server's
+                    Assert.False(File.Exists(Path.Combine(client, "Bin", "MDA.Service.exe.config")));
                     Assert.Equal(0, ClientUpdate.Update(client));
                 }
             }
