@@ -336,6 +336,8 @@ namespace Welroren.MDA.Base
                 di.Create();
 
              File.WriteAllBytes(Path.Combine(dirPath, file.Name + ".deploy"), compressFile);
+             //the .deploy keeps the packed file's time, which the server upgrader compares (a copied file keeps it already)
+             File.SetLastWriteTime(Path.Combine(dirPath, file.Name + ".deploy"), file.LastWriteTime);
           }
        }
       

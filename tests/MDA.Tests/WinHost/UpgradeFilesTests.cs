@@ -31,6 +31,14 @@ namespace MDA.Tests.WinHost
                 TZip.Decompress2Bytes(download.GetFileBytes(dll.FileName, dll.PathName, 1)));
         }
 
+        /// <summary>Run right after the server files are built, the upgrader finds nothing to update.</summary>
+        [Fact]
+        public void TheUpgraderKeepsTheFilesJustPacked()
+        {
+            new DownloadServices().CompressServerFiles();
+            Assert.Empty(Welroren.MDA.HostStartup.Startup.UpgradeFiles(PathService.InstallPath));
+        }
+
         /// <summary>The upgrader unpacks a built server file over an older install file and keeps a newer one.</summary>
         [Fact]
         public void TheUpgraderCopiesANewerFileOverAnOlderOne()
