@@ -77,20 +77,23 @@ namespace MDA.Tests.Startup
                     Assert.Contains("Main section", MDStatusBar.LoginSection.Caption);
                     Assert.Equal(server.Url, MDStatusBar.DatabaseInfo.Caption);
 
-                    // Help -> About opens (modal) the form that the workbench's socket names for it
-                    bool opened = false;
+                    // Help -> About opens (modal) the form that the workbench's socket names for it, which lists the apps
+                    string[] columns = null, titles = null;
                     var timer = new System.Windows.Forms.Timer { Interval = 200 };
                     timer.Tick += delegate
                     {
                         IBaseMDForm form = Application.OpenForms.OfType<IBaseMDForm>().FirstOrDefault(f => f.Define != null && f.Define.Form_Name == "mdApp_About");
                         if (form == null || !form.AsForm.Visible) return;
                         timer.Stop();
-                        opened = true;
+                        var apps = (DevExpress.XtraGrid.Views.Base.ColumnView)((MDGridControl)form.EditWrappers["AppGrid", true].EditItem).MainView;
+                        columns = apps.Columns.Cast<DevExpress.XtraGrid.Columns.GridColumn>().Select(c => c.FieldName).ToArray();
+                        titles = Enumerable.Range(0, apps.RowCount).Select(i => (string)apps.GetRowCellValue(i, "App_Title")).ToArray();
                         form.AsForm.Close();
                     };
                     timer.Start();
                     bars.Items["AboutSystem"].PerformClick();
-                    Assert.True(opened);
+                    Assert.Equal(new[] { "App_ID", "App_Name", "App_Title", "Timestamp" }, columns);
+                    Assert.Contains("MyApp", titles);
                 }
             }
             finally
