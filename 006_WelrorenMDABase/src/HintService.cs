@@ -37,6 +37,12 @@ namespace Welroren.MDA.Core
                 LoggingService.Info(msg);
         }
 
+        public static void CloseHint()
+        {
+            if (FImplement != null)
+                FImplement.CloseHint();
+        }
+
         public static void ShowTitle(string msg)
         {
             if (FImplement != null)

@@ -17,6 +17,7 @@ using Welroren.MDA.Utils;
 		private const TextFormatFlags format = TextFormatFlags.WordBreak | TextFormatFlags.VerticalCenter;
 		private const int SW_SHOWNA = 8;
 
+		private readonly System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 5000 };
 		private int oldHeight;
 		private int oldWidth;
 
@@ -81,6 +82,7 @@ using Welroren.MDA.Utils;
             this.Left = Screen.PrimaryScreen.WorkingArea.Width - this.Width;
 			this.Top = 0;
 			this.TopMost = true;
+			closer.Tick += delegate { closer.Stop(); CloseHint(); };
 			CreateHandle();
 		}
 
@@ -129,6 +131,7 @@ using Welroren.MDA.Utils;
                 this.Height = oldHeight;
             WinProc.ShowWindow(this.Handle, SW_SHOWNA);
             this.Update();
+            closer.Stop(); closer.Start();
         }
 
         private void AdjWidth(int width)

@@ -365,12 +365,18 @@ namespace MDA.Tests.MyApp
         }
 
         [Fact]
-        public void AHintOfTheWorkbenchShowsInTheHintWindow()
+        public void AHintOfTheWorkbenchShowsInTheHintWindowUntilClosedOrForAFewSeconds()
         {
             InTheWorkbench(() =>
             {
                 HintService.HintInfo("3记录");
                 Assert.True(HintForm.Hinting);
+                HintService.CloseHint();
+                Assert.False(HintForm.Hinting);
+                HintService.HintInfo("3记录");
+                for (DateTime end = DateTime.Now.AddSeconds(10); HintForm.Hinting && DateTime.Now < end; System.Threading.Thread.Sleep(100))
+                    Application.DoEvents();
+                Assert.False(HintForm.Hinting);
             });
         }
 
