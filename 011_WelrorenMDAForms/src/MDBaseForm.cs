@@ -58,6 +58,11 @@ namespace Welroren.MDA.Forms
         /// <param name="disposing"></param>
         protected override void Dispose(bool disposing)
         {
+            if (!disposing)
+            {
+                base.Dispose(disposing);
+                return;
+            }
             var barManager = BarManager as MDBarManager;
             if (barManager != null)
                 barManager.Dispose();

@@ -365,6 +365,23 @@ namespace MDA.Tests.MyApp
         }
 
         [Fact]
+        public void AFormFinalizedLeavesItsEntityAndEditorsAlone()
+        {
+            InTheWorkbench(() =>
+            {
+                IBaseMDForm form = Show("Sample1");
+                MDEntityClient entity = form.Entity;
+                int editors = form.EditWrappers.Count;
+                // as the finalizer calls it (those objects may be finalized before it, on another thread)
+                typeof(Form).GetMethod("Dispose", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null, new[] { typeof(bool) }, null)
+                    .Invoke(form, new object[] { false });
+                Assert.Same(entity, form.Entity);
+                Assert.Equal(editors, form.EditWrappers.Count);
+                form.AsForm.Close();
+            });
+        }
+
+        [Fact]
         public void AHintOfTheWorkbenchShowsInTheHintWindowUntilClosedOrForAFewSeconds()
         {
             InTheWorkbench(() =>
