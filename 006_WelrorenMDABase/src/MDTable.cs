@@ -1015,7 +1015,8 @@ namespace Welroren.MDA.Base
         public void MergeDelta(DataSet refreshData)
         {
             DataTable data = refreshData == null || !refreshData.Tables.Contains(TableName) ? null : refreshData.Tables[TableName];
-            if (data == null)
+            // a table without a key (as an option table's one row) finds none of its rows in the data: merged, they would be added again
+            if (data == null || PrimaryKey.Length == 0)
                 return;
             if (PrimaryKey.Length == 1 && data.Columns.Contains(PrimaryKey[0].ColumnName))
             {

@@ -174,6 +174,30 @@ namespace MDA.Tests.Support
         }
 
         [Fact]
+        public void AnEmptyCompanyNameIsRefusedWithItsMessageAndANameTypedAfterIsSaved()
+        {
+            string name = "Company " + System.DateTime.Now.Ticks;
+            InWorkbench(() =>
+            {
+                FormService.Show("Option_CompanyInfo");
+                IBaseMDForm form = Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == "Option_CompanyInfo");
+                MDTextBox box = (MDTextBox)form.EditWrappers["CompanyName", true].EditItem;
+                box.Text = name + " old";
+                Assert.True(form.AsForm.ValidateChildren() && form.Entity.ApplyUpdate(true));
+                box.Text = "";
+                Assert.False(form.AsForm.ValidateChildren()); // the box keeps the focus, its error shown
+                Assert.Equal("值不能为空", box.ErrorText);
+                box.Text = name;
+                Assert.True(form.AsForm.ValidateChildren() && form.Entity.ApplyUpdate(true));
+                using (MDEntityClient info = MDEntityClient.Build("Option_CompanyInfo"))
+                {
+                    info.Open();
+                    Assert.Equal(name, info.MTable.CurrentRecord(true)["CompanyName"].AsString);
+                }
+            });
+        }
+
+        [Fact]
         public void TheDesignersSeekOnTheDateFormatSetsAnItemOfItsEnumeration()
         {
             InWorkbench(() =>

@@ -266,7 +266,8 @@ namespace MDA.Tests.Support
                 RecEventContext row = info.MTable.CurrentRecord(true);
                 row["CompanyName"].Value = name;
                 row["LOGO1"].Value = logo;
-                Assert.True(info.ApplyUpdate());
+                Assert.True(info.ApplyUpdate(true)); // as Save, which merges the rows the server hands back
+                Assert.Equal(1, info.MTable.Rows.Count);
             }
             LoginAgain("admin", "admin");
             using (MDEntityClient info = MDEntityClient.Build("Option_CompanyInfo"))
