@@ -416,12 +416,35 @@ namespace MDA.Tests.MyApp
         }
 
         [Fact]
-        public void AHintOfTheWorkbenchShowsInTheHintWindow()
+        public void AFormFinalizedLeavesItsEntityAndEditorsAlone()
+        {
+            InTheWorkbench(() =>
+            {
+                IBaseMDForm form = Show("Sample1");
+                MDEntityClient entity = form.Entity;
+                int editors = form.EditWrappers.Count;
+                // as the finalizer calls it (those objects may be finalized before it, on another thread)
+                typeof(Form).GetMethod("Dispose", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null, new[] { typeof(bool) }, null)
+                    .Invoke(form, new object[] { false });
+                Assert.Same(entity, form.Entity);
+                Assert.Equal(editors, form.EditWrappers.Count);
+                form.AsForm.Close();
+            });
+        }
+
+        [Fact]
+        public void AHintOfTheWorkbenchShowsInTheHintWindowUntilClosedOrForAFewSeconds()
         {
             InTheWorkbench(() =>
             {
                 HintService.HintInfo("3记录");
                 Assert.True(HintForm.Hinting);
+                HintService.CloseHint();
+                Assert.False(HintForm.Hinting);
+                HintService.HintInfo("3记录");
+                for (DateTime end = DateTime.Now.AddSeconds(10); HintForm.Hinting && DateTime.Now < end; System.Threading.Thread.Sleep(100))
+                    Application.DoEvents();
+                Assert.False(HintForm.Hinting);
             });
         }
 
