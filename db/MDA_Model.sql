@@ -5001,3 +5001,6 @@ update mdETable set Refresh_Code = 1 where ETable_ID = 9921111;
 -- the Controls of a field
 update mdFunction set Context_Code = 1 where Function_ID in (9901775, 9901739, 9901782, 9901783, 9901785, 9907006, 9901685, 9901734,
   9907002, 9907003, 9907005, 9901703, 9901706, 9901705);
+-- f28ts (issue 28, item 1): the order bills are fetched again after a save (the main table's Refresh_Code), so a bill saved
+-- new shows the Timestamp and the other values that the server set
+update mdETable set Refresh_Code = 1 where ETable_ID = 10900201;

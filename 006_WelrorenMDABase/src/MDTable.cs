@@ -1010,7 +1010,7 @@ namespace Welroren.MDA.Base
 
         /// <summary>
         /// 合并提交后服务端返回的刷新数据: 本表新增记录的临时(负)主键按顺序换成服务端分配的主键
-        /// (明细外键随之更新), 再覆盖合并。
+        /// (明细外键随之更新), 再覆盖合并; 服务端刷新过的新记录以修改状态返回, 原值即临时主键, 合并时按原值找到本表记录。
         /// </summary>
         public void MergeDelta(DataSet refreshData)
         {
@@ -1023,7 +1023,7 @@ namespace Welroren.MDA.Base
                 List<long> newKeys = new List<long>();
                 foreach (DataRow src in data.Rows)
                 {
-                    if (src.RowState != DataRowState.Deleted && Rows.Find(src[key.ColumnName]) == null)
+                    if (src.RowState != DataRowState.Deleted && src.RowState != DataRowState.Modified && Rows.Find(src[key.ColumnName]) == null)
                         newKeys.Add(TConvert.ToLong(src[key.ColumnName]));
                 }
                 newKeys.Sort();

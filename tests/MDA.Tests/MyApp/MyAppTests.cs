@@ -339,7 +339,7 @@ namespace MDA.Tests.MyApp
         }
 
         [Fact]
-        public void ABillSavesWithTheSubTotalsOfItsDetailsAndTheirSumAsAmount()
+        public void ABillSavesWithTheSubTotalsOfItsDetailsAndTheirSumAsAmountAndShowsItsSavedRowsForTheNextSave()
         {
             string no = "B-" + Guid.NewGuid().ToString("N").Substring(0, 8);
             using (MDEntityClient bill = MDEntityClient.Build("OrderBills_Edit"))
@@ -352,12 +352,16 @@ namespace MDA.Tests.MyApp
                 AddDetail(bill, 3, 2);
                 Assert.Equal(10m, first["SubTotal"]);
                 Assert.Equal(16m, bill.MTable.DefaultSource.Row["Amount"]);
-                Assert.True(bill.ApplyUpdate());
+                Assert.True(bill.ApplyUpdate(true)); // as the Save button
+                Assert.NotEqual(DBNull.Value, bill.MTable.DefaultSource.Row["Timestamp"]); // the saved rows as the server keeps them
+                bill.GetTable("OrderDetails_Edit").DefaultSource.Position = 0;
+                bill.GetTable("OrderDetails_Edit").CurrentRecord(true)["Quatity"].Value = 2m;
+                Assert.True(bill.ApplyUpdate(true));
             }
             using (MDEntityClient bill = MDEntityClient.Build("OrderBills_Edit"))
             {
                 bill.Open(new TWhereInfo("BillNo", TWhereOperator.Equal, no));
-                Assert.Equal(16m, TConvert.ToDecimal(bill.MTable.DefaultSource.Row["Amount"]));
+                Assert.Equal(11m, TConvert.ToDecimal(bill.MTable.DefaultSource.Row["Amount"]));
                 Assert.Equal(2, bill.GetTable("OrderDetails_Edit").DefaultSource.Count);
             }
         }
