@@ -52,7 +52,13 @@ namespace DevExpress.XtraBars
         public System.Collections.ObjectModel.ReadOnlyCollection<BarItemLink> Links => LinksInternal.ToList().AsReadOnly();
 
         public void PerformClick() => OnClick(LinksInternal.FirstOrDefault());
-        protected virtual void OnClick(BarItemLink link) => ItemClick?.Invoke(this, new ItemClickEventArgs(this, link));
+        protected virtual void OnClick(BarItemLink link)
+        {
+            // a click on a bar takes no focus: the cell editors of the form's grids close first, as when they lose it, so the
+            // command (a Save) takes the value typed into one
+            if (Manager?.GetForm() is Form form) XtraGrid.GridHost.CloseEditors(form);
+            ItemClick?.Invoke(this, new ItemClickEventArgs(this, link));
+        }
 
         internal void RefreshLinks() { foreach (BarItemLink l in LinksInternal.ToArray()) l.Update(); }
 

@@ -363,6 +363,11 @@ namespace DevExpress.XtraGrid
             if (hadFocus && !IsDisposed) Focus();
             Invalidate();
         }
+        /// <summary>Closes the cell editors of the grids on a control, as when they lose the focus.</summary>
+        internal static void CloseEditors(Control parent)
+        {
+            foreach (Control c in parent.Controls) if (c is GridHost h) h.View?.CloseEditorCore(true); else CloseEditors(c);
+        }
         void Editor_Leave(object sender, EventArgs e)
         {
             var v = View;

@@ -255,6 +255,24 @@ namespace MDA.Tests.MyApp
         }
 
         [Fact]
+        public void ABillNoTypedIntoTheCellOfANewBillIsSavedWithoutLeavingTheCell()
+        {
+            InTheWorkbench(() =>
+            {
+                string no = "G-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+                IBaseMDForm bills = Show("OrderBills_Edit");
+                var view = ((MDGridControl)bills.EditWrappers["BillsGrid", true].EditItem).MainView;
+                bills.Entity.MTable.DefaultSource.AddNew(true); // Add, the bill no typed into its cell, then Save on the bar
+                view.FocusedColumn = view.Columns.ColumnByFieldName("BillNo");
+                view.ShowEditor();
+                view.ActiveEditor.EditValue = no;
+                view.ActiveEditor.IsModified = true;
+                ((MDBarManager)bills.BarManager).Items["RecordSave"].PerformClick();
+                Assert.Equal(1, DataService.GetTable("OrderBills_Edit", "ID", new TWhereInfo("BillNo", TWhereOperator.Equal, no)).Rows.Count);
+            });
+        }
+
+        [Fact]
         public void TheErrorsOfAFailedSaveAreListedInTheErrorWindow()
         {
             InTheWorkbench(() =>
