@@ -5010,3 +5010,7 @@ insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name,
   (2900095, 2900091, 2900093, 2, null, null, 2910022, 2900087, 2900084, 0, 0, 0, 1, 0),
   (2900096, 2900091, 2900093, 3, null, null, 2910022, 2900087, 2900085, 0, 0, 0, 1, 0),
   (2900097, 2900091, 2900093, 4, null, null, 2910022, 2900087, 2900086, 0, 0, 0, 1, 0);
+
+-- f28ts (issue 28, item 1): the order bills are fetched again after a save (the main table's Refresh_Code), so a bill saved
+-- new shows the Timestamp and the other values that the server set
+update mdETable set Refresh_Code = 1 where ETable_ID = 10900201;

@@ -255,6 +255,24 @@ namespace MDA.Tests.MyApp
         }
 
         [Fact]
+        public void ABillNoTypedIntoTheCellOfANewBillIsSavedWithoutLeavingTheCell()
+        {
+            InTheWorkbench(() =>
+            {
+                string no = "G-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+                IBaseMDForm bills = Show("OrderBills_Edit");
+                var view = ((MDGridControl)bills.EditWrappers["BillsGrid", true].EditItem).MainView;
+                bills.Entity.MTable.DefaultSource.AddNew(true); // Add, the bill no typed into its cell, then Save on the bar
+                view.FocusedColumn = view.Columns.ColumnByFieldName("BillNo");
+                view.ShowEditor();
+                view.ActiveEditor.EditValue = no;
+                view.ActiveEditor.IsModified = true;
+                ((MDBarManager)bills.BarManager).Items["RecordSave"].PerformClick();
+                Assert.Equal(1, DataService.GetTable("OrderBills_Edit", "ID", new TWhereInfo("BillNo", TWhereOperator.Equal, no)).Rows.Count);
+            });
+        }
+
+        [Fact]
         public void TheErrorsOfAFailedSaveAreListedInTheErrorWindow()
         {
             InTheWorkbench(() =>
@@ -339,7 +357,7 @@ namespace MDA.Tests.MyApp
         }
 
         [Fact]
-        public void ABillSavesWithTheSubTotalsOfItsDetailsAndTheirSumAsAmount()
+        public void ABillSavesWithTheSubTotalsOfItsDetailsAndTheirSumAsAmountAndShowsItsSavedRowsForTheNextSave()
         {
             string no = "B-" + Guid.NewGuid().ToString("N").Substring(0, 8);
             using (MDEntityClient bill = MDEntityClient.Build("OrderBills_Edit"))
@@ -352,12 +370,16 @@ namespace MDA.Tests.MyApp
                 AddDetail(bill, 3, 2);
                 Assert.Equal(10m, first["SubTotal"]);
                 Assert.Equal(16m, bill.MTable.DefaultSource.Row["Amount"]);
-                Assert.True(bill.ApplyUpdate());
+                Assert.True(bill.ApplyUpdate(true)); // as the Save button
+                Assert.NotEqual(DBNull.Value, bill.MTable.DefaultSource.Row["Timestamp"]); // the saved rows as the server keeps them
+                bill.GetTable("OrderDetails_Edit").DefaultSource.Position = 0;
+                bill.GetTable("OrderDetails_Edit").CurrentRecord(true)["Quatity"].Value = 2m;
+                Assert.True(bill.ApplyUpdate(true));
             }
             using (MDEntityClient bill = MDEntityClient.Build("OrderBills_Edit"))
             {
                 bill.Open(new TWhereInfo("BillNo", TWhereOperator.Equal, no));
-                Assert.Equal(16m, TConvert.ToDecimal(bill.MTable.DefaultSource.Row["Amount"]));
+                Assert.Equal(11m, TConvert.ToDecimal(bill.MTable.DefaultSource.Row["Amount"]));
                 Assert.Equal(2, bill.GetTable("OrderDetails_Edit").DefaultSource.Count);
             }
         }
@@ -384,7 +406,7 @@ namespace MDA.Tests.MyApp
                         Assert.Equal(table.Rows.Cast<DataRow>().Select(r => table.Define.Fields.Select(f => table.GetField(f.Define.Name).AsText(r))),
                             Enumerable.Range(1, sheet.LastRowNum).Select(i => sheet.GetRow(i).Cells.Select(c => c.StringCellValue)));
                     }
-                    Assert.Equal(2, workbook.GetSheet("Order details").LastRowNum);
+                    Assert.Equal(2, workbook.GetSheet(bill.GetTable("OrderDetails_Edit").Define.Title).LastRowNum);
                 }
             }
             File.Delete(file);
