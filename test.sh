@@ -18,6 +18,9 @@ rm -f "$result"
 # a runner that has written its results but does not exit within the bound is ended; its results count
 timeout -k 10 1200 $xvfb mono "$runner" install/Tests/MDA.Tests.dll -noshadow -nologo -xml "$result"
 code=$?
+# the tests pack the client files into ClientApp as the server manager does: removed, so that a client logging in later
+# from this install is not brought back to them after a new build
+rm -rf install/ClientApp/* install/manifest.v install/manifest.version
 if [ "$code" -ge 124 ] && [ -s "$result" ]; then echo "the runner did not exit after writing its results"; code=0; fi
 [ -s "$result" ] || { echo "0 passed, 1 failed"; exit 1; }
 count() { sed -n "s/.*<assembly [^>]* $1=\"\([0-9]*\)\".*/\1/p" "$result" | head -1; }
