@@ -18,6 +18,9 @@ rm -f "$result"
 # a runner that has written its results but does not exit within the bound is ended; its results count
 timeout -k 10 1200 $xvfb mono "$runner" install/Tests/MDA.Tests.dll -noshadow -nologo -xml "$result"
 code=$?
+# the tests pack the client files into the install's ClientApp; with the packing's version left there, a client started by
+# hand after a later build would bring those older libraries back over the build (ClientUpdate): without it, it brings none
+rm -f install/ClientApp/manifest.version
 if [ "$code" -ge 124 ] && [ -s "$result" ]; then echo "the runner did not exit after writing its results"; code=0; fi
 [ -s "$result" ] || { echo "0 passed, 1 failed"; exit 1; }
 count() { sed -n "s/.*<assembly [^>]* $1=\"\([0-9]*\)\".*/\1/p" "$result" | head -1; }

@@ -9,6 +9,7 @@ using Welroren.MDA.Base;
 using Welroren.MDA.Core;
 using Welroren.MDA.Forms;
 using Welroren.MDA.Utils;
+using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Views.Grid;
 using Xunit;
 
@@ -262,12 +263,12 @@ namespace MDA.Tests.MyApp
                 string no = "G-" + Guid.NewGuid().ToString("N").Substring(0, 8);
                 IBaseMDForm bills = Show("OrderBills_Edit");
                 var view = ((MDGridControl)bills.EditWrappers["BillsGrid", true].EditItem).MainView;
-                bills.Entity.MTable.DefaultSource.AddNew(true); // Add, the bill no typed into its cell, then Save on the bar
+                var bar = (MDBarManager)bills.BarManager;
+                bar.Items["RecordInsert"].PerformClick(); // Add on the bar, the bill no typed into its cell, then Save on the bar
                 view.FocusedColumn = view.Columns.ColumnByFieldName("BillNo");
                 view.ShowEditor();
-                view.ActiveEditor.EditValue = no;
-                view.ActiveEditor.IsModified = true;
-                ((MDBarManager)bills.BarManager).Items["RecordSave"].PerformClick();
+                ((TextEdit)view.ActiveEditor).MaskBox.Text = no;
+                bar.Items["RecordSave"].PerformClick();
                 Assert.Equal(1, DataService.GetTable("OrderBills_Edit", "ID", new TWhereInfo("BillNo", TWhereOperator.Equal, no)).Rows.Count);
             });
         }
