@@ -47,6 +47,9 @@ namespace Welroren.MDA.Forms
     {
       if (disposing && components != null)
         components.Dispose();
+      // the state timer is not among the components: it goes with the workbench, which it updates no more
+      if (disposing && updateTimer != null)
+        updateTimer.Dispose();
       base.Dispose(disposing);
     }
 

@@ -40,9 +40,11 @@ namespace DevExpress.XtraBars
         public object Tag { get; set; }
         public BarShortcut ItemShortcut { get; set; }
         public string Name { get => name ?? Site?.Name; set => name = value; }
-        public string Caption { get => caption; set { caption = value; RefreshLinks(); } }
+        // the workbench's timer sets the captions and states every half second: the strip items are updated (and laid out and
+        // drawn again, their images being copies) only when they change
+        public string Caption { get => caption; set { if (caption == value) return; caption = value; RefreshLinks(); } }
         public string Hint { get => hint; set { hint = value; RefreshLinks(); } }
-        public bool Enabled { get => enabled; set { enabled = value; RefreshLinks(); } }
+        public bool Enabled { get => enabled; set { if (enabled == value) return; enabled = value; RefreshLinks(); } }
         public int ImageIndex { get => imageIndex; set { imageIndex = value; RefreshLinks(); } }
         public Image Glyph { get => glyph; set { glyph = value; RefreshLinks(); } }
         public BarItemVisibility Visibility { get => visibility; set { visibility = value; RefreshLinks(); } }
