@@ -458,6 +458,9 @@ namespace MDA.Tests.MyApp
         [Fact]
         public void AHintOfTheWorkbenchShowsInTheHintWindowUntilClosedOrForAFewSeconds()
         {
+            // the runner may go on with the tests on another thread than the one that made the process's hint window, which then
+            // shows nothing: the workbench makes one on this thread
+            typeof(HintForm).GetField("current", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
             InTheWorkbench(() =>
             {
                 HintService.HintInfo("3记录");
