@@ -5001,7 +5001,7 @@ update mdETable set Refresh_Code = 1 where ETable_ID = 9921111;
 -- the Controls of a field
 update mdFunction set Context_Code = 1 where Function_ID in (9901775, 9901739, 9901782, 9901783, 9901785, 9907006, 9901685, 9901734,
   9907002, 9907003, 9907005, 9901703, 9901706, 9901705);
--- f28client (issue 28, item 5): the about box (mdApp_About, a pop-up form over the apps) shows the apps that its entity holds in a
+-- Issue 28, item 5: the about box (mdApp_About, a pop-up form over the apps) shows the apps that its entity holds in a
 -- grid under its layout: id, name, title and version (the row's Timestamp) of each
 insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name, Control_Title, ControlType_ID, ETable_ID, Field_ID, Function_ID, Command_ID, CommandForm_ID, IsActive, IsNative) values
   (2900092, 2900091, 0, 1, 'MainLayout', 'Layout', 2910021, 0, 0, 0, 0, 0, 1, 1),
@@ -5011,6 +5011,6 @@ insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name,
   (2900096, 2900091, 2900093, 3, null, null, 2910022, 2900087, 2900085, 0, 0, 0, 1, 0),
   (2900097, 2900091, 2900093, 4, null, null, 2910022, 2900087, 2900086, 0, 0, 0, 1, 0);
 
--- f28ts (issue 28, item 1): the order bills are fetched again after a save (the main table's Refresh_Code), so a bill saved
+-- Issue 28, item 1: the order bills are fetched again after a save (the main table's Refresh_Code), so a bill saved
 -- new shows the Timestamp and the other values that the server set
 update mdETable set Refresh_Code = 1 where ETable_ID = 10900201;
