@@ -6,7 +6,7 @@ create table mymda_Section (Section_ID int primary key, Section_Name nvarchar(50
 create table mymda_User (User_ID int, Section_ID int, User_No nvarchar(50), User_Name nvarchar(100), IsActive bit, Timestamp rowversion,
   primary key (User_ID, Section_ID));
 create table mymda_UserLogin (User_ID int, Section_ID int, Password nvarchar(100), DefaultRole_ID int, Timestamp rowversion, primary key (User_ID, Section_ID));
-create table mymda_Role (Role_ID int, Section_ID int, Role_No nvarchar(50), Role_Title nvarchar(200), IsActive bit, Timestamp rowversion, primary key (Role_ID, Section_ID));
+create table mymda_Role (Role_ID int, Section_ID int, Role_No nvarchar(50), Role_Title nvarchar(200), IsActive bit, IsUser bit default 0, Timestamp rowversion, primary key (Role_ID, Section_ID));
 create table mymda_UserRole (User_ID int, Role_ID int, Section_ID int, Timestamp rowversion, primary key (User_ID, Role_ID, Section_ID));
 create table mymda_Session (Session_ID uniqueidentifier primary key, User_ID int, Section_ID int, ComputerName nvarchar(100), Login_Time datetime default getdate(),
   Logout_Time datetime, Timestamp rowversion);

@@ -35,7 +35,7 @@ namespace Welroren.MDA.Base
                 }
 
                 excel.AddSheet(tableDefine.ETableDefine.Title, sheetName);
-                if (ExportArgs.Option == DataExportOption.ExportData)
+                if (ExportArgs.Option != DataExportOption.ExportStructure)
                 {
                     object[,] data = GetTableFieldData(tableDefine, ExportArgs);
                     excel.BatchInsertData(tableDefine.ETableDefine.Title, sheetName.ToArray(), data);

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
@@ -692,11 +693,10 @@ namespace Welroren.MDA.Utils
             }
             if (!win32)
             {
-                if (!fi.Exists || fi.Length <= SqliteWin32DLLSize)
-                {
-                    string curPath = AppDomain.CurrentDomain.BaseDirectory;
-                    System.IO.File.Copy(Path.Combine(curPath, "System.Data.SQLite-x64.DLL"), fi.FullName, true);
-                }
+                string x64 = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "System.Data.SQLite-x64.DLL");
+                // the library already in place (other programs of the folder may have it loaded) is left alone
+                if (!fi.Exists || (fi.Length <= SqliteWin32DLLSize && !File.ReadAllBytes(fi.FullName).SequenceEqual(File.ReadAllBytes(x64))))
+                    System.IO.File.Copy(x64, fi.FullName, true);
             }
         }
     }

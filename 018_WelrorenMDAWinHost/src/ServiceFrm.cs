@@ -51,6 +51,7 @@ namespace Welroren.MDA.WinHost
             if (disposing && (components != null))
             {
                 components.Dispose();
+                notifyIcon.Dispose(); // not in components under Mono: its finalizer would remove it from a closed display
             }
             base.Dispose(disposing);
         }

@@ -199,6 +199,13 @@ namespace MDA.Tests.Designer
         }
 
         [Fact]
+        public void ANewTableWithoutItsNameIsRefused()
+        {
+            using (MDEntityClient add = MDEntityClient.Build("mdTable_Add"))
+                Assert.Equal("Table Name不能为空", Record.Exception(() => Add(add.MTable, "Table_Title", "No name", "DB_ID", 11)).Message);
+        }
+
+        [Fact]
         public void ATableAddedInTheDesignerIsCreatedInItsDatabaseAndItsEntityFetchesRows()
         {
             string name = NewName("DsgAdd");

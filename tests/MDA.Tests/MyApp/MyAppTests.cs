@@ -392,10 +392,10 @@ namespace MDA.Tests.MyApp
             using (MDEntityClient bill = MDEntityClient.Build("OrderBills_Edit"))
             {
                 bill.Open(new TWhereInfo("BillNo", TWhereOperator.Equal, "B0001"));
-                // as the exporter's Confirm: each table with all its fields, structure and data of all the rows
+                // as the exporter's Confirm with "only the data" (the grids' Export to Excel too): each table with all its fields, all the rows
                 var tables = bill.Tables.Cast<MDTable>().Select(t => new ExportTableDefine(t.Define)).ToList();
                 tables.ForEach(t => t.ETableDefine.Fields.ForEach(t.Fields.Add));
-                Assert.True(new DataExportManager(new DataExportArgs(DataExportOption.ExportStructureAndData, ExportRecordRange.DataSource, file, tables),
+                Assert.True(new DataExportManager(new DataExportArgs(DataExportOption.ExportDataOnly, ExportRecordRange.DataSource, file, tables),
                     ExportStyle.Excel, bill).Export());
                 using (FileStream stream = File.OpenRead(file))
                 {

@@ -83,6 +83,17 @@ namespace MDA.Tests.Server
         }
 
         [Fact]
+        public void TheUsersRolesAreListedAndOneOfThemIsTaken()
+        {
+            using (ISessionServer session = new ProxyBuild<ISessionServer>("SessionServer").GetProxyService())
+            {
+                Assert.Equal(new[] { "Administrators", "Users" }, session.GetUserRoles(client.SessionID).Rows.Cast<DataRow>().Select(r => (string)r["Role_Title"]));
+                Assert.True(session.SetRole(client.SessionID, 1));
+                Assert.False(session.SetRole(client.SessionID, 2902999));
+            }
+        }
+
+        [Fact]
         public void AWrongPasswordIsRefused()
         {
             using (ILoginServer login = new ProxyBuild<ILoginServer>("LoginServer").GetProxyService())

@@ -35,6 +35,22 @@ namespace MDA.Tests.Utils
 
         long Count(TConnection c) { return Convert.ToInt64(c.ExecuteScalar("select count(*) from T")); }
 
+        /// <summary>Each connection's start puts the 64-bit SQLite library in place: the one already there is left alone (other
+        /// programs of the folder have it loaded), another build is replaced.</summary>
+        [Fact]
+        public void TheSQLiteLibraryInPlaceIsLeftAloneAndAnotherIsReplaced()
+        {
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+            string dll = Path.Combine(dir, "System.Data.SQLite.dll"), x64 = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "System.Data.SQLite-x64.DLL");
+            File.Copy(x64, dll);
+            using (new FileStream(dll, FileMode.Open, FileAccess.Read, FileShare.Read)) // as loaded: a copy over it fails
+                TUtility.CheckSQLiteInstall(dir);
+            File.WriteAllBytes(dll, new byte[] { 1 });
+            TUtility.CheckSQLiteInstall(dir);
+            Assert.Equal(File.ReadAllBytes(x64), File.ReadAllBytes(dll));
+            Directory.Delete(dir, true);
+        }
+
         [Fact]
         public void RunsParameterisedCommandsAndRenderedWhere()
         {
