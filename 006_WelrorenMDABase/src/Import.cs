@@ -1,5 +1,5 @@
 using System.Data;
-using System.Data.OleDb;
+using System.Data.Common;
 
 namespace Welroren.MDA.Base
 {
@@ -11,11 +11,14 @@ namespace Welroren.MDA.Base
         public static DataTable Query(string FileName, string SheetName)
         {
             string sheet = SheetName.EndsWith("$") ? SheetName : SheetName + "$";
-            using (var conn = new OleDbConnection(string.Format("Provider=Microsoft.Jet.OLEDB.4.0;Data Source={0};Extended Properties='Excel 8.0;HDR=Yes;IMEX=1'", FileName)))
-            using (var adapter = new OleDbDataAdapter(string.Format("select * from [{0}]", sheet), conn))
+            using (DbConnection conn = DbProviderFactories.GetFactory(OleDBManageExcel.ExcelProviderName).CreateConnection())
+            using (DbCommand cmd = conn.CreateCommand())
             {
+                conn.ConnectionString = string.Format("Provider=Microsoft.Jet.OLEDB.4.0;Data Source={0};Extended Properties='Excel 8.0;HDR=Yes;IMEX=1'", FileName);
+                cmd.CommandText = string.Format("select * from [{0}]", sheet);
+                conn.Open();
                 DataTable result = new DataTable(SheetName);
-                adapter.Fill(result);
+                result.Load(cmd.ExecuteReader());
                 return result;
             }
         }

@@ -21,7 +21,7 @@ namespace Welroren.MDA.Base
         /// <summary>
         /// Excel 的 ADO.NET 提供者：appSettings 的 ExcelProvider，未指定时为 System.Data.OleDb
         /// </summary>
-        static string ExcelProviderName
+        internal static string ExcelProviderName
         {
             get
             {

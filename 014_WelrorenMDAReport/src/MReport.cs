@@ -390,7 +390,7 @@ namespace Welroren.MDA.Report
                 {
                     if (curRow != null)
                     {
-                        if (tmpRow != curRow)
+                        if (ds.Tables[TableName].Rows.IndexOf(tmpRow) != aForm.Entity.MTable.Rows.IndexOf(curRow))
                             tmpRow.Delete();
                     }
                 }

@@ -3,7 +3,8 @@
 // ExcelProvider setting names it) with what OleDBManageExcel (006) calls. The Data Source of the connection string is the
 // workbook, an Excel 97-2003 file (.xls) read on Open and written on Close by NPOI's HSSF. A table is a sheet whose first row
 // holds the columns' names: CREATE TABLE <name> ([col] VarChar, ...) adds it, Insert Into [<name>$]([col], ...) Values(...)
-// appends a row, GetSchema lists the sheets (Tables) and the header cells of a sheet (Columns).
+// appends a row, select * from [<name>$] reads its rows under those names (Import.Query), GetSchema lists the sheets (Tables)
+// and the header cells of a sheet (Columns).
 using System;
 using System.Data;
 using System.Data.Common;
@@ -85,6 +86,7 @@ namespace JetStandIn
     {
         static readonly Regex CreateTable = new Regex(@"^\s*CREATE\s+TABLE\s+(.+?)\s*\(((?:\s*\[[^\]]*\]\s*\w+\s*,?)*)\)\s*$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
         static readonly Regex InsertInto = new Regex(@"^\s*Insert\s+Into\s+\[(.+?)\$\]\s*\(((?:\s*\[[^\]]*\]\s*,?)*)\)\s*Values\s*\((.*)\)\s*$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+        static readonly Regex SelectAll = new Regex(@"^\s*select\s+\*\s+from\s+\[(.+?)\$\]\s*$", RegexOptions.IgnoreCase);
         static readonly Regex ColumnName = new Regex(@"\[([^\]]*)\]");
         // a literal: quoted text ('' inside stands for '), null, or a number
         static readonly Regex Literal = new Regex(@"\s*('(?:[^']|'')*'|[^,]*?)\s*(?:,|$)");
@@ -100,7 +102,23 @@ namespace JetStandIn
         public override void Cancel() { }
         public override void Prepare() { }
         protected override DbParameter CreateDbParameter() { throw new NotSupportedException(); }
-        protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior) { throw new NotSupportedException(); }
+
+        /// <summary>The rows below a sheet's first row, a column a cell of that row (its text the column's name), the cells as
+        /// their text (an empty cell null).</summary>
+        protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior)
+        {
+            Match match = SelectAll.Match(CommandText);
+            if (!match.Success)
+                throw new NotSupportedException(CommandText);
+            ISheet sheet = ((JetConnection)Connection).Workbook.GetSheet(match.Groups[1].Value) ?? throw new InvalidOperationException("No sheet " + match.Groups[1].Value);
+            DataTable table = new DataTable(sheet.SheetName);
+            foreach (ICell cell in sheet.GetRow(0).Cells)
+                table.Columns.Add(cell.StringCellValue);
+            for (int i = 1; i <= sheet.LastRowNum; i++)
+                if (sheet.GetRow(i) != null)
+                    table.Rows.Add(table.Columns.Cast<DataColumn>().Select(c => sheet.GetRow(i).GetCell(c.Ordinal)?.ToString() ?? (object)DBNull.Value).ToArray());
+            return table.CreateDataReader();
+        }
         public override object ExecuteScalar() { throw new NotSupportedException(); }
 
         public override int ExecuteNonQuery()

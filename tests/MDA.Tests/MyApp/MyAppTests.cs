@@ -414,6 +414,30 @@ namespace MDA.Tests.MyApp
         }
 
         [Fact]
+        public void AnExportedWorkbookIsReadBackByTheImportWhichAddsItsResultSheet()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xls");
+            using (MDEntityClient bill = MDEntityClient.Build("OrderBills_Edit"))
+            {
+                bill.Open(new TWhereInfo("BillNo", TWhereOperator.Equal, "B0001"));
+                MDTable details = bill.GetTable("OrderDetails_Edit");
+                var tables = bill.Tables.Cast<MDTable>().Select(t => new ExportTableDefine(t.Define)).ToList();
+                tables.ForEach(t => t.ETableDefine.Fields.ForEach(t.Fields.Add));
+                new DataExportManager(new DataExportArgs(DataExportOption.ExportStructureAndData, ExportRecordRange.DataSource, file, tables),
+                    ExportStyle.Excel, bill).Export();
+                DataTable read = Import.Query(file, details.Define.Title);
+                Assert.Equal(details.Define.Fields.Select(f => f.Define.Title), read.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
+                Assert.Equal(details.Rows.Cast<DataRow>().Select(r => details.Define.Fields.Select(f => details.GetField(f.Define.Name).AsText(r))),
+                    read.Rows.Cast<DataRow>().Select(r => r.ItemArray.Select(v => TConvert.ToString(v))));
+                new DataImportFromExcel().UpdateExcel(new DataExcelImportArgs(file, details.Define.Title, null, false, null), new[] { "OK", "Failed" });
+                DataTable result = Import.Query(file, new OleDBManageExcel(file, true).GetSheetInfos().Keys.Single(s => s.StartsWith("转入结果")));
+                Assert.Equal(new[] { "OK", "Failed" }, result.Rows.Cast<DataRow>().Select(r => r["导入状态"]));
+                Assert.Equal(read.Rows.Cast<DataRow>().Select(r => r.ItemArray), result.Rows.Cast<DataRow>().Select(r => r.ItemArray.Skip(1)));
+            }
+            File.Delete(file);
+        }
+
+        [Fact]
         public void ABillWithoutItsNumberIsRefusedWithItsMessage()
         {
             using (MDEntityClient bill = MDEntityClient.Build("OrderBills_Edit"))

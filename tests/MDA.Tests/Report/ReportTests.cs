@@ -89,6 +89,23 @@ namespace MDA.Tests.Report
             Assert.Contains("Application environment", lines);
         }
 
+        [Fact]
+        public void ACurrentRowFormatPreviewsTheCurrentRowAlone()
+        {
+            ReportFmtItem item = new ReportFmtItem { FormID = FormID, ReportFmtTitle = "Current", PrintCurrentRow = true,
+                ReportFmt = System.Text.Encoding.UTF8.GetBytes("Band: mymda_AppEnv: AppEnv_Name") };
+            form.Entity.MTable.DefaultSource.Position = 1;
+            string current = (string)form.Entity.MTable.CurrentRecord(true).Row["AppEnv_Name"];
+            string[] lines = null;
+            WhileShown(f =>
+            {
+                if (f is PreviewForm preview)
+                    lines = preview.Pages[0];
+                f.Close();
+            }, () => ReportService.Preview(form, item));
+            Assert.Equal(new[] { current, "" }, lines.Skip(4).Take(2));
+        }
+
         /// <summary>Runs a job that opens modal windows, handing the window on top to the user's answer meanwhile; the
         /// answers close a window they do not expect (a message), so that the job ends.</summary>
         private static void WhileShown(Action<Form> answer, Action job)
