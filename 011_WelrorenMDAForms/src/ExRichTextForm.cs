@@ -28,7 +28,7 @@ namespace Welroren.MDA.Forms
             if (e.Control && (e.KeyCode == Keys.F || e.KeyCode == Keys.H))
             {
                 new frmReplace(this).Show(this);
-                e.Handled = true;
+                e.SuppressKeyPress = true;
             }
         }
     }

@@ -95,11 +95,11 @@ namespace Welroren.MDA.Forms
 		private void btnFindNext_Click(System.Object sender, System.EventArgs e)
 		{
 			// The next search start comes from the current selection: with a match selected at
-			// index 10, the search resumes at index 12.
+			// index 10, the search resumes at index 11.
 			try
 			{
 				//go to the next position after the selected text
-				System.Int32 mSearchIndex = mMain.rtbDoc.SelectionStart + 2;
+				System.Int32 mSearchIndex = mMain.rtbDoc.SelectionStart + 1;
 				//determine whether to perform match case search
 				StringComparison mComparison = default(StringComparison);
 				if (chkMatchCase.Checked)
@@ -165,14 +165,12 @@ namespace Welroren.MDA.Forms
 
 				//find the first index of the search term in the rich textbox
 				mSearchIndex = mMain.rtbDoc.Text.IndexOf(txtSearchTerm.Text, mComparison);
-				// As in Find next, an index of 0 or -1 shows the not-found message.
-				if (mSearchIndex == 0 || mSearchIndex < 0)
+				// An index of -1 shows the not-found message.
+				if (mSearchIndex < 0)
 				{
 					//if search term is not found, show message box and return
-					//1. if the index is equal to zero,
 					//this is done by checking for the negative value
 					//returned by the IndexOf function
-					//2. if the index is less than zero
 					MessageBox.Show("不能找到字符串: " + txtSearchTerm.Text.ToString(), "无匹配", MessageBoxButtons.OK, MessageBoxIcon.Information);
 					return;
 				}

@@ -414,6 +414,38 @@ namespace MDA.Tests.MyApp
         }
 
         [Fact]
+        public void AFieldUntickedInTheExportBoxAndExportedAtOnceIsLeftOut()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xls");
+            InTheWorkbench(() =>
+            {
+                IBaseMDForm bills = Show("OrderBills_Edit");
+                Answering(box =>
+                {
+                    IBaseMDForm exporter = (IBaseMDForm)box;
+                    exporter.Entity.GetTable("Cond").DefaultSource.Row["ExportFileName"] = file;
+                    var view = ((MDGridControl)exporter.EditWrappers["FieldGrid", true].EditItem).MainView;
+                    view.GridControl.Focus(); // BillNo's tick cleared in its cell's editor, then the button clicked at once
+                    view.FocusedRowHandle = Enumerable.Range(0, view.RowCount).Single(h => (string)view.GetRowCellValue(h, "Field_Name") == "BillNo");
+                    view.FocusedColumn = view.Columns.ColumnByFieldName("Sele_Flag");
+                    view.ShowEditor();
+                    typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                        .Invoke(view.ActiveEditor.Controls[0], new object[] { EventArgs.Empty }); // a click on its check box
+                    MDButton export = (MDButton)exporter.EditWrappers["btnConfirm", true].EditItem;
+                    export.Focus(); // as its mouse down
+                    Answering(question => { }, export.PerformClick); // not opening the file
+                }, () => ((MDBarManager)bills.BarManager).Items["Export"].PerformClick());
+            });
+            using (FileStream stream = File.OpenRead(file))
+            {
+                NPOI.SS.UserModel.IRow titles = new NPOI.HSSF.UserModel.HSSFWorkbook(stream).GetSheetAt(0).GetRow(0);
+                Assert.Contains("Amount", titles.Cells.Select(c => c.StringCellValue));
+                Assert.DoesNotContain("Bill no", titles.Cells.Select(c => c.StringCellValue));
+            }
+            File.Delete(file);
+        }
+
+        [Fact]
         public void ABillWithoutItsNumberIsRefusedWithItsMessage()
         {
             using (MDEntityClient bill = MDEntityClient.Build("OrderBills_Edit"))
