@@ -294,7 +294,7 @@ namespace Welroren.MDA.Forms
             }
         }
 
-        /// <summary>导出到Excel: the rows of the grid's table through the entity's data export.</summary>
+        /// <summary>导出到Excel: the rows of the grid's table, its visible columns, through the entity's data export.</summary>
         public void SaveViewLayoutToExcel()
         {
             if (Table == null || Table.Define == null || dataBind.Entity == null) return;
@@ -304,7 +304,10 @@ namespace Welroren.MDA.Forms
             args.Option = DataExportOption.ExportDataOnly;
             args.RecordRange = ExportRecordRange.DataSource;
             args.FilePath = file;
-            args.TableDefines = new List<ExportTableDefine> { new ExportTableDefine(Table.Define) };
+            ExportTableDefine define = new ExportTableDefine(Table.Define); // the fields of the grid's visible columns
+            foreach (EntityFieldDefine field in Table.Define.Fields)
+                if (MainView != null && MainView.Columns.ColumnByFieldName(field.Define.Name) is GridColumn column && column.Visible) define.Fields.Add(field);
+            args.TableDefines = new List<ExportTableDefine> { define };
             new DataExportManager(args, ExportStyle.Excel, dataBind.Entity).Export();
         }
 

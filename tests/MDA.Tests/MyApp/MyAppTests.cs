@@ -414,6 +414,39 @@ namespace MDA.Tests.MyApp
         }
 
         [Fact]
+        public void TheGridsExportToExcelWritesItsVisibleColumnsAndRows()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xls");
+            string[] shown = null;
+            int rows = 0;
+            InTheWorkbench(() =>
+            {
+                MDGridControl grid = (MDGridControl)Show("OrderBills_Edit").EditWrappers["BillsGrid", true].EditItem;
+                shown = grid.MainView.VisibleColumns.Select(c => c.Caption).ToArray();
+                rows = grid.MainView.RowCount;
+                Answering(save => // the file's name typed into the save box, then its Save
+                {
+                    Control name = Descendants(save).OfType<ComboBox>().First(c => c.Text == "OrderBills_Edit");
+                    name.Text = file;
+                    Descendants(save).OfType<Button>().First(b => b.Text.Replace("&", "") == "Save").PerformClick();
+                }, grid.SaveViewLayoutToExcel);
+            });
+            using (FileStream stream = File.OpenRead(file))
+            {
+                NPOI.SS.UserModel.ISheet sheet = new NPOI.HSSF.UserModel.HSSFWorkbook(stream).GetSheetAt(0);
+                Assert.Equal(shown, sheet.GetRow(0).Cells.Select(c => c.StringCellValue));
+                Assert.Equal(rows, sheet.LastRowNum);
+                Assert.Equal(shown.Length, sheet.GetRow(1).Cells.Count);
+            }
+            File.Delete(file);
+        }
+
+        private static System.Collections.Generic.IEnumerable<Control> Descendants(Control parent)
+        {
+            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
+        }
+
+        [Fact]
         public void AnExportedWorkbookIsReadBackByTheImportWhichAddsItsResultSheet()
         {
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xls");
