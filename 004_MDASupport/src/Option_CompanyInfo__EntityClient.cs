@@ -192,7 +192,7 @@ namespace MDA.Support
     				// The required check applies only to saved fields whose value differs from the
     				// stored option, so an unchanged empty value raises no error. The message says
     				// the value cannot be empty.
-    				if (field.TDefine.IsNeedSave && ! Welroren.MDA.Utils.TUtility.Equal(option[table.TableName, field.ColumnName].Value,row[field]))
+    				if (field.TDefine.IsNeedSave && ! Welroren.MDA.Utils.TUtility.Equal(option[table.TableName, field.ColumnName].Value ?? System.DBNull.Value,row[field]))
     					if (!field.TDefine.IsNullable && field.IsNull(row))
     						field.RaiseError(row, "值不能为空");
     			}

@@ -321,7 +321,7 @@ namespace Welroren.MDA.Base
             {
                 try
                 {
-                    Entity.ApplyUpdate();
+                    Entity.ApplyUpdate(false, true);
                 }
                 catch (Exception ex)
                 {

@@ -218,6 +218,62 @@ namespace MDA.Tests.Support
         }
 
         [Fact]
+        public void AnAddressTypedFirstWhereNoCompanyNameIsStoredIsNoRefusal()
+        {
+            InWorkbench(() =>
+            {
+                TOption.Current["Option_CompanyInfo", "CompanyName"].Value = null; // no company stored yet
+                FormService.Show("Option_CompanyInfo");
+                IBaseMDForm form = Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == "Option_CompanyInfo");
+                MDTextBox box = (MDTextBox)form.EditWrappers["Address", true].EditItem;
+                box.Text = "Address " + System.DateTime.Now.Ticks;
+                Assert.True(form.AsForm.ValidateChildren()); // the focus leaves the box
+                Assert.Null(box.ErrorText);
+            });
+        }
+
+        /// <summary>Saves a company name in the company information form, then empties it: the box refuses it.</summary>
+        private static void RefuseAnEmptyCompanyName()
+        {
+            FormService.Show("Option_CompanyInfo");
+            IBaseMDForm form = Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == "Option_CompanyInfo");
+            MDTextBox box = (MDTextBox)form.EditWrappers["CompanyName", true].EditItem;
+            box.Text = "Company " + System.DateTime.Now.Ticks;
+            Assert.True(form.AsForm.ValidateChildren() && form.Entity.ApplyUpdate(true));
+            box.Text = "";
+            Assert.False(form.AsForm.ValidateChildren());
+        }
+
+        [Fact]
+        public void ARefusalShowsItsTipOnASecondFormAfterOneWasShownOnAFirst()
+        {
+            // the runner may go on with the tests on another thread: the first form is refused on a thread of its own
+            System.Exception error = null;
+            System.Threading.Thread first = new System.Threading.Thread(() => { try { InWorkbench(RefuseAnEmptyCompanyName); } catch (System.Exception e) { error = e; } });
+            first.SetApartmentState(System.Threading.ApartmentState.STA);
+            first.Start();
+            first.Join();
+            Assert.Null(error);
+            InWorkbench(() =>
+            {
+                RefuseAnEmptyCompanyName();
+                // the tip: a window of the process that shows the refusal, painted as this thread's events are handled
+                var windows = (System.Collections.Hashtable)typeof(Control).Assembly.GetType("System.Windows.Forms.Hwnd")
+                    .GetField("windows", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+                Control tip = windows.Keys.Cast<System.IntPtr>().Select(Control.FromHandle).Distinct().Single(c => c != null && c.Visible && c.Text == "值不能为空");
+                bool painted = false;
+                tip.Paint += (s, e) => painted = true;
+                tip.Invalidate();
+                for (int i = 0; i < 100 && !painted; i++)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(10);
+                }
+                Assert.True(painted);
+            });
+        }
+
+        [Fact]
         public void TheDesignersSeekOnTheDateFormatSetsAnItemOfItsEnumeration()
         {
             InWorkbench(() =>

@@ -280,6 +280,27 @@ namespace MDA.Tests.Support
         }
 
         [Fact]
+        public void EachSaveOfAPhoneNotStoredBeforeIsStored()
+        {
+            TOption.Current["Option_CompanyInfo", "Phone"].Value = null; // no phone stored yet
+            string phone = "Phone " + DateTime.Now.Ticks;
+            using (MDEntityClient info = MDEntityClient.Build("Option_CompanyInfo"))
+            {
+                info.Open();
+                RecEventContext row = info.MTable.CurrentRecord(true);
+                row["Phone"].Value = phone + " 1";
+                Assert.True(info.ApplyUpdate(true));
+                row["Phone"].Value = phone + " 2";
+                Assert.True(info.ApplyUpdate(true));
+            }
+            using (MDEntityClient info = MDEntityClient.Build("Option_CompanyInfo"))
+            {
+                info.Open();
+                Assert.Equal(phone + " 2", info.MTable.CurrentRecord(true)["Phone"].AsString);
+            }
+        }
+
+        [Fact]
         public void SystemInformationBuiltFromTheOptionValuesIsSavedAndReadBack()
         {
             string title = "System " + DateTime.Now.Ticks;
