@@ -21,7 +21,7 @@ namespace Welroren.MDA.Base
         /// <summary>
         /// Excel 的 ADO.NET 提供者：appSettings 的 ExcelProvider，未指定时为 System.Data.OleDb
         /// </summary>
-        internal static string ExcelProviderName
+        static string ExcelProviderName
         {
             get
             {
@@ -32,9 +32,16 @@ namespace Welroren.MDA.Base
         public OleDBManageExcel(string FileName, bool IsRead)
         {
             this.FileName = FileName;
-            conn = DbProviderFactories.GetFactory(ExcelProviderName).CreateConnection();
+            conn = CreateConnection(FileName, IsRead);
+        }
+
+        /// <summary>A connection to the workbook through the Excel provider, not opened (Import.Query reads a sheet over one).</summary>
+        internal static DbConnection CreateConnection(string FileName, bool IsRead)
+        {
+            DbConnection conn = DbProviderFactories.GetFactory(ExcelProviderName).CreateConnection();
             conn.ConnectionString = string.Format("Provider=Microsoft.Jet.OLEDB.4.0;Data Source={0};Extended Properties='Excel 8.0;HDR=Yes;IMEX={1}'", 
                 FileName, IsRead ? 1 : 0);
+            return conn;
         }
 
         /// <summary>

@@ -125,12 +125,13 @@ namespace Welroren.MDA.Forms
         protected override void OnClick(EventArgs e)
         {
             base.OnClick(e);
-            // the function takes the rows of the grids with their edits ended (a tick just cleared in a cell, its row still focused)
             if (funcClient != null)
+            {
+                // the function takes the rows of the grids with their edits ended (a tick just cleared in a cell, its row still focused)
                 foreach (MDTable table in funcClient.Entity.Tables)
                     if (table.GetBindControl(typeof(MDGridControl)) is MDGridControl grid) grid.MainView.UpdateCurrentRow();
-            if (funcClient != null)
                 funcClient.Execute(funcClient);
+            }
             if (BarItem as DevExpress.XtraBars.BarItem != null)
                 ((DevExpress.XtraBars.BarItem)BarItem).PerformClick();
             if (fieldBind!=null && fieldBind.Field!=null)

@@ -386,11 +386,13 @@ namespace Welroren.MDA.Report
                     curRow = curRecord.Row;
                 else
                     curRow = null;
+                // GetFormatData copies the main table's rows in their order: the current record's copy stands at its place
+                int curIndex = curRow == null ? -1 : aForm.Entity.MTable.Rows.IndexOf(curRow), index = 0;
                 foreach (DataRow tmpRow in ds.Tables[TableName].Rows)
                 {
                     if (curRow != null)
                     {
-                        if (ds.Tables[TableName].Rows.IndexOf(tmpRow) != aForm.Entity.MTable.Rows.IndexOf(curRow))
+                        if (index++ != curIndex)
                             tmpRow.Delete();
                     }
                 }

@@ -115,8 +115,8 @@ namespace JetStandIn
             foreach (ICell cell in sheet.GetRow(0).Cells)
                 table.Columns.Add(cell.StringCellValue);
             for (int i = 1; i <= sheet.LastRowNum; i++)
-                if (sheet.GetRow(i) != null)
-                    table.Rows.Add(table.Columns.Cast<DataColumn>().Select(c => sheet.GetRow(i).GetCell(c.Ordinal)?.ToString() ?? (object)DBNull.Value).ToArray());
+                if (sheet.GetRow(i) is IRow row)
+                    table.Rows.Add(table.Columns.Cast<DataColumn>().Select(c => row.GetCell(c.Ordinal)?.ToString() ?? (object)DBNull.Value).ToArray());
             return table.CreateDataReader();
         }
         public override object ExecuteScalar() { throw new NotSupportedException(); }

@@ -385,6 +385,14 @@ namespace MDA.Tests.MyApp
             }
         }
 
+        /// <summary>The tables of the entity to export, each with all its fields (as the export box ticks them).</summary>
+        private static System.Collections.Generic.List<ExportTableDefine> AllTablesAndFields(MDEntityClient entity)
+        {
+            var tables = entity.Tables.Cast<MDTable>().Select(t => new ExportTableDefine(t.Define)).ToList();
+            tables.ForEach(t => t.ETableDefine.Fields.ForEach(t.Fields.Add));
+            return tables;
+        }
+
         [Fact]
         public void TheExportToExcelWritesASheetPerTableWithTheFieldsTitlesAndTheRows()
         {
@@ -393,8 +401,7 @@ namespace MDA.Tests.MyApp
             {
                 bill.Open(new TWhereInfo("BillNo", TWhereOperator.Equal, "B0001"));
                 // as the exporter's Confirm with "only the data" (the grids' Export to Excel too): each table with all its fields, all the rows
-                var tables = bill.Tables.Cast<MDTable>().Select(t => new ExportTableDefine(t.Define)).ToList();
-                tables.ForEach(t => t.ETableDefine.Fields.ForEach(t.Fields.Add));
+                var tables = AllTablesAndFields(bill);
                 Assert.True(new DataExportManager(new DataExportArgs(DataExportOption.ExportDataOnly, ExportRecordRange.DataSource, file, tables),
                     ExportStyle.Excel, bill).Export());
                 using (FileStream stream = File.OpenRead(file))
@@ -454,8 +461,7 @@ namespace MDA.Tests.MyApp
             {
                 bill.Open(new TWhereInfo("BillNo", TWhereOperator.Equal, "B0001"));
                 MDTable details = bill.GetTable("OrderDetails_Edit");
-                var tables = bill.Tables.Cast<MDTable>().Select(t => new ExportTableDefine(t.Define)).ToList();
-                tables.ForEach(t => t.ETableDefine.Fields.ForEach(t.Fields.Add));
+                var tables = AllTablesAndFields(bill);
                 new DataExportManager(new DataExportArgs(DataExportOption.ExportStructureAndData, ExportRecordRange.DataSource, file, tables),
                     ExportStyle.Excel, bill).Export();
                 DataTable read = Import.Query(file, details.Define.Title);

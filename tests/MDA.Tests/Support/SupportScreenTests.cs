@@ -199,8 +199,7 @@ namespace MDA.Tests.Support
             string name = "Company " + System.DateTime.Now.Ticks;
             InWorkbench(() =>
             {
-                FormService.Show("Option_CompanyInfo");
-                IBaseMDForm form = Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == "Option_CompanyInfo");
+                IBaseMDForm form = ShowCompanyInfo();
                 MDTextBox box = (MDTextBox)form.EditWrappers["CompanyName", true].EditItem;
                 box.Text = name + " old";
                 Assert.True(form.AsForm.ValidateChildren() && form.Entity.ApplyUpdate(true));
@@ -223,8 +222,7 @@ namespace MDA.Tests.Support
             InWorkbench(() =>
             {
                 TOption.Current["Option_CompanyInfo", "CompanyName"].Value = null; // no company stored yet
-                FormService.Show("Option_CompanyInfo");
-                IBaseMDForm form = Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == "Option_CompanyInfo");
+                IBaseMDForm form = ShowCompanyInfo();
                 MDTextBox box = (MDTextBox)form.EditWrappers["Address", true].EditItem;
                 box.Text = "Address " + System.DateTime.Now.Ticks;
                 Assert.True(form.AsForm.ValidateChildren()); // the focus leaves the box
@@ -232,11 +230,17 @@ namespace MDA.Tests.Support
             });
         }
 
+        /// <summary>Opens the company information form as its menu does.</summary>
+        private static IBaseMDForm ShowCompanyInfo()
+        {
+            FormService.Show("Option_CompanyInfo");
+            return Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == "Option_CompanyInfo");
+        }
+
         /// <summary>Saves a company name in the company information form, then empties it: the box refuses it.</summary>
         private static void RefuseAnEmptyCompanyName()
         {
-            FormService.Show("Option_CompanyInfo");
-            IBaseMDForm form = Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == "Option_CompanyInfo");
+            IBaseMDForm form = ShowCompanyInfo();
             MDTextBox box = (MDTextBox)form.EditWrappers["CompanyName", true].EditItem;
             box.Text = "Company " + System.DateTime.Now.Ticks;
             Assert.True(form.AsForm.ValidateChildren() && form.Entity.ApplyUpdate(true));

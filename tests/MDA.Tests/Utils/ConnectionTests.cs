@@ -35,7 +35,7 @@ namespace MDA.Tests.Utils
 
         long Count(TConnection c) { return Convert.ToInt64(c.ExecuteScalar("select count(*) from T")); }
 
-        /// <summary>Each connection's start puts the 64-bit SQLite library in place: the one already there is left alone (other
+        /// <summary>A program's first connection puts the 64-bit SQLite library in place: the one already there is left alone (other
         /// programs of the folder have it loaded), another build is replaced.</summary>
         [Fact]
         public void TheSQLiteLibraryInPlaceIsLeftAloneAndAnotherIsReplaced()
