@@ -1074,14 +1074,18 @@ namespace Welroren.MDA.Base
             // a value set to what the row holds is no change to trigger on
             bool same = field != null && e.Row.RowState != DataRowState.Detached && e.Row.HasVersion(DataRowVersion.Default)
                 && TBindSource.IsSameValue(field, e.Row[field], e.ProposedValue);
-            if (!FMerging && field != null && !field.IsTrigDisabled && !same)
+            if (!FMerging && field != null && !field.IsTrigDisabled)
             {
-                TFieldChangeArgs args = new TFieldChangeArgs(e.Row, field, e.ProposedValue);
-                field.RaiseChanging(args);
-                if (args.Cancel)
-                    e.ProposedValue = e.Row.HasVersion(DataRowVersion.Default) ? e.Row[field] : DBNull.Value;
-                else
-                    e.ProposedValue = args.ProposedValue == null ? DBNull.Value : args.ProposedValue;
+                if (!same)
+                {
+                    TFieldChangeArgs args = new TFieldChangeArgs(e.Row, field, e.ProposedValue);
+                    field.RaiseChanging(args);
+                    if (args.Cancel)
+                        e.ProposedValue = e.Row.HasVersion(DataRowVersion.Default) ? e.Row[field] : DBNull.Value;
+                    else
+                        e.ProposedValue = args.ProposedValue == null ? DBNull.Value : args.ProposedValue;
+                }
+                // a value taken into the row, or typed back equal to it after a refusal, leaves no error of the refusal
                 if (e.Row.GetColumnError(field).Length > 0)
                     e.Row.SetColumnError(field, string.Empty);
             }
@@ -1105,14 +1109,9 @@ namespace Welroren.MDA.Base
         {
             if (!FMerging && (e.Action == DataRowAction.Add || e.Action == DataRowAction.Change))
             {
-                foreach (MDField f in Fields)
-                {
-                    // a row added by code (not the one the bind source posts) is filled in afterwards
-                    if (FDefaultSource == null || e.Action == DataRowAction.Add && FDefaultSource.Row != e.Row)
-                        break;
-                    if (!f.Nullable && f.Visible && f.Updatable && f.IsNull(e.Row))
-                        f.RaiseError(e.Row, string.Format("{0}不能为空", f.Caption));
-                }
+                // a row added by code (not the one the bind source posts) is filled in afterwards
+                if (FDefaultSource != null && (e.Action == DataRowAction.Change || FDefaultSource.Row == e.Row))
+                    CheckRequired(e.Row);
                 TDataRowChangeArgs args = new TDataRowChangeArgs(e.Row, e.Action);
                 if (Posting != null)
                 {
@@ -1133,6 +1132,16 @@ namespace Welroren.MDA.Base
                     TUtility.TrigFalse(args.Error);
             }
             base.OnRowChanging(e);
+        }
+
+        /// <summary>必填字段为空时记录错误</summary>
+        private void CheckRequired(DataRow row)
+        {
+            foreach (MDField f in Fields)
+            {
+                if (!f.Nullable && f.Visible && f.Updatable && f.IsNull(row))
+                    f.RaiseError(row, string.Format("{0}不能为空", f.Caption));
+            }
         }
 
         protected override void OnRowChanged(DataRowChangeEventArgs e)
@@ -1264,7 +1273,13 @@ namespace Welroren.MDA.Base
         public void DoEndEdit(bool isUsr)
         {
             if (FDefaultSource != null)
+            {
+                // the user's save checks a row added by code also when nothing was typed into it (it was never posted)
+                DataRow current = FDefaultSource.Row;
+                if (isUsr && current != null && current.RowState == DataRowState.Added && !FDefaultSource.IsEdit())
+                    CheckRequired(current);
                 FDefaultSource.EndEdit(isUsr);
+            }
             foreach (DataRow row in Rows)
             {
                 if (row.RowState != DataRowState.Deleted && row.HasVersion(DataRowVersion.Proposed))

@@ -206,6 +206,33 @@ namespace MDA.Tests.Designer
         }
 
         [Fact]
+        public void TheNewTableBoxSavedWithNothingTypedIsRefused()
+        {
+            InWorkbench(() =>
+            {
+                FormService.Show("mdTable.List");
+                IBaseMDForm list = System.Windows.Forms.Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == "mdTable.List");
+                Exception refused = null;
+                using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 })
+                {
+                    // the box opens modally with the row its opener added: saved as its OK's Yes does, then closed
+                    timer.Tick += (s, e) =>
+                    {
+                        IBaseMDForm box = System.Windows.Forms.Application.OpenForms.OfType<IBaseMDForm>().LastOrDefault(f => f.Define != null && f.Define.Form_Name == "mdTable.Add");
+                        if (box == null) return;
+                        timer.Stop();
+                        refused = Record.Exception(() => box.Entity.ApplyUpdate(true));
+                        box.Entity.RejectChanges();
+                        box.AsForm.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+                    };
+                    timer.Start();
+                    list.Entity.ExecuteFunction("Insert", new FunctionClientContext());
+                }
+                Assert.Equal("Table Name不能为空", refused?.Message);
+            });
+        }
+
+        [Fact]
         public void ATableAddedInTheDesignerIsCreatedInItsDatabaseAndItsEntityFetchesRows()
         {
             string name = NewName("DsgAdd");

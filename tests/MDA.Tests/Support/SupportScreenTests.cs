@@ -194,18 +194,21 @@ namespace MDA.Tests.Support
         }
 
         [Fact]
-        public void AnEmptyCompanyNameIsRefusedWithItsMessageAndANameTypedAfterIsSaved()
+        public void AnEmptyCompanyNameIsRefusedWithItsMessageAndTheStoredOrANewNameTypedAfterIsSaved()
         {
             string name = "Company " + System.DateTime.Now.Ticks;
             InWorkbench(() =>
             {
+                TOption.Current["Option_CompanyInfo", "CompanyName"].Value = name + " old"; // a company stored
                 IBaseMDForm form = ShowCompanyInfo();
                 MDTextBox box = (MDTextBox)form.EditWrappers["CompanyName", true].EditItem;
-                box.Text = name + " old";
-                Assert.True(form.AsForm.ValidateChildren() && form.Entity.ApplyUpdate(true));
                 box.Text = "";
                 Assert.False(form.AsForm.ValidateChildren()); // the box keeps the focus, its error shown
                 Assert.Equal("值不能为空", box.ErrorText);
+                box.Text = name + " old"; // the stored name typed back (by the user: written to the row) is taken, with an address
+                box.IsModified = true;
+                ((MDTextBox)form.EditWrappers["Address", true].EditItem).Text = name + " Street";
+                Assert.True(form.AsForm.ValidateChildren() && form.Entity.ApplyUpdate(true));
                 box.Text = name;
                 Assert.True(form.AsForm.ValidateChildren() && form.Entity.ApplyUpdate(true));
                 using (MDEntityClient info = MDEntityClient.Build("Option_CompanyInfo"))
