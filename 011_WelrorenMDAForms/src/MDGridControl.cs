@@ -544,6 +544,8 @@ namespace Welroren.MDA.Forms
         public object CreateEdit(IUnit unit)
         {
             ICreateColumn view = MainView as ICreateColumn;
+            IUnit item = unit is DevExpress.XtraEditors.BaseEdit ? ((DevExpress.XtraEditors.BaseEdit)unit).Properties as IUnit : null;
+            if (item != null) { item.EditWrapper = unit.EditWrapper; unit = item; } // a control's settings are its column's repository item
             return view == null ? null : view.CreateColumn(unit);
         }
         #endregion

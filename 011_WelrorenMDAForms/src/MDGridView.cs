@@ -248,9 +248,8 @@ namespace Welroren.MDA.Forms
 
         protected override RepositoryItem GetColumnDefaultRepositoryItem(GridColumn column)
         {
-            RepositoryItem repo = null;
-            if (this.MDGridControl != null) repo = this.MDGridControl.GetRepositoryItem(column);
-            if (repo == null) repo = base.GetColumnDefaultRepositoryItem(column);
+            RepositoryItem repo = base.GetColumnDefaultRepositoryItem(column);
+            if (this.MDGridControl != null && repo.GetType() == typeof(RepositoryItemTextEdit)) repo = this.MDGridControl.GetRepositoryItem(column) ?? repo; // a tick, date or picture keeps the grid's own editor
             return repo;
         }
 
@@ -266,7 +265,7 @@ namespace Welroren.MDA.Forms
             }
             column.Caption = controlDefine.Control_Title;
             column.ToolTip = controlDefine.ToolTip;
-            column.ColumnEdit = unit as RepositoryItem;
+            column.ColumnEdit = unit is MDRepositoryItemTextBox ? null : unit as RepositoryItem; // a text box's settings edit the column's text (GetColumnDefaultRepositoryItem)
             this.Columns.Add(column);
             column.Visible = true;
             column.FilterMode = DevExpress.XtraGrid.ColumnFilterMode.Value;

@@ -46,10 +46,12 @@ namespace DevExpress.XtraGrid.Views.Base
         public bool ShowGroupPanel { get; set; } = true;
         public bool ShowIndicator { get; set; } = true;
         public bool ShowColumnHeaders { get; set; } = true;
-        public bool ShowFooter { get; set; }
+        bool showFooter, columnAutoWidth = true;
+        internal Action Changed; // the view lays itself out again at once
+        public bool ShowFooter { get => showFooter; set { if (showFooter == value) return; showFooter = value; Changed?.Invoke(); } }
         public bool ShowGroupedColumns { get; set; }
         public bool ShowDetailButtons { get; set; } = true;
-        public bool ColumnAutoWidth { get; set; } = true;
+        public bool ColumnAutoWidth { get => columnAutoWidth; set { if (columnAutoWidth == value) return; columnAutoWidth = value; Changed?.Invoke(); } }
         public bool RowAutoHeight { get; set; }
         public bool AllowCellMerge { get; set; }
         public bool EnableAppearanceEvenRow { get; set; }
@@ -174,6 +176,7 @@ namespace DevExpress.XtraGrid.Views.Base
         {
             Columns = CreateColumnCollection();
             SortInfo = new GridColumnSortInfoCollection(this);
+            OptionsView.Changed = LayoutChanged;
         }
         protected ColumnView(GridControl grid) : this() { GridControl = grid; }
 

@@ -203,6 +203,38 @@ namespace MDA.Tests.MyApp
         }
 
         [Fact]
+        public void TheResetOfTheColumnMenuShowsAColumnAgainWithItsTitleFromTheModel()
+        {
+            InTheWorkbench(() =>
+            {
+                MDGridView view;
+                DevExpress.Utils.Menu.DXPopupMenu menu = ShowColumnMenu(out view).Menu;
+                DevExpress.XtraGrid.Columns.GridColumn column = view.Columns[0];
+                string title = column.Caption;
+                column.Caption = "Changed";
+                column.Visible = false;
+                menu.Items.Cast<DevExpress.Utils.Menu.DXMenuItem>().Single(i => i.Caption == "重置列").OnClick();
+                Assert.True(column.Visible);
+                Assert.Equal(title, column.Caption);
+            });
+        }
+
+        [Fact]
+        public void TheFooterAndTheAutoWidthTickedInTheColumnMenuShowAtOnce()
+        {
+            InTheWorkbench(() =>
+            {
+                MDGridView view;
+                DevExpress.Utils.Menu.DXSubMenuItem options = ShowColumnMenu(out view).Menu.Items.OfType<DevExpress.Utils.Menu.DXSubMenuItem>().Single(i => GridMenuID.SampleOption.Equals(i.Tag));
+                options.Items.Cast<DevExpress.Utils.Menu.DXMenuItem>().Single(i => GridMenuID.ShowFooter.Equals(i.Tag)).OnClick();
+                options.Items.Cast<DevExpress.Utils.Menu.DXMenuItem>().Single(i => GridMenuID.GridViewOptionsColumnAutoWidth.Equals(i.Tag)).OnClick();
+                System.Drawing.Size size = view.GridControl.ClientSize;
+                Assert.True(view.CalcHitInfo(40, size.Height - 5).InFooter);
+                Assert.NotNull(view.CalcHitInfo(size.Width - 30, 5).Column); // the last column reaches the right edge
+            });
+        }
+
+        [Fact]
         public void ADetailMovedUpInTheMoveDialogKeepsItsNewPlaceWhenSaved()
         {
             InTheWorkbench(() =>
