@@ -4332,7 +4332,9 @@ update mdCommand set Command_Title = (select Function_Title from mdFunction f wh
   where CommandType_ID = 9905061 and Command_Title is null and Function_ID <> 0;
 -- round5 out5: the report box's Assign button and the form it opens (a format's roles), so a new format reaches the preferred-format screen
 insert into mdForm (Form_ID, Form_Name, Form_Title, Entity_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, Class_ID, PluginLoader_ID, ContextMenuForm_ID, ContextMenu_ID, Icon_ID, OpenStyle_Code, Timestamp) values
-  (2906001, 'mymdaRoleReportAssign', 'Roles of a report format', 293751, 3, 0, 51, 0, 0, 0, 0, 0, 0, 1, null);
+  (2906001, 'mymdaRoleReportAssign', 'Roles of a report format', 293751, 3, 0, 51, 0, 0, 0, 0, 0, 0, 1, 45870);
+insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID, ServerPluginLoader_ID, App_ID, Timestamp) values
+  (2906001, 16, 'mymdaRoleReportAssign', 0, 0, 3, 45870);
 insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name, Control_Title, ControlType_ID, ETable_ID, Field_ID, Function_ID, Command_ID, CommandForm_ID, IsActive, IsNative) values
   (2906011, 2906001, 2910101, 1, 'GridRoles', 'Roles', 14701, 2902317, 0, 0, 0, 0, 1, 0),
   (2906012, 2906001, 2906011, 1, null, null, 2910022, 2902317, 2902036, 0, 0, 0, 1, 0),
@@ -4343,7 +4345,7 @@ insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name,
 insert into mdClass (Class_ID, Assembly_ID, ClassType_ID, ClassName, ClassTitle) values (2906015, 2900001, 3, 'MDCheckBoxBuilder', 'Check box');
 insert into mdControlType (ControlType_ID, ControlType_Name, Ancestor_ID, App_ID, BuilderClass_ID, PluginLoader_ID, Icon_ID, IsContainer, CanShowField, CanShowFunction, CanShowTable, Command_ID, CommandForm_ID, DefaultSubControlType_ID) values
   (2906016, 'CheckBox', 0, 2, 2906015, 0, 0, 0, 1, 0, 0, 0, 0, 0);
-update mdControl set ControlType_ID = 2906016 where Control_ID in (2902949, 2902953, 2903522, 2905015);
+update mdControl set ControlType_ID = 2906016 where Control_ID in (2902949, 2902953, 2903522, 2905015, 2906012);
 -- round5 des1: the designer's paths (app 9), the roots of the path trees of its lists
 insert into mdPath (Path_ID, Parent_ID, TopParent_ID, App_ID, Path_Name, Path_Title, Short_Name, Full_Name, Tree_No, TreeLevel, Leaf_Flag) values
   (9910001, 0, 9910001, 9, 'Model', 'Model', 'Model', 'Model', '01', 1, 0),

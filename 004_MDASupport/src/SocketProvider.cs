@@ -169,6 +169,8 @@ public class SocketProvider : BaseSocketProvider
 
 		base.Register(293805,45611,null);
 
+		base.Register(2906001,45870,typeof(MDA.Support.F__2906001));
+
 		base.Register(107519,45598,null);
 
 	}

@@ -164,6 +164,31 @@ namespace MDA.Tests.Support
         }
 
         [Fact]
+        public void ARoleTickedOnAFormatsRolesAndSavedOnTheBarIsStoredAndAnUntickToo()
+        {
+            InWorkbench(() =>
+            {
+                FormService.Show("mymdaRoleReportAssign");
+                IBaseMDForm form = Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == "mymdaRoleReportAssign");
+                form.Entity.Props.Add("ReportFmtID", ParamDirection.Input, 2902802); // as the report box's Assign to roles
+                form.Entity.Open();
+                var view = ((MDGridControl)form.EditWrappers["GridRoles", true].EditItem).MainView;
+                var bar = (MDBarManager)form.BarManager;
+                foreach (int stored in new[] { 1, 0 })
+                {
+                    form.Entity.MTable.DefaultSource.Position = form.Entity.MTable.DefaultSource.LocateKey(1);
+                    view.FocusedColumn = view.Columns.ColumnByFieldName("IsAssign");
+                    view.ShowEditor(); // a click on the role's tick, then Save on the bar as the workbench's timer left it
+                    BarManagerService.Update(bar);
+                    Assert.True(bar.Items["RecordSave"].Enabled);
+                    bar.Items["RecordSave"].PerformClick();
+                    Assert.Equal(stored, DataService.GetTable("mymda_ReportFmtAssign", "Role_ID",
+                        new TWhereInfo("ReportFmt_ID", TWhereOperator.Equal, 2902802)).Rows.Count);
+                }
+            });
+        }
+
+        [Fact]
         public void AValueTypedInAnOptionPageIsSavedByTheOptionsFormsOk()
         {
             string name = "Company " + System.DateTime.Now.Ticks;
