@@ -284,7 +284,9 @@ namespace Welroren.MDA.Codes
                 Form form = new Form();
                 form.Text = string.Format("{0}-数据", sendForm.Entity.Define.Title);
                 form.ShowIcon = false;
-                sendForm.AsForm.FormClosed += (obj, ea) => { if (form != null)form.Close(); };
+                FormClosedEventHandler closeViewer = (obj, ea) => { if (form != null)form.Close(); };
+                sendForm.AsForm.FormClosed += closeViewer;
+                form.FormClosed += (obj, ea) => { sendForm.AsForm.FormClosed -= closeViewer; };
                 for(int i = 0; i < mec.Tables.Count; i++)
                 {
                     DataRow row = dat.NewRow();
