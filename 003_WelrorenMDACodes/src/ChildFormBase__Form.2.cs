@@ -255,9 +255,11 @@ namespace Welroren.MDA.Codes
 					string helpFile = System.IO.Path.Combine("help", "Help.chm");
         			string helpPath = System.IO.Path.Combine(PathService.InstallPath, helpFile);
         			System.Diagnostics.ProcessStartInfo psi = new System.Diagnostics.ProcessStartInfo(helpPath);
-        			System.Diagnostics.Process p = new System.Diagnostics.Process();
-        			p.StartInfo = psi;
-        			p.Start();
+        			using (System.Diagnostics.Process p = new System.Diagnostics.Process())
+        			{
+        				p.StartInfo = psi;
+        				p.Start();
+        			}
 			return true;
 
 		}
