@@ -72,7 +72,8 @@ namespace MDA.Support
 						MDTable pTbl = Owner.DTable;
 						int userID = AppEnv.Current.UserID;
 						foreach(DataRow dr in pTbl.Rows)
-							dr.Delete();
+							if (dr.RowState != DataRowState.Deleted && TConvert.ToInt(dr["User_ID"]) == userID)
+								dr.Delete();
 						foreach(DataRow dr in Owner.MTable.Rows)
 						{
 							if (dr.RowState == DataRowState.Deleted)
