@@ -126,12 +126,15 @@ namespace MDA.Support
                 Owner.Props.SetValue("MergingData", true);
 
                 MDTable mdtable = Owner["mdreportfmt_ListEx"];
+                RecEventContext curRecord = Owner["mymda_Role_List"].CurrentRecord(false);
                 foreach (DataRow row in mdtable.Rows)
                 {
                     row["IsAssign"] = false;
                 }
                 foreach (DataRow row in arges.Table.Rows)
                 {
+                    if (curRecord == null || Convert.ToInt32(row["Role_ID"]) != curRecord["Role_ID"].AsInt)
+                        continue;
                     int reportFmt_ID = Convert.ToInt32(row["ReportFmt_ID"]);
 
                     DataRow row2 = mdtable.Rows.Find(reportFmt_ID);
