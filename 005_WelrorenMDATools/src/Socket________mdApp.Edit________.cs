@@ -75,7 +75,7 @@ DataRow aRow = e.SecondForm.Entity.MTable.NewRow(true);
 
 // 1.缺省默认取得当前记录
 RecEventContext aRec = e.FirstForm.Entity.MTable.CurrentRecord(false);
-if (aRec != null)
+if (aRow != null)
 {
 	// 2.App_ID 请求获得唯一 ID.
 	aRow["App_ID"] = IDServer.GetNextID(this.Owner.Define.DB_ID);
