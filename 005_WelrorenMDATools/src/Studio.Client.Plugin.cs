@@ -305,7 +305,7 @@ namespace Welroren.MDA.Tools
                 FDVP = new Welroren.MDA.PlugIn.TFieldDefaultValuePlugin(Sender);
                 FDVP.Owner = Sender;
                 FDVP.Condition = new ConstExpr<bool, IRecContext>(true);
-                FDVP.Expression = new EventExpr<object, IRecContext>(delegate(object sender1, IRecContext e) { string SQLString = "create view cmuser as \r\nselect \r\n[FieldName] Role_ID,\r\n[FieldName] Role_No,\r\n[FieldName] Role_Title,\r\n[FieldName] Remark,\r\n[FieldName] IsUser,\r\n[FieldName] Modified_User,\r\n[FieldName]  Modified_time,\r\n[FieldName] IsActive \r\nfrom " + DBDefine.GetDBRealName(10) + "..cmUser"; return SQLString; }, "");
+                FDVP.Expression = new EventExpr<object, IRecContext>(delegate(object sender1, IRecContext e) { string SQLString = "create view cmrole as \r\nselect \r\n[FieldName] Role_ID,\r\n[FieldName] Role_No,\r\n[FieldName] Role_Title,\r\n[FieldName] Remark,\r\n[FieldName] IsUser,\r\n[FieldName] Modified_User,\r\n[FieldName]  Modified_time,\r\n[FieldName] IsActive \r\nfrom " + DBDefine.GetDBRealName(10) + "..cmRole"; return SQLString; }, "");
                 FDVP.Options = Welroren.MDA.PlugIn.AssignorOption.Trigger;
 
                 Sender.AddPlugin((int)1, FDVP, PluginSocketReplaceCode.Merge);
