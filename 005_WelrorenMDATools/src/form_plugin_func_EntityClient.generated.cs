@@ -245,7 +245,7 @@ namespace Welroren.MDA.Tools
 						string tmpName = TConvert.ToString(tmpRow["Function_Name"]);
 						DataRow[] tmpRows = tmpParentTable.Select(string.Format("Function_Name='{0}'", tmpName));
 						
-						tmpParentTable.Rows.Remove(tmpRows[0]);
+						tmpRows[0].Delete();
 					}
 				}
 				

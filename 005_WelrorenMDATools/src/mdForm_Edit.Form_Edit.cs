@@ -125,7 +125,7 @@ namespace Welroren.MDA.Tools
             Welroren.MDA.Base.IBaseMDForm __form_instance = Welroren.MDA.Base.FormService.Create(__form_define);
             __form_instance.ShowForm(); 
             System.TimeSpan __ts = System.DateTime.Now - __start;
-            Welroren.MDA.Core.HintService.HintInfo(string.Format("{0} 打开时间 {1}.{2}", __form_define, __ts.Seconds, __ts.Milliseconds));
+            Welroren.MDA.Core.HintService.HintInfo(string.Format("{0} 打开时间 {1}.{2:D3}", __form_define, (int)__ts.TotalSeconds, __ts.Milliseconds));
             if (!((__form_define.OpenStyle_Code == Welroren.MDA.Base.FormOpenStyle.ShowModal) || global::Welroren.MDA.Core.MessageService.AskQuestionFormatted(@"下一个?")))
                break;
             __form_instance.Dispose();
@@ -325,7 +325,7 @@ namespace Welroren.MDA.Tools
             e.SecondForm.Entity.MTable.Rows.Add(__dataRow);
          }
          System.Collections.Generic.List<string> __Command_Name = new System.Collections.Generic.List<string>();
-         foreach (System.Data.DataRow __dataRow in __Command.Rows)
+         foreach (System.Data.DataRow __dataRow in __Command.Select())
          {
             __Command_Name.Add(Welroren.MDA.Utils.TConvert.ToString(__dataRow["Command_Name"]));
          }
@@ -411,13 +411,13 @@ namespace Welroren.MDA.Tools
                   {
                      System.Data.DataRow[] __drs = __command.Select(string.Format(@"Form_ID={0} and Parent_ID={1} and Command_Name='{2}' ", __form_id, __Parent_ID, __command_name));
                      __command_id = Welroren.MDA.Utils.TConvert.ToInt(__drs[0]["Command_ID"]);
-                     __command.Rows.Remove(__drs[0]);
+                     __drs[0].Delete();
                   }
                   else
                   {
                      System.Data.DataRow[] __drs = __command.Select(string.Format(@"Form_ID={0}  and Command_Name='{1}' ", __form_id,__command_name));
                      __command_id = Welroren.MDA.Utils.TConvert.ToInt(__drs[0]["Command_ID"]);
-                     __command.Rows.Remove(__drs[0]);
+                     __drs[0].Delete();
                   }
                   System.Data.DataRow[] __rows = __command.Select(string.Format(@"Form_ID={0} and Parent_ID={1}", __form_id, __command_id));
                   foreach (System.Data.DataRow __Command in __rows)
@@ -463,7 +463,7 @@ namespace Welroren.MDA.Tools
             e.SecondForm.Entity.MTable.Rows.Add(__dataRow);
          }
          System.Collections.Generic.List<string> __Control_Name = new System.Collections.Generic.List<string>();
-         foreach (System.Data.DataRow __dataRow in __control.Rows)
+         foreach (System.Data.DataRow __dataRow in __control.Select())
          {
             __Control_Name.Add(Welroren.MDA.Utils.TConvert.ToString(__dataRow["Control_Name"]));
             
@@ -482,7 +482,6 @@ namespace Welroren.MDA.Tools
                __dataRow["Existed"] = false;
             }
          }
-         __control.AcceptChanges();
          return true;
       }
       bool __DD316654(object sender, Welroren.MDA.Base.FormOpenPluginContext e)
@@ -553,13 +552,13 @@ namespace Welroren.MDA.Tools
                   {
                      System.Data.DataRow[] __drs = __control.Select(string.Format(@"Form_ID={0} and Parent_ID={1} and Control_Name='{2}' ", __form_id, __Parent_ID, __control_name));
                      __ControlType_ids = Welroren.MDA.Utils.TConvert.ToInt(__drs[0]["Control_ID"]);
-                     __control.Rows.Remove(__drs[0]);
+                     __drs[0].Delete();
                   }
                   else
                   {
                      System.Data.DataRow[] __drs = __control.Select(string.Format(@"Form_ID={0}  and Control_Name='{1}' ", __form_id, __control_name));
                      __ControlType_ids = Welroren.MDA.Utils.TConvert.ToInt(__drs[0]["Control_ID"]);
-                     __control.Rows.Remove(__drs[0]);
+                     __drs[0].Delete();
                   }
                   System.Data.DataRow[] __rows = __control.Select(string.Format(@"Form_ID={0} and Parent_ID={1}", __form_id, __ControlType_ids));
                   foreach (System.Data.DataRow __Control in __rows)
@@ -581,8 +580,9 @@ namespace Welroren.MDA.Tools
          {
             int __parent_id = ((Welroren.MDA.Base.BaseRecContext)__command.CurrentRecord(true))[@"parent_ID"].AsInt;
             System.Data.DataRow[] __data = ((System.Data.DataTable)__command).Select(string.Format(@"Command_ID={0}", __parent_id));
-            __command_id = Welroren.MDA.Utils.TConvert.ToInt(__data[0]["Command_ID"]);
-            __commandType_id = Welroren.MDA.Utils.TConvert.ToInt(__data[0]["CommandType_ID"]);
+            __command_id = __parent_id;
+            if (__data.Length > 0)
+               __commandType_id = Welroren.MDA.Utils.TConvert.ToInt(__data[0]["CommandType_ID"]);
          }
          int __TCommandType_id = ((Welroren.MDA.Base.BaseRecContext)__command.CurrentRecord(true))[@"CommandType_ID"].AsInt;
          if (__TCommandType_id <= 0)
@@ -623,7 +623,8 @@ namespace Welroren.MDA.Tools
          {
             int __parent_id = ((Welroren.MDA.Base.BaseRecContext)__command.CurrentRecord(true))[@"parent_ID"].AsInt;
             System.Data.DataRow[] __data = ((System.Data.DataTable)__command).Select(string.Format(@"Command_ID={0}", __parent_id));
-            __command_id = Welroren.MDA.Utils.TConvert.ToInt(__data[0]["Command_ID"]);
+            __command_id = __parent_id;
+            if (__data.Length > 0)
             __commandType_id = Welroren.MDA.Utils.TConvert.ToInt(__data[0]["CommandType_ID"]);            
          }
          foreach (System.Data.DataRow __row in e.SecondForm.Entity.MTable.Rows)
