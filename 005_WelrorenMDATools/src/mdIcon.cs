@@ -34,7 +34,7 @@ namespace Welroren.MDA.Tools
 						dataRow:
 						((System.Data.DataRowView)((BindingSource)this.Owner.DefaultSource).AddNew()).Row;
 					var f = new System.IO.FileInfo(filenames[i]); 
-					row["Icon_Name"] = f.Name.Replace(f.Extension, "");
+					row["Icon_Name"] = System.IO.Path.GetFileNameWithoutExtension(f.Name);
 					row["ImageBin"] = bs;
 					this.Owner.DefaultSource.EndEdit();
 				}
