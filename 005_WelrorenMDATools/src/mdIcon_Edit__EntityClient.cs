@@ -117,7 +117,7 @@ namespace Welroren.MDA.Tools
                     else
                         __lv_newRow_28278898 = __lv_table_28278898.NewRow(true);
                     FileInfo __lv_info_28278898 = new FileInfo(@__lv_fNames_28278898[ __lv_i_28278898]);
-                    @__lv_newRow_28278898["Icon_Name"] = @__lv_info_28278898.Name.Replace(@__lv_info_28278898.Extension, "");
+                    @__lv_newRow_28278898["Icon_Name"] = Path.GetFileNameWithoutExtension(@__lv_info_28278898.Name);
                     @__lv_newRow_28278898["ImageBin"] = @__lv_buffer_28278898;
                     base.Owner.EndEdit();
                     __lv_i_28278898 = (__lv_i_28278898 + 1);
