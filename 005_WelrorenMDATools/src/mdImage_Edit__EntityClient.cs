@@ -31,14 +31,15 @@ namespace Welroren.MDA.Tools
 			if (openFileDialog.ShowDialog() == DialogResult.OK)
 			{
 				byte[] bytes;
-				DataRow dr = ((DataRowView)((BindingSource)this.Owner.MTable.DefaultSource).Current).Row;
+				object current = ((BindingSource)this.Owner.MTable.DefaultSource).Current;
+				DataRow dr = (current == null) ? null : ((DataRowView)current).Row;
 				string[] filenames = openFileDialog.FileNames;
 				int i;
 				for (i = 0;(i < filenames.Length);i = (i + 1))
 				{
 					bytes = File.ReadAllBytes(filenames[i]);
 					DataRow newdr;
-					if ((i == 0))
+					if ((i == 0) && (dr != null))
 					{
 						newdr = dr;
 					}
