@@ -386,7 +386,9 @@ namespace Welroren.MDA.Tools
             List<string> project = CompileService.BatchProject(scriptDefineList);
             foreach (string fileName in project)
             {
-                Process process = Process.Start(fileName);
+                using (Process process = Process.Start(fileName))
+                {
+                }
             }
             return false;
         }
@@ -402,7 +404,9 @@ namespace Welroren.MDA.Tools
             List<string> project = CompileService.BatchProject(scriptDefineList);
             foreach (string fileName in project)
             {
-                Process process = Process.Start(fileName);
+                using (Process process = Process.Start(fileName))
+                {
+                }
             }
             return false;
         }
