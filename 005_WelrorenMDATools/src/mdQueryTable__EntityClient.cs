@@ -214,7 +214,7 @@ namespace Welroren.MDA.Tools
 				bedw.Position = bedw.Locate(moveRow);
 				bedw.Row["OrderField_No"] = toNo;
 				bedw.EndEdit();
-				OrderFieldTable.AcceptChanges();
+				OrderFieldAddedTable.AcceptChanges();
 			}
 		}
 
@@ -386,7 +386,8 @@ namespace Welroren.MDA.Tools
 			tbAdded.AcceptChanges();
 			if (tb.DefaultSource.Position == (((DataTable)tb).Rows.Count - 1))
 				tb.DefaultSource.Position = 0;
-			tb.DefaultSource.Position += 1;
+			else
+				tb.DefaultSource.Position += 1;
 
 			return false;
 		}
