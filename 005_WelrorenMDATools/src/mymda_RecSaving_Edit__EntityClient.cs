@@ -62,13 +62,15 @@ namespace Welroren.MDA.Tools
 			RecEventContext rec = ((MDEntityClient)base.Owner).MTable.CurrentRecord(false);
 			if(rec == null) return false;
 			string recValue = (rec as BaseRecContext)["RecValue"].AsString;
-			DataRow aRow = aTable.CurrentRecord(false).Row;
+			var aCurRec = aTable.CurrentRecord(false);
+			DataRow aRow = aCurRec == null ? null : aCurRec.Row;
 			if(aRow == null) aRow = aTable.NewRow(true);
 			Dictionary<string, object> dict = (Dictionary<string, object>)TUtility.DerializeJson<Dictionary<string,object>>(recValue);
 			foreach(var j in dict) 
 			{
 			aRow[j.Key] = j.Value;
 			}
+			if(aRow.RowState == DataRowState.Detached) aTable.Rows.Add(aRow);
 			WorkbenchService.ActiveMDForm.AsForm.DialogResult = DialogResult.Yes;
 			return true;
 		}
