@@ -115,13 +115,22 @@ namespace Welroren.MDA.Base
         public void ImportModel(TConnection conn, string FromFileName)
         {
 
-            conn.BeginTransaction();
             if (!File.Exists(FromFileName))
                 throw new MDAException("导入文件 {0} 不存在", FromFileName);
             string BakName = PathService.GetTempDirectory();
             SevenZip.ExtractFiles(FromFileName, BakName);
 
-            DBHelper.ExecuteNonQuery(conn, "exec mymda_triggerFK_Set '%','disable',0");
+            conn.BeginTransaction();
+            try
+            {
+                DBHelper.ExecuteNonQuery(conn, "exec mymda_triggerFK_Set '%','disable',0");
+            }
+            catch
+            {
+                conn.RollbackTransaction();
+                System.IO.Directory.Delete(BakName, true);
+                throw;
+            }
             DirectoryInfo di = new DirectoryInfo(BakName);
             foreach (FileInfo fi in di.GetFiles("*.Table"))
             {
