@@ -251,12 +251,13 @@ namespace Welroren.MDA.Base
                 // was built against are then stored together.
                 if (IsDynamic)
                 {
-                    if (_Assembly == null || Version.Timestamp != _VersionTimestamp)
+                    var version = Version;
+                    if (_Assembly == null || (version != null && version.Timestamp != _VersionTimestamp))
                     {
                         _Singleton.Clear();
                         _Types.Clear();
                         _Assembly = CompileService.CheckAndLoad(this);
-                        _VersionTimestamp = Version.Timestamp;
+                        if (version != null) _VersionTimestamp = version.Timestamp;
                     }
                 }
                 else
@@ -282,9 +283,12 @@ namespace Welroren.MDA.Base
                 _Assembly = AppEnv.Current.GetAssembly(AssemblyName);
             else
             {
+                _Singleton.Clear();
+                _Types.Clear();
                 MDCompiler r = new MDCompiler(this, false) ;
                 _Assembly = r.Compile();
-                _VersionTimestamp = Version.Timestamp;
+                var version = Version;
+                if (version != null) _VersionTimestamp = version.Timestamp;
             }
         }
 
