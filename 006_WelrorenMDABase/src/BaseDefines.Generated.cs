@@ -706,7 +706,7 @@ namespace Welroren.MDA.Base
                 }
                 if (IsNeedSelectFrom(item))
                 {
-                    if ((item.RefTable.TableType_Code == 0) && (Table_Name == SourceName))
+                    if ((item.RefTable.TableType_Code == 0) && (item.RefTable.Table_Name == item.RefTable.SourceName))
                         result[item.RefTable.Table_ID] = item.RefTable.Table_ID;
                     else
                     {
@@ -861,7 +861,7 @@ namespace Welroren.MDA.Base
             System.Collections.Generic.List<Welroren.MDA.Base.FieldDefine> results = new System.Collections.Generic.List<Welroren.MDA.Base.FieldDefine>();
             foreach (Welroren.MDA.Base.TableInterfaceField one in intf.Fields)
             {
-                results.Add(((System.Collections.Generic.List<Welroren.MDA.Base.FieldDefine>)Fields)[one.FromField_ID]);
+                results.Add(one.Field);
             }
             return (results);
         }
@@ -1056,7 +1056,7 @@ namespace Welroren.MDA.Base
         /// <summary>
         /// Scans the key-flag fields for a single one. With needExists true, a second key field or
         /// none at all throws MDAException. With needExists false, a table with no key field or
-        /// with exactly two gives null.
+        /// with two or more gives null.
         /// </summary>
         public Welroren.MDA.Base.FieldDefine GetIDField(bool needExists)
         {
@@ -1074,6 +1074,7 @@ namespace Welroren.MDA.Base
                             throw (new Welroren.MDA.Base.MDAException("表{0}(ID={1})中包括两个以上的关键子字段，不能访问他的ID字段", TableName, ID));
                         }
                         result = (null);
+                        break;
                     }
                 }
             }
