@@ -26,7 +26,7 @@ namespace Welroren.MDA.Base
             get { return _Owner; }
             set
             {
-                if (_Owner != null && _Owner.Equals(value) && _Active)
+                if (_Owner != null && !_Owner.Equals(value) && _Active)
                     Deactivate();
                 _Owner = value;
             }
@@ -128,6 +128,7 @@ namespace Welroren.MDA.Base
 
         protected override void Deactivate()
         {
+            Owner.DoUpdateRecord -= new EventHandler<TableUpdateRecordContext>(Owner_DoUpdateRecord);
             base.Deactivate();
         }
 
