@@ -111,7 +111,7 @@ namespace Welroren.MDA.Base
                 RecContextList Children;
                 if (!Details.TryGetValue(tableName, out Children))
                 {
-                    Children = GetTables(tableName);
+                    Children = GetTables(tableName) ?? new RecContextList();
                     Details.Add(tableName, Children);
                 }
                 if (Children != null)
@@ -137,7 +137,7 @@ namespace Welroren.MDA.Base
                 RecContextList Children;
                 if (!Details.TryGetValue(tableName, out Children))
                 {
-                    Children = GetTables(tableName);
+                    Children = GetTables(tableName) ?? new RecContextList();
                     Details.Add(tableName, Children);
                 }
                 if (Children != null && Children.Count > 0)
