@@ -47,7 +47,7 @@ namespace Welroren.MDA.Base
                 Define.GroupField_Name);
             TConnection conn = DBCacheService.GetConnnection(1, Define.RelatedTables);
             var val = DBHelper.ExecuteScalars(conn, sql, ID);
-            return val == null ? default(TKey) : (TKey)val[0];
+            return val == null || val[0] == null || val[0] == DBNull.Value ? default(TKey) : (TKey)Convert.ChangeType(val[0], typeof(TKey));
         }
 
         private ObjectDictionary<TKey> LoadByGroupID(TKey Group_ID)
