@@ -185,7 +185,7 @@ namespace Welroren.MDA.Base
         /// <returns></returns>
         public static string GetClassName(AssemblyDefine ass, Type type)
         {
-            if (type.FullName.StartsWith(ass.NameSpace))
+            if (type.FullName.StartsWith(ass.NameSpace + "."))
                 return type.FullName.Substring(ass.NameSpace.Length + 1);
             else
                 return "@" + type.FullName;
