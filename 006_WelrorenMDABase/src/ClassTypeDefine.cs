@@ -371,7 +371,7 @@ namespace Welroren.MDA.Base
             DynamicDll_ID = reader["DynamicDll_ID"].AsInt;
             HandleClass_ID = reader["HandleClass_ID"].AsInt;
             ClassFmt = GetClassFmt();
-            if (ClassFmt != GetClassFmt())
+            if (!String.IsNullOrEmpty(ClassFmt))
                 RefFields = reader["RefFields"].AsString;
             Timestamp = reader["Timestamp"].AsTimestamp;
         }
