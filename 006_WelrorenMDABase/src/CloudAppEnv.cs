@@ -116,7 +116,10 @@ namespace Welroren.MDA.Base
         {
             CloudAppEnv aEnv = AppEnv.FCurrent as CloudAppEnv;
             if (aEnv == null)
+            {
+                AppEnv.SetState(AppEnvState.Stopped);
                 return;
+            }
                 
             SessionService.SystemLogout();
             AppEnv.DisposeEnv();
