@@ -427,6 +427,7 @@ namespace Welroren.MDA.Base
             // Setting Form_ID through its property also clears the copy's cached form, so the copy
             // resolves its new form.
             newCommand.Form_ID = Form_ID;
+            newCommand._LinkCommand = null;
             return newCommand;
         }
 
