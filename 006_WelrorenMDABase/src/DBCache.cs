@@ -25,6 +25,7 @@ namespace Welroren.MDA.Base {
 
         public static void AddHandler(int tableID, Action<TableCacheStatus> action, TableCacheChangeActionReason reason) {
             TableCacheDefine tableDefine = TableCacheDefine.GetByID(tableID);
+            if(tableDefine == null) return;
             TableCacheChangeAction actl = null;
             if(!HandlerList.TryGetValue(tableDefine.TableID, out actl)) {
                 actl = new TableCacheChangeAction(tableDefine);
@@ -47,6 +48,7 @@ namespace Welroren.MDA.Base {
 
         public static void RemoveHandler(string tableName, Action<TableCacheStatus> action, TableCacheChangeActionReason reason) {
             TableCacheDefine tableDefine = TableCacheDefine.GetByName(tableName);
+            if(tableDefine == null) return;
             TableCacheChangeAction actl = null;
             if(!HandlerList.TryGetValue(tableDefine.TableID, out actl)) {
                 return;
@@ -56,6 +58,7 @@ namespace Welroren.MDA.Base {
 
         public static void RemoveHandler(int tableID, Action<TableCacheStatus> action, TableCacheChangeActionReason reason) {
             TableCacheDefine tableDefine = TableCacheDefine.GetByID(tableID);
+            if(tableDefine == null) return;
             TableCacheChangeAction actl = null;
             if(!HandlerList.TryGetValue(tableDefine.TableID, out actl)) {
                 return;
@@ -119,7 +122,7 @@ namespace Welroren.MDA.Base {
                                     string s = String.Format("select {0} as Table_ID, count(*) as RecCount, max(Timestamp)  as Timestamp from {1}", tdf.TableID, tdf.TableName);
                                     sb.AppendLine(s);
                             }
-                            var srcTable = DBHelper.ExecuteTable(mconn, sb.ToString());
+                            var srcTable = sb.Length > 0 ? DBHelper.ExecuteTable(mconn, sb.ToString()) : new DataTable();
 
                             foreach (DataRow rw in srcTable.Rows) {
                                 int id = TConvert.ToInt(rw[0]);
@@ -222,6 +225,7 @@ namespace Welroren.MDA.Base {
         }
         //刷新一时激活的表格
         public static void Refresh() {
+            if(_InstanceList == null) return;
             var ls = new List<DBCacheImplement>(_InstanceList.Values);
             foreach (var ss in ls) {
                 ss.Refresh(true);
@@ -279,6 +283,7 @@ namespace Welroren.MDA.Base {
 
         //数据更新
         public static void SetStale() {
+            if(_InstanceList == null) return;
             foreach (var ss in _InstanceList.Values) {
                 ss.SetStale();
             }
@@ -314,6 +319,7 @@ namespace Welroren.MDA.Base {
         }
 
         public static void MakeEmptyCacheDB() {
+            if(_InstanceList == null) return;
             foreach (var ss in _InstanceList.Values) {
                 ss.MakeEmptyCacheDB();
             }
@@ -350,6 +356,7 @@ namespace Welroren.MDA.Base {
         }
 
         public static void Reload() {
+            if(_InstanceList == null) return;
             foreach (var ss in _InstanceList.Values) {
                 ss.Reload();
             }
