@@ -103,7 +103,7 @@ namespace Welroren.MDA.Base {
             RecordRefreshInfo newInfo = DBHelper.GetRefreshInfo(FromDB, FromTable, TimestampField);
             if (!info.Equals(newInfo))
             {
-                string FetchSQL= string.Format("select * from {0} where Timestamp>{{0}}",FromTable);
+                string FetchSQL= string.Format("select * from {0} where {1}>{{0}}",FromTable,TimestampField);
                 DataTable newTb = ExecuteTable(FromDB, FetchSQL, info.MaxTimestamp);
 
                 //需要把Timestamp的类型修改为long
