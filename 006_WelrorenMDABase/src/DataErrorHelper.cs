@@ -51,7 +51,7 @@ namespace Welroren.MDA.Base
                     {
                         foreach (DataRow dr in t.Rows)
                         {
-                            IRecContext rec = new DataRowContext(null, dr);
+                            IRecContext rec = new DataRowContextWithParent(ParentRec, null, dr);
                             string value = ErrorExpr.GetValue(sender, rec);
                             if (!String.IsNullOrEmpty(value))
                             {
@@ -85,8 +85,16 @@ namespace Welroren.MDA.Base
                 return ret;
 
             DataSet ds = new DataSet();
-            ds.Tables.Add(ReaultTable);
-            return AddError(Errors, sender, ErrorExpr, ds, ParentRec);
+            DataTable tbl = ReaultTable.DataSet == null ? ReaultTable : ReaultTable.Copy();
+            ds.Tables.Add(tbl);
+            try
+            {
+                return AddError(Errors, sender, ErrorExpr, ds, ParentRec);
+            }
+            finally
+            {
+                ds.Tables.Remove(tbl);
+            }
         }
 
         /// <summary>
@@ -101,7 +109,7 @@ namespace Welroren.MDA.Base
         public static int AddError(Core.TDataError Errors, object sender, IExpr<string,IRecContext> ErrorExpr, IDataReader ReaultReader, IRecContext ParentRec)
         {
             int ret = 0;
-            if (ReaultReader == null || ReaultReader.Depth == 0)
+            if (ReaultReader == null || ReaultReader.IsClosed)
                 return ret;
             if (ErrorExpr == null)
                 return ret;
