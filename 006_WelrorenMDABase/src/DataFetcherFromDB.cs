@@ -128,6 +128,7 @@ namespace Welroren.MDA.Base
 			Owner.DoFetchData-=new System.EventHandler<EntityFetchContext>(Owner_DoFetchData);
 			Owner.DoFetchCount-=new System.EventHandler<EntityFetchContext>(Owner_DoFetchCount);
 			Owner.DoFetchRefreshInfo-=new System.EventHandler<EntityFetchContext>(Owner_DoFetchRefreshInfo);
+			Owner.DoingWhereGet -= new EventHandler<WhereBuildContext>(Owner_WhereBuild);
 			base.Deactivate();
 		}
 
@@ -166,21 +167,24 @@ namespace Welroren.MDA.Base
 			TSqlBuilder sb = e.GetSQLBuild(Define, e.TableAdapter,Owner.OrgTableName);
 			sb.Title = "Fetch Count :" + Define.ToString();
 			sb.UserFields = "count(*)";
-			System.Data.Common.DbCommand cmd = GetCommand(Owner.Connection, System.Data.CommandType.Text, sb.Sql, e);
-			
-			e.RecordCount = (int)cmd.ExecuteScalar();
+			using (System.Data.Common.DbCommand cmd = GetCommand(Owner.Connection, System.Data.CommandType.Text, sb.Sql, e))
+			{
+				e.RecordCount = TConvert.ToInt(cmd.ExecuteScalar());
+			}
 			e.IsDone = true;
 		}
 
 		private void FetchDataInner(System.Data.Common.DbCommand cmd, System.Data.DataSet ds, bool onlySchema)
 		{
-			System.Data.Common.DbDataAdapter OraDa = Owner.Connection.CreateDataAdapter();
-
-			OraDa.SelectCommand = cmd;
-			if (onlySchema)
-				OraDa.MissingSchemaAction = MissingSchemaAction.AddWithKey;
-			OraDa.TableMappings.Add("Table", Owner.TableName);
-			OraDa.Fill(ds);
+			using (cmd)
+			using (System.Data.Common.DbDataAdapter OraDa = Owner.Connection.CreateDataAdapter())
+			{
+				OraDa.SelectCommand = cmd;
+				if (onlySchema)
+					OraDa.MissingSchemaAction = MissingSchemaAction.AddWithKey;
+				OraDa.TableMappings.Add("Table", Owner.TableName);
+				OraDa.Fill(ds);
+			}
 		}
 
 		private static System.Data.Common.DbCommand GetCommand(TConnection DB, System.Data.CommandType SqlType, string Sql, ParamContext e)
