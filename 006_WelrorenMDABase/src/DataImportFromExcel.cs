@@ -47,8 +47,9 @@ namespace Welroren.MDA.Base
                         if (!TConvert.IsNull(value))
                             row[field.Field_Name] = value;
                     }
-                    catch
+                    catch (Exception Ex)
                     {
+                        TUtility.TrigFalse("第" + nRow + "行字段[" + field.Field_Name + "]导入数据错误!", Ex);
                     }
                 }
                 table.Rows.Add(row);
