@@ -84,9 +84,10 @@ namespace Welroren.MDA.Base {
         /// </summary>
         public static TKey ObjectToKey(object obj) {
 			if (obj.GetType() == typeof(long)) { // µÚÒ»ÖÖÇéÐÎ£¬Oracle/PostgreSql ·µ»ØµÄ ID ²»ÊÇ Int32
-				// A long is narrowed to Int32 before the cast, so this branch only succeeds when
-				// TKey is int or object; a value beyond the Int32 range throws OverflowException.
-				object reValue= Convert.ToInt32(obj);
+				// Unless TKey is long, a long is narrowed to Int32 before the cast, so this branch
+				// succeeds when TKey is long, int or object; when narrowed, a value beyond the
+				// Int32 range throws OverflowException.
+				object reValue= (typeof(TKey) == typeof(long)) ? obj : Convert.ToInt32(obj);
 				return (TKey)reValue;
 			}
             if (obj.GetType() == typeof(DBNull)) return default(TKey); //µÚ¶þÖÖÇéÐÎPostgreSql ·µ»ØµÄ ID ÖÐ DB ÊÇ null ÖµµÄ¼ÇÂ¼ÊÇ NULL
