@@ -86,7 +86,7 @@ namespace Welroren.MDA.Base
 
         protected override RecField GetField(FieldDefine define)
         {
-            return new DataRowField(this, Table.Columns[define.Field_Name] as MDField);
+            return new DataRowField(this, Table.Columns[define.Field_Name]);
         }
 
         /// <summary>
@@ -111,7 +111,7 @@ namespace Welroren.MDA.Base
 
         protected override RecField GetField(int index)
         {
-            return new DataRowField(this, Table.Columns[index] as MDField);
+            return new DataRowField(this, Table.Columns[index]);
         }
 
         /// <summary>
@@ -197,7 +197,7 @@ namespace Welroren.MDA.Base
 
         public override void SetFieldValue(RecField Field, object value)
         {
-            Row[(Field as RecEventField).Coloumn] = value;
+            Row[(Field as DataRowField).Coloumn] = value;
         }
 
         public override object Owner
