@@ -50,6 +50,8 @@ namespace Welroren.MDA.Base
              localpath = ClientAppPath;
           else if (type == 2)
              localpath = ServerAppPath;
+          else
+             return TUtility.SerializeBin("no files for download!");
 
           try
           {
