@@ -99,7 +99,7 @@ namespace Welroren.MDA.Base
 
         protected override bool CheckField(string name)
         {
-            return this.Values.ContainsKey(name.ToUpper());
+            return this.Values.ContainsKey(name.ToUpper()) || this.Exprs.ContainsKey(name.ToUpper());
         }
 
         public void Dispose()
