@@ -75,10 +75,10 @@ namespace Welroren.MDA.Base
             res = DefineType - other.DefineType;
             if (res != 0)
                 return res;
-            res = FieldNames.Count - other.FieldNames.Count;
+            res = (FieldNames == null ? 0 : FieldNames.Count) - (other.FieldNames == null ? 0 : other.FieldNames.Count);
             if (res != 0)
                 return res;
-            for (int i = 0; i < FieldNames.Count; i++)
+            for (int i = 0; FieldNames != null && i < FieldNames.Count; i++)
             {
                 res = FieldNames[i].CompareTo(other.FieldNames[i]);
                 if (res != 0)
