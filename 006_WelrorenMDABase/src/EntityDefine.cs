@@ -508,7 +508,8 @@ namespace Welroren.MDA.Base
             // so descendants inherit the runtime class unless they set their own.
             if(ClientClass_ID!=0)
                 return ClassDefine.GetByID(ClientClass_ID,true);
-            return Ancestor.GetClientClass();
+            EntityDefine ancestor = Ancestor;
+            return ancestor == null ? null : ancestor.GetClientClass();
         }
         
         /// <summary>取得祖先模型
@@ -535,7 +536,8 @@ namespace Welroren.MDA.Base
             // GetClientClass does.
             if (ServerClass_ID != 0)
                 return ClassDefine.GetByID(ServerClass_ID, true);
-            return Ancestor.GetServerClass();
+            EntityDefine ancestor = Ancestor;
+            return ancestor == null ? null : ancestor.GetServerClass();
         }
 
         /// <summary>
@@ -1092,7 +1094,7 @@ namespace Welroren.MDA.Base
                 return null;
             foreach (EntityTableDefine table in Tables)
             {
-                if (table.Table.ID == tid || table.Table.MainTable_ID == this.ID || table.Table.MainTable_ID==tid)
+                if (table.Table.ID == tid || table.Table.MainTable_ID == aTable.ID || table.Table.MainTable_ID==tid)
                     return table;
             }
             FieldDefine Idfield = aTable.GetIDField(false);
