@@ -117,7 +117,8 @@ namespace Welroren.MDA.Base
             List<FieldDefine> tableFieldDefine = new List<FieldDefine>(FieldNameList.Length);
             foreach (string fieldName in FieldNameList)
             {
-                FieldDefine fieldDefine = Define.FieldByName(fieldName, false).Define;
+                EntityFieldDefine entityField = Define.FieldByName(fieldName, false);
+                FieldDefine fieldDefine = entityField == null ? null : entityField.Define;
                 if (fieldDefine != null)
                     tableFieldDefine.Add(fieldDefine);
             }
@@ -232,7 +233,7 @@ namespace Welroren.MDA.Base
             //获得物理表名
             var tableName = MasterTable;
             if (overrideFlag)
-                CreateTable(db, tableName, false); //创建工作表
+                CreateTable(db, tableName, true); //创建工作表
             else
             {
                 if (!db.TableExists(tableName))
@@ -313,7 +314,7 @@ namespace Welroren.MDA.Base
         private void CreateTable(TConnection db, string tableName, bool checkExist)
         {
             if (checkExist && db.TableExists(tableName))
-                DBHelper.ExecuteNonQuery(db, "drop table {0}", tableName);
+                DBHelper.ExecuteNonQuery(db, string.Format("drop table {0}", tableName));
             db.ExecuteNonQuery(CreateTableSQL(db, tableName));
         }
 
@@ -344,7 +345,7 @@ namespace Welroren.MDA.Base
             foreach (string aStr in strList)
             {
                 if (string.IsNullOrEmpty(aStr))
-                    break;
+                    continue;
                 EntityFieldDefine field = Define.FieldByName(aStr, false);
                 if (field != null)
                 {
@@ -424,7 +425,7 @@ namespace Welroren.MDA.Base
                 F = ef.Define;
                 if (From_ID != -1 && F.FromSection_ID != From_ID)
                     continue;
-                if (F.IsValueField)
+                if (!F.IsValueField)
                     continue;
                 if (!IncludeTimestamp && F.IsTimestamp)
                     continue;
@@ -670,15 +671,16 @@ namespace Welroren.MDA.Base
             string str = TStringHelper.Merge(GetSelectFields(), ",\n");
             if (string.IsNullOrEmpty(str))
                 return null;
+            select.Write("select ");
+            if (distinct)
+                select.Write("distinct ");
             if (m_Top >= 0)
             {
-                select.Write("select top ");
+                select.Write("top ");
                 select.WriteLine(m_Top);
             }
             else
-                select.WriteLine("select");
-            if (distinct)
-                select.WriteLine("distinct");
+                select.WriteLine();
             select.WriteLine(str);
             if (!string.IsNullOrEmpty(intotable))
             {
@@ -702,7 +704,7 @@ namespace Welroren.MDA.Base
                 str = GetGroupBy();
                 if (!string.IsNullOrEmpty(str))
                 {
-                    select.Write("group by");
+                    select.Write("group by ");
                     select.WriteLine(str);
                 }
             }
@@ -1039,7 +1041,7 @@ namespace Welroren.MDA.Base
                 select.Write(whereStr);
             }
 
-            whereStr = Define.GetSqlWhere(RecordSource);
+            whereStr = MergeWhere(Define.GetSqlWhere(RecordSource), GetRefreshWhere(false), true);
             if (!string.IsNullOrEmpty(whereStr))
             {
                 select.Write("\nwhere ");
@@ -1138,6 +1140,7 @@ namespace Welroren.MDA.Base
         public static int Fill(DbCommand command, DataTable table1)
         {
             DbDataAdapter updater = ConnectionService.GetConnection(command.Connection.Database).CreateDataAdapter();
+            updater.SelectCommand = command;
             return updater.Fill(table1);
         }
         /// <summary>
