@@ -93,6 +93,7 @@ namespace Welroren.MDA.Base
 		}
 
 		public EntityServerBase(TConnection db)
+			: this()
 		{
 			OnCreate(db);
 		}
