@@ -718,7 +718,7 @@ namespace Welroren.MDA.Base
                 if (!list2.Contains(aliasName))
                     list2.Add(aliasName);
             }
-            return null;
+            return list2;
         }
 
         /// <summary>
