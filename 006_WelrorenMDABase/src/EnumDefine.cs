@@ -129,11 +129,12 @@ namespace Welroren.MDA.Base
         {
             get
             {
-                // The list is created and assigned before the rows are read, then filled from
-                // every mdEnumItem row whose Enum_ID matches this definition's ID.
-                if (this._Items == null)
+                // The list is filled from every mdEnumItem row whose Enum_ID matches this
+                // definition's ID, and is assigned only after all rows are read.
+                EnumItemDefineList items = this._Items;
+                if (items == null)
                 {
-                    _Items = new EnumItemDefineList(this);
+                    items = new EnumItemDefineList(this);
                     using (TDataReader reader = new TDataReader(DBHelper.ExecuteReader(
                         DBCacheService.GetConnnection(1, new string[] { "mdEnumItem" }),
                         "select * from mdEnumItem where Enum_ID =@ID", new string[] { "@ID" }, new object[] { this.ID })))
@@ -141,10 +142,11 @@ namespace Welroren.MDA.Base
                         {
                             EnumItemDefine item = new EnumItemDefine();
                             item.Load(reader);
-                            _Items.Add(item);
+                            items.Add(item);
                         }
+                    _Items = items;
                 }
-                return _Items;
+                return items;
             }
         }
 
