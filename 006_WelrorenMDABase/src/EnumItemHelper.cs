@@ -207,6 +207,7 @@ namespace Welroren.MDA.Base
             {
                 string[] items = text.Split("|,;".ToCharArray());
                 int retValue = 0;
+                bool matched = false;
                 foreach (string itemstr in items)
                 {
                     string s = itemstr.Trim();
@@ -216,10 +217,11 @@ namespace Welroren.MDA.Base
                     if (rows.Length > 0)
                     {
                         retValue |= (int)rows[0]["EnumItem_Code"];
+                        matched = true;
                     }
 
                 }
-                if (retValue != 0)
+                if (matched)
                 {
                     value = retValue;
                     return true;
