@@ -88,9 +88,9 @@ namespace Welroren.MDA.Base
 		, SplitingRow = 0x00000008
 		
 		//预留的用户自定义位
-		, UserFlag1 = 0x09
-		, UserFlag2 = 0x0E
-		, UserFlag3 = 0x0F
+		, UserFlag1 = 0x10
+		, UserFlag2 = 0x20
+		, UserFlag3 = 0x40
 	}
 
 	#endregion
