@@ -62,6 +62,7 @@ namespace Welroren.MDA.Base
 
             OleDBManageExcel excel = new OleDBManageExcel(FileName, false);
             excel.AddSheet("导入模板", Data);
+            b = true;
             return b;
         }
 
