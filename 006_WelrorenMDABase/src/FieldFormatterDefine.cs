@@ -53,10 +53,12 @@ namespace Welroren.MDA.Base
             set { _FieldFormatter_Name = (value); }
         }
 
+        private string _FieldFormattere_Title;
+
         public string FieldFormattere_Title
         {
-            get { return this.FieldFormatter_Name ; }
-            set { this.FieldFormatter_Name = value; }
+            get { return this._FieldFormattere_Title ; }
+            set { this._FieldFormattere_Title = value; }
         }
 
         public ClassDefine Class
