@@ -326,6 +326,19 @@ namespace Welroren.MDA.Base
 
         protected override void Deactivate()
         {
+            Owner.Relationing -= new EventHandler<TFieldRelationArgs>(Owner_Relationing);
+            Owner.Seeking -= new EventHandler<TFieldSeekArgs>(Owner_Seeking);
+            Owner.Changed -= new EventHandler<TFieldChangeArgs>(Owner_Changed_LookUpDependFields);
+            Owner.Changed -= new EventHandler<TFieldChangeArgs>(Owner_Changed_LookValue);
+            if (DependFields != null)
+            {
+                foreach (FieldDependInfo DependInf in DependFields)
+                {
+                    DependInf.Field.Seeking -= new EventHandler<TFieldSeekArgs>(Field_Seeking);
+                    DependInf.Field.Relationing -= new EventHandler<TFieldRelationArgs>(Field_Relationing);
+                    DependInf.Field.Changed -= new EventHandler<TFieldChangeArgs>(Field_Changed);
+                }
+            }
             base.Deactivate();
         }
 
