@@ -51,6 +51,8 @@ namespace Welroren.MDA.Base
                 String.IsNullOrEmpty(TConvert.ToString(_Row["ValueStr"]))
              )
                 return null;
+            if (_Row.IsNull("ValueStr"))
+                return null;
             return TConvert.StrToValue((String)_Row["ValueStr"], Define.FieldType.DBType(), false);
         }
 
@@ -61,6 +63,8 @@ namespace Welroren.MDA.Base
                 &&
                 String.IsNullOrEmpty(TConvert.ToString(_Row["ValueStr"]))
              )
+                return null;
+            if (_Row.IsNull("ValueStr"))
                 return null;
             return (String)_Row["ValueStr"];
         }
