@@ -209,7 +209,7 @@ namespace Welroren.MDA.Base
         public void RemoverFieldValue(FieldDefine field, int RoleID, int UserID)
         {
             String s;
-            s = String.Format("Table_ID = {0} and Field_ID = {1} and Role_id in (0, {2}) and user_ID in (0,{3})",
+            s = String.Format("Table_ID = {0} and Field_ID = {1} and Role_id ={2} and user_ID ={3}",
                field.Table_ID, field.ID, RoleID, UserID);
             DataRow[] rows = m_ItemTable.Select(s);
             if (rows == null || rows.Length == 0)
