@@ -375,10 +375,14 @@ namespace Welroren.MDA.Base
         {
             // MemberwiseClone makes a shallow copy: Function_ID and all settings are kept and
             // reference fields point at the same objects; only Entity_ID is moved to the new
-            // parent.
+            // parent, and the cached lookups that depend on it are cleared.
             FunctionDefine NFunc = this.MemberwiseClone() as FunctionDefine;
             // Parent must be an EntityDefine, or the cast throws InvalidCastException.
             NFunc.Entity_ID = ((EntityDefine)Parent).ID;
+            NFunc._Entity = null;
+            NFunc._ETable = null;
+            NFunc._ParamFields = null;
+            NFunc._ParamTable = null;
             return NFunc;
         }
 
