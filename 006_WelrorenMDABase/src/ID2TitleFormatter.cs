@@ -42,11 +42,12 @@ namespace Welroren.MDA.Base
             }
             MDEntityClient Table = MDEntityClient.BuildByTable(Owner.TDefine.RefTable, true);
 
-            DataView Rows = Table.MTable.RecordSeek(Owner.GetRefCondition(e.Row,false),
-                Owner.TDefine.ShowField.Field_Name, e.DisplayValue);
+            DataView Rows = ShowField == null ? null : Table.MTable.RecordSeek(Owner.GetRefCondition(e.Row,false),
+                ShowField, e.DisplayValue);
             if (Rows != null &&Rows.Count == 1)
             {
-                e.Value = Rows[0].Row[Owner.TDefine.RefField.Field_Name];
+                e.Value = Rows[0].Row[Owner.TDefine.RefField == null ?
+                    Table.MTable.TDefine.IDField.Field_Name : Owner.TDefine.RefField.Field_Name];
                 e.Applied = true;
                 return;
             }
@@ -81,7 +82,8 @@ namespace Welroren.MDA.Base
                 DataRow Row = Seek.BindSource.Row;
                 if (Row != null)
                 {
-                    e.Value = Row[Owner.TDefine.RefField.Field_Name];
+                    e.Value = Row[Owner.TDefine.RefField == null ?
+                        Seek.Entity.MTable.TDefine.IDField.Field_Name : Owner.TDefine.RefField.Field_Name];
 
                     e.Applied = true;
                 }
