@@ -23,10 +23,13 @@ namespace Welroren.MDA.Base
         {
             IDServer result = null;
             long Key = ((long)DBID << 32) + SectionID;
-            if (!ServerList.TryGetValue(Key, out result))
+            lock (ServerList)
             {
-                result = new IDServer(DBID, SectionID, 10);
-                ServerList.Add(Key, result);
+                if (!ServerList.TryGetValue(Key, out result))
+                {
+                    result = new IDServer(DBID, SectionID, 10);
+                    ServerList.Add(Key, result);
+                }
             }
             return result;
         }
@@ -175,7 +178,7 @@ namespace Welroren.MDA.Base
                     else
                     {
                         //如果服务端ID正好可以补上
-                        if (m_NextID + m_LeftNum + 1 == result)
+                        if (m_NextID + m_LeftNum == result)
                         {
                             m_LeftNum += nFetchNum;
                         }
@@ -183,7 +186,7 @@ namespace Welroren.MDA.Base
                         {
                             //整个服务器返回值就他需要
                             if (nums == nFetchNum) return result;
-                            m_LeftNum += nFetchNum;
+                            m_LeftNum = nFetchNum;
                             m_NextID = result;
                         }
                     }
@@ -202,7 +205,7 @@ namespace Welroren.MDA.Base
         {
             get
             {
-                return Interlocked.Decrement(ref m_TransitoryID) + 1;
+                return Interlocked.Decrement(ref m_TransitoryID);
             }
         }
     }
