@@ -28,7 +28,7 @@ namespace Welroren.MDA.Base
 		private static readonly System.Configuration.ConfigurationProperty _LocalCacheDBName= new System.Configuration.ConfigurationProperty("LocalCacheDBName", typeof(string), "Cache.DB"
 			, System.Configuration.ConfigurationPropertyOptions.IsRequired);
 
-		private static readonly System.Configuration.ConfigurationProperty _ModelProviders = new System.Configuration.ConfigurationProperty("ModelProviders", typeof(DataProviderType), " Memory | Builder"
+		private static readonly System.Configuration.ConfigurationProperty _ModelProviders = new System.Configuration.ConfigurationProperty("ModelProviders", typeof(DataProviderType), DataProviderType.Memory | DataProviderType.Builder
 			, System.Configuration.ConfigurationPropertyOptions.IsRequired);
 
 
