@@ -514,13 +514,13 @@ EndGlobal
                         return Assembly.LoadFile(sln + ".dll");
 
                     // Looks for files whose names begin with the assembly name and end in ".dll",
-                    // sorts them by name and loads the first; with none found the call throws.
+                    // sorts them by name and loads the last; with none found the call throws.
                     string[] fils = Directory.GetFiles(CompileService.DynamicDllPath, Define.AssemblyName + "*.dll", SearchOption.TopDirectoryOnly);
                     List<string> fileList = new List<string>(fils);
                     fileList.Sort();
                     if (fileList.Count > 0)
                     {
-                        return Assembly.LoadFile(fileList[0]);
+                        return Assembly.LoadFile(fileList[fileList.Count - 1]);
                     }
                     throw new MDAException("Compile error {0}, Cannot load last version DLL. please fetch code and re-inter", Define.AssemblyName);
 
