@@ -567,6 +567,7 @@ namespace Welroren.MDA.Base
         {
             Tables.CollectionChanged += new CollectionChangeEventHandler(DoTablesChanged);
             FTables = new MDTableList(this);
+            Funcs = new MDFunctionClientCollection(this);
             FSerializingData = (TSerializingData)info.GetValue(
                 "MDEntityClient.SerializingData",
                 typeof(TSerializingData));
@@ -1045,8 +1046,7 @@ namespace Welroren.MDA.Base
                 return true;
             if (MessageService.AskQuestion("必须先将当前修改保存后，才能进行下一步操作,请确认是否保存当前修改?"))
             {
-                ApplyUpdate(true);
-                return true;
+                return ApplyUpdate(true);
             }
             return false;
         }
@@ -1427,7 +1427,7 @@ namespace Welroren.MDA.Base
             {
                 function.DeactivatePlugins();
             }
-            for (int i = Tables.Count - 1; i >= 1; i--)
+            for (int i = Tables.Count - 1; i >= 0; i--)
             {
                 MDTable table = Tables[i] as MDTable;
                 if (table != null)
