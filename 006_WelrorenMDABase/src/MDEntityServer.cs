@@ -218,16 +218,18 @@ namespace Welroren.MDA.Base
         /// <returns></returns>
         public string SqlProcedureDataToTmpTable(string procedureName, TParamList paramList, string tmpTableName)
         {
-            DbCommand command = Connection.CreateCommand();
-            command.CommandText = procedureName;
-            command.CommandType = CommandType.StoredProcedure;
-            foreach (TParam param in paramList)
+            using (DbCommand command = Connection.CreateCommand())
             {
-                command.Parameters.Add(new SqlParameter(param.ParamName, param.Value));
-            }
+                command.CommandText = procedureName;
+                command.CommandType = CommandType.StoredProcedure;
+                foreach (TParam param in paramList)
+                {
+                    command.Parameters.Add(new SqlParameter(param.ParamName, param.Value));
+                }
 
-            DataTable tmpDataTable = Connection.ExecuteDataTable(command);
-            Connection.TableToServer(tmpDataTable, tmpTableName);
+                DataTable tmpDataTable = Connection.ExecuteDataTable(command);
+                Connection.TableToServer(tmpDataTable, tmpTableName);
+            }
 
             return tmpTableName;
         }
@@ -432,7 +434,7 @@ namespace Welroren.MDA.Base
             {
                 Func.DeactivatePlugins();
             }
-            for (int i = Tables.Count - 1; i > 0; i--)
+            for (int i = Tables.Count - 1; i >= 0; i--)
             {
                 MDTableAdapter TableAdapter = Tables[i];
                 if (TableAdapter != null)
