@@ -101,7 +101,7 @@ namespace Welroren.MDA.Base
                 if (e.Cancel || !e.Errors.CheckIgnore(1))
                 {
                     if (IsTrans) Entity.Connection.RollbackTransaction();
-                    if (e.Cancel) return false;
+                    return false;
                 }
                 else 
                 {
