@@ -11,6 +11,7 @@ namespace Welroren.MDA.Base
         private List<string> _Fields;
         private int _DispNo;
         private TStrTag _StrTag;
+        private IRecordSource _RecordSource;
 
         public static MDSqlStringTranslator Current
         {
@@ -28,6 +29,7 @@ namespace Welroren.MDA.Base
             _Define = def;
             _DataRow = dr;
             _DispNo = -1;
+            _RecordSource = null;
         }
 
         public string TranslateToSql(TableDefine def, string text)
@@ -62,6 +64,8 @@ namespace Welroren.MDA.Base
         public List<string> GetSqlFieldList(IRecordSource recordSource, TableDefine def, ref string text, bool toDisplay)
         {
             Init(def, null);
+            _RecordSource = recordSource;
+            _Fields = new List<string>();
             _StrTag.GettingVar -= GettingSqlFieldList;
             try
             {
@@ -105,7 +109,7 @@ namespace Welroren.MDA.Base
             {
                 FieldDefine f = _Define.Fields[e.Name];
                 if (f != null)
-                    e.Value = f.GetSQLExpression(Sender as IRecordSource);
+                    e.Value = f.GetSQLExpression(_RecordSource);
             }
         }
 
@@ -120,7 +124,7 @@ namespace Welroren.MDA.Base
                     f = _Define.Fields[e.Name.Substring(1)];
                 else
                     f = _Define.Fields[e.Name];
-                _Fields.Add(f.GetSQLExpression(Sender as IRecordSource));
+                _Fields.Add(f.GetSQLExpression(_RecordSource));
             }
             else
             {
