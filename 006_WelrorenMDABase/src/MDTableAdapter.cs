@@ -578,7 +578,7 @@ namespace Welroren.MDA.Base {
                 if (relat != null) {
                     DataRow row = r.GetParentRow(relat);
                     if (row != null && row.RowState == DataRowState.Deleted) {
-                        return true;
+                        continue;
                     }
                 }
                 try {
