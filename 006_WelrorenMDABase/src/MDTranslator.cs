@@ -12,6 +12,7 @@ namespace Welroren.MDA.Base
     {
         private Dictionary<string, bool> m_VarList;
         private string m_CurrentTable;
+        private Stack<string> m_TableStack = new Stack<string>();
         #region 常量
 
         private const string StartLine1 = "\r\n\t\t\t";
@@ -87,9 +88,9 @@ namespace Welroren.MDA.Base
 			while(GetLine(codes, ref pos, out HasLineBreak, out Word))
 			{
 				if(HasLineBreak)
-					iw.WriteLine(@"Response.WriteLine(@""{0}"");", Word);
+					iw.WriteLine(@"Response.WriteLine(@""{0}"");", Word.Replace("\"", "\"\""));
 				else
-					iw.WriteLine(@"Response.Write(@""{0}"");", Word);
+					iw.WriteLine(@"Response.Write(@""{0}"");", Word.Replace("\"", "\"\""));
 			}
         }
 
@@ -179,6 +180,7 @@ namespace Welroren.MDA.Base
                 if (string.Compare(name, "/loop") == 0)
                 {
                     CheckRemoveVar(iw, this.m_CurrentTable);
+                    this.m_CurrentTable = m_TableStack.Count > 0 ? m_TableStack.Pop() : null;
                     iw.Indent -=1;
                     iw.WriteLine("}");
                 }
@@ -194,7 +196,9 @@ namespace Welroren.MDA.Base
                     
                     iw.WriteLine(loopCode, valueName);
                     iw.Indent += 1; 
+                    CheckRemoveVar(iw, valueName);
                     CheckAddVar(iw, valueName, "__Item");
+                    m_TableStack.Push(this.m_CurrentTable);
                     this.m_CurrentTable =valueName;
                 }
                 else
@@ -596,8 +600,11 @@ namespace Welroren.MDA.Base
                     if (valueStr.Length >= 1)
                     {
                         outstr.Append(valueStr[0]);
-                        outstr.Append("\",\"");
-                        outstr.Append(valueStr[1]);
+                        if (valueStr.Length >= 2)
+                        {
+                            outstr.Append("\",\"");
+                            outstr.Append(valueStr[1]);
+                        }
                     }
                 }
                 else

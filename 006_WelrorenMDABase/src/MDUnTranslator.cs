@@ -53,7 +53,7 @@ namespace Welroren.MDA.Base {
 						break;
 					case 1:  // a normal html  section  <%   %>
 						if (!string.IsNullOrEmpty(section))
-							iw.Write(section);
+							iw.Write(section.Replace("\"\"", "\""));
 						break;
 					case 2:  // no return
 						if (!string.IsNullOrEmpty(section)) {
@@ -63,7 +63,7 @@ namespace Welroren.MDA.Base {
 						}
 						break;
 					case 3: 
-						iw.WriteLine(section);
+						iw.WriteLine(section.Replace("\"\"", "\""));
 						break;
 					case 4: 
 						iw.Write("<%= ");
