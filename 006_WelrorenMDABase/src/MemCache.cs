@@ -11,23 +11,30 @@ namespace Welroren.MDA.Base
     {
         const int PublicSection_ID = 0;
 
+        private static readonly object _InstanceLock = new object();
+
         private static Dictionary<int, MemCacheImplement> _InstanceList;
+
+        private static Thread _ScavageThread;
 
         public static int ThreadID;
 
         //从MemCacheService获取MemCache
         public static MemCacheImplement GetInstance(int SectionID)
         {
-            if (_InstanceList == null)
-                _InstanceList = new Dictionary<int, MemCacheImplement>(1);
-            MemCacheImplement instanceValue;
-            if (!_InstanceList.TryGetValue(SectionID, out instanceValue))
+            lock (_InstanceLock)
             {
-                instanceValue = new MemCacheImplement(SectionID);
-                _InstanceList[SectionID] = instanceValue;
-                StartScavage();
+                if (_InstanceList == null)
+                    _InstanceList = new Dictionary<int, MemCacheImplement>(1);
+                MemCacheImplement instanceValue;
+                if (!_InstanceList.TryGetValue(SectionID, out instanceValue))
+                {
+                    instanceValue = new MemCacheImplement(SectionID);
+                    _InstanceList[SectionID] = instanceValue;
+                    StartScavage();
+                }
+                return instanceValue;
             }
-            return instanceValue;
         }
 
         static List<RefreshAction> _ListRefresh = new List<RefreshAction>();
@@ -37,7 +44,8 @@ namespace Welroren.MDA.Base
             action.NextRunTime = DateTime.Now.AddSeconds(StartSecond);
             action.Refresh = Refresh;
             action.Seconds = Seconds;
-            _ListRefresh.Add(action);
+            lock (_ListRefresh)
+                _ListRefresh.Add(action);
         }
 
         private static MemCacheImplement GetInstance(bool IsPublic)
@@ -53,6 +61,7 @@ namespace Welroren.MDA.Base
 
         public static void Clear()
         {
+            lock (_InstanceLock)
             if (_InstanceList != null)
             {
                 List<int> removeList = new List<int>();
@@ -74,7 +83,10 @@ namespace Welroren.MDA.Base
         //在第一次引用时启动线程
         private static void StartScavage()
         {
+            if (_ScavageThread != null && _ScavageThread.IsAlive)
+                return;
             Thread td = new Thread(ScavageThread);
+            _ScavageThread = td;
             ThreadID = td.ManagedThreadId;
             td.Start();
         }
@@ -97,7 +109,10 @@ namespace Welroren.MDA.Base
                 else
                 {
                     Thread.Sleep(DelayTime * 1000);
-                    foreach (RefreshAction item in _ListRefresh)
+                    RefreshAction[] refreshList;
+                    lock (_ListRefresh)
+                        refreshList = _ListRefresh.ToArray();
+                    foreach (RefreshAction item in refreshList)
                     {
                         item.ChechRun();
                     }
@@ -107,13 +122,8 @@ namespace Welroren.MDA.Base
                     }
                     try
                     {
-                        List<int> lastAreaKeyList = new List<int>(_InstanceList.Keys);
-                        for (int I = 0; I < lastAreaKeyList.Count; I++)
-                        {
-                            int currentKey = lastAreaKeyList[I];
-                            if (_InstanceList.ContainsKey(currentKey))
-                                _InstanceList[currentKey].Scavage();
-                        }
+                        foreach (MemCacheImplement item in GetInstances())
+                            item.Scavage();
                     }
                     catch
                     {
@@ -180,11 +190,11 @@ namespace Welroren.MDA.Base
 
         public static void RemoveAll()
         {
+            if (_InstanceList == null)
+                return;
+            foreach (MemCacheImplement item in GetInstances())
             {
-                foreach (MemCacheImplement item in _InstanceList.Values)
-                {
-                    item.RemoveAll();
-                }
+                item.RemoveAll();
             }
         }
 
@@ -195,12 +205,19 @@ namespace Welroren.MDA.Base
 
         public static void Scavage()
         {
+            if (_InstanceList == null)
+                return;
+            foreach (MemCacheImplement item in GetInstances())
             {
-                foreach (MemCacheImplement item in _InstanceList.Values)
-                {
-                    item.Scavage();
-                }
+                item.Scavage();
             }
+        }
+
+        //取实例的快照，缓存的清理在锁外进行
+        private static MemCacheImplement[] GetInstances()
+        {
+            lock (_InstanceLock)
+                return new List<MemCacheImplement>(_InstanceList.Values).ToArray();
         }
 
         public static void Scavage(bool IsPublic, String CacheNameStart, bool IsForce)
@@ -223,7 +240,15 @@ namespace Welroren.MDA.Base
                 return;
 
             if (Refresh != null)
-                Refresh();
+            {
+                try
+                {
+                    Refresh();
+                }
+                catch
+                {
+                }
+            }
             NextRunTime = NextRunTime.AddSeconds(this.Seconds);
         }
     }
