@@ -306,7 +306,7 @@ namespace Welroren.MDA.Base
                 }
                 else
                 {
-                    _List[Key].Data = p.Data;
+                    _List[Key] = p;
                 }
                 if (storageType == MemCacheItemOption.Storage)
                 {
@@ -319,25 +319,28 @@ namespace Welroren.MDA.Base
 
         public object GetObject(string key)
         {
-            MemCacheItem c;
-            if (_List.TryGetValue(key, out c))
+            lock (this)
             {
-                c.LastAccessTime = DateTime.Now;
-                return c.Data;
-            }
-            else
-            {
-                if (_List.ContainsKey(key) && _List[key].Option != MemCacheItemOption.NoStorage)
+                MemCacheItem c;
+                if (_List.TryGetValue(key, out c))
                 {
-                    var t = DBHelper.ExecuteTable(Connection, "select CacheData,length(cachedata) from mymda_Cache where cacheName={0}", key);
-                    if (t != null)
-                    {
-                        c.Data = TUtility.DeserializeBin(TConvert.ToBinary(t.Rows[0]));
-                        c.CacheSize = TConvert.ToLong(t.Rows[1]);
-                        return c.Data;
-                    }
+                    c.LastAccessTime = DateTime.Now;
+                    return c.Data;
                 }
-                return null;
+                else
+                {
+                    if (_List.ContainsKey(key) && _List[key].Option != MemCacheItemOption.NoStorage)
+                    {
+                        var t = DBHelper.ExecuteTable(Connection, "select CacheData,length(cachedata) from mymda_Cache where cacheName={0}", key);
+                        if (t != null)
+                        {
+                            c.Data = TUtility.DeserializeBin(TConvert.ToBinary(t.Rows[0]));
+                            c.CacheSize = TConvert.ToLong(t.Rows[1]);
+                            return c.Data;
+                        }
+                    }
+                    return null;
+                }
             }
         }
 
@@ -353,19 +356,22 @@ namespace Welroren.MDA.Base
             Result.Columns.Add("StorageType", typeof(int));
             System.Data.DataRow Row;
             MemCacheItem Cache;
-            foreach (string key in _List.Keys)
+            lock (this)
             {
-                Row = Result.NewRow();
-                Cache = new MemCacheItem();
-                _List.TryGetValue(key, out Cache);
-                Row["CacheName"] = key;
-                Row["CacheType"] = Cache.Data.GetType().ToString();
-                Row["CacheSize"] = Cache.CacheSize;
-                Row["LastUpdateTime"] = Cache.LastUpdateTime;
-                Row["LastAccessTime"] = Cache.LastAccessTime;
-                Row["KeepSeconds"] = Cache.KeepSeconds;
-                Row["StorageType"] = Cache.Option;
-                Result.Rows.Add(Row);
+                foreach (string key in _List.Keys)
+                {
+                    Row = Result.NewRow();
+                    Cache = new MemCacheItem();
+                    _List.TryGetValue(key, out Cache);
+                    Row["CacheName"] = key;
+                    Row["CacheType"] = Cache.Data == null ? (object)DBNull.Value : Cache.Data.GetType().ToString();
+                    Row["CacheSize"] = Cache.CacheSize;
+                    Row["LastUpdateTime"] = Cache.LastUpdateTime;
+                    Row["LastAccessTime"] = Cache.LastAccessTime;
+                    Row["KeepSeconds"] = Cache.KeepSeconds;
+                    Row["StorageType"] = Cache.Option;
+                    Result.Rows.Add(Row);
+                }
             }
             return Result;
         }
