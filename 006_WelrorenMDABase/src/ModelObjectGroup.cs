@@ -60,7 +60,8 @@ delete from {1} where Group_ID = {{0}};
 delete from {0} where Group_ID = {{0}};
 insert into {0}(Group_ID,DataSize,Data) 
 values({{0}},{{1}},{{2}});", GroupTableName, TableName);
-            aDB.ExecuteNonQuery(sql, Group_ID, Data.Length, Data);
+            byte[] data = Data;
+            aDB.ExecuteNonQuery(sql, Group_ID, data == null ? 0 : data.Length, data == null ? (object)System.DBNull.Value : data);
         }
     }
 }
