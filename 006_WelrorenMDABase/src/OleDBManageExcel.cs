@@ -93,7 +93,7 @@ namespace Welroren.MDA.Base
             {
                 fieldlist.Add(string.Format("[{0}] VarChar", s));
             }
-            string createTable = string.Format("CREATE TABLE {0} ({1})", SheetName, TStringHelper.Merge(fieldlist));
+            string createTable = string.Format("CREATE TABLE [{0}] ({1})", SheetName, TStringHelper.Merge(fieldlist));
             DbCommand cmd = CreateCommand(createTable);
             conn.Open();
             try

@@ -2,9 +2,9 @@
 // implement): an ADO.NET provider (factory, connection, command) registered under the invariant name JetStandIn (the client's
 // ExcelProvider setting names it) with what OleDBManageExcel (006) calls. The Data Source of the connection string is the
 // workbook, an Excel 97-2003 file (.xls) read on Open and written on Close by NPOI's HSSF. A table is a sheet whose first row
-// holds the columns' names: CREATE TABLE <name> ([col] VarChar, ...) adds it, Insert Into [<name>$]([col], ...) Values(...)
-// appends a row, select * from [<name>$] reads its rows under those names (Import.Query), GetSchema lists the sheets (Tables)
-// and the header cells of a sheet (Columns).
+// holds the columns' names: CREATE TABLE [<name>] ([col] VarChar, ...) adds it (as in Jet, a name outside brackets is one
+// word), Insert Into [<name>$]([col], ...) Values(...) appends a row, select * from [<name>$] reads its rows under those
+// names (Import.Query), GetSchema lists the sheets (Tables) and the header cells of a sheet (Columns).
 using System;
 using System.Data;
 using System.Data.Common;
@@ -84,7 +84,7 @@ namespace JetStandIn
 
     public sealed class JetCommand : DbCommand
     {
-        static readonly Regex CreateTable = new Regex(@"^\s*CREATE\s+TABLE\s+(.+?)\s*\(((?:\s*\[[^\]]*\]\s*\w+\s*,?)*)\)\s*$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+        static readonly Regex CreateTable = new Regex(@"^\s*CREATE\s+TABLE\s+(?:\[([^\]]+)\]|([^\W\d]\w*))\s*\(((?:\s*\[[^\]]*\]\s*\w+\s*,?)*)\)\s*$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
         static readonly Regex InsertInto = new Regex(@"^\s*Insert\s+Into\s+\[(.+?)\$\]\s*\(((?:\s*\[[^\]]*\]\s*,?)*)\)\s*Values\s*\((.*)\)\s*$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
         static readonly Regex SelectAll = new Regex(@"^\s*select\s+\*\s+from\s+\[(.+?)\$\]\s*$", RegexOptions.IgnoreCase);
         static readonly Regex ColumnName = new Regex(@"\[([^\]]*)\]");
@@ -127,8 +127,8 @@ namespace JetStandIn
             Match match = CreateTable.Match(CommandText);
             if (match.Success)
             {
-                IRow header = workbook.CreateSheet(match.Groups[1].Value).CreateRow(0);
-                foreach (Match column in ColumnName.Matches(match.Groups[2].Value))
+                IRow header = workbook.CreateSheet(match.Groups[1].Success ? match.Groups[1].Value : match.Groups[2].Value).CreateRow(0);
+                foreach (Match column in ColumnName.Matches(match.Groups[3].Value))
                     header.CreateCell(header.Cells.Count).SetCellValue(column.Groups[1].Value);
             }
             else if ((match = InsertInto.Match(CommandText)).Success)
