@@ -56,6 +56,8 @@ namespace Welroren.MDA.Base
         }
         public static SectionDefine GetByID(int Section_ID, bool checkExits)
         {
+            if (!checkExits && !List.ContainsKey(Section_ID))
+                return null;
             return List[Section_ID];
         }
         static int DefaultSection__ID = 0;
