@@ -18,7 +18,7 @@ using System.Configuration;
 			}
 		}
 		
-		static bool _ReadOnly;
+		bool _ReadOnly;
 		internal bool IsReadOnly
 		{
 			get 
