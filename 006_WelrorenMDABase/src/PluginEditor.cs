@@ -270,7 +270,7 @@ namespace Welroren.MDA.Base
                     else if (Def.Field != null)
                         return Def.Field.Table;
                     else if (Def.Function != null)
-                        return Def.Function.Entity.MainTable ;
+                        return Def.Function.ETable.Table;
                     else
                         return null;
                 case Welroren.MDA.Base.MDClassCode.Command:
