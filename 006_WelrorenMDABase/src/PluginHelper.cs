@@ -374,6 +374,7 @@ namespace Welroren.MDA.Base
                     Create_OnLoadPlugins(e, "sender", e.IsClient, string.Format("Atom:{0}", aplugin.Owner_Name));
             }
             e.Writer.Indent--;
+            e.Writer.Indent--;
             e.Writer.WriteLine("}");
         }
 
@@ -391,6 +392,7 @@ namespace Welroren.MDA.Base
                 if (aplugin.Define.IsHandling(e.IsClient))
                     Create_OnLoadPlugins(e, "sender", e.IsClient, string.Format("FuncType:{0}", aplugin.Owner_Name));
             }
+            e.Writer.Indent--;
             e.Writer.Indent--;
             e.Writer.WriteLine("}");
         }
@@ -434,6 +436,7 @@ namespace Welroren.MDA.Base
                 e.Writer.WriteLine(string.Format("{1} = sender.GetFieldByInterface(this.HostName,\"{0}\",true);", aplugin.Owner_Name, FieldVar));
                 Create_OnLoadPlugins(e, FieldVar, e.IsClient, string.Format("Field:{0}", string.Format("Table:{0}", aplugin.Owner_Name)));
             }
+            e.Writer.Indent--;
             e.Writer.Indent--;
             e.Writer.WriteLine("}");
         }
