@@ -140,7 +140,7 @@ namespace Welroren.MDA.Base
 				}
 				else
 				{
-					TUtility.TrigFalse("{1} 中不存在 {2}值为{0} 的记录 或者不合适在此输入，请检查！", e.ParamValue, TableDefine.Title, FieldDefine.Field_Title);
+					TUtility.TrigFalse("{1} 中不存在 {2}值为{0} 的记录 或者不合适在此输入，请检查！", e.ParamText, TableDefine.Title, FieldDefine.Field_Title);
 				}
 			}
 			else
