@@ -31,8 +31,7 @@ namespace Welroren.MDA.Base
         [NonSerialized]
         Type _BuildType;
         /// <summary>
-        /// Built from Provider on first access and then kept; a later static Load does not rebuild
-        /// it.
+        /// Built from Provider on first access and then kept until a later static Load clears it.
         /// </summary>
         static Dictionary<string, int> _TableNameIndex;
 
@@ -339,6 +338,7 @@ namespace Welroren.MDA.Base
             // Replaces the whole registry with a fresh dictionary, so definitions from an earlier
             // load are dropped, and each row is stored under its Provider_ID.
             Provider = new KeyNameDictionary<int, ProviderDefine>();
+            _TableNameIndex = null;
             ProviderDefine item;
             foreach (DataRow row in aTable.Rows)
             {
