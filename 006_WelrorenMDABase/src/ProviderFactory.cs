@@ -100,10 +100,10 @@ namespace Welroren.MDA.Base {
 		public void Refresh(ProviderDefine Define) {
 			if (Define != null) {
 				IProvider<TKey> P;
-				if (this.IDIndex.TryGetValue(Define.ID, out P)) P.Refresh();
+				if (this.IDIndex.TryGetValue(Define.ID, out P) && P != null) P.Refresh();
 			} else {
 				foreach (IProvider<TKey> P in this.TypeIndex.Values) {
-					P.Refresh();
+					if (P != null) P.Refresh();
 				}
 			}
 		}
