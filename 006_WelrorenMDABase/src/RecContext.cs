@@ -41,7 +41,8 @@ namespace Welroren.MDA.Base
         #region 重载字段访问方式
         protected override RecField GetField(FieldDefine define)
         {
-            return new RecEventField(this, (Table.Columns[define.Field_Name] as MDField));
+            DataColumn col = Table.Columns[define.Field_Name];
+            return col is MDField || col == null ? new RecEventField(this, col as MDField) : new RecEventRowField(this, col);
         }
 
         protected override RecField GetField(string fieldName)
@@ -61,7 +62,8 @@ namespace Welroren.MDA.Base
 
         protected override RecField GetField(int index)
         {
-            return new RecEventField(this, (Table.Columns[index] as MDField));
+            DataColumn col = Table.Columns[index];
+            return col is MDField ? new RecEventField(this, (MDField)col) : new RecEventRowField(this, col);
         }
         #endregion
 
@@ -335,7 +337,7 @@ namespace Welroren.MDA.Base
                 FieldFormatValueEventArgs e = new FieldFormatValueEventArgs(FRec.Row.Table, value, typeof(string), FRec.Row);
                 MDField.FormatValue(e);
                 if (e.Applied) return (string)e.DisplayValue;
-                return (string)value;
+                return TConvert.ToString(value);
             }
         }
 
