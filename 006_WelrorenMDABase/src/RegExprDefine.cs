@@ -84,10 +84,11 @@ namespace Welroren.MDA.Base
         /// <summary>
         /// 表达式名称
         /// </summary>
+        private string _RegExpre_Title;
         public string RegExpre_Title
         {
-            get { return RegExpr_Name; }
-            set { RegExpr_Name = value; }
+            get { return _RegExpre_Title; }
+            set { _RegExpre_Title = value; }
         }
 
         public override string No
