@@ -231,9 +231,23 @@ select @@Rowcount
                 DeleteCount++;
             }
 
+            string sqlUpdate = string.Format(
+                @"
+-- procedure {0}__Delta2Repository_Update
+declare @FromRevision int, @ToRevision int
+select @FromRevision ={{0}}, @ToRevision ={{1}}
+
+update a
+ set a.ToRevision = @FromRevision-1
+ from {0} a 
+where @FromRevision between a.FromRevision and a.ToRevision 
+and a.{1} = {{2}}
+select @@Rowcount
+ ", define.RepositoryTable_Name, define.KeyFieldNames);
+
             foreach (DataRow row in table.UpdateTable.Rows)
             {
-                int count = TConvert.ToInt(Connection.ExecuteScalar(sql, table.Set.FromRevision, table.Set.ToRevision, row[define.KeyFieldNames]));
+                int count = TConvert.ToInt(Connection.ExecuteScalar(sqlUpdate, table.Set.FromRevision, table.Set.ToRevision, row[define.KeyFieldNames]));
                 if (count == 1)
                     OverCount++;
                 else
@@ -335,10 +349,9 @@ and not exists (select * from {0} a where {3})
 ";
 
             string sql1 = string.Format(sql, define.Table_Name, define.RepositoryTable_Name,
-                define.GetFields("a"), define.GetJoinFields("a", "b"), define.GetKeyFields("b"), define.GetCompareFields("a", "b"),
-                define.Software_ID, delta.FromRevision, delta.ToRevision, delta.IncludeALl);
+                define.GetFields("a"), define.GetJoinFields("a", "b"), define.GetKeyFields("b"), define.GetCompareFields("a", "b"));
 
-            DataSet ds = Connection.ExecuteDataSet(sql1);
+            DataSet ds = Connection.ExecuteDataSet(sql1, define.Software_ID, delta.FromRevision, delta.ToRevision);
             TableDelta tableDelta = new TableDelta(delta, define);
             tableDelta.UpdateTable = ds.Tables[0];
             tableDelta.DeleteTable = ds.Tables[1];
@@ -400,6 +413,8 @@ from {1} b
 where @PrevRevision between b.FromRevision and b.ToRevision
 and not exists (select * from {0} a where {3})
 
+declare @AddRecords int, @UpdateRecords int, @DeleteRecords int
+
 begin transaction
 insert into {1}
 (
@@ -414,8 +429,7 @@ select
 	IsDeleteRevision,
 {6}
 from #{0}_Update a
-
-declare @AddRecords int, @UpdateRecords int, @DeleteRecords int
+select @AddRecords =@@rowcount
 
 update a
  set a.ToRevision = @FromRevision-1, a.IsDeleteRevision =1
@@ -427,11 +441,12 @@ update a
  set a.ToRevision = @FromRevision-1
  from {1} a inner join #{0}_Update b on {3}
 where @FromRevision between a.FromRevision and a.ToRevision 
+and a.FromRevision < @FromRevision
 select @UpdateRecords =@@rowcount
 
 
 
-select @AddRecords =@@rowcount - @UpdateRecords
+select @AddRecords =@AddRecords - @UpdateRecords
 
 update Repository_Summary
   set ToRevision = @FromRevision -1
@@ -529,7 +544,7 @@ begin tran
 	update a
 		set IsDeleteRevision = 1
 	from {0} a
-	where not exists(select * from mdForm_Repository_1 b
+	where not exists(select * from {0} b
 		where {1}
 		 and b.FromRevision = a.ToRevision-1)
 		and IsDeleteRevision <> 1
@@ -538,7 +553,7 @@ begin tran
 	update a
 		set IsDeleteRevision = 0
 	from {0} a
-	where exists(select * from mdForm_Repository_1 b
+	where exists(select * from {0} b
 		where {1}
 		 and b.FromRevision = a.ToRevision-1)
 		and IsDeleteRevision <> 0
@@ -696,6 +711,8 @@ begin tran
 		declare @ss nvarchar(48)
 		select @ss = cast(@Software_UID as nvarchar(48))
 		raiserror(N'Argument Error: product ID %s error or r%d is not the last revision',16,1,@ss,@NextRevision )
+		rollback tran
+		return
 	end
 	declare @LastRevision int, @FromRevision int, @MaxRevision int
 	select @LastRevision =ToRevision , @FromRevision = ToRevision+1, @MaxRevision =dbo.MaxRevision()
@@ -750,10 +767,20 @@ begin tran
 	update a set ToRevision = ToRevision+1, IsLocked =1
 	from mdSoftware a
 	where Software_UID = @Software_UID
+	and isnull(IsLocked, 0) = 0
+	and ToRevision = @LastRevision
+
+	if @@rowcount = 0
+	begin
+		rollback tran
+		select -1
+		return
+	end
 
 	update Repository_Revision
 	set ToRevision = @LastRevision, ToTime = getdate()
 	where ToRevision = @MaxRevision
+	and Software_UID = @Software_UID
 
 	Insert into Repository_Revision(
 		Software_UID, FromRevision, ToRevision, RevisionType, Create_UserID, IsCompleted, FromTime, ToTime
