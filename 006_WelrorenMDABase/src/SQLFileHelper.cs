@@ -236,7 +236,7 @@ namespace Welroren.MDA.Base
             string ModelPath = Path.Combine(PathService.InstallPath, @"Patch\Model");
             foreach (string path in lstPath)
             {
-                if (path.Trim().StartsWith("--"))
+                if (path.Trim().Length == 0 || path.Trim().StartsWith("--"))
                     continue;
                 ExtractModelFiles(new FileInfo(Path.Combine(ModelPath, path)), conn, rec);
             }
@@ -248,7 +248,7 @@ namespace Welroren.MDA.Base
             string ModelPath = Path.Combine(PathService.InstallPath, @"Patch\Model");
             foreach (string path in lstPath)
             {
-                if (path.Trim().StartsWith("--"))
+                if (path.Trim().Length == 0 || path.Trim().StartsWith("--"))
                     continue;
                 ExtractModelFiles(new FileInfo(Path.Combine(ModelPath, path)), conn, rec);
             }
@@ -267,6 +267,7 @@ namespace Welroren.MDA.Base
             {
                 SevenZip.ExtractFiles(file.FullName, tpPath);
                 ExcuteFilesFromFolder(tpPath, conn, rec);
+                conn.CommitTransaction();
             }
             catch (Exception e)
             {
@@ -275,7 +276,6 @@ namespace Welroren.MDA.Base
                 throw new MDAException(string.Format("解压文件{0}失败：{1}", file.FullName, e.Message));
             }
             finally { Directory.Delete(tpPath, true); }
-            conn.CommitTransaction();
             HintService.HintInfo(string.Format("导入基本模型数据成功 {0}", file.Name));
         }
         /// <summary>
