@@ -119,7 +119,7 @@ namespace Welroren.MDA.Base
                 }
                 else
                 {
-                    return (TKey)obj[0];
+                    return object.ReferenceEquals(obj[0], DBNull.Value) ? default(TKey) : (TKey)obj[0];
                 }
             }
         }
@@ -178,7 +178,7 @@ namespace Welroren.MDA.Base
                     {
                         return new ObjectDictionary<TKey>();
                     }
-                    Group_ID = (TKey)obj[0];
+                    Group_ID = object.ReferenceEquals(obj[0], DBNull.Value) ? default(TKey) : (TKey)obj[0];
                 }
                 return LoadByGroupID(aDB, Group_ID);
             }
