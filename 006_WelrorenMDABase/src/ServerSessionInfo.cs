@@ -159,7 +159,7 @@ where a.User_ID = {0} and a.Section_ID = {1}",
             }
             using (TConnection db = ConnectionService.GetConnection(10))
             {
-                session.Login(db, loginInfo);
+                session.Login(db, loginInfo, IsSystem);
             }
 
             if (!IsSystem)
@@ -181,7 +181,7 @@ where a.User_ID = {0} and a.Section_ID = {1}",
             if (Row == null)
             {
                 Row = DBHelper.ExecuteScalars(db,
-                "select a.User_ID,a.User_No,a.User_Name, a.Password from mdUser a where User_No ={0} and IsActive =1",
+                "select a.User_ID,a.User_No,a.User_Name, a.Password from mdUser a where User_Name ={0} and IsActive =1",
                 UserName);
             }
 
