@@ -29,17 +29,20 @@ namespace Welroren.MDA.Base
                 return;
 
             string key = "mymda_Session__All";
-            // 同步内存和共享数据
-            if (Old_Sessions == null)
+            lock (s_Sessions)
             {
-                Old_Sessions = MemCacheService.GetObject(true, key) as Dictionary<Guid, ServerSessionInfo>;
+                // 同步内存和共享数据
                 if (Old_Sessions == null)
-                    Old_Sessions = new Dictionary<Guid, ServerSessionInfo>();
+                {
+                    Old_Sessions = MemCacheService.GetObject(true, key) as Dictionary<Guid, ServerSessionInfo>;
+                    if (Old_Sessions == null)
+                        Old_Sessions = new Dictionary<Guid, ServerSessionInfo>();
+                }
+
+                MemCacheService.Add(true, key, s_Sessions, -1, MemCacheItemOption.Storage);
+
+                IsStale = false;
             }
-
-            MemCacheService.Add(true, key, s_Sessions, -1, MemCacheItemOption.Storage);
-
-            IsStale = false;
         }
 
         public static Dictionary<Guid, ServerSessionInfo> GetSessions()
@@ -54,30 +57,36 @@ namespace Welroren.MDA.Base
 
             IsStale = true;
             ServerSessionInfo result;
-            if (s_Sessions.TryGetValue(SessionID, out result))
-                return result;
-
-            // 读取共享数据
-            string key = "mymda_Session__All";
-
-            if (Old_Sessions == null)
+            lock (s_Sessions)
             {
-                Old_Sessions = MemCacheService.GetObject(true, key) as Dictionary<Guid, ServerSessionInfo>;
+                if (s_Sessions.TryGetValue(SessionID, out result))
+                    return result;
+
+                // 读取共享数据
+                string key = "mymda_Session__All";
+
                 if (Old_Sessions == null)
-                    Old_Sessions = new Dictionary<Guid, ServerSessionInfo>();
-            }
+                {
+                    Old_Sessions = MemCacheService.GetObject(true, key) as Dictionary<Guid, ServerSessionInfo>;
+                    if (Old_Sessions == null)
+                        Old_Sessions = new Dictionary<Guid, ServerSessionInfo>();
+                }
 
-            if (Old_Sessions.TryGetValue(SessionID, out result))
-            {
-                s_Sessions.Add(SessionID, result);
+                if (Old_Sessions.TryGetValue(SessionID, out result))
+                {
+                    s_Sessions[SessionID] = result;
+                }
+                return result;
             }
-            return result;
         }
 
         private static void DoAddSession(ServerSessionInfo Session)
         {
-            s_Sessions[Session.SessionID] = Session;
-            IsStale = true;
+            lock (s_Sessions)
+            {
+                s_Sessions[Session.SessionID] = Session;
+                IsStale = true;
+            }
         }
 
         public static void SetSession(ServerSessionInfo Session)
@@ -96,7 +105,7 @@ namespace Welroren.MDA.Base
             if (result.ExpireTime < DateTime.Now)
             {
                 Kill(SessionID);
-                throw new MDAException("链接{0}已经{1}分钟没有操作超时，已经不能使用，请请重新登陆", result, result.KeepLiveTime);
+                throw new MDAException("链接{0}已经{1}分钟没有操作超时，已经不能使用，请请重新登陆", SessionID, result.KeepLiveTime);
             }
 
             result.SetAcessTime();
@@ -106,8 +115,13 @@ namespace Welroren.MDA.Base
 
         public static void Kill(Guid SessionID)
         {
-            s_Sessions.Remove(SessionID);
-            IsStale = true;
+            lock (s_Sessions)
+            {
+                s_Sessions.Remove(SessionID);
+                if (Old_Sessions != null)
+                    Old_Sessions.Remove(SessionID);
+                IsStale = true;
+            }
         }
 
 
