@@ -354,7 +354,7 @@ namespace Welroren.MDA.Base
 
 		public static bool IsRevisionInclude(int From1, int To1, int From2, int To2)
 		{
-			return ((From1 >= From2) && !(From1 > To2)) || ((To1 >= From2) && !(To1 > To2));
+			return ((From1 >= From2) && !(From1 > To2)) || ((To1 >= From2) && !(To1 > To2)) || ((From2 >= From1) && !(From2 > To1));
 		}
 
 		public static bool IsRevisionInclude(int Revision, int From, int To)
