@@ -20,7 +20,7 @@ namespace Welroren.MDA.Base
 
         public override void Load(IRecContext reader)
         {
-            this.m_ID = reader["String_ID"].AsInt;
+            this.m_ID = this.String_ID = reader["String_ID"].AsInt;
             this.String_Name = reader["String_Name"].AsString;
             this.Path_Id = reader["Path_Id"].AsInt;
             this.String_Value = reader["String_Value"].AsString;
