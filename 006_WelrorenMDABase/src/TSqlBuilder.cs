@@ -71,7 +71,7 @@ namespace Welroren.MDA.Base {
             // with the earlier ones: "a" then "b" gives "(a) and (b)", and a third "c" gives "((a)
             // and (b)) and (c)".
             if (!string.IsNullOrEmpty(where = TStringHelper.Trim(where))) {
-                if (this.FUserWhere != null)
+                if (!string.IsNullOrEmpty(this.FUserWhere))
                     this.FUserWhere = string.Format("({0}) and ({1})", this.FUserWhere, where);
                 else
                     this.FUserWhere = where;
@@ -126,7 +126,7 @@ namespace Welroren.MDA.Base {
             // When both filters exist, each is wrapped in parentheses and joined with "and".
             // Otherwise whichever one exists is used alone.
             if (!string.IsNullOrEmpty(this.OrgWhere)) {
-                if (this.FUserWhere != null)
+                if (!string.IsNullOrEmpty(this.FUserWhere))
                     builder.Append($"where ({this.OrgWhere}) and ({this.FUserWhere})");
                 else
                     builder.Append($"where {this.OrgWhere}");
@@ -168,7 +168,7 @@ namespace Welroren.MDA.Base {
                 builder.Append("from " + this.OrgFrom);
                 builder.AppendLine();
                 if (!string.IsNullOrEmpty(this.OrgWhere)) {
-                    if (this.FUserWhere != null)
+                    if (!string.IsNullOrEmpty(this.FUserWhere))
                         builder.Append($"where ({this.OrgWhere}) and ({this.FUserWhere})");
                     else
                         builder.Append($"where {this.OrgWhere}");
@@ -215,7 +215,7 @@ namespace Welroren.MDA.Base {
         }
 
         /// <summary>
-        /// Setting this replaces any filters already joined by AddUserWhere; setting it to null
+        /// Setting this replaces any filters already joined by AddUserWhere; setting it to null or empty
         /// makes the next AddUserWhere start fresh.
         /// </summary>
         public string UserWhere {
