@@ -229,6 +229,11 @@ namespace Welroren.MDA.Base
                         if (TStringHelper.Equal(TokenStr, "as"))
                         {
                         }
+                        else if (NoContext && IsJoinWord(TokenStr))
+                        {
+                            Result.Add(BaseName, null);
+                            state = (byte)(TStringHelper.Equal(TokenStr, "join") ? 1 : 0);
+                        }
                         else
                         {
                             Result.Add(BaseName, TokenStr);
@@ -253,6 +258,13 @@ namespace Welroren.MDA.Base
                 NextToken();
             }
             return Result;
+        }
+        // join, or the word before it in inner/left/right/full/cross join
+        static bool IsJoinWord(string word)
+        {
+            foreach (string w in new string[] { "join", "inner", "left", "right", "full", "cross" })
+                if (TStringHelper.Equal(word, w)) return true;
+            return false;
         }
         internal enum FieldSepa
         {
@@ -364,6 +376,7 @@ namespace Welroren.MDA.Base
                                     Item.FieldName = a1;
                                 else
                                     Item.FieldName = a4;
+                                Result.Add(Item);
                             }
                             FPos = 0; ctype = 0;
                             a1 = null; a2 = null; a3 = null; a4 = null; withComplex = false;
