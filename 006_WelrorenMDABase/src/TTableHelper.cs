@@ -841,7 +841,7 @@ namespace Welroren.MDA.Base
                 if (c2 != null && !c2.ColumnName.Equals("timestamp", StringComparison.OrdinalIgnoreCase))
                     columnset.Add(col, c2);
             }
-            foreach (DataRow rowTo in toTable.Rows)
+            foreach (DataRow rowTo in toTable.Select())
             {
                 if (rowTo.RowState == DataRowState.Deleted)
                     continue;
