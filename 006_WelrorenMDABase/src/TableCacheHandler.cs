@@ -44,7 +44,7 @@ namespace Welroren.MDA.Base
 
         protected override void Deactivate()
         {
-            Owner.FetchingData -= new EventHandler<EntityFetchContext>(Owner_DoFecthData);
+            Owner.DoFecthData -= new EventHandler<EntityFetchContext>(Owner_DoFecthData);
             Owner.Entity.ApplyUpdated -= new EventHandler<EntityUpdateContext>(Entity_ApplyUpdated);
 
             foreach (MDFunctionClient func in Owner.Entity.Funcs)
