@@ -109,6 +109,7 @@ namespace Welroren.MDA.Base
 		{
 			TableInterfaceDefine Result = this.MemberwiseClone() as TableInterfaceDefine;
 			Result.Table_ID = ((TableDefine)Parent).ID;
+			Result._Table = null;
 			Result.Fields = new List<TableInterfaceField>();
 			foreach (TableInterfaceField t in Fields)
 			{
