@@ -102,7 +102,7 @@ namespace Welroren.MDA.Base {
 
 
             AggregateType agg = AggregateType.No;
-            TableSQLFieldFromCode codex = TableSQLFieldFromCode.FromField;
+            TableSQLFieldFromCode codex = strFromTable != null ? TableSQLFieldFromCode.FromThirdTable : TableSQLFieldFromCode.FromField;
             bool key = false;
             bool toParent = false;
             bool noTrigger = false;
@@ -412,13 +412,13 @@ namespace Welroren.MDA.Base {
                         DoAssign(f,destRow,SrcValue[i]);
                         break;
                     case AggregateType.CountStar:
-                        DoAssign(f,destRow, TConvert.ToInt( destRow[f.ToColumn]) +  TConvert.ToInt(SrcValue[i]));
+                        DoAssign(f,destRow, TConvert.ToInt( CurrentValue(f,destRow)) +  TConvert.ToInt(SrcValue[i]));
                         break;
                     case AggregateType.Count:
-                        DoAssign(f,destRow, TConvert.ToInt( destRow[f.ToColumn]) +  TConvert.ToInt(SrcValue[i]));
+                        DoAssign(f,destRow, TConvert.ToInt( CurrentValue(f,destRow)) +  TConvert.ToInt(SrcValue[i]));
                         break;
                     case AggregateType.Sum:
-                        DoAssign(f,destRow, TConvert.ToDouble( destRow[f.ToColumn])+ TConvert.ToDouble(SrcValue[i]));
+                        DoAssign(f,destRow, TConvert.ToDouble( CurrentValue(f,destRow))+ TConvert.ToDouble(SrcValue[i]));
                         break;
                     default:
                         LoggingService.ErrorFormatted("If you need this feature , please ask Chris");
@@ -441,21 +441,33 @@ namespace Welroren.MDA.Base {
             }
         }
 
-        private void DoAssignRow(FieldMap map,DataRow toRow,object obj) {
-            if(toRow == null) return;
+        private object CurrentValue(FieldMap map,DataRow toRow) {
+            DataRow r = map.Define.ToParent ? TTableHelper.GetParentRow(toRow) : toRow;
+            DataColumn col = ColumnOf(map,r);
+            if(col == null) return DBNull.Value;
+            return r[col];
+        }
 
-            if(map.ToColumn == null)return ;
+        //目标列；汇总到父行时为父表中同名的列
+        private static DataColumn ColumnOf(FieldMap map,DataRow toRow) {
+            if(toRow == null || map.ToColumn == null) return null;
+            return toRow.Table == map.ToColumn.Table ? map.ToColumn : toRow.Table.Columns[map.ToColumn.ColumnName];
+        }
+
+        private void DoAssignRow(FieldMap map,DataRow toRow,object obj) {
+            DataColumn col = ColumnOf(map,toRow);
+            if(col == null)return ;
 
             if(map.Define.SrcCode == TableSQLFieldFromCode.FromAssignTable) return;
 
 
 
-            if(map.ToColumn is MDField == false) {
-                toRow[map.ToColumn] = obj;
+            if(col is MDField == false) {
+                toRow[col] = obj;
             }else {
-                if(map.Define.NoTrigger) (map.ToColumn as MDField).AssignNoTrig(toRow,obj);
-                else if(map.Define.NoLookup) (map.ToColumn as MDField).AssignNoLookup(toRow,obj);
-                else toRow[map.ToColumn] = obj;
+                if(map.Define.NoTrigger) (col as MDField).AssignNoTrig(toRow,obj);
+                else if(map.Define.NoLookup) (col as MDField).AssignNoLookup(toRow,obj);
+                else toRow[col] = obj;
             }
         }
 
