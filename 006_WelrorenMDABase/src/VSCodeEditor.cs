@@ -138,7 +138,7 @@ namespace Welroren.MDA.Base
         public bool IsDebugging
         {
              get{ return  System.Diagnostics.Debugger.IsAttached;}
-            set { StartDebugger(); }
+            set { if (value) StartDebugger(); else StopDebugger(); }
         }
         #endregion
         #region Dynamic Assembly
@@ -177,7 +177,7 @@ namespace Welroren.MDA.Base
         public void OpenFile(string AppName, string AssemblyName, string FileName)
         {
             _LastChechTime = System.DateTime.Now;
-            SendCommand(VSCommand.OpenFile, AppName + '|' + AssemblyName);
+            SendCommand(VSCommand.OpenFile, AppName + '|' + AssemblyName + '|' + FileName);
         }
 
         public void AddFile(string AppName, string AssemblyName, string FileName)
