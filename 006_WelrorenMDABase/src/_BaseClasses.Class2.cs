@@ -24,7 +24,7 @@ namespace Welroren.MDA.Base
 
                 if (key != 0)
                 {
-                    PluginDics.Add(key, value);
+                    PluginDics[key] = value;
                 }
             }
 
@@ -73,7 +73,7 @@ namespace Welroren.MDA.Base
             string projFile = Path.Combine(PathService.GetLocalDynamicPath(), "iModelDebug.sln");
             if (!File.Exists(projFile))
                 File.Copy(Path.Combine(PathService.InstallPath, @"Templates\iModelDebug.sln.Template"), projFile);
-            System.Diagnostics.Process.Start(projFile);
+            using (System.Diagnostics.Process.Start(projFile)) { }
             CompileService.LastCreateTime = System.DateTime.Now;
         }
 
