@@ -434,7 +434,7 @@ namespace Welroren.MDA.PlugIn
                 DelayTask dt = null;
                 foreach (DelayTask item in _RunningList)
                 {
-                    if ((dt == null) || (dt.RunAt < item.RunAt))
+                    if ((dt == null) || (dt.RunAt > item.RunAt))
                         dt = item;
                 }
                 _Timer.Stop();
@@ -453,7 +453,7 @@ namespace Welroren.MDA.PlugIn
                 foreach (DelayTask item in _RunningList)
                 {
                     if (dt == null
-                        || dt.RunAt < item.RunAt)
+                        || dt.RunAt > item.RunAt)
                         dt = item;
                 }
 
@@ -590,6 +590,7 @@ namespace Welroren.MDA.PlugIn
             public void AsychRun()
             {
                 System.Threading.Thread th = new System.Threading.Thread(Thread_Callback);
+                th.Start(this);
             }
 
             static void Thread_Callback(object sender)
