@@ -98,7 +98,7 @@ namespace Welroren.MDA.PlugIn
 
             //保存表达式的值
             object value = _expr.GetValue(sender, e);
-            if (row[assignToField] != value)
+            if (!object.Equals(row[assignToField], value))
             {
                 if (NoTrig)
                     assignToField.AssignNoTrig(row, value);
@@ -124,6 +124,11 @@ namespace Welroren.MDA.PlugIn
                     e.Error = string.Format("字段{0} ({1}) 根据其他字段自动计算出来，手工不能修改", assignToField.TDefine.Title, assignToField.TDefine.Name);
                     e.Cancel = true;
                 }
+            }
+            else
+            {
+                e.Error = string.Format("字段{0} ({1}) 根据其他字段自动计算出来，手工不能修改", assignToField.TDefine.Title, assignToField.TDefine.Name);
+                e.Cancel = true;
             }
         }
     }
@@ -224,7 +229,7 @@ namespace Welroren.MDA.PlugIn
 
             //保存表达式的值
             object value = _expr.GetValue(sender, e);
-            if (row[AssignTo] != value)
+            if (!object.Equals(row[AssignTo], value))
             {
                 if (NoTrig)
                     AssignTo.AssignNoTrig(row, value);
