@@ -50,7 +50,7 @@ namespace Welroren.MDA.PlugIn
 			base.Activate();
 			MDField assignKeyField = null;
 
-			foreach (string fName in AssignFields)
+			foreach (string fName in AssignFields ?? new string[0])
 			{
 				if (base.Owner.Table.Fields.Contains(fName) && !(assignFields.ContainsKey(fName)))
 				{
