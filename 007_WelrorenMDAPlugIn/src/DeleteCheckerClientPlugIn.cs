@@ -132,7 +132,7 @@ namespace Welroren.MDA.PlugIn
 
                 {
 
-                    string msg = Msg.GetValue(sender, recContext);
+                    string msg = Msg == null ? null : Msg.GetValue(sender, recContext);
 
                     if (!string.IsNullOrEmpty(msg))
 

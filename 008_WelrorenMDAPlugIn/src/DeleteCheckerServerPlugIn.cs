@@ -78,7 +78,7 @@ namespace Welroren.MDA.PlugIn
                 c = checkExpr.GetValue(sender, rec);
                 if (!c) continue;
                 
-                strMsg = Msg.GetValue(sender, rec);
+                strMsg = Msg == null ? null : Msg.GetValue(sender, rec);
                 
                 e.Errors.Add(strMsg);
                 e.Cancel = true;
