@@ -136,6 +136,10 @@ namespace Welroren.MDA.PlugIn
             {
                 UpLoad(false);
             }
+            if (IsDownLoadWhenEnter)
+            {
+                this.Owner.Loaded -= new EventHandler(_Entity_Loaded);
+            }
             if (!string.IsNullOrEmpty(DownLoadFunc))
             {
                 this.Owner.Funcs[DownLoadFunc].DftExecute -= new EventHandler<FunctionContext>(FileSychHandlerPlugin_Executing);
@@ -153,6 +157,7 @@ namespace Welroren.MDA.PlugIn
         private void UpLoad(bool IsShowMessage)
         {
             MDEntityClient fileEn = this.GetEntity();
+            fileEn.MTable.Open();
             string filter = string.Format("Full_name = '{0}'", (ServerFullName ?? string.Empty).Replace("'", "''"));
             System.Data.DataRow[] rows = fileEn.MTable.Select(filter);
             if (rows.Length == 0)
