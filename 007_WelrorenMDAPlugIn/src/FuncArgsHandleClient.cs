@@ -57,7 +57,7 @@ namespace Welroren.MDA.PlugIn
 
 
 
-                if ((HandleOptions & FuncArgsHandleOption.Server) == FuncArgsHandleOption.Server)
+                if ((Options & FuncArgsHandleOption.Server) == FuncArgsHandleOption.Server)
 
                     Owner.IsServerSide = false;
 
