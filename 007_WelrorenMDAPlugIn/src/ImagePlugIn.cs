@@ -136,7 +136,7 @@ namespace Welroren.MDA.PlugIn
         {
             OpenDocAsynchronously openDoc = new OpenDocAsynchronously();
             OpenDocAsyDelegate2 theDelegate = new OpenDocAsyDelegate2(openDoc.OpenImage);
-            IAsyncResult asyResult = theDelegate.BeginInvoke(this.Owner.Row, this.ImageContentFName, this.ImagePathfName, null, null);  
+            theDelegate.Invoke(this.Owner.Row, this.ImageContentFName, this.ImagePathfName);
         }
 
 
