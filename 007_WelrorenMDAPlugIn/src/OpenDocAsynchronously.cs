@@ -26,12 +26,12 @@ namespace Welroren.MDA.PlugIn
 			TempFileName = Path.ChangeExtension(TempFileName, TempFileExt);
 			if (File.Exists(TempFileName)) File.Delete(TempFileName);
 			FileStream stm = new FileStream(TempFileName, FileMode.CreateNew);
-			FileInfo fi = new FileInfo(TempFileName);
-			DateTime lastModiTime = fi.LastWriteTime;
 			BinaryWriter writer = new BinaryWriter(stm);
 			writer.Write(content);
 			writer.Close();
 			stm.Close();
+			FileInfo fi = new FileInfo(TempFileName);
+			DateTime lastModiTime = fi.LastWriteTime;
 			try
 			{
 				Process firstProcess = Process.Start(TempFileName);
@@ -63,7 +63,7 @@ namespace Welroren.MDA.PlugIn
 					FileStream reader = new FileStream(TempFileName, FileMode.Open, FileAccess.Read);
 					byte[] buffer = new byte[reader.Length];
 					reader.Read(buffer, 0, buffer.Length);
-					reader.Read(rBrief, 0, 200);
+					Array.Copy(buffer, rBrief, Math.Min(rBrief.Length, buffer.Length));
 					content = buffer;
 					reader.Close();
 				}
@@ -82,6 +82,7 @@ namespace Welroren.MDA.PlugIn
 			if (row["DocContent"] == System.DBNull.Value) return;
 			byte[] content = (byte[])row["DocContent"];
 			byte[] rBrief = OpenDoc(row["FilePath"].ToString(), ref content);
+			if (content == (byte[])row["DocContent"]) return;
 			row.BeginEdit();
 			row["DocContent"] = content;
 			row["RBrief"] = rBrief;
@@ -93,6 +94,7 @@ namespace Welroren.MDA.PlugIn
 			if (row[contentfname] == System.DBNull.Value) return;
 			byte[] content = (byte[])row[contentfname];
 			OpenDoc(row[filepath].ToString(), ref content);
+			if (content == (byte[])row[contentfname]) return;
 			row.BeginEdit();
 			row[contentfname] = content;
 			row.EndEdit();
