@@ -91,6 +91,8 @@ namespace Welroren.MDA.PlugIn
 
             Owner.DftExecute -= new EventHandler<FunctionContext>(DoQuery);
 
+            Owner.Entity.Loaded -= new EventHandler(Owner_Loaded);
+
             
 
         }
@@ -164,15 +166,15 @@ namespace Welroren.MDA.PlugIn
 
             MDTable table = Owner.Entity.GetTable(ConditionTableName);
 
-            if (table == null)
+            if (table == null && QueryExpression == null)
 
                 return m_MTable;
 
 
             //获取一行
-            RecEventContext rec = table.CurrentRecord(true);
+            RecEventContext rec = table != null ? table.CurrentRecord(true) : null;
 
-            if (ConditionTableName != null)
+            if (table != null)
 
             {
                 //查询
