@@ -121,6 +121,7 @@ namespace Welroren.MDA.PlugIn
             if (EditChecker != null)
             {
                 //释放
+                this.InheritCountField.Relationing -= new EventHandler<TFieldRelationArgs>(Owner_Relationing);
                 EditChecker.Dispose();
                 EditChecker = null;
             }
