@@ -141,6 +141,15 @@ namespace Welroren.MDA.PlugIn
         {
             this.Owner.Table.BindNewRow -= new EventHandler<TRowArgs>(Table_BindNewRow);
             this.Owner.Table.FetchingData -= new EventHandler<EntityFetchContext>(Table_FetchingData);
+            if (ViewValues != null && ViewValues.Length > 0)
+            {
+                this.Owner.Table.BindEditing -= new EventHandler<TRowEditArgs>(Table_BindEditing);
+                this.Owner.Table.BindDeleting -= new EventHandler<TRowEditArgs>(Table_BindDeleting);
+                foreach (MDFunctionClient func in this.Owner.Table.Entity.Funcs)
+                {
+                    func.Executing -= new EventHandler<FunctionContext>(func_Executing);
+                }
+            }
             base.Deactivate();
         }
     }
