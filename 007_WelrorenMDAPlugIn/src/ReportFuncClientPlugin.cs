@@ -75,6 +75,9 @@ namespace Welroren.MDA.PlugIn
                 funcParamCollector.Dispose();
             if (funcClientExecutor != null)
                 funcClientExecutor.Dispose();
+            Owner.Entity.Loaded -= new EventHandler(Entity_Loaded);
+            Owner.Entity.Disposed -= new EventHandler(Entity_Disposed);
+            Owner.Executing -= new EventHandler<FunctionContext>(Func_Executing);
             base.Deactivate();
         }
         /// <summary>
