@@ -85,6 +85,8 @@ namespace Welroren.MDA.PlugIn
 			if (AssignTableEventPlugIn != null) AssignTableEventPlugIn.Dispose();
 			if (SelectTableEventPlugIn_Opened != null) SelectTableEventPlugIn_Opened.Dispose();
 			if (SelectTableEventPlugIn_Posted != null) SelectTableEventPlugIn_Posted.Dispose();
+			Owner.PreApplyUpdating -= new System.EventHandler<EntityUpdateContext>(Owner_PreApplyUpdating);
+			Owner.Loaded -= new System.EventHandler(Owner_Loaded);
 
 			base.Deactivate();
 		}
