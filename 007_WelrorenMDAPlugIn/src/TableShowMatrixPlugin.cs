@@ -67,6 +67,8 @@ namespace Welroren.MDA.PlugIn
                     columns[iKey] = entityNew.Columns[keyField];
                     iKey++;
                 }
+                Array.Resize(ref keyValue, iKey);
+                Array.Resize(ref columns, iKey);
                 entityNew.PrimaryKey = columns;
                 DataRow newRow = entityNew.Rows.Find(keyValue);
                 if (newRow == null)
