@@ -111,7 +111,7 @@ namespace Welroren.MDA.PlugIn
                             {
                                 // Deletes every row of the referencing table whose reference field
                                 // equals the deleted ID. The ID is passed as a parameter.
-                                string sql = $"delete from {define.RefTable!.OriginalTableName} where {define.Field_Name} = {{0}}";
+                                string sql = $"delete from {define.Table.OriginalTableName} where {define.Field_Name} = {{0}}";
                                 // ExecuteScalar is only used to run the statement, and its
                                 // converted result is discarded.
                                 TConvert.ToInt(DBHelper.ExecuteScalar(Owner.Entity!.Connection!, sql, value));
@@ -121,7 +121,7 @@ namespace Welroren.MDA.PlugIn
                             {
                                 // Clears the reference field on the matching rows instead of
                                 // deleting them, so those rows remain.
-                                string sql = $"update a set {define.Field} = null from {define.RefTable!.OriginalTableName} a where {define.Field_Name} = {{0}}";
+                                string sql = $"update a set {define.Field_Name} = null from {define.Table.OriginalTableName} a where {define.Field_Name} = {{0}}";
                                 TConvert.ToInt(DBHelper.ExecuteScalar(Owner.Entity!.Connection!, sql, value));
                                 break;
                             }
