@@ -167,7 +167,7 @@ namespace Welroren.MDA.PlugIn
                     }
                     else
                     {
-                        e.Errors.Add(s);
+                        e.Errors.Add(s, GetErrorLevel(this.Options));
                     }
                 }
                 // Cancellation depends only on the check result, not on whether a message was
