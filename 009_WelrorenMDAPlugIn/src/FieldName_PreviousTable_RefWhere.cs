@@ -63,12 +63,12 @@ namespace Welroren.MDA.PlugIn
             if (tec == null) return string.Empty;
             if (string.IsNullOrEmpty(tec.ParamValue)) return string.Empty;
 
-            //如果IsTable为true得到实体定义通过表名得到表名，如果不是直接定义表名
+            //如果IsTable为false得到实体定义通过表名得到表名，如果不是直接定义表名
             string stemp;
-            // For a TableName parameter, the value is looked up as a table of the context entity
-            // when there is one, and used directly as the table name otherwise; an EntityTableName
+            // For an EntityTableName parameter, the value is looked up as a table of the context entity
+            // when there is one, and used directly as the table name otherwise; a TableName
             // value is always used as is.
-            if (isTable)
+            if (!isTable)
             {
                 EntityDefine ed = e.GetEntity();
                 stemp = (ed != null) ? ed.Tables[tec.ParamValue, false].Table.Table_Name : tec.ParamValue;
