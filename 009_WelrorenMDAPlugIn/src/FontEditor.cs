@@ -1,7 +1,7 @@
 /*
  * Edits a font parameter as the text of a C# expression. TextSeeking opens a FontDialog and, on
  * OK, saves an expression built from the family name, size and integer style, for example new
- * System.Drawing.Font("Arial",9, (System.Drawing.FontStyle)1). TextChanged saves typed text
+ * System.Drawing.Font("Arial",9F, (System.Drawing.FontStyle)1). TextChanged saves typed text
  * unchanged, and TextChanging accepts every edit.
  */
 using System.Windows.Forms;
@@ -28,14 +28,14 @@ namespace Welroren.MDA.PlugIn
         public override void TextSeeking(object sender, PluginParamEditorContext e)
         {
 
-            FontDialog dialog = new FontDialog();
+            using (FontDialog dialog = new FontDialog())
 
             if (dialog.ShowDialog() == DialogResult.OK)
             {
-                string str = "new System.Drawing.Font(\"{0}\",{1}, (System.Drawing.FontStyle){2}) ";
+                string str = "new System.Drawing.Font(\"{0}\",{1}F, (System.Drawing.FontStyle){2}) ";
                 // The style is cast to int so that combined flags fit one number, which the
                 // expression casts back.
-                str = string.Format(str, dialog.Font.FontFamily.Name, dialog.Font.Size, (int)dialog.Font.Style);
+                str = string.Format(System.Globalization.CultureInfo.InvariantCulture, str, dialog.Font.FontFamily.Name, dialog.Font.Size, (int)dialog.Font.Style);
                 e.SaveParam(str, str);
             }
         }
