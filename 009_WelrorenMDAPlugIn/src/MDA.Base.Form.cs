@@ -333,6 +333,9 @@ namespace Welroren.MDA.PlugIn
 
         protected override void Deactivate()
         {
+            var barItem = Owner as BarItem;
+            if (barItem != null) barItem.ItemClick -= OpenFormForCommand_ItemClick;
+            if (Owner != null) Owner.BarEnableCheck -= aItem_BarEnableCheck;
             // Opener is null if Activate never ran.
             if (Opener != null) Opener.Dispose();
             base.Deactivate();
@@ -460,6 +463,7 @@ namespace Welroren.MDA.PlugIn
             e.Appearance.FillRectangle(e.Cache, e.Bounds);
             Pen pen = new Pen(Color.SlateGray);
             e.Graphics.DrawLine(pen, new PointF(e.Bounds.Location.X, e.Bounds.Location.Y), new PointF(e.Bounds.X + e.Bounds.Width, e.Bounds.Y));
+            pen.Dispose();
 
             DataRow row = gridControl.FocusedRow;
             // A colour expression returning anything but a Color throws InvalidCastException here.
@@ -514,7 +518,7 @@ namespace Welroren.MDA.PlugIn
 
             if (hasValue1)
             {
-                // Each brush is created per paint and is not disposed here.
+                // Each brush is created per paint and disposed after drawing.
                 Brush drawBrush = new SolidBrush(fooTextColor1);
                 float char_x1 = x1;
                 for (int i = 0; i < colValue1.Length; i++)
@@ -523,6 +527,7 @@ namespace Welroren.MDA.PlugIn
                     e.Graphics.DrawString(a, e.Appearance.Font, drawBrush, char_x1, y1);
                     char_x1 += h;
                 }
+                drawBrush.Dispose();
             }
 
             if (hasValue2)
@@ -535,6 +540,7 @@ namespace Welroren.MDA.PlugIn
                     e.Graphics.DrawString(a, e.Appearance.Font, drawBrush, char_x1, y1);
                     char_x1 += h;
                 }
+                drawBrush.Dispose();
             }
             // Marking the event handled stops the grid's default footer drawing from replacing
             // this painting.
@@ -543,9 +549,11 @@ namespace Welroren.MDA.PlugIn
 
         protected override void Deactivate()
         {
-            // Only the paint handler is removed; the AfterLoadFormat handler stays attached.
+            // Both the paint handler and the AfterLoadFormat handler are removed.
             if (gridView != null)
                 gridView.CustomDrawFooter -= gridView_CustomDrawFooter;
+            if (gridControl != null)
+                gridControl.AfterLoadFormat -= gridControl_AfterLoadFormat;
             base.Deactivate();
         }
     }
