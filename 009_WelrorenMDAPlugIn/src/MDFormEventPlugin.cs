@@ -161,6 +161,13 @@ namespace Welroren.MDA.PlugIn
 			Owner.AsForm.RightToLeftLayoutChanged -= new EventHandler(this.Form_RightToLeftLayoutChanged);
 			Owner.AsForm.Shown -= new EventHandler(this.Form_Shown);
 			Owner.AsForm.Scroll -= new ScrollEventHandler(this.Form_Scroll);
+			Forms.MDBaseForm mdForm = Owner.AsForm as Forms.MDBaseForm;
+			if (mdForm != null)
+			{
+				mdForm.Initing -= new EventHandler(this.Form_Initing);
+				mdForm.Inited -= new EventHandler(this.Form_Inited);
+				mdForm.ActiveControlChanged -= new EventHandler(this.Form_ActiveControlChanged);
+			}
 
 			if (IsMount)
 			{
