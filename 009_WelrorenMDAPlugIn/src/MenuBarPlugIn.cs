@@ -41,6 +41,9 @@ namespace Welroren.MDA.PlugIn
         /// </summary>
         protected override void Deactivate()
         {
+            IBarItem iBarItem = Owner;
+            (iBarItem as BarItem).ItemClick -= new ItemClickEventHandler(aItem_ItemClick);
+            iBarItem.BarEnableCheck -= new EventHandler(aItem_BarEnableCheck);
 
             base.Deactivate();
         }
