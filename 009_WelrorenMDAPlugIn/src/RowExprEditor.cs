@@ -20,7 +20,7 @@ namespace Welroren.MDA.PlugIn
             // No dialog opens when the context has no table.
             if (table != null)
             {
-                Welroren.MDA.Forms.TemplateHelpForm form = new Welroren.MDA.Forms.TemplateHelpForm(table.TableName, e.ParamText);
+                using (Welroren.MDA.Forms.TemplateHelpForm form = new Welroren.MDA.Forms.TemplateHelpForm(table.TableName, e.ParamText))
                 if (form.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     string stemp = form.GetContext;
