@@ -14,7 +14,8 @@ namespace Welroren.MDA.PlugIn
         public override void TextSeeking(object sender, PluginParamEditorContext e)
         {
             TableDefine td = e.GetTable();
-            TemplateHelpForm tp = new TemplateHelpForm(td.TableName);
+            if (td == null) return;
+            using (TemplateHelpForm tp = new TemplateHelpForm(td.TableName))
             if (tp.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 String temp = tp.GetContext;
