@@ -82,6 +82,8 @@ namespace Welroren.MDA.PlugIn
 
         private void OnHiddenEditor(object sender, EventArgs e)
         {
+            if (activeEditor != null)
+                activeEditor.EditValueChanged -= new EventHandler(activeEditor_EditValueChanged);
             activeEditor = null;
         }
 
