@@ -69,6 +69,7 @@ namespace Welroren.MDA.PlugIn
             if (relatedTable != null)
             {
                 relatedTable.TableNewRow -= new DataTableNewRowEventHandler(relatedTable_TableNewRow);
+                relatedTable.Opened -= new EventHandler(relatedTable_Opened);
                 relatedTable.Opened += new EventHandler(relatedTable_Opened);
                 if (!String.IsNullOrEmpty(RelationField))
                     relatedTable.TableNewRow += new DataTableNewRowEventHandler(relatedTable_TableNewRow);
@@ -91,7 +92,10 @@ namespace Welroren.MDA.PlugIn
             if (ownerSource != null)
                 ownerSource.PositionChanged -= new EventHandler(OwnerSource_PositionChanged);
             if (relatedTable != null)
+            {
                 relatedTable.TableNewRow -= new DataTableNewRowEventHandler(relatedTable_TableNewRow);
+                relatedTable.Opened -= new EventHandler(relatedTable_Opened);
+            }
             base.Deactivate();
         }
 
