@@ -2,7 +2,7 @@
  * Plugin attached to a field that gives the field source-code multiline editing, along with the
  * two sibling fields of its table named by ClassDispFieldName and ClassFmtFieldName. Unless
  * ClassType is SqlExpression, it also makes those sibling fields updatable only through help. All
- * setup happens in the constructor, which works from the owner field's table. The constructor then
+ * setup happens in Activate, which works from the owner field's table. Activate then
  * hooks the owner's Seeking event to one of two handlers chosen by ClassType. The StringTemplate
  * handler works out an entity ID from the row being sought or, failing that, from the parent
  * table's current row.
@@ -33,7 +33,7 @@ namespace Welroren.MDA.PlugIn
         public TDataType DataType { get; set; }
 
         /// <summary>
-        /// Names of sibling fields in the owner's table that the constructor looks up and
+        /// Names of sibling fields in the owner's table that Activate looks up and
         /// reconfigures.
         /// </summary>
         public string ClassDispFieldName { get; set; }
@@ -41,7 +41,7 @@ namespace Welroren.MDA.PlugIn
         public string ClassFmtFieldName { get; set; }
 
         /// <summary>
-        /// Sibling fields resolved by name in the constructor; each is checked for null before it
+        /// Sibling fields resolved by name in Activate; each is checked for null before it
         /// is changed.
         /// </summary>
         MDField dispField = null;
@@ -52,6 +52,11 @@ namespace Welroren.MDA.PlugIn
         public TemplateClassPlugin(MDField owner)
             : base(owner)
         {
+        }
+
+        protected override void Activate()
+        {
+            base.Activate();
             table = Owner.Table;
 
             dispField = table.Fields[ClassDispFieldName];
@@ -82,6 +87,13 @@ namespace Welroren.MDA.PlugIn
                 Owner.Seeking += StringTemplate_Seeking;
             else
                 Owner.Seeking += SQLWhereExpr_Seeking;
+        }
+
+        protected override void Deactivate()
+        {
+            Owner.Seeking -= StringTemplate_Seeking;
+            Owner.Seeking -= SQLWhereExpr_Seeking;
+            base.Deactivate();
         }
 
         /// <summary>
