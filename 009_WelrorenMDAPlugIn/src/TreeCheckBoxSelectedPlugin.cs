@@ -65,6 +65,8 @@ namespace Welroren.MDA.PlugIn
             {
                 if (tree.FocusedColumn.FieldName != fieldName) return;
 
+                if (activeEditor != null)
+                    activeEditor.EditValueChanged -= new EventHandler(activeEditor_EditValueChanged);
                 activeEditor = tree.ActiveEditor as CheckEdit;
                 focusedNode = tree.FocusedNode;
 
