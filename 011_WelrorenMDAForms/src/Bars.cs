@@ -204,7 +204,8 @@ namespace Welroren.MDA.Forms
 
             // The path is built from the install path; if the image file is missing, FromFile
             // throws and construction fails.
-            this.BackgroundImage = System.Drawing.Image.FromFile(PathService.InstallPath + "\\Client\\images\\Welcome_bg.png");
+            using (System.Drawing.Image img = System.Drawing.Image.FromFile(PathService.InstallPath + "\\Client\\images\\Welcome_bg.png"))
+                this.BackgroundImage = new System.Drawing.Bitmap(img);
 
             // With UseDefaultLookAndFeel off, the bar uses its own Flat style instead of the
             // application-wide look and feel, so the DimGray-to-Black colours below show as set.
@@ -308,6 +309,7 @@ namespace Welroren.MDA.Forms
         {
             // Form.ActiveForm can be null when no application form is active; Show then opens the
             // box with no owner.
+            if (this.Visible) return;
             this.Show(Form.ActiveForm);
         }
 
