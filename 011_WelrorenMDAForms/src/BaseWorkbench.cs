@@ -66,6 +66,7 @@ namespace Welroren.MDA.Forms
         if (fullScreen)
         {
           defaultWindowState = this.WindowState;
+          normalBounds = this.WindowState == FormWindowState.Normal ? this.Bounds : this.RestoreBounds;
           this.Visible = false;
           this.FormBorderStyle = FormBorderStyle.None;
           this.WindowState = FormWindowState.Maximized;
@@ -158,8 +159,10 @@ namespace Welroren.MDA.Forms
     /// <param name="activeEditor"></param>
     public void AddActiveEditor(Control activeEditor, IEditWrapper activeEditorWrapper)
     {
-      this.ActiveEditor = activeEditor;
+      if (activeEditor != this.activeEditor)
+        this.ActiveEditor = null;
       this.ActiveEditorWrapper = activeEditorWrapper;
+      this.ActiveEditor = activeEditor;
     }
     /// <summary>
     /// 删除焦点编辑框
