@@ -99,7 +99,7 @@ namespace Welroren.MDA.Forms
 		{
 			get
 			{
-				return this._property_type.FullName;
+				return this._property_type == null ? "" : this._property_type.FullName;
 			}
 		}
 
@@ -206,7 +206,9 @@ namespace Welroren.MDA.Forms
 
 		public void Remove(CodeProperty name)
 		{
-			RemoveAt(IndexOf(name));
+			int i = IndexOf(name);
+			if (i >= 0)
+				RemoveAt(i);
 		}
 
 		public bool Contains(CodeProperty value)
