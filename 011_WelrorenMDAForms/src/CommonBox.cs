@@ -54,6 +54,7 @@ namespace Welroren.MDA.Forms
             finally
             {
                 dateForm.Close();
+                dateForm.Dispose();
             }
         }
         /// <summary>
@@ -99,6 +100,7 @@ namespace Welroren.MDA.Forms
             finally
             {
                 dateForm.Close();
+                dateForm.Dispose();
             }
         }
 
@@ -127,6 +129,7 @@ namespace Welroren.MDA.Forms
             finally
             {
                 dateForm.Close();
+                dateForm.Dispose();
             }
         }
 
@@ -150,6 +153,7 @@ namespace Welroren.MDA.Forms
             finally
             {
                 dateForm.Close();
+                dateForm.Dispose();
             }
         }
 
@@ -179,6 +183,7 @@ namespace Welroren.MDA.Forms
             finally
             {
                 dateForm.Close();
+                dateForm.Dispose();
             }
         }
 
@@ -202,6 +207,7 @@ namespace Welroren.MDA.Forms
             finally
             {
                 dateForm.Close();
+                dateForm.Dispose();
             }
         }
 
