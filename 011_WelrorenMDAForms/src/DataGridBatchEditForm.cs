@@ -275,7 +275,7 @@ namespace Welroren.MDA.Forms
         /// <param name="e"></param>
         private void btnAll_Click(object sender, EventArgs e)
         {
-            for (int i = mainView.RowCount - 1; i >= 0; i--)
+            for (int i = mainView.DataRowCount - 1; i >= 0; i--)
             {
                 foreach (DataRow row in table.Rows)
                 {

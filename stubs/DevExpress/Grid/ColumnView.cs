@@ -220,6 +220,7 @@ namespace DevExpress.XtraGrid.Views.Base
         // ---------------- data -----------------
         internal int ListCount => list?.Count ?? 0;
         public int RowCount => rows.Count;
+        public int DataRowCount => rows.Count;
 
         bool binding;
         internal void BindData()
