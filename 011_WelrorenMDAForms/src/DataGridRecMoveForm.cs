@@ -66,7 +66,7 @@ namespace Welroren.MDA.Forms
             foreach (System.Data.DataRow dataRow2 in dataRowArray)
             {
                 index1 = this._FGrid.BindSource.Locate(this._KeyFieldName, dataRow2[this._KeyFieldName]);
-                if (index1 > 0)
+                if (index1 > 0 && Array.IndexOf(dataRowArray, this._FGrid.BindSource.DataView[index1 - 1].Row) < 0)
                 {
                     dataRow1 = this._FGrid.BindSource.DataView[index1 - 1].Row;
                     num = dataRow1[this._NoFieldName].ToInt();
@@ -119,7 +119,7 @@ namespace Welroren.MDA.Forms
             {
                 dataRow1 = dataRowArray[index2];
                 index1 = this._FGrid.BindSource.Locate(this._KeyFieldName, dataRow1[this._KeyFieldName]);
-                if (index1 < this._FGrid.BindSource.DataView.Count - 1)
+                if (index1 < this._FGrid.BindSource.DataView.Count - 1 && Array.IndexOf(dataRowArray, this._FGrid.BindSource.DataView[index1 + 1].Row) < 0)
                 {
                     dataRow2 = this._FGrid.BindSource.DataView[index1 + 1].Row;
                     num = dataRow2[this._NoFieldName].ToInt();
