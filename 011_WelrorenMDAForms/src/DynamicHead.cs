@@ -369,7 +369,7 @@ namespace Welroren.MDA.Forms
             // bottom edge.
             if (heads.VisibleCount == 0 || heads.DrawnCount == 0)
             {
-                e.Graphics.DrawLine(new Pen(ClientRectangleBordColor, ClientRectangleBordWidth), new Point(0, HEADHEIGHT), new Point(workRectangle.Width, HEADHEIGHT));
+                using (Pen borderPen = new Pen(ClientRectangleBordColor, ClientRectangleBordWidth)) e.Graphics.DrawLine(borderPen, new Point(0, HEADHEIGHT), new Point(workRectangle.Width, HEADHEIGHT));
             }
             else
             {
@@ -378,8 +378,8 @@ namespace Welroren.MDA.Forms
                     activeBottomY = (int)ActiveHead.HeadRectangle.Bottom;
                     // The underline is drawn to the left and right of the active tab, leaving a
                     // gap under it so the active tab appears open towards the content area.
-                    e.Graphics.DrawLine(new Pen(ClientRectangleBordColor, ClientRectangleBordWidth), 0f, activeBottomY, ActiveHead.HeadRectangle.Left, activeBottomY);
-                    e.Graphics.DrawLine(new Pen(ClientRectangleBordColor, ClientRectangleBordWidth), ActiveHead.HeadRectangle.Right, activeBottomY, workRectangle.Width, activeBottomY);
+                    using (Pen borderPen = new Pen(ClientRectangleBordColor, ClientRectangleBordWidth)) e.Graphics.DrawLine(borderPen, 0f, activeBottomY, ActiveHead.HeadRectangle.Left, activeBottomY);
+                    using (Pen borderPen = new Pen(ClientRectangleBordColor, ClientRectangleBordWidth)) e.Graphics.DrawLine(borderPen, ActiveHead.HeadRectangle.Right, activeBottomY, workRectangle.Width, activeBottomY);
                 }
             }
 
@@ -388,7 +388,7 @@ namespace Welroren.MDA.Forms
                 new Point(0,workRectangle.Height),new Point(workRectangle.Width ,workRectangle.Height), new Point(workRectangle.Width, HEADHEIGHT)};
             // The points trace the left, bottom and right sides from the strip's bottom edge; the
             // top edge of the content area comes from the underline drawn above.
-            e.Graphics.DrawLines(new Pen(ClientRectangleBordColor, ClientRectangleBordWidth), points);
+            using (Pen borderPen = new Pen(ClientRectangleBordColor, ClientRectangleBordWidth)) e.Graphics.DrawLines(borderPen, points);
         }
 
         /// <summary>
@@ -637,8 +637,8 @@ namespace Welroren.MDA.Forms
                     // and gets the remaining 200-54-16-15 = 115 pixels of width.
                     float tempCaptionWidth = HEADWIDTH - (tabPointPoint.X - head.HeadRectangle.X) - tabPointImage.Width - 15;
                     RectangleF tempRect = new RectangleF(tabPointPoint.X + tabPointImage.Width + 15, (head.HeadRectangle.Height - headFont.Height) / 2, tempCaptionWidth, headFont.Height);
-                    SolidBrush tempBrash = new SolidBrush(this.ForeColor);
-                    g.DrawString(head.Caption, headFont, tempBrash, tempRect, textFormat);
+                    using (SolidBrush tempBrash = new SolidBrush(this.ForeColor))
+                        g.DrawString(head.Caption, headFont, tempBrash, tempRect, textFormat);
                 }
                 else
                 {
@@ -651,8 +651,8 @@ namespace Welroren.MDA.Forms
 
                     float tempCaptionWidth = HEADWIDTH - tabPointImage.Width - 15;
                     RectangleF tempRect = new RectangleF(head.HeadRectangle.Left + tabPointImage.Width + 15, (head.HeadRectangle.Height - headFont.Height) / 2, tempCaptionWidth, headFont.Height);
-                    SolidBrush tempBrash = new SolidBrush(this.ForeColor);
-                    g.DrawString(head.Caption, headFont, tempBrash, tempRect, textFormat);
+                    using (SolidBrush tempBrash = new SolidBrush(this.ForeColor))
+                        g.DrawString(head.Caption, headFont, tempBrash, tempRect, textFormat);
                 }
             }
             else    //只绘制抬头的文字
@@ -664,13 +664,13 @@ namespace Welroren.MDA.Forms
                 if (tempWidth < HEADWIDTH)
                 {
                     RectangleF tempRect = new RectangleF(head.HeadRectangle.Left + (head.HeadRectangle.Width - tempWidth) / 2, (head.HeadRectangle.Height - headFont.Height) / 2, tempWidth, headFont.Height);
-                    SolidBrush tempBrash = new SolidBrush(this.ForeColor);
-                    g.DrawString(head.Caption, headFont, tempBrash, tempRect, textFormat);
+                    using (SolidBrush tempBrash = new SolidBrush(this.ForeColor))
+                        g.DrawString(head.Caption, headFont, tempBrash, tempRect, textFormat);
                 }
                 else
                 {
-                    SolidBrush tempBrash = new SolidBrush(this.ForeColor);
-                    g.DrawString(head.Caption, headFont, tempBrash, head.HeadRectangle, textFormat);
+                    using (SolidBrush tempBrash = new SolidBrush(this.ForeColor))
+                        g.DrawString(head.Caption, headFont, tempBrash, head.HeadRectangle, textFormat);
                 }
             }
         }
