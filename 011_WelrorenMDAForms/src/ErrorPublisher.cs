@@ -40,9 +40,11 @@ namespace Welroren.MDA.Forms
         {
             if (errors.Count == 0)
                 return true;
-            ErrorPublisherForm form = new ErrorPublisherForm(errors);
-            form.ShowDialog();
-            return form.Ignored;
+            using (ErrorPublisherForm form = new ErrorPublisherForm(errors))
+            {
+                form.ShowDialog();
+                return form.Ignored;
+            }
         }
 
         /// <summary>
@@ -55,9 +57,11 @@ namespace Welroren.MDA.Forms
         {
             if (errors.Count == 0)
                 return true;
-            ErrorPublisherForm form = new ErrorPublisherForm(errors, processHandler);
-            form.ShowDialog();
-            return form.Ignored;
+            using (ErrorPublisherForm form = new ErrorPublisherForm(errors, processHandler))
+            {
+                form.ShowDialog();
+                return form.Ignored;
+            }
         }
 
         /// <summary>
@@ -71,9 +75,11 @@ namespace Welroren.MDA.Forms
         {
             if (errors.Count == 0)
                 return true;
-            ErrorPublisherForm form = new ErrorPublisherForm(errors, processHandler, ignorehandler);
-            form.ShowDialog();
-            return form.Ignored;
+            using (ErrorPublisherForm form = new ErrorPublisherForm(errors, processHandler, ignorehandler))
+            {
+                form.ShowDialog();
+                return form.Ignored;
+            }
         }
     }
 }
