@@ -19,6 +19,8 @@ namespace Welroren.MDA.Forms
         private const int WM_PAINT = 0x000F;
         private const int WM_ERASEBKGND = 0x0014;
         Image cc;
+        private Image sourceImage;
+        private Image scaledImage;
         //背影图片
         [Description("背景图像 "), Browsable(true)]
         public override Image BackgroundImage
@@ -82,7 +84,17 @@ namespace Welroren.MDA.Forms
         /// <param name="e"></param>
         private void ExListView_SizeChanged(object sender, EventArgs e)
         {           
-            this.BackgroundImage = ResizeImage(this.BackgroundImage, this.Width, this.Height);
+            if (this.BackgroundImage != scaledImage)
+            {
+                sourceImage = this.BackgroundImage;
+            }
+            Image oldScaled = scaledImage;
+            scaledImage = ResizeImage(sourceImage, this.Width, this.Height);
+            this.BackgroundImage = scaledImage;
+            if (oldScaled != null && oldScaled != sourceImage)
+            {
+                oldScaled.Dispose();
+            }
 
         }
         #region 图片更改大小===============
