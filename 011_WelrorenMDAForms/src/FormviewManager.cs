@@ -127,6 +127,7 @@ namespace Welroren.MDA.Forms
             {
                 //Create on 2010/6/27, 如果软件所属权与界面定义不吻合，则不允许保存格式
                 HintService.HintInfo(String.Format("界面{0}属于其他软件，不能修改其界面格式！", aForm.Define));
+                ManageForm.AsForm.Dispose();
                 return;
             }
 
@@ -139,6 +140,8 @@ namespace Welroren.MDA.Forms
                 { //修改
                     buff = GetFormViewFormat(aForm);
                     r["Format"].Value = buff;
+                    r["FormatSize"].Value = buff.Length;
+                    r["Modified_Time"].Value = DateTime.Now;
                     if (r["IsNative"].AsBool != AppConst.DesignOn) r["IsNative"].Value = AppConst.DesignOn;
                     ManageForm.Entity.ApplyUpdate();
                 }
@@ -153,6 +156,8 @@ namespace Welroren.MDA.Forms
                     {
                         buff = GetFormViewFormat(aForm);
                         r["Format"].Value = buff;
+                        r["FormatSize"].Value = buff.Length;
+                        r["Modified_Time"].Value = DateTime.Now;
                         r["IsNative"].Value = false;
                         ManageForm.Entity.ApplyUpdate();
                     }
@@ -175,6 +180,7 @@ namespace Welroren.MDA.Forms
                     ManageForm.Entity.ApplyUpdate();
                 }
             }
+            ManageForm.AsForm.Dispose();
         }
 
         private static byte[] GetFormViewFormat(IBaseMDForm aForm)
