@@ -312,7 +312,7 @@ namespace Welroren.MDA.Forms
                 flag = true;
                 for (int i = 0; i < List.Count; i++)
                 {
-                    if (this[i].Caption.StartsWith(baseName + uniqueID.ToString()))
+                    if (this[i].Caption != null && this[i].Caption.StartsWith(baseName + uniqueID.ToString()))
                     {
                         flag = false;
                         this.uniqueID++;
