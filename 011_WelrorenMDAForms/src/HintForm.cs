@@ -158,7 +158,7 @@ using Welroren.MDA.Utils;
         {
             Rectangle r = ClientRectangle;
             r.Inflate(-1, -1);
-            e.Graphics.DrawRectangle(new Pen(Color.Aqua), r);
+            e.Graphics.DrawRectangle(Pens.Aqua, r);
             TextRenderer.DrawText(e.Graphics, info, Font, r, ForeColor, format);
         }
 
