@@ -96,10 +96,12 @@ namespace Welroren.MDA.Forms
         }
         void OnSetBandCaption(object sender, EventArgs e)
         {
-            MDStringFormDesign strDesign = new MDStringFormDesign();
-            strDesign.StrValue = Band.Caption;
-            if (strDesign.ShowDialog() == DialogResult.OK)
-                Band.Caption = strDesign.StrValue;
+            using (MDStringFormDesign strDesign = new MDStringFormDesign())
+            {
+                strDesign.StrValue = Band.Caption;
+                if (strDesign.ShowDialog() == DialogResult.OK)
+                    Band.Caption = strDesign.StrValue;
+            }
         }
     }
 }
