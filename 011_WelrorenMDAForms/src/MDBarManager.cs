@@ -92,7 +92,7 @@ namespace Welroren.MDA.Forms {
         }
         #endregion
 
-        [DefaultValue(true)]
+        [DefaultValue(false)]
         public bool IsAllowShowMainMenu {
             get {
                return isAllowShowMainMenu;
@@ -153,7 +153,7 @@ namespace Welroren.MDA.Forms {
         public void SetBarItemCaptionOption(MDBarItemCaptionOption value) {
             if (barItemCaptionOption == value) return;
             barItemCaptionOption = value;
-            using (RegistryKey Key = Registry.CurrentUser.OpenSubKey(RegKey, true)) {
+            using (RegistryKey Key = Registry.CurrentUser.CreateSubKey(RegKey)) {
                 if (Key != null) Key.SetValue("barManagerCaptionOption", (int)value);
             }
             this.SetBarItemCaptionOptions();
