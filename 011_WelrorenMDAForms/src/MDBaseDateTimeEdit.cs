@@ -74,7 +74,8 @@ namespace Welroren.MDA.Forms
                 }
                 else if (EditValue is string)
                 {
-                    return DateTimeHelper.AppStrToDateTime(TConvert.ToString(EditValue), Properties.Specify).Date;
+                    DateTime parsed = DateTimeHelper.AppStrToDateTime(TConvert.ToString(EditValue), Properties.Specify);
+                    return Properties.Specify == DateTimeSpecificity.Date ? parsed.Date : parsed;
                 }
                 return MinValue;
             }
@@ -187,9 +188,9 @@ namespace Welroren.MDA.Forms
 
         protected override void Dispose(bool disposing)
         {
+            base.Dispose(disposing);
             if (this.Events != null)
                 this.Events.Dispose();
-            base.Dispose(disposing);
         }
         #region IEditableEditor 成员
 
