@@ -85,6 +85,7 @@ namespace Welroren.MDA.Forms {
 
         public string SelectedValue {
             get {
+                if (this.PopupForm == null) return "";
                 return (this.PopupForm as PopupMultiSelectEditForm).SelectValue;
             }
         }
