@@ -110,9 +110,9 @@ namespace Welroren.MDA.Forms
 
 		protected override void Dispose(bool disposing)
 		{
+			base.Dispose(disposing);
 			if (this.Events != null)
 				this.Events.Dispose();
-			base.Dispose(disposing);
 		}
 
 		public event EventHandler<EditorEditableEventArgs> OnEditorEditable
@@ -144,6 +144,7 @@ namespace Welroren.MDA.Forms
 		/// </summary>
 		private MDFieldBind fieldBind;
 		private Binding binding;
+		private MethodInvoker unbindHandlers;
 		private MDControlColor colors; 
 		//私有字段
 		private IEditWrapper iEditWrapper;
@@ -181,12 +182,27 @@ namespace Welroren.MDA.Forms
 		void _FieldBind_BindChanged(object sender, EventArgs e)
 		{
 
+			if (unbindHandlers != null)
+			{
+				unbindHandlers();
+				unbindHandlers = null;
+			}
 			if (fieldBind.Field != null)
 			{
-				fieldBind.Table.UpdatableChanged += new EventHandler(Table_UpdatableChanged);
-				fieldBind.Field.UpdatableChanged += new EventHandler(Table_UpdatableChanged);
-				if (fieldBind.BindSource != null)
-					fieldBind.BindSource.PositionChanged += new EventHandler(Table_UpdatableChanged);
+				var table = fieldBind.Table;
+				var field = fieldBind.Field;
+				var source = fieldBind.BindSource;
+				table.UpdatableChanged += new EventHandler(Table_UpdatableChanged);
+				field.UpdatableChanged += new EventHandler(Table_UpdatableChanged);
+				if (source != null)
+					source.PositionChanged += new EventHandler(Table_UpdatableChanged);
+				unbindHandlers = delegate
+				{
+					table.UpdatableChanged -= new EventHandler(Table_UpdatableChanged);
+					field.UpdatableChanged -= new EventHandler(Table_UpdatableChanged);
+					if (source != null)
+						source.PositionChanged -= new EventHandler(Table_UpdatableChanged);
+				};
 
 				Table_UpdatableChanged(fieldBind.Field, EventArgs.Empty);
 			}
@@ -232,7 +248,7 @@ namespace Welroren.MDA.Forms
 		{
 			if (this.DesignMode == false)
 			{
-				this.Properties.ReadOnly = !(fieldBind.Field.Updatable && fieldBind.Field.Table.Define.IsUpdatable) || fieldBind.BindSource.Position < 0;
+				this.Properties.ReadOnly = !(fieldBind.Field.Updatable && fieldBind.Field.Table.Define.IsUpdatable) || fieldBind.BindSource == null || fieldBind.BindSource.Position < 0;
 			}
 		}
 
@@ -284,7 +300,7 @@ namespace Welroren.MDA.Forms
 
 		protected override bool ProcessKeyPreview(ref Message m)
 		{
-			if (fieldBind != null && fieldBind.BindSource != null)
+			if (fieldBind != null && fieldBind.BindSource != null && fieldBind.Field != null)
 			{
 				bool ret = fieldBind.Field.CheckEditing(fieldBind.BindSource, fieldBind.Field.Row, false);
 				if (!ret) return true;
