@@ -192,6 +192,7 @@ namespace Welroren.MDA.Forms
 
         public void UpdateText()
         {
+            if (funcClient == null) return;
             string caption = funcClient.Define.Function_Title;
             if (this.Text != caption)
                 this.Text = caption;
