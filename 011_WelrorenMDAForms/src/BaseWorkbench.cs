@@ -390,7 +390,7 @@ namespace Welroren.MDA.Forms
         if (lparam == -1)
           pt = new Point(this.Width / 2, this.Top + 2);
         else
-          pt = this.PointToClient(new Point(lparam & 0xFFFF, lparam >> 0x10));
+          pt = this.PointToClient(new Point((short)(lparam & 0xFFFF), lparam >> 0x10));
         pt = this.PointToScreen(pt);
         MenuPopupService.ShowFormPopup(this, pt);
       }

@@ -55,7 +55,7 @@ namespace Welroren.MDA.Forms
                 if (lParam == -1)
                     p = new Point(this.Width / 2, this.Top + 2);
                 else
-                    p = this.PointToClient(new Point(lParam & 65535, lParam >> 16));
+                    p = this.PointToClient(new Point(unchecked((short)(lParam & 65535)), lParam >> 16));
                 p = this.PointToScreen(p);
                 MenuPopupService.ShowFormPopup(this, p);
             }

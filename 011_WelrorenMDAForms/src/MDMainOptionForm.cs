@@ -132,7 +132,7 @@ namespace Welroren.MDA.Forms
                 if ( lpar == -1 )
                     pt = new Point(base.Width / 2, base.Top + 2);
                 else
-                    pt = base.PointToClient( new Point( lpar & 0xffff, lpar >> 16 ) );
+                    pt = base.PointToClient( new Point( (short)(lpar & 0xffff), lpar >> 16 ) );
                 pt = base.PointToScreen (pt);
                 MenuPopupService.ShowFormPopup (this, pt);
             }

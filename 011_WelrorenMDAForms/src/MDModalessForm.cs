@@ -69,7 +69,7 @@ namespace Welroren.MDA.Forms
                     screenPoint = new Point(Width / 2, Top + 2);
                 else
                     screenPoint = PointToClient(new Point(
-                        iLParam & 0xFFFF, iLParam >> 16));
+                        (short)(iLParam & 0xFFFF), iLParam >> 16));
                 screenPoint = PointToScreen(screenPoint);
                 MenuPopupService.ShowFormPopup(this, screenPoint);
             }

@@ -96,7 +96,7 @@ namespace Welroren.MDA.Forms {
                 if (pos == -1)
                     p = new Point(this.Width / 2, this.Top + 2);
                 else
-                    p = this.PointToClient(new Point(pos & 0xffff, pos >> 16));
+                    p = this.PointToClient(new Point((short)(pos & 0xffff), pos >> 16));
 
                 p = this.PointToScreen(p);
                 MenuPopupService.ShowFormPopup(this, p);
