@@ -10,6 +10,7 @@ namespace Welroren.MDA.Forms
   {
     private MDFieldBind fieldBind = null;
     private Binding binding = null;
+    private Action unbindHandlers = null;
     private MDControlColor colors;
 
     public MDComboBox()
@@ -57,12 +58,27 @@ namespace Welroren.MDA.Forms
 
     private void onBindChanged(object sender, EventArgs e)
     {
+      if (unbindHandlers != null)
+      {
+        unbindHandlers();
+        unbindHandlers = null;
+      }
       if (fieldBind.Field != null)
       {
-        this.fieldBind.Table.UpdatableChanged += new EventHandler(Table_UpdatableChanged);
-        fieldBind.Field.UpdatableChanged += new EventHandler(Table_UpdatableChanged);
-        if (fieldBind.BindSource != null)
-          fieldBind.BindSource.PositionChanged += new EventHandler(Table_UpdatableChanged);
+        var table = this.fieldBind.Table;
+        var field = fieldBind.Field;
+        var source = fieldBind.BindSource;
+        table.UpdatableChanged += new EventHandler(Table_UpdatableChanged);
+        field.UpdatableChanged += new EventHandler(Table_UpdatableChanged);
+        if (source != null)
+          source.PositionChanged += new EventHandler(Table_UpdatableChanged);
+        unbindHandlers = () =>
+        {
+          table.UpdatableChanged -= new EventHandler(Table_UpdatableChanged);
+          field.UpdatableChanged -= new EventHandler(Table_UpdatableChanged);
+          if (source != null)
+            source.PositionChanged -= new EventHandler(Table_UpdatableChanged);
+        };
         Table_UpdatableChanged(fieldBind.Field, EventArgs.Empty);
       }
       if (binding != null)
@@ -95,6 +111,11 @@ namespace Welroren.MDA.Forms
       if (fieldBind != null)
       {
         fieldBind.BindChanged -= new EventHandler(onBindChanged);
+        if (unbindHandlers != null)
+        {
+          unbindHandlers();
+          unbindHandlers = null;
+        }
         if (this.fieldBind.Field != null)
           this.fieldBind.Field.UpdatableChanged -= new EventHandler(Table_UpdatableChanged);
         if (this.fieldBind.Table != null)

@@ -11,6 +11,7 @@ namespace Welroren.MDA.Forms
 	{
 		protected MDFieldBind fieldBind;
 		private Binding binding;
+		private Action unbindHandlers;
         private MDControlColor colors;
         private IEditWrapper wrapper;
 
@@ -54,12 +55,27 @@ namespace Welroren.MDA.Forms
 		private void FieldBind_BindChanged(object sender, System.EventArgs e)
 		{
 
+			if (unbindHandlers != null)
+			{
+				unbindHandlers();
+				unbindHandlers = null;
+			}
 			if (fieldBind != null && fieldBind.Field != null) 
 			{
-				fieldBind.Table.UpdatableChanged += new EventHandler(Table_UpdatableChanged);
-				fieldBind.Field.UpdatableChanged += new EventHandler(Table_UpdatableChanged);
-				if (fieldBind.BindSource != null)
-					fieldBind.BindSource.PositionChanged += new EventHandler(Table_UpdatableChanged);
+				var table = fieldBind.Table;
+				var field = fieldBind.Field;
+				var source = fieldBind.BindSource;
+				table.UpdatableChanged += new EventHandler(Table_UpdatableChanged);
+				field.UpdatableChanged += new EventHandler(Table_UpdatableChanged);
+				if (source != null)
+					source.PositionChanged += new EventHandler(Table_UpdatableChanged);
+				unbindHandlers = () =>
+				{
+					table.UpdatableChanged -= new EventHandler(Table_UpdatableChanged);
+					field.UpdatableChanged -= new EventHandler(Table_UpdatableChanged);
+					if (source != null)
+						source.PositionChanged -= new EventHandler(Table_UpdatableChanged);
+				};
 				Table_UpdatableChanged(fieldBind.Field, EventArgs.Empty);
 			}
 

@@ -17,6 +17,7 @@ namespace Welroren.MDA.Forms
     {
         private MDFieldBind fieldBind;
         Binding binding;//编辑器绑定对象
+        Action unbindHandlers;
         MDControlColor colors;
 
         #region 构造方法
@@ -57,12 +58,27 @@ namespace Welroren.MDA.Forms
 
         private void OnMDBindChanged(object sender, EventArgs e)
         {
+            if (unbindHandlers != null)
+            {
+                unbindHandlers();
+                unbindHandlers = null;
+            }
             if (fieldBind != null && fieldBind.Field != null)
             {
-                fieldBind.Table.UpdatableChanged += new EventHandler(Table_UpdatableChanged);
-                fieldBind.Field.UpdatableChanged += new EventHandler(Table_UpdatableChanged);
-                if (fieldBind.BindSource != null)
-                    fieldBind.BindSource.PositionChanged += new EventHandler(Table_UpdatableChanged);
+                var table = fieldBind.Table;
+                var field = fieldBind.Field;
+                var source = fieldBind.BindSource;
+                table.UpdatableChanged += new EventHandler(Table_UpdatableChanged);
+                field.UpdatableChanged += new EventHandler(Table_UpdatableChanged);
+                if (source != null)
+                    source.PositionChanged += new EventHandler(Table_UpdatableChanged);
+                unbindHandlers = () =>
+                {
+                    table.UpdatableChanged -= new EventHandler(Table_UpdatableChanged);
+                    field.UpdatableChanged -= new EventHandler(Table_UpdatableChanged);
+                    if (source != null)
+                        source.PositionChanged -= new EventHandler(Table_UpdatableChanged);
+                };
                 Table_UpdatableChanged(fieldBind.Field, EventArgs.Empty);
             }
 

@@ -15,6 +15,7 @@ namespace Welroren.MDA.Forms {
     public class MDMultilineTextBox : MDBaseMultilineTextBox, IUnit {
         private MDFieldBind fieldBind;  //栏位绑定
         private Binding binding;        //内建绑定
+        private Action unbindHandlers;
 
         private MDControlColor colors; //颜色组件
 
@@ -42,10 +43,22 @@ namespace Welroren.MDA.Forms {
         public MDFieldBind DataBind { get { return fieldBind; } }
 
         private void OnMDBindChanged(object sender, EventArgs e) {
+            if (unbindHandlers != null) {
+                unbindHandlers();
+                unbindHandlers = null;
+            }
 			if (fieldBind != null && fieldBind.Field != null) {
-                fieldBind.Table.UpdatableChanged += new EventHandler(Table_UpdatableChanged);
-                fieldBind.Field.UpdatableChanged += new EventHandler(Table_UpdatableChanged);
-				if (fieldBind.BindSource != null) fieldBind.BindSource.PositionChanged += new EventHandler(Table_UpdatableChanged);
+                var table = fieldBind.Table;
+                var field = fieldBind.Field;
+                var source = fieldBind.BindSource;
+                table.UpdatableChanged += new EventHandler(Table_UpdatableChanged);
+                field.UpdatableChanged += new EventHandler(Table_UpdatableChanged);
+				if (source != null) source.PositionChanged += new EventHandler(Table_UpdatableChanged);
+                unbindHandlers = () => {
+                    table.UpdatableChanged -= new EventHandler(Table_UpdatableChanged);
+                    field.UpdatableChanged -= new EventHandler(Table_UpdatableChanged);
+                    if (source != null) source.PositionChanged -= new EventHandler(Table_UpdatableChanged);
+                };
 
                 Table_UpdatableChanged(fieldBind.Field, EventArgs.Empty);
             }
