@@ -32,6 +32,11 @@ namespace Welroren.MDA.Forms
 
         private IEditWrapper bx = null;
 
+        /// <summary>
+        /// 解除上次绑定的事件。
+        /// </summary>
+        private MethodInvoker unhookBindEvents = null;
+
         [Browsable(false)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public IEditWrapper EditWrapper
@@ -98,12 +103,27 @@ namespace Welroren.MDA.Forms
         /// <param name="e"></param>
         private void OnMDBindChanged(object sender, EventArgs e)
         {
+            if (unhookBindEvents != null)
+            {
+                unhookBindEvents();
+                unhookBindEvents = null;
+            }
             if (DataBind.Field != null)
             {
-                DataBind.Table.UpdatableChanged += new EventHandler(Table_UpdatableChanged);
-                DataBind.Field.UpdatableChanged += new EventHandler(Table_UpdatableChanged);
-                if (DataBind.BindSource != null)
-                    DataBind.BindSource.PositionChanged += new EventHandler(Table_UpdatableChanged);
+                var oldTable = DataBind.Table;
+                var oldField = DataBind.Field;
+                var oldSource = DataBind.BindSource;
+                oldTable.UpdatableChanged += new EventHandler(Table_UpdatableChanged);
+                oldField.UpdatableChanged += new EventHandler(Table_UpdatableChanged);
+                if (oldSource != null)
+                    oldSource.PositionChanged += new EventHandler(Table_UpdatableChanged);
+                unhookBindEvents = delegate
+                {
+                    oldTable.UpdatableChanged -= new EventHandler(Table_UpdatableChanged);
+                    oldField.UpdatableChanged -= new EventHandler(Table_UpdatableChanged);
+                    if (oldSource != null)
+                        oldSource.PositionChanged -= new EventHandler(Table_UpdatableChanged);
+                };
 
                 Table_UpdatableChanged(DataBind.Field, EventArgs.Empty);
             }
