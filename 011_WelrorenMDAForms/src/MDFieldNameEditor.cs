@@ -60,15 +60,25 @@ namespace Welroren.MDA.Forms
                     listBox.SelectedIndex = 0;
                     if (value != null)
                     {
-                        int result = listBox.FindStringExact(value as string);
-                        if (result != -1)
-                            listBox.SelectedIndex = result;
+                        int result = 1;
+                        foreach (MDField field in filedBind.BindSource.Table.Fields)
+                        {
+                            if (string.Equals(field.ColumnName, value as string, StringComparison.OrdinalIgnoreCase))
+                            {
+                                listBox.SelectedIndex = result;
+                                break;
+                            }
+                            result++;
+                        }
 
                     }
                     edSvc.DropDownControl(listBox);          //显示该ListBox为下拉控件
-                    if (listBox.SelectedIndex >= 0)
+                    int selectedIndex = listBox.SelectedIndex;
+                    listBox.Click -= new EventHandler(Selected);
+                    listBox.Dispose();
+                    if (selectedIndex >= 0)
                     {
-                        filedBind.BindString = listBox.SelectedIndex == 0 ? null : filedBind.BindSource.Table.Fields[listBox.SelectedIndex - 1].ColumnName;
+                        filedBind.BindString = selectedIndex == 0 ? null : filedBind.BindSource.Table.Fields[selectedIndex - 1].ColumnName;
                         return null;
                     }
                 }
