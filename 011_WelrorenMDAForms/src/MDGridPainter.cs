@@ -91,6 +91,9 @@ namespace Welroren.MDA.Forms
                         if (grid != null)
                         {
                             int index = grid.GetEnumIconIndex(fld, val);
+                            if (index == -1)
+                                ti.ImageIndex = val;
+                            else
                                 ti.ImageIndex = index;
                         }
                     }
