@@ -268,7 +268,7 @@ namespace Welroren.MDA.Forms
                 if (iLpara == -1)
                     point = new Point(Width / 2, Top + 2);
                 else
-                    point = PointToClient(new Point(iLpara & 0xffff, iLpara >> 16));
+                    point = PointToClient(new Point((short)(iLpara & 0xffff), iLpara >> 16));
                 point = PointToScreen(point);
                 MenuPopupService.ShowFormPopup(this, point);
             }
