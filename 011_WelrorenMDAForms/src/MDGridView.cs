@@ -196,6 +196,7 @@ namespace Welroren.MDA.Forms
             }
             if (this.ActiveEditor != null)
             {
+                this.ActiveEditor.EditValueChanging -= new ChangingEventHandler(ActiveEditor_EditValueChanging);
                 this.ActiveEditor.EditValueChanging += new ChangingEventHandler(ActiveEditor_EditValueChanging);
                 viewHelper.SetActiveEditorDisplayText();
                 editValue = this.ActiveEditor.EditValue;
