@@ -17,7 +17,8 @@ namespace Welroren.MDA.Forms
             if (editWrapper.Define.IsNative)
             {
                 gridControl = editWrapper.Owner.GetNativeUnit(editWrapper.EditName) as MDGridControl;
-                if (gridControl != null) gridControl.EditWrapper = editWrapper;
+                if (gridControl == null) return null;
+                gridControl.EditWrapper = editWrapper;
             }
             else gridControl = new MDGridControl(editWrapper);
             if (editWrapper.Define.Table == null) throw new MDAException("Table of grid {0} does not assigned.", editWrapper.Define);
