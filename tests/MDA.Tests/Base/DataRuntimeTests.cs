@@ -227,5 +227,41 @@ namespace MDA.Tests.Base
             Assert.Equal(2, order.DefaultSource.Count);
             Assert.Equal(2, order.DefaultSource.Locate("No", "B1") + 1);
         }
+
+        [Fact]
+        public void TheTextOfANumberThatNoFormatterShowsIsItsDigits()
+        {
+            DataRow row = NewOrder("A1");
+            Assert.Equal("5", new RecEventContext(row)["Price"].AsText);
+        }
+
+        [Fact]
+        public void ASumMarkedToParentAddsEachSourceRowIntoTheParentRow()
+        {
+            DataSet ds = new DataSet();
+            DataTable head = ds.Tables.Add("Head"), lines = ds.Tables.Add("Lines"), source = new DataTable("Source");
+            head.Columns.Add("ID", typeof(int)); head.Columns.Add("Qty", typeof(double));
+            lines.Columns.Add("ID", typeof(int)); lines.Columns.Add("Qty", typeof(double));
+            source.Columns.Add("ID", typeof(int)); source.Columns.Add("Qty", typeof(double));
+            lines.PrimaryKey = new[] { lines.Columns["ID"] };
+            ds.Relations.Add(head.Columns["ID"], lines.Columns["ID"]);
+            DataRow parent = head.Rows.Add(1, 0.0);
+            lines.Rows.Add(1, 0.0);
+            source.Rows.Add(1, 2.0);
+            source.Rows.Add(1, 3.0);
+            new TableSQL("ID/key,Qty/sum/toparent", source).SelectInto(source.Select(), UpdateFilter.All, lines, null, null);
+            Assert.Equal(5.0, parent["Qty"]);
+        }
+
+        /// <summary>A rule reads and writes a row through its context (e["Qty"].Value = ...), on a plain table too.</summary>
+        [Fact]
+        public void ARowContextWritesItsFieldsAndReadsThemByPosition()
+        {
+            DataRow row = NewOrder("A1");
+            new DataRowContext(null, row)["Qty"].Value = 4;
+            Assert.Equal(4, row["Qty"]);
+            DataRowContext plain = InMemoryModel.Row("No", "B1");
+            Assert.Equal("B1", plain[0].AsString);
+        }
     }
 }

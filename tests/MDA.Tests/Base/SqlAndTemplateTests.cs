@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using Welroren.MDA.Base;
 using Welroren.MDA.Utils;
 using Xunit;
@@ -119,6 +120,31 @@ namespace MDA.Tests.Base
             List<string> refs;
             string body = PluginService.GetScript(Translate(TCodeType.Template, template, out refs), 7);
             Assert.Equal(template, new MDUnTranslator(body).UnTranslatorStr);
+        }
+
+        /// <summary>Quotes of the template's text, as in markup attributes, are doubled in the verbatim strings of the code and
+        /// come back single in the template.</summary>
+        [Fact]
+        public void QuotesOfTheTemplatesTextAreDoubledInTheCodeAndComeBackSingle()
+        {
+            const string template = "<a href=\"x\">\r\n</a> <%= e[\"Name\"] %>\"";
+            List<string> refs;
+            string body = PluginService.GetScript(Translate(TCodeType.Template, template, out refs), 7);
+            string[] statements = body.Split(new[] { '\r', '\n', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+            Assert.Equal(new[] { "Response.WriteLine(@\"<a href=\"\"x\"\">\");", "Response.Write(@\"</a> \");", "Response.Write(e[\"Name\"]);",
+                "Response.Write(@\"\"\"\");" }, statements);
+            Assert.Equal(template, new MDUnTranslator(body).UnTranslatorStr);
+        }
+
+        /// <summary>A loop over a table whose field the template showed before takes each of its rows in turn.</summary>
+        [Fact]
+        public void ALoopTakesEachRowEvenAfterItsTableWasShown()
+        {
+            List<string> refs;
+            string body = PluginService.GetScript(Translate(TCodeType.Template, "<@Lines.Name><@loop.Lines><@Lines.Name><@/loop>", out refs), 7);
+            string[] statements = body.Split(new[] { '\r', '\n', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+            Assert.Equal(new[] { "Lines = e.GetRec(\"Lines\");", "Response.Write(Lines[\"Name\"].AsText);", "foreach(IRecContext __Item in e.Children(\"Lines\"))",
+                "{", "Lines = __Item;", "Response.Write(Lines[\"Name\"].AsText);", "}" }, statements.Select(t => t.Trim()).SkipWhile(t => !t.StartsWith("Lines =")));
         }
 
         [Theory]

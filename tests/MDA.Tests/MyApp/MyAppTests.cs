@@ -266,6 +266,26 @@ namespace MDA.Tests.MyApp
         }
 
         [Fact]
+        public void TwoDetailsAtTheTopMovedUpTogetherKeepTheirOrder()
+        {
+            InTheWorkbench(() =>
+            {
+                IBaseMDForm bills = Show("OrderBills_Edit");
+                bills.Entity.MTable.DefaultSource.AddNew(true);
+                bills.Entity.MTable.CurrentRecord(true)["BillNo"].Value = "M-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+                bills.Entity.MTable.DefaultSource.EndEdit(true);
+                DataRow first = AddDetail(bills.Entity, 1, 1), second = AddDetail(bills.Entity, 2, 1);
+                Assert.True(bills.Entity.ApplyUpdate(true));
+                MDGridControl grid = (MDGridControl)bills.EditWrappers["DetailsGrid", true].EditItem;
+                grid.MainView.SelectRow(0);
+                grid.MainView.SelectRow(1);
+                Answering(dialog => ((IButtonControl)dialog.Controls.Find("btnMoveUp", true)[0]).PerformClick(), grid.ExecuteRecMove);
+                Assert.Equal(new[] { 1, 2 }, new[] { first, second }.Select(r => TConvert.ToInt(r["Seq_No"])));
+                bills.Entity.CancelUpdate();
+            });
+        }
+
+        [Fact]
         public void TheProductsGridFollowsItsRowsWhenTheLastIsDeletedInItsEditorOrTheQueryFindsNoGroup()
         {
             InTheWorkbench(() =>
@@ -328,6 +348,32 @@ namespace MDA.Tests.MyApp
                         Assert.False(sample.ApplyUpdate());
                     }
                     Assert.IsType<ErrorPublisherForm>(dialog);
+                }
+            });
+        }
+
+        [Fact]
+        public void ASaveAskedBeforeTheNextStepThatFailsStopsThatStep()
+        {
+            InTheWorkbench(() =>
+            {
+                using (MDEntityClient sample = MDEntityClient.Build("Sample1"))
+                {
+                    sample.Open(new TWhereInfo("ID", TWhereOperator.Equal, -1));
+                    sample.MTable.DefaultSource.AddNew(true);
+                    sample.MTable.CurrentRecord(true)["ID"].Value = 1;
+                    sample.MTable.DefaultSource.EndEdit(true);
+                    using (Timer timer = new Timer { Interval = 100 })
+                    {
+                        timer.Tick += (s, e) =>
+                        {
+                            Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+                            if (dialog != null)
+                                dialog.DialogResult = dialog is ErrorPublisherForm ? DialogResult.OK : DialogResult.Yes; // save: yes
+                        };
+                        timer.Start();
+                        Assert.False(sample.CheckApplyUpdate());
+                    }
                 }
             });
         }

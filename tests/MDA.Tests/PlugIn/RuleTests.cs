@@ -150,5 +150,78 @@ namespace MDA.Tests.PlugIn
             line.GetField("Qty").Value = 4m;
             Assert.Equal(10m, row["Amount"]);
         }
+
+        [Fact]
+        public void AssignorLeavesADetailUnchangedWhenItsValueComesOutTheSame()
+        {
+            MDField amount = line.GetField("Amount");
+            ClientAssignor2_ForField assignor = new ClientAssignor2_ForField(amount);
+            assignor.Expr = new EventExpr<object, IRecContext>((s, e) => e["Qty"].AsDecimal * e["Price"].AsDecimal, "Qty,Price");
+            assignor.TrigPoint = ClientTableHookerPoint.FieldChanged;
+            assignor.TriggerFields = new[] { "Qty", "Price", "No" };
+            amount.AddPlugin(1, assignor, PluginSocketReplaceCode.Inherited);
+            amount.ActivatePlugins();
+            NewRow(order, "No", "A1");
+            DataRow row = NewRow(line, "Qty", 3m, "Price", 2.5m);
+            entity.AcceptChanges();
+
+            order.GetField("No").Value = "A2";
+            Assert.Equal(7.5m, row["Amount"]);
+            Assert.Equal(DataRowState.Unchanged, row.RowState);
+        }
+
+        [Fact]
+        public void AssignedFieldCannotBeEditedByHandWithoutACondition()
+        {
+            MDField amount = InMemoryModel.WithDefine(line.GetField("Amount"), InMemoryModel.Field("Amount", "Field_Title", "Amount"));
+            ClientAssignor2_ForTable assignor = new ClientAssignor2_ForTable(line);
+            assignor.AssignTo = "Amount";
+            assignor.Expr = new EventExpr<object, IRecContext>((s, e) => e["Qty"].AsDecimal * e["Price"].AsDecimal, "Qty,Price");
+            assignor.TrigPoint = ClientTableHookerPoint.FieldChanged;
+            assignor.TriggerFields = new[] { "Qty", "Price" };
+            assignor.NoModifyAssignedField = true;
+            line.AddPlugin(1, assignor);
+            line.ActivatePlugins();
+            NewRow(order, "No", "A1");
+
+            DataRow row = NewRow(line, "Qty", 3m, "Price", 2.5m);
+            Assert.Equal(7.5m, row["Amount"]);
+            Assert.False(amount.CheckEditing(line.DefaultSource, row, false));
+            Assert.True(line.GetField("Qty").CheckEditing(line.DefaultSource, row, false));
+        }
+
+        [Fact]
+        public void AssignorOfTheResponseKindComputesItsFieldOnAnotherThread()
+        {
+            MDField amount = line.GetField("Amount");
+            ClientAssignor2_ForField assignor = new ClientAssignor2_ForField(amount);
+            assignor.Expr = new EventExpr<object, IRecContext>((s, e) => e["Qty"].AsDecimal * e["Price"].AsDecimal, "Qty,Price");
+            assignor.TrigPoint = ClientTableHookerPoint.FieldChanged;
+            assignor.TriggerFields = new[] { "Qty", "Price" };
+            assignor.AJAXType = AJAXTypeCode.Response;
+            amount.AddPlugin(1, assignor, PluginSocketReplaceCode.Inherited);
+            amount.ActivatePlugins();
+            NewRow(order, "No", "A1");
+
+            // the field changes wait for the post, which hands them to a thread
+            DataRow row = NewRow(line, "Qty", 3m, "Price", 2.5m);
+            for (int i = 0; i < 50 && !object.Equals(7.5m, row["Amount"]); i++)
+                System.Threading.Thread.Sleep(100);
+            Assert.Equal(7.5m, row["Amount"]);
+        }
+
+        /// <summary>A SQL check that reads its result as a reader (SQLChecker2) reports each row it returns.</summary>
+        [Fact]
+        public void ACheckReadingItsResultReportsEachRowItReturns()
+        {
+            DataTable result = new DataTable();
+            result.Columns.Add("No", typeof(string));
+            result.Rows.Add("A1");
+            result.Rows.Add("A2");
+            Welroren.MDA.Core.TDataError errors = new Welroren.MDA.Core.TDataError();
+            using (IDataReader reader = result.CreateDataReader())
+                DataErrorHelper.AddError(errors, this, new EventExpr<string, IRecContext>((s, e) => e["No"].AsString + " is locked", "No"), reader, null);
+            Assert.Equal(new[] { "A1 is locked", "A2 is locked" }, errors.ConvertAll(x => x.Content));
+        }
     }
 }

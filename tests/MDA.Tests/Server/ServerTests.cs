@@ -184,5 +184,20 @@ namespace MDA.Tests.Server
             int first = ids.Next;
             Assert.Equal(first + 1, ids.Next);
         }
+
+        [Fact]
+        public void IdsTakenInBlocksBesideAnotherClientAreNeverGivenTwice()
+        {
+            IDServer ids = new IDServer(10, client.Section.Section_ID, 10), other = new IDServer(10, client.Section.Section_ID, 1);
+            List<int> given = new List<int>();
+            Func<int, int> take = n => { int start = ids.Nexts(n); given.AddRange(Enumerable.Range(start, n)); return start; };
+            int first = take(7);
+            Assert.Equal(first + 7, take(5)); // the 3 left, then the block fetched right after them
+            given.Add(other.Next);
+            take(9); // 8 left: too few, and the next block starts after the other client's id
+            take(9);
+            given.Add(other.Next);
+            Assert.Equal(given.Count, given.Distinct().Count());
+        }
     }
 }

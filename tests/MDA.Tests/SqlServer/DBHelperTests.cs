@@ -81,6 +81,30 @@ namespace MDA.Tests.SqlServer
         }
 
         [Fact]
+        public void SynchronizeTableFollowsTheTimestampColumnItIsGiven()
+        {
+            string from = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".db3"), to = from + ".cache.db3";
+            try
+            {
+                using (TConnection server = new TConnection(DatabaseType.SQLite, "Data Source=" + from))
+                using (TConnection cache = new TConnection(DatabaseType.SQLite, "Data Source=" + to))
+                {
+                    DBHelper.ExecuteNonQuery(server, "create table Item (Item_ID int primary key, Item_Name nvarchar(20), Ver bigint)");
+                    DBHelper.ExecuteNonQuery(server, "insert into Item values ({0}, {1}, {2})", 1, "first", 5L);
+                    DBHelper.SynchronizeTable(server, cache, "Item", "Item_ID", "Ver");
+                    DBHelper.ExecuteNonQuery(server, "update Item set Item_Name = {0}, Ver = {1} where Item_ID = {2}", "second", 6L, 1);
+                    DBHelper.SynchronizeTable(server, cache, "Item", "Item_ID", "Ver");
+                    Assert.Equal("second", DBHelper.ExecuteScalar(cache, "select Item_Name from Item where Item_ID = 1"));
+                }
+            }
+            finally
+            {
+                File.Delete(from);
+                File.Delete(to);
+            }
+        }
+
+        [Fact]
         public void TableHelperFindsRowsByKey()
         {
             using (TConnection conn = Open("MDA_User"))
@@ -94,6 +118,24 @@ namespace MDA.Tests.SqlServer
                 DataTable stru = TTableHelper.CopyDataStru(users, "User_ID,Password");
                 Assert.Equal(new[] { "User_ID", "Password" }, stru.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
                 Assert.Equal(0, stru.Rows.Count);
+            }
+        }
+
+        [Fact]
+        public void TableHelperMergeDeletesTheRowsTheSourceLacksNewOnesToo()
+        {
+            using (TConnection conn = Open("MDA_User"))
+            {
+                DataTable from = DBHelper.ExecuteTable(conn, "select * from mymda_UserLogin");
+                TTableHelper.SetKeyFields(from, new[] { "User_ID", "Section_ID" });
+                DataTable to = from.Copy();
+                DataRow added = to.NewRow();
+                added["User_ID"] = 999;
+                added["Section_ID"] = 1;
+                to.Rows.Add(added);
+                TTableHelper.UpdateTable(to, from, true);
+                Assert.Equal(from.Rows.Count, to.Rows.Count);
+                Assert.Null(to.Rows.Find(new object[] { 999, 1 }));
             }
         }
     }

@@ -358,6 +358,38 @@ namespace MDA.Tests.Support
         }
 
         [Fact]
+        public void AViewSavedOverKeepsTheSizeOfItsNewFormat()
+        {
+            InWorkbench(() =>
+            {
+                IBaseMDForm form = ShowSample1();
+                using (Timer timer = new Timer { Interval = 100 })
+                {
+                    timer.Tick += (s, e) => // the new view is saved in its box, which is then closed
+                    {
+                        IBaseMDForm box = Application.OpenForms.OfType<IBaseMDForm>().LastOrDefault(f => f.AsForm.Modal && f.Define.Form_Name == "mdFormView_Edit");
+                        if (box == null || box.AsForm.DialogResult != DialogResult.None) return;
+                        Assert.True(box.Entity.ApplyUpdate());
+                        box.AsForm.DialogResult = DialogResult.Cancel;
+                    };
+                    timer.Start();
+                    FormviewService.SaveAs(form);
+                }
+                NameColumn(form).Width = 12345;
+                NameColumn(form).Visible = false;
+                FormviewService.Save(form);
+                using (MDEntityClient views = MDEntityClient.Build("mdFormView_Edit"))
+                {
+                    views.Open(new TWhereInfo("Form_ID", TWhereOperator.Equal, 3000112), true);
+                    System.Data.DataRow view = views.MTable.Rows.Cast<System.Data.DataRow>().Single();
+                    Assert.Equal(TConvert.ToBinary(view["Format"]).Length, TConvert.ToInt(view["FormatSize"]));
+                    view.Delete();
+                    Assert.True(views.ApplyUpdate());
+                }
+            });
+        }
+
+        [Fact]
         public void AGridLayoutKeptAsAViewOfAFormIsLoadedWhenTheFormOpensAndWhenChosen()
         {
             InWorkbench(() =>

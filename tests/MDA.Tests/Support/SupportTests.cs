@@ -346,6 +346,17 @@ namespace MDA.Tests.Support
             Assert.Equal(2902801, PreferredFormat(null));
         }
 
+        [Fact]
+        public void TheReportFormatAnotherUserPrefersStaysWhenAUserSavesHis()
+        {
+            LoginAgain("user1", "user1");
+            PreferredFormat(2902802);
+            LoginAgain("admin", "admin");
+            PreferredFormat(2902801);
+            LoginAgain("user1", "user1");
+            Assert.Equal(2902802, PreferredFormat(null));
+        }
+
         private static bool AssignedToRole(int formatID, int roleID, bool? assign)
         {
             using (MDEntityClient roles = MDEntityClient.Build("mymdaRoleReportAssign"))

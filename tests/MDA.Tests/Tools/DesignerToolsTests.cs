@@ -287,6 +287,73 @@ namespace MDA.Tests.Tools
         }
 
         [Fact]
+        public void ACommandOfTheAncestorUntickedInItsPopupIsDeletedFromTheFormBySaving()
+        {
+            WindowsFormsSynchronizationContext.AutoInstall = false;
+            using (TConnection db = ConnectionService.GetConnection(1))
+            using (Form main = MDA.Startup.Program.CreateWorkbench(Client).MainForm)
+            using (Timer timer = new Timer { Interval = 100 })
+            {
+                main.Show();
+                FormService.Show("mdForm.Edit");
+                IBaseMDForm form = Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == "mdForm.Edit");
+                // a form over ChildFormBase, with its own Copy saved
+                form.Entity.Open(new TWhereInfo("Form_ID", TWhereOperator.Equal, 9906137));
+                TBindSource commands = form.Entity.GetTable("Command").DefaultSource;
+                DataRow copy = ((DataRowView)commands.AddNew(true)).Row;
+                copy["Command_Name"] = "RecordCopy";
+                copy["Command_Title"] = "Copy";
+                copy["CommandType_ID"] = 2900022;
+                commands.EndEdit();
+                Assert.True(form.Entity.ApplyUpdate(true));
+                timer.Tick += (s, e) =>
+                {
+                    IBaseMDForm helps = Application.OpenForms.OfType<IBaseMDForm>().LastOrDefault(f => f.Define != null && f.Define.Form_Name == "mdCommand_Helps");
+                    if (helps == null || !helps.AsForm.Visible) return;
+                    timer.Stop();
+                    helps.Entity.MTable.Select("Command_Name = 'RecordCopy'")[0]["isSelect"] = false;
+                    ((MDBarManager)helps.BarManager).Items["BtnOKMenu"].PerformClick();
+                };
+                timer.Start();
+                form.Entity.ExecuteFunction("Command_Inheriting_Set", new FunctionClientContext());
+                Assert.True(form.Entity.ApplyUpdate(true));
+                Assert.Equal(0, TConvert.ToInt(DBHelper.ExecuteScalar(db, "select count(*) from mdCommand where Form_ID = {0} and Command_Name = {1}", 9906137, "RecordCopy")));
+            }
+        }
+
+        [Fact]
+        public void AFunctionTickedForATopLevelButtonIsAddedAtTheTopLevel()
+        {
+            WindowsFormsSynchronizationContext.AutoInstall = false;
+            using (Form main = MDA.Startup.Program.CreateWorkbench(Client).MainForm)
+            using (Timer timer = new Timer { Interval = 100 })
+            {
+                main.Show();
+                FormService.Show("mdForm.Edit");
+                IBaseMDForm form = Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == "mdForm.Edit");
+                form.Entity.Open(new TWhereInfo("Form_ID", TWhereOperator.Equal, 9906137));
+                MDTable commands = form.Entity.GetTable("Command");
+                DataRow button = ((DataRowView)commands.DefaultSource.AddNew(true)).Row;
+                button["Command_Name"] = "btnTop";
+                button["CommandType_ID"] = 9905061;
+                button["Parent_ID"] = 0;
+                commands.DefaultSource.EndEdit();
+                timer.Tick += (s, e) =>
+                {
+                    IBaseMDForm helps = Application.OpenForms.OfType<IBaseMDForm>().LastOrDefault(f => f.Define != null && f.Define.Form_Name == "mdFunction_Helps");
+                    if (helps == null || !helps.AsForm.Visible) return;
+                    timer.Stop();
+                    helps.Entity.MTable.Select("Function_Name = 'Use'")[0]["isSelect"] = true;
+                    ((MDBarManager)helps.BarManager).Items["BtnOKMenu"].PerformClick();
+                };
+                timer.Start();
+                form.Entity.ExecuteFunction("Command_ItemSet", new FunctionClientContext());
+                Assert.Equal(0, TConvert.ToInt(Assert.Single(commands.Select("Function_ID = 9907149"))["Parent_ID"]));
+                form.Entity.CancelUpdate();
+            }
+        }
+
+        [Fact]
         public void ThePopupOfTheFieldsOfAContainerHandsTheFieldsTickedInItBackByItsOKWithoutAskingToSaveThem()
         {
             WindowsFormsSynchronizationContext.AutoInstall = false;
