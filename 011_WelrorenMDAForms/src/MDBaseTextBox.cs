@@ -144,7 +144,7 @@ namespace Welroren.MDA.Forms
 		/// </summary>
 		private MDFieldBind fieldBind;
 		private Binding binding;
-		private MethodInvoker unbindHandlers;
+		private Action unbindHandlers;
 		private MDControlColor colors; 
 		//私有字段
 		private IEditWrapper iEditWrapper;
@@ -189,20 +189,7 @@ namespace Welroren.MDA.Forms
 			}
 			if (fieldBind.Field != null)
 			{
-				var table = fieldBind.Table;
-				var field = fieldBind.Field;
-				var source = fieldBind.BindSource;
-				table.UpdatableChanged += new EventHandler(Table_UpdatableChanged);
-				field.UpdatableChanged += new EventHandler(Table_UpdatableChanged);
-				if (source != null)
-					source.PositionChanged += new EventHandler(Table_UpdatableChanged);
-				unbindHandlers = delegate
-				{
-					table.UpdatableChanged -= new EventHandler(Table_UpdatableChanged);
-					field.UpdatableChanged -= new EventHandler(Table_UpdatableChanged);
-					if (source != null)
-						source.PositionChanged -= new EventHandler(Table_UpdatableChanged);
-				};
+				unbindHandlers = fieldBind.HookUpdatable(Table_UpdatableChanged);
 
 				Table_UpdatableChanged(fieldBind.Field, EventArgs.Empty);
 			}

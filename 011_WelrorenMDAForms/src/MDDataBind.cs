@@ -253,6 +253,28 @@ namespace Welroren.MDA.Forms
         }
 
         /// <summary>
+        /// Hooks handler to the UpdatableChanged of the table and the field and to the PositionChanged of the source;
+        /// the action returned unhooks it from those same objects, also after the bind has changed
+        /// </summary>
+        public Action HookUpdatable(EventHandler handler)
+        {
+            MDTable table = Table;
+            MDField field = Field;
+            TBindSource source = BindSource;
+            table.UpdatableChanged += handler;
+            field.UpdatableChanged += handler;
+            if (source != null)
+                source.PositionChanged += handler;
+            return delegate
+            {
+                table.UpdatableChanged -= handler;
+                field.UpdatableChanged -= handler;
+                if (source != null)
+                    source.PositionChanged -= handler;
+            };
+        }
+
+        /// <summary>
         /// 绑定字段
         /// </summary>
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]

@@ -35,7 +35,7 @@ namespace Welroren.MDA.Forms
         /// <summary>
         /// 解除上次绑定的事件。
         /// </summary>
-        private MethodInvoker unhookBindEvents = null;
+        private Action unhookBindEvents = null;
 
         [Browsable(false)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
@@ -110,20 +110,7 @@ namespace Welroren.MDA.Forms
             }
             if (DataBind.Field != null)
             {
-                var oldTable = DataBind.Table;
-                var oldField = DataBind.Field;
-                var oldSource = DataBind.BindSource;
-                oldTable.UpdatableChanged += new EventHandler(Table_UpdatableChanged);
-                oldField.UpdatableChanged += new EventHandler(Table_UpdatableChanged);
-                if (oldSource != null)
-                    oldSource.PositionChanged += new EventHandler(Table_UpdatableChanged);
-                unhookBindEvents = delegate
-                {
-                    oldTable.UpdatableChanged -= new EventHandler(Table_UpdatableChanged);
-                    oldField.UpdatableChanged -= new EventHandler(Table_UpdatableChanged);
-                    if (oldSource != null)
-                        oldSource.PositionChanged -= new EventHandler(Table_UpdatableChanged);
-                };
+                unhookBindEvents = DataBind.HookUpdatable(Table_UpdatableChanged);
 
                 Table_UpdatableChanged(DataBind.Field, EventArgs.Empty);
             }

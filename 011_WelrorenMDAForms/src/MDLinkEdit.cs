@@ -65,20 +65,7 @@ namespace Welroren.MDA.Forms
             }
             if (fieldBind != null && fieldBind.Field != null)
             {
-                var table = fieldBind.Table;
-                var field = fieldBind.Field;
-                var source = fieldBind.BindSource;
-                table.UpdatableChanged += new EventHandler(Table_UpdatableChanged);
-                field.UpdatableChanged += new EventHandler(Table_UpdatableChanged);
-                if (source != null)
-                    source.PositionChanged += new EventHandler(Table_UpdatableChanged);
-                unbindHandlers = () =>
-                {
-                    table.UpdatableChanged -= new EventHandler(Table_UpdatableChanged);
-                    field.UpdatableChanged -= new EventHandler(Table_UpdatableChanged);
-                    if (source != null)
-                        source.PositionChanged -= new EventHandler(Table_UpdatableChanged);
-                };
+                unbindHandlers = fieldBind.HookUpdatable(Table_UpdatableChanged);
                 Table_UpdatableChanged(fieldBind.Field, EventArgs.Empty);
             }
 
