@@ -49,7 +49,7 @@ namespace Welroren.MDA.Forms
             this.Items.Add(MDCreateGridMenuItem.CreateMenuItem(GridMenuID.ShowGridViewDesigner, new EventHandler(OnShowGridViewDesigner)));
             this.Items.Add((DXMenuItem)MDCreateGridMenuItem.CreateSubMenuItem(GridMenuID.SaveSubMenu, false, GetSaveSubItems()));
             this.Items.Add((DXMenuItem)MDCreateGridMenuItem.CreateSubMenuItem(GridMenuID.SampleOption, false, GetSampleOptionSubItems()));
-            if (View.GroupCount > 0)
+            if (View.GroupCount > 0 && this.Column != null)
             {
                 this.Items.Add((DXMenuItem)MDCreateGridMenuItem.CreateSubMenuItem(GridMenuID.ViewColumnGroupType, false, GetSubGroupType()));
             }
@@ -79,7 +79,6 @@ namespace Welroren.MDA.Forms
             DXMenuItemCollection items = new DXMenuItemCollection();
             SummaryItemType stype = SummaryItemType.None;            
 
-            bool enabled = !(stype == SummaryItemType.Custom);
             foreach (GridGroupSummaryItem item in View.GroupSummary)
             {
                 if (item.FieldName.Equals(this.Column.FieldName, StringComparison.CurrentCultureIgnoreCase))
@@ -88,6 +87,7 @@ namespace Welroren.MDA.Forms
                     break;
                 }
             }
+            bool enabled = !(stype == SummaryItemType.Custom);
             
             items.Add(MDCreateGridMenuItem.CreateMenuCheckItem(GridMenuID.ViewColumnGroupSum, new EventHandler(this.OnViewColumnGroupSum),                
                                                                (stype == SummaryItemType.Sum), false, IsSumAvgAvailable && enabled, GridMenuImages.Footer.Images[0]));
@@ -250,6 +250,7 @@ namespace Welroren.MDA.Forms
                }
                finally
                {
+                   designer.Dispose();
                    designer = null;
                }        
               
@@ -446,6 +447,7 @@ namespace Welroren.MDA.Forms
             {
                 this.Column.Caption = myform.StrValue;
             }
+            myform.Dispose();
         }
 
         /// <summary>
@@ -519,6 +521,7 @@ namespace Welroren.MDA.Forms
             
             DXMenuItem menu = sender as DXMenuItem;
             GridGroupSummaryItem item = new GridGroupSummaryItem();
+            OnViewColumnGroupNone(sender, e);
             item.SummaryType = SummaryItemType.Sum;
             item.FieldName = this.Column.FieldName;
             item.ShowInGroupColumnFooter = this.Column;
@@ -538,6 +541,7 @@ namespace Welroren.MDA.Forms
             
             DXMenuItem menu = sender as DXMenuItem;
             GridGroupSummaryItem item = new GridGroupSummaryItem();
+            OnViewColumnGroupNone(sender, e);
             item.SummaryType = SummaryItemType.Min;
             item.FieldName = this.Column.FieldName;
             item.ShowInGroupColumnFooter = this.Column;
@@ -557,6 +561,7 @@ namespace Welroren.MDA.Forms
             
             DXMenuItem menu = sender as DXMenuItem;
             GridGroupSummaryItem item = new GridGroupSummaryItem();
+            OnViewColumnGroupNone(sender, e);
             item.SummaryType = SummaryItemType.Max;
             item.FieldName = this.Column.FieldName;
             item.ShowInGroupColumnFooter = this.Column;
@@ -576,6 +581,7 @@ namespace Welroren.MDA.Forms
            
             DXMenuItem menu = sender as DXMenuItem;
             GridGroupSummaryItem item = new GridGroupSummaryItem();
+            OnViewColumnGroupNone(sender, e);
             item.SummaryType = SummaryItemType.Count;
             item.FieldName = this.Column.FieldName;
             item.ShowInGroupColumnFooter = this.Column;
@@ -595,6 +601,7 @@ namespace Welroren.MDA.Forms
          
             DXMenuItem menu = sender as DXMenuItem;
             GridGroupSummaryItem item = new GridGroupSummaryItem();
+            OnViewColumnGroupNone(sender, e);
             item.SummaryType = SummaryItemType.Average;
             item.FieldName = this.Column.FieldName;
             item.ShowInGroupColumnFooter = this.Column;
