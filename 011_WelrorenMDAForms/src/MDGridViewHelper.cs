@@ -318,7 +318,7 @@ namespace Welroren.MDA.Forms
                     else
                         if ((e.Modifiers == Keys.None) && (e.KeyCode == Keys.F4)) 
                         {
-                            if (!(DataGrid.GetCurRowFieldText(CurField) == View.ActiveEditor.EditValue))
+                            if (!object.Equals(DataGrid.GetCurRowFieldText(CurField), View.ActiveEditor.EditValue))
                                 View.SetRowCellValue(View.FocusedRowHandle, View.FocusedColumn, View.ActiveEditor.EditValue);
                             SetActiveEditorDisplayText();
                         }
@@ -569,7 +569,7 @@ namespace Welroren.MDA.Forms
 				    AllowMerge = gc.OptionsColumn.AllowMerge == DevExpress.Utils.DefaultBoolean.True;
 			    }
 			    if (AllowMerge && FV1.Equals(FV2)) { e.Merge = true; e.Handled = true; }
-			    else { e.Merge = false; e.Handled = true; }
+			    else { e.Merge = false; e.Handled = true; break; }
 		    }
 	    }
 
@@ -717,23 +717,20 @@ namespace Welroren.MDA.Forms
         private void DataController_ListChanged(object sender, ListChangedEventArgs e)
         {
             if (View.GridControl == null) return;
-            if (View.OptionsSelection.MultiSelect && (View as DevExpress.XtraGrid.Views.Grid.GridView).OptionsSelection.MultiSelectMode == GridMultiSelectMode.RowSelect)
+            List<DataRow> SelectRows = new List<DataRow>();
+            foreach (int H in View.OptionsSelection.MultiSelect ? View.GetSelectedRows() : new int[0])
+            {
+                DataRow SRow = View.GetDataRow(H);
+                if (SRow != null && !SelectRows.Contains(SRow)) SelectRows.Add(SRow);
+            }
+            if (View.OptionsSelection.MultiSelect && (!(View is DevExpress.XtraGrid.Views.Grid.GridView) || (View as DevExpress.XtraGrid.Views.Grid.GridView).OptionsSelection.MultiSelectMode == GridMultiSelectMode.RowSelect))
                 SelectRNo();
             SelectRNo();
-            List<DataRow> SelectRows = new List<DataRow>();
-            try
+            for (int I = 0; I <= View.RowCount - 1; I++)
             {
-                for (int I = 0; I <= View.RowCount - 1; I++)
-                {
-                    DataRow DRow = View.GetDataRow(I);
-                    if (DRow != null && SelectRows.Contains(DRow)) View.SelectRow(I); else if (View.IsRowSelected(I)) View.UnselectRow(I);
-                }
-                for (int I = SelectRows.Count - 1; I >= 0; I--)
-                {
-                    if (SelectRows[I] == null || DataGrid.BindSource.Locate(SelectRows[I]) < 0) SelectRows.RemoveAt(I);
-                }
+                DataRow DRow = View.GetDataRow(I);
+                if (DRow != null && SelectRows.Contains(DRow)) View.SelectRow(I); else if (View.IsRowSelected(I)) View.UnselectRow(I);
             }
-            finally { SelectRows.AddRange(SelectRows); }
         }
 
         private void OnMultiSelectChange()
