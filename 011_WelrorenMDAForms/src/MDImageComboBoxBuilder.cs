@@ -19,7 +19,7 @@ namespace Welroren.MDA.Forms
             imageComboBox.Properties.ReadOnly = !field.Updatable || !field.Table.Define.IsUpdatable;
             imageComboBox.SelectedIndexChanged += (sender, e) =>
             {
-                imageComboBox.EditValue = imageComboBox.SelectedItem;
+                imageComboBox.EditValue = imageComboBox.SelectedIndex >= 0 ? imageComboBox.Properties.Items[imageComboBox.SelectedIndex].Value : null;
             };
             if (editWrapper.ParentEdit != null)
             {
