@@ -211,6 +211,7 @@ namespace Welroren.MDA.Forms
         /// <returns></returns>
         public virtual Image GetIcon()
         {
+            Image systemImage = null;
             //如果有枚举取枚举
             if (!TConvert.IsNull(FieldValue)
                 && fieldBind != null
@@ -235,7 +236,7 @@ namespace Welroren.MDA.Forms
                 else
                 {
                     int index =IconService.Normal.GetIndex(TConvert.ToInt(FieldValue));
-                    return IconList.Images[TConvert.ToString(index)];
+                    systemImage = IconList.Images[TConvert.ToString(index)];
                 }
             }
 
@@ -260,7 +261,7 @@ namespace Welroren.MDA.Forms
                     return IconList.Images[TConvert.ToString(args.IconIndex)];
             }
             #endregion
-            return null;
+            return systemImage;
         }
         #endregion
 
