@@ -28,7 +28,7 @@ namespace Welroren.MDA.Forms
                 { 
                     if(e.Button.Kind == ButtonPredefines.Ellipsis)
                     {
-                        if(field.Seek(editWrapper.ParentEdit as Control, source, field.Row))
+                        if(field.Seek(editWrapper.ParentEdit as Control, source, field.Row) && editWrapper.ParentEdit is IRefsh)
                             (editWrapper.ParentEdit as IRefsh).RefshControl();   
                     }                    
                 };
