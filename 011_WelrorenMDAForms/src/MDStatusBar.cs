@@ -80,7 +80,7 @@ namespace Welroren.MDA.Forms
             LoginUser.Alignment = DevExpress.XtraBars.BarItemLinkAlignment.Right;
             LoginUser.Caption = "Login User  ";
             LoginUser.ImageIndex = IconService.Normal.GetIndex("User.ico");
-            LoginUser.Name = "StatusSysInfo";
+            LoginUser.Name = "LoginUser";
             LoginUser.Border = DevExpress.XtraEditors.Controls.BorderStyles.NoBorder;
             LoginUser.PaintStyle = DevExpress.XtraBars.BarItemPaintStyle.CaptionGlyph;
             LoginUser.TextAlignment = System.Drawing.StringAlignment.Near;
@@ -111,7 +111,7 @@ namespace Welroren.MDA.Forms
             DatabaseInfo.Width = 200;
 
             StatusSysInfo.Caption = "System Infomation";
-            StatusSysInfo.Name = "SysVersion";
+            StatusSysInfo.Name = "StatusSysInfo";
             StatusSysInfo.Border = DevExpress.XtraEditors.Controls.BorderStyles.NoBorder;
             StatusSysInfo.PaintStyle = BarItemPaintStyle.CaptionInMenu;
             StatusSysInfo.Width = 200;
@@ -234,8 +234,13 @@ namespace Welroren.MDA.Forms
 
         private static void timer_Tick(object sender, EventArgs e)
         {
-            Current.AddItem(BarEditItem);
             timer.Stop();
+            foreach (BarItemLink item in Current.ItemLinks)
+            {
+                if (item.Item == BarEditItem)
+                    return;
+            }
+            Current.AddItem(BarEditItem);
         }
 
         public static void StopMarqueeProgressBar()
@@ -243,6 +248,7 @@ namespace Welroren.MDA.Forms
             WorkbenchService.SafeThreadAsyncCall(
              delegate
              {
+                 timer.Stop();
                  BarItemLink link = null;
                  foreach (BarItemLink item in Current.ItemLinks)
                  {
@@ -390,7 +396,13 @@ namespace Welroren.MDA.Forms
             LinksInfo links = Current.LinksPersistInfo;
             foreach (LinkPersistInfo link in links)
             {
-                barItems.Add(link.Item);
+                if (!barItems.Contains(link.Item))
+                    barItems.Add(link.Item);
+            }
+            foreach (BarItemLink link in Current.ItemLinks)
+            {
+                if (!barItems.Contains(link.Item))
+                    barItems.Add(link.Item);
             }
             barItems.Sort(ComparisonMenuRule);
 
