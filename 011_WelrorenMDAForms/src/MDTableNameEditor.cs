@@ -70,8 +70,10 @@ namespace Welroren.MDA.Forms
                     if (listBox.SelectedIndex >= 0)
                     {
                         dataBind.BindSource = listBox.SelectedIndex == 0 ? null : dataBind.Entity.SourceList[listBox.SelectedIndex - 1].Source;
+                        listBox.Dispose();
                         return null;
                     }
+                    listBox.Dispose();
                 }
             }
             return value;
