@@ -18,7 +18,7 @@ namespace Welroren.MDA.Forms {
         public override object Build(IEditWrapper editWrapper) {
             if (editWrapper.Define == null || editWrapper.Owner == null)
                 return null;
-            TBindSource bindSource = editWrapper.Owner.Entity.SourceList.GetSource(editWrapper.Define.Table.Name);
+            TBindSource bindSource = editWrapper.Define.Table == null ? null : editWrapper.Owner.Entity.SourceList.GetSource(editWrapper.Define.Table.Name);
             MDTreeList treeList;
             if (editWrapper.Define.IsNative) {
                 treeList = editWrapper.Owner.GetNativeUnit(editWrapper.Define.Control_Name) as MDTreeList;
@@ -27,7 +27,8 @@ namespace Welroren.MDA.Forms {
             else
                 treeList = new MDTreeList(editWrapper);
             treeList.DataBind.Entity = editWrapper.Owner.Entity;
-            treeList.DataBind.BindString = editWrapper.Define.Table.Name.ToUpper();
+            if (editWrapper.Define.Table != null)
+                treeList.DataBind.BindString = editWrapper.Define.Table.Name.ToUpper();
             treeList.Name = editWrapper.Define.Control_Name;
             if (editWrapper.Define.Table != null) {
                 FieldDefine fieldDefine = editWrapper.Define.Table.Table.GetFieldByInterface("ISupportTree", "Parent_ID", false);
