@@ -50,6 +50,12 @@ namespace Welroren.MDA.Forms
             }
             finally
             {
+                System.Windows.Forms.Form owner = this.TreeList.FindForm();
+                if (owner != null)
+                {
+                    owner.RemoveOwnedForm(designer);
+                }
+                designer.Dispose();
                 designer = null;
             }
         }
