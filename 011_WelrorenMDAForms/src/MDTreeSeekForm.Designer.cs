@@ -167,11 +167,11 @@ namespace Welroren.MDA.Forms
             this.tLayoutControlItem1.AppearanceItemCaption.TextOptions.VAlignment = DevExpress.Utils.VertAlignment.Center;
             this.tLayoutControlItem1.Control = this.QryTree;
             this.tLayoutControlItem1.CustomizationFormText = "tLayoutControlItem1";
-            this.tLayoutControlItem1.Location = new System.Drawing.Point(0, 0);
+            this.tLayoutControlItem1.Location = new System.Drawing.Point(0, 28);
             this.tLayoutControlItem1.Name = "tLayoutControlItem1";
             this.tLayoutControlItem1.Padding = new DevExpress.XtraLayout.Utils.Padding(2, 2, 2, 2);
             this.tLayoutControlItem1.SavedText = "tLayoutControlItem1";
-            this.tLayoutControlItem1.Size = new System.Drawing.Size(476, 345);
+            this.tLayoutControlItem1.Size = new System.Drawing.Size(476, 317);
             this.tLayoutControlItem1.Text = "tLayoutControlItem1";
             this.tLayoutControlItem1.TextHAlignment = DevExpress.Utils.HorzAlignment.Far;
             this.tLayoutControlItem1.TextLocation = DevExpress.Utils.Locations.Left;
@@ -191,7 +191,7 @@ namespace Welroren.MDA.Forms
             this.tLayoutControlItem2.Name = "tLayoutControlItem2";
             this.tLayoutControlItem2.Padding = new DevExpress.XtraLayout.Utils.Padding(2, 2, 2, 2);
             this.tLayoutControlItem2.SavedText = " 查    找";
-            this.tLayoutControlItem2.Size = new System.Drawing.Size(226, 28);
+            this.tLayoutControlItem2.Size = new System.Drawing.Size(476, 28);
             this.tLayoutControlItem2.Text = " 查    找";
             this.tLayoutControlItem2.TextVisible = true;
             this.tLayoutControlItem2.TextHAlignment = DevExpress.Utils.HorzAlignment.Far;
