@@ -171,7 +171,16 @@ namespace Welroren.MDA.Forms
                 if (!this.MultiSelect)
                     return new DataRow[] { this.QryTree.FocusedDataRow };
                 else
-                    return new DataRow[] { this.QryTree.FocusedDataRow };
+                {
+                    System.Collections.Generic.List<DataRow> rows = new System.Collections.Generic.List<DataRow>();
+                    foreach (DevExpress.XtraTreeList.Nodes.TreeListNode node in this.QryTree.Selection)
+                    {
+                        DataRowView drv = this.QryTree.GetDataRecordByNode(node) as DataRowView;
+                        if (drv != null)
+                            rows.Add(drv.Row);
+                    }
+                    return rows.ToArray();
+                }
             }
         }
 
