@@ -141,6 +141,7 @@ namespace Welroren.MDA.Forms
             if (control is DevExpress.XtraEditors.TextEdit)
             {
                 (control as DevExpress.XtraEditors.TextEdit).Text = text;
+                return true;
             }
             return false;
         }
