@@ -94,6 +94,8 @@ namespace Welroren.MDA.Forms
             if (tableDef != null)
             {
                 FormDefine frmDef = tableDef.GetRefForm();
+                if (frmDef == null)
+                    return false;
                 string currTable = null;
                 EntityTableDefine et = frmDef.Entity.GetSameTable(tableDef);
                 if (et != null)
