@@ -26,7 +26,10 @@ namespace Welroren.MDA.Forms
         {
             _Calendar = new TDateTimeCalendar(Specify == DateTimeSpecificity.Date ? DateTime.Today : DateTime.Now);
             Controls.Add(_Calendar);
-            _CalendarSize = _Calendar.CalcBestSize(CreateGraphics());
+            using (Graphics g = CreateGraphics())
+            {
+                _CalendarSize = _Calendar.CalcBestSize(g);
+            }
             ClientSize = _CalendarSize;
             _Calendar.Dock = DockStyle.Fill;
             _Calendar.Commit -= new EventHandler(_Calendar_Commit);
