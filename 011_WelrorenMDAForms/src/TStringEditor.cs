@@ -34,6 +34,7 @@ namespace Welroren.MDA.Forms
 
 				if(wfes.ShowDialog(strForm) == System.Windows.Forms.DialogResult.OK)
 					value = strForm.StrValue;
+				strForm.Dispose();
 			}
 
 			return value == null? "": value;
