@@ -291,7 +291,7 @@ namespace Welroren.MDA.Forms
 				else  
 					tempstr = codestr[i]+tempstr;
 			}
-			if(tempstr=="")
+			if(tempstr=="" && startindex>0)
 			{
 				tempstr = codestr.Substring(0,startindex-1);
 				endindex=0;
@@ -321,7 +321,7 @@ namespace Welroren.MDA.Forms
 				else  
 					tempstr = codestr[i]+tempstr;
 			}
-			if(tempstr=="")
+			if(tempstr=="" && startindex>0)
 			{
 				tempstr = codestr.Substring(0,startindex-1);
 				endindex=0;
@@ -359,13 +359,13 @@ namespace Welroren.MDA.Forms
 				{
 					if(temp.GetName().Name ==typename )
 					{
-						tempType = temp.GetType();
+						tempType = typeof(Assembly);
 						//当属性名正好等于文件名时
-						assemblyname=typename;
+						tempAssemblyname=typename;
 					}
 					else if(temp.GetName().Name ==assemblyname)
 					{
-						tempType = temp.GetType();
+						tempType = typeof(Assembly);
 						tempAssemblyname = assemblyname;
 					}
 					else
