@@ -155,6 +155,7 @@ namespace Welroren.MDA.Forms
 
         public void Dispose()
         {
+            DeactivatePlugins();
             Define = null;
             EditItem = null;
             Wrapper = null;
