@@ -153,6 +153,7 @@ namespace Welroren.MDA.PlugIn
 		/// </summary>
 		private void RangeField_Relationing(object sender,TFieldRelationArgs e)
 		{
+			if (Owner.TDefine.RefField == null) return;
 			TValueWhereItem RangeValue=RangeControl.RangeStrToQryValue(Owner.TDefine.RefField.Field_Name,Owner.AsString(e.Row));
 
 			// 解析范围数据为where条件
@@ -184,6 +185,7 @@ namespace Welroren.MDA.PlugIn
 			if(Owner.IsNull(e.Row)) relaField.AssignNoLookup(e.Row, "全部");
 			else
 			{
+				if (Owner.TDefine.RefField == null) return;
 				TValueWhereItem RangeValue=RangeControl.RangeStrToQryValue(Owner.TDefine.RefField.Field_Name,Owner.AsString(e.Row));
 				
 				// 解析范围数据为where条件
