@@ -45,6 +45,7 @@ namespace Welroren.MDA.PlugIn {
             //需要判断主表是否存在。当节点表挂接于非主表时，是不能自动赋予连续的节点号的
             if (this.Owner.Table.ParentRelations.Count > 0)
                 this.table = this.Owner.Table.ParentRelations[0].ParentTable as Welroren.MDA.Base.MDTable;
+            base.Owner.RowCoping -= new EventHandler<Welroren.MDA.Base.TFieldRowCopyArgs>(Owner_RowCoping);
             base.Owner.RowCoping += new EventHandler<Welroren.MDA.Base.TFieldRowCopyArgs>(Owner_RowCoping);
             // Removes each table handler before adding it, so activating twice does not attach it
             // twice.
@@ -70,6 +71,12 @@ namespace Welroren.MDA.PlugIn {
         protected override void Deactivate() {
             base.Owner.Table.TableNewRow -= new System.Data.DataTableNewRowEventHandler(Table_TableNewRow);
             base.Owner.Table.RowDeleted -= new DataRowChangeEventHandler(Table_RowDeleted);
+            base.Owner.RowCoping -= new EventHandler<Welroren.MDA.Base.TFieldRowCopyArgs>(Owner_RowCoping);
+            DataRelation tablerelation = base.Owner.Table.DefaultSource.MasterRelation;
+            if (tablerelation != null && tablerelation.ChildColumns.Length == 1) {
+                Welroren.MDA.Base.MDField field = ((Welroren.MDA.Utils.TList<Welroren.MDA.Base.MDField>)(base.Owner.Table.Fields)).Find(tablerelation.ChildColumns[0].ColumnName);
+                field.Changed -= new EventHandler< Welroren.MDA.Base.TFieldChangeArgs>(this.ParentField_Changed);
+            }
             base.Deactivate();
         }
 
@@ -126,14 +133,16 @@ namespace Welroren.MDA.PlugIn {
             // rows are renumbered.
             if (e.Row.RowState != DataRowState.Unchanged && e.Row.RowState != DataRowState.Detached && e.Row.RowState != System.Data.DataRowState.Modified) return;
             DataRelation datarelation = base.Owner.Table.DefaultSource.MasterRelation;
-            // Looks up the row's parent through the master relation and scans all of that parent's
+            // Looks up the row's parent through the master relation and scans that parent's other
             // children for the highest number. The row then gets that number plus one. For
-            // example, siblings 1, 2 and 5 give 6.
+            // example, siblings 1, 2 and 5 give 6. A row with no parent keeps its number.
             DataRow parentrow = e.Row.GetParentRow(datarelation);
+            if (parentrow == null) return;
             DataRow[] childrow = parentrow.GetChildRows(datarelation);
             int maxperiodid = 0;
             int curperiodid = 0;
             foreach (DataRow row in childrow) {
+                if (row == e.Row) continue;
                 curperiodid = base.Owner.AsInt(row);
                 if (curperiodid > maxperiodid) maxperiodid = curperiodid;
             }
