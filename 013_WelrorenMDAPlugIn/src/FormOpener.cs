@@ -2,6 +2,7 @@ using System;
 using Welroren.MDA.Base;
 using System.Windows.Forms;      
 using System.Data;
+using System.Collections.Generic;
 using Welroren;
 using Welroren.MDA.Utils;   
 
@@ -14,6 +15,8 @@ namespace Welroren.MDA.PlugIn
 	{
 		
 		IBaseMDForm SecondForm;
+		
+		Dictionary<Form,IBaseMDForm> onTopForms=new Dictionary<Form,IBaseMDForm>();
 		
 		
 		IExpr<bool,T> condition;
@@ -158,8 +161,12 @@ namespace Welroren.MDA.PlugIn
 					break;
 				case TFormStyle.OnTop:
 					SecondForm.AsForm.TopMost=true;
+					onTopForms[FirstForm.AsForm]=SecondForm;
+					FirstForm.AsForm.FormClosing-=AsForm_FormClosing1;
 					FirstForm.AsForm.FormClosing+=AsForm_FormClosing1;
+					FirstForm.AsForm.Activated-=AsForm_Activated;
 					FirstForm.AsForm.Activated+=AsForm_Activated;		
+					SecondForm.AsForm.FormClosing-=AsForm_FormClosing;
 					SecondForm.AsForm.FormClosing+=AsForm_FormClosing;
 					if(FirstForm.AsForm.IsMdiChild && !SecondForm.AsForm.Visible)
 						SecondForm.AsForm.Show(FirstForm.AsForm); //7-30 增加这个句， 因为子窗体总是以前级窗体的父亲显示的
@@ -178,7 +185,8 @@ namespace Welroren.MDA.PlugIn
 
 		private void AsForm_FormClosing1(object sender, FormClosingEventArgs e)
 		{
-			SecondForm.CloseForm();
+			IBaseMDForm target;
+			if(onTopForms.TryGetValue((Form)sender,out target)) target.CloseForm();
 		}
 		
 		private void AsForm_FormClosing(object sender, FormClosingEventArgs e)
@@ -197,7 +205,7 @@ namespace Welroren.MDA.PlugIn
 					break;
 				case CloseReason.UserClosing:
 					e.Cancel=true;
-					SecondForm.AsForm.Visible=false;
+					((Form)sender).Visible=false;
 					break;
 				case CloseReason.WindowsShutDown:
 					break;
@@ -251,6 +259,13 @@ namespace Welroren.MDA.PlugIn
 
 		public void Dispose()
 		{
+			foreach(KeyValuePair<Form,IBaseMDForm> pair in onTopForms)
+			{
+				pair.Key.FormClosing-=AsForm_FormClosing1;
+				pair.Key.Activated-=AsForm_Activated;
+				pair.Value.AsForm.FormClosing-=AsForm_FormClosing;
+			}
+			onTopForms.Clear();
 		}
 		
 	}
