@@ -46,7 +46,7 @@ namespace Welroren.MDA.PlugIn
             base.Owner.DoFecthData -= new EventHandler<EntityFetchContext>(this.Owner_DoFecthData);
             base.Owner.PreApplyUpdating -= new EventHandler<EntityUpdateContext>(this.Owner_PreApplyUpdating);
             base.Owner.ApplyUpdated -= new EventHandler<EntityUpdateContext>(this.Table_ApplyUpdated);
-            base.Owner.PostApplyUpdated -= new EventHandler<EntityUpdateContext>(this.Table_ApplyUpdated);
+            base.Owner.PostApplyUpdated -= new EventHandler<EntityUpdateContext>(this.Owner_PostApplyUpdated);
             base.Owner.ApplyUpdating -= new EventHandler<EntityUpdateContext>(this.Table_ApplyUpdating);
             base.Owner.BindAdding -= new EventHandler<TAddNewArgs>(this.Table_BindAdding);
             base.Owner.BindUsrAdding -= new EventHandler<TAddNewArgs>(this.Table_BindUsrAdding);
