@@ -139,7 +139,7 @@ namespace Welroren.MDA.PlugIn {
             //取得期间，并且转成国历的年月
             if (Base.TOption.Current[Base.SectionCode.SYS, "PeriodTextSet"].AsInt == 1) {
                 //当查不到记录时，不会变化成年月
-                if (!PeriodMonthDict.ContainsKey( base.Owner.AsInt(e.Row))) return;
+                if (!PeriodMonthDict.ContainsKey(TConvert.ToInt(e.Value))) return;
                 // The period id is turned into a Gregorian year-month, and the year is shifted
                 // back by 1911 for ROC display. For example, 202403 shows as year 113, month 3.
                 Int32 ym = PeriodMonthDict[TConvert.ToInt(e.Value)];
@@ -181,8 +181,12 @@ namespace Welroren.MDA.PlugIn {
 
             }
 
-            // A month run at the end of the pattern has no following character to trigger it, so
-            // it is written here.
+            // A year or month run at the end of the pattern has no following character to trigger
+            // it, so it is written here.
+            if (numCount > 0) {
+                showText.Append(numCount > 2 || isTwDate ? TConvert.ToString(year) : TConvert.ToString(year).Substring(2));
+                numCount = 0;
+            }
             if (numCount1 > 0) {
                 showText.Append(numCount1 > 1 ? TStringHelper.StrRight(TConvert.ToString(month), '0', 2) : TConvert.ToString(month));
                 numCount1 = 0;
