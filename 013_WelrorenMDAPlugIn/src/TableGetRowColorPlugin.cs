@@ -111,7 +111,7 @@ namespace Welroren.MDA.PlugIn {
             IRecContext Context = new RecEventContext(e.Row);
 
             // 根据表达式得到新的颜色
-			if(!Condition.GetValue(sender,Context)) return;
+			if(Condition!=null && !Condition.GetValue(sender,Context)) return;
 			
 			object TargetBackColor=(BackColor==null?null:BackColor.GetValue(sender,Context));
             if (TargetBackColor is Color) e.BackColor = (Color)TargetBackColor;
@@ -130,7 +130,7 @@ namespace Welroren.MDA.PlugIn {
             IRecContext Context = new RecEventContext(e.Row);
             
 			// 根据表达式得到新的颜色
-			if(!Condition.GetValue(sender,Context)) return;
+			if(Condition!=null && !Condition.GetValue(sender,Context)) return;
 			
 			object TargetBackColor=(BackColor==null?null:BackColor.GetValue(sender,Context));
             if (TargetBackColor is Color) e.BackColor = (Color)TargetBackColor;
@@ -138,7 +138,6 @@ namespace Welroren.MDA.PlugIn {
 		}
 		
         public override void Dispose() {
-            Table.Dispose();
             base.Dispose();
         }
     }
