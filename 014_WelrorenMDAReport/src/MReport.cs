@@ -197,8 +197,8 @@ namespace Welroren.MDA.Report
             System.Collections.Generic.List<ReportFmtItem> lstReport = RptAccess.GetReportFmts(CurForm.Define.Form_ID, AppEnv.Current.Session.RoleIDs);
             if (lstReport.Count > 0)
             {   //1个可用
-                if (_ReportFmts.Count ==1)
-                    CurReportFmt = _ReportFmts[0];
+                if (lstReport.Count ==1)
+                    CurReportFmt = lstReport[0];
                 else
                 {
                     CurReportFmt = GetDefaultItem();
