@@ -43,6 +43,7 @@ namespace Welroren.MDA.Report
         protected override void Dispose(bool disposing)
         {
             Final();
+            base.Dispose(disposing);
         }
         protected override void OnLoad(EventArgs e)
         {
@@ -151,7 +152,6 @@ namespace Welroren.MDA.Report
                 }
                 else
                 {
-                    item = new ReportFmtItem();
                     item.ReportFmt = stream.ToArray();
                     item.ReportFmtTitle = reportName;
                     report.ReportMngr.Add(item);
@@ -181,7 +181,9 @@ namespace Welroren.MDA.Report
         private void OnNewReport(object sender, EventArgs e)
         {
             menu.miFileExit.RaiseClick();
+            Final();
             DReport.ReportMngr.DesignNew();
+            Init();
         }
         private void OnExportReport(object sender, EventArgs e)
         {
