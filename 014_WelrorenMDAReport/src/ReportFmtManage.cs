@@ -72,7 +72,8 @@ namespace Welroren.MDA.Report
         public byte[] GetReportFmtValue(int ReportFmtID)
         {
             ReportFmtItem item = GetReportFmt(ReportFmtID);
-                        
+            if (item == null)
+                return null;
             return item.ReportFmt;
         }
 
@@ -128,6 +129,8 @@ namespace Welroren.MDA.Report
         public void Update(int ReportFmtID, byte[] value)
         {
             ReportFmtItem item = GetReportFmt(ReportFmtID);
+            if (item == null)
+                return;
             item.ReportFmt = value;
             Update(item);
         }
