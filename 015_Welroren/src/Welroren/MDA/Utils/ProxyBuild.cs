@@ -34,7 +34,7 @@ namespace Welroren.MDA.Utils
         {
             try
             {
-                Channel = new ChannelFactory<TChannel>(WCFServicesEnv.GetChannelBinding(type),ServiceURL+"//"+serviceName);
+                Channel = new ChannelFactory<TChannel>(WCFServicesEnv.GetChannelBinding(type),ServiceURL+"/"+serviceName);
             }
             catch (Exception ex)
             {
