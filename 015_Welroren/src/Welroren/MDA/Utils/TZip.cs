@@ -65,6 +65,8 @@ namespace Welroren.MDA.Utils
 
         public static byte[] Buffer2Buffer(byte[] buffer, CompressionMode mode)
         {
+            if (mode == CompressionMode.Decompress)
+                return Decompress2Bytes(buffer);
             using (MemoryStream outStream = new MemoryStream())
             using (GZipStream zipStream = new GZipStream(outStream, mode, true))
             {
@@ -81,7 +83,8 @@ namespace Welroren.MDA.Utils
         {
             long o = 0;
             string dir = Path.GetDirectoryName(fname);
-            Directory.CreateDirectory(dir);
+            if (!string.IsNullOrEmpty(dir))
+                Directory.CreateDirectory(dir);
             using (FileStream toStream = new FileStream(fname + TmpFileExt, FileMode.Create, FileAccess.Write, FileShare.Write))
             using (MemoryStream fromStream = new MemoryStream(buffer))
             using (GZipStream zipStream = new GZipStream(fromStream, mode, true))
