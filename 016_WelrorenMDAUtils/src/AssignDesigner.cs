@@ -19,7 +19,7 @@ namespace Welroren.MDA.Utils
                 else
                 {
                     //防止被重复赋值，用dl,m,d,l重复了
-                    if ((str + ",").IndexOf(Environment.UserName + ",", StringComparison.CurrentCultureIgnoreCase) == -1)
+                    if (("," + str + ",").IndexOf("," + Environment.UserName + ",", StringComparison.CurrentCultureIgnoreCase) == -1)
                         Row[ModifyerFieldName] = Row[ModifyerFieldName] + "," + Environment.UserName;
                 }
             }
