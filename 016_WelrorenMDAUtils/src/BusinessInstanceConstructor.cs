@@ -93,13 +93,20 @@ namespace Welroren.MDA.Utils
         {
             Type objType = typeof(T);
             string fullName = objType.FullName;
+            string readerKey = GetReaderKey(reader);
             SmartReader<T> smartReader = null;
             System.Threading.Monitor.Enter(this._lock);
             try
             {
-                if (this._delegateList.ContainsKey(fullName))
+                Hashtable readers = this._delegateList[fullName] as Hashtable;
+                if (readers == null)
                 {
-                    smartReader = (SmartReader<T>)this._delegateList[fullName];
+                    readers = new Hashtable();
+                    this._delegateList[fullName] = readers;
+                }
+                if (readers.ContainsKey(readerKey))
+                {
+                    smartReader = (SmartReader<T>)readers[readerKey];
                 }
                 else
                 {
@@ -112,7 +119,7 @@ namespace Welroren.MDA.Utils
                         foreach (ORMNameAttribute name in customs)
                         {
                             string fName = name.FieldName;
-                            int index = reader.GetOrdinal(fName);
+                            int index = FindOrdinal(reader, fName);
                             if (index >= 0)
                             {
                                 props[fName] = prop;
@@ -120,7 +127,7 @@ namespace Welroren.MDA.Utils
                         }
                     }
                     smartReader = CreateDynamicMethod<T>(reader, props);
-                    this._delegateList[fullName] = smartReader;
+                    readers[readerKey] = smartReader;
                 }
             }
             finally
@@ -183,9 +190,9 @@ namespace Welroren.MDA.Utils
             {
                 int index = reader.GetOrdinal(pair.Key);
                 FieldInfo prop = pair.Value;
-                bool nullable = prop.FieldType.IsGenericType && prop.FieldType.GetGenericTypeDefinition() == typeof(Nullable<>);
+                bool nullable = (prop.FieldType.IsGenericType && prop.FieldType.GetGenericTypeDefinition() == typeof(Nullable<>)) || !prop.FieldType.IsValueType;
                 Type propType = prop.FieldType;
-                if (nullable)
+                if (nullable && prop.FieldType.IsValueType)
                     propType = prop.FieldType.GetGenericArguments()[0];
                 Type fieldType = reader.GetFieldType(index);
                 if (!nullable)
@@ -241,6 +248,22 @@ namespace Welroren.MDA.Utils
                 il.MarkLabel(lDBNull);
             }
             il.Emit(OpCodes.Ret);
+        }
+
+        private static string GetReaderKey(IDataReader reader)
+        {
+            System.Text.StringBuilder key = new System.Text.StringBuilder(reader.GetType().FullName);
+            for (int i = 0; i < reader.FieldCount; i++)
+                key.Append('|').Append(reader.GetName(i)).Append(':').Append(reader.GetFieldType(i));
+            return key.ToString();
+        }
+
+        private static int FindOrdinal(IDataReader reader, string name)
+        {
+            for (int i = 0; i < reader.FieldCount; i++)
+                if (string.Equals(reader.GetName(i), name, StringComparison.OrdinalIgnoreCase))
+                    return i;
+            return -1;
         }
 
         public void ClearType(Type type)
