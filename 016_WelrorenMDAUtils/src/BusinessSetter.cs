@@ -28,7 +28,7 @@ namespace Welroren.MDA.Utils
             Type[] paramTypes = new Type[] { typeof(IDataReader) };
             DynamicMethod meth = new DynamicMethod("", type, paramTypes, type);
             ILGenerator il = meth.GetILGenerator();
-            MethodInfo getItem = typeof(SqlDataReader).GetMethod("get_Item", new Type[] { typeof(String) });
+            MethodInfo getItem = typeof(IDataRecord).GetMethod("get_Item", new Type[] { typeof(String) });
             ConstructorInfo ci = type.GetConstructor(new Type[] { });
             il.DeclareLocal(type);
             il.Emit(OpCodes.Newobj, ci);
@@ -47,8 +47,11 @@ namespace Welroren.MDA.Utils
                 il.Emit(OpCodes.Ldstr, pi);
                 // call the instance method
                 il.Emit(OpCodes.Callvirt, getItem);
-                // cast the value to the property type, resulting in null if the cast isn't valid
-                il.Emit(OpCodes.Isinst, pri.PropertyType);// Cast to correct Type
+                // cast the value to the property type; reference types result in null if the cast isn't valid, value types are unboxed
+                if (pri.PropertyType.IsValueType)
+                    il.Emit(OpCodes.Unbox_Any, pri.PropertyType);
+                else
+                    il.Emit(OpCodes.Isinst, pri.PropertyType);// Cast to correct Type
                 il.Emit(OpCodes.Callvirt, setPropMethod);
             }
             il.Emit(OpCodes.Ldloc_0);
