@@ -27,7 +27,7 @@ namespace Welroren.MDA.Utils
                 List<long> result = new List<long>();
                 foreach (ManagementObject mm in CPUInfos)
                 {
-                    result.Add(TConvert.ToLong(mm["ProcessorId"]));
+                    result.Add(Convert.ToInt64(mm["ProcessorId"] as string, 16));
                 }
                 return result.ToArray();
             }
