@@ -53,7 +53,7 @@ namespace Welroren.MDA.Base
                 }
                 else
                     while (((c >= '0') && (c <= '9'))
-                            || c == '.' || c == 'E' || c == 'e' || c == '+' || c == '-')
+                            || c == '.' || c == 'E' || c == 'e' || (c == '+' || c == '-') && (Text[Pos - 1] == 'E' || Text[Pos - 1] == 'e'))
                         Next();
                 FToken = TokenType.tkNumber;
             }

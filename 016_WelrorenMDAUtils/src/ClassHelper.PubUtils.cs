@@ -88,7 +88,7 @@ namespace Welroren.MDA.Utils
                         }
                         else
                         {
-                            while (c >= '0' && c <= '9' || c == '.' || c == 'E' || c == 'e' || c == '+' || c == '-')
+                            while (c >= '0' && c <= '9' || c == '.' || c == 'E' || c == 'e' || (c == '+' || c == '-') && (FText[Pos - 1] == 'E' || FText[Pos - 1] == 'e'))
                                 Next();
                         }
                         FToken = TSingleToken.tkNumber;
