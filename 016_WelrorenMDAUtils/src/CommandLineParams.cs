@@ -82,6 +82,8 @@ namespace Welroren.MDA.Utils
                         case 1:
                             NameParams[keyValues[0]] = String.Empty;
                             break;
+                        case 0:
+                            break;
                         default:
                             NameParams[keyValues[0]] = tmp.Substring(keyValues[0].Length + 1);
                             break;
@@ -97,7 +99,7 @@ namespace Welroren.MDA.Utils
         public string GetArgString()
         {
             StringBuilder str = new StringBuilder();
-            foreach (var s in Args)
+            foreach (var s in Args ?? new string[0])
             {
                 str.Append(" ");
                 str.Append(s);
