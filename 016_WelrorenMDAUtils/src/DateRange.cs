@@ -37,7 +37,7 @@ namespace Welroren.MDA.Utils
         public DateRange AssignValue(string value)
         {
             string[] obj = TStringHelper.Split(value, '|', true);
-            DateRange d = new DateRange();
+            DateRange d = this;
             if (obj == null || obj.Length != 4)
             {
                 DateRangeType = DateRangeType.Always;
