@@ -27,7 +27,7 @@ namespace Welroren.MDA.Utils
                 {
                     String FieldName = Reader.GetName(i);
                     PropertyInfo Prop = Tp.GetProperty(FieldName);
-                    if (Prop != null)
+                    if (Prop != null && !Reader.IsDBNull(i))
                         Prop.SetValue(t, Reader[i], null);
                 }
                 BoList.Add(t);
