@@ -61,12 +61,14 @@ namespace Welroren.MDA.Utils
                         Task<string> output = process.StandardOutput.ReadToEndAsync();
 
                         //开始执行此处将等待命名执行完成再往下执行
+                        bool exited = true;
                         if (milliseconds == 0)
                             process.WaitForExit();
                         else
-                            process.WaitForExit(milliseconds);
+                            exited = process.WaitForExit(milliseconds);
 
-                        result = output.Result; //读取输出的值
+                        if (exited)
+                            result = output.Result; //读取输出的值
                     }
                 }
                 finally
