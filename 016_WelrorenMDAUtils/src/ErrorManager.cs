@@ -89,7 +89,8 @@ namespace Welroren.MDA.Utils
         /// </summary>
         public void Publish()
         {
-            errorPublisher.Publish(this.Errors);
+            if (errorPublisher != null)
+                errorPublisher.Publish(this.Errors);
         }
 
         /// <summary>
