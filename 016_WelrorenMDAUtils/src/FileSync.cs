@@ -84,12 +84,13 @@ namespace Welroren.MDA.Utils
                 if (!File.Exists(sFileName)) throw new Exception("Source is null");
                 if (!File.Exists(dFileName))
                 {
-                    list.Add(dFileName, FileSyncType.NotExists);
+                    list[dFileName] = FileSyncType.NotExists;
                     return false;
                 }
                 int sByte = 0, dByte = 0;
-                FileStream s = new FileStream(sFileName, FileMode.Open);
-                FileStream d = new FileStream(dFileName, FileMode.Open);
+                using (FileStream s = new FileStream(sFileName, FileMode.Open, FileAccess.Read, FileShare.Read))
+                using (FileStream d = new FileStream(dFileName, FileMode.Open, FileAccess.Read, FileShare.Read))
+                {
                 if (s.Length != d.Length)
                 {
                     s.Close();
@@ -107,6 +108,7 @@ namespace Welroren.MDA.Utils
                 s.Close();
                 d.Close();
                 return (sByte - dByte == 0);
+                }
             }
         }
         private void DirectoryCopy(string sourceDir, string desityDir, bool copySubDirs)
