@@ -27,14 +27,14 @@ namespace Welroren.MDA.Utils
             long og = value;
 
             uint t1 = (uint)og;
-            uint t2 = (uint)og;
+            uint t2 = (uint)(og >> 32);
 
             DoSum(t1, t2);
         }
         public void Add(ulong v)
         {
             uint t1 = (uint)(v);
-            uint t2 = (uint)(v);
+            uint t2 = (uint)(v >> 32);
 
             DoSum(t1, t2);
         }
@@ -59,7 +59,7 @@ namespace Welroren.MDA.Utils
 
         public long GetHashCode64()
         {
-            return ((long)(upper) << 31) + low;
+            return ((long)(upper) << 32) + low;
         }
 
     }
