@@ -23,7 +23,15 @@ namespace Welroren.MDA.Utils
         public void Add(TKey key, TValue value)
         {
             IDIndex.Add(key, value);
-            NameIndex.Add(value.ObjectName, value);
+            try
+            {
+                NameIndex.Add(value.ObjectName, value);
+            }
+            catch
+            {
+                IDIndex.Remove(key);
+                throw;
+            }
         }
 
         public bool ContainsKey(string name)
@@ -127,6 +135,10 @@ namespace Welroren.MDA.Utils
             get { return IDIndex[key]; }
             set
             {
+                TValue old, named;
+                if (IDIndex.TryGetValue(key, out old) && old != null && old.ObjectName != null
+                    && NameIndex.TryGetValue(old.ObjectName, out named) && object.Equals(named, old))
+                    NameIndex.Remove(old.ObjectName);
                 IDIndex[key] = value;
                 if (value.ObjectName != null)
                     NameIndex[value.ObjectName] = value;
@@ -136,8 +148,7 @@ namespace Welroren.MDA.Utils
 
         public void Add(KeyValuePair<TKey, TValue> item)
         {
-            IDIndex.Add(item.Key, item.Value);
-            NameIndex.Add(item.Value.ObjectName, item.Value);
+            Add(item.Key, item.Value);
         }
 
         public void Clear()
@@ -168,8 +179,11 @@ namespace Welroren.MDA.Utils
 
         public bool Remove(KeyValuePair<TKey, TValue> item)
         {
-            NameIndex.Remove(item.Value.ObjectName);
-            return IDIndex.Remove(item.Key);
+            if (!((ICollection<KeyValuePair<TKey, TValue>>)IDIndex).Remove(item))
+                return false;
+            if (item.Value.ObjectName != null)
+                NameIndex.Remove(item.Value.ObjectName);
+            return true;
         }
 
         public IEnumerator<KeyValuePair<TKey, TValue>> GetEnumerator()
