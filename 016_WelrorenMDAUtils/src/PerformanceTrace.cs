@@ -77,6 +77,7 @@ namespace Welroren.MDA.Utils
         private Dictionary<Guid, Stopwatch> guidThreadStopwatchs = new Dictionary<Guid, Stopwatch>();
         private Dictionary<Guid, string> guidThreadDescriptions = new Dictionary<Guid, string>();
         private List<PerformanceInfo> performanceInfoList = new List<PerformanceInfo>();
+        private readonly object syncRoot = new object();
 
         private static PerformanceTrace _current = new PerformanceTrace();
         /// <summary>
@@ -100,21 +101,24 @@ namespace Welroren.MDA.Utils
             Stopwatch stopwatch;
             int currentThreadID = Thread.CurrentThread.ManagedThreadId;
 
-            if (threadStopwatchs.ContainsKey(currentThreadID))
+            lock (syncRoot)
             {
-                stopwatch = threadStopwatchs[currentThreadID];
-            }
-            else
-            {
-                stopwatch = new Stopwatch();
+                if (threadStopwatchs.ContainsKey(currentThreadID))
+                {
+                    stopwatch = threadStopwatchs[currentThreadID];
+                }
+                else
+                {
+                    stopwatch = new Stopwatch();
 
-                threadStopwatchs[currentThreadID] = stopwatch;
-            }
-            
-            threadDescriptions[currentThreadID] = description;
+                    threadStopwatchs[currentThreadID] = stopwatch;
+                }
+                
+                threadDescriptions[currentThreadID] = description;
 
-            stopwatch.Reset();
-            stopwatch.Start();
+                stopwatch.Reset();
+                stopwatch.Start();
+            }
         }
 
         /// <summary>
@@ -124,18 +128,21 @@ namespace Welroren.MDA.Utils
         {
             int currentThreadID = Thread.CurrentThread.ManagedThreadId;
 
-            if (!threadStopwatchs.ContainsKey(currentThreadID))
-                return;
+            lock (syncRoot)
+            {
+                if (!threadStopwatchs.ContainsKey(currentThreadID))
+                    return;
 
-            Stopwatch stopwatch = threadStopwatchs[currentThreadID];
+                Stopwatch stopwatch = threadStopwatchs[currentThreadID];
 
-            stopwatch.Stop();
+                stopwatch.Stop();
 
-            performanceInfoList.Add(new PerformanceInfo(
-                currentThreadID, 
-                threadDescriptions[currentThreadID].ToString(), 
-                stopwatch.Elapsed, 
-                1));
+                performanceInfoList.Add(new PerformanceInfo(
+                    currentThreadID, 
+                    threadDescriptions[currentThreadID].ToString(), 
+                    stopwatch.Elapsed, 
+                    1));
+            }
         }
 
         /// <summary>
@@ -146,19 +153,23 @@ namespace Welroren.MDA.Utils
         {
             Stopwatch stopwatch;
 
-            if (guidThreadStopwatchs.ContainsKey(guid))
+            lock (syncRoot)
             {
-                stopwatch = guidThreadStopwatchs[guid];
-            }
-            else
-            {
-                stopwatch = new Stopwatch();
+                if (guidThreadStopwatchs.ContainsKey(guid))
+                {
+                    stopwatch = guidThreadStopwatchs[guid];
+                }
+                else
+                {
+                    stopwatch = new Stopwatch();
 
-                guidThreadStopwatchs[guid] = stopwatch;
-            }
+                    guidThreadStopwatchs[guid] = stopwatch;
+                }
 
-            guidThreadDescriptions[guid] = description;
-            stopwatch.Start();
+                guidThreadDescriptions[guid] = description;
+                stopwatch.Reset();
+                stopwatch.Start();
+            }
         }
 
 
@@ -167,13 +178,16 @@ namespace Welroren.MDA.Utils
         /// </summary>
         public void Stop(Guid guid)
         {
-            if (!guidThreadStopwatchs.ContainsKey(guid)) return;
-            Stopwatch stopwatch = guidThreadStopwatchs[guid];
-            stopwatch.Stop();
+            lock (syncRoot)
+            {
+                if (!guidThreadStopwatchs.ContainsKey(guid)) return;
+                Stopwatch stopwatch = guidThreadStopwatchs[guid];
+                stopwatch.Stop();
 
-            performanceInfoList.Add(new PerformanceInfo(
-                Thread.CurrentThread.ManagedThreadId,
-                guidThreadDescriptions[guid].ToString(), stopwatch.Elapsed, 1));
+                performanceInfoList.Add(new PerformanceInfo(
+                    Thread.CurrentThread.ManagedThreadId,
+                    guidThreadDescriptions[guid].ToString(), stopwatch.Elapsed, 1));
+            }
         }
 
         /// <summary>
