@@ -112,8 +112,8 @@ namespace Welroren.MDA.Utils
         /// </summary>
         public static void ExtractFiles(string SourceFile, string exportFolder)
         {
-            SevenZipExtractor Szip = new SevenZipExtractor(SourceFile);
-            Szip.ExtractArchive(exportFolder);
+            using (SevenZipExtractor Szip = new SevenZipExtractor(SourceFile))
+                Szip.ExtractArchive(exportFolder);
         }
 
         public static byte[] CompressBytes(byte[] data)

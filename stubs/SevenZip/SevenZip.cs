@@ -61,7 +61,7 @@ namespace SevenZip
         }
     }
 
-    public class SevenZipExtractor : SevenZipBase
+    public class SevenZipExtractor : SevenZipBase, IDisposable
     {
         private readonly string FArchiveName;
 
@@ -74,6 +74,11 @@ namespace SevenZip
         {
             using (ZipFile zip = ZipFile.Read(FArchiveName))
                 zip.ExtractAll(directory, ExtractExistingFileAction.OverwriteSilently);
+        }
+
+        // nothing stays open between calls: each one reads the archive in its own using
+        public void Dispose()
+        {
         }
 
         public static byte[] ExtractBytes(byte[] data)
