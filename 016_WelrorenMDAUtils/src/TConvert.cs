@@ -119,11 +119,11 @@ namespace Welroren.MDA.Utils
                 case TypeCode.String:
                     return ToString(value1).CompareTo(ToString(value2));
                 case TypeCode.UInt16:
-                    return ToInt16(value1).CompareTo(ToInt16(value2));
-                case TypeCode.UInt32:
                     return ToInt(value1).CompareTo(ToInt(value2));
-                case TypeCode.UInt64:
+                case TypeCode.UInt32:
                     return ToInt64(value1).CompareTo(ToInt64(value2));
+                case TypeCode.UInt64:
+                    return ToDecimal(value1).CompareTo(ToDecimal(value2));
                 default:
                     if (value1 is IComparable)
                         return (value1 as IComparable).CompareTo(value2);
@@ -833,8 +833,8 @@ namespace Welroren.MDA.Utils
             byte[] bs = new byte[8];
             for (int i = 7; i >= 0; i--)
             {
-                bs[i] = Convert.ToByte(l % 256);
-                l = l / 256;
+                bs[i] = Convert.ToByte(l & 0xFF);
+                l = l >> 8;
             }
             return bs;
         }
