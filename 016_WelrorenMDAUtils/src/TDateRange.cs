@@ -115,7 +115,7 @@ namespace Welroren.MDA.Utils
         /// </summary>
         public bool IsNull
         {
-            get { return FStartTime == DateTime .MinValue && FDueTime == DateTime.MaxValue; }
+            get { return FStartTime == DateTime .MinValue && FDueTime == DateTime.MinValue; }
         }
 
         /// <summary>
