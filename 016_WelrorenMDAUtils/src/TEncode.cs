@@ -132,7 +132,9 @@ namespace Welroren.MDA.Utils
                 MemoryStream ms = new MemoryStream(source, 0, source.Length - 1);
                 CryptoStream cs = new CryptoStream(ms, im, CryptoStreamMode.Read);
                 byte[] result = new byte[source.Length - 17 + length];
-                cs.Read(result, 0, result.Length);
+                int read = 0, n;
+                while (read < result.Length && (n = cs.Read(result, read, result.Length - read)) > 0)
+                    read += n;
                 rijndae.Clear();
                 return result;
             }
