@@ -155,6 +155,7 @@ namespace Welroren.MDA.Utils
                 FFieldName = tmp.FieldName;
                 FOperator = tmp.Operator;
                 FFieldValue = tmp.FieldValue;
+                FAliasFieldName = tmp.AliasFieldName;
             }
         }
 
