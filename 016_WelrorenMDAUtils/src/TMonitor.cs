@@ -34,6 +34,10 @@ namespace Welroren.MDA.Utils
         /// </summary>
         [ThreadStatic]
         private static int FTracing;
+        /// <summary>
+        /// Last record ID handed out, shared by all threads.
+        /// </summary>
+        private static int FNextID;
 
         /// <summary>
         /// Must be set and return true for Begin, End and Reset to do anything; left null, tracing
@@ -72,6 +76,7 @@ namespace Welroren.MDA.Utils
         private static TMonitorInfo AddMessage(string text, MethodBase method)
         {
             TMonitorInfo info = new TMonitorInfo(text);
+            info.ID = Interlocked.Increment(ref FNextID);
             info.MethodName = method.ReflectedType.Name + "." + method.Name;
             FList.Add(info);
             info.Level = FList.Count - 1;
