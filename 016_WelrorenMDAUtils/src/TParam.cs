@@ -124,7 +124,8 @@ namespace Welroren.MDA.Utils {
         public override object ConvertFrom(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value) {
             if ((value is string) && context != null) {
                 TParam param = context.Instance as TParam;
-                return TConvert.StrToValue((string)value, param.DataType);
+                if (param != null)
+                    return TConvert.StrToValue((string)value, param.DataType);
             }
 
             return base.ConvertFrom(context, culture, value);
