@@ -82,8 +82,10 @@ namespace Welroren.MDA.Utils {
 
         public override void AssignFrom(TBaseWhereItem item) {
             base.AssignFrom(item);
-            if (item is TSqlWhereItem)
+            if (item is TSqlWhereItem) {
                 FSql = (item as TSqlWhereItem).Sql;
+                FIsPure = (item as TSqlWhereItem).IsPure;
+            }
         }
 
         public override string GetWhere(IRecordSource recordSource) {
