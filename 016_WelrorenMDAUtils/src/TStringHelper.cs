@@ -71,7 +71,7 @@ namespace Welroren.MDA.Utils
         /// <param name="filter">文件过滤字符</param>
         public static string FileFilter2RegMax(string filter)
         {
-            return string.Format(@"\.{0}$", filter.Replace(".", @"\."));
+            return string.Format(@"\.{0}$", filter.TrimStart('.').Replace(".", @"\."));
         }
 
         /// <summary>
@@ -236,10 +236,10 @@ namespace Welroren.MDA.Utils
             bool isf = true;
             foreach (string s in list)
             {
-                if (!isf)
-                    sb.Append(seperate);
                 if (!string.IsNullOrEmpty(s))
                 {
+                    if (!isf)
+                        sb.Append(seperate);
                     sb.Append(prefix);
                     sb.Append(s);
                     isf = false;
@@ -259,10 +259,10 @@ namespace Welroren.MDA.Utils
             bool isf = true;
             foreach (string s in list)
             {
-                if (!isf)
-                    sb.Append(seperate);
                 if (!string.IsNullOrEmpty(s))
                 {
+                    if (!isf)
+                        sb.Append(seperate);
                     sb.Append(s);
                     isf = false;
                 }
@@ -640,7 +640,7 @@ namespace Welroren.MDA.Utils
         public static string GetCodeStr(string findStr, string startStr, string endStr)
         {
             string rStr = string.Empty;
-            if (findStr.IndexOf(startStr) != 0)
+            if (findStr.IndexOf(startStr) >= 0)
             {
                 int startLoc = findStr.IndexOf(startStr) + startStr.Length;
                 int endLoc = findStr.IndexOf(endStr);
@@ -685,18 +685,18 @@ namespace Welroren.MDA.Utils
             string globv = string.Empty;
             string keystr = string.Empty;
             string endStr = string.Empty;
-            if (findStr.IndexOf(startLeftStr, StartPos) > 0 && findStr.IndexOf(startRightStr, StartPos) > 0)
+            if (findStr.IndexOf(startLeftStr, StartPos) >= 0 && findStr.IndexOf(startRightStr, StartPos) >= 0)
             {
                 int startLoc = findStr.IndexOf(startLeftStr, StartPos) + startLeftStr.Length;
                 int endLoc = findStr.IndexOf(startRightStr, StartPos);
                 keystr = findStr.Substring(startLoc, endLoc - startLoc).Trim();
             }
-            if (findStr.IndexOf(startLeftStr, StartPos) > 0 && findStr.IndexOf(startRightStr, StartPos) > 0
+            if (findStr.IndexOf(startLeftStr, StartPos) >= 0 && findStr.IndexOf(startRightStr, StartPos) >= 0
                 )
             {
                 endStr = endLeftStr + keystr + endRightStr;
                 globv = findStr.Substring(findStr.IndexOf(startRightStr, StartPos) + startRightStr.Length);
-                if (globv.IndexOf(endStr) > 0)
+                if (globv.IndexOf(endStr) >= 0)
                 {
                     globv = globv.Substring(0, globv.IndexOf(endStr));
                 }
