@@ -115,7 +115,7 @@ namespace Welroren.MDA.Utils
             //特别注意，由于XmlSerializer对象在第一次使用的时候会初始化系统特定的类型，
             //大概需要三百毫秒，而以下类型是系统最基本的，初始化一次即可。
             //所以，最好的方法是使用XmlSerializer提供的Deserialize方法之重载，以XmlSerializer作为参数
-            XmlSerializer xmlSerializer = new XmlSerializer(obj.GetType(), new XmlAttributeOverrides());
+            XmlSerializer xmlSerializer = new XmlSerializer(obj.GetType());
             xmlSerializer.Serialize(writer, obj);
         }
 
@@ -147,7 +147,7 @@ namespace Welroren.MDA.Utils
         {
             using (TextReader reader = new StreamReader(fileName))
             {
-                return new XmlSerializer(type, new XmlAttributeOverrides()).Deserialize(reader);
+                return new XmlSerializer(type).Deserialize(reader);
             }
         }
 
@@ -178,7 +178,7 @@ namespace Welroren.MDA.Utils
                     new BinaryFormatter();
                 bformatter.Serialize(stream, obj);
 
-                return stream.GetBuffer();
+                return stream.ToArray();
             }
         }
 
@@ -340,8 +340,8 @@ namespace Welroren.MDA.Utils
             }
             else
             {
-                Assembly assembly = TUtility.FindAssembly(assemblyName, true);
-                return CreateInstance(true, assembly, typeName, args);
+                Assembly assembly = TUtility.FindAssembly(assemblyName, throwOnError);
+                return CreateInstance(throwOnError, assembly, typeName, args);
             }
         }
 
@@ -498,14 +498,14 @@ namespace Welroren.MDA.Utils
             }
             else if (src is Array)
             {
-                object[] srcArray = src as object[];
-                object[] dstArray = dst as object[];
-                if ((dstArray == null) || (srcArray.Length != dstArray.Length))
+                Array srcArray = src as Array;
+                Array dstArray = dst as Array;
+                if ((dstArray == null) || (srcArray.Rank != 1) || (dstArray.Rank != 1) || (srcArray.Length != dstArray.Length))
                     return false;
 
                 for (int i = 0; i < srcArray.Length; i++)
                 {
-                    if (!Equal(srcArray[i], dstArray[i]))
+                    if (!Equal(srcArray.GetValue(i), dstArray.GetValue(i)))
                         return false;
                 }
 
@@ -523,10 +523,10 @@ namespace Welroren.MDA.Utils
         public static bool IsEqualInt(object src, object dst)
         {
             if ((src is Int64) && (dst is UInt64))
-                return (Int64)src == (Int64)dst;
-            else if ((src is Int64) && ((Int64)src > Int64.MaxValue))
-                return false;
-            else if ((dst is Int64) && ((Int64)dst > Int64.MaxValue))
+                return ((Int64)src >= 0) && ((UInt64)(Int64)src == (UInt64)dst);
+            else if ((src is UInt64) && ((UInt64)src > Int64.MaxValue))
+                return (dst is UInt64) && ((UInt64)src == (UInt64)dst);
+            else if ((dst is UInt64) && ((UInt64)dst > Int64.MaxValue))
                 return false;
             else
                 return System.Convert.ToInt64(src) == System.Convert.ToInt64(dst);
