@@ -380,6 +380,7 @@ namespace Welroren.MDA.Utils
             base.AssignFrom(value);
             this.FTableName = value.TableName;
             this.FIsUsr = value.IsUsr;
+            this.orderBy = value.OrderBy;
         }
 
         protected override TBaseWhereItem NewItem()
@@ -398,6 +399,8 @@ namespace Welroren.MDA.Utils
             if (subQuery != null)
             {
                 FTableName = subQuery.TableName;
+                FIsUsr = subQuery.IsUsr;
+                orderBy = subQuery.OrderBy;
                 foreach (TBaseWhereItem item in subQuery.Items)
                     FItems.Add(item.Clone());
             }
