@@ -52,7 +52,8 @@ namespace Welroren.MDA.Utils
         /// <param name="task">任务对象</param>
         public void Remove(BackgroundTask task)
         {
-            WorkList.Remove(task);
+            lock (m_WorkList)
+                WorkList.Remove(task);
         }
 
         /// <summary>
@@ -66,7 +67,8 @@ namespace Welroren.MDA.Utils
         public BackgroundTask Add(WaitCallback onWork, int delayMillisecond, int periodMillisecond, object argue)
         {
             BackgroundTask task = new BackgroundTask(onWork, delayMillisecond, periodMillisecond, argue);
-            WorkList.Add(task);
+            lock (m_WorkList)
+                WorkList.Add(task);
             if (delayMillisecond <= RunEveryMillisecond)
                 Timer_Run(this);
             return task;
@@ -75,26 +77,33 @@ namespace Welroren.MDA.Utils
         public void ReSchedule(BackgroundTask work, int millisecond, int period)
         {
             work.ReSchedule(millisecond, period);
-            if (!Exist(work))
-                WorkList.Add(work);
+            lock (m_WorkList)
+            {
+                if (!Exist(work))
+                    WorkList.Add(work);
+            }
             if (millisecond <= RunEveryMillisecond)
                 Timer_Run(this);
         }
 
         private void Timer_Run(object state)
         {
-            if (m_RuningTask != null) return;
-            if (WorkList.Count == 0) return; 
-            BackgroundTask work = WorkList[0];
-            foreach (BackgroundTask task in m_WorkList)
+            lock (m_WorkList)
             {
-                if (work.RunAT > task.RunAT) work = task;
-            }
-            if (work == null || work == m_RuningTask)
-                return;
-            if (work.RunAT <= DateTime.Now)
-            {
-                ThreadPool.QueueUserWorkItem(new WaitCallback(run_Task), work);
+                if (m_RuningTask != null) return;
+                if (WorkList.Count == 0) return; 
+                BackgroundTask work = WorkList[0];
+                foreach (BackgroundTask task in m_WorkList)
+                {
+                    if (work.RunAT > task.RunAT) work = task;
+                }
+                if (work == null || work == m_RuningTask)
+                    return;
+                if (work.RunAT <= DateTime.Now)
+                {
+                    m_RuningTask = work;
+                    ThreadPool.QueueUserWorkItem(new WaitCallback(run_Task), work);
+                }
             }
         }
 
@@ -111,10 +120,13 @@ namespace Welroren.MDA.Utils
             }
             finally
             {
-                m_RuningTask = null;
-                task.OnRunComplete();
-                if (task.Period <= 0)
-                    WorkList.Remove(task);
+                lock (m_WorkList)
+                {
+                    m_RuningTask = null;
+                    task.OnRunComplete();
+                    if (task.Period <= 0)
+                        WorkList.Remove(task);
+                }
             }
         }
 
@@ -140,12 +152,15 @@ namespace Welroren.MDA.Utils
             while (true)
             {
                 if (WorkList.Count == 0) return;
-                BackgroundTask task = WorkList[0];
-                foreach (BackgroundTask task1 in m_WorkList)
+                BackgroundTask task = null;
+                lock (m_WorkList)
                 {
-                    if (task.RunAT > task1.RunAT && task1.Period <= 0)
+                    foreach (BackgroundTask task1 in m_WorkList)
                     {
-                        task = task1;
+                        if (task1.Period <= 0 && (task == null || task.RunAT > task1.RunAT))
+                        {
+                            task = task1;
+                        }
                     }
                 }
                 if (task == null || task.Period > 0) return;
