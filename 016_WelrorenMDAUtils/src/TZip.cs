@@ -82,6 +82,8 @@ namespace Welroren.MDA.Utils
 
         public static byte[] Buffer2Buffer(byte[] buffer, CompressionMode mode)
         {
+            if (mode == CompressionMode.Decompress)
+                return Decompress2Bytes(buffer);
             using (MemoryStream compression = new MemoryStream())
             {
                 using (GZipStream zipStream = new GZipStream(compression, mode, true))
@@ -102,7 +104,8 @@ namespace Welroren.MDA.Utils
         {
             long Bytes = 0;
             string Dir = Path.GetDirectoryName(fname);
-            Directory.CreateDirectory(Dir);
+            if (!string.IsNullOrEmpty(Dir))
+                Directory.CreateDirectory(Dir);
             // Output first goes to a file with the temporary extension and is renamed to fname
             // only after the streams close; File.Move does not overwrite, so fname must not
             // already exist.
