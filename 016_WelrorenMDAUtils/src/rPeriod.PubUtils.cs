@@ -192,6 +192,14 @@ namespace Welroren.MDA.Utils
                             return "本季度";
                         case 21:
                             return "上季度";
+                        case 30:
+                        case 31:
+                            {
+                                DataRow[] rows = PeriodExTable.Select(string.Format("RPeriod_id ={0}", GetRPeriodID(RPeriodStr)));
+                                if (rows != null && rows.Length > 0)
+                                    return TConvert.ToString(rows[0]["RPeriod_Title"]);
+                                return "Unknown";
+                            }
                         case 0:
                             return "本日";
                         case 1:
