@@ -199,8 +199,18 @@ namespace Welroren.MDA.Base
         {
             System.IO.FileInfo fileInfo = new System.IO.FileInfo(AssemblyPath);
             string projectFile = fileInfo.Name;
-            if (DTE.Solution.Projects.Item(projectFile) == null)
+            if (!ContainsProject(projectFile))
                 DTE.Solution.AddFromFile(AssemblyPath, true);
+        }
+
+        private bool ContainsProject(string projectFile)
+        {
+            foreach (Project p in DTE.Solution.Projects)
+            {
+                if (string.Equals(System.IO.Path.GetFileName(p.FullName), projectFile, StringComparison.OrdinalIgnoreCase))
+                    return true;
+            }
+            return false;
         }
 
         public void OpenFile(string AppName, string AssemblyName,string FileName)
@@ -209,7 +219,7 @@ namespace Welroren.MDA.Base
             (DTE.ActiveWindow.Object as UIHierarchy).GetItem(AppName + "\\" + AssemblyName).UIHierarchyItems.Expanded = true;
             (DTE.ActiveWindow.Object as UIHierarchy).GetItem(AppName + "\\" + AssemblyName + "\\" + FileName).Select(vsUISelectionType.vsUISelectionTypeSelect);
             (DTE.ActiveWindow.Object as UIHierarchy).DoDefaultAction();
-            DTE.Windows.Item(FileName + ".cs").Activate();
+            DTE.Windows.Item(FileName).Activate();
         }
         public void AddFile(string AppName, string AssemblyName, string FileName)
         {
