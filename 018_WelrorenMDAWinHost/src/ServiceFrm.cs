@@ -992,9 +992,11 @@ namespace Welroren.MDA.WinHost
                     return;
                 StopService();
             }
-            var frm = new AppManagerFrm();
-            frm.AppList = AppList;
-            frm.ShowDialog(this);
+            using (var frm = new AppManagerFrm())
+            {
+                frm.AppList = AppList;
+                frm.ShowDialog(this);
+            }
             if (IsConfigChg())
             {
                 MessageBox.Show("系统配置已修改，请重新启动服务", "提示信息");
