@@ -60,7 +60,7 @@ namespace MyApp
             {
                 if (backColor != Color.Empty || backColor2 != Color.Empty)
                 {
-                    gridView.OptionsView.EnableAppearanceEvenRow = true;
+                    gridView.OptionsSelection.EnableAppearanceFocusedCell = true;
                     if (gridView.Appearance.FocusedCell.BackColor != backColor)
                         gridView.Appearance.FocusedCell.BackColor = backColor;
                     if (gridView.Appearance.FocusedCell.BackColor2 != backColor2)
