@@ -41,5 +41,23 @@ namespace MDA.Tests.Forms
                 Assert.Equal(1, loaded);
             }
         }
+
+        [Fact]
+        public void RowsSelectedStaySelectedWhenARowIsAdded()
+        {
+            MDTable table = new MDTable { TableName = "Item", IsMemoryTable = true };
+            table.Fields.Add("Name", typeof(string));
+            table.Rows.Add("a"); table.Rows.Add("b"); table.Rows.Add("c");
+            using (MDGridControl grid = new MDGridControl())
+            {
+                MDGridView view = new MDGridView();
+                grid.MainView = view;
+                grid.DataSource = table;
+                view.OptionsSelection.MultiSelect = true;
+                view.SelectRow(0); view.SelectRow(2);
+                table.Rows.Add("d");
+                Assert.Equal(new[] { 0, 2 }, view.GetSelectedRows());
+            }
+        }
     }
 }

@@ -116,6 +116,30 @@ namespace MDA.Tests.PlugIn
         }
 
         [Fact]
+        public void ALineMovedToAnotherOrderIsNumberedAfterItsLinesThereAndNoLongerOnceTheRuleIsOff()
+        {
+            MDField lineNo = line.GetField("LineNo");
+            ClientLineNoPlugin rule = new ClientLineNoPlugin(lineNo);
+            lineNo.AddPlugin(1, rule);
+            lineNo.ActivatePlugins();
+            DataRow a1 = NewRow(order, "No", "A1");
+            NewRow(line);
+            NewRow(line);
+            DataRow moved = NewRow(line);
+            DataRow a2 = NewRow(order, "No", "A2");
+            DataRow other = NewRow(line);
+            entity.AcceptChanges();
+
+            moved["Order_ID"] = a2["Order_ID"];
+            Assert.Equal(2, moved["LineNo"]);
+            other["Order_ID"] = System.DBNull.Value;
+            Assert.Equal(1, other["LineNo"]);
+            rule.Active = false;
+            moved["Order_ID"] = a1["Order_ID"];
+            Assert.Equal(2, moved["LineNo"]);
+        }
+
+        [Fact]
         public void SumPluginKeepsTheMasterTotalOfItsDetails()
         {
             TableAmtSumPlugin sum = new TableAmtSumPlugin(line);

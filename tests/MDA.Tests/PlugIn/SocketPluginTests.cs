@@ -151,5 +151,19 @@ namespace MDA.Tests.PlugIn
             Plug(order.GetField("PYShort"), new GenPYShortPlugIn(order.GetField("PYShort")) { SourceFieldName = "Title" });
             Assert.Equal("ZGRA1", Add(order, "Title", "中国人 a1")["PYShort"]);
         }
+
+        [Fact]
+        public void RowColourWithoutAConditionColoursTheRecordAndLeavesItsTableOpenWhenReleased()
+        {
+            new TableGetRowColorPlugin_ForTable(line).Dispose();
+            Plug(order, new TableGetRowColorPlugin_ForTable(order) { BackColor = new ConstExpr<object, IRecContext>(System.Drawing.Color.Red) });
+            System.Drawing.Color fore = System.Drawing.Color.Empty, back = fore;
+            Assert.True(order.GetField("No").GetColor(Add(order, "No", "A1"), ref fore, ref back));
+            Assert.Equal(System.Drawing.Color.Red, back);
+            bool disposed = false;
+            order.Disposed += (s, e) => disposed = true;
+            order.DeactivatePlugins();
+            Assert.False(disposed);
+        }
     }
 }

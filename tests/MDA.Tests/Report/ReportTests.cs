@@ -42,6 +42,19 @@ namespace MDA.Tests.Report
         [Fact]
         public void ANewFormatIsDesignedSavedAndListedForItsForm()
         {
+            ReportFmtItem item = DesignAndSave(() => ReportService.DesignNew(form));
+            Assert.Equal(item.ReportFmtID, ReportFmtService.ReportFmtMngr.GetPrefer(FormID).ReportFmtID);
+        }
+
+        [Fact]
+        public void ANewCurrentRowFormatIsSavedAsACurrentRowFormat()
+        {
+            Assert.True(DesignAndSave(() => ReportService.DesignNew(form, new ReportFmtItem { ReportFmtTitle = "Current", PrintCurrentRow = true })).PrintCurrentRow);
+        }
+
+        /// <summary>Opens the designer as <paramref name="designNew"/> does, saves under a new title, closes it; gives the saved format.</summary>
+        private ReportFmtItem DesignAndSave(Action designNew)
+        {
             string title = "Settings " + Guid.NewGuid().ToString("N");
             bool saved = false;
             WhileShown(f =>
@@ -64,9 +77,8 @@ namespace MDA.Tests.Report
                 }
                 else if (!(f is ReportDesigner))
                     f.Close();
-            }, () => ReportService.DesignNew(form));
-            ReportFmtItem item = ReportFmtService.GetReportFmts(FormID).Single(r => r.ReportFmtTitle == title);
-            Assert.Equal(item.ReportFmtID, ReportFmtService.ReportFmtMngr.GetPrefer(FormID).ReportFmtID);
+            }, designNew);
+            return ReportFmtService.GetReportFmts(FormID).Single(r => r.ReportFmtTitle == title);
         }
 
         [Fact]

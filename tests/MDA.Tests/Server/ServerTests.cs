@@ -59,6 +59,13 @@ namespace MDA.Tests.Server
         }
 
         [Fact]
+        public void AProxyBuiltWithTheServersAddressReachesItsService()
+        {
+            using (ILoginServer login = new ProxyBuild<ILoginServer>(server.Url, MDProtocolType.BasicHttpBinding, "LoginServer").GetProxyService())
+                Assert.Contains("Main", login.GetSections());
+        }
+
+        [Fact]
         public void AnEntityFunctionRunsOnTheServer()
         {
             using (EntityServerClientProxy entity = new EntityServerClientProxy(EntityDefine.GetByName("mymda_Session_Manager", true)))

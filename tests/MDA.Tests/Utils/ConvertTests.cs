@@ -85,6 +85,7 @@ namespace MDA.Tests.Utils
         [InlineData(1, 2L, -1)]
         [InlineData("b", "a", 1)]
         [InlineData(true, 0, 1)]
+        [InlineData(4000000000u, 1L, 1)]
         public void CompareValueAcrossTypes(object a, object b, int sign)
         {
             Assert.Equal(sign, Math.Sign(TConvert.CompareValue(a, b)));

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace MDA.Tests.Utils
 {
-    /// <summary>CommandLineParams, TZip, TDataError and TOrderByInfo.</summary>
+    /// <summary>CommandLineParams, TZip, TDataError, TOrderByInfo, TSingleParser, KeyNameDictionary, TUtility.Equal and TStringHelper.Merge.</summary>
     public class MiscTests
     {
         [Fact]
@@ -102,6 +102,41 @@ namespace MDA.Tests.Utils
             order.GetUsedFields(fields);
             Assert.Equal(new[] { "A", "B" }, fields);
             Assert.Equal("", new TOrderByInfo().ToStrs());
+        }
+
+        [Fact]
+        public void ParserSplitsSumsAndDifferencesButKeepsExponents()
+        {
+            TSingleParser parser = new TSingleParser("2+3 a-1 1e-5");
+            List<string> tokens = new List<string>();
+            while (parser.NextToken() != TSingleToken.tkEof)
+                tokens.Add(parser.TokenStr);
+            Assert.Equal(new[] { "2", "+", "3", "a", "-", "1", "1e-5" }, tokens);
+        }
+
+        class Named : ISupportName { public string ObjectName { get; set; } }
+
+        [Fact]
+        public void KeyNameDictionaryKeepsNamesInStepWithKeys()
+        {
+            KeyNameDictionary<int, Named> dict = new KeyNameDictionary<int, Named>();
+            Named a = new Named { ObjectName = "A" }, b = new Named { ObjectName = "B" };
+            dict.Add(1, a);
+            Assert.Throws<ArgumentException>(() => dict.Add(2, new Named { ObjectName = "a" }));
+            Assert.False(dict.ContainsKey(2));
+            dict[1] = b;
+            Assert.False(dict.ContainsKey("A"));
+            Assert.False(dict.Remove(new KeyValuePair<int, Named>(1, a)));
+            Assert.Same(b, dict["B"]);
+        }
+
+        [Fact]
+        public void EqualComparesValueArraysAndMixedSignIntsAndMergeSkipsEmptyItems()
+        {
+            Assert.True(TUtility.Equal(new[] { 1, 2 }, new[] { 1, 2 }));
+            Assert.True(TUtility.Equal(5L, 5UL));
+            Assert.False(TUtility.Equal(ulong.MaxValue, 5));
+            Assert.Equal("a,b", new[] { "a", "", "b" }.Merge(","));
         }
     }
 }

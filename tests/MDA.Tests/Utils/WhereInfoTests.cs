@@ -167,6 +167,7 @@ namespace MDA.Tests.Utils
             Assert.Equal("not (t.A + t.B > 1)", item.GetWhere(source));
             TSqlWhereItem pure = new TSqlWhereItem("<A> > 1") { IsPure = true };
             Assert.Equal("(<A> > 1)", pure.GetWhere(source));
+            Assert.Equal("(<A> > 1)", pure.Clone().GetWhere(source));
         }
 
         [Fact]
