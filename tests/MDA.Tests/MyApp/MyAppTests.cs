@@ -100,6 +100,17 @@ namespace MDA.Tests.MyApp
             return Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == name);
         }
 
+        /// <summary>Sample1 opened empty, with a new row of ID 1, an ID that its table already holds: its save fails.</summary>
+        private static MDEntityClient SampleWithATakenID()
+        {
+            MDEntityClient sample = MDEntityClient.Build("Sample1");
+            sample.Open(new TWhereInfo("ID", TWhereOperator.Equal, -1));
+            sample.MTable.DefaultSource.AddNew(true);
+            sample.MTable.CurrentRecord(true)["ID"].Value = 1;
+            sample.MTable.DefaultSource.EndEdit(true);
+            return sample;
+        }
+
         /// <summary>Runs the step while a timer does the answer in each modal window it opens, then closes it with OK.</summary>
         private static void Answering(Action<Form> answer, Action step)
         {
@@ -330,12 +341,8 @@ namespace MDA.Tests.MyApp
         {
             InTheWorkbench(() =>
             {
-                using (MDEntityClient sample = MDEntityClient.Build("Sample1"))
+                using (MDEntityClient sample = SampleWithATakenID())
                 {
-                    sample.Open(new TWhereInfo("ID", TWhereOperator.Equal, -1));
-                    sample.MTable.DefaultSource.AddNew(true);
-                    sample.MTable.CurrentRecord(true)["ID"].Value = 1;
-                    sample.MTable.DefaultSource.EndEdit(true);
                     Form dialog = null;
                     using (Timer timer = new Timer { Interval = 100 })
                     {
@@ -357,12 +364,8 @@ namespace MDA.Tests.MyApp
         {
             InTheWorkbench(() =>
             {
-                using (MDEntityClient sample = MDEntityClient.Build("Sample1"))
+                using (MDEntityClient sample = SampleWithATakenID())
                 {
-                    sample.Open(new TWhereInfo("ID", TWhereOperator.Equal, -1));
-                    sample.MTable.DefaultSource.AddNew(true);
-                    sample.MTable.CurrentRecord(true)["ID"].Value = 1;
-                    sample.MTable.DefaultSource.EndEdit(true);
                     using (Timer timer = new Timer { Interval = 100 })
                     {
                         timer.Tick += (s, e) =>

@@ -31,6 +31,16 @@ namespace MDA.Tests.PlugIn
             return table.DefaultSource.Row;
         }
 
+        /// <summary>An assignor of the line's Amount as Qty * Price, run when one of the fields given changes; the test plugs it in.</summary>
+        ClientAssignor2_ForField AmountAssignor(params string[] triggerFields)
+        {
+            ClientAssignor2_ForField assignor = new ClientAssignor2_ForField(line.GetField("Amount"));
+            assignor.Expr = new EventExpr<object, IRecContext>((s, e) => e["Qty"].AsDecimal * e["Price"].AsDecimal, "Qty,Price");
+            assignor.TrigPoint = ClientTableHookerPoint.FieldChanged;
+            assignor.TriggerFields = triggerFields;
+            return assignor;
+        }
+
         [Fact]
         public void EditCheckerRefusesToEditOrDeleteALockedRecord()
         {
@@ -161,11 +171,7 @@ namespace MDA.Tests.PlugIn
         public void AssignorComputesAFieldFromTheFieldsItNames()
         {
             MDField amount = line.GetField("Amount");
-            ClientAssignor2_ForField assignor = new ClientAssignor2_ForField(amount);
-            assignor.Expr = new EventExpr<object, IRecContext>((s, e) => e["Qty"].AsDecimal * e["Price"].AsDecimal, "Qty,Price");
-            assignor.TrigPoint = ClientTableHookerPoint.FieldChanged;
-            assignor.TriggerFields = new[] { "Qty", "Price" };
-            amount.AddPlugin(1, assignor, PluginSocketReplaceCode.Inherited);
+            amount.AddPlugin(1, AmountAssignor("Qty", "Price"), PluginSocketReplaceCode.Inherited);
             amount.ActivatePlugins();
             NewRow(order, "No", "A1");
 
@@ -179,11 +185,7 @@ namespace MDA.Tests.PlugIn
         public void AssignorLeavesADetailUnchangedWhenItsValueComesOutTheSame()
         {
             MDField amount = line.GetField("Amount");
-            ClientAssignor2_ForField assignor = new ClientAssignor2_ForField(amount);
-            assignor.Expr = new EventExpr<object, IRecContext>((s, e) => e["Qty"].AsDecimal * e["Price"].AsDecimal, "Qty,Price");
-            assignor.TrigPoint = ClientTableHookerPoint.FieldChanged;
-            assignor.TriggerFields = new[] { "Qty", "Price", "No" };
-            amount.AddPlugin(1, assignor, PluginSocketReplaceCode.Inherited);
+            amount.AddPlugin(1, AmountAssignor("Qty", "Price", "No"), PluginSocketReplaceCode.Inherited);
             amount.ActivatePlugins();
             NewRow(order, "No", "A1");
             DataRow row = NewRow(line, "Qty", 3m, "Price", 2.5m);
@@ -218,10 +220,7 @@ namespace MDA.Tests.PlugIn
         public void AssignorOfTheResponseKindComputesItsFieldOnAnotherThread()
         {
             MDField amount = line.GetField("Amount");
-            ClientAssignor2_ForField assignor = new ClientAssignor2_ForField(amount);
-            assignor.Expr = new EventExpr<object, IRecContext>((s, e) => e["Qty"].AsDecimal * e["Price"].AsDecimal, "Qty,Price");
-            assignor.TrigPoint = ClientTableHookerPoint.FieldChanged;
-            assignor.TriggerFields = new[] { "Qty", "Price" };
+            ClientAssignor2_ForField assignor = AmountAssignor("Qty", "Price");
             assignor.AJAXType = AJAXTypeCode.Response;
             amount.AddPlugin(1, assignor, PluginSocketReplaceCode.Inherited);
             amount.ActivatePlugins();

@@ -248,6 +248,24 @@ namespace MDA.Tests.Tools
             Assert.Equal(command, FormDefine.GetByID(49).SelfCommands["FormDefine"].Command_Title);
         }
 
+        /// <summary>Runs the step while a timer waits for the pop-up that the step opens, does what the user does in it, then clicks its OK.</summary>
+        private static void AnsweringPopup(string popupName, Action<IBaseMDForm> userAction, Action step)
+        {
+            using (Timer timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    IBaseMDForm popup = Application.OpenForms.OfType<IBaseMDForm>().LastOrDefault(f => f.Define != null && f.Define.Form_Name == popupName);
+                    if (popup == null || !popup.AsForm.Visible) return;
+                    timer.Stop();
+                    userAction(popup);
+                    ((MDBarManager)popup.BarManager).Items["BtnOKMenu"].PerformClick();
+                };
+                timer.Start();
+                step();
+            }
+        }
+
         /// <summary>Shows a pop-up modally, does what the user does in it, then clicks its OK (Cancel if OK leaves it open).</summary>
         private static bool ShownModallyClosesWithOK(IBaseMDForm popup, Action userAction)
         {
@@ -292,7 +310,6 @@ namespace MDA.Tests.Tools
             WindowsFormsSynchronizationContext.AutoInstall = false;
             using (TConnection db = ConnectionService.GetConnection(1))
             using (Form main = MDA.Startup.Program.CreateWorkbench(Client).MainForm)
-            using (Timer timer = new Timer { Interval = 100 })
             {
                 main.Show();
                 FormService.Show("mdForm.Edit");
@@ -306,16 +323,8 @@ namespace MDA.Tests.Tools
                 copy["CommandType_ID"] = 2900022;
                 commands.EndEdit();
                 Assert.True(form.Entity.ApplyUpdate(true));
-                timer.Tick += (s, e) =>
-                {
-                    IBaseMDForm helps = Application.OpenForms.OfType<IBaseMDForm>().LastOrDefault(f => f.Define != null && f.Define.Form_Name == "mdCommand_Helps");
-                    if (helps == null || !helps.AsForm.Visible) return;
-                    timer.Stop();
-                    helps.Entity.MTable.Select("Command_Name = 'RecordCopy'")[0]["isSelect"] = false;
-                    ((MDBarManager)helps.BarManager).Items["BtnOKMenu"].PerformClick();
-                };
-                timer.Start();
-                form.Entity.ExecuteFunction("Command_Inheriting_Set", new FunctionClientContext());
+                AnsweringPopup("mdCommand_Helps", helps => helps.Entity.MTable.Select("Command_Name = 'RecordCopy'")[0]["isSelect"] = false,
+                    () => form.Entity.ExecuteFunction("Command_Inheriting_Set", new FunctionClientContext()));
                 Assert.True(form.Entity.ApplyUpdate(true));
                 Assert.Equal(0, TConvert.ToInt(DBHelper.ExecuteScalar(db, "select count(*) from mdCommand where Form_ID = {0} and Command_Name = {1}", 9906137, "RecordCopy")));
             }
@@ -326,7 +335,6 @@ namespace MDA.Tests.Tools
         {
             WindowsFormsSynchronizationContext.AutoInstall = false;
             using (Form main = MDA.Startup.Program.CreateWorkbench(Client).MainForm)
-            using (Timer timer = new Timer { Interval = 100 })
             {
                 main.Show();
                 FormService.Show("mdForm.Edit");
@@ -338,16 +346,8 @@ namespace MDA.Tests.Tools
                 button["CommandType_ID"] = 9905061;
                 button["Parent_ID"] = 0;
                 commands.DefaultSource.EndEdit();
-                timer.Tick += (s, e) =>
-                {
-                    IBaseMDForm helps = Application.OpenForms.OfType<IBaseMDForm>().LastOrDefault(f => f.Define != null && f.Define.Form_Name == "mdFunction_Helps");
-                    if (helps == null || !helps.AsForm.Visible) return;
-                    timer.Stop();
-                    helps.Entity.MTable.Select("Function_Name = 'Use'")[0]["isSelect"] = true;
-                    ((MDBarManager)helps.BarManager).Items["BtnOKMenu"].PerformClick();
-                };
-                timer.Start();
-                form.Entity.ExecuteFunction("Command_ItemSet", new FunctionClientContext());
+                AnsweringPopup("mdFunction_Helps", helps => helps.Entity.MTable.Select("Function_Name = 'Use'")[0]["isSelect"] = true,
+                    () => form.Entity.ExecuteFunction("Command_ItemSet", new FunctionClientContext()));
                 Assert.Equal(0, TConvert.ToInt(Assert.Single(commands.Select("Function_ID = 9907149"))["Parent_ID"]));
                 form.Entity.CancelUpdate();
             }
@@ -427,7 +427,6 @@ namespace MDA.Tests.Tools
             WindowsFormsSynchronizationContext.AutoInstall = false;
             using (TConnection db = ConnectionService.GetConnection(1))
             using (Form main = MDA.Startup.Program.CreateWorkbench(Client).MainForm)
-            using (Timer timer = new Timer { Interval = 100 })
             {
                 main.Show();
                 FormService.Show("mdPermission.Edit");
@@ -437,11 +436,9 @@ namespace MDA.Tests.Tools
                     9930030, AppEnv.Current.App_ID, "Saving");
                 DBHelper.ExecuteNonQuery(db, "update mdEntity set Path_ID = {0} where Entity_ID = {1}", 9930030, 329331);
                 IBaseMDForm paths = null;
-                timer.Tick += (s, e) =>
+                AnsweringPopup("mdPath_TreeHelps", popup =>
                 {
-                    paths = Application.OpenForms.OfType<IBaseMDForm>().LastOrDefault(f => f.Define != null && f.Define.Form_Name == "mdPath_TreeHelps");
-                    if (paths == null || !paths.AsForm.Visible) return;
-                    timer.Stop();
+                    paths = popup;
                     // the path ticked in the tree's tick column, then OK at once (its cell still open)
                     MDTreeList tree = (MDTreeList)paths.EditWrappers["PathTree", true].EditItem;
                     tree.FocusedNode = tree.FindNodeByKeyID(9930030);
@@ -449,10 +446,7 @@ namespace MDA.Tests.Tools
                     tree.ShowEditor();
                     tree.ActiveEditor.IsModified = true;
                     tree.ActiveEditor.EditValue = true;
-                    ((MDBarManager)paths.BarManager).Items["BtnOKMenu"].PerformClick();
-                };
-                timer.Start();
-                form.Entity.ExecuteFunction("PermissionImportByFunction", new FunctionClientContext());
+                }, () => form.Entity.ExecuteFunction("PermissionImportByFunction", new FunctionClientContext()));
                 DBHelper.ExecuteNonQuery(db, "update mdEntity set Path_ID = {0} where Entity_ID = {1}", 9910003, 329331);
                 DBHelper.ExecuteNonQuery(db, "delete from mdPath where Path_ID = {0}", 9930030);
                 paths.AsForm.Dispose();
