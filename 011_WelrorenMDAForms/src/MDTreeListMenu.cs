@@ -50,11 +50,6 @@ namespace Welroren.MDA.Forms
             }
             finally
             {
-                System.Windows.Forms.Form owner = this.TreeList.FindForm();
-                if (owner != null)
-                {
-                    owner.RemoveOwnedForm(designer);
-                }
                 designer.Dispose();
                 designer = null;
             }

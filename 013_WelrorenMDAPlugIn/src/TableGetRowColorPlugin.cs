@@ -136,9 +136,5 @@ namespace Welroren.MDA.PlugIn {
             if (TargetBackColor is Color) e.BackColor = (Color)TargetBackColor;
 			e.Applied = true;
 		}
-		
-        public override void Dispose() {
-            base.Dispose();
-        }
     }
 }
