@@ -365,11 +365,13 @@ namespace Welroren.MDA.Forms
 
             //活动格子在itabcontrol底部位置
             int activeBottomY = (int)HEADHEIGHT;
+            // One pen draws the underline and the border around the content area.
+            Pen borderPen = new Pen(ClientRectangleBordColor, ClientRectangleBordWidth);
             // With no visible or no drawn tabs, a single line spans the full width at the strip's
             // bottom edge.
             if (heads.VisibleCount == 0 || heads.DrawnCount == 0)
             {
-                using (Pen borderPen = new Pen(ClientRectangleBordColor, ClientRectangleBordWidth)) e.Graphics.DrawLine(borderPen, new Point(0, HEADHEIGHT), new Point(workRectangle.Width, HEADHEIGHT));
+                e.Graphics.DrawLine(borderPen, new Point(0, HEADHEIGHT), new Point(workRectangle.Width, HEADHEIGHT));
             }
             else
             {
@@ -378,8 +380,8 @@ namespace Welroren.MDA.Forms
                     activeBottomY = (int)ActiveHead.HeadRectangle.Bottom;
                     // The underline is drawn to the left and right of the active tab, leaving a
                     // gap under it so the active tab appears open towards the content area.
-                    using (Pen borderPen = new Pen(ClientRectangleBordColor, ClientRectangleBordWidth)) e.Graphics.DrawLine(borderPen, 0f, activeBottomY, ActiveHead.HeadRectangle.Left, activeBottomY);
-                    using (Pen borderPen = new Pen(ClientRectangleBordColor, ClientRectangleBordWidth)) e.Graphics.DrawLine(borderPen, ActiveHead.HeadRectangle.Right, activeBottomY, workRectangle.Width, activeBottomY);
+                    e.Graphics.DrawLine(borderPen, 0f, activeBottomY, ActiveHead.HeadRectangle.Left, activeBottomY);
+                    e.Graphics.DrawLine(borderPen, ActiveHead.HeadRectangle.Right, activeBottomY, workRectangle.Width, activeBottomY);
                 }
             }
 
@@ -388,7 +390,8 @@ namespace Welroren.MDA.Forms
                 new Point(0,workRectangle.Height),new Point(workRectangle.Width ,workRectangle.Height), new Point(workRectangle.Width, HEADHEIGHT)};
             // The points trace the left, bottom and right sides from the strip's bottom edge; the
             // top edge of the content area comes from the underline drawn above.
-            using (Pen borderPen = new Pen(ClientRectangleBordColor, ClientRectangleBordWidth)) e.Graphics.DrawLines(borderPen, points);
+            e.Graphics.DrawLines(borderPen, points);
+            borderPen.Dispose();
         }
 
         /// <summary>
