@@ -231,19 +231,8 @@ select @@Rowcount
                 DeleteCount++;
             }
 
-            string sqlUpdate = string.Format(
-                @"
--- procedure {0}__Delta2Repository_Update
-declare @FromRevision int, @ToRevision int
-select @FromRevision ={{0}}, @ToRevision ={{1}}
-
-update a
- set a.ToRevision = @FromRevision-1
- from {0} a 
-where @FromRevision between a.FromRevision and a.ToRevision 
-and a.{1} = {{2}}
-select @@Rowcount
- ", define.RepositoryTable_Name, define.KeyFieldNames);
+            // An updated record's current revision is ended as a deleted one is, without the delete mark.
+            string sqlUpdate = sql.Replace(", a.IsDeleteRevision =1", "");
 
             foreach (DataRow row in table.UpdateTable.Rows)
             {
