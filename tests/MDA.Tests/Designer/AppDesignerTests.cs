@@ -28,8 +28,7 @@ namespace MDA.Tests.Designer
                 using (Timer timer = new Timer { Interval = 100 })
                 {
                     main.Show();
-                    FormService.Show("mdApp.List");
-                    IBaseMDForm list = Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == "mdApp.List");
+                    IBaseMDForm list = MenuForms.Show("mdApp.List");
                     int rows = list.Entity.MTable.Rows.Count;
                     object app = null;
                     // the box opens with a row under a new App_ID; its OK adds the app typed in

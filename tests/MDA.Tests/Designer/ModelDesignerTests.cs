@@ -188,8 +188,7 @@ namespace MDA.Tests.Designer
         {
             InWorkbench(() =>
             {
-                FormService.Show(form);
-                IBaseMDForm list = System.Windows.Forms.Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == form);
+                IBaseMDForm list = MenuForms.Show(form);
                 // an empty list: no row of the form's main table (so none of its details either)
                 list.Entity.Open(new TWhereInfo(list.Entity.MTable.TDefine.IDField.Field_Name, TWhereOperator.Equal, -1));
                 int forms = System.Windows.Forms.Application.OpenForms.Count;
@@ -210,8 +209,7 @@ namespace MDA.Tests.Designer
         {
             InWorkbench(() =>
             {
-                FormService.Show("mdTable.List");
-                IBaseMDForm list = System.Windows.Forms.Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == "mdTable.List");
+                IBaseMDForm list = MenuForms.Show("mdTable.List");
                 Exception refused = null;
                 using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 })
                 {

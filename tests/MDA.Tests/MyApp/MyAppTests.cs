@@ -94,12 +94,6 @@ namespace MDA.Tests.MyApp
             }
         }
 
-        private static IBaseMDForm Show(string name)
-        {
-            FormService.Show(name);
-            return Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == name);
-        }
-
         /// <summary>Sample1 opened empty, with a new row of ID 1, an ID that its table already holds: its save fails.</summary>
         private static MDEntityClient SampleWithATakenID()
         {
@@ -135,7 +129,7 @@ namespace MDA.Tests.MyApp
         {
             InTheWorkbench(() =>
             {
-                IBaseMDForm bills = Show("OrderBills_Edit");
+                IBaseMDForm bills = MenuForms.Show("OrderBills_Edit");
                 Answering(query =>
                 {
                     ((DataTable)((IBaseMDForm)query).Entity.DTable).Select("Field_Name = 'BillNo'").Single()["QueryValue"] = "B0001";
@@ -151,7 +145,7 @@ namespace MDA.Tests.MyApp
         {
             InTheWorkbench(() =>
             {
-                IEditWrapper grid = Show("Sample1").EditWrappers["C__2DC7A1", true];
+                IEditWrapper grid = MenuForms.Show("Sample1").EditWrappers["C__2DC7A1", true];
                 Assert.NotNull(grid.AsType(typeof(global::MyApp.SetGridFocusedCellBackColorPlugin), false));
                 Assert.NotNull(grid.AsType(typeof(Welroren.MDA.PlugIn.RowBackColorPlugin), false));
             });
@@ -170,7 +164,7 @@ namespace MDA.Tests.MyApp
         /// <summary>Shows the menu of a column header of Sample1's grid, as a right click on it does.</summary>
         private static GridMenuEventArgs ShowColumnMenu(out MDGridView view)
         {
-            view = (MDGridView)((MDGridControl)Show("Sample1").EditWrappers["C__2DC7A1", true].EditItem).MainView;
+            view = (MDGridView)((MDGridControl)MenuForms.Show("Sample1").EditWrappers["C__2DC7A1", true].EditItem).MainView;
             GridMenuEventArgs header = new GridMenuEventArgs(GridMenuType.Column, new DevExpress.XtraGrid.Menu.GridViewColumnMenu(view), view.CalcHitInfo(40, 5), new System.Drawing.Point(40, 5));
             view.ShowMDGridMenu(header);
             return header;
@@ -181,7 +175,7 @@ namespace MDA.Tests.MyApp
         {
             InTheWorkbench(() =>
             {
-                MDGridControl grid = (MDGridControl)Show("Sample1").EditWrappers["C__2DC7A1", true].EditItem;
+                MDGridControl grid = (MDGridControl)MenuForms.Show("Sample1").EditWrappers["C__2DC7A1", true].EditItem;
                 grid.Focus();
                 MDGridView view = (MDGridView)grid.MainView;
                 Form dialog = null;
@@ -251,7 +245,7 @@ namespace MDA.Tests.MyApp
             InTheWorkbench(() =>
             {
                 string no = "M-" + Guid.NewGuid().ToString("N").Substring(0, 8);
-                IBaseMDForm bills = Show("OrderBills_Edit");
+                IBaseMDForm bills = MenuForms.Show("OrderBills_Edit");
                 bills.Entity.MTable.DefaultSource.AddNew(true);
                 bills.Entity.MTable.CurrentRecord(true)["BillNo"].Value = no;
                 bills.Entity.MTable.DefaultSource.EndEdit(true);
@@ -281,7 +275,7 @@ namespace MDA.Tests.MyApp
         {
             InTheWorkbench(() =>
             {
-                IBaseMDForm bills = Show("OrderBills_Edit");
+                IBaseMDForm bills = MenuForms.Show("OrderBills_Edit");
                 bills.Entity.MTable.DefaultSource.AddNew(true);
                 bills.Entity.MTable.CurrentRecord(true)["BillNo"].Value = "M-" + Guid.NewGuid().ToString("N").Substring(0, 8);
                 bills.Entity.MTable.DefaultSource.EndEdit(true);
@@ -301,7 +295,7 @@ namespace MDA.Tests.MyApp
         {
             InTheWorkbench(() =>
             {
-                IBaseMDForm products = Show("Products_Edit");
+                IBaseMDForm products = MenuForms.Show("Products_Edit");
                 TBindSource items = products.Entity.GetTable("Products_Edit").DefaultSource;
                 var view = ((MDGridControl)products.EditWrappers["ProductsGrid", true].EditItem).MainView;
                 view.FocusedRowHandle = view.RowCount - 1;
@@ -324,7 +318,7 @@ namespace MDA.Tests.MyApp
             InTheWorkbench(() =>
             {
                 string no = "G-" + Guid.NewGuid().ToString("N").Substring(0, 8);
-                IBaseMDForm bills = Show("OrderBills_Edit");
+                IBaseMDForm bills = MenuForms.Show("OrderBills_Edit");
                 var view = ((MDGridControl)bills.EditWrappers["BillsGrid", true].EditItem).MainView;
                 var bar = (MDBarManager)bills.BarManager;
                 bar.Items["RecordInsert"].PerformClick(); // Add on the bar, the bill no typed into its cell, then Save on the bar
@@ -404,7 +398,7 @@ namespace MDA.Tests.MyApp
         {
             InTheWorkbench(() =>
             {
-                IBaseMDForm sample = Show("Sample1");
+                IBaseMDForm sample = MenuForms.Show("Sample1");
                 bool asked = false;
                 using (Timer timer = new Timer { Interval = 100 })
                 {
@@ -430,7 +424,7 @@ namespace MDA.Tests.MyApp
         {
             InTheWorkbench(() =>
             {
-                IBaseMDForm products = Show("Products_Edit");
+                IBaseMDForm products = MenuForms.Show("Products_Edit");
                 MDTable items = products.Entity.GetTable("Products_Edit");
                 Answering(seek => ((MDEnumSeekForm)seek).SetSelect(3), () => items.GetField("Unit").Seek(products.AsForm, items.DefaultSource));
                 Assert.Equal(3, TConvert.ToInt(items.DefaultSource.Row["Unit"]));
@@ -509,7 +503,7 @@ namespace MDA.Tests.MyApp
             int rows = 0;
             InTheWorkbench(() =>
             {
-                MDGridControl grid = (MDGridControl)Show("OrderBills_Edit").EditWrappers["BillsGrid", true].EditItem;
+                MDGridControl grid = (MDGridControl)MenuForms.Show("OrderBills_Edit").EditWrappers["BillsGrid", true].EditItem;
                 shown = grid.MainView.VisibleColumns.Select(c => c.Caption).ToArray();
                 rows = grid.MainView.RowCount;
                 Answering(save => // the file's name typed into the save box, then its Save
@@ -563,7 +557,7 @@ namespace MDA.Tests.MyApp
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xls");
             InTheWorkbench(() =>
             {
-                IBaseMDForm bills = Show("OrderBills_Edit");
+                IBaseMDForm bills = MenuForms.Show("OrderBills_Edit");
                 Answering(box =>
                 {
                     IBaseMDForm exporter = (IBaseMDForm)box;
@@ -619,7 +613,7 @@ namespace MDA.Tests.MyApp
         {
             InTheWorkbench(() =>
             {
-                IBaseMDForm form = Show("Sample1");
+                IBaseMDForm form = MenuForms.Show("Sample1");
                 MDEntityClient entity = form.Entity;
                 int editors = form.EditWrappers.Count;
                 // as the finalizer calls it (those objects may be finalized before it, on another thread)

@@ -35,8 +35,7 @@ namespace MDA.Tests.Support
                     foreach (string name in new[] { "mymda_User_Edit", "mymda_UserPassWord", "mymda_User_Self", "mymda_Session_Manager",
                         "mymda_Session_His", "mymda_Section_Edit", "mymda_Section_Add", "mymda_UserRole_Assign", "mymda_UserRole_Change", "mdReportFmt_Prefer", "Option_CompanyInfo", "Option_SystemInfo" })
                     {
-                        FormService.Show(name);
-                        IBaseMDForm form = Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == name);
+                        IBaseMDForm form = MenuForms.Show(name);
                         Assert.True(form.AsForm.Visible, name);
                     }
                     IBaseMDForm users = Application.OpenForms.OfType<IBaseMDForm>().Single(f => f.Define.Form_Name == "mymda_User_Edit");
@@ -48,8 +47,7 @@ namespace MDA.Tests.Support
                     IBaseMDForm views = Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == "mdFormView_Edit");
                     Assert.NotNull(views.EditWrappers["C__16735", true].AsType(typeof(Welroren.MDA.PlugIn.SimpleCheckedPlugin), false));
                     // the report box fills the workbench's window area, its buttons in sight
-                    FormService.Show("mdReportFmt_Box");
-                    Form box = Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == "mdReportFmt_Box").AsForm;
+                    Form box = MenuForms.Show("mdReportFmt_Box").AsForm;
                     Assert.True(main.Controls.OfType<MdiClient>().Single().ClientRectangle.Contains(box.Bounds), box.Bounds.ToString());
                     foreach (string name in new[] { "btnDesignNew", "btnDesign", "btnAssign" })
                     {
@@ -95,8 +93,7 @@ namespace MDA.Tests.Support
         {
             InWorkbench(() =>
             {
-                FormService.Show("mymda_RolePermission_Edit");
-                IBaseMDForm form = Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == "mymda_RolePermission_Edit");
+                IBaseMDForm form = MenuForms.Show("mymda_RolePermission_Edit");
                 MDTable roles = form.Entity.GetTable("RoleList");
                 Assert.DoesNotContain(form.Entity.GetTable("PermissionList").Rows.Cast<System.Data.DataRow>(), r => r.IsNull("IsAssign")); // the first role's ticks
                 roles.DefaultSource.Position = roles.DefaultSource.LocateKey(2902001);
@@ -127,8 +124,7 @@ namespace MDA.Tests.Support
         {
             InWorkbench(() =>
             {
-                FormService.Show("mymda_UserRole_Assign");
-                IBaseMDForm form = Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == "mymda_UserRole_Assign");
+                IBaseMDForm form = MenuForms.Show("mymda_UserRole_Assign");
                 IEditWrapper roles = form.EditWrappers["RoleListEx", true];
                 string field = ((Welroren.MDA.PlugIn.SimpleCheckedPlugin)roles.AsType(typeof(Welroren.MDA.PlugIn.SimpleCheckedPlugin), false)).FieldName;
                 var view = ((MDGridControl)roles.EditItem).MainView;
@@ -147,8 +143,7 @@ namespace MDA.Tests.Support
         {
             InWorkbench(() =>
             {
-                FormService.Show("mdReportFmt_Prefer");
-                IBaseMDForm form = Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == "mdReportFmt_Prefer");
+                IBaseMDForm form = MenuForms.Show("mdReportFmt_Prefer");
                 MDTable formats = form.Entity.MTable;
                 form.Entity.Open(new TWhereInfo("Form_ID", TWhereOperator.Equal, 16283), true);
                 int format = TConvert.ToInt(formats.Select("IsPrefer = false")[0]["ReportFmt_ID"]);
@@ -168,8 +163,7 @@ namespace MDA.Tests.Support
         {
             InWorkbench(() =>
             {
-                FormService.Show("mymdaRoleReportAssign");
-                IBaseMDForm form = Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == "mymdaRoleReportAssign");
+                IBaseMDForm form = MenuForms.Show("mymdaRoleReportAssign");
                 form.Entity.Props.Add("ReportFmtID", ParamDirection.Input, 2902802); // as the report box's Assign to roles
                 form.Entity.Open();
                 var view = ((MDGridControl)form.EditWrappers["GridRoles", true].EditItem).MainView;
@@ -225,7 +219,7 @@ namespace MDA.Tests.Support
             InWorkbench(() =>
             {
                 TOption.Current["Option_CompanyInfo", "CompanyName"].Value = name + " old"; // a company stored
-                IBaseMDForm form = ShowCompanyInfo();
+                IBaseMDForm form = MenuForms.Show("Option_CompanyInfo");
                 MDTextBox box = (MDTextBox)form.EditWrappers["CompanyName", true].EditItem;
                 box.Text = "";
                 Assert.False(form.AsForm.ValidateChildren()); // the box keeps the focus, its error shown
@@ -250,7 +244,7 @@ namespace MDA.Tests.Support
             InWorkbench(() =>
             {
                 TOption.Current["Option_CompanyInfo", "CompanyName"].Value = null; // no company stored yet
-                IBaseMDForm form = ShowCompanyInfo();
+                IBaseMDForm form = MenuForms.Show("Option_CompanyInfo");
                 MDTextBox box = (MDTextBox)form.EditWrappers["Address", true].EditItem;
                 box.Text = "Address " + System.DateTime.Now.Ticks;
                 Assert.True(form.AsForm.ValidateChildren()); // the focus leaves the box
@@ -258,17 +252,10 @@ namespace MDA.Tests.Support
             });
         }
 
-        /// <summary>Opens the company information form as its menu does.</summary>
-        private static IBaseMDForm ShowCompanyInfo()
-        {
-            FormService.Show("Option_CompanyInfo");
-            return Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == "Option_CompanyInfo");
-        }
-
         /// <summary>Saves a company name in the company information form, then empties it: the box refuses it.</summary>
         private static void RefuseAnEmptyCompanyName()
         {
-            IBaseMDForm form = ShowCompanyInfo();
+            IBaseMDForm form = MenuForms.Show("Option_CompanyInfo");
             MDTextBox box = (MDTextBox)form.EditWrappers["CompanyName", true].EditItem;
             box.Text = "Company " + System.DateTime.Now.Ticks;
             Assert.True(form.AsForm.ValidateChildren() && form.Entity.ApplyUpdate(true));
@@ -335,20 +322,13 @@ namespace MDA.Tests.Support
         {
             InWorkbench(() =>
             {
-                FormService.Show("Option_SystemInfo");
-                IBaseMDForm form = Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == "Option_SystemInfo");
+                IBaseMDForm form = MenuForms.Show("Option_SystemInfo");
                 MDTextBox box = (MDTextBox)form.EditWrappers["SYS_DateType", true].EditItem;
                 Assert.Equal("Gregorian", box.Text);
                 box.Text = "Republic of China years";
                 box.DataBindings[0].WriteValue();
                 Assert.Equal(2, TConvert.ToInt(form.Entity.MTable.Fields["SYS_DateType"].Value));
             });
-        }
-
-        private static IBaseMDForm ShowSample1()
-        {
-            FormService.Show("Sample1");
-            return Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == "Sample1");
         }
 
         private static DevExpress.XtraGrid.Columns.GridColumn NameColumn(IBaseMDForm form)
@@ -362,7 +342,7 @@ namespace MDA.Tests.Support
         {
             InWorkbench(() =>
             {
-                IBaseMDForm form = ShowSample1();
+                IBaseMDForm form = MenuForms.Show("Sample1");
                 using (Timer timer = new Timer { Interval = 100 })
                 {
                     timer.Tick += (s, e) => // the new view is saved in its box, which is then closed
@@ -405,7 +385,7 @@ namespace MDA.Tests.Support
                         box.AsForm.DialogResult = DialogResult.Cancel;
                     };
                     timer.Start();
-                    IBaseMDForm form = ShowSample1();
+                    IBaseMDForm form = MenuForms.Show("Sample1");
                     NameColumn(form).Width = 222;
                     FormviewService.SaveAs(form);
                     timer.Stop();

@@ -158,8 +158,7 @@ namespace MDA.Tests.Tools
             using (Form main = MDA.Startup.Program.CreateWorkbench(Client).MainForm)
             {
                 main.Show();
-                FormService.Show("mdUser.Edit");
-                IBaseMDForm form = Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == "mdUser.Edit");
+                IBaseMDForm form = MenuForms.Show("mdUser.Edit");
                 var view = (DevExpress.XtraGrid.Views.Grid.GridView)((MDGridControl)form.EditWrappers["RespGrid", true].EditItem).MainView;
                 // Add, then the title typed into the new row's cell and Save, without leaving the cell
                 form.Entity.GetTable("mdResp").DefaultSource.AddNew(true);
@@ -312,8 +311,7 @@ namespace MDA.Tests.Tools
             using (Form main = MDA.Startup.Program.CreateWorkbench(Client).MainForm)
             {
                 main.Show();
-                FormService.Show("mdForm.Edit");
-                IBaseMDForm form = Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == "mdForm.Edit");
+                IBaseMDForm form = MenuForms.Show("mdForm.Edit");
                 // a form over ChildFormBase, with its own Copy saved
                 form.Entity.Open(new TWhereInfo("Form_ID", TWhereOperator.Equal, 9906137));
                 TBindSource commands = form.Entity.GetTable("Command").DefaultSource;
@@ -337,8 +335,7 @@ namespace MDA.Tests.Tools
             using (Form main = MDA.Startup.Program.CreateWorkbench(Client).MainForm)
             {
                 main.Show();
-                FormService.Show("mdForm.Edit");
-                IBaseMDForm form = Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == "mdForm.Edit");
+                IBaseMDForm form = MenuForms.Show("mdForm.Edit");
                 form.Entity.Open(new TWhereInfo("Form_ID", TWhereOperator.Equal, 9906137));
                 MDTable commands = form.Entity.GetTable("Command");
                 DataRow button = ((DataRowView)commands.DefaultSource.AddNew(true)).Row;
@@ -429,8 +426,7 @@ namespace MDA.Tests.Tools
             using (Form main = MDA.Startup.Program.CreateWorkbench(Client).MainForm)
             {
                 main.Show();
-                FormService.Show("mdPermission.Edit");
-                IBaseMDForm form = Application.OpenForms.OfType<IBaseMDForm>().Last(f => f.Define != null && f.Define.Form_Name == "mdPermission.Edit");
+                IBaseMDForm form = MenuForms.Show("mdPermission.Edit");
                 // a root path of this app (the tree shows its roots first) holding the saved records' entity (Use, Save the record, Initialise)
                 DBHelper.ExecuteNonQuery(db, "insert into mdPath (Path_ID, Parent_ID, TopParent_ID, App_ID, Path_Name, Path_Title) values ({0}, 0, {0}, {1}, {2}, {2})",
                     9930030, AppEnv.Current.App_ID, "Saving");
