@@ -19,7 +19,7 @@ insert into OrderBills (ID, BillNo, Amount) values (1, 'B0001', 19.00);
 insert into OrderDetails (ID, OrderBillID, ProductID, Price, Quatity, SubTotal) values (1, 1, 1, 3.50, 2, 7.00), (2, 1, 3, 12.00, 1, 12.00);
 insert into Sample1 (ID, Name) values (1, 'Sample one'), (2, 'Sample two');
 GO
--- round6 q13d: the order of the order details
+-- The order of the order details
 alter table OrderDetails add Seq_No int;
 GO
 update OrderDetails set Seq_No = ID;

@@ -253,7 +253,7 @@ insert into mdForm (Form_ID, Form_Name, Form_Title, Entity_ID, App_ID, Path_ID, 
 insert into mdUser (User_ID, User_No, User_Name, Password, IsActive) values (1, 'admin', 'Administrator', 'admin', 1);
 -- new ids start above the ids that the seed and the socket registrations use
 insert into mymda_ID (Section_ID, NextID) values (1, 3000000), (2, 3000000), (3, 3000000), (9, 3000000), (10, 3000000);
--- MyApp (app 10, folders 019+020, issue 13): the model of the sample application. The tables and entities keep the host ids
+-- MyApp (app 10, folders 019+020): the model of the sample application. The tables and entities keep the host ids
 -- and timestamps that MyApp's SocketProvider registers; the other rows take ids 10900001-10900999.
 -- its server library, built on the server from the model (SocketProvider of the hosts of app 10)
 insert into mdAssembly (Assembly_ID, Assembly_Name, Assembly_Title, App_ID, DllType_Code, IsDynamic, Location_Code, NameSpace, UsingNameSpaces) values
@@ -320,7 +320,7 @@ insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID,
   (10000271, 7, 'OrderBills_Edit', 0, 0, 10, 46127), (10000273, 7, 'OrderDetails_Edit', 0, 0, 10, 90017),
   (10000144, 7, 'ProductGroups_Edit', 0, 0, 10, 86002), (10000062, 7, 'Products_Edit', 0, 0, 10, 86012), (3000022, 7, 'Sample1', 0, 0, 10, 46118),
   (10000274, 12, 'OrderBills_Edit', 0, 0, 10, 46044), (10000064, 12, 'Products_Edit', 0, 0, 10, 46042), (3000111, 12, 'Sample1', 0, 0, 10, 46041);
--- The workbench (issue 12): the client's main window and its main menu, rows 2900001-2900999 besides the forms that the code
+-- The workbench: the client's main window and its main menu, rows 2900001-2900999 besides the forms that the code
 -- names (FormDefine: 55 WorkbenchBase, 82 the default workbench, 83 the main menu; their timestamps are the ones that the
 -- socket registrations of Welroren.MDA.Codes name) and the command types it names (CommandTypeDefine: 42 link, 43 link to
 -- the children of a command, 44 tool bar). The workbench's menu bar takes the children of the main menu form's root command.
@@ -421,7 +421,7 @@ insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, Fiel
   (2900073, 2900071, 2, 'Role_ID', 'Role', 0, 17, 4, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Role_ID'),
   (2900074, 2900071, 3, 'FormView_ID', 'Form view', 0, 17, 4, 0, 0, 1, 1, 1, 1, 1, 1, 1, 'FormView_ID'),
   (2900075, 2900071, 4, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 1, 1, 1, 'Timestamp');
--- ==== the client libraries of the apps (issue 11, step 8: folders 003, 004, 019+020; 005 adds its own row) ====
+-- ==== the client libraries of the apps (folders 003, 004, 019+020; 005 adds its own row) ====
 -- Each is a static library (DllType_Code 4 Client) in the client folder (Location_Code 4 ClientPath: PathService.ClientDllPath,
 -- the programs' Bin, which the client-file manifest packs), loaded by name; it holds the SocketProvider (in its NameSpace) of the
 -- app (mdApp.ClientDll_ID) whose host ids its sockets use. Their rows take ids 22 and 32 (apps 2 and 3, beside the server
@@ -470,7 +470,7 @@ insert into mdFunction (Function_ID, Entity_ID, Function_No, Function_Name, Func
 insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID, ServerPluginLoader_ID, App_ID, Timestamp) values
   (281061, 12, 'mdCacheManage_Client', 0, 0, 9, 44390);
 -- ==== end of the client libraries ====
--- ==== metadata forms (issue 13): the base forms of app 2 and MyApp's forms, rows 2910001-2910999 (app 2) besides the ids that the
+-- ==== metadata forms: the base forms of app 2 and MyApp's forms, rows 2910001-2910999 (app 2) besides the ids that the
 -- code and the socket registrations name, and 10900301-10900499 (app 10) ====
 -- form classes and control builders of MDA.Forms; the control types (Grid 14701/29865 and Tree 14702/29866 as Welroren.MDA.Codes
 -- registers them); a form's top control is the layout on its designer (IsNative, by name), the others sit under it
@@ -658,7 +658,7 @@ insert into mdMenu (Menu_ID, Parent_ID, App_ID, Menu_No, Menu_Name, Menu_Title, 
   (10900393, 10900391, 10, 102, 'OrderBills_Edit', 'Order bills', 10000408, 0, 0, 1),
   (10900394, 10900391, 10, 103, 'Products_Edit', 'Products', 10000071, 0, 0, 1);
 -- ==== end of the metadata forms ====
--- ==== MDA.Support (issue 14): the screens of the support app (004, app 3) ====
+-- ==== MDA.Support: the screens of the support app (004, app 3) ====
 -- The entities keep the host ids and timestamps that MDA.Support's SocketProvider registers (Welroren.MDA.Tools' for
 -- mymda_RolePermission_Edit 273189 and the option tables 107300/107549, which are therefore app 9's); the other rows take
 -- ids 2902001-2903999. FuncType 16 (BaseAbstractFunc, socket 16/26124 of Welroren.MDA.Codes) collects a function's record
@@ -998,7 +998,7 @@ insert into mdMenu (Menu_ID, Parent_ID, App_ID, Menu_No, Menu_Name, Menu_Title, 
   (2902995, 2902990, 3, 9005, 'Sessions', 'Sessions', 2902914, 0, 0, 1), (2902996, 2902990, 3, 9006, 'Sections', 'Sections', 2902916, 0, 0, 1),
   (2902997, 2902990, 3, 9007, 'ReportFormats', 'Preferred report format', 164685, 0, 0, 1);
 -- ==== end of MDA.Support ====
--- ==== the designer (issue 15, app 9 MDAStudio, client library Welroren.MDA.Tools): its workbench and main menu, and the model of
+-- ==== the designer (app 9 MDAStudio, client library Welroren.MDA.Tools): its workbench and main menu, and the model of
 -- the md* tables that its forms edit; rows 9901001-9904999 besides the host ids and timestamps that 005's SocketProvider registers ====
 -- A session works in the app that its server runs (CloudAppEnv: -AppID, 10 by default): a server started with -AppID=9 opens the
 -- designer's workbench (9901001, over the default workbench 82) after login. Its menu bar shows the children of the designer's menu
@@ -2460,8 +2460,8 @@ insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID,
 -- a table referred to (a field's lookup) is picked in the tables' seek form; the table keeps the timestamp its socket registers
 update mdTable set SelectForm_ID = 9902023, Timestamp = -Timestamp where Table_ID = 155274;
 update mdTable set Timestamp = -Timestamp where Table_ID = 155274;
--- ==== end of the designer (issue 15) ====
--- ==== the designer, part 2 (issue 16, folder 005): screens, plug-ins, apps and tools; rows 9905001-9909999 besides the ids and
+-- ==== end of the designer ====
+-- ==== the designer, part 2 (folder 005): screens, plug-ins, apps and tools; rows 9905001-9909999 besides the ids and
 -- timestamps that 005's SocketProvider registers for its hosts ====
 -- the action fields of the designer's tables (a button that opens the plugins, partial code or documents of a record)
 insert into mdAtom (Atom_ID, Atom_Name, Atom_Title, FieldType_Code, StoreLen, DecLen, Ancestor_ID, IsActive, App_ID) values
@@ -4201,7 +4201,7 @@ insert into mdObject (MDObj_ID, Container_ID, Obj_Name, Container_Name, Obj_Seq,
   where e.Entity_ID in (select Obj_ID from mdPluginHost where App_ID = 9)
   union all select Table_ID, Table_ID, Table_Name, Table_Name, 0, App_ID, 1 from mdTable where Table_ID in (select Obj_ID from mdPluginHost where App_ID = 9 and MDClass_Code = 7);
 -- ==== end of the designer, part 2 ====
--- ==== reports (issue 17, part 3): the screens that ChildFormBase's report items open, rows 2904001-2904999 ====
+-- ==== reports: the screens that ChildFormBase's report items open, rows 2904001-2904999 ====
 -- Data -> Report manager opens mdReportFmt_Box over mdReportFmt_Edit (the form and its formats; buttons design a new format
 -- or the chosen one); Data -> Report formats opens mdReportFmt_Prefer (164685, seeded with the support screens)
 insert into mdForm (Form_ID, Form_Name, Form_Title, Entity_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, Class_ID, PluginLoader_ID, ContextMenuForm_ID, ContextMenu_ID, Icon_ID, OpenStyle_Code, Timestamp) values
@@ -4214,7 +4214,7 @@ insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name,
   (2904015, 2904001, 2910101, 2, 'btnDesignNew', null, 9905060, 0, 0, 2902406, 0, 0, 1, 0),
   (2904016, 2904001, 2910101, 3, 'btnDesign', null, 9905060, 0, 0, 2902407, 0, 0, 1, 0);
 -- ==== end of reports ====
--- ==== form views (issue 14, part 2): the form that FormviewManager builds to keep, list and load the grid layouts of a form
+-- ==== form views: the form that FormviewManager builds to keep, list and load the grid layouts of a form
 -- (mdFormView_Edit, whose sockets MDA.Support registers: entity 16294, form 91955), rows 2903500-2903999 ====
 alter table mdFormView add FormView_Title nvarchar(200);
 alter table mdFormView add Modified_Time datetime;
@@ -4247,10 +4247,10 @@ insert into mdCommand (Command_ID, Form_ID, Parent_ID, Command_No, Command_Name,
   (2903531, 91955, 2910401, 2, 'FormViewFuncs', 'View', 2900022, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0),
   (2903532, 91955, 2903531, 1, 'LoadFormat', 'Load the view', 9905061, 0, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0);
 -- ==== end of form views ====
--- round5 q13: the query window's conditions name their entity table (mdQueryTable__EntityClient.DoQuery)
+-- The query window's conditions name their entity table (mdQueryTable__EntityClient.DoQuery)
 insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsTitleField, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName) values
   (10901001, 77672, 9, 'ETable_Name', 'ETable Name', 0, 18, 100, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'ETable_Name');
--- round5 q13 (issue 13/14): System > Parameters opens mdOption.Setting (MDMainOptionForm): its tree lists the option pages, menu
+-- System > Parameters opens mdOption.Setting (MDMainOptionForm): its tree lists the option pages, menu
 -- rows under 10901020 whose Form_ID names a page (MDChildOptionForm over the option entities); OK saves each page's entity
 insert into mdClass (Class_ID, Assembly_ID, ClassType_ID, ClassName, ClassTitle) values
   (10901002, 2900001, 1, 'MDMainOptionForm', 'Options'), (10901003, 2900001, 1, 'MDChildOptionForm', 'Option page');
@@ -4277,7 +4277,7 @@ insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name,
   (10901061, 10901033, 0, 1, 'MainLayout', 'Layout', 2910021, 0, 0, 0, 0, 0, 1, 1),
   (10901062, 10901033, 10901061, 1, 'SYS_Title', null, 2910022, 2902722, 2902711, 0, 0, 0, 1, 0),
   (10901063, 10901033, 10901061, 2, 'SYS_DateType', null, 2910022, 2902722, 2902712, 0, 0, 0, 1, 0);
--- round5 sup5 (issue 14): the permissions of the roles (form 273191 of MDA.Support's socket: the roles, and the permissions in a
+-- The permissions of the roles (form 273191 of MDA.Support's socket: the roles, and the permissions in a
 -- tree whose tick column IsAssign carries a tick to the children and the parents) and the option screens (company and system
 -- information), with their entries in the support app's main menu; rows 2905001-2905999
 insert into mdForm (Form_ID, Form_Name, Form_Title, Entity_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, Class_ID, PluginLoader_ID, ContextMenuForm_ID, ContextMenu_ID, Icon_ID, OpenStyle_Code, Timestamp) values
@@ -4305,8 +4305,8 @@ insert into mdMenu (Menu_ID, Parent_ID, App_ID, Menu_No, Menu_Name, Menu_Title, 
   (2905033, 2902990, 3, 9010, 'SystemInfo', 'System information', 2905002, 0, 0, 1);
 -- the support app starts in the default workbench with the main menu form, as MyApp
 update mdApp set WorkbenchForm_ID = 82, MainMenuForm_ID = 9908064 where App_ID = 3;
--- ==== end of round5 sup5 ====
--- round5 des2a: the server caches of the designer (mdCacheManage_Server): its server functions list (CacheTable) and clear the caches
+-- ==== end of the permissions of the roles ====
+-- The server caches of the designer (mdCacheManage_Server): its server functions list (CacheTable) and clear the caches
 -- that the server keeps for all sections, by the partial code of the entity
 insert into mdPlugin (Plugin_ID, Owner_ID, Plugin_Title, MDClass_Code, Seq_No, PluginType_ID, IsDebug, IsDebugParam, IsStaticBuild, Replace_Code, Debugger_ID, IsActive) values
   (9911001, 9907123, 'List the server caches', 13, 1, 9905021, 0, 0, 0, 1, 0, 1),
@@ -4330,7 +4330,7 @@ private bool ClearCaches(FunctionContext e)
 -- the designer's function menu items (command type ButtonItem) show the title of the function they run
 update mdCommand set Command_Title = (select Function_Title from mdFunction f where f.Function_ID = mdCommand.Function_ID)
   where CommandType_ID = 9905061 and Command_Title is null and Function_ID <> 0;
--- round5 out5: the report box's Assign button and the form it opens (a format's roles), so a new format reaches the preferred-format screen
+-- The report box's Assign button and the form it opens (a format's roles), so a new format reaches the preferred-format screen
 insert into mdForm (Form_ID, Form_Name, Form_Title, Entity_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, Class_ID, PluginLoader_ID, ContextMenuForm_ID, ContextMenu_ID, Icon_ID, OpenStyle_Code, Timestamp) values
   (2906001, 'mymdaRoleReportAssign', 'Roles of a report format', 293751, 3, 0, 51, 0, 0, 0, 0, 0, 0, 1, 45870);
 insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID, ServerPluginLoader_ID, App_ID, Timestamp) values
@@ -4340,18 +4340,18 @@ insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name,
   (2906012, 2906001, 2906011, 1, null, null, 2910022, 2902317, 2902036, 0, 0, 0, 1, 0),
   (2906013, 2906001, 2906011, 2, null, null, 2910022, 2902317, 2902034, 0, 0, 0, 1, 0),
   (2906014, 2904001, 2910101, 4, 'btnAssign', null, 9905060, 0, 0, 2902408, 0, 0, 1, 0);
--- round5 out5 (issue 17): a CheckBox control type (builder MDCheckBoxBuilder: MDRepositoryItemCheckEdit, whose cell editor
+-- A CheckBox control type (builder MDCheckBoxBuilder: MDRepositoryItemCheckEdit, whose cell editor
 -- MDBaseCheckBox SimpleCheckedPlugin posts) for the tick columns of the grids that plugin drives
 insert into mdClass (Class_ID, Assembly_ID, ClassType_ID, ClassName, ClassTitle) values (2906015, 2900001, 3, 'MDCheckBoxBuilder', 'Check box');
 insert into mdControlType (ControlType_ID, ControlType_Name, Ancestor_ID, App_ID, BuilderClass_ID, PluginLoader_ID, Icon_ID, IsContainer, CanShowField, CanShowFunction, CanShowTable, Command_ID, CommandForm_ID, DefaultSubControlType_ID) values
   (2906016, 'CheckBox', 0, 2, 2906015, 0, 0, 0, 1, 0, 0, 0, 0, 0);
 update mdControl set ControlType_ID = 2906016 where Control_ID in (2902949, 2902953, 2903522, 2905015, 2906012);
--- round5 des1: the designer's paths (app 9), the roots of the path trees of its lists
+-- The designer's paths (app 9), the roots of the path trees of its lists
 insert into mdPath (Path_ID, Parent_ID, TopParent_ID, App_ID, Path_Name, Path_Title, Short_Name, Full_Name, Tree_No, TreeLevel, Leaf_Flag) values
   (9910001, 0, 9910001, 9, 'Model', 'Model', 'Model', 'Model', '01', 1, 0),
   (9910002, 9910001, 9910001, 9, 'Tables', 'Tables and fields', 'Tables', 'Model.Tables', '0101', 2, 1),
   (9910003, 9910001, 9910001, 9, 'Entities', 'Entities and functions', 'Entities', 'Model.Entities', '0102', 2, 1);
--- round5 des2b: the new-app box's entity is the socket host of its partial code (AddApp) and of the plugin on its Confirm
+-- The new-app box's entity is the socket host of its partial code (AddApp) and of the plugin on its Confirm
 insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID, ServerPluginLoader_ID, App_ID) values (9907088, 12, 'mdApp_AddBox', 0, 0, 9);
 insert into mdObject (MDObj_ID, Container_ID, Obj_Name, Container_Name, Obj_Seq, App_ID, IsActive)
   select Entity_ID, Entity_ID, Entity_Name, Entity_Name, 0, App_ID, 1 from mdEntity where Entity_ID = 9907088
@@ -4360,7 +4360,7 @@ insert into mdObject (MDObj_ID, Container_ID, Obj_Name, Container_Name, Obj_Seq,
 update mdForm set Entity_ID = 333224 where Form_ID = 9905938;
 update mdControl set ETable_ID = 9907083 where Form_ID = 9905938 and ETable_ID = 9907081;
 update mdControl set Function_ID = 9907085 where Control_ID = 9905947;
--- round6 q13d (issue 13): the order details keep their order in Seq_No, whose atom (283, the socket of Welroren.MDA.Codes) numbers
+-- The order details keep their order in Seq_No, whose atom (283, the socket of Welroren.MDA.Codes) numbers
 -- new rows and lets the row context menu's record move reorder them
 insert into mdAtom (Atom_ID, Atom_Name, Atom_Title, FieldType_Code, StoreLen, DecLen, Ancestor_ID, IsActive, App_ID, Timestamp) values
   (283, 'Seq_No', 'Sequence no', 5, 4, 0, 0, 1, 2, 27986);
@@ -4368,7 +4368,7 @@ insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, Fiel
   (10902001, 10000273, 8, 'Seq_No', 'No', 0, 283, 4, 0, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Seq_No');
 insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name, Control_Title, ControlType_ID, ETable_ID, Field_ID, Function_ID, Command_ID, CommandForm_ID, IsActive, IsNative) values
   (10902002, 10000408, 10900306, 0, null, null, 2910022, 10900202, 10902001, 0, 0, 0, 1, 0);
--- round6 opt6 (issues 14/16): the company logos in a grid on the company pages (the grid's default editor of a binary column shows
+-- The company logos in a grid on the company pages (the grid's default editor of a binary column shows
 -- the picture; a double click runs the designer's ImagePlugIn: load, delete, edit); the date format is an enumeration (the designer's
 -- seek on SYS_DateType opens the enum seek form of the field's enumeration), Gregorian unless set (an empty box fails the int binding)
 insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name, Control_Title, ControlType_ID, ETable_ID, Field_ID, Function_ID, Command_ID, CommandForm_ID, IsActive, IsNative) values
@@ -4382,7 +4382,7 @@ insert into mdEnum (Enum_ID, EnumGroup_ID, Enum_No, Enum_Title, EnumClass_ID, Is
 insert into mdEnumItem (EnumItem_ID, Enum_ID, EnumItem_Code, EnumItem_Name, EnumItem_Title, IsActive, Icon_ID) values
   (2907012, 2907011, 1, 'Gregorian', 'Gregorian', 1, 0), (2907013, 2907011, 2, 'ROC', 'Republic of China years', 1, 0);
 update mdField set Enum_ID = 2907011, DefaultValue = '1' where Field_ID = 2902712;
--- round6 des1b: the designer's path help (mdPath_Help, the paths' tree whose path name opens the path) as an entry of its main menu
+-- The designer's path help (mdPath_Help, the paths' tree whose path name opens the path) as an entry of its main menu
 insert into mdMenu (Menu_ID, Parent_ID, App_ID, Menu_No, Menu_Name, Menu_Title, Form_ID, Command_ID, Icon_ID, IsActive) values
   (9914001, 9902370, 9, 1304, 'mdPath_Help', 'Path help', 9902318, 0, 0, 1);
 -- its Edit button opens the chosen path in the form that a path's name opens (mdPath.Edit), the table's form
@@ -4390,7 +4390,7 @@ update mdTable set RefForm_ID = 9902291, Timestamp = 43225 where Table_ID = 2017
 -- a new software version takes a new Guid as its key (GuidExpr, MDA.Base, as the key field's default)
 insert into mdClass (Class_ID, Assembly_ID, ClassType_ID, ClassName, ClassTitle) values (9914002, 3, 0, 'GuidExpr', 'A new Guid');
 update mdField set DefaultExpr_ID = 9914002 where Field_ID = 9901633;
--- round6 des2b: the class types that the seeded classes name (RegisterClassType: Form, BizServer, ClientModule, Plugin), so that a
+-- The class types that the seeded classes name (RegisterClassType: Form, BizServer, ClientModule, Plugin), so that a
 -- class of theirs compiles from the classes form
 insert into mdClassType (ClassType_ID, ClassType_Name, ClassType_Title, InterfaceName, HandleClass_ID, DynamicDll_ID, Expr_Code) values
   (1, 'Form', 'Forms', null, 0, 0, 0),
@@ -4431,7 +4431,7 @@ private bool InjectUser(FunctionContext e)
     }
     return false;
 }', 1);
--- round6 des2a: the form editor's button for the commands of the ancestor (Command_Inheriting_Set opens mdCommand_Helps, whose socket
+-- The form editor's button for the commands of the ancestor (Command_Inheriting_Set opens mdCommand_Helps, whose socket
 -- ticks a command with its children: the commands are a tree with a tick column, after the columns of the command)
 insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name, Control_Title, ControlType_ID, ETable_ID, Field_ID, Function_ID, Command_ID, CommandForm_ID, IsActive, IsNative) values
   (9915001, 9908032, 2910101, 23, 'btnCommand_Inheriting_Set', 'Commands of the ancestor', 9905060, 0, 0, 9907019, 0, 0, 1, 0);
@@ -4443,7 +4443,7 @@ insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Co
   (9915002, 'iModel_Option', 'Model options', null, 3, 10, 9, 0, 0, 0, 1, 0, 0);
 insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, FieldSrc_Code, Atom_ID, StoreLen, DecLen, IsKeyFlag, IsVisible, IsNullable, IsTitleField, IsUpdatable, IsQueriable, IsNeedSave, IsNeedLoad, IsActive, SelectFieldName) values
   (9915003, 9915002, 1, 'Culture_ID', 'Culture', 0, 267, 4, 0, 0, 1, 1, 0, 1, 0, 1, 1, 1, null);
--- round6 fva: the form views' Assign (mdFormView_Edit) opens mdFormatAssign: the views with the roles that load each one
+-- The form views' Assign (mdFormView_Edit) opens mdFormatAssign: the views with the roles that load each one
 -- (mymda_FormViewAssign, read by FormviewManager); a role is picked from the roles' seek form
 insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID, Timestamp) values
   (2908001, 'mdFormatAssign', 'Form views of the roles', 2908002, 0, 3, 0, 0, 302, 301, 0, 0, null),
@@ -4468,15 +4468,15 @@ insert into mdCommand (Command_ID, Form_ID, Parent_ID, Command_No, Command_Name,
   (2908021, 91955, 2903531, 2, 'Assign', 'Assign to roles', 9905061, 2903541, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0, 0);
 update mdField set RefTable_Code = 3, RefTable_ID = 2902030, RefField_ID = 2902031, FieldFormatter_ID = 2910033, ShowField_ID = 2902034 where Field_ID = 2900073;
 update mdTable set SelectForm_ID = 2908030 where Table_ID = 2902030;
--- round6 des1a: the designer's tables and entities stand in its paths, whose tree the lists of tables and entities follow
+-- The designer's tables and entities stand in its paths, whose tree the lists of tables and entities follow
 -- (each in two steps that give the rows back their timestamps, which the libraries register: an update that leaves a timestamp as it is renews it)
 update mdTable set Path_ID = 9910002, Timestamp = -Timestamp where App_ID = 9 and Path_ID = 0;
 update mdTable set Timestamp = -Timestamp where Path_ID = 9910002 and Timestamp < 0;
 update mdEntity set Path_ID = 9910003, Timestamp = -Timestamp where App_ID = 9 and Path_ID = 0;
 update mdEntity set Timestamp = -Timestamp where Path_ID = 9910003 and Timestamp < 0;
--- round6 lead (issue 15): a control added in the form editor is active unless unticked (a control with IsActive empty is not built)
+-- A control added in the form editor is active unless unticked (a control with IsActive empty is not built)
 update mdField set DefaultValue = '1' where Field_ID in (9905089, 9905662);
--- round7 culture (issue 16): the translation's server functions, by the partial code of their entities: Import the fields makes the
+-- The translation's server functions, by the partial code of their entities: Import the fields makes the
 -- title fields of the model's tables culture fields; a culture's Save the values keeps the model's values of a culture field as rows
 -- to translate (the rows kept, with the values typed into them, stay); its Load the values writes the translated values into the model
 update mdFunction set Refresh_Code = 4 where Function_ID = 9907154;
@@ -4551,13 +4551,13 @@ private bool LoadValue(FunctionContext e)
     DBCacheService.SetStale(new string[] { table });
     return false;
 }', 1);
--- round7 (issue 13): Seq_No is the order field of the order details (FieldOrder_Code ascending): the server's fetch orders them by it
+-- Seq_No is the order field of the order details (FieldOrder_Code ascending): the server's fetch orders them by it
 update mdField set FieldOrder_Code = 1 where Field_ID = 10902001;
--- round7 (issue 14): the views box (mdFormView_Edit) keeps the user's preferred view of the form in its table mymda_FormViewPrefer,
+-- The views box (mdFormView_Edit) keeps the user's preferred view of the form in its table mymda_FormViewPrefer,
 -- which MDA.Support's socket rewrites from the IsPrefer tick when the box is saved, as the preferred report format's
 insert into mdETable (ETable_ID, Entity_ID, Table_ID, ETable_Name, ETable_Title, MasterETable_ID, MasterFieldMap, Seq_No, IsMainTable, IsActive, IsDeleteable, IsInsertable, IsUpdateable, IsQueriable, IsStrongRelation, Refresh_Code) values
   (2909001, 16294, 2900061, 'mymda_FormViewPrefer', 'Preferred views', 0, null, 2, 0, 1, 1, 1, 1, 1, 0, 0);
--- round7 forms2 (issue 16): the pop-up base form whose socket Welroren.MDA.Codes registers (PopupFormBaseEx1, 337571/29438): its OK
+-- The pop-up base form whose socket Welroren.MDA.Codes registers (PopupFormBaseEx1, 337571/29438): its OK
 -- (BtnOKMenu) runs the entity's Confirm, if any, and closes the pop-up with OK, which hands the choice back to the form that opened
 -- it; Cancel closes it; its Record menu moves among, adds, deletes, saves and drops the records. The designer's help pop-ups (the
 -- commands of the ancestor) descend from it.
@@ -4578,7 +4578,7 @@ insert into mdCommand (Command_ID, Form_ID, Parent_ID, Command_No, Command_Name,
   (9921012, 337571, 9921005, 7, 'CloseForm', 'Close', 2900022, 0, 0, 0, 0, 1, 1, 1, 0, 0, 0, 0, 0);
 update mdForm set Ancestor_ID = 337571, Timestamp = -Timestamp where Form_ID = 315884;
 update mdForm set Timestamp = -Timestamp where Form_ID = 315884;
--- round7 forms2 (issue 16): the permissions (mdPermission, the host 16318/44312 of the designer's library): their tree is the
+-- The permissions (mdPermission, the host 16318/44312 of the designer's library): their tree is the
 -- user database's permission table that the role permissions use (mymda_Permission, table 2902050); Select lists the functions
 -- that a permission guards (mdFunction.Permission_ID, which PermissionVerifyClient checks before a function runs)
 insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable) values
@@ -4611,7 +4611,7 @@ insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name,
   (9921137, 9921131, 9921135, 2, null, null, 2910022, 9921112, 9921105, 0, 0, 0, 1, 0);
 insert into mdMenu (Menu_ID, Parent_ID, App_ID, Menu_No, Menu_Name, Menu_Title, Form_ID, Command_ID, Icon_ID, IsActive) values
   (9921138, 9902361, 9, 1209, 'mdPermission.Edit', 'Permissions', 9921131, 0, 0, 1);
--- round7 forms2 (issue 16): the form editor's pop-up of the controls of the ancestor (Control_Inheriting_Set opens
+-- The form editor's pop-up of the controls of the ancestor (Control_Inheriting_Set opens
 -- mdControl_Helps: the ancestor's controls as a tree with a tick column; its OK adds the ticked ones to the form, unticks drop them)
 insert into mdTable (Table_ID, Table_Name, Table_Title, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable) values
   (9921201, 'mdControl_Helps', 'Controls of the ancestor', 3, 1, 9, 9910002, 0, 0, 1, 0, 0);
@@ -4652,7 +4652,7 @@ insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name,
   (9919001, 9902071, 2910101, 6, 'btnEntity_CreateForm', null, 9905060, 0, 0, 9901736, 0, 0, 1, 0);
 insert into mdCommand (Command_ID, Form_ID, Parent_ID, Command_No, Command_Name, Command_Title, CommandType_ID, Function_ID, LinkCommand_ID, LinkForm_ID, Icon_ID, IsActive, IsOnMenu, IsSeperate, HasChecking, IsAltDown, IsCtrlDown, IsShiftDown) values
   (9919002, 9902071, 9902087, 4, 'Entity_CreateForm', null, 9905061, 9901736, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0);
--- designer16 (issue 16): the form editor's Fields of the container (Control_ItemSet) and Functions of the entity (Command_ItemSet), and
+-- The form editor's Fields of the container (Control_ItemSet) and Functions of the entity (Command_ItemSet), and
 -- the entity editor's Inherit functions (Func_Inheriter_Set) open their pop-ups mdField_Helps (the fields of the container's table) and
 -- mdFunction_Helps (the functions of the entity, or of its ancestor) over the pop-up base form, whose OK hands the ticked rows back;
 -- the pop-up of the commands of the ancestor has the tick column its socket names (C__4D227), where a parent's tick ticks its children
@@ -4718,7 +4718,7 @@ insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name,
 update mdFunction set ETable_ID = 9901740 where Function_ID = 9901751;
 update mdControl set Control_Name = 'CommandTree' where Control_ID = 315943;
 update mdControl set Control_Name = 'C__4D227' where Control_ID = 9905777;
--- designer16 (issue 16): the conditions of a form's data export are the enumerations that the exporter reads (DataExportOption,
+-- The conditions of a form's data export are the enumerations that the exporter reads (DataExportOption,
 -- ExportRecordRange, ExportStyle), picked by their titles; by default the data of all the rows of the form, to Excel (empty, they
 -- exported the table's structure alone, of the current row)
 insert into mdEnum (Enum_ID, EnumGroup_ID, Enum_No, Enum_Title, EnumClass_ID, IsFlags, IsDynamic, IsAppend) values
@@ -4732,7 +4732,7 @@ insert into mdEnumItem (EnumItem_ID, Enum_ID, EnumItem_Code, EnumItem_Name, Enum
 update mdField set Enum_ID = 9926060, DefaultValue = '1' where Field_ID = 9905548;
 update mdField set Enum_ID = 9926064, DefaultValue = '1' where Field_ID = 9905549;
 update mdField set Enum_ID = 9926068, DefaultValue = '0' where Field_ID = 9905550;
--- designer16 (issue 16): a developer's responsibility is a class of the message responders (class type 8, ModelClassTypeCode.MsgResp),
+-- A developer's responsibility is a class of the message responders (class type 8, ModelClassTypeCode.MsgResp),
 -- which mdResp's socket offers: Class_ID refers to the classes (picked in their seek form), with the class's title beside it
 insert into mdClassType (ClassType_ID, ClassType_Name, ClassType_Title, InterfaceName, HandleClass_ID, DynamicDll_ID, Expr_Code) values
   (8, 'MsgResp', 'Message responders', null, 0, 0, 0);
@@ -4756,7 +4756,7 @@ insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name,
   (9926089, 9926087, 9926088, 2, null, null, 2910022, 9926086, 9926083, 0, 0, 0, 1, 0),
   (9926090, 9926087, 9926088, 3, null, null, 2910022, 9926086, 9926084, 0, 0, 0, 1, 0),
   (9926092, 9906031, 9906036, 8, null, null, 2910022, 9907115, 9926091, 0, 0, 0, 1, 0);
--- designer15 (issue 15, rows 9925001-9925999): the table form's Controls of the field (Field_Controls opens mdControl.List on the field
+-- Rows 9925001-9925999: the table form's Controls of the field (Field_Controls opens mdControl.List on the field
 -- chosen) and References (FieldRef_Box opens mdFieldRef_Box, the fields list over the fields that refer to the table)
 insert into mdForm (Form_ID, Form_Name, Form_Title, Entity_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, Class_ID, PluginLoader_ID, ContextMenuForm_ID, ContextMenu_ID, Icon_ID, OpenStyle_Code) values
   (9925001, 'mdFieldRef_Box', 'References', 155986, 9, 0, 9902028, 0, 0, 0, 0, 0, 0, 1);
@@ -4766,7 +4766,7 @@ insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name,
 insert into mdCommand (Command_ID, Form_ID, Parent_ID, Command_No, Command_Name, Command_Title, CommandType_ID, Function_ID, LinkCommand_ID, LinkForm_ID, Icon_ID, IsActive, IsOnMenu, IsSeperate, HasChecking, IsAltDown, IsCtrlDown, IsShiftDown) values
   (9925004, 9901889, 9901933, 9, 'Field_Controls', null, 9905061, 9901705, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0),
   (9925005, 9901889, 9901933, 10, 'FieldRef_Box', null, 9905061, 9901706, 0, 0, 0, 1, 1, 0, 0, 0, 0, 0);
--- designer15: a menu entry's form is picked in the forms' seek form (the menu's Form_ID refers to mdForm_Ref, whose select form is
+-- A menu entry's form is picked in the forms' seek form (the menu's Form_ID refers to mdForm_Ref, whose select form is
 -- mdForm_Ref.Help), as an entity is picked in mdEntity_Ref.Help
 insert into mdTable (Table_ID, Table_Name, Table_Title, SourceName, TableType_Code, DB_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, IsActive, IsHighVolumn, IsQueriable, Timestamp, SelectForm_ID) values
   (9925010, 'mdForm_Ref', 'Forms', 'mdForm', 0, 1, 9, 0, 61, 0, 1, 0, 1, null, 9925020);
@@ -4786,7 +4786,7 @@ insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name,
   (9925023, 9925020, 9925021, 2, null, null, 2910022, 9925015, 9925012, 0, 0, 0, 1, 0),
   (9925024, 9925020, 9925021, 3, null, null, 2910022, 9925015, 9925013, 0, 0, 0, 1, 0);
 update mdField set RefTable_Code = 3, RefTable_ID = 9925010, RefField_ID = 9925011 where Field_ID = 9905283;
--- designer15: a lookup field's field of the referred table (LookupField_ID, a reference to mdField_List) is picked in the fields'
+-- A lookup field's field of the referred table (LookupField_ID, a reference to mdField_List) is picked in the fields'
 -- seek form mdField.Help (mdField_List's select form); the table keeps the timestamp its socket registers
 insert into mdForm (Form_ID, Form_Name, Form_Title, Entity_ID, App_ID, Path_ID, Ancestor_ID, IsAbstract, Class_ID, PluginLoader_ID, ContextMenuForm_ID, ContextMenu_ID, Icon_ID, OpenStyle_Code) values
   (9925030, 'mdField.Help', 'Fields', 155986, 9, 0, 52, 0, 0, 0, 0, 0, 0, 4);
@@ -4798,7 +4798,7 @@ insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name,
   (9925035, 9925030, 9925031, 4, null, null, 2910022, 9901726, 9901194, 0, 0, 0, 1, 0);
 update mdTable set SelectForm_ID = 9925030, Timestamp = -Timestamp where Table_ID = 155861;
 update mdTable set Timestamp = -Timestamp where Table_ID = 155861;
--- sessionlog (issue 14): the session manager's Login and Logout, which the server runs for each login and logout (the system's
+-- The session manager's Login and Logout, which the server runs for each login and logout (the system's
 -- too), by the partial code of their entity: Login writes the session's row into mymda_Session, Logout its logout time; the list
 -- of sessions is opened again after its Delete the log
 update mdFunction set Refresh_Code = 4 where Function_ID = 2901001;
@@ -4830,7 +4830,7 @@ private bool Logout(FunctionContext e)
         DBHelper.ExecuteNonQuery(db, "update mymda_Session set Logout_Time = {0} where Session_ID = {1}", DateTime.Now, s.SessionID);
     return false;
 }', 1);
--- h16deploy (issue 16): the designer's deploy functions, by the partial code of their entities: the assemblies' Deploy (DeployOne)
+-- The designer's deploy functions, by the partial code of their entities: the assemblies' Deploy (DeployOne)
 -- deploys the assembly of the current record, their Deploy all (DeployAll) and the deploy form's Deploy every dynamic assembly
 update mdFunction set Context_Code = 1 where Function_ID = 9907096;
 insert into mdPlugin (Plugin_ID, Owner_ID, Plugin_Title, MDClass_Code, Seq_No, PluginType_ID, IsDebug, IsDebugParam, IsStaticBuild, Replace_Code, Debugger_ID, IsActive) values
@@ -4863,7 +4863,7 @@ private bool DeployAll(FunctionContext e)
     CompileService.DeployAll(null);
     return false;
 }', 1);
--- h16icons (issue 16, rows 9929001-9929999): an icon is picked where the model has an Icon_ID (a form, command or menu entry) in the
+-- Rows 9929001-9929999: an icon is picked where the model has an Icon_ID (a form, command or menu entry) in the
 -- icons' seek form mdIcon.Help (the select form of mdIcon, 77625); the icon's name shows for its id
 insert into mdEntity (Entity_ID, Entity_Name, Entity_Title, METable_ID, Path_ID, App_ID, Ancestor_ID, IsAbstract, ClientClass_ID, ServerClass_ID, ClientPluginLoader_ID, ServerPluginLoader_ID) values
   (9929001, 'mdIcon_Help', 'Icons', 9929002, 0, 9, 0, 0, 302, 301, 0, 0);
@@ -4878,11 +4878,11 @@ insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name,
   (9929007, 9929003, 9929004, 3, null, null, 2910022, 9929002, 2900034, 0, 0, 0, 1, 0);
 update mdField set RefTable_Code = 3, RefTable_ID = 77625, RefField_ID = 2900032, FieldFormatter_ID = 2910033, ShowField_ID = 2900033
   where Field_ID in (9905120, 9905195, 9905690, 9905285);
--- h16icons: an enumeration value in a text box shows its item's title (the enumeration formatter): the date format of the system
+-- An enumeration value in a text box shows its item's title (the enumeration formatter): the date format of the system
 -- information, the conditions of a form's data export; a title typed is parsed back by the items that EnumHelper reads (with their app)
 update mdField set FieldFormatter_ID = 2910031 where Field_ID in (2902712, 9905548, 9905549, 9905550);
 alter table mdEnumItem add App_ID int;
--- h16perm (issue 16): the permissions' Import from the functions of paths and Build from the functions of a path run on the server,
+-- The permissions' Import from the functions of paths and Build from the functions of a path run on the server,
 -- by the partial code of mdPermission: Import hands back a permission for each ticked path (under its parent path's) and one under
 -- it for each function of the path's entities, which the client adds to the tree and links to its function; Build saves those of
 -- one path and links its functions, then the form is opened again. Import's pop-up mdPath_TreeHelps lists the paths with a tick column
@@ -4983,27 +4983,27 @@ private bool Build(FunctionContext e)
     DBCacheService.SetStale(new string[] { "mdFunction" });
     return false;
 }', 1);
--- r2ctltype (issue 16, rows 9933001-9933999): a control's type in the form editor is picked in the control types' seek form
+-- Rows 9933001-9933999: a control's type in the form editor is picked in the control types' seek form
 -- (mdControlType_Edit.Help, the select form of mdControlType_Edit), which lists the types its parent's containment rules allow
 update mdField set RefTable_Code = 3, RefTable_ID = 171496, RefField_ID = 9905234 where Field_ID = 9905152;
 insert into mdControlContainRule (ControlContainRule_ID, ControlType_ID, SubControlType_ID) values
   (9933001, 2910021, 2910021), (9933002, 2910021, 2910022), (9933003, 2910021, 14701), (9933004, 2910021, 14702),
   (9933005, 2910021, 9905060), (9933006, 2910021, 2906016), (9933007, 14701, 2910022), (9933008, 14701, 2906016),
   (9933009, 14702, 2910022), (9933010, 14702, 2906016);
--- r2tree (issue 16): the tables list's Edit opens the current table (its Where names @Table_ID), so it needs the current record:
+-- The tables list's Edit opens the current table (its Where names @Table_ID), so it needs the current record:
 -- without one (a path with no tables) the function is cancelled (Function_ParamsCollector) instead of binding its Where to no row
 update mdFunction set Context_Code = 1 where Function_ID = 9901688;
 -- the permissions are fetched again after a save (the main table's Refresh_Code): the functions added to a permission (by Import
 -- or Add functions, which set only the function's id) then show the name and title of their function
 update mdETable set Refresh_Code = 1 where ETable_ID = 9921111;
--- r3ctx (issue 15/16): the designer functions that read the current record (an opener whose Where names an @field of it, or a
+-- The designer functions that read the current record (an opener whose Where names an @field of it, or a
 -- dialog that copies it) need it: without one (an empty list) they are cancelled instead of failing (Object reference not set,
 -- or the table has no current record): Edit of atoms, entities, enums and forms, Fields and Atoms of an enum, Duplicate of
 -- tables, entities and forms, Open the form and Menus of the form, the table's Tables of the interface and References, and
 -- the Controls of a field
 update mdFunction set Context_Code = 1 where Function_ID in (9901775, 9901739, 9901782, 9901783, 9901785, 9907006, 9901685, 9901734,
   9907002, 9907003, 9907005, 9901703, 9901706, 9901705);
--- Issue 28, item 5: the about box (mdApp_About, a pop-up form over the apps) shows the apps that its entity holds in a
+-- The about box (mdApp_About, a pop-up form over the apps) shows the apps that its entity holds in a
 -- grid under its layout: id, name, title and version (the row's Timestamp) of each
 insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name, Control_Title, ControlType_ID, ETable_ID, Field_ID, Function_ID, Command_ID, CommandForm_ID, IsActive, IsNative) values
   (2900092, 2900091, 0, 1, 'MainLayout', 'Layout', 2910021, 0, 0, 0, 0, 0, 1, 1),
@@ -5013,6 +5013,6 @@ insert into mdControl (Control_ID, Form_ID, Parent_ID, Control_No, Control_Name,
   (2900096, 2900091, 2900093, 3, null, null, 2910022, 2900087, 2900085, 0, 0, 0, 1, 0),
   (2900097, 2900091, 2900093, 4, null, null, 2910022, 2900087, 2900086, 0, 0, 0, 1, 0);
 
--- Issue 28, item 1: the order bills are fetched again after a save (the main table's Refresh_Code), so a bill saved
+-- The order bills are fetched again after a save (the main table's Refresh_Code), so a bill saved
 -- new shows the Timestamp and the other values that the server set
 update mdETable set Refresh_Code = 1 where ETable_ID = 10900201;

@@ -27,7 +27,7 @@ insert into mymda_UserRole (User_ID, Role_ID, Section_ID) values (1, 1, 1), (2, 
 insert into mymda_ID (Section_ID, NextID) values (1, 3000000);
 -- an application setting (entity mymda_AppEnv; the server fetches its rows through the plugin DataFetcherFromDB)
 insert into mymda_AppEnv (AppEnv_ID, AppEnv_Name, AppEnv_Value) values (1, 'Section', 'Main');
--- ==== MDA.Support (issue 14): the tables that the support screens read and write, and their rows (ids 2902001-2903999) ====
+-- ==== MDA.Support: the tables that the support screens read and write, and their rows (ids 2902001-2903999) ====
 -- permissions (a tree by Parent_ID) and the permissions of each role (PermissionManage reads Permission_ID by Role_ID); the
 -- report formats assigned to each role (mymda_ReportFmtAssign, read by ChildFormBase's ReportDesign); the option values of the
 -- option screens (FieldValueHelper: a value a field, for a section and optionally a role or a user)
@@ -53,7 +53,7 @@ insert into mymda_Session (Session_ID, User_ID, Section_ID, ComputerName, Login_
   ('5c0a7d3e-1f2b-4c8d-9e6f-2902000000a1', 2, 1, 'localhost', '2020-01-06 09:00:00', '2020-01-06 17:00:00'),
   ('5c0a7d3e-1f2b-4c8d-9e6f-2902000000a2', 2902002, 1, 'localhost', '2021-03-01 09:00:00', '2021-03-01 12:00:00');
 -- ==== end of MDA.Support ====
--- ==== the designer, part 2 (issue 16): the queries that the users save (mymda_QBE) and the records they keep to fill new records from ====
+-- ==== the designer, part 2: the queries that the users save (mymda_QBE) and the records they keep to fill new records from ====
 create table mymda_QBE (QBE_ID int primary key, Entity_ID int, Role_ID int, User_ID int, UserRank_Code int, QBE_Title nvarchar(200), QBEValue nvarchar(max),
   Timestamp rowversion);
 create table mymda_RecSaving (RecSaving_ID int primary key, Table_ID int, User_ID int, RecType_Code int, SavingProj_Title nvarchar(200),

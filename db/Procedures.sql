@@ -49,7 +49,7 @@ begin
   end
 end
 GO
--- ==== the designer (issue 15): the server functions of its tables and entities ====
+-- ==== the designer: the server functions of its tables and entities ====
 -- Compares the model table @Table_ID with its physical table in its database (mdDB): MDTableDiffStruct gets a row a data field of
 -- a stored type (Diff_Code 1 where the column is missing) and a row a column that no field names (Diff_Code 2), Diff_Code 0 where both
 -- stand. With @Apply the physical table is created when missing, else the missing columns are added (the column types as
