@@ -3,7 +3,7 @@ create table mymda_ID (Section_ID int primary key, NextID int not null);
 GO
 insert into mymda_ID (Section_ID, NextID) values (0, 3000000), (1, 3000000);
 GO
--- MyApp (app 10, folders 019+020): the business tables of the sample application and a few rows. Products sit under their
+-- MyApp (app 10, client library MyApp): the business tables of the sample application and a few rows. Products sit under their
 -- group (ProductGroupID), order details under their bill (OrderBillID); SubTotal = Price * Quatity, Amount = sum of SubTotal.
 create table ProductGroups (ID int primary key, Name nvarchar(100), Parent_ID int, Timestamp rowversion);
 create table Products (ID int primary key, ProductGroupID int, Name nvarchar(100), Price decimal(18, 2), Unit int, Timestamp rowversion);

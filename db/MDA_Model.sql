@@ -253,7 +253,7 @@ insert into mdForm (Form_ID, Form_Name, Form_Title, Entity_ID, App_ID, Path_ID, 
 insert into mdUser (User_ID, User_No, User_Name, Password, IsActive) values (1, 'admin', 'Administrator', 'admin', 1);
 -- new ids start above the ids that the seed and the socket registrations use
 insert into mymda_ID (Section_ID, NextID) values (1, 3000000), (2, 3000000), (3, 3000000), (9, 3000000), (10, 3000000);
--- MyApp (app 10, folders 019+020): the model of the sample application. The tables and entities keep the host ids
+-- MyApp (app 10, client library MyApp): the model of the sample application. The tables and entities keep the host ids
 -- and timestamps that MyApp's SocketProvider registers; the other rows take ids 10900001-10900999.
 -- its server library, built on the server from the model (SocketProvider of the hosts of app 10)
 insert into mdAssembly (Assembly_ID, Assembly_Name, Assembly_Title, App_ID, DllType_Code, IsDynamic, Location_Code, NameSpace, UsingNameSpaces) values
@@ -421,7 +421,7 @@ insert into mdField (Field_ID, Table_ID, Field_No, Field_Name, Field_Title, Fiel
   (2900073, 2900071, 2, 'Role_ID', 'Role', 0, 17, 4, 0, 1, 1, 0, 1, 1, 1, 1, 1, 'Role_ID'),
   (2900074, 2900071, 3, 'FormView_ID', 'Form view', 0, 17, 4, 0, 0, 1, 1, 1, 1, 1, 1, 1, 'FormView_ID'),
   (2900075, 2900071, 4, 'Timestamp', 'Timestamp', 0, 263, 8, 0, 0, 0, 1, 0, 0, 1, 1, 1, 'Timestamp');
--- ==== the client libraries of the apps (folders 003, 004, 019+020; 005 adds its own row) ====
+-- ==== the client libraries of the apps (Welroren.MDA.Codes, MDA.Support, MyApp; Welroren.MDA.Tools adds its own row) ====
 -- Each is a static library (DllType_Code 4 Client) in the client folder (Location_Code 4 ClientPath: PathService.ClientDllPath,
 -- the programs' Bin, which the client-file manifest packs), loaded by name; it holds the SocketProvider (in its NameSpace) of the
 -- app (mdApp.ClientDll_ID) whose host ids its sockets use. Their rows take ids 22 and 32 (apps 2 and 3, beside the server
@@ -443,7 +443,7 @@ insert into mdFunction (Function_ID, Entity_ID, Function_No, Function_Name, Func
   (2901002, 278850, 4, 'HistoryLog', 'Session history', 1, 278859, 0, 0, 1, 0, 0, 0, 9, 0, 0, 0, 1);
 insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID, ServerPluginLoader_ID, App_ID, Timestamp) values
   (115, 12, 'BaseAbstractEntity', 0, 0, 2, 29743), (278850, 12, 'mymda_Session_Manager', 0, 0, 3, 45858);
--- Welroren.MDA.Tools (005), the client library of the designer (app 9, MDAStudio), and one host of it: the cache manager entity
+-- Welroren.MDA.Tools, the client library of the designer (app 9, MDAStudio), and one host of it: the cache manager entity
 -- mdCacheManage_Client (the socket registered as 281061/44390) over the memory table of the cache items that MemCacheService lists, with its client functions;
 -- the other rows of app 9 take ids 9900001-9900999
 insert into mdAssembly (Assembly_ID, Assembly_Name, Assembly_Title, App_ID, DllType_Code, IsDynamic, Location_Code, NameSpace) values
@@ -658,7 +658,7 @@ insert into mdMenu (Menu_ID, Parent_ID, App_ID, Menu_No, Menu_Name, Menu_Title, 
   (10900393, 10900391, 10, 102, 'OrderBills_Edit', 'Order bills', 10000408, 0, 0, 1),
   (10900394, 10900391, 10, 103, 'Products_Edit', 'Products', 10000071, 0, 0, 1);
 -- ==== end of the metadata forms ====
--- ==== MDA.Support: the screens of the support app (004, app 3) ====
+-- ==== MDA.Support: the screens of the support app (app 3) ====
 -- The entities keep the host ids and timestamps that MDA.Support's SocketProvider registers (Welroren.MDA.Tools' for
 -- mymda_RolePermission_Edit 273189 and the option tables 107300/107549, which are therefore app 9's); the other rows take
 -- ids 2902001-2903999. FuncType 16 (BaseAbstractFunc, socket 16/26124 of Welroren.MDA.Codes) collects a function's record
@@ -999,7 +999,7 @@ insert into mdMenu (Menu_ID, Parent_ID, App_ID, Menu_No, Menu_Name, Menu_Title, 
   (2902997, 2902990, 3, 9007, 'ReportFormats', 'Preferred report format', 164685, 0, 0, 1);
 -- ==== end of MDA.Support ====
 -- ==== the designer (app 9 MDAStudio, client library Welroren.MDA.Tools): its workbench and main menu, and the model of
--- the md* tables that its forms edit; rows 9901001-9904999 besides the host ids and timestamps that 005's SocketProvider registers ====
+-- the md* tables that its forms edit; rows 9901001-9904999 besides the host ids and timestamps that Welroren.MDA.Tools' SocketProvider registers ====
 -- A session works in the app that its server runs (CloudAppEnv: -AppID, 10 by default): a server started with -AppID=9 opens the
 -- designer's workbench (9901001, over the default workbench 82) after login. Its menu bar shows the children of the designer's menu
 -- bar form (9901002, over the main menu 83: the System menu and its items are inherited, MyApp's menu is hidden); the designer's
@@ -1020,7 +1020,7 @@ create table Repository_Table (Table_UID uniqueidentifier primary key, Software_
 alter table mdTableCache add KeepSeconds int;
 alter table mdDB add DBCreateUser_View nvarchar(max);
 alter table mdDB add DBCreateRole_View nvarchar(max);
--- the atoms whose field sockets 005 registers: the app of a record (App_ID and its variants), a locked record, the source of a record
+-- the atoms whose field sockets Welroren.MDA.Tools registers: the app of a record (App_ID and its variants), a locked record, the source of a record
 insert into mdAtom (Atom_ID, Atom_Name, Atom_Title, FieldType_Code, StoreLen, DecLen, Ancestor_ID, IsActive, App_ID, Timestamp) values
   (351572, 'App_ID', 'App', 1, 4, 0, 17, 1, 9, 38781),
   (2003715, 'App_ID_Edit', 'App (edit)', 1, 4, 0, 17, 1, 9, 38782),
@@ -2389,7 +2389,7 @@ insert into mdMenu (Menu_ID, Parent_ID, App_ID, Menu_No, Menu_Name, Menu_Title, 
   (9902376, 9902374, 9, 1402, 'mdAdditionalDatabase.Edit', 'Additional databases', 9902333, 0, 0, 1),
   (9902377, 9902374, 9, 1403, 'mdSoftware.Edit', 'Software versions', 9902340, 0, 0, 1),
   (9902378, 9902374, 9, 1404, 'Repository_Table.Edit', 'Tables of the software', 9902348, 0, 0, 1);
--- the socket hosts of the designer (005 SocketProvider: id, timestamp)
+-- the socket hosts of the designer (Welroren.MDA.Tools SocketProvider: id, timestamp)
 insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID, ServerPluginLoader_ID, App_ID, Timestamp) values
   (155274, 7, 'mdTable_List', 0, 0, 9, 43084),
   (149064, 7, 'mdTable_Edit', 0, 0, 9, 43082),
@@ -2461,8 +2461,8 @@ insert into mdPluginHost (Obj_ID, MDClass_Code, Obj_Name, ClientPluginLoader_ID,
 update mdTable set SelectForm_ID = 9902023, Timestamp = -Timestamp where Table_ID = 155274;
 update mdTable set Timestamp = -Timestamp where Table_ID = 155274;
 -- ==== end of the designer ====
--- ==== the designer, part 2 (folder 005): screens, plug-ins, apps and tools; rows 9905001-9909999 besides the ids and
--- timestamps that 005's SocketProvider registers for its hosts ====
+-- ==== the designer, part 2: screens, plug-ins, apps and tools; rows 9905001-9909999 besides the ids and
+-- timestamps that Welroren.MDA.Tools' SocketProvider registers for its hosts ====
 -- the action fields of the designer's tables (a button that opens the plugins, partial code or documents of a record)
 insert into mdAtom (Atom_ID, Atom_Name, Atom_Title, FieldType_Code, StoreLen, DecLen, Ancestor_ID, IsActive, App_ID) values
   (9905001, 'Action', 'Action', 91, 0, 0, 0, 1, 9);

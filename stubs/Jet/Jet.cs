@@ -1,6 +1,6 @@
 // Stand-in for the Jet OLE DB provider's Excel 8.0 workbooks (Microsoft.Jet.OLEDB.4.0, a Windows driver that Mono does not
 // implement): an ADO.NET provider (factory, connection, command) registered under the invariant name JetStandIn (the client's
-// ExcelProvider setting names it) with what OleDBManageExcel (006) calls. The Data Source of the connection string is the
+// ExcelProvider setting names it) with what OleDBManageExcel (MDA.Base) calls. The Data Source of the connection string is the
 // workbook, an Excel 97-2003 file (.xls) read on Open and written on Close by NPOI's HSSF. A table is a sheet whose first row
 // holds the columns' names: CREATE TABLE [<name>] ([col] VarChar, ...) adds it (as in Jet, a name outside brackets is one
 // word), Insert Into [<name>$]([col], ...) Values(...) appends a row, select * from [<name>$] reads its rows under those

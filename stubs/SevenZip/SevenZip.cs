@@ -1,4 +1,4 @@
-// Stand-in for SevenZipSharp (not served): the members that 016's SevenZip class calls.
+// Stand-in for SevenZipSharp (not served): the members that MDA.Utils' SevenZip class calls.
 // The archive work is handed on to DotNetZip; archives are written in the zip format
 // whatever ArchiveFormat asks for, and read back by the extractor.
 using System;

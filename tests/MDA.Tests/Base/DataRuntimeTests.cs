@@ -31,7 +31,7 @@ namespace MDA.Tests.Base
         }
     }
 
-    /// <summary>Shaped like the generated sockets (005 *.Client.Plugin.cs): HostName, OnLoadPlugins adding the plugin, factory F__id.</summary>
+    /// <summary>Shaped like the generated sockets (Welroren.MDA.Tools *.Client.Plugin.cs): HostName, OnLoadPlugins adding the plugin, factory F__id.</summary>
     class Qty__Field : PluginSocket_MDField
     {
         public override string HostName { get { return "Qty"; } }

@@ -12,7 +12,7 @@ using Xunit;
 namespace MDA.Tests.Designer
 {
     /// <summary>
-    /// The designer's jobs on the model (005, Welroren.MDA.Tools) through its entities over the test server: the client builds
+    /// The designer's jobs on the model (Welroren.MDA.Tools) through its entities over the test server: the client builds
     /// each designer entity, the library's sockets attach, rows are saved and the server functions of the designer run.
     /// </summary>
     [Collection("Server")]

@@ -8,7 +8,7 @@ using Xunit;
 namespace MDA.Tests.Designer
 {
     /// <summary>
-    /// The designer's screens (folder 005) over the test server: a client that has logged in builds the designer's
+    /// The designer's screens (Welroren.MDA.Tools) over the test server: a client that has logged in builds the designer's
     /// entities through the model and Welroren.MDA.Tools attaches their sockets.
     /// </summary>
     [Collection("Server")]

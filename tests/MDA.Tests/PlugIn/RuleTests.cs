@@ -6,7 +6,7 @@ using Xunit;
 
 namespace MDA.Tests.PlugIn
 {
-    /// <summary>The rules that the plugins of 007 and 013 carry, attached to an order entity's tables and fields
+    /// <summary>The rules that the plugins of MDA.PlugIn carry, attached to an order entity's tables and fields
     /// (AddPlugin, ActivatePlugins) as the generated sockets attach them.</summary>
     public class RuleTests
     {

@@ -14,7 +14,7 @@ using Xunit;
 namespace MDA.Tests.Tools
 {
     /// <summary>
-    /// The designer's tools over the test server (005): classes compiled by the project's compiler, the deploy form,
+    /// The designer's tools over the test server (Welroren.MDA.Tools): classes compiled by the project's compiler, the deploy form,
     /// tickets passed on and developers made users, control types, controls, commands and the client caches, through the designer's
     /// entities as their forms use them.
     /// </summary>

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace MDA.Tests.VSAddin
 {
-    /// <summary>006's VSCodeEditor, set by the client's -d switch, and 017's add-in hosted as the Visual Studio stand-in hosts it.</summary>
+    /// <summary>MDA.Base's VSCodeEditor, set by the client's -d switch, and the add-in (MDA.VSAddin) hosted as the Visual Studio stand-in hosts it.</summary>
     public class VSAddinTests
     {
         [Fact]

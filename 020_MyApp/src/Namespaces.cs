@@ -1,3 +1,0 @@
-// A namespace that the socket files of 020 import (using) while none of its types is used here; it is
-// declared so that the import resolves.
-namespace Welroren.MDA.MyAssistant { }
