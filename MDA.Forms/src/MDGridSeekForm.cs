@@ -261,7 +261,7 @@ namespace Welroren.MDA.Forms
         /// <param name="msg">消息</param>
         protected override void WndProc(ref Message msg)
         {
-            if (msg.Msg == 0xa4)   //WM_NCRBUTTONDOWN
+            if (msg.Msg == WinProc.WM_NCRBUTTONDOWN)
             {
                 Point point;
                 int iLpara = msg.LParam.ToInt32();

@@ -196,10 +196,9 @@ namespace Welroren.MDA.Forms
 
         protected override void WndProc(ref System.Windows.Forms.Message msg)
         {
-            const int WM_NCRBUTTONUP = 0x00A4;
             switch (msg.Msg)
             {
-                case WM_NCRBUTTONUP:
+                case WinProc.WM_NCRBUTTONDOWN:
                     {
                         Point position;
                         int xy = msg.LParam.ToInt32();
