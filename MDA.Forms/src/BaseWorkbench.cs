@@ -383,7 +383,7 @@ namespace Welroren.MDA.Forms
 
     protected override void WndProc(ref Message msg)
     {
-      if (msg.Msg == 0xa4)
+      if (msg.Msg == WinProc.WM_NCRBUTTONDOWN)
       {
         Point pt;
         int lparam = msg.LParam.ToInt32();
@@ -394,7 +394,7 @@ namespace Welroren.MDA.Forms
         pt = this.PointToScreen(pt);
         MenuPopupService.ShowFormPopup(this, pt);
       }
-      else if (msg.Msg == 0x464)
+      else if (msg.Msg == WinConst.WM_ReLogin)
       {
         askOnClose = false;
         try

@@ -62,7 +62,7 @@ namespace Welroren.MDA.Forms {
 
 
         protected override void WndProc(ref System.Windows.Forms.Message msg) {
-            if (msg.Msg == 123) //鼠标右键事件
+            if (msg.Msg == WinConst.WM_CONTEXTMENU) //鼠标右键事件
             {
                 if (ShowMenu(this.PointToClient(MousePosition)))
                     return;

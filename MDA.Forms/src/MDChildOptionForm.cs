@@ -48,7 +48,7 @@ namespace Welroren.MDA.Forms
 
         protected override void WndProc(ref Message msg)
         {
-            if (msg.Msg == 0x00a4)
+            if (msg.Msg == Welroren.MDA.Utils.WinProc.WM_NCRBUTTONDOWN)
             {
                 Point p;
                 int lParam = msg.LParam.ToInt32();

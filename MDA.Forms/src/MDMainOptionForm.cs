@@ -125,7 +125,7 @@ namespace Welroren.MDA.Forms
 
         protected override void WndProc (ref System.Windows.Forms.Message msg)
         {
-            if (msg.Msg == 0xa4)
+            if (msg.Msg == WinProc.WM_NCRBUTTONDOWN)
             {
                 Point pt;
                 int lpar = msg.LParam.ToInt32 ();

@@ -90,7 +90,7 @@ namespace Welroren.MDA.Forms {
         /// </summary>
         /// <param name="msg"></param>
         protected override void WndProc(ref Message msg) {
-            if (msg.Msg == 164) {
+            if (msg.Msg == WinProc.WM_NCRBUTTONDOWN) {
                 Point p;
                 Int32 pos = msg.LParam.ToInt32();
                 if (pos == -1)

@@ -83,7 +83,7 @@ namespace Welroren.MDA.Forms
             {
                 if ((e.KeyData == Keys.Down) || (e.KeyData == Keys.Up) || (e.KeyData == Keys.Next) || (e.KeyData == Keys.Prior))
                 {
-                    WinProc.SendMessage(control.Handle, 0x100, new IntPtr((int)e.KeyData), new IntPtr(0));
+                    WinProc.SendMessage(control.Handle, WinProc.WM_KEYDOWN, new IntPtr((int)e.KeyData), new IntPtr(0));
                     e.Handled = true;
                 }
             }
@@ -109,7 +109,7 @@ namespace Welroren.MDA.Forms
             FKeyPreviewing = true;
             try
             {
-                WinProc.SendMessage(control.Handle, 0x100, new IntPtr((int)e.KeyData), new IntPtr(0));
+                WinProc.SendMessage(control.Handle, WinProc.WM_KEYDOWN, new IntPtr((int)e.KeyData), new IntPtr(0));
                 e.Handled = true;
             }
             finally
