@@ -35,7 +35,7 @@ namespace Welroren.MDA.Tools
                 CAS.Owner = sender;
                 CAS.ControlType = 0;
 
-                sender.AddPlugin((int)100, CAS, PluginSocketReplaceCode.Replace);
+                sender.AddPlugin(100, CAS, PluginSocketReplaceCode.Replace);
             }
         }
     }
@@ -64,7 +64,7 @@ namespace Welroren.MDA.Tools
                 CAS.Owner = sender;
                 CAS.ControlType = 1;
 
-                sender.AddPlugin((int)1, CAS, PluginSocketReplaceCode.Merge);
+                sender.AddPlugin(1, CAS, PluginSocketReplaceCode.Merge);
             }
         }
     }
@@ -93,7 +93,7 @@ namespace Welroren.MDA.Tools
                 CAS.Owner = sender;
                 CAS.ControlType = 2;
 
-                sender.AddPlugin((int)1, CAS, PluginSocketReplaceCode.Merge);
+                sender.AddPlugin(1, CAS, PluginSocketReplaceCode.Merge);
             }
         }
     }
@@ -122,7 +122,7 @@ namespace Welroren.MDA.Tools
                 CAS.Owner = sender;
                 CAS.ControlType = 5;
 
-                sender.AddPlugin((int)1, CAS, PluginSocketReplaceCode.Merge);
+                sender.AddPlugin(1, CAS, PluginSocketReplaceCode.Merge);
             }
         }
     }
@@ -151,7 +151,7 @@ namespace Welroren.MDA.Tools
                 CAS.Owner = sender;
                 CAS.ControlType = 3;
 
-                sender.AddPlugin((int)1, CAS, PluginSocketReplaceCode.Merge);
+                sender.AddPlugin(1, CAS, PluginSocketReplaceCode.Merge);
             }
         }
     }
@@ -184,7 +184,7 @@ namespace Welroren.MDA.Tools
                 DEC_P.Options = PlugIn.BeforeEditCheckerOption.Delete | PlugIn.BeforeEditCheckerOption.Modify;
                 DEC_P.ExceptFields = new String[] { };
 
-                sender.AddPlugin((int)1, DEC_P, PluginSocketReplaceCode.Merge);
+                sender.AddPlugin(1, DEC_P, PluginSocketReplaceCode.Merge);
             }
         }
     }
@@ -211,7 +211,7 @@ namespace Welroren.MDA.Tools
 
                 CS_P = new Welroren.MDA.PlugIn.ClientRecSrcPlugIn(sender);
                 CS_P.Owner = sender;
-                sender.AddPlugin((int)1, CS_P, PluginSocketReplaceCode.Merge);
+                sender.AddPlugin(1, CS_P, PluginSocketReplaceCode.Merge);
             }
         }
     }
@@ -245,7 +245,7 @@ namespace Welroren.MDA.Tools
                 OFFF.Where = new ConstExpr<String, IRecContext>("<User_Name> = @Create_User");
                 OFFF.Options = Welroren.MDA.PlugIn.FormOpenerOption.Shift;
 
-                Sender.AddPlugin((int)1, OFFF, PluginSocketReplaceCode.Merge);
+                Sender.AddPlugin(1, OFFF, PluginSocketReplaceCode.Merge);
             }
 
             Sender = sender.GetFieldByInterface(HostName, "ModifyUser", true);
@@ -259,7 +259,7 @@ namespace Welroren.MDA.Tools
                 OFFF.Where = new ConstExpr<String, IRecContext>("<User_Name> = @Modified_User");
                 OFFF.Options = Welroren.MDA.PlugIn.FormOpenerOption.Shift;
 
-                Sender.AddPlugin((int)1, OFFF, PluginSocketReplaceCode.Merge);
+                Sender.AddPlugin(1, OFFF, PluginSocketReplaceCode.Merge);
             }
         }
 		
@@ -294,7 +294,7 @@ namespace Welroren.MDA.Tools
                 FDVP.Expression = new EventExpr<object, IRecContext>(delegate(object sender1, IRecContext e) { string SQLString = "create view cmuser as \r\nselect \r\n[FieldName] User_ID,\r\n[FieldName] User_no,\r\n[FieldName] User_Name0,\r\n[FieldName] User_Name,\r\n[FieldName] Cus_id,\r\n[FieldName] Dept_ID,\r\n[FieldName] IsActive,\r\n[FieldName] IsNameAsEmp,\r\n[FieldName] Emp_id,\r\n[FieldName] RABits0,\r\n[FieldName] RABits1 \r\nfrom " + DBDefine.GetDBRealName(10) + "..cmUser"; return SQLString; }, "");
                 FDVP.Options = Welroren.MDA.PlugIn.AssignorOption.Trigger;
 
-                Sender.AddPlugin((int)1, FDVP, PluginSocketReplaceCode.Merge);
+                Sender.AddPlugin(1, FDVP, PluginSocketReplaceCode.Merge);
             }
 
             Sender = sender.GetFieldByInterface(HostName, "DBCreateRole_View", true);
@@ -308,7 +308,7 @@ namespace Welroren.MDA.Tools
                 FDVP.Expression = new EventExpr<object, IRecContext>(delegate(object sender1, IRecContext e) { string SQLString = "create view cmrole as \r\nselect \r\n[FieldName] Role_ID,\r\n[FieldName] Role_No,\r\n[FieldName] Role_Title,\r\n[FieldName] Remark,\r\n[FieldName] IsUser,\r\n[FieldName] Modified_User,\r\n[FieldName]  Modified_time,\r\n[FieldName] IsActive \r\nfrom " + DBDefine.GetDBRealName(10) + "..cmRole"; return SQLString; }, "");
                 FDVP.Options = Welroren.MDA.PlugIn.AssignorOption.Trigger;
 
-                Sender.AddPlugin((int)1, FDVP, PluginSocketReplaceCode.Merge);
+                Sender.AddPlugin(1, FDVP, PluginSocketReplaceCode.Merge);
             }
         }
 		
@@ -349,7 +349,7 @@ namespace Welroren.MDA.Tools
                 CA2.AJAXType = Welroren.MDA.Base.AJAXTypeCode.None;
                 CA2.DelayMilliseconds = 0;
 
-                Sender.AddPlugin((int)1, CA2, PluginSocketReplaceCode.Merge);
+                Sender.AddPlugin(1, CA2, PluginSocketReplaceCode.Merge);
             }
         }
 		
@@ -381,7 +381,7 @@ namespace Welroren.MDA.Tools
                 DC_P.Msg = new ConstExpr<String, IRecContext>("模组名 不能重复");
                 DC_P.IsWarning = false;
 
-                sender.AddPlugin((int)2, DC_P, PluginSocketReplaceCode.Merge);
+                sender.AddPlugin(2, DC_P, PluginSocketReplaceCode.Merge);
             }
         }
 		
@@ -416,7 +416,7 @@ namespace Welroren.MDA.Tools
                 OFFF.Where = new ConstExpr<String, IRecContext>("<Assembly_ID> = @Assembly_ID");
                 OFFF.Options = Welroren.MDA.PlugIn.FormOpenerOption.Shift;
 
-                Sender.AddPlugin((int)1, OFFF, PluginSocketReplaceCode.Merge);
+                Sender.AddPlugin(1, OFFF, PluginSocketReplaceCode.Merge);
             }
 
             Sender = sender.GetFieldByInterface(HostName, "ClassNums", true);
@@ -430,7 +430,7 @@ namespace Welroren.MDA.Tools
                 OFFF.Where = new ConstExpr<String, IRecContext>("<Assembly_ID> = @Assembly_ID");
                 OFFF.Options = Welroren.MDA.PlugIn.FormOpenerOption.Shift;
 
-                Sender.AddPlugin((int)1, OFFF, PluginSocketReplaceCode.Merge);
+                Sender.AddPlugin(1, OFFF, PluginSocketReplaceCode.Merge);
             }
         }
 		
@@ -465,7 +465,7 @@ namespace Welroren.MDA.Tools
                 OFFF.Where = new ConstExpr<String, IRecContext>("<Assembly_id>=@Assembly_ID");
                 OFFF.Options = Welroren.MDA.PlugIn.FormOpenerOption.Shift;
 
-                Sender.AddPlugin((int)1, OFFF, PluginSocketReplaceCode.Merge);
+                Sender.AddPlugin(1, OFFF, PluginSocketReplaceCode.Merge);
             }
         }
 		
@@ -497,7 +497,7 @@ namespace Welroren.MDA.Tools
                 DCCP.Msg = new ConstExpr<String, IRecContext>("不能删除系统级元素");
                 DCCP.Options = Welroren.MDA.PlugIn.DeleteCheckerOption.Delete | Welroren.MDA.PlugIn.DeleteCheckerOption.Modify;
 
-                sender.AddPlugin((int)1, DCCP, PluginSocketReplaceCode.Merge);
+                sender.AddPlugin(1, DCCP, PluginSocketReplaceCode.Merge);
             }
             {
              	MDField Sender;
@@ -512,7 +512,7 @@ namespace Welroren.MDA.Tools
                     PFL.Owner = Sender;
                     PFL.ClassCode = Welroren.MDA.Base.MDClassCode.Atom;
 
-                    Sender.AddPlugin((int)2, PFL, PluginSocketReplaceCode.Merge);
+                    Sender.AddPlugin(2, PFL, PluginSocketReplaceCode.Merge);
                 }
 
                 Sender = null;
@@ -525,7 +525,7 @@ namespace Welroren.MDA.Tools
                     PCFL.Owner = Sender;
                     PCFL.ClassCode = Welroren.MDA.Base.MDClassCode.Atom;
 
-                    Sender.AddPlugin((int)1, PCFL, PluginSocketReplaceCode.Merge);
+                    Sender.AddPlugin(1, PCFL, PluginSocketReplaceCode.Merge);
                 }
 
                 Sender = null;
@@ -538,7 +538,7 @@ namespace Welroren.MDA.Tools
                     DFL.Owner = Sender;
                     DFL.ClassCode = Welroren.MDA.Base.MDClassCode.Atom;
 
-                    Sender.AddPlugin((int)1, DFL, PluginSocketReplaceCode.Merge);
+                    Sender.AddPlugin(1, DFL, PluginSocketReplaceCode.Merge);
                 }
             }
         }

@@ -46,7 +46,7 @@ namespace Welroren.MDA.Tools
 				p.BeforeOpen = new EventExpr<bool, FormOpenPluginContext>(Insert_BeforeOpen, "");
 				p.OpenOptions = FormOpenerOption.AllwayNew;
 				p.Options = FuncExecutorOption.NoMessage;
-				tmpCurFunction.AddPlugin((int)1, p, PluginSocketReplaceCode.Replace);
+				tmpCurFunction.AddPlugin(1, p, PluginSocketReplaceCode.Replace);
 			}
 			tmpCurFunction = sender.Funcs["Duplicate", true];
 			if ((tmpCurFunction != null))
@@ -57,7 +57,7 @@ namespace Welroren.MDA.Tools
 				p.BeforeOpen = new EventExpr<bool, FormOpenPluginContext>(Duplicate_BeforeOpen, "");
 				p.OpenOptions = FormOpenerOption.Dialog;
 				p.Options = FuncExecutorOption.NoMessage;
-				tmpCurFunction.AddPlugin((int)1, p, PluginSocketReplaceCode.Replace);
+				tmpCurFunction.AddPlugin(1, p, PluginSocketReplaceCode.Replace);
 			}
 			tmpCurFunction = sender.Funcs["Test", true];
 			if ((tmpCurFunction != null))
@@ -66,7 +66,7 @@ namespace Welroren.MDA.Tools
 				p.Owner = tmpCurFunction;
 				p.RunExpr = new EventExpr<bool, FunctionContext>(Test_Run, "");
 				p.Options = FuncExecutorOption.UseDocumentOwner;
-				tmpCurFunction.AddPlugin((int)1, p, PluginSocketReplaceCode.Replace);
+				tmpCurFunction.AddPlugin(1, p, PluginSocketReplaceCode.Replace);
 			}
 			tmpCurFunction = sender.Funcs["Entity_CreateForm", true];
 			if ((tmpCurFunction != null))
@@ -77,7 +77,7 @@ namespace Welroren.MDA.Tools
 				p.BeforeOpen = new EventExpr<bool, FormOpenPluginContext>(EntityCreateForm_BeforeOpen, "");
 				p.OpenOptions = FormOpenerOption.AllwayNew;
 				p.Options = FuncExecutorOption.NoMessage;
-				tmpCurFunction.AddPlugin((int)1, p, PluginSocketReplaceCode.Replace);
+				tmpCurFunction.AddPlugin(1, p, PluginSocketReplaceCode.Replace);
 			}
 		}
 		

@@ -48,7 +48,7 @@ namespace Welroren.MDA.Tools
 				p.Where = new EventTemplate<IRecContext>(FuncAncestor_Where, "");
 				p.OpenOptions = FormOpenerOption.CurRec;
 				p.Options = FuncExecutorOption.NoMessage;
-				tmpCurFunction.AddPlugin((int)1, p, PluginSocketReplaceCode.Replace);
+				tmpCurFunction.AddPlugin(1, p, PluginSocketReplaceCode.Replace);
 			}
 			tmpCurFunction = sender.Funcs["Func_Inheriting", true];
 			if ((tmpCurFunction != null))
@@ -59,7 +59,7 @@ namespace Welroren.MDA.Tools
 				p.Where = new ConstExpr<string, IRecContext>("<Function_ID> = @Function_ID or (<Function_Name> = @Function_Name and <EntityAncestor_ID> = <Entity_ID>)");
 				p.OpenOptions = FormOpenerOption.CurRec;
 				p.Options = FuncExecutorOption.NoMessage;
-				tmpCurFunction.AddPlugin((int)1, p, PluginSocketReplaceCode.Replace);
+				tmpCurFunction.AddPlugin(1, p, PluginSocketReplaceCode.Replace);
 			}
 			tmpCurFunction = sender.Funcs["Func_Compare", true];
 			if ((tmpCurFunction != null))
@@ -70,7 +70,7 @@ namespace Welroren.MDA.Tools
 				p.Where = new ConstExpr<string, IRecContext>("<Function_Name> = @Function_Name");
 				p.OpenOptions = FormOpenerOption.CurRec;
 				p.Options = FuncExecutorOption.NoMessage;
-				tmpCurFunction.AddPlugin((int)1, p, PluginSocketReplaceCode.Replace);
+				tmpCurFunction.AddPlugin(1, p, PluginSocketReplaceCode.Replace);
 			}
 			tmpCurFunction = sender.Funcs["Func_PropReset", true];
 			if ((tmpCurFunction != null))
@@ -82,7 +82,7 @@ namespace Welroren.MDA.Tools
 				p.Options = (FuncArgsHandleOption.NeedFields | FuncArgsHandleOption.NeedRecord | FuncArgsHandleOption.SelfOnly);
 				p.TableName = "Function";
 				p.KeyField = "Function_id";
-				tmpCurFunction.AddPlugin((int)1, p, PluginSocketReplaceCode.Replace);
+				tmpCurFunction.AddPlugin(1, p, PluginSocketReplaceCode.Replace);
 			}
 			tmpCurFunction = sender.Funcs["Func_ResetToAncestor1", true];
 			if ((tmpCurFunction != null))
@@ -91,7 +91,7 @@ namespace Welroren.MDA.Tools
 				p.Owner = tmpCurFunction;
 				p.MsgExpr = new ConstExpr<string, FunctionContext>("请确认是否需要将该实体的所有功能和祖先实体的功能同步?");
 				p.Options = (FuncArgsHandleOption.NeedFields | FuncArgsHandleOption.NeedRecord | FuncArgsHandleOption.SelfOnly);
-				tmpCurFunction.AddPlugin((int)1, p, PluginSocketReplaceCode.Replace);
+				tmpCurFunction.AddPlugin(1, p, PluginSocketReplaceCode.Replace);
 			}
 			tmpCurFunction = sender.Funcs["Func_ResetToAncestor2", true];
 			if ((tmpCurFunction != null))
@@ -100,7 +100,7 @@ namespace Welroren.MDA.Tools
 				p.Owner = tmpCurFunction;
 				p.MsgExpr = new ConstExpr<string, FunctionContext>("请确认是否需要将该实体的所有功能和祖先实体的功能同步，并将属性设为和祖先实体的功能相同?");
 				p.Options = (FuncArgsHandleOption.NeedFields | FuncArgsHandleOption.NeedRecord | FuncArgsHandleOption.SelfOnly);
-				tmpCurFunction.AddPlugin((int)1, p, PluginSocketReplaceCode.Replace);
+				tmpCurFunction.AddPlugin(1, p, PluginSocketReplaceCode.Replace);
 			}
 			tmpCurFunction = sender.Funcs["Func_ResetAllInheriter", true];
 			if ((tmpCurFunction != null))
@@ -111,7 +111,7 @@ namespace Welroren.MDA.Tools
 				p.MsgExpr = new ConstExpr<string, FunctionContext>("请确认是否继续？");
 				p.Options = (FuncArgsHandleOption.NeedFields | FuncArgsHandleOption.NeedRecord | FuncArgsHandleOption.SelfOnly);
 				p.TableName = "Function";
-				tmpCurFunction.AddPlugin((int)1, p, PluginSocketReplaceCode.Replace);
+				tmpCurFunction.AddPlugin(1, p, PluginSocketReplaceCode.Replace);
 			}
 			tmpCurFunction = sender.Funcs["Func_Inheriter_Set", true];
 			if ((tmpCurFunction != null))
@@ -124,7 +124,7 @@ namespace Welroren.MDA.Tools
 				p.Where = new ConstExpr<string, IRecContext>("<Entity_ID>=@Ancestor_ID");
 				p.OpenOptions = FormOpenerOption.AllwayNew;
 				p.Options = FuncExecutorOption.NoMessage;
-				tmpCurFunction.AddPlugin((int)1, p, PluginSocketReplaceCode.Replace);
+				tmpCurFunction.AddPlugin(1, p, PluginSocketReplaceCode.Replace);
 			}
 			tmpCurFunction = sender.Funcs["Entity_AddInterface", true];
 			if ((tmpCurFunction != null))
@@ -135,7 +135,7 @@ namespace Welroren.MDA.Tools
 				p.BeforeOpen = new EventExpr<bool, FormOpenPluginContext>(EntityAddInterface_BeforeOpen, "");
 				p.OpenOptions = FormOpenerOption.Dialog;
 				p.Options = FuncExecutorOption.NoMessage;
-				tmpCurFunction.AddPlugin((int)1, p, PluginSocketReplaceCode.Replace);
+				tmpCurFunction.AddPlugin(1, p, PluginSocketReplaceCode.Replace);
 			}
 			MDTable tmpParentTable = null;
 			tmpParentTable = sender.GetTable("Entity", true);
@@ -149,7 +149,7 @@ namespace Welroren.MDA.Tools
 						"mdCommand",
 						"mdObject",
 						"mdPluginHost"};
-				tmpParentTable.AddPlugin((int)1, p, PluginSocketReplaceCode.Replace);
+				tmpParentTable.AddPlugin(1, p, PluginSocketReplaceCode.Replace);
 			}
 			tmpParentTable = sender.GetTable("EntityInterface", true);
 			if ((tmpParentTable != null))
@@ -158,7 +158,7 @@ namespace Welroren.MDA.Tools
 				p.Owner = tmpParentTable;
 				p.Condition = new ConstExpr<bool, MDEntityClient>(true);
 				p.FuncName = "Entity_AddInterface";
-				tmpParentTable.AddPlugin((int)2, p, PluginSocketReplaceCode.Replace);
+				tmpParentTable.AddPlugin(2, p, PluginSocketReplaceCode.Replace);
 			}
 		}
 		
