@@ -28,7 +28,7 @@ public class mdPluginParamType_Edit__Table : PluginSocket_MDTable
 			field_3.Fields = new string[]{"PluginParamType_Name"}; 
 			field_3.Msg = new ConstExpr<string, IRecContext>("插件参数类型 不能重复"); 
 			field_3.IsWarning = false; 
-			sender.AddPlugin(2, field_3, (PluginSocketReplaceCode)1); 
+			sender.AddPlugin(2, field_3, PluginSocketReplaceCode.Append); 
 		}
 		MDField field = null;
 		field = sender.GetFieldByInterface(this.HostName, "Usage", true);
@@ -38,8 +38,8 @@ public class mdPluginParamType_Edit__Table : PluginSocket_MDTable
 			field_4.Owner = field; 
 			field_4.FormName = "mdPluginType.Edit"; 
 			field_4.Where = new EventTemplate<IRecContext>(__DD74978, "PluginParamType_ID"); 
-			field_4.Options = (FormOpenerOption)32; 
-			field.AddPlugin(1, field_4, (PluginSocketReplaceCode)1); 
+			field_4.Options = FormOpenerOption.ExecuteFirstQuery; 
+			field.AddPlugin(1, field_4, PluginSocketReplaceCode.Append); 
 		}
 	}	
 	private void __DD74978(object sender, IRecContext e, TextWriter Response)

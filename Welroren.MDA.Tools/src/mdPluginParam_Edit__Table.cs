@@ -28,15 +28,15 @@ public class mdPluginParam_Edit__Table : PluginSocket_MDTable
 			field_27.Owner = field; 
 			field_27.FormName = "mdPluginParam"; 
 			field_27.Where = new ConstExpr<string, IRecContext>("<PluginTypeParam_ID> = @PluginTypeParam_ID"); 
-			field_27.Options = (FormOpenerOption)32; 
-			field.AddPlugin(2, field_27, (PluginSocketReplaceCode)1); 
+			field_27.Options = FormOpenerOption.ExecuteFirstQuery; 
+			field.AddPlugin(2, field_27, PluginSocketReplaceCode.Append); 
 		}
 		field = sender.GetFieldByInterface(this.HostName, "ParamText", true);
 		if (field != null)
 		{
 			PluginParamEditorHandler field_28 = new PluginParamEditorHandler(field); 
 			field_28.Owner = field; 
-			field.AddPlugin(6, field_28, (PluginSocketReplaceCode)1); 
+			field.AddPlugin(6, field_28, PluginSocketReplaceCode.Append); 
 		}
 		field = sender.GetFieldByInterface(this.HostName, "ParamExpr_ID", true);
 		if (field != null)
@@ -45,10 +45,10 @@ public class mdPluginParam_Edit__Table : PluginSocket_MDTable
 			field_29.Owner = field; 
 			field_29.ClassIDFieldName = "ParamExpr_ID"; 
 			field_29.TempName = "mdPluginParamExpr"; 
-			field_29.ClassType = (RegisterClassType)30; 
-			field_29.DataType = (TDataType)18; 
+			field_29.ClassType = RegisterClassType.ContextExpr; 
+			field_29.DataType = TDataType.String; 
 			field_29.ClassFmtFieldName = "ParamExpr"; 
-			field.AddPlugin(1, field_29, (PluginSocketReplaceCode)1); 
+			field.AddPlugin(1, field_29, PluginSocketReplaceCode.Append); 
 		}
 	}	
 }

@@ -29,8 +29,8 @@ public class mdPluginParam_List__Table : PluginSocket_MDTable
 			field_6.Owner = field; 
 			field_6.FormName = "mdPluginParam"; 
 			field_6.Where = new ConstExpr<string, IRecContext>("<PluginTypeParam_ID> = @PluginTypeParam_ID"); 
-			field_6.Options = (FormOpenerOption)32; 
-			field.AddPlugin(2, field_6, (PluginSocketReplaceCode)1); 
+			field_6.Options = FormOpenerOption.ExecuteFirstQuery; 
+			field.AddPlugin(2, field_6, PluginSocketReplaceCode.Append); 
 		}
 		field = sender.GetFieldByInterface(this.HostName, "ParamText", true);
 		if (field != null)
@@ -38,8 +38,8 @@ public class mdPluginParam_List__Table : PluginSocket_MDTable
 			MDFieldEventPlugin field_7 = new MDFieldEventPlugin(field); 
 			field_7.Owner = field; 
 			field_7.Event = new EventExpr<bool, object>(__DD305916, ""); 
-			field_7.EventType = (MDFieldEventType)18; 
-			field.AddPlugin(1, field_7, (PluginSocketReplaceCode)1); 
+			field_7.EventType = MDFieldEventType.Seeking; 
+			field.AddPlugin(1, field_7, PluginSocketReplaceCode.Append); 
 		}
 		field = sender.GetFieldByInterface(this.HostName, "ParamText", true);
 		if (field != null)
@@ -47,8 +47,8 @@ public class mdPluginParam_List__Table : PluginSocket_MDTable
 			MDFieldEventPlugin field_8 = new MDFieldEventPlugin(field); 
 			field_8.Owner = field; 
 			field_8.Event = new EventExpr<bool, object>(__DD305918, ""); 
-			field_8.EventType = (MDFieldEventType)3; 
-			field.AddPlugin(2, field_8, (PluginSocketReplaceCode)1); 
+			field_8.EventType = MDFieldEventType.BindEditing; 
+			field.AddPlugin(2, field_8, PluginSocketReplaceCode.Append); 
 		}
 		field = sender.GetFieldByInterface(this.HostName, "ParamText", true);
 		if (field != null)
@@ -56,8 +56,8 @@ public class mdPluginParam_List__Table : PluginSocket_MDTable
 			MDFieldEventPlugin field_9 = new MDFieldEventPlugin(field); 
 			field_9.Owner = field; 
 			field_9.Event = new EventExpr<bool, object>(__DD305920, ""); 
-			field_9.EventType = (MDFieldEventType)4; 
-			field.AddPlugin(3, field_9, (PluginSocketReplaceCode)1); 
+			field_9.EventType = MDFieldEventType.Changed; 
+			field.AddPlugin(3, field_9, PluginSocketReplaceCode.Append); 
 		}
 		field = sender.GetFieldByInterface(this.HostName, "ParamText", true);
 		if (field != null)
@@ -65,8 +65,8 @@ public class mdPluginParam_List__Table : PluginSocket_MDTable
 			MDFieldEventPlugin field_10 = new MDFieldEventPlugin(field); 
 			field_10.Owner = field; 
 			field_10.Event = new EventExpr<bool, object>(__DD305922, ""); 
-			field_10.EventType = (MDFieldEventType)5; 
-			field.AddPlugin(4, field_10, (PluginSocketReplaceCode)1); 
+			field_10.EventType = MDFieldEventType.Changing; 
+			field.AddPlugin(4, field_10, PluginSocketReplaceCode.Append); 
 		}
 		field = sender.GetFieldByInterface(this.HostName, "ParamText", true);
 		if (field != null)
@@ -74,8 +74,8 @@ public class mdPluginParam_List__Table : PluginSocket_MDTable
 			MDFieldEventPlugin field_11 = new MDFieldEventPlugin(field); 
 			field_11.Owner = field; 
 			field_11.Event = new EventExpr<bool, object>(__DD305926, ""); 
-			field_11.EventType = (MDFieldEventType)16; 
-			field.AddPlugin(5, field_11, (PluginSocketReplaceCode)1); 
+			field_11.EventType = MDFieldEventType.Relationing; 
+			field.AddPlugin(5, field_11, PluginSocketReplaceCode.Append); 
 		}
 		field = sender.GetFieldByInterface(this.HostName, "ParamExpr_ID", true);
 		if (field != null)
@@ -84,10 +84,10 @@ public class mdPluginParam_List__Table : PluginSocket_MDTable
 			field_12.Owner = field; 
 			field_12.ClassIDFieldName = "ParamExpr_ID"; 
 			field_12.TempName = "mdPluginParamExpr"; 
-			field_12.ClassType = (RegisterClassType)30; 
-			field_12.DataType = (TDataType)18; 
+			field_12.ClassType = RegisterClassType.ContextExpr; 
+			field_12.DataType = TDataType.String; 
 			field_12.ClassFmtFieldName = "ParamExpr"; 
-			field.AddPlugin(1, field_12, (PluginSocketReplaceCode)1); 
+			field.AddPlugin(1, field_12, PluginSocketReplaceCode.Append); 
 		}
 	}	
 	private bool __DD305916(object sender, object e)

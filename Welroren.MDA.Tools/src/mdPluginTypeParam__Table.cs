@@ -29,8 +29,8 @@ public class mdPluginTypeParam__Table : PluginSocket_MDTable
 			field_8.Owner = field; 
 			field_8.FormName = "mdPluginType.List"; 
 			field_8.Where = new ConstExpr<string, IRecContext>("<Param_Name> = @Param_Name"); 
-			field_8.Options = (FormOpenerOption)32; 
-			field.AddPlugin(1, field_8, (PluginSocketReplaceCode)1); 
+			field_8.Options = FormOpenerOption.ExecuteFirstQuery; 
+			field.AddPlugin(1, field_8, PluginSocketReplaceCode.Append); 
 		}
 	}	
 }

@@ -31,15 +31,15 @@ public class mdPlugin_Edit__Table : PluginSocket_MDTable
 			field_23.Owner = field; 
 			field_23.FormExpr = new EventExpr<string, IRecContext>(__DD160818, "MDClass_Code"); 
 			field_23.Where = new EventTemplate<IRecContext>(__DD160831, "MDClass_Code,Container_ID"); 
-			field_23.Options = (FormOpenerOption)32; 
-			field.AddPlugin(3, field_23, (PluginSocketReplaceCode)1); 
+			field_23.Options = FormOpenerOption.ExecuteFirstQuery; 
+			field.AddPlugin(3, field_23, PluginSocketReplaceCode.Append); 
 		}
 		field = sender.GetFieldByInterface(this.HostName, "PluginType_ID", true);
 		if (field != null)
 		{
 			PluginTypeIDSelector field_24 = new PluginTypeIDSelector(field); 
 			field_24.Owner = field; 
-			field.AddPlugin(2, field_24, (PluginSocketReplaceCode)1); 
+			field.AddPlugin(2, field_24, PluginSocketReplaceCode.Append); 
 		}
 		field = sender.GetFieldByInterface(this.HostName, "Debugger_ID", true);
 		if (field != null)
@@ -54,9 +54,9 @@ public class mdPlugin_Edit__Table : PluginSocket_MDTable
 			field_25.NoTrig = false; 
 			field_25.NoLookUp = false; 
 			field_25.NoModifyAssignedField = false; 
-			field_25.AJAXType = (AJAXTypeCode)0; 
+			field_25.AJAXType = AJAXTypeCode.No; 
 			field_25.DelayMilliseconds = 0; 
-			field.AddPlugin(1, field_25, (PluginSocketReplaceCode)1); 
+			field.AddPlugin(1, field_25, PluginSocketReplaceCode.Append); 
 		}
 	}	
 	private string __DD160818(object sender, IRecContext e)

@@ -28,8 +28,8 @@ public class mdProvider__Table : PluginSocket_MDTable
 			field_2.Owner = field; 
 			field_2.FormName = "mdTable.Edit"; 
 			field_2.Where = new ConstExpr<string, IRecContext>("Table_Name = @Table_Name"); 
-			field_2.Options = (FormOpenerOption)32; 
-			field.AddPlugin(1, field_2, (PluginSocketReplaceCode)1); 
+			field_2.Options = FormOpenerOption.ExecuteFirstQuery; 
+			field.AddPlugin(1, field_2, PluginSocketReplaceCode.Append); 
 		}
 	}	
 }
