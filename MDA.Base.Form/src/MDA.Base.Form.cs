@@ -476,8 +476,7 @@ namespace Welroren.MDA.PlugIn
             if (FooterValue2 != null)
                 colValue2 = FooterValue2.GetValue(this, row == null ? null : new RecEventContext(row));
             SizeF size = e.Graphics.MeasureString(colValue1, e.Appearance.Font);
-            // Both texts start at this left offset and the same y1, so value 2 is painted over
-            // value 1.
+            // Value 1 starts at this left offset, vertically centred at y1.
             float x1 = 4;
             float y1 = e.Bounds.Y;
             // Vertical centring: with a bounds height of 30 and a text height of 14, y1 moves down
@@ -516,6 +515,15 @@ namespace Welroren.MDA.PlugIn
                 if (max2 > h) h = max2;
             }
 
+            // Value 2 follows value 1 on its line after a space (DrawStyle 1, horizontal), or stands under
+            // it (2, vertical), the two lines centred together.
+            float x2 = x1, y2 = y1;
+            if (hasValue1 && hasValue2)
+            {
+                if (DrawStyle == 2) { y1 -= size.Height / 2; y2 = y1 + size.Height; }
+                else x2 = x1 + (colValue1.Length + 1) * h;
+            }
+
             if (hasValue1)
             {
                 // Each brush is created per paint and disposed after drawing.
@@ -533,11 +541,11 @@ namespace Welroren.MDA.PlugIn
             if (hasValue2)
             {
                 Brush drawBrush = new SolidBrush(fooTextColor2);
-                float char_x1 = x1;
+                float char_x1 = x2;
                 for (int i = 0; i < colValue2.Length; i++)
                 {
                     string a = colValue2.Substring(i, 1);
-                    e.Graphics.DrawString(a, e.Appearance.Font, drawBrush, char_x1, y1);
+                    e.Graphics.DrawString(a, e.Appearance.Font, drawBrush, char_x1, y2);
                     char_x1 += h;
                 }
                 drawBrush.Dispose();

@@ -137,10 +137,9 @@ namespace Welroren.MDA.PlugIn
                 object data = ownerSource.Row[ParentField];
                 if (!TConvert.IsAsNull(data))
                 {
-                    // Example: RelationField "MasterID" and data 42 give "<MasterID> = 42"; a null
-                    // value gives "<MasterID> is null ". The value is inserted as-is, without
-                    // quoting.
-                    filterStr = String.Format("<{0}> = {1}", RelationField, data);//构造过滤器参数
+                    // Example: RelationField "MasterID" and data 42 give "<MasterID> = 42", data "A'1"
+                    // gives "<MasterID> = 'A''1'"; a null value gives "<MasterID> is null ".
+                    filterStr = String.Format("<{0}> = {1}", RelationField, TConvert.ValueToSqlStr(data));//构造过滤器参数
                 }
                 else
                     filterStr = String.Format("<{0}> is null ", RelationField, data);//构造过滤器参数

@@ -581,10 +581,11 @@ namespace Welroren.MDA.Base
 
         public Welroren.MDA.Utils.IInheritedChildItem<int> Clone(object Parent)
         {
-            // MemberwiseClone copies fields shallowly, so the clone shares the Define, the plugin
-            // socket and the component's event list with the original; only Entity is replaced.
-            MDFunctionClient f = base.MemberwiseClone() as MDFunctionClient;
-            f.Entity = (MDEntityClient)Parent;
+            // A new instance for the new entity, so the clone shares the Define with the original but
+            // has its own plugin socket and event list; Enabled and IsServerSide are copied.
+            MDFunctionClient f = new MDFunctionClient((MDEntityClient)Parent, Define);
+            f.m_Enabled = m_Enabled;
+            f.FIsServerSide = FIsServerSide;
             return f;
         }
 

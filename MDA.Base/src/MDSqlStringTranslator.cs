@@ -124,7 +124,8 @@ namespace Welroren.MDA.Base
                     f = _Define.Fields[e.Name.Substring(1)];
                 else
                     f = _Define.Fields[e.Name];
-                _Fields.Add(f.GetSQLExpression(_RecordSource));
+                if (f != null)
+                    _Fields.Add(f.GetSQLExpression(_RecordSource));
             }
             else
             {

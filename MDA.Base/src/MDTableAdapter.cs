@@ -822,9 +822,15 @@ namespace Welroren.MDA.Base {
 
         #region IRecordSource 成员
         public bool DoGetWhere(WhereBuildContext_New e) {
-            EventHandler<WhereBuildContext_New> handler = Events[EVENT_DoingWhereGet] as EventHandler<WhereBuildContext_New>;
+            // DoingWhereGet's handlers take a WhereBuildContext: the condition they give is added to e
+            EventHandler<WhereBuildContext> handler = Events[EVENT_DoingWhereGet] as EventHandler<WhereBuildContext>;
             if (handler != null) {
-                handler(this, e);
+                WhereBuildContext context = new WhereBuildContext(Connection.DBType, e.WhereItem);
+                handler(this, context);
+                if (context.Result != null) {
+                    e.AddSQL(context.Result);
+                    e.IsDone = true;
+                }
                 return e.IsDone;
             }
             else

@@ -64,7 +64,7 @@ namespace Welroren.MDA.Base
                 foreach (DataRow dr in dt.Rows)
                 {
                     string strSheet = dr["TABLE_NAME"].ToString();
-                    if (strSheet.EndsWith("$"))//忽略上标记
+                    if (!strSheet.EndsWith("$"))//工作表的名称以$结尾, 忽略其他(命名区域)
                         continue;
                     //取得Shee的字段
                     DataTable dr2 = conn.GetSchema("Columns", new string[] { null, null, strSheet, null });
@@ -73,7 +73,7 @@ namespace Welroren.MDA.Base
                     {
                         ColList.Add(dr2.Rows[i].ItemArray[3].ToString());
                     }
-                    dicTabInfo.Add(strSheet, ColList);
+                    dicTabInfo.Add(strSheet.TrimEnd('$'), ColList);
                 }
             }
             finally

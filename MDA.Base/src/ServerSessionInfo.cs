@@ -34,7 +34,8 @@ and (isnull(Password,'') = {1} or isnull(Password,'')={3} )",
                     UserID,
                     TUtility.GetHashString(OldPassword),
                     TUtility.GetHashString(NewPassword),
-                    OldPassword,
+                    // a stored hash is matched by the hash of the old password alone, as at login
+                    OldPassword != null && OldPassword.Length == TUtility.GetHashString(OldPassword).Length && OldPassword.EndsWith("=") ? null : OldPassword,
                     AppEnv.Current.Section.ID
                 ) == 1;
         }
@@ -87,7 +88,8 @@ where a.User_Name = {0} and Section_ID = {1}",
                     
                     string s0 = TConvert.ToString(o);
                     string cs = TUtility.GetHashString(loginInfo.Password);
-                    if (s0 != loginInfo.Password && s0 != cs)
+                    // A stored hash (as long as cs, padded with '=') is matched by the hash of the password, not by itself.
+                    if (s0 != cs && (s0 != loginInfo.Password || (s0.Length == cs.Length && s0.EndsWith("="))))
                         throw new MDAException("使用者‘{0}’不存在或密码错误", UserNo);
                 }
                 else

@@ -344,7 +344,7 @@ namespace Welroren.MDA.Base
         /// 从 Client 端反序列化 PropsData 中获取参数，只有需要的时候才进行反序列化。
         /// </summary>
         /// <param name="context"></param>
-        [System.Runtime.Serialization.OnDeserializing()]
+        [System.Runtime.Serialization.OnDeserialized()]
         private void SetPropsData(System.Runtime.Serialization.StreamingContext context)
         {
             // Rebuilds Props from the snapshot with this session as owner and the same InputOutput

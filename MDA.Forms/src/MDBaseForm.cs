@@ -686,7 +686,7 @@ namespace Welroren.MDA.Forms
         {
             get
             {
-                var edWrapper = EditWrappers[this.Define.Form_Name + ".BarManager", false];
+                var edWrapper = this.Define == null ? null : EditWrappers[this.Define.Form_Name + ".BarManager", false];
                 return edWrapper == null ? null : edWrapper.EditItem as IBarManager;
             }
         }

@@ -44,6 +44,10 @@ namespace Welroren.MDA.PlugIn
 						{
 							e.Errors.Add(ErrMsg, Welroren.MDA.Core.ErrorLevel.Confirm);
 						}
+						else if ((Options & EntityClientExecutorOption.CheckJustHint) == EntityClientExecutorOption.CheckJustHint)
+						{
+							e.Errors.Add(ErrMsg, Welroren.MDA.Core.ErrorLevel.JustHint);
+						}
 						else
 						{
 							e.Errors.Add(ErrMsg);

@@ -237,7 +237,7 @@ namespace Welroren.MDA.PlugIn
                 entity.Open(new TWhereInfo("Container_ID", TWhereOperator.Equal, value));
                 foreach (DataRow rowD in entity.MTable.Rows)
                 {
-                    DataRow[] rows = rowD.GetChildRows(TTableHelper.GetRelation(row.Table, row.Table.DataSet.Tables["mdPluginParam"]));
+                    DataRow[] rows = rowD.GetChildRows(TTableHelper.GetRelation(rowD.Table, rowD.Table.DataSet.Tables["mdPluginParam"]));
                     for (Int32 k = 0; k < rows.Length; k++)
                     {
                         DataRow paramRow = rows[k];

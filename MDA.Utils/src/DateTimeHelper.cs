@@ -301,7 +301,7 @@ namespace Welroren.MDA.Utils
             month = DateTime.Today.Month;
             totte = DateTime.Today.Day;
             larg = (age / 100) * 100;
-            Dot = GetDateDot(AppStr);
+            Dot = GetDateDot(Str);
 
             try
             {

@@ -18,8 +18,8 @@ namespace Welroren.MDA.Utils
                 return args[0];
             double value = TConvert.ToDouble(args[0]);
             int decimals = TConvert.ToInt(args[1]);
-            value = Math.Round(value, decimals);
             if (decimals < 0) decimals = 0;
+            value = Math.Round(value, decimals);
             // The format becomes N followed by 0 and the decimals, so 2 gives "N02", which means
             // precision 2: 1234.567 becomes "1,234.57" in an English culture.
             return value.ToString(string.Format("N0{0}", decimals));

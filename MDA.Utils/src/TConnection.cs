@@ -105,6 +105,8 @@ namespace Welroren.MDA.Utils
             {
                 ChangeDBName(realDBName);                
             }
+            else
+                _DBName = GetDBName();
             TranPool = new TransactionPool(this);
         }
 

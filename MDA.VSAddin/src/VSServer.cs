@@ -83,7 +83,7 @@ namespace Welroren.MDA.Base
                                 toExit = true;
                         }
                     }
-                    catch (IOException) { }
+                    catch (Exception) { } // a broken pipe, or a command that can't be read or run: the next one is awaited
                 }
             }
             WaitingThread = null;

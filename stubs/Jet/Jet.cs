@@ -4,7 +4,7 @@
 // workbook, an Excel 97-2003 file (.xls) read on Open and written on Close by NPOI's HSSF. A table is a sheet whose first row
 // holds the columns' names: CREATE TABLE [<name>] ([col] VarChar, ...) adds it (as in Jet, a name outside brackets is one
 // word), Insert Into [<name>$]([col], ...) Values(...) appends a row, select * from [<name>$] reads its rows under those
-// names (Import.Query), GetSchema lists the sheets (Tables) and the header cells of a sheet (Columns).
+// names (Import.Query), GetSchema lists the sheets as <name>$ (Tables) and the header cells of a sheet (Columns).
 using System;
 using System.Data;
 using System.Data.Common;
@@ -52,7 +52,8 @@ namespace JetStandIn
             Workbook = null;
         }
 
-        /// <summary>Tables: a row per sheet (TABLE_CATALOG, TABLE_SCHEMA, TABLE_NAME, TABLE_TYPE); Columns: a row per header cell
+        /// <summary>Tables: a row per sheet, named as Jet names a worksheet, with a trailing $ (TABLE_CATALOG, TABLE_SCHEMA, TABLE_NAME,
+        /// TABLE_TYPE); Columns: a row per header cell
         /// of a sheet (TABLE_CATALOG, TABLE_SCHEMA, TABLE_NAME, COLUMN_NAME); the restrictions match those columns in order.</summary>
         public override DataTable GetSchema(string collectionName, string[] restrictionValues)
         {
@@ -65,10 +66,10 @@ namespace JetStandIn
                 ISheet sheet = Workbook.GetSheetAt(i);
                 IRow header = sheet.GetRow(0);
                 if (tables)
-                    schema.Rows.Add(null, null, sheet.SheetName, "TABLE");
+                    schema.Rows.Add(null, null, sheet.SheetName + "$", "TABLE");
                 else if (header != null)
                     foreach (ICell cell in header.Cells)
-                        schema.Rows.Add(null, null, sheet.SheetName, cell.StringCellValue);
+                        schema.Rows.Add(null, null, sheet.SheetName + "$", cell.StringCellValue);
             }
             for (int i = 0; restrictionValues != null && i < restrictionValues.Length; i++)
                 foreach (DataRow row in schema.Select().Where(r => restrictionValues[i] != null && (string)r[i] != restrictionValues[i]))

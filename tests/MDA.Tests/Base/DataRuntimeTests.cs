@@ -263,5 +263,14 @@ namespace MDA.Tests.Base
             DataRowContext plain = InMemoryModel.Row("No", "B1");
             Assert.Equal("B1", plain[0].AsString);
         }
+
+        [Fact]
+        public void ASessionKeepsItsSettingsWhenSerialized()
+        {
+            ClientSessionInfo session = new ClientSessionInfo();
+            session.Props.Add("Theme", ParamDirection.InputOutput, "Blue");
+            ClientSessionInfo copy = (ClientSessionInfo)TUtility.DeserializeBin(TUtility.SerializeBin(session));
+            Assert.Equal("Blue", copy.Props["Theme"].AsString);
+        }
     }
 }

@@ -17,13 +17,15 @@ namespace MDA.Tests.Forms
             table.Columns.Add("Parent_id", typeof(int));
             for (int i = 1; i <= 3; i++)
                 table.Rows.Add(i, 0);
-            MDTreeSeekForm form = new MDTreeSeekForm(); // not disposed: a form built with no definition has no bar manager to release
-            TreeList tree = (TreeList)form.Controls.Find("QryTree", true)[0];
-            tree.DataSource = table;
-            form.MultiSelect = true;
-            tree.Selection.Add(tree.Nodes[0]);
-            tree.Selection.Add(tree.Nodes[2]);
-            Assert.Equal(new[] { table.Rows[0], table.Rows[2] }, form.SelectedRows);
+            using (MDTreeSeekForm form = new MDTreeSeekForm()) // built with no definition, and disposed
+            {
+                TreeList tree = (TreeList)form.Controls.Find("QryTree", true)[0];
+                tree.DataSource = table;
+                form.MultiSelect = true;
+                tree.Selection.Add(tree.Nodes[0]);
+                tree.Selection.Add(tree.Nodes[2]);
+                Assert.Equal(new[] { table.Rows[0], table.Rows[2] }, form.SelectedRows);
+            }
         }
 
         [Fact]

@@ -88,6 +88,36 @@ namespace MDA.Tests.Support
                 LoginAgain("user1", "secret");
                 Assert.Equal("user1", AppEnv.Current.Session.UserNo);
                 Assert.True(SetPassword(2902002, "user1", "user1"));
+
+                // a stored hash lets in the password it is the hash of, not itself
+                string hash = TUtility.GetHashString("secret");
+                Assert.True(SetPassword(2902002, hash, hash));
+                Assert.ThrowsAny<Exception>(() => Login("user1", hash).Dispose());
+                LoginAgain("user1", "secret");
+                Assert.True(SetPassword(2902002, "user1", "user1"));
+            }
+            finally
+            {
+                HintService.Register(before);
+            }
+        }
+
+        [Fact]
+        public void AFunctionClonedForAnotherEntityLeavesTheChecksOfTheOriginal()
+        {
+            IHintServiceImplement before = HintService.Register(new Hints());
+            try
+            {
+                using (MDEntityClient entity = MDEntityClient.Build("mymda_UserPassWord"))
+                {
+                    MDFunctionClient confirm = entity.Funcs["Confirm", true];
+                    ((MDFunctionClient)confirm.Clone(entity)).DeactivatePlugins();
+                    entity.MTable.Open(new TWhereInfo("User_ID", TWhereOperator.Equal, 2902002));
+                    RecEventContext row = entity.MTable.CurrentRecord(true);
+                    row["NewPassword"].Value = "secret";
+                    row["ConfirmPassword"].Value = "other";
+                    Assert.False(confirm.Execute(null));
+                }
             }
             finally
             {

@@ -66,6 +66,8 @@ namespace MDA.Tests.Utils
             DataTable t = conn.ExecuteDataTable("select ID from T where " + q.GetWhere(new DBDependRecordSource(DatabaseType.SQLite)) + " order by ID");
             Assert.Equal(new object[] { 1L, 2L, 3L }, new[] { t.Rows[0][0], t.Rows[1][0], t.Rows[2][0] });
             Assert.Equal("O'Neil", conn.ExecuteScalars("select N from T where ID = {0}", 2)[0]);
+            using (TConnection unnamed = new TConnection(DatabaseType.SQLite, "Data Source=" + file, ""))
+                Assert.Equal(3L, Count(unnamed));
         }
 
         [Theory]
@@ -79,6 +81,7 @@ namespace MDA.Tests.Utils
         [InlineData("select datalength(x'010203')", "3")]
         [InlineData("select datalength(null)", "0")]
         [InlineData("select roundtext(1234.567, 2)", "1,234.57")]
+        [InlineData("select roundtext(1234.567, -1)", "1,235")]
         [InlineData("select datediff('day', '2024-03-01 06:00:00', '2024-03-02 18:00:00')", "1.5")]
         [InlineData("select datediff('month', '2023-11-20', '2024-02-01')", "3")]
         [InlineData("select datediff('yy', '2023-12-31', '2024-01-01')", "1")]

@@ -24,6 +24,7 @@ namespace MDA.Tests.Utils
         [Theory]
         [InlineData("20240305", 2024, 3, 5)]
         [InlineData("2024-3-5", 2024, 3, 5)]
+        [InlineData(" 2024-3-5", 2024, 3, 5)]
         [InlineData("240305", 2024, 3, 5)]
         [InlineData("990305", 1999, 3, 5)]
         [InlineData("2024315", 2024, 3, 15)]

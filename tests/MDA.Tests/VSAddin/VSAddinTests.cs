@@ -17,6 +17,7 @@ namespace MDA.Tests.VSAddin
             DTEStandIn dte = new DTEStandIn();
             VisualStudio.Program.LoadAddin(dte);
             ICodeEditor runTimeEditor = CodeEditorService.Editor;
+            MethodInfo send = typeof(VSCodeEditor).GetMethod("DoSendCommand", BindingFlags.NonPublic | BindingFlags.Static);
             try
             {
                 new LoginInfo(new CommandLineParams(new[] { "-d=" + vsProcessID }));
@@ -28,6 +29,9 @@ namespace MDA.Tests.VSAddin
                 Assert.True(CodeEditorService.StopDebugger());
                 Assert.Equal(VSProcessConst.NO, client.IsDebugProcess(client.ThisProcessID));
                 Assert.False(CodeEditorService.StopDebugger());
+                // a command whose arguments can't be read is dropped, and the server answers the next one
+                send.Invoke(null, new object[] { vsProcessID, VSCommand.IsDebugProcess, "x" });
+                Assert.Equal(VSProcessConst.NO, client.IsDebugProcess(client.ThisProcessID));
                 client.OpenSolution(PathService.GetDynamicSolution());
                 Assert.Equal(Path.GetFullPath(PathService.GetDynamicSolution()), dte.Solution.FileName);
             }
@@ -35,8 +39,7 @@ namespace MDA.Tests.VSAddin
             {
                 CodeEditorService.Editor = runTimeEditor;
                 // the add-in's server thread ends on DisconnectSolution
-                typeof(VSCodeEditor).GetMethod("DoSendCommand", BindingFlags.NonPublic | BindingFlags.Static)
-                    .Invoke(null, new object[] { vsProcessID, VSCommand.DisconnectSolution, string.Empty });
+                send.Invoke(null, new object[] { vsProcessID, VSCommand.DisconnectSolution, string.Empty });
             }
         }
     }

@@ -46,7 +46,7 @@ namespace Talnelix.MDA.Base
                 foreach (DataRow dtrow in dtSchema.Rows)//遍历Excel的架构的所有行
                 {
                     string Sheetname = dtrow["TABLE_NAME"].ToString();	//TABLE_NAME列所在的值为Sheet名称
-                    if (Sheetname.EndsWith("$"))//以$结尾的名称不抓取
+                    if (!Sheetname.EndsWith("$"))//工作表的名称以$结尾, 其他(命名区域)不抓取
                     {
                         continue;
                     }
@@ -58,7 +58,7 @@ namespace Talnelix.MDA.Base
                         //保存列信息（列名）
                         li.Add(dt.Rows[i].ItemArray[3].ToString());
                     }
-                    retdt.Add(Sheetname, li);
+                    retdt.Add(Sheetname.TrimEnd('$'), li);
                 }
             }
             finally
