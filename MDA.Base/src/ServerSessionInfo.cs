@@ -25,17 +25,26 @@ namespace Welroren.MDA.Base
             DBServer = info;
         }
 
+        /// <summary>
+        /// Whether a password as stored has the form of a hash (as long as the hash given, padded with '='): such a
+        /// stored value is matched by the hash of the password alone, not by itself.
+        /// </summary>
+        private static bool IsHashForm(string password, string hash)
+        {
+            return password != null && password.Length == hash.Length && password.EndsWith("=");
+        }
+
         public static bool SetUserPassword(TConnection conn, int UserID, string OldPassword, string NewPassword)
         {
+            string oldHash = TUtility.GetHashString(OldPassword);
             return DBHelper.ExecuteNonQuery(conn,
                     @"Update a set Password = {2} from mymda_UserLogin a where a.User_ID = {0} 
 and a.Section_ID = {4}
 and (isnull(Password,'') = {1} or isnull(Password,'')={3} )",
                     UserID,
-                    TUtility.GetHashString(OldPassword),
+                    oldHash,
                     TUtility.GetHashString(NewPassword),
-                    // a stored hash is matched by the hash of the old password alone, as at login
-                    OldPassword != null && OldPassword.Length == TUtility.GetHashString(OldPassword).Length && OldPassword.EndsWith("=") ? null : OldPassword,
+                    IsHashForm(OldPassword, oldHash) ? null : OldPassword,
                     AppEnv.Current.Section.ID
                 ) == 1;
         }
@@ -88,8 +97,7 @@ where a.User_Name = {0} and Section_ID = {1}",
                     
                     string s0 = TConvert.ToString(o);
                     string cs = TUtility.GetHashString(loginInfo.Password);
-                    // A stored hash (as long as cs, padded with '=') is matched by the hash of the password, not by itself.
-                    if (s0 != cs && (s0 != loginInfo.Password || (s0.Length == cs.Length && s0.EndsWith("="))))
+                    if (s0 != cs && (s0 != loginInfo.Password || IsHashForm(s0, cs)))
                         throw new MDAException("使用者‘{0}’不存在或密码错误", UserNo);
                 }
                 else

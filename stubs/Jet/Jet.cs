@@ -65,11 +65,12 @@ namespace JetStandIn
             {
                 ISheet sheet = Workbook.GetSheetAt(i);
                 IRow header = sheet.GetRow(0);
+                string name = sheet.SheetName + "$";
                 if (tables)
-                    schema.Rows.Add(null, null, sheet.SheetName + "$", "TABLE");
+                    schema.Rows.Add(null, null, name, "TABLE");
                 else if (header != null)
                     foreach (ICell cell in header.Cells)
-                        schema.Rows.Add(null, null, sheet.SheetName + "$", cell.StringCellValue);
+                        schema.Rows.Add(null, null, name, cell.StringCellValue);
             }
             for (int i = 0; restrictionValues != null && i < restrictionValues.Length; i++)
                 foreach (DataRow row in schema.Select().Where(r => restrictionValues[i] != null && (string)r[i] != restrictionValues[i]))

@@ -61,10 +61,12 @@ namespace MDA.Tests.Support
             public void ShowTitle(string msg) { }
         }
 
-        private static bool SetPassword(int userID, string password, string confirm)
+        private static bool SetPassword(int userID, string password, string confirm, Action<MDEntityClient> first = null)
         {
             using (MDEntityClient entity = MDEntityClient.Build("mymda_UserPassWord"))
             {
+                if (first != null)
+                    first(entity);
                 entity.MTable.Open(new TWhereInfo("User_ID", TWhereOperator.Equal, userID));
                 RecEventContext row = entity.MTable.CurrentRecord(true);
                 row["NewPassword"].Value = password;
@@ -108,16 +110,8 @@ namespace MDA.Tests.Support
             IHintServiceImplement before = HintService.Register(new Hints());
             try
             {
-                using (MDEntityClient entity = MDEntityClient.Build("mymda_UserPassWord"))
-                {
-                    MDFunctionClient confirm = entity.Funcs["Confirm", true];
-                    ((MDFunctionClient)confirm.Clone(entity)).DeactivatePlugins();
-                    entity.MTable.Open(new TWhereInfo("User_ID", TWhereOperator.Equal, 2902002));
-                    RecEventContext row = entity.MTable.CurrentRecord(true);
-                    row["NewPassword"].Value = "secret";
-                    row["ConfirmPassword"].Value = "other";
-                    Assert.False(confirm.Execute(null));
-                }
+                Assert.False(SetPassword(2902002, "secret", "other",
+                    entity => ((MDFunctionClient)entity.Funcs["Confirm", true].Clone(entity)).DeactivatePlugins()));
             }
             finally
             {
