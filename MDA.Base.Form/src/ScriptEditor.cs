@@ -149,19 +149,19 @@ namespace Welroren.MDA.PlugIn
             code = TrimLines(code, 2);
 
             //Context["Ao"].Ao_01
-            Utils.TStrTag tag = new Utils.TStrTag("context[\".", "\"");
+            Utils.TStrTag tag = new Utils.TStrTag("context[\"", "\"].");
             tag.Data = this;
             tag.GettingVar += new EventHandler<Utils.TStrTagArgs>(RemoveMarker_GettVar1);
             code = tag.Exec(code);
             
             //Context["Ao"].Parent["Units"].Unit.Unit_07
-            tag = new Utils.TStrTag(".Parent[\"", "\"");
+            tag = new Utils.TStrTag(".Parent[\"", "\"].");
             tag.Data = this;
             tag.GettingVar += new EventHandler<Utils.TStrTagArgs>(RemoveMarker_GettVar2);
             code = tag.Exec(code);
             
             //Context["Ao"].Parent["Units"].Parent["Facility"].Refs["Datas"].Sample_At.Sample_At_08
-            tag = new Utils.TStrTag(".Refs[\"", "\"");
+            tag = new Utils.TStrTag(".Refs[\"", "\"].");
             tag.Data = this;
             tag.GettingVar += new EventHandler<Utils.TStrTagArgs>(RemoveMarker_GettVar3);
             code = tag.Exec(code);
@@ -334,9 +334,9 @@ namespace Welroren.MDA.PlugIn
                                         if (string.IsNullOrEmpty(Script))
                                             iw.WriteLine("null");
                                         else
-                                            WriteString(iw, Script);
+                                            WriteString(iw, RemoveMarker(Script));
                                     }
-                                    WriteString(iw, RemoveMarker(Script));
+                                    iw.WriteLine(ExprMark2);
 
                                     iw.Indent -= 1;
                                 } iw.WriteLine("}");

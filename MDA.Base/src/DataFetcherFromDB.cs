@@ -143,7 +143,7 @@ namespace Welroren.MDA.Base
 				return;
 			TSqlBuilder sb = e.GetSQLBuild(Define, e.TableAdapter,Owner.OrgTableName);
 			sb.Title = "Fetch Refresh :" + Define.ToString();
-			sb.UserFields = "count(*) as RecCount, max(" + Owner.TDefine.TimestampField.GetSQLExpression(Owner) + ") as Timestamp";
+			sb.UserFields = "count(*) as RecCount, " + (Owner.TDefine.TimestampField == null ? "0" : "max(" + Owner.TDefine.TimestampField.GetSQLExpression(Owner) + ")") + " as Timestamp";
 			object[] values = DBHelper.ExecuteScalars(Owner.Connection, sb.Sql, e);
 			int RecCount = TConvert.ToInt(values[0]);
 			long Timestamp = TConvert.ToTimestamp(values[1]);

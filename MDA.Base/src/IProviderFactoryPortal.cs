@@ -5,7 +5,7 @@ using Welroren.MDA.Utils;
 
 namespace Welroren.MDA.Base
 {
-#if COPY_LEFT_OUT // one copy is built: IProviderFactoryPortal.2.cs (the contract)
+#if COPY_LEFT_OUT // one copy is built: IProviderFactoryPortal.Contract.cs (the contract)
     public interface IProviderFactoryPortal
     {
         IProviderFactoryAccessor GetProvider(Guid SessionID);

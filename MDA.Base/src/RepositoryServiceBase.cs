@@ -98,7 +98,7 @@ declare @Software_UID uniqueidentifier,
     @ToRevision int , -- I need go to this version
     @IncludeALl bit   -- 1 means I need all update 0: I need just the last one
 
-select @Software_UID ={{0}},@PrevRevision ={{1}},@ToRevision ={{2}}, @IncludeALl = {{3}}
+select @Software_UID ={{0}},@PrevRevision ={{1}}-1,@ToRevision ={{2}}, @IncludeALl = {{3}}
 
 
 if (@ToRevision=0)

@@ -51,7 +51,7 @@ and b.IsUser = 0 order by b.Role_Title", session.UserID, session.Section.ID);
 
             using (TConnection conn = ConnectionService.GetConnection(10))
             {
-                int n = DBHelper.ExecuteNonQuery(conn, @"declare @Role_ID int
+                int n = TConvert.ToInt(DBHelper.ExecuteScalar(conn, @"declare @Role_ID int
 select @Role_ID = b.Role_ID
 from mymda_userrole a join mymda_Role b on a.Role_ID = b.Role_ID
  where a.User_ID = {0} and a.Role_ID = {1}
@@ -59,10 +59,10 @@ and a.Section_ID = {2}
 if @Role_ID is not null
 begin
     update mymda_UserLogin set DefaultRole_ID = @Role_ID where User_ID = {0}
-    return 1
+    select 1
 end
 else
-   return 0", session.UserID, roleID, session.Section.ID);
+   select 0", session.UserID, roleID, session.Section.ID));
                 return (n == 1 ? true : false);
             }
         }

@@ -415,7 +415,7 @@ namespace Welroren.MDA.Base {
                         DoAssign(f,destRow, TConvert.ToInt( CurrentValue(f,destRow)) +  TConvert.ToInt(SrcValue[i]));
                         break;
                     case AggregateType.Count:
-                        DoAssign(f,destRow, TConvert.ToInt( CurrentValue(f,destRow)) +  TConvert.ToInt(SrcValue[i]));
+                        DoAssign(f,destRow, TConvert.ToInt( CurrentValue(f,destRow)) +  (TConvert.IsNull(SrcValue[i]) ? 0 : isPositive ? 1 : -1));
                         break;
                     case AggregateType.Sum:
                         DoAssign(f,destRow, TConvert.ToDouble( CurrentValue(f,destRow))+ TConvert.ToDouble(SrcValue[i]));

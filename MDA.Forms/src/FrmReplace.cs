@@ -191,13 +191,19 @@ namespace Welroren.MDA.Forms
 		
 		private void btnReplaceAll_Click(System.Object sender, System.EventArgs e)
 		{
-			// String.Replace works on the raw RTF markup rather than the visible text. Both terms
-			// are trimmed, and the match is ordinal and case-sensitive whatever the check box
-			// says. Assigning Rtf reloads the whole document.
+			// Each match in the visible text is selected and overwritten, so the RTF markup and the
+			// formatting around it stay. Both terms are trimmed, and the match follows the match-case
+			// check box.
 			try
 			{
-				//put the rich text to Document
-				mMain.rtbDoc.Rtf = mMain.rtbDoc.Rtf.Replace(txtSearchTerm.Text.Trim(), txtReplacementText.Text.Trim());
+				RichTextBoxFinds mFinds = chkMatchCase.Checked ? RichTextBoxFinds.MatchCase : RichTextBoxFinds.None;
+				int mStart = 0;
+				while (mStart < mMain.rtbDoc.TextLength && (mStart = mMain.rtbDoc.Find(txtSearchTerm.Text.Trim(), mStart, mFinds)) >= 0)
+				{
+					mMain.rtbDoc.Select(mStart, txtSearchTerm.Text.Trim().Length);
+					mMain.rtbDoc.SelectedText = txtReplacementText.Text.Trim();
+					mStart += txtReplacementText.Text.Trim().Length;
+				}
 				
 				//this is just a check to validate if the search term has been found in the richtextbox
 				System.Int32 mSearchIndex;

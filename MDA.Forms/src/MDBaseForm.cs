@@ -544,7 +544,7 @@ namespace Welroren.MDA.Forms
                 }
             }
             var barManagerService = BarManager as MDBarManager;
-            for (int j = 0; j < barManagerService.Items.Count; j++)
+            for (int j = 0; barManagerService != null && j < barManagerService.Items.Count; j++)
             {
                 var barItem = barManagerService.Items[j] as IBarItem;
                 if (barItem != null)

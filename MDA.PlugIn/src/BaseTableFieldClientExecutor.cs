@@ -552,7 +552,7 @@ namespace Welroren.MDA.PlugIn
             {
                 RuningItem ri = new RuningItem(this, row, context);
                 ri.AsychRun();
-                return false;
+                return true;
             }
         }
 

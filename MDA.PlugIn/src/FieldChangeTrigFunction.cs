@@ -59,6 +59,8 @@ namespace Welroren.MDA.PlugIn
 
         protected override bool RunTask(object sender, DataRow row, IRecContext e)
         {
+            if (Condition != null && !Condition.GetValue(sender, e))
+                return false;
             MDEntityClient aEntity = Owner.Entity as MDEntityClient;
             aEntity.Funcs[FuncName, true].Execute(aEntity);
             return true;

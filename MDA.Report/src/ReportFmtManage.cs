@@ -88,6 +88,7 @@ namespace Welroren.MDA.Report
             row["Form_ID"] = item.FormID;
             row["ReportFmt_Title"] = item.ReportFmtTitle;
             row["ReportFmt"] = item.ReportFmt;
+            row["ReportKind_Code"] = item.ReportKindCode;
             row["RowPerPage"] = item.RowPerPage;
             row["PrintCurrentRow"] = item.PrintCurrentRow;
             entity.MTable.Rows.Add(row);
@@ -114,6 +115,7 @@ namespace Welroren.MDA.Report
                 row["ReportFmt_Title"] = item.ReportFmtTitle;
                 row["Form_ID"] = item.FormID;
                 row["ReportFmt"] = item.ReportFmt;
+                row["ReportKind_Code"] = item.ReportKindCode;
                 row["RowPerPage"] = item.RowPerPage;
                 row["PrintCurrentRow"] = item.PrintCurrentRow;
                 entity.ApplyUpdate();

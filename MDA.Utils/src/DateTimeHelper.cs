@@ -497,7 +497,7 @@ namespace Welroren.MDA.Utils
             if (AppStr == string.Empty) return TimeSpan.Zero;
 
             TimeSpan Result = TimeSpan.Zero;
-            if (!TimeSpan.TryParse(AppStr, out Result))
+            if (!TimeSpan.TryParse(AppStr.IndexOf(':') < 0 ? AppStr + ":00" : AppStr, out Result)) // an hour alone, as "8", is 8:00
             {
                 TUtility.TrigFalse(SInvalidTimeStr, AppStr);
             }

@@ -284,7 +284,9 @@ namespace Welroren.MDA.Utils
         /// <param name="transaction">db_Transaction</param>
         /// <param name="command">DataBase通用命令</param>
         public object ExecuteScalar(DbTransaction transaction, DbCommand command) {
-            return ExecuteScalar(transaction, command.CommandType, command.CommandText);
+            if (transaction == null) command.Transaction = Transaction;
+            else command.Transaction = transaction;
+            return command.ExecuteScalar();
         }
 
         /// <summary>
@@ -328,7 +330,9 @@ namespace Welroren.MDA.Utils
         /// <param name="command">SQL通用命令</param>
         /// <param name="transaction">db_Transaction</param>
         public IDataReader ExecuteReader(DbCommand command, DbTransaction transaction) {
-            return ExecuteReader(transaction, command.CommandType, command.CommandText);
+            if (transaction == null) command.Transaction = Transaction;
+            else command.Transaction = transaction;
+            return command.ExecuteReader();
         }
 
         /// <summary>
@@ -653,8 +657,8 @@ namespace Welroren.MDA.Utils
                 for (int i = 0; i < parameterValues.Length; i++) {
                     DbParameter parameter = command.CreateParameter();
                     parameter.ParameterName = paramNames[i];
-                    parameter.Value = parameterValues[i];
-                    parameter.DbType = TConvert.ToDbType(parameterValues[i].GetType());
+                    parameter.Value = parameterValues[i] ?? DBNull.Value;
+                    parameter.DbType = TConvert.ToDbType(parameter.Value.GetType());
                     command.Parameters.Add(parameter);
                 }
             }
@@ -763,10 +767,10 @@ namespace Welroren.MDA.Utils
                     retval = "bigint";
                     break;
                 case TDataType.Single:
-                    retval = "float";
+                    retval = "real";
                     break;
                 case TDataType.Double:
-                    retval = "real";
+                    retval = "float";
                     break;
                 case TDataType.Decimal:
                     if (storeLen <= 0)
@@ -987,7 +991,7 @@ namespace Welroren.MDA.Utils
 
             ExecuteScalars(CreateTableSQL(table, realTableName));
 
-            using (SqlBulkCopy copy = new SqlBulkCopy((SqlConnection)DBConnection))
+            using (SqlBulkCopy copy = new SqlBulkCopy((SqlConnection)DBConnection, SqlBulkCopyOptions.Default, (SqlTransaction)Transaction))
             {
                 copy.DestinationTableName = realTableName;
                 copy.WriteToServer(table);

@@ -18,6 +18,17 @@ namespace Welroren.MDA.Utils
 
         private static readonly byte[] iv = new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 };
 
+        /// <summary>
+        /// AES takes a key of 16, 24 or 32 bytes: a pass of another length is filled with zero bytes to the next of
+        /// these sizes, or cut at 32, so that every pass of 8 bytes or more gives a key
+        /// </summary>
+        private static byte[] GetKey(byte[] pass)
+        {
+            byte[] key = pass;
+            Array.Resize(ref key, pass.Length <= 16 ? 16 : pass.Length <= 24 ? 24 : 32);
+            return key;
+        }
+
         #endregion
         #region  byte关键字的加解密方法
 
@@ -33,7 +44,7 @@ namespace Welroren.MDA.Utils
                 throw new System.ApplicationException("Encode pass.length must >=8");
             using (RijndaelManaged rijndae = new RijndaelManaged())
             {
-                ICryptoTransform sm = rijndae.CreateEncryptor(pass, iv);
+                ICryptoTransform sm = rijndae.CreateEncryptor(GetKey(pass), iv);
                 MemoryStream ms = new MemoryStream();
                 CryptoStream cs = new CryptoStream(ms, sm, CryptoStreamMode.Write);
                 cs.Write(source, 0, source.Length);
@@ -128,7 +139,7 @@ namespace Welroren.MDA.Utils
             try
             {
                 byte length = source[source.Length - 1];
-                ICryptoTransform im = rijndae.CreateDecryptor(pass, iv);
+                ICryptoTransform im = rijndae.CreateDecryptor(GetKey(pass), iv);
                 MemoryStream ms = new MemoryStream(source, 0, source.Length - 1);
                 CryptoStream cs = new CryptoStream(ms, im, CryptoStreamMode.Read);
                 byte[] result = new byte[source.Length - 17 + length];

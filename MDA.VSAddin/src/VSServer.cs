@@ -79,7 +79,7 @@ namespace Welroren.MDA.Base
                             ParseCommand(str, out command, out args);
                             ret = RunCommand(args, command);
                             sw.WriteLine(ret);
-                            if (command == VSCommand.DisconnectSolution)
+                            if (command == VSCommand.DisconnectSolution && DebugProcessName == args)
                                 toExit = true;
                         }
                     }

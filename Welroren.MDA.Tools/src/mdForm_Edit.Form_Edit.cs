@@ -375,8 +375,7 @@ namespace Welroren.MDA.Tools
                   System.Data.DataRow __dataRow = __command.NewRow(true);
                   Welroren.MDA.Base.TTableHelper.AssignSameFields(__dataRow, __row, false);                  
                   __dataRow["Command_ID"] = base.Owner.GetNextID();
-                  if (__datarows.Length > 0)
-                     __dataRow["Parent_ID"] = Welroren.MDA.Utils.TConvert.ToInt(__datarows[0]["Command_ID"]);
+                  __dataRow["Parent_ID"] = __parent_id_;
                   __dataRow["CommandType_ID"] = __CommandType_ID;
                   __dataRow["Form_ID"] = __form_id;
                   int __command_no = 0;

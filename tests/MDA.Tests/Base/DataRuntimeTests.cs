@@ -236,7 +236,7 @@ namespace MDA.Tests.Base
         }
 
         [Fact]
-        public void ASumMarkedToParentAddsEachSourceRowIntoTheParentRow()
+        public void ASumMarkedToParentAddsEachSourceRowIntoTheParentRowAndACountCountsTheRows()
         {
             DataSet ds = new DataSet();
             DataTable head = ds.Tables.Add("Head"), lines = ds.Tables.Add("Lines"), source = new DataTable("Source");
@@ -251,6 +251,9 @@ namespace MDA.Tests.Base
             source.Rows.Add(1, 3.0);
             new TableSQL("ID/key,Qty/sum/toparent", source).SelectInto(source.Select(), UpdateFilter.All, lines, null, null);
             Assert.Equal(5.0, parent["Qty"]);
+            source.Rows.Add(1, null);
+            DataTable counted = new TableSQL("ID/key,Qty/count", source).SelectInto(source.Select(), UpdateFilter.All, null, null, null);
+            Assert.Equal(2, TConvert.ToInt(counted.Rows[0]["Qty"])); // the rows with a value
         }
 
         /// <summary>A rule reads and writes a row through its context (e["Qty"].Value = ...), on a plain table too.</summary>

@@ -47,6 +47,11 @@ namespace MDA.Tests.Forms
                 ((Button)box("btnReplace")).PerformClick();
                 Assert.Equal("every cats, every hats", form.rtbDoc.Text);
                 Assert.Equal(1, notFound);
+                form.rtbDoc.Text = "Par, par";
+                box("txtSearchTerm").Text = "par";
+                box("txtReplacementText").Text = "bar";
+                ((Button)box("btnReplaceAll")).PerformClick(); // in the text alone, in either case as match case is off
+                Assert.Equal("bar, bar", form.rtbDoc.Text);
             }
         }
     }

@@ -19,6 +19,7 @@ namespace MDA.Tests.Forms
                 table.Rows.Add(i, 0);
             using (MDTreeSeekForm form = new MDTreeSeekForm()) // built with no definition, and disposed
             {
+                form.ActivatePlugins(); // with no definition, no bar manager: there are no bar items to activate
                 TreeList tree = (TreeList)form.Controls.Find("QryTree", true)[0];
                 tree.DataSource = table;
                 form.MultiSelect = true;

@@ -1,4 +1,5 @@
 using System.Data;
+using System.Reflection;
 using MDA.Tests.Base;
 using Welroren.MDA.Base;
 using Welroren.MDA.PlugIn;
@@ -231,6 +232,26 @@ namespace MDA.Tests.PlugIn
             for (int i = 0; i < 50 && !object.Equals(7.5m, row["Amount"]); i++)
                 System.Threading.Thread.Sleep(100);
             Assert.Equal(7.5m, row["Amount"]);
+        }
+
+        [Fact]
+        public void AnAssignorOfTheResponseKindRunBeforeTheSaveLetsTheSaveGoOn()
+        {
+            ClientAssignor2_ForTable assignor = new ClientAssignor2_ForTable(line);
+            assignor.AssignTo = "Amount";
+            assignor.Expr = new EventExpr<object, IRecContext>((s, e) => e["Qty"].AsDecimal * e["Price"].AsDecimal, "Qty,Price");
+            assignor.TrigPoint = ClientTableHookerPoint.BeforeSubmit;
+            assignor.TriggerFields = new[] { "Qty", "Price" };
+            assignor.AJAXType = AJAXTypeCode.Response;
+            line.AddPlugin(1, assignor);
+            line.ActivatePlugins();
+            NewRow(order, "No", "A1");
+            DataRow row = NewRow(line, "Qty", 3m, "Price", 2.5m);
+
+            EntityUpdateContext update = new EntityUpdateContext(entity, (ParamContext)null); // as ApplyUpdate raises it first
+            typeof(MDEntityClient).GetMethod("RaisePreApplyUpdating", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(entity, new object[] { update });
+            Assert.False(update.Cancel);
+            Assert.True(System.Threading.SpinWait.SpinUntil(() => object.Equals(7.5m, row["Amount"]), 5000)); // on another thread
         }
 
         /// <summary>A SQL check that reads its result as a reader (SQLChecker2) reports each row it returns.</summary>

@@ -84,9 +84,10 @@ namespace MDA.Tests.Report
         [Fact]
         public void ThePreviewPagesHoldTheFormsRows()
         {
-            ReportFmtItem item = new ReportFmtItem { FormID = FormID, ReportFmtTitle = "Settings", ReportFmt = System.Text.Encoding.UTF8.GetBytes(
+            ReportFmtItem item = new ReportFmtItem { FormID = FormID, ReportFmtTitle = "Settings", ReportKindCode = 2, ReportFmt = System.Text.Encoding.UTF8.GetBytes(
                 "Title: Settings\nBand: mymda_AppEnv: AppEnv_Name, AppEnv_Value\nBand: FormDefine: Form_Title") };
-            ReportFmtService.Add(item);
+            int id = ReportFmtService.Add(item);
+            Assert.Equal(2, ReportFmtService.ReportFmtMngr.GetReportFmt(id).ReportKindCode);
             string[] lines = null;
             WhileShown(f =>
             {

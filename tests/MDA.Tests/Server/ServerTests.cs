@@ -95,7 +95,7 @@ namespace MDA.Tests.Server
             using (ISessionServer session = new ProxyBuild<ISessionServer>("SessionServer").GetProxyService())
             {
                 Assert.Equal(new[] { "Administrators", "Users" }, session.GetUserRoles(client.SessionID).Rows.Cast<DataRow>().Select(r => (string)r["Role_Title"]).Distinct()); // a row a section that has the role
-                session.SetRole(client.SessionID, 1); // true when one login row of the user is set (the update takes no section)
+                Assert.True(session.SetRole(client.SessionID, 1)); // whatever the number of the user's login rows it sets (the update takes no section)
                 Assert.False(session.SetRole(client.SessionID, 2902999));
             }
         }

@@ -329,6 +329,21 @@ namespace MDA.Tests.Tools
         }
 
         [Fact]
+        public void ACommandOfTheAncestorTickedInItsPopupWhoseMenuTheFormLacksIsAddedAtTheTopLevel()
+        {
+            WindowsFormsSynchronizationContext.AutoInstall = false;
+            using (Form main = MDA.Startup.Program.CreateWorkbench(Client).MainForm)
+            {
+                main.Show();
+                IBaseMDForm form = MenuForms.Show("mdForm.Edit");
+                form.Entity.Open(new TWhereInfo("Form_ID", TWhereOperator.Equal, 9906137)); // a form over ChildFormBase, with no RecordMenu
+                AnsweringPopup("mdCommand_Helps", helps => helps.Entity.MTable.Select("Command_Name = 'RecordCopy'")[0]["isSelect"] = true,
+                    () => form.Entity.ExecuteFunction("Command_Inheriting_Set", new FunctionClientContext()));
+                Assert.Equal(0, TConvert.ToInt(form.Entity.GetTable("Command").Select("Command_Name = 'RecordCopy'")[0]["Parent_ID"]));
+            }
+        }
+
+        [Fact]
         public void AFunctionTickedForATopLevelButtonIsAddedAtTheTopLevel()
         {
             WindowsFormsSynchronizationContext.AutoInstall = false;

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.Common;
 using System.Data.SqlClient;
 using System.Globalization;
 using System.IO;
@@ -68,6 +69,19 @@ namespace MDA.Tests.Utils
             Assert.Equal("O'Neil", conn.ExecuteScalars("select N from T where ID = {0}", 2)[0]);
             using (TConnection unnamed = new TConnection(DatabaseType.SQLite, "Data Source=" + file, ""))
                 Assert.Equal(3L, Count(unnamed));
+        }
+
+        [Fact]
+        public void ACommandRunInATransactionKeepsItsParametersAndANullValueIsWrittenAsNull()
+        {
+            DbTransaction tran = conn.BeginTransaction();
+            Insert(conn, 1, DateTime.Today, null);
+            Assert.Equal(1L, conn.ExecuteScalar(tran, conn.CreateCommand(tran, "select count(*) from T where ID = {0}", 1)));
+            using (IDataReader reader = conn.ExecuteReader(conn.CreateCommand(tran, "select N from T where ID = {0}", 1), tran))
+                Assert.True(reader.Read() && reader.IsDBNull(0));
+            conn.CommitTransaction();
+            Assert.Equal("float", TConnection.CreateSQLTypeStringForSQLServer(TDataType.Double, 0, 0)); // 8 bytes, as double
+            Assert.Equal("real", TConnection.CreateSQLTypeStringForSQLServer(TDataType.Single, 0, 0));
         }
 
         [Theory]

@@ -38,6 +38,7 @@ namespace MDA.Tests.Utils
         {
             Assert.Equal(new DateTime(Today.Year, 3, 5), DateTimeHelper.AppStrToDate("0305"));
             Assert.Equal(new DateTime(2024, 3, 5, 10, 20, 0), DateTimeHelper.AppStrToDateTime("20240305 10:20", DateTimeSpecificity.Datetime));
+            Assert.Equal(new DateTime(2024, 3, 5, 8, 0, 0), DateTimeHelper.AppStrToDateTime("20240305 8", DateTimeSpecificity.Datetime)); // the hour alone
             Assert.Throws<ApplicationException>(() => DateTimeHelper.AppStrToDate("2024-13-40"));
             Assert.Throws<ApplicationException>(() => DateTimeHelper.AppStrToDate("18000101"));
         }

@@ -26,11 +26,15 @@ namespace MDA.Tests.VSAddin
 
                 // the add-in's pipe server starts on its own thread: on a busy machine the client's first connect may come before it listens
                 Assert.True(System.Threading.SpinWait.SpinUntil(() => client.IsDebugProcess(client.ThisProcessID) == VSProcessConst.YES, 10000));
+                Assert.Equal("DebugProcessID=" + vsProcessID + " Connected", send.Invoke(null, new object[] { vsProcessID, VSCommand.ConnectSolution, "MDA,x.sln" }));
                 Assert.True(CodeEditorService.StopDebugger());
                 Assert.Equal(VSProcessConst.NO, client.IsDebugProcess(client.ThisProcessID));
                 Assert.False(CodeEditorService.StopDebugger());
                 // a command whose arguments can't be read is dropped, and the server answers the next one
                 send.Invoke(null, new object[] { vsProcessID, VSCommand.IsDebugProcess, "x" });
+                Assert.Equal(VSProcessConst.NO, client.IsDebugProcess(client.ThisProcessID));
+                // a disconnect naming another process is refused, and the server goes on
+                Assert.Equal("DebugProcessID=" + vsProcessID + " cannot connected", send.Invoke(null, new object[] { vsProcessID, VSCommand.DisconnectSolution, "other" }));
                 Assert.Equal(VSProcessConst.NO, client.IsDebugProcess(client.ThisProcessID));
                 client.OpenSolution(PathService.GetDynamicSolution());
                 Assert.Equal(Path.GetFullPath(PathService.GetDynamicSolution()), dte.Solution.FileName);
@@ -38,8 +42,8 @@ namespace MDA.Tests.VSAddin
             finally
             {
                 CodeEditorService.Editor = runTimeEditor;
-                // the add-in's server thread ends on DisconnectSolution
-                send.Invoke(null, new object[] { vsProcessID, VSCommand.DisconnectSolution, string.Empty });
+                // the add-in's server thread ends on DisconnectSolution naming the connected process
+                send.Invoke(null, new object[] { vsProcessID, VSCommand.DisconnectSolution, "MDA" });
             }
         }
     }
