@@ -197,12 +197,13 @@ namespace Welroren.MDA.Forms
 			try
 			{
 				RichTextBoxFinds mFinds = chkMatchCase.Checked ? RichTextBoxFinds.MatchCase : RichTextBoxFinds.None;
+				string mTerm = txtSearchTerm.Text.Trim(), mReplacement = txtReplacementText.Text.Trim();
 				int mStart = 0;
-				while (mStart < mMain.rtbDoc.TextLength && (mStart = mMain.rtbDoc.Find(txtSearchTerm.Text.Trim(), mStart, mFinds)) >= 0)
+				while (mStart < mMain.rtbDoc.TextLength && (mStart = mMain.rtbDoc.Find(mTerm, mStart, mFinds)) >= 0)
 				{
-					mMain.rtbDoc.Select(mStart, txtSearchTerm.Text.Trim().Length);
-					mMain.rtbDoc.SelectedText = txtReplacementText.Text.Trim();
-					mStart += txtReplacementText.Text.Trim().Length;
+					mMain.rtbDoc.Select(mStart, mTerm.Length);
+					mMain.rtbDoc.SelectedText = mReplacement;
+					mStart += mReplacement.Length;
 				}
 				
 				//this is just a check to validate if the search term has been found in the richtextbox
